@@ -1,0 +1,8 @@
+using EVRILIO.Tools;
+
+namespace EVRILIO.DataAccess.Vehicle.Customer
+{
+    public class DCarOwner
+    {
+    }
+}

@@ -1,0 +1,10 @@
+using EVRILIO.Tools;
+using EVRILIO.DataAccess.Common;
+
+
+namespace EVRILIO.DataAccess.Vehicle.Report.CAP
+{
+    class DDefeatedReason
+    {
+    }
+}

@@ -1,0 +1,439 @@
+namespace EVRILIO.UI.Common.SystemManage
+{
+    partial class FrmVersionView
+    {
+        /// <summary>
+        /// 必需的设计器变量。
+        /// </summary>
+        private System.ComponentModel.IContainer components = null;
+
+        /// <summary>
+        /// 清理所有正在使用的资源。
+        /// </summary>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        #region Windows 窗体设计器生成的代码
+
+        private void InitializeComponent()
+        {
+            this.components = new System.ComponentModel.Container();
+            VELTALIX.Framework.Controls.EapControlSetting eapControlSetting1 = new VELTALIX.Framework.Controls.EapControlSetting();
+            VELTALIX.Framework.Controls.EapControlSetting eapControlSetting2 = new VELTALIX.Framework.Controls.EapControlSetting();
+            VELTALIX.Framework.Controls.EapControlSetting eapControlSetting3 = new VELTALIX.Framework.Controls.EapControlSetting();
+            VELTALIX.Framework.Controls.EapControlSetting eapControlSetting4 = new VELTALIX.Framework.Controls.EapControlSetting();
+            VELTALIX.Framework.Controls.EapControlSetting eapControlSetting5 = new VELTALIX.Framework.Controls.EapControlSetting();
+            VELTALIX.Framework.Controls.EapControlSetting eapControlSetting6 = new VELTALIX.Framework.Controls.EapControlSetting();
+            VELTALIX.Framework.Controls.EapControlSetting eapControlSetting7 = new VELTALIX.Framework.Controls.EapControlSetting();
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FrmVersionView));
+            VELTALIX.Framework.Controls.EapControlSetting eapControlSetting8 = new VELTALIX.Framework.Controls.EapControlSetting();
+            VELTALIX.Framework.Controls.EapControlSetting eapControlSetting9 = new VELTALIX.Framework.Controls.EapControlSetting();
+            this.lyLabel1 = new VELTALIX.Framework.Controls.LYLabel();
+            this.lyTextBox21 = new VELTALIX.Framework.Controls.LYTextBox2();
+            this.lyButton1 = new VELTALIX.Framework.Controls.LYButton();
+            this.lyLabel2 = new VELTALIX.Framework.Controls.LYLabel();
+            this.lyCombox21 = new VELTALIX.Framework.Controls.LYCombox2(this.components);
+            this.lyButton4 = new VELTALIX.Framework.Controls.LYButton();
+            this.lyLabel3 = new VELTALIX.Framework.Controls.LYLabel();
+            this.lyButton3 = new VELTALIX.Framework.Controls.LYButton();
+            this.lyGroupBox1 = new VELTALIX.Framework.Controls.LYGroupBox();
+            this.lyTable1 = new VELTALIX.Framework.Controls.LYTable();
+            this.lyTable2 = new VELTALIX.Framework.Controls.LYTable();
+            this.lyTextBox22 = new VELTALIX.Framework.Controls.LYTextBox2();
+            this.lyLabel4 = new VELTALIX.Framework.Controls.LYLabel();
+            this.lyCombox22 = new VELTALIX.Framework.Controls.LYCombox2(this.components);
+            this.lyGroupBox2 = new VELTALIX.Framework.Controls.LYGroupBox();
+            this.lyFlexGrid1 = new VELTALIX.Framework.Controls.LYFlexGrid();
+            this.lyLabel5 = new VELTALIX.Framework.Controls.LYLabel();
+            this.lyLabel6 = new VELTALIX.Framework.Controls.LYLabel();
+            this.lyDateEdit21 = new VELTALIX.Framework.Controls.LYDateEdit2();
+            this.lyDateEdit22 = new VELTALIX.Framework.Controls.LYDateEdit2();
+            this.lyGroupBox1.SuspendLayout();
+            this.lyTable1.SuspendLayout();
+            this.lyTable2.SuspendLayout();
+            this.lyGroupBox2.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.lyFlexGrid1)).BeginInit();
+            this.SuspendLayout();
+            // 
+            // lyLabel1
+            // 
+            this.lyLabel1.Anchor = System.Windows.Forms.AnchorStyles.Right;
+            this.lyLabel1.AutoSize = true;
+            this.lyLabel1.ConnectProperty = VELTALIX.Framework.Controls.ConnectPropertyType.Text;
+            eapControlSetting1.FieldLength = -1;
+            eapControlSetting1.FieldName = "";
+            eapControlSetting1.FieldType = "";
+            eapControlSetting1.TableName = "";
+            this.lyLabel1.EapControlSet = eapControlSetting1;
+            this.lyLabel1.Location = new System.Drawing.Point(68, 6);
+            this.lyLabel1.Name = "lyLabel1";
+            this.lyLabel1.RightToLeft = System.Windows.Forms.RightToLeft.No;
+            this.lyLabel1.Size = new System.Drawing.Size(53, 12);
+            this.lyLabel1.TabIndex = 0;
+            this.lyLabel1.Text = "版本号：";
+            this.lyLabel1.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
+            this.lyLabel1.Value = "版本号：";
+            // 
+            // lyTextBox21
+            // 
+            this.lyTextBox21.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.lyTextBox21.Location = new System.Drawing.Point(127, 3);
+            this.lyTextBox21.Name = "lyTextBox21";
+            this.lyTextBox21.ScrollBars = System.Windows.Forms.ScrollBars.None;
+            this.lyTextBox21.Size = new System.Drawing.Size(166, 20);
+            this.lyTextBox21.TabIndex = 1;
+            // 
+            // lyButton1
+            // 
+            this.lyButton1.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.lyButton1.Click_date = new System.DateTime(((long)(0)));
+            this.lyButton1.ConnectProperty = VELTALIX.Framework.Controls.ConnectPropertyType.Text;
+            eapControlSetting2.FieldLength = -1;
+            eapControlSetting2.FieldName = "";
+            eapControlSetting2.FieldType = "";
+            eapControlSetting2.TableName = "";
+            this.lyButton1.EapControlSet = eapControlSetting2;
+            this.lyButton1.Guid = "";
+            this.lyButton1.Location = new System.Drawing.Point(235, 3);
+            this.lyButton1.Name = "lyButton1";
+            this.lyButton1.Size = new System.Drawing.Size(74, 20);
+            this.lyButton1.TabIndex = 0;
+            this.lyButton1.Text = "查询";
+            this.lyButton1.UseVisualStyleBackColor = true;
+            this.lyButton1.VisualStyle = C1.Win.C1Input.VisualStyle.Office2010Blue;
+            this.lyButton1.VisualStyleBaseStyle = C1.Win.C1Input.VisualStyle.Office2010Blue;
+            this.lyButton1.Click += new System.EventHandler(this.lyButton1_Click);
+            // 
+            // lyLabel2
+            // 
+            this.lyLabel2.Anchor = System.Windows.Forms.AnchorStyles.Right;
+            this.lyLabel2.AutoSize = true;
+            this.lyLabel2.ConnectProperty = VELTALIX.Framework.Controls.ConnectPropertyType.Text;
+            eapControlSetting3.FieldLength = -1;
+            eapControlSetting3.FieldName = "";
+            eapControlSetting3.FieldType = "";
+            eapControlSetting3.TableName = "";
+            this.lyLabel2.EapControlSet = eapControlSetting3;
+            this.lyLabel2.Location = new System.Drawing.Point(352, 6);
+            this.lyLabel2.Name = "lyLabel2";
+            this.lyLabel2.RightToLeft = System.Windows.Forms.RightToLeft.No;
+            this.lyLabel2.Size = new System.Drawing.Size(65, 12);
+            this.lyLabel2.TabIndex = 2;
+            this.lyLabel2.Text = "使用组织：";
+            this.lyLabel2.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
+            this.lyLabel2.Value = "使用组织：";
+            // 
+            // lyCombox21
+            // 
+            this.lyCombox21.AutoCompletion = true;
+            this.lyCombox21.AutoSelect = false;
+            this.lyCombox21.DataSource = null;
+            this.lyCombox21.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.lyCombox21.DropdownPosition = C1.Win.C1List.DropdownPositionEnum.LeftDown;
+            this.lyCombox21.IsValueDefault = false;
+            this.lyCombox21.Location = new System.Drawing.Point(423, 3);
+            this.lyCombox21.MaxDropDownItems = ((short)(5));
+            this.lyCombox21.Name = "lyCombox21";
+            this.lyCombox21.Size = new System.Drawing.Size(166, 20);
+            this.lyCombox21.TabIndex = 3;
+            // 
+            // lyButton4
+            // 
+            this.lyButton4.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.lyButton4.Click_date = new System.DateTime(((long)(0)));
+            this.lyButton4.ConnectProperty = VELTALIX.Framework.Controls.ConnectPropertyType.Text;
+            eapControlSetting4.FieldLength = -1;
+            eapControlSetting4.FieldName = "";
+            eapControlSetting4.FieldType = "";
+            eapControlSetting4.TableName = "";
+            this.lyButton4.EapControlSet = eapControlSetting4;
+            this.lyButton4.Guid = "";
+            this.lyButton4.Location = new System.Drawing.Point(315, 3);
+            this.lyButton4.Name = "lyButton4";
+            this.lyButton4.Size = new System.Drawing.Size(74, 20);
+            this.lyButton4.TabIndex = 3;
+            this.lyButton4.Text = "重置";
+            this.lyButton4.UseVisualStyleBackColor = true;
+            this.lyButton4.VisualStyle = C1.Win.C1Input.VisualStyle.Office2010Blue;
+            this.lyButton4.VisualStyleBaseStyle = C1.Win.C1Input.VisualStyle.Office2010Blue;
+            this.lyButton4.Click += new System.EventHandler(this.lyButton4_Click);
+            // 
+            // lyLabel3
+            // 
+            this.lyLabel3.Anchor = System.Windows.Forms.AnchorStyles.Right;
+            this.lyLabel3.AutoSize = true;
+            this.lyLabel3.ConnectProperty = VELTALIX.Framework.Controls.ConnectPropertyType.Text;
+            eapControlSetting5.FieldLength = -1;
+            eapControlSetting5.FieldName = "";
+            eapControlSetting5.FieldType = "";
+            eapControlSetting5.TableName = "";
+            this.lyLabel3.EapControlSet = eapControlSetting5;
+            this.lyLabel3.Location = new System.Drawing.Point(68, 31);
+            this.lyLabel3.Name = "lyLabel3";
+            this.lyLabel3.RightToLeft = System.Windows.Forms.RightToLeft.No;
+            this.lyLabel3.Size = new System.Drawing.Size(53, 12);
+            this.lyLabel3.TabIndex = 4;
+            this.lyLabel3.Text = "菜单名：";
+            this.lyLabel3.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
+            this.lyLabel3.Value = "菜单名：";
+            // 
+            // lyButton3
+            // 
+            this.lyButton3.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.lyButton3.Click_date = new System.DateTime(((long)(0)));
+            this.lyButton3.ConnectProperty = VELTALIX.Framework.Controls.ConnectPropertyType.Text;
+            eapControlSetting6.FieldLength = -1;
+            eapControlSetting6.FieldName = "";
+            eapControlSetting6.FieldType = "";
+            eapControlSetting6.TableName = "";
+            this.lyButton3.EapControlSet = eapControlSetting6;
+            this.lyButton3.Guid = "";
+            this.lyButton3.Location = new System.Drawing.Point(395, 3);
+            this.lyButton3.Name = "lyButton3";
+            this.lyButton3.Size = new System.Drawing.Size(74, 20);
+            this.lyButton3.TabIndex = 2;
+            this.lyButton3.Text = "导出";
+            this.lyButton3.UseVisualStyleBackColor = true;
+            this.lyButton3.VisualStyle = C1.Win.C1Input.VisualStyle.Office2010Blue;
+            this.lyButton3.VisualStyleBaseStyle = C1.Win.C1Input.VisualStyle.Office2010Blue;
+            this.lyButton3.Click += new System.EventHandler(this.lyButton3_Click);
+            // 
+            // lyGroupBox1
+            // 
+            this.lyGroupBox1.Controls.Add(this.lyTable1);
+            this.lyGroupBox1.Dock = System.Windows.Forms.DockStyle.Top;
+            this.lyGroupBox1.Location = new System.Drawing.Point(0, 0);
+            this.lyGroupBox1.Name = "lyGroupBox1";
+            this.lyGroupBox1.Size = new System.Drawing.Size(898, 98);
+            this.lyGroupBox1.TabIndex = 2;
+            this.lyGroupBox1.TabStop = false;
+            this.lyGroupBox1.Text = "查询条件";
+            // 
+            // lyTable1
+            // 
+            this.lyTable1.ColumnCount = 6;
+            this.lyTable1.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 13.97849F));
+            this.lyTable1.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 19.35484F));
+            this.lyTable1.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 13.9785F));
+            this.lyTable1.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 19.35484F));
+            this.lyTable1.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 13.9785F));
+            this.lyTable1.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 19.35484F));
+            this.lyTable1.Controls.Add(this.lyLabel1, 0, 0);
+            this.lyTable1.Controls.Add(this.lyTextBox21, 1, 0);
+            this.lyTable1.Controls.Add(this.lyLabel2, 2, 0);
+            this.lyTable1.Controls.Add(this.lyCombox21, 3, 0);
+            this.lyTable1.Controls.Add(this.lyLabel3, 0, 1);
+            this.lyTable1.Controls.Add(this.lyTextBox22, 1, 1);
+            this.lyTable1.Controls.Add(this.lyLabel4, 4, 0);
+            this.lyTable1.Controls.Add(this.lyCombox22, 5, 0);
+            this.lyTable1.Controls.Add(this.lyTable2, 3, 2);
+            this.lyTable1.Controls.Add(this.lyLabel5, 2, 1);
+            this.lyTable1.Controls.Add(this.lyLabel6, 4, 1);
+            this.lyTable1.Controls.Add(this.lyDateEdit21, 3, 1);
+            this.lyTable1.Controls.Add(this.lyDateEdit22, 5, 1);
+            this.lyTable1.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.lyTable1.Location = new System.Drawing.Point(3, 17);
+            this.lyTable1.Name = "lyTable1";
+            this.lyTable1.RowCount = 3;
+            this.lyTable1.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Percent, 33.33333F));
+            this.lyTable1.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Percent, 33.33333F));
+            this.lyTable1.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Percent, 33.33333F));
+            this.lyTable1.Size = new System.Drawing.Size(892, 78);
+            this.lyTable1.TabIndex = 0;
+            // 
+            // lyTable2
+            // 
+            this.lyTable2.ColumnCount = 7;
+            this.lyTable1.SetColumnSpan(this.lyTable2, 3);
+            this.lyTable2.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 100F));
+            this.lyTable2.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Absolute, 80F));
+            this.lyTable2.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Absolute, 80F));
+            this.lyTable2.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Absolute, 80F));
+            this.lyTable2.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Absolute, 80F));
+            this.lyTable2.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Absolute, 80F));
+            this.lyTable2.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Absolute, 80F));
+            this.lyTable2.Controls.Add(this.lyButton3, 6, 0);
+            this.lyTable2.Controls.Add(this.lyButton4, 5, 0);
+            this.lyTable2.Controls.Add(this.lyButton1, 4, 0);
+            this.lyTable2.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.lyTable2.Location = new System.Drawing.Point(420, 50);
+            this.lyTable2.Margin = new System.Windows.Forms.Padding(0);
+            this.lyTable2.Name = "lyTable2";
+            this.lyTable2.RowCount = 1;
+            this.lyTable2.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Percent, 100F));
+            this.lyTable2.Size = new System.Drawing.Size(472, 28);
+            this.lyTable2.TabIndex = 6;
+            // 
+            // lyTextBox22
+            // 
+            this.lyTextBox22.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.lyTextBox22.Location = new System.Drawing.Point(127, 28);
+            this.lyTextBox22.Name = "lyTextBox22";
+            this.lyTextBox22.ScrollBars = System.Windows.Forms.ScrollBars.None;
+            this.lyTextBox22.Size = new System.Drawing.Size(166, 20);
+            this.lyTextBox22.TabIndex = 5;
+            // 
+            // lyLabel4
+            // 
+            this.lyLabel4.Anchor = System.Windows.Forms.AnchorStyles.Right;
+            this.lyLabel4.AutoSize = true;
+            this.lyLabel4.ConnectProperty = VELTALIX.Framework.Controls.ConnectPropertyType.Text;
+            eapControlSetting7.FieldLength = -1;
+            eapControlSetting7.FieldName = "";
+            eapControlSetting7.FieldType = "";
+            eapControlSetting7.TableName = "";
+            this.lyLabel4.EapControlSet = eapControlSetting7;
+            this.lyLabel4.Location = new System.Drawing.Point(648, 6);
+            this.lyLabel4.Name = "lyLabel4";
+            this.lyLabel4.RightToLeft = System.Windows.Forms.RightToLeft.No;
+            this.lyLabel4.Size = new System.Drawing.Size(65, 12);
+            this.lyLabel4.TabIndex = 7;
+            this.lyLabel4.Text = "所属模块：";
+            this.lyLabel4.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
+            this.lyLabel4.Value = "所属模块：";
+            // 
+            // lyCombox22
+            // 
+            this.lyCombox22.AutoCompletion = true;
+            this.lyCombox22.AutoSelect = false;
+            this.lyCombox22.DataSource = null;
+            this.lyCombox22.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.lyCombox22.DropdownPosition = C1.Win.C1List.DropdownPositionEnum.LeftDown;
+            this.lyCombox22.IsValueDefault = false;
+            this.lyCombox22.Location = new System.Drawing.Point(719, 3);
+            this.lyCombox22.MaxDropDownItems = ((short)(5));
+            this.lyCombox22.Name = "lyCombox22";
+            this.lyCombox22.Size = new System.Drawing.Size(170, 20);
+            this.lyCombox22.TabIndex = 8;
+            // 
+            // lyGroupBox2
+            // 
+            this.lyGroupBox2.Controls.Add(this.lyFlexGrid1);
+            this.lyGroupBox2.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.lyGroupBox2.Location = new System.Drawing.Point(0, 98);
+            this.lyGroupBox2.Name = "lyGroupBox2";
+            this.lyGroupBox2.Size = new System.Drawing.Size(898, 464);
+            this.lyGroupBox2.TabIndex = 3;
+            this.lyGroupBox2.TabStop = false;
+            this.lyGroupBox2.Text = "数据列表";
+            // 
+            // lyFlexGrid1
+            // 
+            this.lyFlexGrid1.ColumnInfo = "10,1,0,0,0,100,Columns:";
+            this.lyFlexGrid1.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.lyFlexGrid1.GridPager = null;
+            this.lyFlexGrid1.IndexColName = null;
+            this.lyFlexGrid1.IsPaste = true;
+            this.lyFlexGrid1.Location = new System.Drawing.Point(3, 17);
+            this.lyFlexGrid1.Name = "lyFlexGrid1";
+            this.lyFlexGrid1.Rows.DefaultSize = 20;
+            this.lyFlexGrid1.Size = new System.Drawing.Size(892, 444);
+            this.lyFlexGrid1.StyleInfo = resources.GetString("lyFlexGrid1.StyleInfo");
+            this.lyFlexGrid1.TabIndex = 0;
+            this.lyFlexGrid1.VisualStyle = C1.Win.C1FlexGrid.VisualStyle.Office2010Blue;
+            // 
+            // lyLabel5
+            // 
+            this.lyLabel5.Anchor = System.Windows.Forms.AnchorStyles.Right;
+            this.lyLabel5.AutoSize = true;
+            this.lyLabel5.ConnectProperty = VELTALIX.Framework.Controls.ConnectPropertyType.Text;
+            eapControlSetting8.FieldLength = -1;
+            eapControlSetting8.FieldName = "";
+            eapControlSetting8.FieldType = "";
+            eapControlSetting8.TableName = "";
+            this.lyLabel5.EapControlSet = eapControlSetting8;
+            this.lyLabel5.Location = new System.Drawing.Point(352, 31);
+            this.lyLabel5.Name = "lyLabel5";
+            this.lyLabel5.RightToLeft = System.Windows.Forms.RightToLeft.No;
+            this.lyLabel5.Size = new System.Drawing.Size(65, 12);
+            this.lyLabel5.TabIndex = 9;
+            this.lyLabel5.Text = "起始日期：";
+            this.lyLabel5.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
+            this.lyLabel5.Value = "起始日期：";
+            // 
+            // lyLabel6
+            // 
+            this.lyLabel6.Anchor = System.Windows.Forms.AnchorStyles.Right;
+            this.lyLabel6.AutoSize = true;
+            this.lyLabel6.ConnectProperty = VELTALIX.Framework.Controls.ConnectPropertyType.Text;
+            eapControlSetting9.FieldLength = -1;
+            eapControlSetting9.FieldName = "";
+            eapControlSetting9.FieldType = "";
+            eapControlSetting9.TableName = "";
+            this.lyLabel6.EapControlSet = eapControlSetting9;
+            this.lyLabel6.Location = new System.Drawing.Point(648, 31);
+            this.lyLabel6.Name = "lyLabel6";
+            this.lyLabel6.RightToLeft = System.Windows.Forms.RightToLeft.No;
+            this.lyLabel6.Size = new System.Drawing.Size(65, 12);
+            this.lyLabel6.TabIndex = 10;
+            this.lyLabel6.Text = "结束日期：";
+            this.lyLabel6.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
+            this.lyLabel6.Value = "结束日期：";
+            // 
+            // lyDateEdit21
+            // 
+            this.lyDateEdit21.Location = new System.Drawing.Point(423, 28);
+            this.lyDateEdit21.LYVisualStyle = C1.Win.C1Input.VisualStyle.Office2010Blue;
+            this.lyDateEdit21.Name = "lyDateEdit21";
+            this.lyDateEdit21.Size = new System.Drawing.Size(166, 20);
+            this.lyDateEdit21.TabIndex = 11;
+            // 
+            // lyDateEdit22
+            // 
+            this.lyDateEdit22.Location = new System.Drawing.Point(719, 28);
+            this.lyDateEdit22.LYVisualStyle = C1.Win.C1Input.VisualStyle.Office2010Blue;
+            this.lyDateEdit22.Name = "lyDateEdit22";
+            this.lyDateEdit22.Size = new System.Drawing.Size(170, 20);
+            this.lyDateEdit22.TabIndex = 12;
+            // 
+            // FrmVersionView
+            // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.ClientSize = new System.Drawing.Size(898, 562);
+            this.Controls.Add(this.lyGroupBox2);
+            this.Controls.Add(this.lyGroupBox1);
+            this.DoubleBuffered = true;
+            this.Name = "FrmVersionView";
+            this.Text = "版本发布内容查询";
+            this.Load += new System.EventHandler(this.FrmVersionView_Load);
+            this.lyGroupBox1.ResumeLayout(false);
+            this.lyTable1.ResumeLayout(false);
+            this.lyTable1.PerformLayout();
+            this.lyTable2.ResumeLayout(false);
+            this.lyGroupBox2.ResumeLayout(false);
+            ((System.ComponentModel.ISupportInitialize)(this.lyFlexGrid1)).EndInit();
+            this.ResumeLayout(false);
+
+        }
+
+        #endregion
+
+        private VELTALIX.Framework.Controls.LYLabel lyLabel1;
+        private VELTALIX.Framework.Controls.LYTextBox2 lyTextBox21;
+        private VELTALIX.Framework.Controls.LYButton lyButton1;
+        private VELTALIX.Framework.Controls.LYLabel lyLabel2;
+        private VELTALIX.Framework.Controls.LYCombox2 lyCombox21;
+        private VELTALIX.Framework.Controls.LYButton lyButton4;
+        private VELTALIX.Framework.Controls.LYLabel lyLabel3;
+        private VELTALIX.Framework.Controls.LYButton lyButton3;
+        private VELTALIX.Framework.Controls.LYGroupBox lyGroupBox1;
+        private VELTALIX.Framework.Controls.LYTable lyTable1;
+        private VELTALIX.Framework.Controls.LYTextBox2 lyTextBox22;
+        private VELTALIX.Framework.Controls.LYTable lyTable2;
+        private VELTALIX.Framework.Controls.LYGroupBox lyGroupBox2;
+        private VELTALIX.Framework.Controls.LYFlexGrid lyFlexGrid1;
+        private VELTALIX.Framework.Controls.LYLabel lyLabel4;
+        private VELTALIX.Framework.Controls.LYCombox2 lyCombox22;
+        private VELTALIX.Framework.Controls.LYLabel lyLabel5;
+        private VELTALIX.Framework.Controls.LYLabel lyLabel6;
+        private VELTALIX.Framework.Controls.LYDateEdit2 lyDateEdit21;
+        private VELTALIX.Framework.Controls.LYDateEdit2 lyDateEdit22;
+    }
+}
