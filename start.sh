@@ -1,0 +1,7 @@
+#!/usr/bin/env bash
+# Builds and starts the program under Xvfb (or on $DISPLAY when one is set).
+set -euo pipefail
+cd "$(dirname "$0")"
+export MONO_IOMAP=all
+dotnet build EVRILIO.Main/EVRILIO.Main.csproj -nologo -v q
+if [ -n "${DISPLAY:-}" ]; then mono EVRILIO.Main/bin/Debug/EVRILIO.Main.exe; else xvfb-run -a mono EVRILIO.Main/bin/Debug/EVRILIO.Main.exe; fi

@@ -1,0 +1,44 @@
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using SocketServer;
+using Xunit;
+
+namespace EVRILIO.Tests
+{
+    public class SocketServerTests
+    {
+        [Fact]
+        public void AcceptsClientHandsOnMessageAndReportsClose()
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+
+            AnsycSocketServer server = new AnsycSocketServer(IPAddress.Loopback, port);
+            string received = null;
+            ManualResetEvent gotMessage = new ManualResetEvent(false), closed = new ManualResetEvent(false);
+            server.onRecedMessage = (c, m) => { received = m; gotMessage.Set(); };
+            server.clientClosed = c => closed.Set();
+            server.StartLinsten();
+            try
+            {
+                using (TcpClient client = new TcpClient())
+                {
+                    client.Connect(IPAddress.Loopback, port);
+                    byte[] data = Encoding.UTF8.GetBytes("车辆 ok");
+                    client.GetStream().Write(data, 0, data.Length);
+                    Assert.True(gotMessage.WaitOne(5000));
+                    Assert.Equal("车辆 ok", received);
+                }
+                Assert.True(closed.WaitOne(5000));
+            }
+            finally
+            {
+                server.stopServer();
+            }
+        }
+    }
+}
