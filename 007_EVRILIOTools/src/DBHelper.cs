@@ -5,7 +5,7 @@ using System.Xml;
 using System.Collections;
 using System.Data;
 using System.Data.OleDb;
-using LY.TEC.Data.Data2;   
+using VELTALIX.TEC.Data.Data2;   
 using System.Text;
 using System.Web;
 using EVRILIO.Caching;

@@ -13,7 +13,7 @@ namespace EVRILIO.Tools
     /// <summary>
     /// 和数据库交互的底层方法，采用变量的查询和更新
     /// </summary>
-    public class DBVairable
+    public static class DBVairable
     {
         #region 查询
         /// <summary>
@@ -414,7 +414,7 @@ namespace EVRILIO.Tools
         /// <param name="guid"></param>
         /// <param name="trans"></param>
         /// <returns></returns>
-        public static int UpdateDataByVairableWithTrans(string strSQL, IDictionary<string, string> idic, string guid, DbTransaction trans = null)
+        public static int UpdateDataByVairableWithTrans(this string strSQL, IDictionary<string, string> idic, string guid, DbTransaction trans = null)
         {
             DateTime dtStart = DateTime.Now;
             try
@@ -505,7 +505,7 @@ namespace EVRILIO.Tools
         /// <param name="guid"></param>
         /// <param name="trans"></param>
         /// <returns></returns>
-        public static int UpdateDataByVairableWithTrans(string strSQL, IDictionary<string, object> idic, string guid, DbTransaction trans = null)
+        public static int UpdateDataByVairableWithTrans(this string strSQL, IDictionary<string, object> idic, string guid, DbTransaction trans = null)
         {
             DateTime dtStart = DateTime.Now;
             try
@@ -625,7 +625,7 @@ namespace EVRILIO.Tools
         /// <param name="list1"></param>
         /// <param name="guid">访问ID</param>
         /// <returns></returns>
-        public static int UpdateDataByVairableWithTrans(string strSQL, List<Parameter> list1, string guid, DbTransaction trans = null)
+        public static int UpdateDataByVairableWithTrans(this string strSQL, List<Parameter> list1, string guid, DbTransaction trans = null)
         {
             DateTime dtStart = DateTime.Now;
             try

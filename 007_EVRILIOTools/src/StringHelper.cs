@@ -9,7 +9,7 @@ namespace EVRILIO.Tools
     /// <summary>
     /// 字符串助手类
     /// </summary>
-    public class StringHelper
+    public static class StringHelper
     {
         #region 数据处理
         /// <summary>
@@ -114,7 +114,7 @@ namespace EVRILIO.Tools
        /// </summary>
        /// <param name="str"></param>
        /// <returns></returns>
-        public static bool IsDouble(string str)
+        public static bool IsDouble(this string str)
         {
             try
             {
@@ -427,7 +427,7 @@ namespace EVRILIO.Tools
         /// <param name="strOtherName">数据库字段名称</param>
         /// <param name="iSplit">默认600</param>
         /// <returns></returns> 
-        public static string GetQueryConditionUseOr(string strCondition, string strOtherName, int iSplit = 600)
+        public static string GetQueryConditionUseOr(this string strCondition, string strOtherName, int iSplit = 600)
         {
             string strWIN = "";
             try
@@ -490,7 +490,7 @@ namespace EVRILIO.Tools
         /// <param name="strOtherName">数据库字段名称</param>
         /// <param name="arrSplit">字符类型数组</param>
         /// <returns></returns>
-        public static string SplitQueryConditionUseLike(string strCondition, string strOtherName, string[] arrSplit = null)
+        public static string SplitQueryConditionUseLike(this string strCondition, string strOtherName, string[] arrSplit = null)
         {
             if (string.IsNullOrEmpty(strCondition))
                 return " ";

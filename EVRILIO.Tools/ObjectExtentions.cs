@@ -1,0 +1,139 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Text;
+
+namespace EVRILIO.Tools
+{
+    /// <summary>
+    /// Helpers on the request dictionaries and result tables that pass between screens and data
+    /// access.
+    /// </summary>
+    public static class ObjectExtentions
+    {
+        /// <summary>The value under the key as text; "" when the key is missing or its value null.</summary>
+        public static string SafeGet<T>(this IDictionary<string, T> dic, string key)
+        {
+            T value;
+            if (dic == null || !dic.TryGetValue(key, out value) || value == null)
+                return "";
+            return value.ToString();
+        }
+
+        /// <summary>
+        /// A new dictionary with only the comma-separated <paramref name="keys"/>; a key the
+        /// source lacks gets an empty value, or is left out when <paramref name="withEmpty"/> is false.
+        /// </summary>
+        public static IDictionary<string, T> DicFilterToNew<T>(this IDictionary<string, T> dic, string keys, bool withEmpty = true)
+        {
+            IDictionary<string, T> result = new Dictionary<string, T>();
+            foreach (string raw in keys.Split(','))
+            {
+                string key = raw.Trim();
+                if (key == "")
+                    continue;
+                T value;
+                if (dic.TryGetValue(key, out value))
+                    result[key] = value;
+                else if (withEmpty)
+                    result[key] = typeof(T) == typeof(string) || typeof(T) == typeof(object) ? (T)(object)"" : default(T);
+            }
+            return result;
+        }
+
+        /// <summary>A copy of the dictionary, so the caller's one is left as it is.</summary>
+        public static IDictionary<string, T> DicConstruct<T>(this IDictionary<string, T> dic)
+        {
+            return new Dictionary<string, T>(dic);
+        }
+
+        /// <summary>A copy of the dictionary with every value changed to text (null to "").</summary>
+        public static IDictionary<string, string> DicConstructWithChange(this IDictionary<string, object> dic)
+        {
+            return dic.ToStringDict();
+        }
+
+        /// <summary>The dictionary with every value as text (null to "").</summary>
+        public static IDictionary<string, string> ToStringDict(this IDictionary<string, object> dic)
+        {
+            IDictionary<string, string> result = new Dictionary<string, string>();
+            foreach (KeyValuePair<string, object> item in dic)
+                result[item.Key] = item.Value == null ? "" : item.Value.ToString();
+            return result;
+        }
+
+        public static IDictionary<string, object> ToObjectDict(this IDictionary<string, string> dic)
+        {
+            IDictionary<string, object> result = new Dictionary<string, object>();
+            foreach (KeyValuePair<string, string> item in dic)
+                result[item.Key] = item.Value;
+            return result;
+        }
+
+        /// <summary>The row's columns as text (NULL to "").</summary>
+        public static IDictionary<string, string> ToDict(this DataRow row)
+        {
+            IDictionary<string, string> result = new Dictionary<string, string>();
+            foreach (DataColumn column in row.Table.Columns)
+                result[column.ColumnName] = row[column] == DBNull.Value ? "" : row[column].ToString();
+            return result;
+        }
+
+        /// <summary>Writes the entries of <paramref name="other"/> over <paramref name="dic"/> and returns it.</summary>
+        public static IDictionary<string, string> Merge(this IDictionary<string, string> dic, IDictionary<string, string> other)
+        {
+            foreach (KeyValuePair<string, string> item in other)
+                dic[item.Key] = item.Value;
+            return dic;
+        }
+
+        /// <summary>Throws when the key is missing or its value empty, naming the value by <paramref name="caption"/>.</summary>
+        public static void CheckStringNoEmpty(this IDictionary<string, string> dic, string key, string caption)
+        {
+            if (!dic.ContainsKey(key) || string.IsNullOrEmpty(dic[key]))
+                throw new DataAccessException(caption + "不能为空");
+        }
+
+        public static bool IsNullOrEmpty(this object value)
+        {
+            return value == null || value == DBNull.Value || value.ToString() == "";
+        }
+
+        public static string FormatWith(this string format, params object[] args)
+        {
+            return string.Format(format, args);
+        }
+
+        public static bool ContainsColumn(this DataRow row, string columnName)
+        {
+            return row.Table.Columns.Contains(columnName);
+        }
+
+        /// <summary>The rows of the table in the order of <paramref name="sort"/> (a DataView sort, e.g. "A DESC, B").</summary>
+        public static DataTable Sort(this DataTable dt, string sort)
+        {
+            DataView view = dt.DefaultView;
+            view.Sort = sort;
+            return view.ToTable();
+        }
+
+        /// <summary>The length of the text in bytes of the GB2312 code page (two for a Chinese character).</summary>
+        public static int GetByteLength(string text)
+        {
+            return Encoding.GetEncoding("gb2312").GetByteCount(text ?? "");
+        }
+
+        /// <summary>Adds a copy of the row to the table, by the columns both have.</summary>
+        public static void CopyTo(this DataRow row, DataTable table)
+        {
+            DataRow copy = table.NewRow();
+            foreach (DataColumn column in row.Table.Columns)
+            {
+                if (table.Columns.Contains(column.ColumnName))
+                    copy[column.ColumnName] = row[column];
+            }
+            table.Rows.Add(copy);
+        }
+    }
+}
