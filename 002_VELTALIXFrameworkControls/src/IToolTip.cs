@@ -32,6 +32,11 @@ namespace VELTALIX.Framework.Controls
         /// <summary>
         /// 显示
         /// </summary>
-        Show
+        Show,
+        Hidden = Hide,
+        None = Hide,
+        No = Hide,
+        Visible = Show,
+        True = Show
     }
 }

@@ -1,7 +1,6 @@
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using VELTALIX.Framework.Globalization;
 
 namespace VELTALIX.Framework.Controls
 {

@@ -2,7 +2,6 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Drawing.Design;
 using System.ComponentModel;
-using VELTALIX.Framework.Globalization;
 
 namespace VELTALIX.Framework.Controls
 {

@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Drawing.Design;
 using C1.Win.C1Command;
-using VELTALIX.Framework.Globalization;
 
 namespace VELTALIX.Framework.Controls
 {

@@ -1,6 +1,5 @@
-using ControlsComm;
 using C1.Win.C1Input;
-using EapTableDef;
+using EapTableDef = VELTALIX.Framework.Controls;
 using System;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -113,7 +112,7 @@ namespace VELTALIX.Framework.Controls
             // txtBodyNo
             // 
             this.txtBodyNo.AutoSize = false;
-            this.txtBodyNo.ConnectProperty = ControlsComm.ConnectPropertyType.Text;
+            this.txtBodyNo.ConnectProperty = ConnectPropertyType.Text;
             this.txtBodyNo.Dock = System.Windows.Forms.DockStyle.Fill;
             eapControlSetting1.FieldLength = -1;
             eapControlSetting1.FieldName = "";
@@ -139,7 +138,7 @@ namespace VELTALIX.Framework.Controls
             // 
             // lbTag
             // 
-            this.lbTag.ConnectProperty = ControlsComm.ConnectPropertyType.Text;
+            this.lbTag.ConnectProperty = ConnectPropertyType.Text;
             this.lbTag.Dock = System.Windows.Forms.DockStyle.Left;
             eapControlSetting2.FieldLength = -1;
             eapControlSetting2.FieldName = "";
@@ -159,7 +158,7 @@ namespace VELTALIX.Framework.Controls
             // txtAreaNo
             // 
             this.txtAreaNo.AutoSize = false;
-            this.txtAreaNo.ConnectProperty = ControlsComm.ConnectPropertyType.Text;
+            this.txtAreaNo.ConnectProperty = ConnectPropertyType.Text;
             this.txtAreaNo.Dock = System.Windows.Forms.DockStyle.Left;
             eapControlSetting3.FieldLength = -1;
             eapControlSetting3.FieldName = "";

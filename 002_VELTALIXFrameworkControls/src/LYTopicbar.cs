@@ -2,7 +2,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using C1.Win.C1Command;
-using VELTALIX.Framework.Globalization;
 
 namespace VELTALIX.Framework.Controls
 {

@@ -2,7 +2,7 @@ using System;
 using System.Windows.Forms;
 using System.Text.RegularExpressions;
 
-namespace VELTALIX.Framework.Controls2
+namespace VELTALIX.Framework.Controls
 {
   public static class DataValidation
   {
@@ -265,14 +265,15 @@ namespace VELTALIX.Framework.Controls2
     /// <param name="control">当前控件</param>
     public static bool Validation(LYTextBox control)
     {
-      string vaule = control.Value;
+      string vaule = Convert.ToString(control.Value);
       // Empty input fails only when Required is set. Otherwise empty input passes whatever the
       // DataType.
       if (control.Required && string.IsNullOrEmpty(vaule))//如果控件必填不能为空
         return false;
       if (!string.IsNullOrEmpty(vaule))
       {
-        DataTypeEnum dataType = control.DataType;
+        // LYTextBox's DataType is the C1 value Type, which holds no DataTypeEnum: no format check.
+        DataTypeEnum dataType = DataTypeEnum.ANY;
         switch (dataType)
         {
           case DataTypeEnum.Email:

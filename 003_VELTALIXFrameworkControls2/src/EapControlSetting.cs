@@ -1,6 +1,6 @@
 using System.ComponentModel;
 
-namespace VELTALIX.Framework.Controls2
+namespace VELTALIX.Framework.Controls
 {
   /// <summary>
   /// Holds a control's table and field binding. The setters do no checking, so null strings and any

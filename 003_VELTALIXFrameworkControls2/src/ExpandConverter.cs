@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Globalization;
 
-namespace VELTALIX.Framework.Controls2
+namespace VELTALIX.Framework.Controls
 {
   /// <summary>
   /// Lets the property grid expand an EapControlSetting and edit it as the text

@@ -2,7 +2,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-namespace VELTALIX.Framework.Controls2
+namespace VELTALIX.Framework.Controls
 {
   /// <summary>
   /// Button carrying the same binding data as LYLinkLabel. ConnectProperty defaults to Text.

@@ -47,32 +47,32 @@ namespace VELTALIX.Framework.Controls.ExtenderControl
         public void SetUseOutputButton(Control grid, bool useOutputButton)
         {
             // The constant is the key for this flag. Get must read it with the same key and type.
-            SetPropertyValue<Control, Boolean>(grid, useOutputButton, UseOutputButton);
+            SetPropertyValue(grid, useOutputButton, UseOutputButton);
         }
 
         public bool GetUseOutputButton(Control grid)
         {
-            return GetPropertyValue<Control, Boolean>(grid, UseOutputButton);
+            return GetPropertyValue(grid, UseOutputButton);
         }
 
         public void SetUseAddButton(Control grid, bool useAddButton)
         {
-            SetPropertyValue<Control, Boolean>(grid, useAddButton, UseAddButton);
+            SetPropertyValue(grid, useAddButton, UseAddButton);
         }
 
         public bool GetUseAddButton(Control grid)
         {
-            return GetPropertyValue<Control, Boolean>(grid, UseAddButton);
+            return GetPropertyValue(grid, UseAddButton);
         }
 
         public void SetUseDeleteButton(Control grid, bool useDeleteButton)
         {
-            SetPropertyValue<Control, Boolean>(grid, useDeleteButton, UseDeleteButton);
+            SetPropertyValue(grid, useDeleteButton, UseDeleteButton);
         }
 
         public bool GetUseDeleteButton(Control grid)
         {
-            return GetPropertyValue<Control, Boolean>(grid, UseDeleteButton);
+            return GetPropertyValue(grid, UseDeleteButton);
         }
 
         #endregion       
