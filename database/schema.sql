@@ -1,0 +1,168 @@
+-- The database the program talks to, in its plainest working form (PostgreSQL 15 + orafce standing in for Oracle).
+-- Loaded by database/db.sh into a fresh database `evrilio` as the superuser; the objects belong to `evrilio`.
+
+-- Oracle converts a bound string to the number or date the SQL compares it with, or stores it in.
+CREATE CAST (text AS numeric) WITH INOUT AS IMPLICIT;
+CREATE CAST (varchar AS numeric) WITH INOUT AS IMPLICIT;
+CREATE CAST (text AS timestamp) WITH INOUT AS IMPLICIT;
+CREATE CAST (text AS integer) WITH INOUT AS ASSIGNMENT;
+
+SET ROLE evrilio;
+
+-- Functions the SQL calls
+CREATE FUNCTION sys_guid() RETURNS varchar LANGUAGE sql VOLATILE
+  AS $$ SELECT upper(replace(gen_random_uuid()::text, '-', '')) $$;
+CREATE FUNCTION to_char(text) RETURNS text LANGUAGE sql IMMUTABLE AS $$ SELECT $1 $$;
+-- 'a,b,c' -> rows a, b, c (used as TABLE(STR2VARLIST(:IDLIST)))
+CREATE FUNCTION str2varlist(text) RETURNS TABLE (column_value varchar) LANGUAGE sql IMMUTABLE
+  AS $$ SELECT trim(v) FROM unnest(string_to_array($1, ',')) v WHERE trim(v) <> '' $$;
+
+-- Users, employees, departments, dealers (org)
+CREATE TABLE t_eap_sys_user (
+  user_id varchar PRIMARY KEY, user_name varchar, password varchar, emp_id varchar, org_id varchar, dlr_id varchar,
+  dept_id varchar, user_type varchar, user_level varchar, user_desc varchar, login_name varchar, mobile varchar,
+  enabled varchar DEFAULT '1', is_enable varchar DEFAULT '1', active_date timestamp, disable_date timestamp,
+  creator varchar, created_date timestamp DEFAULT localtimestamp(0), modifier varchar,
+  last_updated_date timestamp DEFAULT localtimestamp(0), update_control_id varchar
+);
+CREATE TABLE t_mdm_org_employee (
+  emp_id varchar PRIMARY KEY, emp_code varchar, emp_name varchar, user_id varchar, dlr_id varchar, dept_id varchar,
+  station_id varchar, head_manager varchar, gender_code varchar, birth_date timestamp, mobile varchar, work_tel varchar,
+  family_phone varchar, email varchar, fax varchar, zip varchar, person_addr varchar, native_place varchar,
+  nation_code varchar, nationality_code varchar, marriaged_code varchar, degree_code varchar, degreepro varchar,
+  school varchar, skill_special varchar, politics_code varchar, cred_type_code varchar, cred_no varchar, class varchar,
+  employ_date timestamp, employ_type varchar, business_date timestamp, driver_date timestamp, is_driver varchar,
+  second_man varchar, second_man_tel varchar, leave_date timestamp, is_frozen varchar DEFAULT '0',
+  is_enable varchar DEFAULT '1', creator varchar, created_date timestamp DEFAULT localtimestamp(0), modifier varchar,
+  last_updated_date timestamp DEFAULT localtimestamp(0), update_control_id varchar
+);
+CREATE TABLE t_mdm_org_dept (
+  dept_id varchar PRIMARY KEY, dept_code varchar, dept_name varchar, dept_desc varchar, parent_dept_id varchar,
+  dlr_id varchar, link_id varchar, is_dlr_dept varchar, order_no numeric, is_enable varchar DEFAULT '1',
+  creator varchar, created_date timestamp DEFAULT localtimestamp(0), modifier varchar,
+  last_updated_date timestamp DEFAULT localtimestamp(0), update_control_id varchar
+);
+CREATE TABLE t_mdm_org_station (
+  station_id varchar PRIMARY KEY, station_code varchar, station_name varchar, dept_id varchar, link_id varchar,
+  is_dlr_station varchar, is_dlr_dept varchar, is_center varchar, is_first_station varchar, is_interview varchar,
+  is_pv_manager varchar, is_require_evaluate varchar, is_enable varchar DEFAULT '1', modifier varchar,
+  last_updated_date timestamp DEFAULT localtimestamp(0)
+);
+CREATE TABLE t_mdm_org_dlr (
+  dlr_id varchar PRIMARY KEY, dlr_code varchar, dlr_short_name varchar, dlr_full_name varchar, dlr_en_name varchar,
+  parent_dlr_id varchar, org_type varchar, dlr_type varchar, dlr_level varchar, dlr_status varchar, company_id varchar,
+  car_brand_code varchar, province_id varchar, city_id varchar, county_id varchar, big_area_id varchar,
+  small_area_id varchar, link_addr varchar, legal_person varchar, manager_name varchar, manager_tel varchar,
+  sale_tel varchar, sale_fax varchar, service_tel varchar, service_fax varchar, pv_comp_code varchar,
+  sap_dlr_id varchar, remark varchar, order_no numeric, is_enable varchar DEFAULT '1', creator varchar,
+  created_date timestamp DEFAULT localtimestamp(0), modifier varchar,
+  last_updated_date timestamp DEFAULT localtimestamp(0), update_control_id varchar
+);
+CREATE TABLE t_mdm_car_brand (
+  car_brand_code varchar PRIMARY KEY, car_brand_cn varchar, car_brand_en varchar, order_no numeric,
+  is_enable varchar DEFAULT '1'
+);
+CREATE TABLE t_cyvatra_sys_position (
+  position_id varchar PRIMARY KEY, position_code varchar, position_name varchar, org_realation_type varchar,
+  built_in varchar, is_enable varchar DEFAULT '1', creator varchar, created_date timestamp DEFAULT localtimestamp(0),
+  modifier varchar, last_updated_date timestamp DEFAULT localtimestamp(0)
+);
+
+-- Lookups and value lists
+CREATE TABLE t_cyvatra_lookup_type (
+  lookup_type_code varchar PRIMARY KEY, lookup_type_name varchar, lookup_value_table varchar,
+  is_enable varchar DEFAULT '1'
+);
+CREATE TABLE t_cyvatra_lookup_value (
+  lookup_type_code varchar, lookup_type_name varchar, lookup_value_code varchar, lookup_value_name varchar,
+  attribute1 varchar, attribute2 varchar, attribute3 varchar, attribute4 varchar, attribute5 varchar,
+  order_no numeric, is_enable varchar DEFAULT '1', creator varchar, created_date timestamp DEFAULT localtimestamp(0),
+  modifier varchar, last_updated_date timestamp DEFAULT localtimestamp(0), update_control_id varchar
+);
+CREATE TABLE t_eap_sys_values_list (
+  dic_type varchar, dic_key varchar, dic_value varchar, enabled varchar DEFAULT '1'
+);
+CREATE FUNCTION f_db_getlookvalue(varchar, varchar, varchar) RETURNS varchar LANGUAGE sql STABLE
+  AS $$ SELECT max(lookup_value_name) FROM t_cyvatra_lookup_value WHERE lookup_type_code = $1 AND lookup_value_code = $2 $$;
+CREATE FUNCTION f_cyvatra_get_empname_by_userid(varchar) RETURNS varchar LANGUAGE sql STABLE
+  AS $$ SELECT max(e.emp_name) FROM t_eap_sys_user u JOIN t_mdm_org_employee e ON e.emp_id = u.emp_id WHERE u.user_id = $1 $$;
+
+-- Messages and announcements (notify)
+CREATE TABLE t_cyvatra_sys_sending_msg (
+  msg_id varchar PRIMARY KEY, msg_title varchar, msg_content varchar, sending_flag varchar, source_id varchar,
+  dlr_id varchar, attribute1 varchar, creator varchar, created_date timestamp DEFAULT localtimestamp(0),
+  modifier varchar, last_updated_date timestamp DEFAULT localtimestamp(0)
+);
+CREATE TABLE t_cyvatra_sys_sending_msg_d (
+  msg_send_id varchar, msg_id varchar, mgs_receiver varchar, receiver_type varchar, send_type varchar,
+  is_delived varchar, dlr_id varchar, creator varchar, created_date timestamp DEFAULT localtimestamp(0),
+  modifier varchar, last_updated_date timestamp DEFAULT localtimestamp(0)
+);
+CREATE TABLE t_cyvatra_msg_pc (
+  msg_id varchar, emp_id varchar, is_readed varchar DEFAULT '0', is_delived varchar, send_type varchar,
+  created_date timestamp DEFAULT localtimestamp(0), last_updated_date timestamp DEFAULT localtimestamp(0)
+);
+CREATE TABLE t_cyvatra_sys_announcement (
+  announcement_id varchar PRIMARY KEY, announ_title varchar, announ_content varchar, module_id varchar,
+  bill_no varchar, attribute1 varchar, is_enable varchar DEFAULT '1', creator varchar,
+  created_date timestamp DEFAULT localtimestamp(0), modifier varchar, last_updated_date timestamp DEFAULT localtimestamp(0)
+);
+
+-- System settings, files, logs
+CREATE TABLE t_cyvatra_sys_info (
+  parameter_code varchar, parameter_name varchar, parameter_value varchar, modle_subclass varchar, dlr_id varchar,
+  car_brand_code varchar, attribute1 varchar, attribute2 varchar, attribute3 varchar, attribute4 varchar,
+  attribute5 varchar, is_enable varchar DEFAULT '1', modifier varchar,
+  last_updated_date timestamp DEFAULT localtimestamp(0), update_control_id varchar
+);
+CREATE TABLE t_cyvatra_sys_file_upload_info (
+  upload_id varchar PRIMARY KEY, scene_code varchar, link_code varchar, at_file_name varchar, file_src varchar,
+  file_size numeric, upload_time timestamp, server_m_ipaddr varchar, server_m_port varchar, attribute1 varchar,
+  attribute2 varchar, is_enable varchar DEFAULT '1', creator varchar, created_date timestamp DEFAULT localtimestamp(0)
+);
+CREATE TABLE t_db_sys_operation_log (id varchar, userid varchar, tablename varchar, content varchar, createdtime timestamp);
+CREATE TABLE t_db_sys_error_log (id varchar, class varchar, method varchar, content varchar, createdtime timestamp);
+CREATE SEQUENCE seq_cs_db_log;
+CREATE TABLE t_cs_db_log (
+  log_id numeric, log_code varchar, log_name varchar, log_desc varchar, log_flag varchar, creator varchar,
+  beg_time timestamp, end_time timestamp
+);
+CREATE TABLE t_pa_db_log_inspect (
+  log_inspect_id varchar, form_id varchar, form_name varchar, inspect_content varchar, remark varchar,
+  creator varchar, created_date timestamp, modifier varchar, last_updated_date timestamp, update_control_id varchar
+);
+
+-- Document numbers: P_CYVATRA_GET_FORM_CODE(V_DLR_ID, V_FROM_TYPE_ID, OUT V_RTN_VALUE) gives the next number
+-- of a form type for a dealer: the type, the day and a running number of that day.
+CREATE TABLE t_cyvatra_form_code (dlr_id varchar, form_type_id varchar, code_date varchar, current_no numeric);
+CREATE FUNCTION p_cyvatra_get_form_code(v_dlr_id varchar, v_from_type_id varchar, OUT v_rtn_value varchar)
+LANGUAGE plpgsql AS $$
+DECLARE
+  v_day varchar := to_char(localtimestamp, 'YYYYMMDD');
+  v_no numeric;
+BEGIN
+  UPDATE t_cyvatra_form_code SET current_no = current_no + 1
+   WHERE dlr_id = v_dlr_id AND form_type_id = v_from_type_id AND code_date = v_day
+  RETURNING current_no INTO v_no;
+  IF v_no IS NULL THEN
+    v_no := 1;
+    INSERT INTO t_cyvatra_form_code VALUES (v_dlr_id, v_from_type_id, v_day, v_no);
+  END IF;
+  v_rtn_value := v_from_type_id || v_day || lpad(v_no::text, 4, '0');
+END $$;
+
+-- The signed-in user (appSettings UserCode in EVRILIO.Main/app.config), with the dealer, department and employee it belongs to.
+INSERT INTO t_mdm_org_dlr (dlr_id, dlr_code, dlr_short_name, dlr_full_name, parent_dlr_id, org_type, dlr_type, company_id, car_brand_code)
+  VALUES ('HOST', 'PV', '乘用车公司', '乘用车公司', 'HOST', '1', '1', 'HOST', 'NISSAN');
+INSERT INTO t_mdm_org_dept (dept_id, dept_code, dept_name, dlr_id) VALUES ('D001', 'D001', '系统管理部', 'HOST');
+INSERT INTO t_mdm_org_employee (emp_id, emp_code, emp_name, user_id, dlr_id, dept_id, gender_code)
+  VALUES ('E001', 'E001', '系统管理员', 'U001', 'HOST', 'D001', '1');
+INSERT INTO t_eap_sys_user (user_id, user_name, password, emp_id, org_id, dlr_id, dept_id, user_type)
+  VALUES ('U001', 'admin', 'admin', 'E001', 'HOST', 'HOST', 'D001', '1');
+INSERT INTO t_mdm_car_brand (car_brand_code, car_brand_cn, order_no) VALUES ('NISSAN', '日产', 1);
+
+-- Value lists the common screens read
+INSERT INTO t_cyvatra_lookup_type (lookup_type_code, lookup_type_name) VALUES ('DB0022', '性别'), ('DB0001', '所属模块');
+INSERT INTO t_cyvatra_lookup_value (lookup_type_code, lookup_type_name, lookup_value_code, lookup_value_name, order_no) VALUES
+  ('DB0022', '性别', '1', '男', 1), ('DB0022', '性别', '2', '女', 2),
+  ('DB0001', '所属模块', 'VE', '整车销售', 1), ('DB0001', '所属模块', 'SE', '售后服务', 2), ('DB0001', '所属模块', 'FI', '财务', 3);
