@@ -7,7 +7,7 @@ using System.Text;
 namespace OracleOnPostgres
 {
     /// <summary>
-    /// Bare SYSDATE, TO_DATE (to orafce's, which keeps the time), SEQ.NEXTVAL, MINUS, TABLE(f(x)), DELETE without FROM, ROWNUM (in the select list and in
+    /// Bare SYSDATE, TO_DATE (to orafce's, which keeps the time), SEQ.NEXTVAL, aliased columns in UPDATE SET and INSERT lists, MINUS, TABLE(f(x)), DELETE without FROM, ROWNUM (in the select list and in
     /// "WHERE/AND ROWNUM &lt;= N" filters, which become LIMIT N) and sub-queries in FROM without an alias.
     /// </summary>
     public static class OracleSql
@@ -128,6 +128,29 @@ namespace OracleOnPostgres
                     items[i] = (string)items[i] + " from";
             }
 
+            // UPDATE t x SET x.a = ..., x.b = ... and INSERT INTO t x (x.a, x.b): the columns without alias.
+            int first = Next(items, -1);
+            if (Low(items, first) == "update")
+            {
+                for (int i = Next(items, first); i >= 0 && Low(items, i) != "where"; i = Next(items, i))
+                {
+                    string prev = Low(items, Prev(items, i));
+                    if ((prev == "set" || prev == ",") && items[i] is string && Low(items, Next(items, i)) == "=" && ((string)items[i]).Contains("."))
+                        items[i] = ((string)items[i]).Substring(((string)items[i]).LastIndexOf('.') + 1);
+                }
+            }
+            else if (Low(items, first) == "insert" && Low(items, Next(items, first)) == "into")
+            {
+                int name = Next(items, Next(items, first)), alias2 = Next(items, name);
+                if (alias2 >= 0 && items[alias2] is string && Low(items, alias2) != "select" && Low(items, alias2) != "values" && Next(items, alias2) >= 0 && items[Next(items, alias2)] is Node)
+                    items.RemoveAt(alias2);
+                Node cols = Next(items, name) >= 0 ? items[Next(items, name)] as Node : null;
+                if (cols != null)
+                    for (int i = 0; i < cols.Items.Count; i++)
+                        if (cols.Items[i] is string && ((string)cols.Items[i]).Contains(".") && IsSig(cols.Items[i]))
+                            cols.Items[i] = ((string)cols.Items[i]).Substring(((string)cols.Items[i]).LastIndexOf('.') + 1);
+            }
+
             // WHERE/AND ROWNUM <= N (or < N, = 1): dropped from the filter, the query gets LIMIT N.
             int limit = -1;
             for (int k = 0; k < items.Count; k++)
@@ -161,10 +184,10 @@ namespace OracleOnPostgres
                 }
                 Node child = items[i] as Node;
                 if (child == null) continue;
-                string first = Low(child.Items, Next(child.Items, -1));
+                string head = Low(child.Items, Next(child.Items, -1));
                 string before = Low(items, Prev(items, i));
                 int following = Next(items, i);
-                if ((first == "select" || first == "with") && (before == "from" || before == "join")
+                if ((head == "select" || head == "with") && (before == "from" || before == "join")
                     && (following < 0 || items[following] is string && AfterFrom.Contains(Low(items, following))))
                     items.Insert(i + 1, " oop_" + (++alias));
             }
