@@ -23,8 +23,7 @@ CREATE TABLE t_eap_sys_user (
   dept_id varchar, user_type varchar, user_level varchar, user_desc varchar, login_name varchar, mobile varchar,
   enabled varchar DEFAULT '1', is_enable varchar DEFAULT '1', active_date timestamp, disable_date timestamp,
   creator varchar, created_date timestamp DEFAULT localtimestamp(0), modifier varchar,
-  last_updated_date timestamp DEFAULT localtimestamp(0), update_control_id varchar
-);
+  last_updated_date timestamp DEFAULT localtimestamp(0), update_control_id varchar, emp_name varchar);
 CREATE TABLE t_mdm_org_employee (
   emp_id varchar PRIMARY KEY, emp_code varchar, emp_name varchar, user_id varchar, dlr_id varchar, dept_id varchar,
   station_id varchar, head_manager varchar, gender_code varchar, birth_date timestamp, mobile varchar, work_tel varchar,
@@ -34,20 +33,17 @@ CREATE TABLE t_mdm_org_employee (
   employ_date timestamp, employ_type varchar, business_date timestamp, driver_date timestamp, is_driver varchar,
   second_man varchar, second_man_tel varchar, leave_date timestamp, is_frozen varchar DEFAULT '0',
   is_enable varchar DEFAULT '1', creator varchar, created_date timestamp DEFAULT localtimestamp(0), modifier varchar,
-  last_updated_date timestamp DEFAULT localtimestamp(0), update_control_id varchar
-);
+  last_updated_date timestamp DEFAULT localtimestamp(0), update_control_id varchar, dlr_code varchar);
 CREATE TABLE t_mdm_org_dept (
   dept_id varchar PRIMARY KEY, dept_code varchar, dept_name varchar, dept_desc varchar, parent_dept_id varchar,
   dlr_id varchar, link_id varchar, is_dlr_dept varchar, order_no numeric, is_enable varchar DEFAULT '1',
   creator varchar, created_date timestamp DEFAULT localtimestamp(0), modifier varchar,
-  last_updated_date timestamp DEFAULT localtimestamp(0), update_control_id varchar
-);
+  last_updated_date timestamp DEFAULT localtimestamp(0), update_control_id varchar, built_in varchar, car_brand_code varchar, dept_type varchar, org_id varchar);
 CREATE TABLE t_mdm_org_station (
   station_id varchar PRIMARY KEY, station_code varchar, station_name varchar, dept_id varchar, link_id varchar,
   is_dlr_station varchar, is_dlr_dept varchar, is_center varchar, is_first_station varchar, is_interview varchar,
   is_pv_manager varchar, is_require_evaluate varchar, is_enable varchar DEFAULT '1', modifier varchar,
-  last_updated_date timestamp DEFAULT localtimestamp(0)
-);
+  last_updated_date timestamp DEFAULT localtimestamp(0), creator varchar);
 CREATE TABLE t_mdm_org_dlr (
   dlr_id varchar PRIMARY KEY, dlr_code varchar, dlr_short_name varchar, dlr_full_name varchar, dlr_en_name varchar,
   parent_dlr_id varchar, org_type varchar, dlr_type varchar, dlr_level varchar, dlr_status varchar, company_id varchar,
@@ -56,8 +52,7 @@ CREATE TABLE t_mdm_org_dlr (
   sale_tel varchar, sale_fax varchar, service_tel varchar, service_fax varchar, pv_comp_code varchar,
   sap_dlr_id varchar, remark varchar, order_no numeric, is_enable varchar DEFAULT '1', creator varchar,
   created_date timestamp DEFAULT localtimestamp(0), modifier varchar,
-  last_updated_date timestamp DEFAULT localtimestamp(0), update_control_id varchar
-);
+  last_updated_date timestamp DEFAULT localtimestamp(0), update_control_id varchar, ai_dlr_code varchar, belong_module varchar, cap_dlr_code varchar, certificate_flag varchar, climate_status varchar, comp_type varchar, dlr_buss_date timestamp, dlr_name_old varchar, dlr_sort varchar, emission_standard varchar, guno varchar, link_dlr_id varchar, net_id varchar, online_flag varchar, online_time timestamp, p_dlr_code varchar, register_money numeric, s_dlr_code varchar, uc_dlr_code varchar, v_dlr_code varchar, init_date timestamp);
 CREATE TABLE t_mdm_car_brand (
   car_brand_code varchar PRIMARY KEY, car_brand_cn varchar, car_brand_en varchar, order_no numeric,
   is_enable varchar DEFAULT '1'
@@ -96,8 +91,7 @@ CREATE TABLE t_cyvatra_sys_sending_msg (
 CREATE TABLE t_cyvatra_sys_sending_msg_d (
   msg_send_id varchar, msg_id varchar, mgs_receiver varchar, receiver_type varchar, send_type varchar,
   is_delived varchar, dlr_id varchar, creator varchar, created_date timestamp DEFAULT localtimestamp(0),
-  modifier varchar, last_updated_date timestamp DEFAULT localtimestamp(0)
-);
+  modifier varchar, last_updated_date timestamp DEFAULT localtimestamp(0), attribute1 varchar);
 CREATE TABLE t_cyvatra_msg_pc (
   msg_id varchar, emp_id varchar, is_readed varchar DEFAULT '0', is_delived varchar, send_type varchar,
   created_date timestamp DEFAULT localtimestamp(0), last_updated_date timestamp DEFAULT localtimestamp(0)
@@ -114,15 +108,13 @@ CREATE TABLE t_cyvatra_sys_info (
   car_brand_code varchar, attribute1 varchar, attribute2 varchar, attribute3 varchar, attribute4 varchar,
   attribute5 varchar, is_enable varchar DEFAULT '1', modifier varchar,
   last_updated_date timestamp DEFAULT localtimestamp(0), update_control_id varchar
-);
+, sys_info_id varchar, business_modle varchar, remark varchar, creator varchar, created_date timestamp DEFAULT localtimestamp(0), sdp_org_id varchar, sdp_user_id varchar);
 CREATE TABLE t_cyvatra_sys_file_upload_info (
   upload_id varchar PRIMARY KEY, scene_code varchar, link_code varchar, at_file_name varchar, file_src varchar,
   file_size numeric, upload_time timestamp, server_m_ipaddr varchar, server_m_port varchar, attribute1 varchar,
-  attribute2 varchar, is_enable varchar DEFAULT '1', creator varchar, created_date timestamp DEFAULT localtimestamp(0)
-);
+  attribute2 varchar, is_enable varchar DEFAULT '1', creator varchar, created_date timestamp DEFAULT localtimestamp(0), modifier varchar, update_control_id varchar, upload_emp varchar);
 CREATE TABLE t_db_sys_operation_log (id varchar, userid varchar, tablename varchar, content varchar, createdtime timestamp);
 CREATE TABLE t_db_sys_error_log (id varchar, class varchar, method varchar, content varchar, createdtime timestamp);
-CREATE SEQUENCE seq_cs_db_log;
 CREATE TABLE t_cs_db_log (
   log_id numeric, log_code varchar, log_name varchar, log_desc varchar, log_flag varchar, creator varchar,
   beg_time timestamp, end_time timestamp
@@ -135,9 +127,9 @@ CREATE TABLE t_pa_db_log_inspect (
 -- Further tables the common jobs (org, notify, files, settings, logs) read and write
 CREATE TABLE t_cyvatra_db_weixin_set (appid varchar, appsecret varchar, created_date timestamp DEFAULT localtimestamp(0), creator varchar, dlr_address varchar, dlr_code varchar, dlr_id varchar, dlr_phone varchar, is_delete varchar, is_enable varchar DEFAULT '1', last_updated_date timestamp DEFAULT localtimestamp(0), modifier varchar, pay_account numeric, pay_safety_key varchar, privete_key varchar, remark varchar, update_control_id varchar, wechatcode varchar, wechatname varchar, wechattoken varchar, weixin_set_id varchar);
 CREATE TABLE t_cyvatra_mdm_lookup_type (created_date timestamp DEFAULT localtimestamp(0), creator varchar, is_enable varchar DEFAULT '1', last_updated_date timestamp DEFAULT localtimestamp(0), lookup_type_code varchar, lookup_type_name varchar, lookup_value_table varchar, modifier varchar, update_control_id varchar);
-CREATE TABLE t_cyvatra_refresh_config (category_name varchar, created_date timestamp DEFAULT localtimestamp(0), creator varchar, is_enable varchar DEFAULT '1', last_updated_date timestamp DEFAULT localtimestamp(0), modifier varchar, period varchar, update_control_id varchar);
+CREATE TABLE t_cyvatra_refresh_config (category_name varchar, created_date timestamp DEFAULT localtimestamp(0), creator varchar, is_enable varchar DEFAULT '1', last_updated_date timestamp DEFAULT localtimestamp(0), modifier varchar, period varchar, update_control_id varchar, id varchar);
 CREATE TABLE t_cyvatra_running_his (attribute1 varchar, attribute2 varchar, attribute3 varchar, attribute4 varchar, attribute5 varchar, created_date timestamp DEFAULT localtimestamp(0), creator varchar, exec_method varchar, is_enable varchar DEFAULT '1', last_updated_date timestamp DEFAULT localtimestamp(0), modifier varchar, running_his_id varchar, update_control_id varchar);
-CREATE TABLE t_cyvatra_running_log (attribute2 varchar, attribute3 varchar, attribute4 varchar, attribute5 varchar, created_date timestamp DEFAULT localtimestamp(0), creator varchar, exec_exception varchar, exec_result varchar, exec_sta varchar, is_enable varchar DEFAULT '1', last_updated_date timestamp DEFAULT localtimestamp(0), method_user varchar, modifier varchar, running_id varchar, running_no varchar, update_control_id varchar);
+CREATE TABLE t_cyvatra_running_log (attribute2 varchar, attribute3 varchar, attribute4 varchar, attribute5 varchar, created_date timestamp DEFAULT localtimestamp(0), creator varchar, exec_exception varchar, exec_result varchar, exec_sta varchar, is_enable varchar DEFAULT '1', last_updated_date timestamp DEFAULT localtimestamp(0), method_user varchar, modifier varchar, running_id varchar, running_no varchar, update_control_id varchar, exec_start_time timestamp, exec_end_time timestamp, exec_info varchar, attribute1 varchar, remark varchar);
 CREATE TABLE t_cyvatra_running_log_d (attribute1 varchar, attribute3 varchar, created_date timestamp DEFAULT localtimestamp(0), creator varchar, exec_end_time timestamp, exec_info varchar, exec_start_time timestamp, is_enable varchar DEFAULT '1', last_updated_date timestamp DEFAULT localtimestamp(0), modifier varchar, remark varchar, running_no varchar, update_control_id varchar);
 CREATE TABLE t_cyvatra_sys_autosend_config (config_code varchar, config_id varchar, config_name varchar, created_date timestamp DEFAULT localtimestamp(0), creator varchar, is_enable varchar DEFAULT '1', last_updated_date timestamp DEFAULT localtimestamp(0), modifier varchar, module_code varchar, sended_times numeric, send_frequency varchar, send_time_span varchar, send_type varchar, sql_content varchar, update_control_id varchar);
 CREATE TABLE t_cyvatra_sys_autosend_config_d (config_id varchar, created_date timestamp DEFAULT localtimestamp(0), creator varchar, detail_id varchar, email varchar, emp_id varchar, is_enable varchar DEFAULT '1', last_updated_date timestamp DEFAULT localtimestamp(0), mobile varchar, modifier varchar, receiver varchar, update_control_id varchar);
@@ -151,12 +143,12 @@ CREATE TABLE t_cyvatra_sys_msg_module (belongto_code varchar, content_module var
 CREATE TABLE t_cyvatra_sys_position_detail (created_date timestamp DEFAULT localtimestamp(0), creator varchar, is_enable varchar DEFAULT '1', last_updated_date timestamp DEFAULT localtimestamp(0), modifier varchar, position_code varchar, position_detail_id varchar, position_id varchar, station_code varchar, station_id varchar, update_control_id varchar);
 CREATE TABLE t_cyvatra_sys_scene_setting (attribute1 varchar, belongto varchar, created_date timestamp DEFAULT localtimestamp(0), creator varchar, is_enable varchar DEFAULT '1', last_updated_date timestamp DEFAULT localtimestamp(0), link_id varchar, lookup_type_code varchar, lookup_value_code varchar, lookup_value_name varchar, modifier varchar, org_id varchar, scene_code varchar, scene_desc varchar, scene_id varchar, send_type varchar, update_control_id varchar);
 CREATE TABLE t_cyvatra_sys_scene_setting_d (attribute1 varchar, created_date timestamp DEFAULT localtimestamp(0), creator varchar, is_enable varchar DEFAULT '1', last_updated_date timestamp DEFAULT localtimestamp(0), modifier varchar, receiver varchar, receiver_type varchar, receive_obj varchar, scene_detail_id varchar, update_control_id varchar);
-CREATE TABLE t_cyvatra_sys_sendding_rel (announcement_id varchar, attribute1 varchar, bill_no varchar, created_date timestamp DEFAULT localtimestamp(0), creator varchar, emp_id varchar, form_id varchar, is_enable varchar DEFAULT '1', last_updated_date timestamp DEFAULT localtimestamp(0), modifier varchar, module_id varchar, sending_link_id varchar, send_type varchar, update_control_id varchar);
+CREATE TABLE t_cyvatra_sys_sendding_rel (announcement_id varchar, attribute1 varchar, bill_no varchar, created_date timestamp DEFAULT localtimestamp(0), creator varchar, emp_id varchar, form_id varchar, is_enable varchar DEFAULT '1', last_updated_date timestamp DEFAULT localtimestamp(0), modifier varchar, module_id varchar, sending_link_id varchar, send_type varchar, update_control_id varchar, module_rel_id varchar);
 CREATE TABLE t_cyvatra_sys_sending_account (attribute1 varchar, created_date timestamp DEFAULT localtimestamp(0), creator varchar, is_enable varchar DEFAULT '1', last_updated_date timestamp DEFAULT localtimestamp(0), modifier varchar, org_code varchar, org_name varchar, org_type varchar, send_acc_id varchar, server_ip_addr varchar, server_port varchar, update_control_id varchar, user_name varchar, user_password varchar);
 CREATE TABLE t_cyvatra_sys_sending_custom (announcement_id varchar, attribute1 varchar, attribute2 varchar, attribute3 varchar, bill_no varchar, created_date timestamp DEFAULT localtimestamp(0), creator varchar, emp_id varchar, is_enable varchar DEFAULT '1', last_updated_date timestamp DEFAULT localtimestamp(0), modifier varchar, module_id varchar, rec_mobile varchar, sending_link_id varchar, send_type varchar, send_user_id varchar, update_control_id varchar);
 CREATE TABLE t_cyvatra_version_annoucement (attribute1 varchar, attribute2 varchar, belong_module varchar, content_after varchar, content_before varchar, created_date timestamp DEFAULT localtimestamp(0), creator varchar, is_enable varchar DEFAULT '1', last_updated_date timestamp DEFAULT localtimestamp(0), modifier varchar, remark varchar, unique_id varchar, update_control_id varchar, version_no varchar);
-CREATE TABLE t_cyvatra_wxpay_record (amount numeric, attach_data varchar, begin_time timestamp, busi_no varchar, busi_type varchar, content varchar, created_date timestamp DEFAULT localtimestamp(0), creator varchar, dlr_cust_no varchar, dlr_id varchar, dlr_wei_account numeric, gathering_order varchar, gathering_order_code varchar, is_enable varchar DEFAULT '1', jsonqrcode varchar, last_updated_date timestamp DEFAULT localtimestamp(0), modifier varchar, status varchar, unique_id varchar, update_control_id varchar, wei_no varchar);
-CREATE TABLE t_cyvatra_wxpay_wastebook (amount numeric, attach_data varchar, busi_no varchar, created_date timestamp DEFAULT localtimestamp(0), creator varchar, end_time timestamp, feetype varchar, is_enable varchar DEFAULT '1', last_updated_date timestamp DEFAULT localtimestamp(0), lookup_type_code varchar, modifier varchar, pay_no varchar, status varchar, update_control_id varchar, wastebook_id varchar, wei_account numeric);
+CREATE TABLE t_cyvatra_wxpay_record (amount numeric, attach_data varchar, begin_time timestamp, busi_no varchar, busi_type varchar, content varchar, created_date timestamp DEFAULT localtimestamp(0), creator varchar, dlr_cust_no varchar, dlr_id varchar, dlr_wei_account numeric, gathering_order varchar, gathering_order_code varchar, is_enable varchar DEFAULT '1', jsonqrcode varchar, last_updated_date timestamp DEFAULT localtimestamp(0), modifier varchar, status varchar, unique_id varchar, update_control_id varchar, wei_no varchar, vin varchar);
+CREATE TABLE t_cyvatra_wxpay_wastebook (amount numeric, attach_data varchar, busi_no varchar, created_date timestamp DEFAULT localtimestamp(0), creator varchar, end_time timestamp, feetype varchar, is_enable varchar DEFAULT '1', last_updated_date timestamp DEFAULT localtimestamp(0), lookup_type_code varchar, modifier varchar, pay_no varchar, status varchar, update_control_id varchar, wastebook_id varchar, wei_account numeric, ip varchar);
 CREATE TABLE t_eap_sys_form_function (created_date timestamp DEFAULT localtimestamp(0), creator varchar, form_id varchar, function_code varchar, function_id varchar, function_name varchar, is_enable varchar DEFAULT '1', last_updated_date timestamp DEFAULT localtimestamp(0), modifier varchar, update_control_id varchar);
 CREATE TABLE t_eap_sys_menu (config_function varchar, config_id varchar, created_date timestamp DEFAULT localtimestamp(0), creator varchar, enabled varchar, form_id varchar, is_enable varchar DEFAULT '1', last_updated_date timestamp DEFAULT localtimestamp(0), menu_code varchar, menu_id varchar, menu_name varchar, menu_order varchar, menu_type varchar, modifier varchar, parent_menu_id varchar, role_id varchar, update_control_id varchar, user_id varchar);
 CREATE TABLE t_eap_sys_organization (admin_id varchar, attribute1 varchar, companyid varchar, created_by varchar, created_date timestamp DEFAULT localtimestamp(0), creator varchar, emp_id varchar, enabled varchar, is_enable varchar DEFAULT '1', last_updated_by varchar, last_updated_date timestamp DEFAULT localtimestamp(0), modifier varchar, org_code varchar, org_desc varchar, org_id varchar, org_layer varchar, org_name varchar, org_order varchar, org_realation_id varchar, org_tree_id varchar, org_type varchar, parent_org_id varchar, parent_org_id_list varchar, parent_org_realation_id varchar, parent_org_type varchar, update_control_id varchar, warehouse_id varchar);
@@ -190,6 +182,20 @@ CREATE TABLE t_mdm_org_zone (area_code varchar, area_id varchar, area_name varch
 CREATE TABLE t_pa_db_log_funtion (created_date timestamp DEFAULT localtimestamp(0), creator varchar, form_id varchar, is_enable varchar DEFAULT '1', last_updated_date timestamp DEFAULT localtimestamp(0), modifier varchar, update_control_id varchar);
 CREATE TABLE t_pa_db_oem_warehouse (created_date timestamp DEFAULT localtimestamp(0), creator varchar, is_enable varchar DEFAULT '1', is_start_monitor varchar, is_update_emp varchar, is_update_org varchar, is_update_user varchar, is_virtual_store varchar, last_updated_date timestamp DEFAULT localtimestamp(0), link_id varchar, modifier varchar, update_control_id varchar, warehouse_code varchar, warehouse_id varchar, warehouse_name varchar, warehouse_org_id varchar);
 CREATE TABLE t_pa_db_read_config (config_function varchar, config_function_name varchar, config_id varchar, config_type varchar, config_type_ago varchar, created_date timestamp DEFAULT localtimestamp(0), creator varchar, enabled varchar, form_id varchar, is_enable varchar DEFAULT '1', last_updated_date timestamp DEFAULT localtimestamp(0), menu_code varchar, menu_id varchar, menu_name varchar, menu_order varchar, menu_type varchar, modifier varchar, module_id varchar, parent_menu_id varchar, update_control_id varchar);
+
+-- Sequences the SQL takes numbers from
+CREATE SEQUENCE seq_cs_db_log;
+CREATE SEQUENCE seq_cyvatra_employee_queue;
+CREATE SEQUENCE seq_cyvatra_logger_seq;
+CREATE SEQUENCE seq_dlr_id;
+CREATE SEQUENCE seq_mdm_org_dlr_netid_id;
+CREATE SEQUENCE seq_ve_car_m_assno;
+CREATE SEQUENCE seq_ve_ocf_orderno;
+CREATE SEQUENCE sq_ls_vorg_dealeraccount_r;
+CREATE SEQUENCE sq_vctm_accounts;
+CREATE SEQUENCE sq_vorg_cashorg;
+CREATE SEQUENCE sq_vorg_dealeraccount_r;
+CREATE SEQUENCE sqe_cyvatra_invoice_import_bak;
 
 -- Document numbers: P_CYVATRA_GET_FORM_CODE(V_DLR_ID, V_FROM_TYPE_ID, OUT V_RTN_VALUE) gives the next number
 -- of a form type for a dealer: the type, the day and a running number of that day.
@@ -225,3 +231,22 @@ INSERT INTO t_cyvatra_lookup_type (lookup_type_code, lookup_type_name) VALUES ('
 INSERT INTO t_cyvatra_lookup_value (lookup_type_code, lookup_type_name, lookup_value_code, lookup_value_name, order_no) VALUES
   ('DB0022', '性别', '1', '男', 1), ('DB0022', '性别', '2', '女', 2),
   ('DB0001', '所属模块', 'VE', '整车销售', 1), ('DB0001', '所属模块', 'SE', '售后服务', 2), ('DB0001', '所属模块', 'FI', '财务', 3);
+
+-- SYS_CONTEXT('SDP_CONTEXT', 'USERID'|'ORGID'): the session's sdp_context.userid / .orgid setting, NULL when unset.
+CREATE FUNCTION sys_context(varchar, varchar) RETURNS varchar LANGUAGE sql STABLE
+  AS $$ SELECT current_setting(lower($1) || '.' || lower($2), true) $$;
+CREATE SCHEMA dbms_lob;
+CREATE FUNCTION dbms_lob.substr(text, integer DEFAULT 32767, integer DEFAULT 1) RETURNS text LANGUAGE sql IMMUTABLE
+  AS $$ SELECT substr($1, $3, $2) $$;
+
+-- The SQL names tables also through their Oracle owners (MDM.T_MDM_..., VE.T_VE_..., CYVATRA....): each owner sees every table.
+DO $$
+DECLARE o text; t text;
+BEGIN
+  FOREACH o IN ARRAY ARRAY['mdm', 'cyvatra', 've', 'fi', 'pa', 'ai', 'ifs'] LOOP
+    EXECUTE format('CREATE SCHEMA %I', o);
+    FOR t IN SELECT tablename FROM pg_tables WHERE schemaname = 'public' LOOP
+      EXECUTE format('CREATE VIEW %I.%I AS SELECT * FROM public.%I', o, t, t);
+    END LOOP;
+  END LOOP;
+END $$;

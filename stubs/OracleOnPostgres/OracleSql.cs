@@ -7,7 +7,7 @@ using System.Text;
 namespace OracleOnPostgres
 {
     /// <summary>
-    /// Bare SYSDATE, TO_DATE (to orafce's, which keeps the time), SEQ.NEXTVAL, aliased columns in UPDATE SET and INSERT lists, MINUS, TABLE(f(x)), DELETE without FROM, ROWNUM (in the select list and in
+    /// Bare SYSDATE and SYSTIMESTAMP, DECODE, TO_DATE (to orafce's, which keeps the time), SEQ.NEXTVAL, aliased columns in UPDATE SET and INSERT lists, MINUS, TABLE(f(x)), DELETE without FROM, ROWNUM (in the select list and in
     /// "WHERE/AND ROWNUM &lt;= N" filters, which become LIMIT N) and sub-queries in FROM without an alias.
     /// </summary>
     public static class OracleSql
@@ -100,9 +100,31 @@ namespace OracleOnPostgres
             return s == null || !(s.Trim().Length == 0 || s.StartsWith("--") || s.StartsWith("/*"));
         }
 
+        private static string Unqualified(string s) { return s.Substring(s.LastIndexOf('.') + 1); }
+
         private static int Next(List<object> items, int i) { for (i++; i < items.Count; i++) if (IsSig(items[i])) return i; return -1; }
         private static int Prev(List<object> items, int i) { for (i--; i >= 0; i--) if (IsSig(items[i])) return i; return -1; }
         private static string Low(List<object> items, int i) { return i < 0 ? null : (items[i] as string)?.ToLowerInvariant(); }
+
+        /// <summary>DECODE(x, s1, r1, ..., d) becomes CASE WHEN x IS NOT DISTINCT FROM s1 THEN r1 ... ELSE d END.</summary>
+        private static void Decode(List<object> items, int i, Node call)
+        {
+            List<Node> args = new List<Node> { new Node() };
+            foreach (object o in call.Items)
+            {
+                if (o as string == ",") args.Add(new Node());
+                else args[args.Count - 1].Items.Add(o);
+            }
+            List<object> result = new List<object> { "case" };
+            for (int k = 1; k + 1 < args.Count; k += 2)
+                result.AddRange(new object[] { " when ", args[0], " is not distinct from ", args[k], " then ", args[k + 1] });
+            if (args.Count % 2 == 0)
+                result.AddRange(new object[] { " else ", args[args.Count - 1] });
+            result.Add(" end");
+            items[i] = "";
+            call.Items.Clear();
+            call.Items.AddRange(result);
+        }
 
         private static void Process(Node n, bool top, ref int alias)
         {
@@ -114,41 +136,56 @@ namespace OracleOnPostgres
             {
                 string s = Low(items, i);
                 if (s == null) continue;
-                if (s == "sysdate" && !(Next(items, i) >= 0 && items[Next(items, i)] is Node))
+                Node call = Next(items, i) >= 0 ? items[Next(items, i)] as Node : null;
+                if (s == "sysdate" && call == null)
                     items[i] = "localtimestamp(0)";
+                else if (s == "systimestamp")
+                    items[i] = "localtimestamp";
+                else if (s == "decode" && call != null)
+                    Decode(items, i, call);
                 else if (s.EndsWith(".nextval") || s.EndsWith(".currval"))
                     items[i] = s.Substring(s.Length - 7) + "('" + s.Substring(0, s.Length - 8) + "')";
-                else if (s == "to_date" && Next(items, i) >= 0 && items[Next(items, i)] is Node)
+                else if (s == "to_date" && call != null)
                     items[i] = "oracle.to_date";
                 else if (s == "minus")
                     items[i] = "except";
-                else if (s == "table" && Next(items, i) >= 0 && items[Next(items, i)] is Node && new[] { "from", "join", "," }.Contains(Low(items, Prev(items, i))))
+                else if (s == "table" && call != null && new[] { "from", "join", "," }.Contains(Low(items, Prev(items, i))))
                     items[i] = "rows from";
                 else if (s == "delete" && top && Prev(items, i) < 0 && Low(items, Next(items, i)) != "from")
                     items[i] = (string)items[i] + " from";
             }
 
-            // UPDATE t x SET x.a = ..., x.b = ... and INSERT INTO t x (x.a, x.b): the columns without alias.
+            // UPDATE t x SET x.a = ... (also MERGE's UPDATE SET) and INSERT [INTO t x] (x.a, x.b): the columns without alias.
             int first = Next(items, -1);
-            if (Low(items, first) == "update")
+            for (int j = 0; j < items.Count; j++)
             {
-                for (int i = Next(items, first); i >= 0 && Low(items, i) != "where"; i = Next(items, i))
+                string w = Low(items, j);
+                if (w == "set" && (Low(items, first) == "update" || Low(items, Prev(items, j)) == "update"))
                 {
-                    string prev = Low(items, Prev(items, i));
-                    if ((prev == "set" || prev == ",") && items[i] is string && Low(items, Next(items, i)) == "=" && ((string)items[i]).Contains("."))
-                        items[i] = ((string)items[i]).Substring(((string)items[i]).LastIndexOf('.') + 1);
+                    for (int i = Next(items, j); i >= 0 && Low(items, i) != "where" && Low(items, i) != "when"; i = Next(items, i))
+                    {
+                        string prev = Low(items, Prev(items, i));
+                        if ((prev == "set" || prev == ",") && Low(items, Next(items, i)) == "=")
+                            items[i] = Unqualified((string)items[i]);
+                    }
                 }
-            }
-            else if (Low(items, first) == "insert" && Low(items, Next(items, first)) == "into")
-            {
-                int name = Next(items, Next(items, first)), alias2 = Next(items, name);
-                if (alias2 >= 0 && items[alias2] is string && Low(items, alias2) != "select" && Low(items, alias2) != "values" && Next(items, alias2) >= 0 && items[Next(items, alias2)] is Node)
-                    items.RemoveAt(alias2);
-                Node cols = Next(items, name) >= 0 ? items[Next(items, name)] as Node : null;
-                if (cols != null)
-                    for (int i = 0; i < cols.Items.Count; i++)
-                        if (cols.Items[i] is string && ((string)cols.Items[i]).Contains(".") && IsSig(cols.Items[i]))
-                            cols.Items[i] = ((string)cols.Items[i]).Substring(((string)cols.Items[i]).LastIndexOf('.') + 1);
+                else if (w == "insert")
+                {
+                    int k = Next(items, j);
+                    if (Low(items, k) == "into")
+                    {
+                        int name = Next(items, k), alias2 = Next(items, name);
+                        if (alias2 >= 0 && items[alias2] is string && Low(items, alias2) != "select" && Low(items, alias2) != "values"
+                            && Next(items, alias2) >= 0 && items[Next(items, alias2)] is Node)
+                            items.RemoveAt(alias2);
+                        k = Next(items, name);
+                    }
+                    Node cols = k >= 0 ? items[k] as Node : null;
+                    if (cols != null)
+                        for (int i = 0; i < cols.Items.Count; i++)
+                            if (cols.Items[i] is string && IsSig(cols.Items[i]))
+                                cols.Items[i] = Unqualified((string)cols.Items[i]);
+                }
             }
 
             // WHERE/AND ROWNUM <= N (or < N, = 1): dropped from the filter, the query gets LIMIT N.
