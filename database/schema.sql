@@ -1,0 +1,252 @@
+-- The database the program talks to, in its plainest working form (PostgreSQL 15 + orafce standing in for Oracle).
+-- Loaded by database/db.sh into a fresh database `evrilio` as the superuser; the objects belong to `evrilio`.
+
+-- Oracle converts a bound string to the number or date the SQL compares it with, or stores it in.
+CREATE CAST (text AS numeric) WITH INOUT AS IMPLICIT;
+CREATE CAST (varchar AS numeric) WITH INOUT AS IMPLICIT;
+CREATE CAST (text AS timestamp) WITH INOUT AS IMPLICIT;
+CREATE CAST (text AS integer) WITH INOUT AS ASSIGNMENT;
+
+SET ROLE evrilio;
+
+-- Functions the SQL calls
+CREATE FUNCTION sys_guid() RETURNS varchar LANGUAGE sql VOLATILE
+  AS $$ SELECT upper(replace(gen_random_uuid()::text, '-', '')) $$;
+CREATE FUNCTION to_char(text) RETURNS text LANGUAGE sql IMMUTABLE AS $$ SELECT $1 $$;
+-- 'a,b,c' -> rows a, b, c (used as TABLE(STR2VARLIST(:IDLIST)))
+CREATE FUNCTION str2varlist(text) RETURNS TABLE (column_value varchar) LANGUAGE sql IMMUTABLE
+  AS $$ SELECT trim(v) FROM unnest(string_to_array($1, ',')) v WHERE trim(v) <> '' $$;
+
+-- Users, employees, departments, dealers (org)
+CREATE TABLE t_eap_sys_user (
+  user_id varchar PRIMARY KEY, user_name varchar, password varchar, emp_id varchar, org_id varchar, dlr_id varchar,
+  dept_id varchar, user_type varchar, user_level varchar, user_desc varchar, login_name varchar, mobile varchar,
+  enabled varchar DEFAULT '1', is_enable varchar DEFAULT '1', active_date timestamp, disable_date timestamp,
+  creator varchar, created_date timestamp DEFAULT localtimestamp(0), modifier varchar,
+  last_updated_date timestamp DEFAULT localtimestamp(0), update_control_id varchar, emp_name varchar);
+CREATE TABLE t_mdm_org_employee (
+  emp_id varchar PRIMARY KEY, emp_code varchar, emp_name varchar, user_id varchar, dlr_id varchar, dept_id varchar,
+  station_id varchar, head_manager varchar, gender_code varchar, birth_date timestamp, mobile varchar, work_tel varchar,
+  family_phone varchar, email varchar, fax varchar, zip varchar, person_addr varchar, native_place varchar,
+  nation_code varchar, nationality_code varchar, marriaged_code varchar, degree_code varchar, degreepro varchar,
+  school varchar, skill_special varchar, politics_code varchar, cred_type_code varchar, cred_no varchar, class varchar,
+  employ_date timestamp, employ_type varchar, business_date timestamp, driver_date timestamp, is_driver varchar,
+  second_man varchar, second_man_tel varchar, leave_date timestamp, is_frozen varchar DEFAULT '0',
+  is_enable varchar DEFAULT '1', creator varchar, created_date timestamp DEFAULT localtimestamp(0), modifier varchar,
+  last_updated_date timestamp DEFAULT localtimestamp(0), update_control_id varchar, dlr_code varchar);
+CREATE TABLE t_mdm_org_dept (
+  dept_id varchar PRIMARY KEY, dept_code varchar, dept_name varchar, dept_desc varchar, parent_dept_id varchar,
+  dlr_id varchar, link_id varchar, is_dlr_dept varchar, order_no numeric, is_enable varchar DEFAULT '1',
+  creator varchar, created_date timestamp DEFAULT localtimestamp(0), modifier varchar,
+  last_updated_date timestamp DEFAULT localtimestamp(0), update_control_id varchar, built_in varchar, car_brand_code varchar, dept_type varchar, org_id varchar);
+CREATE TABLE t_mdm_org_station (
+  station_id varchar PRIMARY KEY, station_code varchar, station_name varchar, dept_id varchar, link_id varchar,
+  is_dlr_station varchar, is_dlr_dept varchar, is_center varchar, is_first_station varchar, is_interview varchar,
+  is_pv_manager varchar, is_require_evaluate varchar, is_enable varchar DEFAULT '1', modifier varchar,
+  last_updated_date timestamp DEFAULT localtimestamp(0), creator varchar);
+CREATE TABLE t_mdm_org_dlr (
+  dlr_id varchar PRIMARY KEY, dlr_code varchar, dlr_short_name varchar, dlr_full_name varchar, dlr_en_name varchar,
+  parent_dlr_id varchar, org_type varchar, dlr_type varchar, dlr_level varchar, dlr_status varchar, company_id varchar,
+  car_brand_code varchar, province_id varchar, city_id varchar, county_id varchar, big_area_id varchar,
+  small_area_id varchar, link_addr varchar, legal_person varchar, manager_name varchar, manager_tel varchar,
+  sale_tel varchar, sale_fax varchar, service_tel varchar, service_fax varchar, pv_comp_code varchar,
+  sap_dlr_id varchar, remark varchar, order_no numeric, is_enable varchar DEFAULT '1', creator varchar,
+  created_date timestamp DEFAULT localtimestamp(0), modifier varchar,
+  last_updated_date timestamp DEFAULT localtimestamp(0), update_control_id varchar, ai_dlr_code varchar, belong_module varchar, cap_dlr_code varchar, certificate_flag varchar, climate_status varchar, comp_type varchar, dlr_buss_date timestamp, dlr_name_old varchar, dlr_sort varchar, emission_standard varchar, guno varchar, link_dlr_id varchar, net_id varchar, online_flag varchar, online_time timestamp, p_dlr_code varchar, register_money numeric, s_dlr_code varchar, uc_dlr_code varchar, v_dlr_code varchar, init_date timestamp);
+CREATE TABLE t_mdm_car_brand (
+  car_brand_code varchar PRIMARY KEY, car_brand_cn varchar, car_brand_en varchar, order_no numeric,
+  is_enable varchar DEFAULT '1'
+);
+CREATE TABLE t_cyvatra_sys_position (
+  position_id varchar PRIMARY KEY, position_code varchar, position_name varchar, org_realation_type varchar,
+  built_in varchar, is_enable varchar DEFAULT '1', creator varchar, created_date timestamp DEFAULT localtimestamp(0),
+  modifier varchar, last_updated_date timestamp DEFAULT localtimestamp(0)
+);
+
+-- Lookups and value lists
+CREATE TABLE t_cyvatra_lookup_type (
+  lookup_type_code varchar PRIMARY KEY, lookup_type_name varchar, lookup_value_table varchar,
+  is_enable varchar DEFAULT '1'
+);
+CREATE TABLE t_cyvatra_lookup_value (
+  lookup_type_code varchar, lookup_type_name varchar, lookup_value_code varchar, lookup_value_name varchar,
+  attribute1 varchar, attribute2 varchar, attribute3 varchar, attribute4 varchar, attribute5 varchar,
+  order_no numeric, is_enable varchar DEFAULT '1', creator varchar, created_date timestamp DEFAULT localtimestamp(0),
+  modifier varchar, last_updated_date timestamp DEFAULT localtimestamp(0), update_control_id varchar
+);
+CREATE TABLE t_eap_sys_values_list (
+  dic_type varchar, dic_key varchar, dic_value varchar, enabled varchar DEFAULT '1'
+);
+CREATE FUNCTION f_db_getlookvalue(varchar, varchar, varchar) RETURNS varchar LANGUAGE sql STABLE
+  AS $$ SELECT max(lookup_value_name) FROM t_cyvatra_lookup_value WHERE lookup_type_code = $1 AND lookup_value_code = $2 $$;
+CREATE FUNCTION f_cyvatra_get_empname_by_userid(varchar) RETURNS varchar LANGUAGE sql STABLE
+  AS $$ SELECT max(e.emp_name) FROM t_eap_sys_user u JOIN t_mdm_org_employee e ON e.emp_id = u.emp_id WHERE u.user_id = $1 $$;
+
+-- Messages and announcements (notify)
+CREATE TABLE t_cyvatra_sys_sending_msg (
+  msg_id varchar PRIMARY KEY, msg_title varchar, msg_content varchar, sending_flag varchar, source_id varchar,
+  dlr_id varchar, attribute1 varchar, creator varchar, created_date timestamp DEFAULT localtimestamp(0),
+  modifier varchar, last_updated_date timestamp DEFAULT localtimestamp(0)
+);
+CREATE TABLE t_cyvatra_sys_sending_msg_d (
+  msg_send_id varchar, msg_id varchar, mgs_receiver varchar, receiver_type varchar, send_type varchar,
+  is_delived varchar, dlr_id varchar, creator varchar, created_date timestamp DEFAULT localtimestamp(0),
+  modifier varchar, last_updated_date timestamp DEFAULT localtimestamp(0), attribute1 varchar);
+CREATE TABLE t_cyvatra_msg_pc (
+  msg_id varchar, emp_id varchar, is_readed varchar DEFAULT '0', is_delived varchar, send_type varchar,
+  created_date timestamp DEFAULT localtimestamp(0), last_updated_date timestamp DEFAULT localtimestamp(0)
+);
+CREATE TABLE t_cyvatra_sys_announcement (
+  announcement_id varchar PRIMARY KEY, announ_title varchar, announ_content varchar, module_id varchar,
+  bill_no varchar, attribute1 varchar, is_enable varchar DEFAULT '1', creator varchar,
+  created_date timestamp DEFAULT localtimestamp(0), modifier varchar, last_updated_date timestamp DEFAULT localtimestamp(0)
+);
+
+-- System settings, files, logs
+CREATE TABLE t_cyvatra_sys_info (
+  parameter_code varchar, parameter_name varchar, parameter_value varchar, modle_subclass varchar, dlr_id varchar,
+  car_brand_code varchar, attribute1 varchar, attribute2 varchar, attribute3 varchar, attribute4 varchar,
+  attribute5 varchar, is_enable varchar DEFAULT '1', modifier varchar,
+  last_updated_date timestamp DEFAULT localtimestamp(0), update_control_id varchar
+, sys_info_id varchar, business_modle varchar, remark varchar, creator varchar, created_date timestamp DEFAULT localtimestamp(0), sdp_org_id varchar, sdp_user_id varchar);
+CREATE TABLE t_cyvatra_sys_file_upload_info (
+  upload_id varchar PRIMARY KEY, scene_code varchar, link_code varchar, at_file_name varchar, file_src varchar,
+  file_size numeric, upload_time timestamp, server_m_ipaddr varchar, server_m_port varchar, attribute1 varchar,
+  attribute2 varchar, is_enable varchar DEFAULT '1', creator varchar, created_date timestamp DEFAULT localtimestamp(0), modifier varchar, update_control_id varchar, upload_emp varchar);
+CREATE TABLE t_db_sys_operation_log (id varchar, userid varchar, tablename varchar, content varchar, createdtime timestamp);
+CREATE TABLE t_db_sys_error_log (id varchar, class varchar, method varchar, content varchar, createdtime timestamp);
+CREATE TABLE t_cs_db_log (
+  log_id numeric, log_code varchar, log_name varchar, log_desc varchar, log_flag varchar, creator varchar,
+  beg_time timestamp, end_time timestamp
+);
+CREATE TABLE t_pa_db_log_inspect (
+  log_inspect_id varchar, form_id varchar, form_name varchar, inspect_content varchar, remark varchar,
+  creator varchar, created_date timestamp, modifier varchar, last_updated_date timestamp, update_control_id varchar
+);
+
+-- Further tables the common jobs (org, notify, files, settings, logs) read and write
+CREATE TABLE t_cyvatra_db_weixin_set (appid varchar, appsecret varchar, created_date timestamp DEFAULT localtimestamp(0), creator varchar, dlr_address varchar, dlr_code varchar, dlr_id varchar, dlr_phone varchar, is_delete varchar, is_enable varchar DEFAULT '1', last_updated_date timestamp DEFAULT localtimestamp(0), modifier varchar, pay_account numeric, pay_safety_key varchar, privete_key varchar, remark varchar, update_control_id varchar, wechatcode varchar, wechatname varchar, wechattoken varchar, weixin_set_id varchar);
+CREATE TABLE t_cyvatra_mdm_lookup_type (created_date timestamp DEFAULT localtimestamp(0), creator varchar, is_enable varchar DEFAULT '1', last_updated_date timestamp DEFAULT localtimestamp(0), lookup_type_code varchar, lookup_type_name varchar, lookup_value_table varchar, modifier varchar, update_control_id varchar);
+CREATE TABLE t_cyvatra_refresh_config (category_name varchar, created_date timestamp DEFAULT localtimestamp(0), creator varchar, is_enable varchar DEFAULT '1', last_updated_date timestamp DEFAULT localtimestamp(0), modifier varchar, period varchar, update_control_id varchar, id varchar);
+CREATE TABLE t_cyvatra_running_his (attribute1 varchar, attribute2 varchar, attribute3 varchar, attribute4 varchar, attribute5 varchar, created_date timestamp DEFAULT localtimestamp(0), creator varchar, exec_method varchar, is_enable varchar DEFAULT '1', last_updated_date timestamp DEFAULT localtimestamp(0), modifier varchar, running_his_id varchar, update_control_id varchar);
+CREATE TABLE t_cyvatra_running_log (attribute2 varchar, attribute3 varchar, attribute4 varchar, attribute5 varchar, created_date timestamp DEFAULT localtimestamp(0), creator varchar, exec_exception varchar, exec_result varchar, exec_sta varchar, is_enable varchar DEFAULT '1', last_updated_date timestamp DEFAULT localtimestamp(0), method_user varchar, modifier varchar, running_id varchar, running_no varchar, update_control_id varchar, exec_start_time timestamp, exec_end_time timestamp, exec_info varchar, attribute1 varchar, remark varchar);
+CREATE TABLE t_cyvatra_running_log_d (attribute1 varchar, attribute3 varchar, created_date timestamp DEFAULT localtimestamp(0), creator varchar, exec_end_time timestamp, exec_info varchar, exec_start_time timestamp, is_enable varchar DEFAULT '1', last_updated_date timestamp DEFAULT localtimestamp(0), modifier varchar, remark varchar, running_no varchar, update_control_id varchar);
+CREATE TABLE t_cyvatra_sys_autosend_config (config_code varchar, config_id varchar, config_name varchar, created_date timestamp DEFAULT localtimestamp(0), creator varchar, is_enable varchar DEFAULT '1', last_updated_date timestamp DEFAULT localtimestamp(0), modifier varchar, module_code varchar, sended_times numeric, send_frequency varchar, send_time_span varchar, send_type varchar, sql_content varchar, update_control_id varchar);
+CREATE TABLE t_cyvatra_sys_autosend_config_d (config_id varchar, created_date timestamp DEFAULT localtimestamp(0), creator varchar, detail_id varchar, email varchar, emp_id varchar, is_enable varchar DEFAULT '1', last_updated_date timestamp DEFAULT localtimestamp(0), mobile varchar, modifier varchar, receiver varchar, update_control_id varchar);
+CREATE TABLE t_cyvatra_sys_autosend_log (config_id varchar, created_date timestamp DEFAULT localtimestamp(0), creator varchar, detail_id varchar, email varchar, emp_id varchar, is_enable varchar DEFAULT '1', last_updated_date timestamp DEFAULT localtimestamp(0), mobile varchar, modifier varchar, receiver varchar, send_content varchar, send_log_id varchar, send_time timestamp, status varchar, update_control_id varchar, upload_id varchar);
+CREATE TABLE t_cyvatra_sys_download_log (created_date timestamp DEFAULT localtimestamp(0), creator varchar, download_log_id varchar, is_enable varchar DEFAULT '1', last_updated_date timestamp DEFAULT localtimestamp(0), modifier varchar, update_control_id varchar, upload_id varchar);
+CREATE TABLE t_cyvatra_sys_emp_send_info (created_date timestamp DEFAULT localtimestamp(0), creator varchar, emp_id varchar, is_enable varchar DEFAULT '1', last_updated_date timestamp DEFAULT localtimestamp(0), modifier varchar, rec_email varchar, rec_mobile varchar, update_control_id varchar);
+CREATE TABLE t_cyvatra_sys_file_addr (attribute2 varchar, created_date timestamp DEFAULT localtimestamp(0), creator varchar, dic_key varchar, dic_type varchar, dic_value varchar, is_enable varchar DEFAULT '1', last_updated_date timestamp DEFAULT localtimestamp(0), link_module varchar, modifier varchar, org_type varchar, scene_code varchar, server_m_code varchar, server_m_id varchar, server_m_ipaddr varchar, server_m_name varchar, server_m_pawd varchar, server_m_port varchar, server_m_user varchar, update_control_id varchar);
+CREATE TABLE t_cyvatra_sys_file_upload_scene (attribute2 varchar, created_date timestamp DEFAULT localtimestamp(0), creator varchar, is_brand_file varchar, is_date_file varchar, is_enable varchar DEFAULT '1', is_org_file varchar, last_updated_date timestamp DEFAULT localtimestamp(0), link_module varchar, modifier varchar, org_type varchar, scene_catalog varchar, scene_code varchar, scene_id varchar, scene_name varchar, server_m_code varchar, server_m_id varchar, update_control_id varchar);
+CREATE TABLE t_cyvatra_sys_info_log (attribute1 varchar, attribute2 varchar, attribute3 varchar, attribute4 varchar, attribute5 varchar, business_modle varchar, car_brand_code varchar, created_date timestamp DEFAULT localtimestamp(0), creator varchar, dlr_id varchar, is_enable varchar DEFAULT '1', last_updated_date timestamp DEFAULT localtimestamp(0), modifier varchar, modle_subclass varchar, parameter_code varchar, parameter_name varchar, parameter_value varchar, remark varchar, sdp_org_id varchar, sdp_user_id varchar, sys_info_id varchar, sys_info_log_id varchar, update_control_id varchar);
+CREATE TABLE t_cyvatra_sys_msg_module (belongto_code varchar, content_module varchar, created_date timestamp DEFAULT localtimestamp(0), creator varchar, is_enable varchar DEFAULT '1', last_updated_date timestamp DEFAULT localtimestamp(0), modifier varchar, module_code varchar, module_id varchar, module_name varchar, title_module varchar, update_control_id varchar);
+CREATE TABLE t_cyvatra_sys_position_detail (created_date timestamp DEFAULT localtimestamp(0), creator varchar, is_enable varchar DEFAULT '1', last_updated_date timestamp DEFAULT localtimestamp(0), modifier varchar, position_code varchar, position_detail_id varchar, position_id varchar, station_code varchar, station_id varchar, update_control_id varchar);
+CREATE TABLE t_cyvatra_sys_scene_setting (attribute1 varchar, belongto varchar, created_date timestamp DEFAULT localtimestamp(0), creator varchar, is_enable varchar DEFAULT '1', last_updated_date timestamp DEFAULT localtimestamp(0), link_id varchar, lookup_type_code varchar, lookup_value_code varchar, lookup_value_name varchar, modifier varchar, org_id varchar, scene_code varchar, scene_desc varchar, scene_id varchar, send_type varchar, update_control_id varchar);
+CREATE TABLE t_cyvatra_sys_scene_setting_d (attribute1 varchar, created_date timestamp DEFAULT localtimestamp(0), creator varchar, is_enable varchar DEFAULT '1', last_updated_date timestamp DEFAULT localtimestamp(0), modifier varchar, receiver varchar, receiver_type varchar, receive_obj varchar, scene_detail_id varchar, update_control_id varchar);
+CREATE TABLE t_cyvatra_sys_sendding_rel (announcement_id varchar, attribute1 varchar, bill_no varchar, created_date timestamp DEFAULT localtimestamp(0), creator varchar, emp_id varchar, form_id varchar, is_enable varchar DEFAULT '1', last_updated_date timestamp DEFAULT localtimestamp(0), modifier varchar, module_id varchar, sending_link_id varchar, send_type varchar, update_control_id varchar, module_rel_id varchar);
+CREATE TABLE t_cyvatra_sys_sending_account (attribute1 varchar, created_date timestamp DEFAULT localtimestamp(0), creator varchar, is_enable varchar DEFAULT '1', last_updated_date timestamp DEFAULT localtimestamp(0), modifier varchar, org_code varchar, org_name varchar, org_type varchar, send_acc_id varchar, server_ip_addr varchar, server_port varchar, update_control_id varchar, user_name varchar, user_password varchar);
+CREATE TABLE t_cyvatra_sys_sending_custom (announcement_id varchar, attribute1 varchar, attribute2 varchar, attribute3 varchar, bill_no varchar, created_date timestamp DEFAULT localtimestamp(0), creator varchar, emp_id varchar, is_enable varchar DEFAULT '1', last_updated_date timestamp DEFAULT localtimestamp(0), modifier varchar, module_id varchar, rec_mobile varchar, sending_link_id varchar, send_type varchar, send_user_id varchar, update_control_id varchar);
+CREATE TABLE t_cyvatra_version_annoucement (attribute1 varchar, attribute2 varchar, belong_module varchar, content_after varchar, content_before varchar, created_date timestamp DEFAULT localtimestamp(0), creator varchar, is_enable varchar DEFAULT '1', last_updated_date timestamp DEFAULT localtimestamp(0), modifier varchar, remark varchar, unique_id varchar, update_control_id varchar, version_no varchar);
+CREATE TABLE t_cyvatra_wxpay_record (amount numeric, attach_data varchar, begin_time timestamp, busi_no varchar, busi_type varchar, content varchar, created_date timestamp DEFAULT localtimestamp(0), creator varchar, dlr_cust_no varchar, dlr_id varchar, dlr_wei_account numeric, gathering_order varchar, gathering_order_code varchar, is_enable varchar DEFAULT '1', jsonqrcode varchar, last_updated_date timestamp DEFAULT localtimestamp(0), modifier varchar, status varchar, unique_id varchar, update_control_id varchar, wei_no varchar, vin varchar);
+CREATE TABLE t_cyvatra_wxpay_wastebook (amount numeric, attach_data varchar, busi_no varchar, created_date timestamp DEFAULT localtimestamp(0), creator varchar, end_time timestamp, feetype varchar, is_enable varchar DEFAULT '1', last_updated_date timestamp DEFAULT localtimestamp(0), lookup_type_code varchar, modifier varchar, pay_no varchar, status varchar, update_control_id varchar, wastebook_id varchar, wei_account numeric, ip varchar);
+CREATE TABLE t_eap_sys_form_function (created_date timestamp DEFAULT localtimestamp(0), creator varchar, form_id varchar, function_code varchar, function_id varchar, function_name varchar, is_enable varchar DEFAULT '1', last_updated_date timestamp DEFAULT localtimestamp(0), modifier varchar, update_control_id varchar);
+CREATE TABLE t_eap_sys_menu (config_function varchar, config_id varchar, created_date timestamp DEFAULT localtimestamp(0), creator varchar, enabled varchar, form_id varchar, is_enable varchar DEFAULT '1', last_updated_date timestamp DEFAULT localtimestamp(0), menu_code varchar, menu_id varchar, menu_name varchar, menu_order varchar, menu_type varchar, modifier varchar, parent_menu_id varchar, role_id varchar, update_control_id varchar, user_id varchar);
+CREATE TABLE t_eap_sys_organization (admin_id varchar, attribute1 varchar, companyid varchar, created_by varchar, created_date timestamp DEFAULT localtimestamp(0), creator varchar, emp_id varchar, enabled varchar, is_enable varchar DEFAULT '1', last_updated_by varchar, last_updated_date timestamp DEFAULT localtimestamp(0), modifier varchar, org_code varchar, org_desc varchar, org_id varchar, org_layer varchar, org_name varchar, org_order varchar, org_realation_id varchar, org_tree_id varchar, org_type varchar, parent_org_id varchar, parent_org_id_list varchar, parent_org_realation_id varchar, parent_org_type varchar, update_control_id varchar, warehouse_id varchar);
+CREATE TABLE t_eap_sys_organization_real (attribute1 varchar, companyid varchar, created_by varchar, created_date timestamp DEFAULT localtimestamp(0), created_time timestamp, creator varchar, dept_code varchar, dept_name varchar, enabled varchar, is_enable varchar DEFAULT '1', last_updated_by varchar, last_updated_date timestamp DEFAULT localtimestamp(0), modifier varchar, org_code varchar, org_desc varchar, org_id varchar, org_name varchar, org_realation_id varchar, org_realation_type varchar, org_type varchar, parent_org_realation_id varchar, update_control_id varchar);
+CREATE TABLE t_eap_sys_role (created_by varchar, created_date timestamp DEFAULT localtimestamp(0), created_time timestamp, creator varchar, dept_id varchar, enabled varchar, is_enable varchar DEFAULT '1', last_updated_by varchar, last_updated_date timestamp DEFAULT localtimestamp(0), last_updated_time timestamp, modifier varchar, role_code varchar, role_desc varchar, role_id varchar, role_name varchar, update_control_id varchar, user_id varchar);
+CREATE TABLE t_eap_sys_role_org (created_by varchar, created_date timestamp DEFAULT localtimestamp(0), created_time timestamp, creator varchar, enabled varchar, is_enable varchar DEFAULT '1', last_updated_by varchar, last_updated_date timestamp DEFAULT localtimestamp(0), last_updated_time timestamp, modifier varchar, org_realation_id varchar, org_realation_type varchar, role_id varchar, role_org_id varchar, role_org_type varchar, update_control_id varchar, user_id varchar);
+CREATE TABLE t_eap_sys_role_priv (created_date timestamp DEFAULT localtimestamp(0), creator varchar, form_id varchar, function_code varchar, function_id varchar, function_name varchar, is_enable varchar DEFAULT '1', last_updated_date timestamp DEFAULT localtimestamp(0), menu_id varchar, menu_l varchar, menu_name varchar, modifier varchar, object_id varchar, object_type varchar, role_id varchar, table_id varchar, update_control_id varchar);
+CREATE TABLE t_eap_sys_role_user (created_date timestamp DEFAULT localtimestamp(0), creator varchar, form_id varchar, group_name varchar, is_enable varchar DEFAULT '1', last_updated_date timestamp DEFAULT localtimestamp(0), menu_id varchar, menu_name varchar, menu_order varchar, modifier varchar, org_real_id varchar, parent_menu_id varchar, role_id varchar, table_id varchar, update_control_id varchar, user_id varchar);
+CREATE TABLE t_mdm_dlr_cust_info (created_date timestamp DEFAULT localtimestamp(0), creator varchar, cust_name varchar, dlr_cust_no varchar, is_enable varchar DEFAULT '1', last_updated_date timestamp DEFAULT localtimestamp(0), modifier varchar, update_control_id varchar);
+CREATE TABLE t_mdm_emp_warehouse_rel (created_date timestamp DEFAULT localtimestamp(0), creator varchar, emp_id varchar, emp_warehouse_id varchar, is_enable varchar DEFAULT '1', last_updated_date timestamp DEFAULT localtimestamp(0), modifier varchar, org_id varchar, update_control_id varchar, warehouse_id varchar);
+CREATE TABLE t_mdm_org_account (created_date timestamp DEFAULT localtimestamp(0), creator varchar, dept_id varchar, emp_id varchar, end_time timestamp, is_dlr_station varchar, is_enable varchar DEFAULT '1', last_updated_date timestamp DEFAULT localtimestamp(0), login_id varchar, login_name varchar, modifier varchar, org_code varchar, org_id varchar, password varchar, start_time timestamp, update_control_id varchar, user_id varchar, user_level varchar, user_name varchar, user_type varchar);
+CREATE TABLE t_mdm_org_big_area (area_id varchar, big_area_code varchar, big_area_id varchar, big_area_name varchar, car_brand varchar, car_brand_code varchar, created_date timestamp DEFAULT localtimestamp(0), creator varchar, is_enable varchar DEFAULT '1', last_updated_date timestamp DEFAULT localtimestamp(0), modifier varchar, order_no numeric, small_area_code varchar, small_area_id varchar, small_area_name varchar, update_control_id varchar);
+CREATE TABLE t_mdm_org_brand_r (car_brand_code varchar, created_date timestamp DEFAULT localtimestamp(0), creator varchar, emp_id varchar, is_enable varchar DEFAULT '1', last_updated_date timestamp DEFAULT localtimestamp(0), link_id varchar, login_id varchar, modifier varchar, org_code varchar, org_id varchar, org_name varchar, relation_id varchar, relation_type varchar, remark varchar, update_control_id varchar, user_level varchar, user_type varchar);
+CREATE TABLE t_mdm_org_city (city_code varchar, city_id varchar, city_level varchar, city_name varchar, created_date timestamp DEFAULT localtimestamp(0), creator varchar, is_enable varchar DEFAULT '1', last_updated_date timestamp DEFAULT localtimestamp(0), modifier varchar, order_no numeric, province_id varchar, small_area_id varchar, update_control_id varchar);
+CREATE TABLE t_mdm_org_community (city_id varchar, county_code varchar, county_id varchar, county_name varchar, created_date timestamp DEFAULT localtimestamp(0), creator varchar, is_enable varchar DEFAULT '1', last_updated_date timestamp DEFAULT localtimestamp(0), modifier varchar, update_control_id varchar);
+CREATE TABLE t_mdm_org_dlr_service_info (car_license_firstsect varchar, companyid varchar, created_date timestamp DEFAULT localtimestamp(0), creator varchar, dlr_id varchar, is_enable varchar DEFAULT '1', is_sendfinishsms varchar, last_updated_date timestamp DEFAULT localtimestamp(0), link_id varchar, modifier varchar, org_name varchar, org_tree_id varchar, parent_org_tree_id varchar, tree_type varchar, update_control_id varchar);
+CREATE TABLE t_mdm_org_dlr_sort (belong_id varchar, created_date timestamp DEFAULT localtimestamp(0), creator varchar, dlr_id varchar, dlr_sort_id varchar, is_enable varchar DEFAULT '1', last_updated_date timestamp DEFAULT localtimestamp(0), link_id varchar, modifier varchar, module_code varchar, order_no numeric, org_belong_type varchar, org_code varchar, org_name varchar, parent_org_tree_id varchar, remark varchar, update_control_id varchar);
+CREATE TABLE t_mdm_org_employee_br (belong_module varchar, car_brand_code varchar, created_date timestamp DEFAULT localtimestamp(0), creator varchar, emp_id varchar, is_enable varchar DEFAULT '1', last_updated_date timestamp DEFAULT localtimestamp(0), modifier varchar, station_id varchar, station_type varchar, update_control_id varchar, user_name varchar);
+CREATE TABLE t_mdm_org_employee_station (belong_module varchar, car_brand_code varchar, created_date timestamp DEFAULT localtimestamp(0), creator varchar, dlr_id varchar, emp_id varchar, emp_station_id varchar, head_manager varchar, is_enable varchar DEFAULT '1', is_frozen varchar, last_updated_date timestamp DEFAULT localtimestamp(0), leave_date timestamp, modifier varchar, sdp_org_id varchar, sdp_user_id varchar, station_id varchar, station_type varchar, update_control_id varchar);
+CREATE TABLE t_mdm_org_group (addr varchar, addr_street varchar, created_date timestamp DEFAULT localtimestamp(0), creator varchar, dlr_id varchar, email varchar, group_id varchar, group_name varchar, group_tel varchar, is_enable varchar DEFAULT '1', last_updated_date timestamp DEFAULT localtimestamp(0), modifier varchar, principal_name varchar, remark varchar, team_code varchar, update_control_id varchar, user_id varchar);
+CREATE TABLE t_mdm_org_group_area (created_date timestamp DEFAULT localtimestamp(0), creator varchar, dlr_id varchar, group_area_id varchar, group_area_name varchar, group_id varchar, is_enable varchar DEFAULT '1', last_updated_date timestamp DEFAULT localtimestamp(0), modifier varchar, remark varchar, update_control_id varchar);
+CREATE TABLE t_mdm_org_group_area_d (addr varchar, addr_street varchar, area_dlr_id varchar, created_date timestamp DEFAULT localtimestamp(0), creator varchar, dlr_id varchar, email varchar, group_area_id varchar, group_area_name varchar, group_id varchar, group_name varchar, group_tel varchar, is_enable varchar DEFAULT '1', last_updated_date timestamp DEFAULT localtimestamp(0), modifier varchar, remark varchar, team_code varchar, update_control_id varchar);
+CREATE TABLE t_mdm_org_info (addr varchar, addr_street varchar, admin_id varchar, car_brand_code varchar, companyid varchar, created_date timestamp DEFAULT localtimestamp(0), creator varchar, dept_id varchar, dlr_id varchar, email varchar, emp_id varchar, group_id varchar, group_tel varchar, is_enable varchar DEFAULT '1', is_start_monitor varchar, is_update_emp varchar, is_update_org varchar, is_update_user varchar, last_updated_date timestamp DEFAULT localtimestamp(0), link_id varchar, login_name varchar, modifier varchar, org_belong_type varchar, org_code varchar, org_id varchar, org_name varchar, org_type varchar, parent_org_id varchar, principal_name varchar, pv_comp_code varchar, scene_code varchar, scene_id varchar, station_type varchar, supplier_code varchar, supplier_desc varchar, supplier_id varchar, supplier_name varchar, team_code varchar, tree_type varchar, update_control_id varchar, warehouse_code varchar, warehouse_id varchar, warehouse_name varchar, warehouse_org_code varchar, warehouse_org_id varchar);
+CREATE TABLE t_mdm_org_province (created_date timestamp DEFAULT localtimestamp(0), creator varchar, is_enable varchar DEFAULT '1', last_updated_date timestamp DEFAULT localtimestamp(0), modifier varchar, order_no numeric, province_code varchar, province_id varchar, province_name varchar, update_control_id varchar);
+CREATE TABLE t_mdm_org_relation (companyid varchar, created_date timestamp DEFAULT localtimestamp(0), creator varchar, dept_code varchar, dept_id varchar, is_enable varchar DEFAULT '1', last_updated_date timestamp DEFAULT localtimestamp(0), link_id varchar, modifier varchar, org_belong_type varchar, org_code varchar, org_tree_id varchar, parent_org_tree_id varchar, parent_org_type varchar, relation_pk_id varchar, role_name varchar, tree_type varchar, update_control_id varchar);
+CREATE TABLE t_mdm_org_relation_real (area_code varchar, car_brand_code varchar, companyid varchar, created_date timestamp DEFAULT localtimestamp(0), creator varchar, dept_code varchar, dept_id varchar, is_enable varchar DEFAULT '1', last_updated_date timestamp DEFAULT localtimestamp(0), link_id varchar, modifier varchar, org_belong_type varchar, org_code varchar, org_id varchar, org_name varchar, org_real_id varchar, org_tree_id varchar, parent_org_tree_id varchar, station varchar, tree_type varchar, update_control_id varchar);
+CREATE TABLE t_mdm_org_small_area (area_id varchar, big_area_code varchar, big_area_id varchar, big_area_name varchar, car_brand_code varchar, created_date timestamp DEFAULT localtimestamp(0), creator varchar, dept_code varchar, is_enable varchar DEFAULT '1', last_updated_date timestamp DEFAULT localtimestamp(0), modifier varchar, order_no numeric, small_area_code varchar, small_area_id varchar, small_area_name varchar, update_control_id varchar);
+CREATE TABLE t_mdm_org_supplier (admin_id varchar, created_date timestamp DEFAULT localtimestamp(0), creator varchar, is_enable varchar DEFAULT '1', last_updated_date timestamp DEFAULT localtimestamp(0), modifier varchar, sdp_org_id varchar, sdp_user_id varchar, supplier_code varchar, supplier_desc varchar, supplier_id varchar, supplier_name varchar, update_control_id varchar);
+CREATE TABLE t_mdm_org_warehouse (created_date timestamp DEFAULT localtimestamp(0), creator varchar, is_enable varchar DEFAULT '1', is_start_monitor varchar, is_update_emp varchar, is_update_org varchar, is_update_user varchar, is_virtual_store varchar, last_updated_date timestamp DEFAULT localtimestamp(0), link_id varchar, modifier varchar, org_admin_id varchar, org_type varchar, sdp_org_id varchar, sdp_user_id varchar, update_control_id varchar, warehou varchar, warehouse_code varchar, warehouse_id varchar, warehouse_name varchar, warehouse_org_code varchar, warehouse_org_desc varchar, warehouse_org_id varchar, warehouse_org_name varchar);
+CREATE TABLE t_mdm_org_zone (area_code varchar, area_id varchar, area_name varchar, big_area_code varchar, big_area_name varchar, car_brand_code varchar, created_date timestamp DEFAULT localtimestamp(0), creator varchar, is_enable varchar DEFAULT '1', last_updated_date timestamp DEFAULT localtimestamp(0), modifier varchar, order_no numeric, org_tree_id varchar, update_control_id varchar);
+CREATE TABLE t_pa_db_log_funtion (created_date timestamp DEFAULT localtimestamp(0), creator varchar, form_id varchar, is_enable varchar DEFAULT '1', last_updated_date timestamp DEFAULT localtimestamp(0), modifier varchar, update_control_id varchar);
+CREATE TABLE t_pa_db_oem_warehouse (created_date timestamp DEFAULT localtimestamp(0), creator varchar, is_enable varchar DEFAULT '1', is_start_monitor varchar, is_update_emp varchar, is_update_org varchar, is_update_user varchar, is_virtual_store varchar, last_updated_date timestamp DEFAULT localtimestamp(0), link_id varchar, modifier varchar, update_control_id varchar, warehouse_code varchar, warehouse_id varchar, warehouse_name varchar, warehouse_org_id varchar);
+CREATE TABLE t_pa_db_read_config (config_function varchar, config_function_name varchar, config_id varchar, config_type varchar, config_type_ago varchar, created_date timestamp DEFAULT localtimestamp(0), creator varchar, enabled varchar, form_id varchar, is_enable varchar DEFAULT '1', last_updated_date timestamp DEFAULT localtimestamp(0), menu_code varchar, menu_id varchar, menu_name varchar, menu_order varchar, menu_type varchar, modifier varchar, module_id varchar, parent_menu_id varchar, update_control_id varchar);
+
+-- Sequences the SQL takes numbers from
+CREATE SEQUENCE seq_cs_db_log;
+CREATE SEQUENCE seq_cyvatra_employee_queue;
+CREATE SEQUENCE seq_cyvatra_logger_seq;
+CREATE SEQUENCE seq_dlr_id;
+CREATE SEQUENCE seq_mdm_org_dlr_netid_id;
+CREATE SEQUENCE seq_ve_car_m_assno;
+CREATE SEQUENCE seq_ve_ocf_orderno;
+CREATE SEQUENCE sq_ls_vorg_dealeraccount_r;
+CREATE SEQUENCE sq_vctm_accounts;
+CREATE SEQUENCE sq_vorg_cashorg;
+CREATE SEQUENCE sq_vorg_dealeraccount_r;
+CREATE SEQUENCE sqe_cyvatra_invoice_import_bak;
+
+-- Document numbers: P_CYVATRA_GET_FORM_CODE(V_DLR_ID, V_FROM_TYPE_ID, OUT V_RTN_VALUE) gives the next number
+-- of a form type for a dealer: the type, the day and a running number of that day.
+CREATE TABLE t_cyvatra_form_code (dlr_id varchar, form_type_id varchar, code_date varchar, current_no numeric);
+CREATE FUNCTION p_cyvatra_get_form_code(v_dlr_id varchar, v_from_type_id varchar, OUT v_rtn_value varchar)
+LANGUAGE plpgsql AS $$
+DECLARE
+  v_day varchar := to_char(localtimestamp, 'YYYYMMDD');
+  v_no numeric;
+BEGIN
+  UPDATE t_cyvatra_form_code SET current_no = current_no + 1
+   WHERE dlr_id = v_dlr_id AND form_type_id = v_from_type_id AND code_date = v_day
+  RETURNING current_no INTO v_no;
+  IF v_no IS NULL THEN
+    v_no := 1;
+    INSERT INTO t_cyvatra_form_code VALUES (v_dlr_id, v_from_type_id, v_day, v_no);
+  END IF;
+  v_rtn_value := v_from_type_id || v_day || lpad(v_no::text, 4, '0');
+END $$;
+
+-- The signed-in user (appSettings UserCode in EVRILIO.Main/app.config), with the dealer, department and employee it belongs to.
+INSERT INTO t_mdm_org_dlr (dlr_id, dlr_code, dlr_short_name, dlr_full_name, parent_dlr_id, org_type, dlr_type, company_id, car_brand_code)
+  VALUES ('HOST', 'PV', '乘用车公司', '乘用车公司', 'HOST', '1', '1', 'HOST', 'NISSAN');
+INSERT INTO t_mdm_org_dept (dept_id, dept_code, dept_name, dlr_id) VALUES ('D001', 'D001', '系统管理部', 'HOST');
+INSERT INTO t_mdm_org_employee (emp_id, emp_code, emp_name, user_id, dlr_id, dept_id, gender_code)
+  VALUES ('E001', 'E001', '系统管理员', 'U001', 'HOST', 'D001', '1');
+INSERT INTO t_eap_sys_user (user_id, user_name, password, emp_id, org_id, dlr_id, dept_id, user_type)
+  VALUES ('U001', 'admin', 'admin', 'E001', 'HOST', 'HOST', 'D001', '1');
+INSERT INTO t_mdm_car_brand (car_brand_code, car_brand_cn, order_no) VALUES ('NISSAN', '日产', 1);
+
+-- Value lists the common screens read
+INSERT INTO t_cyvatra_lookup_type (lookup_type_code, lookup_type_name) VALUES ('DB0022', '性别'), ('DB0001', '所属模块');
+INSERT INTO t_cyvatra_lookup_value (lookup_type_code, lookup_type_name, lookup_value_code, lookup_value_name, order_no) VALUES
+  ('DB0022', '性别', '1', '男', 1), ('DB0022', '性别', '2', '女', 2),
+  ('DB0001', '所属模块', 'VE', '整车销售', 1), ('DB0001', '所属模块', 'SE', '售后服务', 2), ('DB0001', '所属模块', 'FI', '财务', 3);
+
+-- SYS_CONTEXT('SDP_CONTEXT', 'USERID'|'ORGID'): the session's sdp_context.userid / .orgid setting, NULL when unset.
+CREATE FUNCTION sys_context(varchar, varchar) RETURNS varchar LANGUAGE sql STABLE
+  AS $$ SELECT current_setting(lower($1) || '.' || lower($2), true) $$;
+CREATE SCHEMA dbms_lob;
+CREATE FUNCTION dbms_lob.substr(text, integer DEFAULT 32767, integer DEFAULT 1) RETURNS text LANGUAGE sql IMMUTABLE
+  AS $$ SELECT substr($1, $3, $2) $$;
+
+-- The SQL names tables also through their Oracle owners (MDM.T_MDM_..., VE.T_VE_..., CYVATRA....): each owner sees every table.
+DO $$
+DECLARE o text; t text;
+BEGIN
+  FOREACH o IN ARRAY ARRAY['mdm', 'cyvatra', 've', 'fi', 'pa', 'ai', 'ifs'] LOOP
+    EXECUTE format('CREATE SCHEMA %I', o);
+    FOR t IN SELECT tablename FROM pg_tables WHERE schemaname = 'public' LOOP
+      EXECUTE format('CREATE VIEW %I.%I AS SELECT * FROM public.%I', o, t, t);
+    END LOOP;
+  END LOOP;
+END $$;
