@@ -68,7 +68,25 @@ namespace VELTALIX.Framework.Controls
         /// None
         /// </summary>
         [Description("None")]
-        None
+        None,
+
+        // 界面设计器写下的其他取值
+        NONE = None,
+        无 = None,
+        空 = None,
+        no = None,
+        Unknow = None,
+        SelectedValue,
+        Image,
+        Table,
+        Other,
+        Common,
+        Both,
+        AutoConnect,
+        BindProperty,
+        ConstConnection,
+        ConnectReadByID,
+        QUERY_NORMAL
     }
 
     /// <summary>

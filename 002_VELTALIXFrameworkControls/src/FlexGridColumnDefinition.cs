@@ -82,9 +82,22 @@ namespace VELTALIX.Framework.Controls
             return GetDefinitionFromTagString(File.ReadAllText(path));
         }
 
+        /// <summary>
+        /// Left/Center/Right 即网格的对齐值；其他写法按百位归到居左、居中、居右
+        /// </summary>
         public static TextAlignEnum ConvertToC1TextAlign(FlexGridTextAlignment alignment)
         {
-            return (TextAlignEnum)(int)alignment;
+            switch ((int)alignment / 100)
+            {
+                case 1:
+                    return TextAlignEnum.LeftCenter;
+                case 2:
+                    return TextAlignEnum.CenterCenter;
+                case 3:
+                    return TextAlignEnum.RightCenter;
+                default:
+                    return (TextAlignEnum)(int)alignment;
+            }
         }
     }
 }

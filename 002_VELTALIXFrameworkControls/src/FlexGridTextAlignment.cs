@@ -20,6 +20,19 @@ namespace VELTALIX.Framework.Controls
         /// <summary>
         /// 右对齐
         /// </summary>
-        Right = TextAlignEnum.RightCenter
+        Right = TextAlignEnum.RightCenter,
+
+        // 调用处的其他写法：百位 1 居左、2 居中、3 居右（取值各不相同，Left/Center/Right 的名称才不变）
+        LEFT = 100,
+        LeftCenter,
+        MiddleLeft,
+        Near,
+        CENTER = 200,
+        CenterCenter,
+        MiddleCenter,
+        RIGHT = 300,
+        RightCenter,
+        MiddleRight,
+        More
     }
 }

@@ -18,6 +18,12 @@ namespace VELTALIX.Framework.Controls
         /// <summary>
         /// 迷你分页
         /// </summary>
-        Mini
+        Mini,
+        Simple,
+        Standard,
+        Style1,
+        TextOnly,
+        All,
+        AddIn_GoTo
     }
 }

@@ -75,7 +75,10 @@ namespace VELTALIX.Framework.Controls
 
         public ControlsComm.ControlsStyle LYControlsStyle { get; set; }
 
-        public C1.Win.C1Input.VisualStyle LYVisualStyle { get; set; }
+        /// <summary>
+        /// 窗体风格（C1 的 VisualStyle 或界面自己的风格枚举）
+        /// </summary>
+        public Enum LYVisualStyle { get; set; }
 
         [DefaultValue(ImageVisibility.Hide)]
         public ImageVisibility ImageVisibility

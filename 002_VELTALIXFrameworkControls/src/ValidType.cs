@@ -7,6 +7,9 @@ namespace VELTALIX.Framework.Controls
     {
         Success,
         Empty,
-        Error
+        Error,
+        // 调用处的其他写法：不合格式、必填为空
+        Invalid = Error,
+        VeryInvalid = Empty
     }
 }

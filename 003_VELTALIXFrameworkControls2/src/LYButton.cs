@@ -40,6 +40,27 @@ namespace VELTALIX.Framework.Controls
       this.InitializeComponent();
     }
 
+    /// <summary>
+    /// 本次点击的操作标识，每次点击换新，查询日志以它关联
+    /// </summary>
+    public string Guid { get; set; }
+
+    /// <summary>
+    /// 本次点击的时间
+    /// </summary>
+    public System.DateTime Click_date { get; set; }
+
+    public C1.Win.C1Input.VisualStyle VisualStyle { get; set; }
+
+    public C1.Win.C1Input.VisualStyle VisualStyleBaseStyle { get; set; }
+
+    protected override void OnClick(System.EventArgs e)
+    {
+      this.Guid = System.Guid.NewGuid().ToString();
+      this.Click_date = System.DateTime.Now;
+      base.OnClick(e);
+    }
+
     protected override void OnPaint(PaintEventArgs pe)
     {
       base.OnPaint(pe);

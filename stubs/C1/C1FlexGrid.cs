@@ -22,6 +22,8 @@ namespace C1.Win.C1FlexGrid
     [Flags]
     public enum EditFlags { None = 0, All = 0xff }
     [Flags]
+    public enum SortFlags { None = 0, Ascending = 1, Descending = 2 }
+    [Flags]
     public enum FileFlags { None = 0, IncludeFixedCells = 1, IncludeMergedRanges = 2, AsDisplayed = 4, IncludeCellStyles = 8 }
     public enum TextAlignEnum { LeftTop, LeftCenter, LeftBottom, CenterTop, CenterCenter, CenterBottom, RightTop, RightCenter, RightBottom, GeneralTop, GeneralCenter, GeneralBottom }
     public enum ImageAlignEnum { LeftTop, LeftCenter, LeftBottom, CenterTop, CenterCenter, CenterBottom, RightTop, RightCenter, RightBottom, Scale, Stretch, Tile, Hide }
@@ -81,6 +83,7 @@ namespace C1.Win.C1FlexGrid
         public CellStyle Fixed { get { return Named("Fixed"); } }
         public CellStyle Focus { get { return Named("Focus"); } }
         public CellStyle SelectedRowHeader { get { return Named("SelectedRowHeader"); } }
+        public CellStyle Frozen { get { return Named("Frozen"); } }
     }
 
     /// <summary>Base of Row and Column: a line of cells with its own style and visibility.</summary>
@@ -100,6 +103,10 @@ namespace C1.Win.C1FlexGrid
         public TextAlignEnum TextAlign { get { return Style.TextAlign; } set { Style.TextAlign = value; grid.Changed(); } }
         public string Format { get { return Style.Format; } set { Style.Format = value; grid.Changed(); } }
         public object UserData { get; set; }
+        public bool AllowMerging { get; set; }
+        public bool Selected { get; set; }
+        /// <summary>The style the line is drawn with.</summary>
+        public CellStyle StyleDisplay { get { return Style; } }
     }
 
     public class Row : RowCol
@@ -128,6 +135,21 @@ namespace C1.Win.C1FlexGrid
         public Type DataType { get { return dataType; } set { dataType = value ?? typeof(object); grid.Changed(); } }
         public IDictionary DataMap { get; set; }
         public string ComboList { get; set; }
+        public string EditMask { get; set; }
+        public Control Editor { get; set; }
+        public bool AllowSorting { get; set; }
+        public bool AllowResizing { get; set; }
+        public bool AllowDragging { get; set; }
+        public SortFlags Sort { get; set; }
+        public IDictionary ImageMap { get; set; }
+        public bool ImageAndText { get; set; }
+        public ImageAlignEnum ImageAlign { get; set; }
+        public ImageAlignEnum ImageAlignFixed { get; set; }
+        public TextAlignEnum TextAlignFixed { get; set; }
+        public CellStyle StyleFixed { get; set; }
+        public int WidthDisplay { get { return Width; } set { Width = value; } }
+        /// <summary>Position of the bound field in the data source's item properties, or -1 for an unbound column.</summary>
+        public int DataIndex { get { return grid.DataIndexOf(Name); } }
         public object this[int row] { get { return grid[row, Index]; } set { grid[row, Index] = value; } }
     }
 
@@ -161,6 +183,7 @@ namespace C1.Win.C1FlexGrid
         public T Add() { var item = Create(); items.Add(item); grid.Changed(); return item; }
         public T Insert(int index) { var item = Create(); items.Insert(index, item); grid.Moved(this); return item; }
         public void Remove(int index) { items.RemoveAt(index); grid.Moved(this); }
+        public void Remove(T item) { Remove(items.IndexOf(item)); }
         public void RemoveRange(int index, int count) { items.RemoveRange(index, count); grid.Moved(this); }
         public IEnumerator GetEnumerator() { return items.GetEnumerator(); }
     }
@@ -178,6 +201,7 @@ namespace C1.Win.C1FlexGrid
         public Column this[string name] { get { int i = IndexOf(name); return i < 0 ? null : items[i]; } }
         public int IndexOf(string name) { return items.FindIndex(c => string.Equals(c.Name, name, StringComparison.OrdinalIgnoreCase)); }
         public bool Contains(string name) { return IndexOf(name) >= 0; }
+        public void Remove(string name) { int i = IndexOf(name); if (i >= 0) Remove(i); }
     }
 
     /// <summary>A block of cells from (r1, c1) to (r2, c2).</summary>
@@ -197,6 +221,7 @@ namespace C1.Win.C1FlexGrid
         public int RightCol { get { return c2; } }
         public bool Contains(int row, int col) { return row >= r1 && row <= r2 && col >= c1 && col <= c2; }
         /// <summary>The value of the top-left cell; setting it sets every cell of the range.</summary>
+        public string DataDisplay { get { return grid.GetDataDisplay(r1, c1); } }
         public object Data
         {
             get { return grid[r1, c1]; }
@@ -239,6 +264,7 @@ namespace C1.Win.C1FlexGrid
         public CellRange this[int index] { get { return ranges[index]; } }
         public int Add(CellRange range) { ranges.Add(range); return ranges.Count - 1; }
         public void Remove(int index) { ranges.RemoveAt(index); }
+        public void Remove(CellRange range) { ranges.Remove(range); }
         public void Clear() { ranges.Clear(); }
         public IEnumerator GetEnumerator() { return ranges.GetEnumerator(); }
     }
@@ -387,6 +413,15 @@ namespace C1.Win.C1FlexGrid
         }
 
         public string DataMember { get; set; }
+
+        internal int DataIndexOf(string name)
+        {
+            if (list == null || string.IsNullOrEmpty(name)) return -1;
+            PropertyDescriptorCollection props = ListBindingHelper.GetListItemProperties(list);
+            for (int i = 0; i < props.Count; i++)
+                if (string.Equals(props[i].Name, name, StringComparison.OrdinalIgnoreCase)) return i;
+            return -1;
+        }
 
         public event EventHandler DataSourceChanged;
         protected virtual void OnDataSourceChanged(EventArgs e) { if (DataSourceChanged != null) DataSourceChanged(this, e); }
@@ -557,7 +592,10 @@ namespace C1.Win.C1FlexGrid
             return r;
         }
 
-        public void AutoSizeCols()
+        public void AutoSizeCols() { AutoSizeCols(0); }
+
+        /// <summary>Sizes each scrollable column to its widest text plus extraSpace pixels.</summary>
+        public void AutoSizeCols(int extraSpace)
         {
             using (Graphics g = CreateGraphics())
             {
@@ -565,7 +603,7 @@ namespace C1.Win.C1FlexGrid
                 {
                     float w = g.MeasureString(cols[c].Caption ?? string.Empty, Font).Width;
                     for (int r = rows.Fixed; r < rows.Count; r++) w = Math.Max(w, g.MeasureString(GetDataDisplay(r, c), Font).Width);
-                    cols[c].Width = (int)w + 12;
+                    cols[c].Width = (int)w + 12 + extraSpace;
                 }
             }
         }

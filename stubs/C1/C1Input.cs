@@ -39,7 +39,7 @@ namespace C1.Win.C1Input
         public event EventHandler ValueChanged;
 
         public VisualStyle VisualStyle { get; set; }
-        public bool VisualStyleBaseStyle { get; set; }
+        public VisualStyle VisualStyleBaseStyle { get; set; }
         public Color BorderColor { get; set; }
         public bool ShowContextMenu { get; set; }
         public bool EmptyAsNull { get; set; }
@@ -310,6 +310,25 @@ namespace C1.Win.C1Input
     public class C1CheckBox : CheckBox
     {
         public BorderStyle BorderStyle { get; set; }
+
+        /// <summary>The check as a value: true/false, or null when indeterminate. Null, DBNull or "" unchecks a two-state box.</summary>
+        [Bindable(true)]
+        public object Value
+        {
+            get { return CheckState == CheckState.Indeterminate ? null : (object)Checked; }
+            set
+            {
+                if (value == null || value == DBNull.Value || "".Equals(value))
+                    CheckState = ThreeState ? CheckState.Indeterminate : CheckState.Unchecked;
+                else if (value is bool)
+                    Checked = (bool)value;
+                else
+                {
+                    string text = value.ToString().Trim();
+                    Checked = text == "1" || string.Equals(text, "true", StringComparison.OrdinalIgnoreCase) || string.Equals(text, "Y", StringComparison.OrdinalIgnoreCase);
+                }
+            }
+        }
     }
 
     public class C1PictureBox : PictureBox

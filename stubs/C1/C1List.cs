@@ -8,7 +8,7 @@ using System.Windows.Forms;
 namespace C1.Win.C1List
 {
     public enum VisualStyle { Custom, System, Office2007Blue, Office2007Silver, Office2007Black, Office2010Blue, Office2010Silver, Office2010Black }
-    public enum DropdownPositionEnum { Default, LeftDown, DownLeft, Automatic, Fixed, Bottom, Auto }
+    public enum DropdownPositionEnum { Default, LeftDown, DownLeft, Automatic, Fixed, Bottom, Auto, Standard = Default }
     public enum LineStyleEnum { None, Single, Raised, Inset }
     public enum ComboStyleEnum { DropdownCombo, DropdownList, SimpleCombo, Editable = DropdownCombo }
     public enum ScrollBarStyleEnum { None, Always, Automatic }
@@ -30,6 +30,12 @@ namespace C1.Win.C1List
         public C1DisplayColumn this[string name] { get { return items.Find(c => string.Equals(c.Name, name, StringComparison.OrdinalIgnoreCase)); } }
         public IEnumerator<C1DisplayColumn> GetEnumerator() { return items.GetEnumerator(); }
         System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() { return items.GetEnumerator(); }
+    }
+
+    public class GridLines
+    {
+        public LineStyleEnum Style { get; set; }
+        public Color Color { get; set; }
     }
 
     public class ScrollBar
@@ -73,7 +79,26 @@ namespace C1.Win.C1List
         public ScrollBar VScrollBar { get { return vScrollBar; } }
         public HorizontalAlignment TextAlign { get; set; }
         public BorderStyle BorderStyle { get; set; }
-        public Font EditorFont { get { return Font; } }
+        public Font EditorFont { get { return Font; } set { Font = value; } }
+        public Color EditorForeColor { get { return ForeColor; } set { ForeColor = value; } }
+        public Color EditorBackColor { get { return BackColor; } set { BackColor = value; } }
+        public Cursor MouseCursor { get { return Cursor; } set { Cursor = value; } }
+        public int EditorHeight { get; set; }
+        public int ContentHeight { get; set; }
+        public int CaptionHeight { get; set; }
+        public int ColumnCaptionHeight { get; set; }
+        public int ColumnFooterHeight { get; set; }
+        public Color DeadAreaBackColor { get; set; }
+        public Color RowSubDividerColor { get; set; }
+        public GridLines RowDivider { get { return rowDivider; } }
+        private readonly GridLines rowDivider = new GridLines();
+        public List<Image> Images { get { return images; } }
+        private readonly List<Image> images = new List<Image>();
+        public CharacterCasing CharacterCasing { get; set; }
+        public long MatchEntryTimeout { get; set; }
+        public char AddItemSeparator { get; set; }
+        /// <summary>Layout text as the designer writes it; kept as given.</summary>
+        public string PropBag { get; set; }
 
         /// <summary>Typing completes the text from the list.</summary>
         public bool AutoCompletion
