@@ -15,7 +15,7 @@ namespace VELTALIX.Framework.Controls
     [DefaultEvent("TextChanged")]
     [DefaultBindingProperty("Text")]
     [Description("允许用户输入文本，并提多行编辑和密码掩码功能；提供必填校验和回车转Tab及重置功能")]
-    public class LYTextBox2 : UserControl, IRequireValidation, IResettable
+    public class LYTextBox2 : UserControl, IRequireValidation, IResettable, ISupportInitialize
     {
         /// <summary>
         /// 图片和文本框控件宽度之间是否分开，true表示分开
@@ -1190,5 +1190,18 @@ namespace VELTALIX.Framework.Controls
         }
 
         #endregion
+
+        /// <summary>
+        /// 界面设计器初始化期间暂停布局
+        /// </summary>
+        public void BeginInit()
+        {
+            this.SuspendLayout();
+        }
+
+        public void EndInit()
+        {
+            this.ResumeLayout();
+        }
     }
 }

@@ -10,7 +10,7 @@ namespace VELTALIX.Framework.Controls
   [ToolboxBitmap(typeof (Button))]
   [Category("Eap公共控件")]
   [Description("按钮控件")]
-  public class LYButton : Button, IControlDataBinding
+  public class LYButton : Button, IControlDataBinding, ISupportInitialize
   {
     private IContainer components = (IContainer) null;
     private ConnectPropertyType connectPropertyType = ConnectPropertyType.Text;
@@ -53,6 +53,19 @@ namespace VELTALIX.Framework.Controls
     public C1.Win.C1Input.VisualStyle VisualStyle { get; set; }
 
     public C1.Win.C1Input.VisualStyle VisualStyleBaseStyle { get; set; }
+
+    /// <summary>
+    /// 界面设计器初始化期间暂停布局
+    /// </summary>
+    public void BeginInit()
+    {
+      this.SuspendLayout();
+    }
+
+    public void EndInit()
+    {
+      this.ResumeLayout();
+    }
 
     protected override void OnClick(System.EventArgs e)
     {

@@ -28,8 +28,11 @@ namespace C1.Win.C1Input
     /// Text box with a typed Value: the text is parsed to DataType, and a value is shown through
     /// FormatType/CustomFormat.
     /// </summary>
-    public class C1TextBox : TextBox
+    public class C1TextBox : TextBox, ISupportInitialize
     {
+        public void BeginInit() { SuspendLayout(); }
+        public void EndInit() { ResumeLayout(); }
+
         private Type dataType = typeof(string);
         private FormatTypeEnum formatType = FormatTypeEnum.DefaultFormat;
         private string customFormat = string.Empty;

@@ -59,8 +59,11 @@ namespace C1.Win.C1List
     /// <summary>
     /// The combo: a drop-down list over a data source; its display columns follow the source's columns.
     /// </summary>
-    public class C1Combo : ComboBox
+    public class C1Combo : ComboBox, ISupportInitialize
     {
+        public void BeginInit() { BeginUpdate(); }
+        public void EndInit() { EndUpdate(); }
+
         private readonly SplitCollection splits = new SplitCollection();
         private readonly ScrollBar hScrollBar = new ScrollBar();
         private readonly ScrollBar vScrollBar = new ScrollBar();

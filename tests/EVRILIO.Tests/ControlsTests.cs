@@ -1,0 +1,131 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Windows.Forms;
+using C1.Win.C1FlexGrid;
+using VELTALIX.Framework.Controls;
+using Xunit;
+
+namespace EVRILIO.Tests
+{
+    public class ControlsTests
+    {
+        private static DataTable Cars(int from, int count)
+        {
+            DataTable dt = new DataTable();
+            dt.Columns.Add("CODE");
+            dt.Columns.Add("AMOUNT", typeof(decimal));
+            dt.Columns.Add("H");
+            for (int i = from; i < from + count; i++)
+                dt.Rows.Add("C" + i, 100m * i, "x");
+            return dt;
+        }
+
+        [Fact]
+        public void DataValidationChecksIdNumbersAndCompares()
+        {
+            string id18 = DataValidation.per15To18("110105710923582");
+            Assert.Equal(18, id18.Length);
+            Assert.True(DataValidation.IsCid(id18));
+            char wrong = id18[17] == '1' ? '2' : '1';
+            Assert.ThrowsAny<Exception>(() => DataValidation.IsCid(id18.Substring(0, 17) + wrong));
+            Assert.True(DataValidation.Validation(new DateTime(2020, 1, 2), new DateTime(2020, 1, 1), CompareSymbol.大于等于));
+            Assert.False(DataValidation.Validation(3, 3, CompareSymbol.不等于));
+        }
+
+        [Fact]
+        public void FlexGridBinderBuildsColumnsFromTagAndNumbersRows()
+        {
+            LYFlexGrid grid = new LYFlexGrid();
+            grid.Tag = "编码:CODE:false:left:80:true,金额:AMOUNT:true:right:120:true,隐藏:H:false:center:50:false";
+            grid.Bind(Cars(1, 3));
+
+            Assert.Equal(new[] { "ROWNO", "CODE", "AMOUNT", "H" }, new[] { grid.Cols[0].Name, grid.Cols[1].Name, grid.Cols[2].Name, grid.Cols[3].Name });
+            Assert.Equal("序号", grid.Cols["ROWNO"].Caption);
+            Assert.Equal("金额+", grid.Cols["AMOUNT"].Caption);
+            Assert.True(grid.Cols["AMOUNT"].AllowEditing);
+            Assert.False(grid.Cols["CODE"].AllowEditing);
+            Assert.Equal(TextAlignEnum.RightCenter, grid.Cols["AMOUNT"].TextAlign);
+            Assert.Equal(120, grid.Cols["AMOUNT"].Width);
+            Assert.False(grid.Cols["H"].Visible);
+            Assert.Equal(1 + 3, grid.Rows.Count);
+            Assert.Equal("C2", grid[2, "CODE"]);
+            Assert.Equal(3L, grid[3, "ROWNO"]);
+
+            grid.NewColumnDefinition().AddColumn("编码", "CODE", FlexGridTextAlignment.LEFT, 80);
+            grid.Bind(null);
+            Assert.Equal(TextAlignEnum.LeftCenter, grid.Cols["CODE"].TextAlign);
+            Assert.Equal(1, grid.Rows.Count);
+        }
+
+        [Fact]
+        public void DataBindExtenderBindsRowToControlsAndBack()
+        {
+            using (Form form = new Form())
+            {
+                TextBox name = new TextBox();
+                CheckBox flag = new CheckBox();
+                LYSelectWindow dealer = new LYSelectWindow();
+                form.Controls.AddRange(new Control[] { name, flag, dealer });
+                LYDataBindExtender extender = new LYDataBindExtender();
+                extender.SetDataMember(name, "NAME");
+                extender.SetDataMember(flag, "FLAG");
+                extender.SetDataMember(dealer, "DLR_ID:DLR_NAME");
+
+                DataTable dt = new DataTable();
+                dt.Columns.Add("NAME");
+                dt.Columns.Add("FLAG", typeof(bool));
+                dt.Columns.Add("DLR_ID");
+                dt.Columns.Add("DLR_NAME");
+                dt.Rows.Add("张三", true, "D01", "北京一店");
+                extender.BindData(dt);
+                form.Show();
+
+                Assert.Equal("张三", name.Text);
+                Assert.True(flag.Checked);
+                Assert.Equal("D01", dealer.Value);
+                Assert.Equal("北京一店", dealer.Text);
+
+                name.Text = "李四";
+                name.DataBindings[0].WriteValue();
+                flag.Checked = false;
+                flag.DataBindings[0].WriteValue();
+                Assert.Same(dt, extender.FetchData());
+                Assert.Equal("李四", dt.Rows[0]["NAME"]);
+                Assert.Equal(false, dt.Rows[0]["FLAG"]);
+
+                extender.SetDataMember(name, "MISSING");
+                Assert.ThrowsAny<Exception>(() => extender.BindData(dt));
+            }
+        }
+
+        [Fact]
+        public void GridPagerQueriesEachPageAndBindsIt()
+        {
+            LYFlexGrid grid = new LYFlexGrid();
+            grid.NewColumnDefinition().AddColumn("编码", "CODE", FlexGridTextAlignment.Left, 80).AddColumn("金额", "AMOUNT", FlexGridTextAlignment.Right, 80);
+            LYGridPager pager = new LYGridPager { FlexGrid = grid, PageSize = 2 };
+            List<int> asked = new List<int>();
+            int changed = 0;
+            pager.PageChanged += (s, e) => changed++;
+            pager.PageDataQuery = () =>
+            {
+                asked.Add(pager.CurrentPageNumer);
+                int size = Math.Min(pager.PageSize, 5 - (pager.CurrentPageNumer - 1) * pager.PageSize);
+                return new Dictionary<string, object> { { "DT_RESULT", Cars((pager.CurrentPageNumer - 1) * pager.PageSize + 1, size) }, { "TOTAL_COUNT", 5 } };
+            };
+
+            pager.BindGrid();
+            Assert.Equal(1 + 2, grid.Rows.Count);
+            Assert.Equal("C1", grid[1, "CODE"]);
+
+            pager.CurrentPageNumer = 3;
+            pager.BindGrid();
+            Assert.Equal(new[] { 1, 3 }, asked.ToArray());
+            Assert.Equal(2, changed);
+            Assert.Equal(1 + 1, grid.Rows.Count);
+            Assert.Equal("C5", grid[1, "CODE"]);
+            Assert.Same(pager, grid.GridPager);
+        }
+    }
+}
