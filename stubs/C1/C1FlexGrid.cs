@@ -789,12 +789,12 @@ namespace C1.Win.C1FlexGrid
                 viewRows.Clear();
                 for (int r = rows.Fixed; r < rows.Count; r++) if (rows[r].Visible) viewRows.Add(r);
 
-                view.RowCount = 0;
                 bool same = view.Columns.Count == viewCols.Count;
                 for (int i = 0; same && i < viewCols.Count; i++)
                     same = (view.Columns[i] is DataGridViewCheckBoxColumn) == (cols[viewCols[i]].DataType == typeof(bool));
                 if (!same)
                 {
+                    view.RowCount = 0;
                     view.Columns.Clear();
                     foreach (int c in viewCols)
                     {
@@ -809,16 +809,23 @@ namespace C1.Win.C1FlexGrid
                     DataGridViewColumn dc = view.Columns[i];
                     dc.Name = c.Name;
                     dc.HeaderText = rows.Fixed > 0 ? Convert.ToString(this[rows.Fixed - 1, viewCols[i]]) : c.Caption;
-                    dc.Width = Math.Max(c.Width, 2);
                     dc.ReadOnly = !CanEdit(rows.Fixed, viewCols[i]);
                     dc.Frozen = viewCols[i] < cols.Frozen + cols.Fixed && cols.Frozen > 0;
                     dc.DefaultCellStyle.Alignment = ToContent(c.StyleOrNull == null ? TextAlignEnum.GeneralCenter : c.TextAlign, c.DataType);
-                    dc.AutoSizeMode = ExtendLastCol && i == viewCols.Count - 1 ? DataGridViewAutoSizeColumnMode.Fill : DataGridViewAutoSizeColumnMode.None;
+                    bool fill = ExtendLastCol && i == viewCols.Count - 1 && !dc.Frozen;
+                    dc.AutoSizeMode = fill ? DataGridViewAutoSizeColumnMode.Fill : DataGridViewAutoSizeColumnMode.None;
+                    if (!fill) dc.Width = Math.Max(c.Width, 2);
                 }
                 view.RowHeadersVisible = cols.Fixed > 0;
                 view.ColumnHeadersVisible = rows.Fixed > 0;
                 view.RowTemplate.Height = rows.DefaultSize;
-                view.RowCount = viewRows.Count;
+                int count = view.Columns.Count == 0 ? 0 : viewRows.Count;
+                if (view.RowCount != count) view.RowCount = count;
+                int vr = viewRows.IndexOf(row), vc = viewCols.IndexOf(col);
+                if (vr >= 0 && vc >= 0 && (view.CurrentCell == null || view.CurrentCell.RowIndex != vr || view.CurrentCell.ColumnIndex != vc) && !view.IsCurrentCellInEditMode)
+                {
+                    try { view.CurrentCell = view[vc, vr]; } catch (InvalidOperationException) { }
+                }
                 if (Styles["Alternate"] != null && !Styles.Alternate.BackColor.IsEmpty)
                     view.AlternatingRowsDefaultCellStyle.BackColor = Styles.Alternate.BackColor;
                 if (Styles["Highlight"] != null && !Styles.Highlight.BackColor.IsEmpty)

@@ -130,7 +130,7 @@ namespace C1.Win.C1Input
                 return Convert.ChangeType(text.Replace(CultureInfo.CurrentCulture.NumberFormat.NumberGroupSeparator, string.Empty)
                     .TrimStart(CultureInfo.CurrentCulture.NumberFormat.CurrencySymbol.ToCharArray()), dataType, CultureInfo.CurrentCulture);
             }
-            catch (FormatException)
+            catch (Exception e) when (e is FormatException || e is OverflowException || e is InvalidCastException)
             {
                 return text;
             }
