@@ -232,15 +232,19 @@ namespace C1.Win.C1Input
     {
         private readonly DateEditCalendar calendar = new DateEditCalendar();
         private readonly DropDownForm calendarForm = new DropDownForm();
+        private readonly FlowLayoutPanel buttonBar = new FlowLayoutPanel();
 
         public C1DateEdit()
         {
             DataType = typeof(DateTime);
             EmptyAsNull = true;
             VisibleButtons = DropDownControlButtonFlags.DropDown;
-            calendar.Dock = DockStyle.Fill;
-            calendarForm.ClientSize = calendar.Size;
+            buttonBar.Dock = DockStyle.Bottom;
+            buttonBar.Height = 26;
+            buttonBar.Controls.Add(calendar.todayButton);
+            buttonBar.Controls.Add(calendar.clearButton);
             calendarForm.Controls.Add(calendar);
+            calendarForm.Controls.Add(buttonBar);
             calendar.DateSelected += (s, e) => { Value = e.Start; calendarForm.CloseDropDown(true); };
             calendar.Today += (s, e) => { Value = DateTime.Today; calendarForm.CloseDropDown(true); };
             calendar.Clear += (s, e) => { Value = null; calendarForm.CloseDropDown(true); };
@@ -252,6 +256,7 @@ namespace C1.Win.C1Input
         public override void OpenDropDown()
         {
             if (Value is DateTime) calendar.SetDate((DateTime)Value);
+            calendarForm.ClientSize = new Size(calendar.Width, calendar.Height + buttonBar.Height);
             base.OpenDropDown();
         }
     }
@@ -259,40 +264,27 @@ namespace C1.Win.C1Input
     /// <summary>The drop-down calendar of C1DateEdit with its Today and Clear buttons.</summary>
     public class DateEditCalendar : MonthCalendar
     {
-        private readonly Button today = new Button();
-        private readonly Button clear = new Button();
+        internal readonly Button todayButton = new Button();
+        internal readonly Button clearButton = new Button();
 
         public DateEditCalendar()
         {
             MaxSelectionCount = 1;
-            today.Text = "Today";
-            clear.Text = "Clear";
-            foreach (var b in new[] { today, clear })
-            {
-                b.Height = 20;
-                b.Width = 60;
-                Controls.Add(b);
-            }
-            today.Click += (s, e) => { if (Today != null) Today(this, e); };
-            clear.Click += (s, e) => { if (Clear != null) Clear(this, e); };
-            clear.Visible = false;
+            todayButton.Text = "Today";
+            clearButton.Text = "Clear";
+            todayButton.Click += (s, e) => { if (Today != null) Today(this, e); };
+            clearButton.Click += (s, e) => { if (Clear != null) Clear(this, e); };
+            clearButton.Visible = false;
         }
 
         internal event EventHandler Today;
         internal event EventHandler Clear;
 
-        public string TodayText { get { return today.Text; } set { today.Text = value; } }
-        public string ClearText { get { return clear.Text; } set { clear.Text = value; } }
-        public bool ShowTodayButton { get { return today.Visible; } set { today.Visible = value; } }
-        public bool ShowClearButton { get { return clear.Visible; } set { clear.Visible = value; } }
+        public string TodayText { get { return todayButton.Text; } set { todayButton.Text = value; } }
+        public string ClearText { get { return clearButton.Text; } set { clearButton.Text = value; } }
+        public bool ShowTodayButton { get { return todayButton.Visible; } set { todayButton.Visible = value; } }
+        public bool ShowClearButton { get { return clearButton.Visible; } set { clearButton.Visible = value; } }
         public int DayNameLength { get; set; }
-
-        protected override void OnLayout(LayoutEventArgs e)
-        {
-            base.OnLayout(e);
-            today.Location = new Point(2, Height - today.Height - 2);
-            clear.Location = new Point(Width - clear.Width - 2, Height - clear.Height - 2);
-        }
     }
 
     /// <summary>Numeric editor: decimal value.</summary>
