@@ -33,27 +33,4 @@ namespace VELTALIX.Framework.Controls
         [Category("数据库关联信息")]
         public object Value { get; set; }
     }
-
-    /// <summary>
-    /// 勾选列表
-    /// </summary>
-    [ToolboxBitmap(typeof(CheckedListBox))]
-    public class LYCheckedListBox : CheckedListBox
-    {
-    }
-
-    /// <summary>
-    /// 右键菜单
-    /// </summary>
-    [ToolboxBitmap(typeof(ContextMenuStrip))]
-    public class LYContextMenuStrip : ContextMenuStrip
-    {
-        public LYContextMenuStrip()
-        {
-        }
-
-        public LYContextMenuStrip(IContainer container) : base(container)
-        {
-        }
-    }
 }
