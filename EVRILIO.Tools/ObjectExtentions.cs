@@ -12,38 +12,49 @@ namespace EVRILIO.Tools
     /// </summary>
     public static class ObjectExtentions
     {
-        /// <summary>The value under the key as text; "" when the key is missing or its value null.</summary>
-        public static string SafeGet<T>(this IDictionary<string, T> dic, string key)
+        /// <summary>The value under the key; "" when the key is missing.</summary>
+        public static string SafeGet(this IDictionary<string, string> dic, string key)
         {
-            T value;
-            if (dic == null || !dic.TryGetValue(key, out value) || value == null)
-                return "";
-            return value.ToString();
+            string value;
+            return dic != null && dic.TryGetValue(key, out value) ? value : "";
+        }
+
+        /// <summary>The value under the key; null when the key is missing.</summary>
+        public static object SafeGet(this IDictionary<string, object> dic, string key)
+        {
+            object value;
+            return dic != null && dic.TryGetValue(key, out value) ? value : null;
         }
 
         /// <summary>
         /// A new dictionary with only the comma-separated <paramref name="keys"/>; a key the
-        /// source lacks gets an empty value, or is left out when <paramref name="withEmpty"/> is false.
+        /// source lacks gets "", or is left out when <paramref name="withEmpty"/> is false.
         /// </summary>
-        public static IDictionary<string, T> DicFilterToNew<T>(this IDictionary<string, T> dic, string keys, bool withEmpty = true)
+        public static IDictionary<string, string> DicFilterToNew(this IDictionary<string, string> dic, string keys, bool withEmpty = true)
         {
-            IDictionary<string, T> result = new Dictionary<string, T>();
+            IDictionary<string, string> result = new Dictionary<string, string>();
             foreach (string raw in keys.Split(','))
             {
                 string key = raw.Trim();
                 if (key == "")
                     continue;
-                T value;
+                string value;
                 if (dic.TryGetValue(key, out value))
                     result[key] = value;
                 else if (withEmpty)
-                    result[key] = typeof(T) == typeof(string) || typeof(T) == typeof(object) ? (T)(object)"" : default(T);
+                    result[key] = "";
             }
             return result;
         }
 
+        /// <summary>As for a text dictionary, with the values as text (null to "").</summary>
+        public static IDictionary<string, string> DicFilterToNew(this IDictionary<string, object> dic, string keys, bool withEmpty = true)
+        {
+            return dic.ToStringDict().DicFilterToNew(keys, withEmpty);
+        }
+
         /// <summary>A copy of the dictionary, so the caller's one is left as it is.</summary>
-        public static IDictionary<string, T> DicConstruct<T>(this IDictionary<string, T> dic)
+        public static Dictionary<string, T> DicConstruct<T>(this IDictionary<string, T> dic)
         {
             return new Dictionary<string, T>(dic);
         }
@@ -63,10 +74,10 @@ namespace EVRILIO.Tools
             return result;
         }
 
-        public static IDictionary<string, object> ToObjectDict(this IDictionary<string, string> dic)
+        public static IDictionary<string, object> ToObjectDict<T>(this IDictionary<string, T> dic)
         {
             IDictionary<string, object> result = new Dictionary<string, object>();
-            foreach (KeyValuePair<string, string> item in dic)
+            foreach (KeyValuePair<string, T> item in dic)
                 result[item.Key] = item.Value;
             return result;
         }
@@ -86,6 +97,11 @@ namespace EVRILIO.Tools
             foreach (KeyValuePair<string, string> item in other)
                 dic[item.Key] = item.Value;
             return dic;
+        }
+
+        public static IDictionary<string, string> Merge(this IDictionary<string, string> dic, IDictionary<string, object> other)
+        {
+            return dic.Merge(other.ToStringDict());
         }
 
         /// <summary>Throws when the key is missing or its value empty, naming the value by <paramref name="caption"/>.</summary>

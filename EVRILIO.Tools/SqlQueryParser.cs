@@ -96,6 +96,21 @@ namespace EVRILIO.Tools
             return result;
         }
 
+        /// <summary>The page as QueryPage gives it, with DT_TOTAL: the sums of the comma-separated <paramref name="sumFields"/> over every row.</summary>
+        public IDictionary<string, object> QueryPageForTotal(IDictionary<string, string> dic, string sumFields, DbTransaction tran = null)
+        {
+            IDictionary<string, object> result = QueryPage(dic, tran);
+            IDictionary<string, string> values = Values(dic);
+            List<string> sums = new List<string>();
+            foreach (string field in sumFields.Split(','))
+            {
+                if (field.Trim() != "")
+                    sums.Add("SUM(" + field.Trim() + ") AS " + field.Trim());
+            }
+            result["DT_TOTAL"] = DBVairable.QueryDataByVairableWithTrans("SELECT " + string.Join(", ", sums) + " FROM (" + Build(values) + ")", values, Guid(values), tran);
+            return result;
+        }
+
         public IDictionary<string, object> QueryPage(IDictionary<string, object> dic, DbTransaction tran = null)
         {
             return QueryPage(dic.ToStringDict(), tran);
@@ -142,6 +157,11 @@ namespace EVRILIO.Tools
         public static Dictionary<string, object> CallStoredProcedure(string procedure, string[] values, string guid, DbTransaction tran = null)
         {
             return DBVairable.CallStoredProcedure(procedure, values, guid, tran);
+        }
+
+        public static Dictionary<string, object> CallStoredProcedure(string procedure, object[] values, string guid, DbTransaction tran = null)
+        {
+            return CallStoredProcedure(procedure, System.Array.ConvertAll(values, v => v == null ? null : v.ToString()), guid, tran);
         }
 
         private IDictionary<string, string> Values(IDictionary<string, string> dic)

@@ -18,8 +18,8 @@ namespace EVRILIO.Tools
         public const string MAIN_ID = "HOST";
         /// <summary>Rows a single-row statement reports when it succeeds.</summary>
         public const int DBEXEC_OK = 1;
-        public const int NUM_2 = 2;
-        public const int NUM_5 = 5;
+        public const string NUM_2 = "2";
+        public const string NUM_5 = "5";
         /// <summary>"1" when the request comes from the mobile APP.</summary>
         public const string PARA_APP_FLAG = "PARA_APP_FLAG";
         public const string PARA_APP_LAST_DATE = "PARA_APP_LAST_DATE";

@@ -155,7 +155,7 @@ namespace EVRILIO.Tools
         /// <param name="idic"></param>
         /// <param name="guid">访问ID</param>
         /// <returns></returns>
-        public static DataTable QueryDataByVairable(string strSQL, IDictionary<string, string> idic, string guid, string conn = null)
+        public static DataTable QueryDataByVairable(string strSQL, IDictionary<string, string> idic, string guid = "", string conn = null)
         {
             DateTime dtStart = DateTime.Now;
             try
@@ -248,7 +248,7 @@ namespace EVRILIO.Tools
         /// <param name="idic"></param>
         /// <param name="guid"></param>
         /// <returns></returns>
-        public static DataTable QueryDataByVairable(string strSQL, IDictionary<string, object> idic, string guid, string conn = null)
+        public static DataTable QueryDataByVairable(string strSQL, IDictionary<string, object> idic, string guid = "", string conn = null)
         {
             DateTime dtStart = DateTime.Now;
             try
@@ -294,7 +294,7 @@ namespace EVRILIO.Tools
         /// <param name="list1"></param>
         /// <param name="guid"></param>
         /// <returns></returns>
-        public static DataTable QueryDataByVairable(string strSQL, List<Parameter> list1, string guid, string conn = null)
+        public static DataTable QueryDataByVairable(string strSQL, List<Parameter> list1, string guid = "", string conn = null)
         {
             DateTime dtStart = DateTime.Now;
             try
@@ -366,7 +366,7 @@ namespace EVRILIO.Tools
         /// <param name="idic"></param>
         /// <param name="guid">访问ID</param>
         /// <returns></returns>
-        public static int UpdateDataByVairable(string strSQL, IDictionary<string, string> idic, string guid, string conn = null)
+        public static int UpdateDataByVairable(string strSQL, IDictionary<string, string> idic, string guid = "", string conn = null)
         {
             DateTime dtStart = DateTime.Now;
             try
@@ -458,7 +458,7 @@ namespace EVRILIO.Tools
         /// <param name="idic"></param>
         /// <param name="guid"></param>
         /// <returns></returns>
-        public static int UpdateDataByVairable(string strSQL, IDictionary<string, object> idic, string guid, string conn = null)
+        public static int UpdateDataByVairable(string strSQL, IDictionary<string, object> idic, string guid = "", string conn = null)
         {
             DateTime dtStart = DateTime.Now;
             try
@@ -549,7 +549,7 @@ namespace EVRILIO.Tools
         /// <param name="list1"></param>
         /// <param name="guid">访问ID</param>
         /// <returns></returns>
-        public static int UpdateDataByVairable(string strSQL, List<Parameter> list1, string guid, string conn = null)
+        public static int UpdateDataByVairable(string strSQL, List<Parameter> list1, string guid = "", string conn = null)
         {
             DateTime dtStart = DateTime.Now;
             try

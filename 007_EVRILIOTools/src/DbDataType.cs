@@ -59,6 +59,8 @@ namespace EVRILIO.Tools
         _VARCHAR = VarChar2,
         _varchar = VarChar2,
         like = VarChar2,
+        文本 = VarChar2,
+        文本类型 = VarChar2,
         varchar = VarChar2,
         NUMBER = Number,
         Numeric = Number,

@@ -31,6 +31,7 @@ namespace EVRILIO.Tools
         PrefixAndPostfix = Both,
         RightAndLeft = Both,
         RightLeft = Both,
+        左右加 = Both,
         After = Right,
         AfterOnly = Right,
         AppendRight = Right,
@@ -40,7 +41,9 @@ namespace EVRILIO.Tools
         RightMatch = Right,
         RightOnly = Right,
         Suffix = Right,
+        后侧 = Right,
         Forward = Left,
+        边左 = Left,
         NoLeftNoRight = None,
     }
 
