@@ -137,6 +137,7 @@ namespace PrintForm
             try
             {
                 XmlDocument xmldoc = new XmlDocument();
+                xmldoc.Load(GetFullPath(CONFIG_FILE_NAME));
                 XmlNode node = xmldoc.SelectSingleNode("APP/" + configName);
                 return node.InnerText;
             }

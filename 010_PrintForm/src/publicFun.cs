@@ -228,7 +228,7 @@ namespace PrintForm
            postValues.Add("json", tJson);
       
            // The router address comes from the "RouterUrl" entry of the print configuration.
-           string out_Url = AppPrintHelper.GetXmlConfig("RouterUrl");
+           string out_Url = PrintHelper.GetXmlConfig("RouterUrl");
            byte[] responseData = client.UploadValues(out_Url, "POST", postValues);
            string string_Response = HttpUtility.UrlDecode(System.Text.Encoding.UTF8.GetString(responseData));
            return string_Response;

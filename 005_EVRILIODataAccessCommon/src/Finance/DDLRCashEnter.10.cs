@@ -7,7 +7,7 @@ using EVRILIO.Tools;
 
 namespace EVRILIO.DataAccess.Common.Finance
 {
-    public class DDLRCashEnter
+    public partial class DDLRCashEnter
     {
         public string AuditDlrAmountRecort(DbTransaction tran, IDictionary<string, string> dicData)
         {

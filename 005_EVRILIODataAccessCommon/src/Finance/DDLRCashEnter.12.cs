@@ -12,7 +12,7 @@ namespace EVRILIO.DataAccess.Common.Finance
     /// <summary>
     /// 资金上账处理
     /// </summary>
-    public class DDLRCashEnter
+    public partial class DDLRCashEnter
     {
         #region 其他单据上账（退票使用）
         /// <summary>

@@ -2,13 +2,9 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data.Common;
-using EVRILIO.Common;
 using EVRILIO.CacheData;
-using EVRILIO.DataAccess.Base;
 using VELTALIX.TEC.Data;
 using EVRILIO.Tools;
-using EVRILIO.DataAccess.Common.Basic;
-using EVRILIO.Common.Enums;
 
 namespace EVRILIO.DataAccess.Common.Finance
 {

@@ -9,7 +9,6 @@ using System.Threading;
 
 using EVRILIO.CacheData.TypeConvert;
 using EVRILIO.Tools;
-using EVRILIO.DataAccess.Common.BaseDataAccess;
 using EVRILIO.Tools.DBHandle;
 
 namespace EVRILIO.DataAccess.Common.OrgManage

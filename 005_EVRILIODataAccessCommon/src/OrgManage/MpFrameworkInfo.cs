@@ -3,7 +3,6 @@ using System.Linq;
 using System.Text;
 using EVRILIO.Tools;
 using System.Data;
-using EVRILIO.Utils.XmlUtil;
 
 namespace EVRILIO.DataAccess.Common.OrgManage
 {

@@ -1,4 +1,4 @@
-using EVRILIO.DataAccess.Common.BankService.Public.DataAccess;
+using static EVRILIO.DataAccess.Common.BankService.Public.DataAccess;
 using System;
 using System.Data;
 

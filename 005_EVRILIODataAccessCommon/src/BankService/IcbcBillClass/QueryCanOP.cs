@@ -1,6 +1,6 @@
 using System;
 using System.Data;
-using EVRILIO.DataAccess.Common.BankService.Public.DataAccess;
+using static EVRILIO.DataAccess.Common.BankService.Public.DataAccess;
 using EVRILIO.DataAccess.Common.BankService.ICBCInterfaceBill;
 
 namespace EVRILIO.DataAccess.Common.BankService.IcbcBillClass

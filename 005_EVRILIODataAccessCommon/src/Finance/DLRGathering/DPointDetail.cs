@@ -4,7 +4,6 @@ using System.Linq;
 using System.Text;
 using System.Data;
 using EVRILIO.Tools;
-using EVRILIO.Utils.XmlUtil;
 
 namespace EVRILIO.DataAccess.Common.Finance.DLRGathering
 {
