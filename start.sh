@@ -4,4 +4,6 @@ set -euo pipefail
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
 dotnet build EVRILIO.Main/EVRILIO.Main.csproj -nologo -v q
+dotnet build stubs/BankFrontEnd/BankFrontEnd.csproj -nologo -v q
+mono stubs/BankFrontEnd/bin/Debug/BankFrontEnd.exe & bank=$!; trap 'kill $bank' EXIT
 if [ -n "${DISPLAY:-}" ]; then mono EVRILIO.Main/bin/Debug/EVRILIO.Main.exe; else xvfb-run -a mono EVRILIO.Main/bin/Debug/EVRILIO.Main.exe; fi
