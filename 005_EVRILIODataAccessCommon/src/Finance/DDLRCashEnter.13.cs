@@ -5,7 +5,6 @@ using System.Text;
 using System.Data;
 using EVRILIO.Tools;
 using System.Data.Common;
-using VELTALIX.TEC.Data.Service;
 
 namespace EVRILIO.DataAccess.Common.Finance
 {

@@ -5,7 +5,6 @@ using System.Text;
 using System.Data.Common;
 using System.Data;
 using EVRILIO.Tools;
-using EVRILIO.CacheData.CommonStatic;
 using System.Collections;
 
 namespace EVRILIO.DataAccess.Common.OrgManage

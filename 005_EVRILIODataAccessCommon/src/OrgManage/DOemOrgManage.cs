@@ -5,7 +5,6 @@ using System.Text;
 using System.Data;
 using EVRILIO.Tools;
 using EVRILIO.CacheData;
-using EVRILIO.CacheData.Common.Area;
 using VELTALIX.TEC.Data.Data2;
 using System.Data.Common;
 

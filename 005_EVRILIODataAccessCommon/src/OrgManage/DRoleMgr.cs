@@ -7,7 +7,6 @@ using System.Data.Common;
 using VELTALIX.TEC.Data.Data2;
 using System.Threading;
 
-using EVRILIO.CacheData.TypeConvert;
 using EVRILIO.Tools;
 using EVRILIO.Tools.DBHandle;
 
