@@ -4,7 +4,6 @@ using System.Data;
 using System.Data.Common;
 
 using EVRILIO.DataAccess.Common;
-using VELTALIX.TEC.Data.Data;
 using EVRILIO.Tools;
 
 namespace EVRILIO.DataAccess.APP.Public

@@ -389,7 +389,7 @@ VALUES
         /// <returns></returns>
         public bool SceneCatalogExist(string name, string sceneCode)
         {
-            Dictionary<string, object> pc = UIHelper.DictionaryNew2.CreateObjectDictionary(false);
+            Dictionary<string, object> pc = EVRILIO.Tools.UIHelper.DictionaryNew.CreateObjectDictionary(false);
             pc["SCENE_CATALOG"] = name;
             pc["SCENE_CODE"] = sceneCode;
             SqlQueryParser parser = new SqlQueryParser();

@@ -8,6 +8,7 @@ using System.Collections;
 
 using EVRILIO.DataAccess.Common.Finance;
 using EVRILIO.Tools;
+using EVRILIO.Tools.DataHandle;
 
 namespace EVRILIO.DataAccess.Common.Finance
 {

@@ -258,7 +258,7 @@ VALUES
 FROM T_CYVATRA_SYS_SCENE_SETTING_D")
                 .Sql("RECEIVE_OBJ", " WHERE RECEIVE_OBJ=@RECEIVE_OBJ", DbDataType.StringType)
                  .Sql("RECEIVER", " AND RECEIVER=@RECEIVER", DbDataType.StringType);
-            IDictionary<string, string> dic = UIHelper.DictionaryNew2.CreateStringDictionary(false);
+            IDictionary<string, string> dic = EVRILIO.Tools.UIHelper.DictionaryNew.CreateStringDictionary(false);
             dic.Add("RECEIVE_OBJ", RECEIVE_OBJ);
             dic.Add("RECEIVER", RECEIVER);
             DataTable dt = sqlQuery.Query(dic);

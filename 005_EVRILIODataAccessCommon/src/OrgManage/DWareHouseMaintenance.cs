@@ -110,7 +110,7 @@ namespace EVRILIO.DataAccess.Common.OrgManage
                     DEmployeeMgr del = new DEmployeeMgr();
                     // The update path still goes through SaveUser, with USER_ID, EMP_ID and ORG_ID
                     // taken from the caller.
-                    result = del.SaveUser(dicUser, out userid, dbtrans);
+                    result = del.SaveUser(dicUser, ref userid, dbtrans);
                     IDictionary<string, string> dic4wh = ObjectExtentions.DicFilterToNew(dic, "WAREHOUSE_ORG_NAME,WAREHOUSE_ORG_DESC,ENABLED,MODIFIER,WAREHOUSE_ORG_CODE,WAREHOUSE_ORG_ID");
                     // Name and code are written to the warehouse, org info, organization and
                     // organization_real tables so that all four stay in step.
@@ -170,7 +170,7 @@ namespace EVRILIO.DataAccess.Common.OrgManage
                         dicemp["CREATOR"] = dic["CREATOR"];
                         dicemp["MODIFIER"] = dic["CREATOR"];
                         dicemp["DLR_ID"] = whid;
-                        result = del.CreateSimpleEmployee(dicemp, out emp_id, dic[StaticConstant.UNIQUE_FLAG], dbtrans);
+                        result = del.CreateSimpleEmployee(dicemp, ref emp_id, dic[StaticConstant.UNIQUE_FLAG], dbtrans);
                         org_id = whid;
                     }
                     else
@@ -193,7 +193,7 @@ namespace EVRILIO.DataAccess.Common.OrgManage
                     dicUser["DISABLE_DATE"] = DateTime.Now.AddYears(5).ToString("yyyy-MM-dd HH:mm:ss");
                     // SaveUser must run first because the role and warehouse inserts below use the
                     // userid it returns.
-                    result = del.SaveUser(dicUser, out userid, dbtrans);
+                    result = del.SaveUser(dicUser, ref userid, dbtrans);
                     sql.Clear();
                     dicUser.Clear();
                     dicUser["ROLE_ID"] = dic["ROLE_ID"];

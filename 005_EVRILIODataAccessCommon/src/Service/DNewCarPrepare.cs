@@ -4,6 +4,7 @@ using System.Data.OleDb;
 using System.Data.Common;
 using System;
 using EVRILIO.Tools;
+using EVRILIO.Tools.DataHandle;
 using VELTALIX.TEC.Data;
 
 namespace EVRILIO.DataAccess.Common.Service
