@@ -2,7 +2,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-namespace VELTALIX.Framework.Controls2
+namespace VELTALIX.Framework.Controls
 {
   /// <summary>
   /// Button carrying the same binding data as LYLinkLabel. ConnectProperty defaults to Text.
@@ -10,7 +10,7 @@ namespace VELTALIX.Framework.Controls2
   [ToolboxBitmap(typeof (Button))]
   [Category("Eap公共控件")]
   [Description("按钮控件")]
-  public class LYButton : Button, IControlDataBinding
+  public class LYButton : Button, IControlDataBinding, ISupportInitialize
   {
     private IContainer components = (IContainer) null;
     private ConnectPropertyType connectPropertyType = ConnectPropertyType.Text;
@@ -38,6 +38,40 @@ namespace VELTALIX.Framework.Controls2
     public LYButton()
     {
       this.InitializeComponent();
+    }
+
+    /// <summary>
+    /// 本次点击的操作标识，每次点击换新，查询日志以它关联
+    /// </summary>
+    public string Guid { get; set; }
+
+    /// <summary>
+    /// 本次点击的时间
+    /// </summary>
+    public System.DateTime Click_date { get; set; }
+
+    public C1.Win.C1Input.VisualStyle VisualStyle { get; set; }
+
+    public C1.Win.C1Input.VisualStyle VisualStyleBaseStyle { get; set; }
+
+    /// <summary>
+    /// 界面设计器初始化期间暂停布局
+    /// </summary>
+    public void BeginInit()
+    {
+      this.SuspendLayout();
+    }
+
+    public void EndInit()
+    {
+      this.ResumeLayout();
+    }
+
+    protected override void OnClick(System.EventArgs e)
+    {
+      this.Guid = System.Guid.NewGuid().ToString();
+      this.Click_date = System.DateTime.Now;
+      base.OnClick(e);
     }
 
     protected override void OnPaint(PaintEventArgs pe)
