@@ -65,7 +65,7 @@ namespace EVRILIO.Tests
             XmlDocument packet = new XmlDocument();
             packet.LoadXml(command.getXMLCommand());
             Assert.Equal("12", packet.SelectSingleNode("CMS/eb/in/OpType").InnerText);
-            Assert.Equal("11", DataAccess.lyDB.GetOptype("UNKNOWN"));
+            Assert.Equal("11", EVRILIO.DataAccess.Common.BankService.Public.DataAccess.lyDB.GetOptype("UNKNOWN"));
         }
 
         [Fact]
