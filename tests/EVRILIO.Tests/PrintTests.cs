@@ -1,5 +1,9 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Net;
+using System.Text;
+using System.Threading;
+using EVRILIO.Tools;
 using PrintForm;
 using Xunit;
 
@@ -41,6 +45,31 @@ namespace EVRILIO.Tests
             var logo = PrintHelper.GetImage("/tmp/logo.jpg", "Logo");
             Assert.Equal("Logo", logo.Name);
             Assert.Equal("file:/tmp/logo.jpg", logo.Values[0]);
+        }
+
+        [Fact]
+        public void QrImageIsDownloadedFromTheAddressTheJsonNames()
+        {
+            byte[] image = { 0xFF, 0xD8, 0x01, 0x02 };
+            using (HttpListener web = new HttpListener())
+            {
+                web.Prefixes.Add("http://127.0.0.1:18891/");
+                web.Start();
+                new Thread(() =>
+                {
+                    for (int i = 0; i < 2; i++)
+                    {
+                        HttpListenerContext ctx = web.GetContext();
+                        byte[] body = ctx.Request.Url.AbsolutePath == "/qr"
+                            ? Encoding.UTF8.GetBytes("{\"address\":\"http://127.0.0.1:18891/img\",\"msg\":\"ok\"}") : image;
+                        ctx.Response.OutputStream.Write(body, 0, body.Length);
+                        ctx.Response.Close();
+                    }
+                }) { IsBackground = true }.Start();
+
+                IDictionary<string, object> result = new publicFun().DownloadQRAddrByte("http://127.0.0.1:18891/qr");
+                Assert.Equal(image, (byte[])result[StaticConstant.DT_RESULT]);
+            }
         }
 
         [Fact]
