@@ -5,5 +5,6 @@ cd "$(dirname "$0")"
 export MONO_IOMAP=all
 dotnet build EVRILIO.Main/EVRILIO.Main.csproj -nologo -v q
 bash database/db.sh start
-trap 'bash database/db.sh stop' EXIT
+dotnet build stubs/BankFrontEnd/BankFrontEnd.csproj -nologo -v q
+mono stubs/BankFrontEnd/bin/Debug/BankFrontEnd.exe & bank=$!; trap 'kill $bank; bash database/db.sh stop' EXIT
 if [ -n "${DISPLAY:-}" ]; then mono EVRILIO.Main/bin/Debug/EVRILIO.Main.exe; else xvfb-run -a mono EVRILIO.Main/bin/Debug/EVRILIO.Main.exe; fi
