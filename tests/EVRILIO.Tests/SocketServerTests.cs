@@ -27,7 +27,12 @@ namespace EVRILIO.Tests
             {
                 using (TcpClient client = new TcpClient())
                 {
-                    client.Connect(IPAddress.Loopback, port);
+                    // The server starts listening on its own thread, so the first tries may be refused.
+                    for (int i = 0; !client.Connected; i++)
+                    {
+                        try { client.Connect(IPAddress.Loopback, port); }
+                        catch (SocketException) when (i < 50) { Thread.Sleep(100); }
+                    }
                     byte[] data = Encoding.UTF8.GetBytes("车辆 ok");
                     client.GetStream().Write(data, 0, data.Length);
                     Assert.True(gotMessage.WaitOne(5000));

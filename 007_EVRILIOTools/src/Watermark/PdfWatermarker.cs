@@ -83,7 +83,7 @@ namespace EVRILIO.Tools.Watermark
                 float pageWidth = rectangle.Width;//PDF文档宽度
                 float pageHeight = rectangle.Height;//PDF文档高度
                 PdfContentByte waterMarkContent;
-                BaseFont baseFont = BaseFont.CreateFont(@"C:\WINDOWS\Fonts\SIMFANG.TTF", BaseFont.IDENTITY_H, BaseFont.EMBEDDED);//设置字体
+                BaseFont baseFont = BaseFont.CreateFont(System.Configuration.ConfigurationManager.AppSettings["WatermarkFont"] ?? @"C:\WINDOWS\Fonts\SIMFANG.TTF", BaseFont.IDENTITY_H, BaseFont.EMBEDDED);//设置字体
                 PdfGState pdfGState = new PdfGState();//透明度等设置
                 for (int i = 1; i <= pageCount; i++)
                 {

@@ -12,7 +12,7 @@ namespace VELTALIX.TEC.Framework.Component.Container
         private static readonly ContainerContext _container = new ContainerContext();
 
         private readonly Dictionary<string, Type> _types = new Dictionary<string, Type>();
-        private readonly Dictionary<string, object> _instances = new Dictionary<string, object>();
+        private readonly Dictionary<Type, object> _instances = new Dictionary<Type, object>();
         private readonly object _lock = new object();
 
         public static IIOCContainer Container
@@ -28,8 +28,6 @@ namespace VELTALIX.TEC.Framework.Component.Container
             {
                 _types[contract.FullName] = implementation;
                 _types[contract.Name] = implementation;
-                _instances.Remove(contract.FullName);
-                _instances.Remove(contract.Name);
             }
         }
 
@@ -47,14 +45,14 @@ namespace VELTALIX.TEC.Framework.Component.Container
         {
             lock (_lock)
             {
+                Type type;
+                if (!_types.TryGetValue(key, out type))
+                    throw new InvalidOperationException("No service is registered for " + key);
                 object instance;
-                if (!_instances.TryGetValue(key, out instance))
+                if (!_instances.TryGetValue(type, out instance))
                 {
-                    Type type;
-                    if (!_types.TryGetValue(key, out type))
-                        throw new InvalidOperationException("No service is registered for " + key);
                     instance = Activator.CreateInstance(type);
-                    _instances[key] = instance;
+                    _instances[type] = instance;
                 }
                 return (T)instance;
             }

@@ -1,0 +1,70 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using EVRILIO.Tools;
+using EVRILIO.Tools.Watermark;
+using iTextSharp.text;
+using iTextSharp.text.pdf;
+using Xunit;
+
+namespace EVRILIO.Tests
+{
+    public class ToolsTests
+    {
+        [Fact]
+        public void GetConfigSqlFillsConfiguredStatementAndDropsConditionWithoutValue()
+        {
+            IDictionary<string, string> values = new Dictionary<string, string> { { "#DLR_CODE#", "D01" } };
+            string sql = GetConfigSQL.GetSQL("CYVATRA/测试/查询经销商", values);
+            Assert.Contains("FROM T_MDM_DLR WHERE DLR_CODE = 'D01'", sql);
+            Assert.DoesNotContain("DLR_NAME LIKE", sql);
+            Assert.DoesNotContain("#", sql);
+        }
+
+        [Fact]
+        public void StringHelperBuildsInAndLikeConditions()
+        {
+            Assert.Equal(" AND T.ID IN('A','B')", "A, B".GetQueryConditionUseOr("T.ID"));
+            Assert.Equal(" AND ( T.ID IN('1','2') OR T.ID IN('3'))", "1,2,3".GetQueryConditionUseOr("T.ID", 1));
+            Assert.Equal(" AND (1=1 AND M.VIN LIKE '%A1%' OR M.VIN LIKE '%B2%')", " A1,,B2 ".SplitQueryConditionUseLike("M.VIN"));
+        }
+
+        [Fact]
+        public void DateHelperRules()
+        {
+            DateTime begin = new DateTime(2024, 1, 1, 8, 0, 0);
+            Assert.Equal(123004, DateHelper.CalRunTime(begin, begin.AddHours(1).AddMinutes(2).AddSeconds(3).AddMilliseconds(4)));
+            Assert.Equal("0001-01-01", DateHelper.HandleBeginDate(""));
+            Assert.Equal("9999-01-01", DateHelper.HandleEndDate(null));
+            Assert.Equal(DateTime.MinValue, DateHelper.ToDateTime("not a date"));
+        }
+
+        [Fact]
+        public void PdfWatermarkerStampsEveryPage()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            string source = Path.Combine(dir, "in.pdf"), target = Path.Combine(dir, "out.pdf");
+            using (FileStream fs = new FileStream(source, FileMode.Create))
+            {
+                Document doc = new Document(PageSize.A4);
+                PdfWriter.GetInstance(doc, fs);
+                doc.Open();
+                doc.Add(new Paragraph("page 1"));
+                doc.NewPage();
+                doc.Add(new Paragraph("page 2"));
+                doc.Close();
+            }
+
+            new PdfWatermarker(source, target, "CONFIDENTIAL").Generate(System.Drawing.Color.Gray, 20);
+
+            PdfReader original = new PdfReader(source), stamped = new PdfReader(target);
+            Assert.Equal(2, stamped.NumberOfPages);
+            for (int page = 1; page <= 2; page++)
+                Assert.True(stamped.GetPageContent(page).Length > original.GetPageContent(page).Length);
+            original.Close();
+            stamped.Close();
+            Directory.Delete(dir, true);
+        }
+    }
+}
