@@ -86,7 +86,7 @@ namespace EVRILIO.Tools
             int total = DBVairable.QueryDataToRowCountByTrans(sql, values, Guid(values), tran);
             int startNo = (pageNo - 1) * pageNum + 1;
             int endNo = pageNo * pageNum;
-            string paged = "SELECT * FROM (SELECT ROWNUM AS ROWNO, myTable.* FROM (" + sql + ") myTable WHERE ROWNUM <= " + endNo + ") WHERE ROWNO >= " + startNo;
+            string paged = "SELECT * FROM (SELECT ROWNUM AS ROWNO, myTable.* FROM (" + sql + ") myTable WHERE ROWNUM <= " + endNo + ") pageTable WHERE ROWNO >= " + startNo;
             IDictionary<string, object> result = new Dictionary<string, object>();
             result["TOTAL_COUNT"] = total;
             result["TOTAL_PAGE"] = total % pageNum == 0 ? total / pageNum : total / pageNum + 1;
@@ -107,7 +107,7 @@ namespace EVRILIO.Tools
                 if (field.Trim() != "")
                     sums.Add("SUM(" + field.Trim() + ") AS " + field.Trim());
             }
-            result["DT_TOTAL"] = DBVairable.QueryDataByVairableWithTrans("SELECT " + string.Join(", ", sums) + " FROM (" + Build(values) + ")", values, Guid(values), tran);
+            result["DT_TOTAL"] = DBVairable.QueryDataByVairableWithTrans("SELECT " + string.Join(", ", sums) + " FROM (" + Build(values) + ") sumTable", values, Guid(values), tran);
             return result;
         }
 
