@@ -11,7 +11,7 @@ using EVRILIO.DataAccess.Common.Bill;
 
 namespace EVRILIO.DataAccess.Vehicle.Bill
 {
-   public  class DBigCustOrder
+   public  partial class DBigCustOrder
     {   DBillChange dBillChange = new DBillChange();
 
         public EVRILIO.Tools.SqlQueryParser ReturnSQLDLR(EVRILIO.Tools.SqlQueryParser parser, IDictionary<string, string> dicParam)

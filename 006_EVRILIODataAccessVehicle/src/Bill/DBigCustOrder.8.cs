@@ -6,9 +6,8 @@ using EVRILIO.Tools;
 
 namespace EVRILIO.DataAccess.Vehicle.Bill
 {
-    public class DBigCustOrder
+    public partial class DBigCustOrder
     {
-        private DBillChange dBillChange = new DBillChange();
         /// <summary>
         /// 查询大客户
         /// </summary>

@@ -8,7 +8,7 @@ using EVRILIO.Tools;
 
 namespace EVRILIO.DataAccess.Vehicle.Bill
 {
-    public class DPurchaseOrder
+    public partial class DPurchaseOrder
     {
         /// <summary>
         /// Returns one row per purchase order detail joined to its header, product configuration

@@ -14,7 +14,7 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
     /// <summary>
     /// DPurchaseOrder DAL。
     /// </summary>
-    public class DPurchaseOrder
+    public partial class DPurchaseOrder
     {
         /// <summary>
         /// 查询返回待生成采购单的列表【库存车】

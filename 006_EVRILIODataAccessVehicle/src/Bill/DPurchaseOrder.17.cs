@@ -8,15 +8,8 @@ using EVRILIO.DataAccess.Vehicle.BaseData;
 
 namespace EVRILIO.DataAccess.Vehicle.Bill
 {
-    public class DPurchaseOrder
+    public partial class DPurchaseOrder
     {
-        /// <summary>
-        /// Accepts only a comma-separated list whose items are either single-quoted text with no
-        /// quote inside or a bare run of letters, digits, underscores, dots or hyphens, with
-        /// optional spaces around commas. For example "'10', '20'" and "A1,B-2" pass, but an empty
-        /// string or a list with a trailing comma does not.
-        /// </summary>
-        private static readonly Regex InListPattern = new Regex(@"^\s*('[^']*'|[\w.\-]+)(\s*,\s*('[^']*'|[\w.\-]+))*\s*$");
 
         /// <summary>
         /// 采购订单订单查询，包含车的资源分配结果
@@ -284,21 +277,6 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
             sqlParser.Sql(@" ORDER BY A.CREATED_DATE DESC
                         ");
             return sqlParser.Query(dicData);
-        }
-
-        /// <summary>
-        /// 校验IN列表，只允许逗号分隔的带引号值或简单标识
-        /// </summary>
-        private static string SafeInList(string list)
-        {
-            // A null list is handled here as well, so it also ends up as IN (NULL).
-            if (list != null && InListPattern.IsMatch(list))
-            {
-                return list;
-            }
-            // Any rejected list becomes IN (NULL), which is never true in Oracle, so the query
-            // returns no rows instead of silently dropping that filter.
-            return "NULL";
         }
     }
 }

@@ -10,7 +10,7 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
     /// <summary>
     /// 整车采购单据管理SQL数据访问类
     /// </summary>
-    public class DPurchaseOrder
+    public partial class DPurchaseOrder
     {
         #region 查询在途车辆信息
 

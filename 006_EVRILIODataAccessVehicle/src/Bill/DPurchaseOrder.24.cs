@@ -547,36 +547,5 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
             return result;
         }
 
-        /// <summary>
-        /// 将逗号分隔的值逐项转为 IN 条件列表（数字原样保留，其余转为字符串常量）
-        /// </summary>
-        private static string ToSafeInList(string value)
-        {
-            if (string.IsNullOrEmpty(value))
-            {
-                return "''";
-            }
-            List<string> items = new List<string>();
-            foreach (string part in value.Split(','))
-            {
-                string item = part.Trim();
-                if (item.Length == 0)
-                {
-                    continue;
-                }
-                if (item.Length >= 2 && item[0] == '\'' && item[item.Length - 1] == '\'')
-                {
-                    item = item.Substring(1, item.Length - 2).Replace("''", "'");
-                }
-                else if (Regex.IsMatch(item, @"^-?\d+(\.\d+)?$"))
-                {
-                    items.Add(item);
-                    continue;
-                }
-                items.Add("'" + item.Replace("'", "''") + "'");
-            }
-            return items.Count == 0 ? "''" : string.Join(",", items.ToArray());
-        }
-
     }
 }

@@ -12,7 +12,7 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
     /// 采购单数据访问类
     /// 采购单模块的逻辑均在数据访问层给予实现，表现层均是对本层的调用；
     /// </summary> 
-    public class DPurchaseOrder
+    public partial class DPurchaseOrder
     {
         #region 变量申明
         /// <summary>

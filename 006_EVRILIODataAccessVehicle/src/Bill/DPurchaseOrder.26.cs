@@ -12,7 +12,7 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
     /// <summary>
     /// 整车采购单表
     /// </summary>
-    public class DPurchaseOrder
+    public partial class DPurchaseOrder
     {
         /// <summary>
         /// 拼接到SQL中的列表值格式：引号字面量或字母数字，以逗号分隔

@@ -9,7 +9,7 @@ using System.Collections;
 
 namespace EVRILIO.DataAccess.Vehicle.Bill
 {
-    public class DPurchaseOrder
+    public partial class DPurchaseOrder
     {
         /// <summary>
         /// 保存预约采购单导入信息

@@ -14,7 +14,7 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
     /// 描述：采购单业务
     /// 生成时间：2016/12/29 17:08:10
     ///</summary>
-    public class DPurchaseOrder
+    public partial class DPurchaseOrder
     {
 
         /// <summary>

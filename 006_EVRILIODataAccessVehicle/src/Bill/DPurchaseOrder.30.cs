@@ -189,26 +189,6 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
             return sqlQueryDt.Query(dicParam);
         }
 
-        /// <summary>
-        /// 将逗号分隔的值列表转换为安全的带引号SQL列表
-        /// </summary>
-        private static string ToSafeInList(string valueList)
-        {
-            // Takes a comma-separated list such as "A, 'B' ,C" and returns 'A','B','C'. Each item
-            // is trimmed of spaces and then of outer single quotes, so values already quoted by
-            // the caller are not quoted twice.
-            string[] items = valueList.Split(',');
-            List<string> safeItems = new List<string>();
-            foreach (string item in items)
-            {
-                string value = item.Trim().Trim('\'');
-                // Doubling any single quote left inside a value keeps it inside its SQL literal.
-                // An empty item, as from a trailing comma, becomes '' and stays in the list.
-                safeItems.Add("'" + value.Replace("'", "''") + "'");
-            }
-            return string.Join(",", safeItems.ToArray());
-        }
-
         #endregion
 
     }

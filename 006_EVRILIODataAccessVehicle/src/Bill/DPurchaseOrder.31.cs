@@ -11,7 +11,7 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
     /// <summary>
     /// 采购单查询
     /// </summary>
-    public class DPurchaseOrder
+    public partial class DPurchaseOrder
     {
         /// <summary>
         /// 采购单查询

@@ -12,7 +12,7 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
     /// <summary>
     /// 采购订单数据访问类
     /// </summary>	
-    public class DPurchaseOrder
+    public partial class DPurchaseOrder
     {
         #region 采购订单查询
 

@@ -7,22 +7,8 @@ using VELTALIX.TEC.Data.Data2;
 
 namespace EVRILIO.DataAccess.Vehicle.Bill
 {
-    public class DPurchaseOrder
+    public partial class DPurchaseOrder
     {
-        private static string ToInList(string value)
-        {
-            string[] items = value.Split(',');
-            for (int i = 0; i < items.Length; i++)
-            {
-                string item = items[i].Trim();
-                if (item.Length >= 2 && item.StartsWith("'") && item.EndsWith("'"))
-                {
-                    item = item.Substring(1, item.Length - 2);
-                }
-                items[i] = "'" + item.Replace("'", "''") + "'";
-            }
-            return string.Join(",", items);
-        }
         /// <summary>
         /// Excel导出 查询采购单
         /// </summary>

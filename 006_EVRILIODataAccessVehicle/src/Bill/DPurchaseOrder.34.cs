@@ -729,35 +729,5 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
             // dictionary rather than a table.
             return sqlParser.QueryPage(dicParam, null);
         }
-
-        /// <summary>
-        /// 将逗号分隔的值转换为安全的SQL IN列表
-        /// </summary>
-        /// <param name="values"></param>
-        /// <returns></returns>
-        private static string ToSqlInList(string values)
-        {
-            // Splits the input on commas, trims each item, and drops one pair of enclosing single
-            // quotes if present, so both "a,b" and "'a','b'" become 'a','b'. Any quote left inside
-            // an item is doubled before it is wrapped. Example: " x , 'y' " gives 'x','y'. An
-            // empty input gives a single '' item, and callers only pass non-empty strings.
-            List<string> items = new List<string>();
-            foreach (string item in values.Split(','))
-            {
-                string value = item.Trim();
-                // The length check of at least 2 keeps a lone quote character from being taken as
-                // both the opening and the closing quote; a lone ' is kept as the value and then
-                // doubled.
-                if (value.Length >= 2 && value.StartsWith("'") && value.EndsWith("'"))
-                {
-                    value = value.Substring(1, value.Length - 2);
-                }
-                // Doubling embedded quotes keeps a value inside its own string literal. This
-                // matters because the result is concatenated into the SQL text rather than bound
-                // as a parameter.
-                items.Add("'" + value.Replace("'", "''") + "'");
-            }
-            return string.Join(",", items.ToArray());
-        }
     }
 }

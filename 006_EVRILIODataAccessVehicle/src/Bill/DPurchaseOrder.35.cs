@@ -12,13 +12,12 @@ using System.Collections.Generic;
 
 namespace EVRILIO.DataAccess.Vehicle.Bill
 {
-    public class DPurchaseOrder
+    public partial class DPurchaseOrder
     {
         private string strPath = string.Empty;
         private DDLRAccount ddlrAccount = new DDLRAccount();
         private DCarChange dCarChange = new DCarChange();
         private DCarConfigureSection dCarConfigureSection = new DCarConfigureSection();
-        private DBillChange dBillChange = new DBillChange();
         private DBigPurorderAuditConfigure dBigPurorderAuditConfigure = new DBigPurorderAuditConfigure();
 
         #region 订单导入实现方法

@@ -302,29 +302,5 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
             // final paged statement from the SQL accumulated so far.
             return query.QueryPage(dicParam);
         }
-
-        /// <summary>
-        /// 将逗号分隔的值转换为带引号并已转义的IN列表
-        /// </summary>
-        private static string ToQuotedInList(string values)
-        {
-            // There is no upper bound on the number of items; Oracle rejects an IN list longer
-            // than 1000 expressions, so very long selections must go through a helper that splits
-            // them, as the CAR_CONFIG_ID filter does.
-            string[] items = values.Split(',');
-            for (int i = 0; i < items.Length; i++)
-            {
-                // Surrounding quotes the caller may already have put on an item are stripped
-                // before escaping, so "'A','B'" and "A,B" give the same list; blanks around commas
-                // are dropped too. An empty input or a trailing comma still yields an item of two
-                // quotes, which Oracle treats as NULL and so matches no row.
-                string item = items[i].Trim().Trim('\'');
-                // Each embedded quote is doubled so a value such as O'K becomes 'O''K' and cannot
-                // close the literal early; this is what lets the list be concatenated straight
-                // into the SQL text instead of bound.
-                items[i] = "'" + item.Replace("'", "''") + "'";
-            }
-            return string.Join(",", items);
-        }
     }
 }

@@ -13,7 +13,7 @@ using System.Data;
 
 namespace EVRILIO.DataAccess.Vehicle.Bill
 {
-    public  class DPurchaseOrder
+    public  partial class DPurchaseOrder
     {
         /// <summary>
         /// 订单信息查询Excel导出(采购审核条件子订单编号必有)，含【专营店扣款现金账户】【送货方式】【子采购单号】

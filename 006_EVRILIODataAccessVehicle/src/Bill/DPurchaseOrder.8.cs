@@ -11,7 +11,7 @@ using System.Collections;
 
 namespace EVRILIO.DataAccess.Vehicle.Bill
 {
-    public class DPurchaseOrder
+    public partial class DPurchaseOrder
     {
 
         public IDictionary<string, Object> QueryPurchaseOrderDetailInfoPageForAssignNew(IDictionary<string, string> dicParam)
@@ -324,35 +324,6 @@ VD.AREA_NAME AS PUR_AREA_NAME, /*采购单区域权限内对应区域*/
             sqlQueryParser.Sql(@" ORDER BY A.CREATED_DATE DESC
                         ");
             return sqlQueryParser.QueryPage(dicParam);
-        }
-
-        private static string ToSafeInList(string list)
-        {
-            StringBuilder result = new StringBuilder();
-            foreach (string item in list.Split(','))
-            {
-                string token = item.Trim();
-                decimal number;
-                string value;
-                if (token.Length >= 2 && token.StartsWith("'") && token.EndsWith("'"))
-                {
-                    value = "'" + token.Substring(1, token.Length - 2).Replace("'", "''") + "'";
-                }
-                else if (decimal.TryParse(token, NumberStyles.Number, CultureInfo.InvariantCulture, out number))
-                {
-                    value = token;
-                }
-                else
-                {
-                    value = "'" + token.Replace("'", "''") + "'";
-                }
-                if (result.Length > 0)
-                {
-                    result.Append(",");
-                }
-                result.Append(value);
-            }
-            return result.ToString();
         }
     }
 }

@@ -17,7 +17,7 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
     /// order header (B), its car configuration and colour row (VP) and its dealer organisation row
     /// (VD).
     /// </summary>
-    public class DPurchaseOrder
+    public partial class DPurchaseOrder
     {
         /// <summary>
         /// Accepts a comma-separated list whose items are either single-quoted text with no quote

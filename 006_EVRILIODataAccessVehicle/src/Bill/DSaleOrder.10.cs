@@ -14,7 +14,7 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
     /// charge totals. Write methods run inside the caller's transaction and pass only the listed
     /// keys of dicParam to the statement.
     /// </summary>
-    public class DSaleOrder
+    public partial class DSaleOrder
     {
         /// <summary>
         /// 精品销售单工时更新

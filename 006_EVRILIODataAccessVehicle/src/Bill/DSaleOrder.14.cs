@@ -13,7 +13,7 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
     ///DSaleOrder的摘要说明。
     ///从i3程序移植过来的订单操作类有
     /// <summary>
-    public class DSaleOrder
+    public partial class DSaleOrder
     {
         /*功能描述：根据传入值得不同，实现车辆销售（交车）信息表不同字段的查询。
         *参数说明：dicParam传入的查询条件

@@ -10,7 +10,7 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
     /// 文件名：DSaleOrder.cs
     /// 功能描述:销售订单数据支持类
     /// </summary>
-    public class DSaleOrder
+    public partial class DSaleOrder
     {
         /// <summary>
         /// 查询调拨管理中可二次调拨订单

@@ -78,23 +78,6 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
                         ");
             return spqEmpOrg.Query(dicParam);
         }
-
-        /// <summary>
-        /// 将逗号分隔的编码转换为带引号的SQL列表
-        /// </summary>
-        private static string ToSqlInList(string codes)
-        {
-            // The split is on commas only. Whitespace and quotes are handled per item below.
-            string[] items = codes.Split(',');
-            for (int i = 0; i < items.Length; i++)
-            {
-                // Each item loses surrounding spaces and outer single quotes, then any remaining
-                // quote is doubled, so " 'A1', B'2" becomes 'A1','B''2'. An empty item such as the
-                // tail of "A," still yields '' and stays in the list.
-                items[i] = "'" + items[i].Trim().Trim('\'').Replace("'", "''") + "'";
-            }
-            return string.Join(",", items);
-        }
         #endregion
 
         #region QueryInterestCustomer

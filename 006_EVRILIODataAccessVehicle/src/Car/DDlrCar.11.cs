@@ -11,7 +11,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
     /// parameter dictionary, so keys set by one call, such as UPDATE_CONTROL_ID or CAR_STORE_ID,
     /// remain visible to later calls on that dictionary.
     /// </summary>
-    public class DDlrCar
+    public partial class DDlrCar
     {
         #region 车辆入库
 

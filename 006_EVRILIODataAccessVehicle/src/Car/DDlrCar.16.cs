@@ -315,19 +315,5 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             dicResult["DT_RESULT"] = dt;
             return dicResult;
         }
-
-        /// <summary>
-        /// 将以逗号分隔、带引号的专营店id列表转换为安全的 SQL IN 列表
-        /// </summary>
-        private static string BuildQuotedInList(string value)
-        {
-            var items = new List<string>();
-            foreach (var part in value.Split(','))
-            {
-                var item = part.Trim().Trim('\'');
-                items.Add("'" + item.Replace("'", "''") + "'");
-            }
-            return string.Join(",", items.ToArray());
-        }
     }
 }

@@ -16,7 +16,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
     /// <summary>
     /// 专卖店EDI车类.
     /// </summary>
-    public class DDlrCar
+    public partial class DDlrCar
     {
         private readonly string SQLPATH = "CYVATRA/整车管理/车/专营店车籍/";
 

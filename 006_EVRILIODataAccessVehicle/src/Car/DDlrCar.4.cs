@@ -5,7 +5,7 @@ using EVRILIO.Tools;
 
 namespace EVRILIO.DataAccess.Vehicle.Car
 {
-    public class DDlrCar
+    public partial class DDlrCar
     {
         /// <summary>
         /// 综合查询

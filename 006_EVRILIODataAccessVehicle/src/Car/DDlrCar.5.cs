@@ -9,7 +9,7 @@ using System.Data;
 namespace EVRILIO.DataAccess.Vehicle.Car
 {
     //经销商库存查询
-    public class DDlrCar
+    public partial class DDlrCar
     {
         /// <summary>
         /// 查询已交为客户库存

@@ -15,7 +15,7 @@ using EVRILIO.Tools;
 
 namespace EVRILIO.DataAccess.Vehicle.Car
 {
-    public class DDlrCar
+    public partial class DDlrCar
     {
         /// <summary>
         ///DDlCar 库存管理
@@ -437,11 +437,6 @@ LEFT JOIN TMP ON TMP.VIN=A.VIN
             parser.Sql(")");
             DataTable dt = parser.Query(dicParam);
             return dt;
-        }
-
-        private static string EscapeSqlLiteral(string value)
-        {
-            return value == null ? null : value.Replace("'", "''");
         }
 
         private static string QuoteSqlList(string list)

@@ -11,18 +11,11 @@ using EVRILIO.Tools;
 
 namespace EVRILIO.DataAccess.Vehicle.Car
 {
-  public class DDlrCar
+  public partial class DDlrCar
   {
     private static string EscapeSql(string value)
     {
       return value == null ? null : value.Replace("'", "''");
-    }
-
-    private static string QuoteSqlList(string list)
-    {
-      return string.Join(",", list.Split(',')
-        .Select(v => "'" + EscapeSql(v.Trim().Trim('\'')) + "'")
-        .ToArray());
     }
 
     #region StockManage_Others

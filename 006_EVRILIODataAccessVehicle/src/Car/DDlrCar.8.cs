@@ -8,7 +8,7 @@ using VELTALIX.TEC.Data.Data2;
 
 namespace EVRILIO.DataAccess.Vehicle.Car
 {
-    public class DDlrCar
+    public partial class DDlrCar
     {
         /// <summary>
         /// 可销库存查询
@@ -422,14 +422,6 @@ END GETPRICEOVER
             DataTable dt = sqlParser.Query(dicParam, null);
 
             return dt;
-        }
-
-        /// <summary>
-        /// 转义SQL字符串常量中的单引号
-        /// </summary>
-        private static string EscapeSqlLiteral(string value)
-        {
-            return (value ?? string.Empty).Replace("'", "''");
         }
 
         /// <summary>

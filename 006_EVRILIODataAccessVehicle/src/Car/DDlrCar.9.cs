@@ -211,26 +211,6 @@ namespace EVRILIO.DataAccess.Vehicle.Car
         }
 
         /// <summary>
-        /// 将逗号分隔的值列表转为带引号的IN列表
-        /// </summary>
-        /// <param name="list"></param>
-        /// <returns></returns>
-        private static string BuildQuotedInList(string list)
-        {
-            List<string> items = new List<string>();
-            foreach (string item in list.Split(','))
-            {
-                string value = item.Trim();
-                if (value.Length >= 2 && value[0] == '\'' && value[value.Length - 1] == '\'')
-                {
-                    value = value.Substring(1, value.Length - 2);
-                }
-                items.Add("'" + value.Replace("'", "''") + "'");
-            }
-            return string.Join(",", items.ToArray());
-        }
-
-        /// <summary>
         /// 导出专营店库存车辆信息(新)
         /// </summary>
         /// <param name="dicParam"></param>

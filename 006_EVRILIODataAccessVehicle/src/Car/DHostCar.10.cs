@@ -268,27 +268,5 @@ namespace EVRILIO.DataAccess.Vehicle.Car
                 return qg.QueryPage(dicParam);
             }
         }
-
-        /// <summary>
-        /// Builds a SQL IN list from a comma-separated string, quoting every item as a string
-        /// literal. Each item is trimmed; an item already wrapped in single quotes is unwrapped and
-        /// its doubled quotes undone, so it is not quoted twice. Example: "A1, 'B''2'" becomes
-        /// 'A1','B''2'. Empty items are kept, so "A,,B" yields 'A','','B'.
-        /// </summary>
-        private static string ToSqlInList(string value)
-        {
-            List<string> items = new List<string>();
-            foreach (string part in value.Split(','))
-            {
-                string item = part.Trim();
-                if (item.Length >= 2 && item[0] == '\'' && item[item.Length - 1] == '\'')
-                {
-                    item = item.Substring(1, item.Length - 2).Replace("''", "'");
-                }
-                // Any quote left inside the item is doubled, so it cannot end the literal early.
-                items.Add("'" + item.Replace("'", "''") + "'");
-            }
-            return string.Join(",", items.ToArray());
-        }
     }
 }

@@ -7,7 +7,7 @@ using EVRILIO.Tools;
 
 namespace EVRILIO.DataAccess.Vehicle.Car
 {
-    public class DHostCar
+    public partial class DHostCar
     {
         /// <summary>
         /// 主机厂 -- 库存车详细信息

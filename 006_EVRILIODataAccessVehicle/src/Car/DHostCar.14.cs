@@ -7,7 +7,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
     /// <summary>
     /// 整车主机库存
     /// </summary>
-    public class DHostCar
+    public partial class DHostCar
     {
         /// <summary>
         /// 参考车型库存明细信息 复制

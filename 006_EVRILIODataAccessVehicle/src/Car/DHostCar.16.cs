@@ -104,28 +104,5 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             // same dictionary.
             return query.QueryPage(dicParam);
         }
-
-        /// <summary>
-        /// 将逗号分隔的值列表转换为安全的带引号的SQL列表
-        /// </summary>
-        private static string ToSafeInList(string list)
-        {
-            // Blank items are dropped, so "A,,B" yields 'A','B', and an input of only commas
-            // yields an empty string.
-            IEnumerable<string> items = list.Split(',')
-                .Select(s => s.Trim())
-                .Where(s => s.Length > 0)
-                .Select(s =>
-                {
-                    // A value that is already quoted, such as 'X', is unwrapped first so that it
-                    // is not quoted twice.
-                    if (s.Length >= 2 && s.StartsWith("'") && s.EndsWith("'"))
-                    {
-                        s = s.Substring(1, s.Length - 2);
-                    }
-                    return "'" + s.Replace("'", "''") + "'";
-                });
-            return string.Join(",", items);
-        }
     }
 }

@@ -12,7 +12,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
     /// 功能：主机厂车籍管理
     /// 时间：20140323
     /// </summary>
-    public class DHostCar
+    public partial class DHostCar
     {
         #region 生产库存管理（2014-03-24）
 

@@ -10,7 +10,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
     /// <summary>
     /// 库存车资料集
     /// </summary>
-    public class DHostCar
+    public partial class DHostCar
     {
         /// <summary>
         /// 分页查询库存车资料
@@ -192,22 +192,6 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             }
             // The whole parameter dictionary, including the filter keys, is passed on for paging.
             return parser.QueryPage(dicParam);
-        }
-
-        /// <summary>
-        /// 将逗号分隔的值转换为带引号的IN列表
-        /// </summary>
-        /// <param name="values">逗号分隔的值</param>
-        /// <returns>IN列表</returns>
-        private static string ToInList(string values)
-        {
-            // Each item is trimmed of spaces, then of surrounding single quotes, and any quote
-            // left inside is doubled so it stays a literal. For example, " A1, 'B2' ,O'K" becomes
-            // 'A1','B2','O''K'. The order and duplicates of the input are kept.
-            var items = values.Split(',').Select(v => "'" + v.Trim().Trim('\'').Replace("'", "''") + "'");
-            // The quoted items are joined with commas alone, so the result can go straight inside
-            // IN ( ).
-            return string.Join(",", items);
         }
     }
 }

@@ -12,7 +12,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
     /// <summary>
     /// 相应主机厂“经销商”下属的库存车数据访问类（参数中不传值，则该字段不作为查询条件）
     /// </summary>
-    public class DHostCar
+    public partial class DHostCar
     {
         /// <summary>
         /// 查询相应主机厂“经销商”（经销商）下库存车信息

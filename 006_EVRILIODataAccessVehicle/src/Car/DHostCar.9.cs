@@ -351,21 +351,5 @@ namespace EVRILIO.DataAccess.Vehicle.Car
                 return sqlQueryParser.QueryPage(dicParam);
             }
         }
-
-        /// <summary>
-        /// 将逗号分隔的值转换为带引号的SQL IN列表
-        /// </summary>
-        private static string ToSqlInList(string values)
-        {
-            // Splits on commas, trims each piece, strips one pair of surrounding single quotes,
-            // doubles any quote left inside, then re-wraps each piece in quotes. Example: "A1,
-            // 'B2',C'3" becomes 'A1','B2','C''3'. Empty pieces are kept, so "A1,,B2" yields
-            // 'A1','','B2'.
-            return string.Join(",", values.Split(',')
-                .Select(v => v.Trim())
-                .Select(v => v.Length >= 2 && v.StartsWith("'") && v.EndsWith("'") ? v.Substring(1, v.Length - 2) : v)
-                .Select(v => "'" + v.Replace("'", "''") + "'")
-                .ToArray());
-        }
     }
 }

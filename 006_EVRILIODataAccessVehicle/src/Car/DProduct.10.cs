@@ -13,7 +13,7 @@ using EVRILIO.DataAccess.Common.Configuration;
 
 namespace EVRILIO.DataAccess.Vehicle.Car
 {
-    public class DProduct
+    public partial class DProduct
     {
 
         /// <summary>

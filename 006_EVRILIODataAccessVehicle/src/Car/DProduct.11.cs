@@ -7,7 +7,7 @@ using EVRILIO.Tools.DataHandle;
 
 namespace EVRILIO.DataAccess.Vehicle.Car
 {
-    public class DProduct
+    public partial class DProduct
     {
 
         #region 更新专营店车型补贴
@@ -146,15 +146,15 @@ namespace EVRILIO.DataAccess.Vehicle.Car
  WHERE 1 = 1");
             if (dicData.ContainsKey("CAR_BRAND_CODE_LIST") && !string.IsNullOrEmpty(dicData["CAR_BRAND_CODE_LIST"]))
             {
-                AppendInList(sql, dicData, "CAR_BRAND_CODE_LIST", "A.CAR_BRAND_CODE");
+                AppendInList(sql, dicData, "  AND A.CAR_BRAND_CODE", "CAR_BRAND_CODE_LIST");
             }
             if (dicData.ContainsKey("BASE_SERIES_ID_LIST") && !string.IsNullOrEmpty(dicData["BASE_SERIES_ID_LIST"]))
             {
-                AppendInList(sql, dicData, "BASE_SERIES_ID_LIST", "E.BASE_SERIES_ID");
+                AppendInList(sql, dicData, "  AND E.BASE_SERIES_ID", "BASE_SERIES_ID_LIST");
             }
             if (dicData.ContainsKey("DLR_ID_LIST") && !string.IsNullOrEmpty(dicData["DLR_ID_LIST"]))
             {
-                AppendInList(sql, dicData, "DLR_ID_LIST", "A.DLR_ID");
+                AppendInList(sql, dicData, "  AND A.DLR_ID", "DLR_ID_LIST");
             }
             // Only enabled subsidy rows are listed. The disabled copies live in the history table.
             sql.Sql(@"  AND A.IS_ENABLE='1'");
@@ -228,11 +228,11 @@ namespace EVRILIO.DataAccess.Vehicle.Car
                WHERE 1=1");
             if (dicData.ContainsKey("CAR_BRAND_CODE_LIST") && !string.IsNullOrEmpty(dicData["CAR_BRAND_CODE_LIST"]))
             {
-                AppendInList(sql, dicData, "CAR_BRAND_CODE_LIST", "A.CAR_BRAND_CODE");
+                AppendInList(sql, dicData, "  AND A.CAR_BRAND_CODE", "CAR_BRAND_CODE_LIST");
             }
             if (dicData.ContainsKey("BASE_SERIES_ID_LIST") && !string.IsNullOrEmpty(dicData["BASE_SERIES_ID_LIST"]))
             {
-                AppendInList(sql, dicData, "BASE_SERIES_ID_LIST", "E.BASE_SERIES_ID");
+                AppendInList(sql, dicData, "  AND E.BASE_SERIES_ID", "BASE_SERIES_ID_LIST");
             }
             // DLR_ID is always applied here because the check above makes it mandatory, so history
             // is always limited to one dealer.
@@ -569,41 +569,6 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             return dt;
         }
         #endregion
-
-        private static void AppendInList(SqlQueryParser sql, IDictionary<string, string> dicData, string listKey, string column)
-        {
-            string[] items = dicData[listKey].Split(',');
-            sql.Sql("  AND " + column + " IN (");
-            int n = 0;
-            foreach (string raw in items)
-            {
-                string item = raw.Trim();
-                // The Length > 1 check keeps a lone quote character from matching both StartsWith
-                // and EndsWith and being cut to a negative length.
-                if (item.Length > 1 && item.StartsWith("'") && item.EndsWith("'"))
-                {
-                    item = item.Substring(1, item.Length - 2).Replace("''", "'");
-                }
-                if (item.Length == 0)
-                {
-                    continue;
-                }
-                // The name is built from listKey, so two lists in one query, such as
-                // CAR_BRAND_CODE_LIST and BASE_SERIES_ID_LIST, cannot overwrite each other's
-                // parameters.
-                string name = listKey + "_" + n;
-                dicData[name] = item;
-                sql.Sql(name, (n == 0 ? "" : ",") + "@" + name, DbDataType.String);
-                n++;
-            }
-            // If every item was blank, "IN ()" would be invalid SQL. "IN (NULL)" is valid and
-            // matches no row, so an all-blank list returns nothing instead of failing.
-            if (n == 0)
-            {
-                sql.Sql("NULL");
-            }
-            sql.Sql(")");
-        }
 
     }
 }

@@ -7,7 +7,7 @@ using System.Data.Common;
 
 namespace EVRILIO.DataAccess.Vehicle.Car
 {
-    public class DProduct
+    public partial class DProduct
     {
         /// <summary>
         /// Returns one page of priced products for the outlet given in DLR_ID. The page size and
@@ -462,15 +462,6 @@ nvl(t2.DLRPURPRICE, 0) as pur_price,
                 throw new DataAccessException(dicParam["CAR_CONFIG_ID"] + "车型历史价格信息不存在！");
             }
             
-        }
-
-        private static string ToSqlInList(string list)
-        {
-            // Builds a quoted SQL IN list from a comma-separated string. Each item is trimmed,
-            // then surrounding single quotes are stripped, then any inner single quote is doubled,
-            // so "a, 'b', c'd" becomes 'a','b','c''d'. An empty item between two commas still
-            // becomes '' in the list.
-            return string.Join(",", list.Split(',').Select(item => "'" + item.Trim().Trim('\'').Replace("'", "''") + "'"));
         }
     }
 }

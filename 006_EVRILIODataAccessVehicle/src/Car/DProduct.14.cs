@@ -11,7 +11,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
     /// <summary>
     /// DProduct 数据访问层，用于Product类访问数据库
     /// </summary>
-    public class DProduct
+    public partial class DProduct
     {
         /// <summary>
         /// 根据传入的参数查询相关信息，并返回符合条件的记录。
@@ -259,36 +259,6 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             {
                 throw new DataAccessException("车辆产品信息不存在！");
             }
-        }
-
-        private static void AppendInCondition(SqlQueryParser sqlParser, IDictionary<string, string> dicQuery, string listKey, string column)
-        {
-            List<string> names = new List<string>();
-            foreach (string item in dicQuery[listKey].Split(','))
-            {
-                string value = item.Trim();
-                if (value.Length >= 2 && value.StartsWith("'") && value.EndsWith("'"))
-                {
-                    value = value.Substring(1, value.Length - 2).Replace("''", "'");
-                }
-                if (value.Length == 0)
-                {
-                    continue;
-                }
-                string name = listKey + "_" + names.Count;
-                dicQuery[name] = value;
-                names.Add(name);
-            }
-            if (names.Count == 0)
-            {
-                sqlParser.Sql("  AND 1 = 0");
-                return;
-            }
-            for (int i = 0; i < names.Count; i++)
-            {
-                sqlParser.Sql(names[i], (i == 0 ? "  AND " + column + " IN (" : ", ") + "@" + names[i]);
-            }
-            sqlParser.Sql(")");
         }
 
         /// <summary>

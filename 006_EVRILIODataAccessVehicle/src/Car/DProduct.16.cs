@@ -10,7 +10,7 @@ using EVRILIO.Tools;
 
 namespace EVRILIO.DataAccess.Vehicle.Car
 {
-    public class DProduct
+    public partial class DProduct
     {
         /// <summary>
         /// Accepts a comma-separated list whose items are each a single-quoted string (a quote

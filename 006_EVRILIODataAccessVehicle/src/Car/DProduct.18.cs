@@ -8,7 +8,7 @@ using System.Text;
 
 namespace EVRILIO.DataAccess.Vehicle.Car
 {
-    public class DProduct
+    public partial class DProduct
     {
         public IDictionary<string, object> QueryInfinitiDlr(IDictionary<string, string> dicParam)
         {

@@ -11,7 +11,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
     /// <summary>
     /// 产品相关数据层
     /// </summary>
-    public class DProduct
+    public partial class DProduct
     {
         #region 车型大类
 

@@ -8,7 +8,7 @@ using VELTALIX.TEC.Data.Data2;
 
 namespace EVRILIO.DataAccess.Vehicle.Car
 {
-	public class DProduct
+	public partial class DProduct
 	{
         #region 车系
         public DataTable QueryCarseries(DbTransaction tran, IDictionary<string, string> dicData)

@@ -533,14 +533,6 @@ namespace EVRILIO.DataAccess.Vehicle.Produce
             return sqlBuilder.Query(dicData);
         }
 
-        /// <summary>
-        /// 转义SQL字符串中的单引号
-        /// </summary>
-        private static string EscapeSqlLiteral(string value)
-        {
-            return value == null ? null : value.Replace("'", "''");
-        }
-
         public DataTable GetSaleDateHosInfo(IDictionary<string, string> dicData)
         {
             DataTable dtMain = GetSaleDateHosMainInfo(dicData);//主表信息

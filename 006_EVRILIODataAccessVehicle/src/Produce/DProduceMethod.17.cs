@@ -11,14 +11,6 @@ namespace EVRILIO.DataAccess.Vehicle.Produce
     {
 
         /// <summary>
-        /// 转义SQL字符串常量中的单引号
-        /// </summary>
-        private static string EscapeSqlLiteral(string value)
-        {
-            return value == null ? null : value.Replace("'", "''");
-        }
-
-        /// <summary>
         /// No. 2按月查询
         /// </summary>
         /// <returns></returns>

@@ -11,7 +11,7 @@ namespace EVRILIO.DataAccess.Vehicle.Produce
     /// EIMASTER的导入，删除
     /// 车系班组生产周计划打印
     /// </summary>
-    public class DProduceMethod
+    public partial class DProduceMethod
     {
         #region EIMATER导入
         /// <summary>

@@ -10,7 +10,7 @@ using VELTALIX.TEC.Data.Data2;
 
 namespace EVRILIO.DataAccess.Vehicle.Produce
 {
-    public class DProduceMethod
+    public partial class DProduceMethod
     {
         public DataTable QueryDATEHOSTM(IDictionary<string, string> iDic)
         {
