@@ -6,7 +6,6 @@ using System.Data.Odbc;
 using System.Data.SqlClient;
 
 using EVRILIO.Tools;
-using EVRILIO.DataAccess.Common.Bill;
 
 
 namespace EVRILIO.DataAccess.Vehicle.Bill

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 
 using EVRILIO.DataAccess.Common;
-using EVRILIO.DataAccess.Common.Bill;
 using EVRILIO.Tools;
 using System.Data.Common;
 

@@ -4,7 +4,7 @@ using System.Data;
 using System.Data.Common;
 using EVRILIO.Tools;
 using EVRILIO.DataAccess.Vehicle.BaseData;
-using VELTALIX.TEC.Data2;
+using VELTALIX.TEC.Data.Data2;
 using EVRILIO.DataAccess.Common;
 
 namespace EVRILIO.DataAccess.Vehicle.Bill

@@ -6,7 +6,6 @@ using System.Linq;
 
 using EVRILIO.DataAccess.Common;
 using EVRILIO.Tools;
-using EVRILIO.DataAccess.Vehicle.Basic;
 using VELTALIX.TEC.Data;
 
 namespace EVRILIO.DataAccess.Vehicle.Bill

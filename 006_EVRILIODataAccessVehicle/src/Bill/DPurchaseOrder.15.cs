@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using EVRILIO.Tools;
 using EVRILIO.DataAccess.Vehicle.BaseData;
-using EVRILIO.DataAccess.Common.Common;
 using EVRILIO.DataAccess.Common;
 
 namespace EVRILIO.DataAccess.Vehicle.Bill

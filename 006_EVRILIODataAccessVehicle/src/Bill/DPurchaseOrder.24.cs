@@ -1,5 +1,4 @@
 using EVRILIO.DataAccess.Vehicle.BaseData;
-using EVRILIO.DataAccess.Vehicle.CarReport;
 using EVRILIO.Tools;
 using System;
 using System.Collections;

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Data.Common;
 using EVRILIO.DataAccess.Vehicle.BaseData;
 using EVRILIO.Tools;
-using VELTALIX.TEC.Data.data2.dbobject;
 
 namespace EVRILIO.DataAccess.Vehicle.Bill
 {

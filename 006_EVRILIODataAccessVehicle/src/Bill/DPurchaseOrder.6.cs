@@ -6,7 +6,6 @@
 using System.Collections.Generic;
 using System.Data.Common;
 using EVRILIO.DataAccess.Common;
-using EVRILIO.DataAccess.Common.Bill;
 using EVRILIO.Tools;
 using VELTALIX.TEC.Data.Data2;
 using System.Data;

@@ -3,12 +3,8 @@ using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using System.Data;
 using System.Data.Common;
-using EVRILIO.DataAccess.Common.Query;
-using EVRILIO.DataAccess.Common.Dao;
 using EVRILIO.Tools;
-using EVRILIO.Tools.OperateContext;
 using EVRILIO.DataAccess.Common;
-using EVRILIO.DataAccess.Vehicle.Query;
 
 namespace EVRILIO.DataAccess.Vehicle.Bill
 {

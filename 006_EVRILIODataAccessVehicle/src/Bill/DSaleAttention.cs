@@ -5,7 +5,6 @@ using System.Data.Common;
 using System.Collections;
 using System.Linq;
 using EVRILIO.Tools;
-using EVRILIO.DataAccess.Common.Bill;
 using EVRILIO.DataAccess.Common.Interface;
 
 namespace EVRILIO.DataAccess.Vehicle.Bill

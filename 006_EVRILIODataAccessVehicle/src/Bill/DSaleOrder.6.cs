@@ -5,8 +5,6 @@ using System.Linq;
 using System.Text;
 using EVRILIO.Tools;
 
-using IDLR = EVRILIO.DataAccess.Common.Impl.DWDlr;
-using IPermission = EVRILIO.DataAccess.Common.Impl.DWPermission;
 
 
 

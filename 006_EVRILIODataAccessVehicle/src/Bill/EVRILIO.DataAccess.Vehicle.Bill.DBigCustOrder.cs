@@ -3,22 +3,6 @@ using System.Collections.Generic;
 using EVRILIO.Tools;
 using System.Transactions;
 
-using EVRILIO.DataEntity.Vehicle.Bill;
-using EVRILIO.DataEntity.Vehicle.Dat.Dlr;
-using EVRILIO.DataEntity.Vehicle.Dlr;
-using EVRILIO.DataEntity.Vehicle.Mnt;
-using EVRILIO.DataEntity.Vehicle.Org;
-using EVRILIO.DataAccess.Vehicle.Mnt;
-using EVRILIO.BaseTools.Constants;
-using EVRILIO.DataAccess.Common.Resource;
-using EVRILIO.DataEntity.Common;
-using EVRILIO.DataAccess.Common.BaseCode;
-using EVRILIO.DataAccess.Vehicle.Dlr;
-using EVRILIO.DataAccess.Vehicle.Bill.DTO;
-using EVRILIO.DataAccess.Vehicle.Dat;
-using EVRILIO.DataAccess.Vehicle.Constants;
-using EVRILIO.DataEntity.Vehicle.Dat.Mnt;
-using EVRILIO.DataEntity.Vehicle.CBU;
 using System.Data.Common;
 
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Data;
-using EVRILIO.DataAccess.Common.Db.DbProvider;
 using VELTALIX.TEC.Data;
 using System.Data.Common;
 using EVRILIO.Tools;

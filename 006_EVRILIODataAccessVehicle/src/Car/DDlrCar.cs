@@ -6,7 +6,6 @@ using System.Data;
 using System.Data.Common;
 using EVRILIO.Tools;
 using EVRILIO.DataAccess.Vehicle.Bill;
-using EVRILIO.DataAccess.Vehicle.Allot;
 
 namespace EVRILIO.DataAccess.Vehicle.Car
 {

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Data;
 
 using EVRILIO.Tools;
-using EVRILIO.DataAccess.Common.SqlServer;
 using System.Data.Common;
 
 namespace EVRILIO.DataAccess.Vehicle.Car

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
 using EVRILIO.DataAccess.Common;
-using EVRILIO.DataAccess.Interface;
 using EVRILIO.Tools;
 
 namespace EVRILIO.DataAccess.Vehicle.Car

@@ -3,9 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Data;
 using EVRILIO.Tools;
-using VELTALIX.TEC.Data.Data2.EO;
-using VELTALIX.TEC.Data.Data2.Query.Pagination;
-using VELTALIX.TEC.Data.Data2.Query;
 
 namespace EVRILIO.DataAccess.Vehicle.Car
 {

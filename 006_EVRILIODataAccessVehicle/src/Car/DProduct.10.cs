@@ -5,11 +5,6 @@ using System.Data.Common;
 using System.Collections.Generic;
 using VELTALIX.TEC.Data;
 using EVRILIO.DataAccess.Common;
-using EVRILIO.Tools.Cryptography;
-using EVRILIO.Tools.Cryptography.XML;
-using EVRILIO.Tools.Compression;
-using VELTALIX.TEC.Exceptions;
-using EVRILIO.DataAccess.Common.Configuration;
 
 namespace EVRILIO.DataAccess.Vehicle.Car
 {

@@ -4,8 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Data;
 using VELTALIX.TEC.Data;
-using VELTALIX.TEC.Data.Common;
-using VELTALIX.TEC.Data.Providers;
 using EVRILIO.Tools;
 using EVRILIO.DataAccess.Common;
 

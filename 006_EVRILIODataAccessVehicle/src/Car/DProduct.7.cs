@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
-using EVRILIO.DataAccess.BASE;
 using EVRILIO.Tools;
 using EVRILIO.Tools.DataHandle;
 using VELTALIX.TEC.Data.Data2;

@@ -3,7 +3,6 @@ using System.Data;
 using System.Data.OleDb;
 using EVRILIO.Tools;
 using System.Data.Common;
-using EVRILIO.Tools.Excel;
 
 namespace EVRILIO.DataAccess.Vehicle.Car
 {
