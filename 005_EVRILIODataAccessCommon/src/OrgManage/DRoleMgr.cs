@@ -7,9 +7,7 @@ using System.Data.Common;
 using VELTALIX.TEC.Data.Data2;
 using System.Threading;
 
-using EVRILIO.CacheData.TypeConvert;
 using EVRILIO.Tools;
-using EVRILIO.DataAccess.Common.BaseDataAccess;
 using EVRILIO.Tools.DBHandle;
 
 namespace EVRILIO.DataAccess.Common.OrgManage
