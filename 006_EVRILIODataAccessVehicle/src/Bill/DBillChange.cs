@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Transactions;
 using System.Data.Common;
 
 using EVRILIO.Tools;

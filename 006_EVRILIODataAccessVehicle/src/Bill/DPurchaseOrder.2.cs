@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data.Common;
 using System.Linq;
 using System.Data;
-using System.Transactions;
 using EVRILIO.Tools;
 using EVRILIO.DataAccess.Common;
 using EVRILIO.DataAccess.Vehicle.BaseData.PurchaseValidateRule;

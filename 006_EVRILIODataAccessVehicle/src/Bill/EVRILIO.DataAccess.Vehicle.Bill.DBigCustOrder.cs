@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using EVRILIO.Tools;
-using System.Transactions;
 
 using System.Data.Common;
 
