@@ -12,7 +12,7 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
     /// <summary>
     /// 调拨参数设置DataAccess
     /// </summary>
-    public class DTransferConfigure
+    public partial class DTransferConfigure
     {
         /// <summary>
         /// 调拨参数设置

@@ -12,7 +12,7 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
     /// <summary>
     /// 调拨参数设置SQL处理类
     /// </summary>
-    public class DTransferConfigure
+    public partial class DTransferConfigure
     {
         ///<summary>
         ///判断某集团是否已存在

@@ -9,7 +9,7 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
     /// <summary>
     /// 调拨基础设置数据访问类
     /// </summary>
-    public class DTransferConfigure
+    public partial class DTransferConfigure
     {
         /// <summary>
         /// 查询专营店用户

@@ -15,7 +15,7 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
     /// <summary>
     /// 调拨管理配置数据库访问类
     /// </summary>
-    public class DTransferConfigure
+    public partial class DTransferConfigure
     {
         /// <summary>
         /// 查询大区 小区

@@ -10,7 +10,7 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
     /// <summary>
     /// 最大经销商库存量分配设置(数据访问层)
     /// </summary>
-    public class DTransferConfigure
+    public partial class DTransferConfigure
     {
         #region 最大经销商库存量分配设置
 
