@@ -5,11 +5,9 @@
 /// </summary>
 using System.Collections.Generic;
 using EVRILIO.Tools;
-using EVRILIO.Tools.EasyDac;
 using System.Data.Common;
 using EVRILIO.DataAccess.Common;
 using System.Text.RegularExpressions;
-using EVRILIO.Properties;
 
 namespace EVRILIO.DataAccess.Vehicle.BaseData
 {

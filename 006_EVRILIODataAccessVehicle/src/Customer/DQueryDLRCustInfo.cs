@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using EVRILIO.Tools;
 using System.Data;
-using EVRILIO.Tools.Log;
 using EVRILIO.DataAccess.Vehicle.BaseData;
 
 namespace EVRILIO.DataAccess.Vehicle.Customer

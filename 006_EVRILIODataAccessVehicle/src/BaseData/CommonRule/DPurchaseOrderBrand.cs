@@ -5,8 +5,7 @@ using EVRILIO.Tools;
 using System.Collections;
 using EVRILIO.DataAccess.Common;
 using System.Data.Common;
-using LY.TEC.Data.Data2;
-using EVRILIO.Tools.EnumModel;
+using VELTALIX.TEC.Data.Data2;
 
 namespace EVRILIO.DataAccess.Vehicle.BaseData.CommonRule
 {

@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using EVRILIO.DataAccess.Common.BaseTable;
 using EVRILIO.Tools;
 using System.Data.Common;
 using System.Collections;
-using Common.DataAccess;
 
 namespace EVRILIO.DataAccess.Vehicle.BaseData.OcfRule
 {

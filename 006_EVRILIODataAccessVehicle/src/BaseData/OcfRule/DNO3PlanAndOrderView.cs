@@ -1,4 +1,3 @@
-using EVRILIO.DataAccess.Common.Bill;
 using EVRILIO.Tools;
 using System.Data.Common;
 

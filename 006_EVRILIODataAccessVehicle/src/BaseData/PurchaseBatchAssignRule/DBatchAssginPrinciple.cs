@@ -5,7 +5,6 @@ using System.Text;
 using System.Data.Common;
 using EVRILIO.DataAccess.Vehicle;
 
-using EVRILIO.DataAccess.Vehicle.PurDemand;
 using EVRILIO.Tools;
 
 namespace EVRILIO.DataAccess.Vehicle.BaseData.PurchaseBatchAssignRule

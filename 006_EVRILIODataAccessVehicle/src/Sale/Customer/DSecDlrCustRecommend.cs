@@ -3,7 +3,6 @@ using System.Data;
 using System.Data.Common;
 using EVRILIO.Tools;
 using VELTALIX.TEC.Data.Data2;
-using EVRILIO.DataAccess.Common.ControlOwner;
 
 namespace EVRILIO.DataAccess.Vehicle.Sale.Customer
 {
