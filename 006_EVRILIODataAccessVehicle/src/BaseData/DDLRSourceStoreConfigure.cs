@@ -107,7 +107,7 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
             int res;
             foreach (DataRow r in dt.Rows)
             {
-                dict = r.ToDict(paraIn);
+                dict = paraIn.ToStringDict().Merge(r.ToDict());
                 if (!dict.ContainsKey("CAR_STOCK_HOUSE_ID") || string.IsNullOrEmpty(dict["CAR_STOCK_HOUSE_ID"]))
                 {
                     throw new DataAccessException("参数CAR_STOCK_HOUSE_ID不能为空");
@@ -501,7 +501,7 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
             int res;
             foreach (DataRow r in dt.Rows)
             {
-                dict = r.ToDict(paraIn);
+                dict = paraIn.ToStringDict().Merge(r.ToDict());
                 if (!dict.ContainsKey("CITY_HOUSE_D_ID") || string.IsNullOrEmpty(dict["CITY_HOUSE_D_ID"]))
                 {
                     throw new DataAccessException("参数CITY_HOUSE_D_ID不能为空");

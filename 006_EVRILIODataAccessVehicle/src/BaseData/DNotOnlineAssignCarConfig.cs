@@ -8,7 +8,6 @@ using System.Text.RegularExpressions;
 using EVRILIO.Tools;
 using VELTALIX.TEC.Data;
 using EVRILIO.DataAccess.Common;
-using VELTALIX.TEC.Data.Connection;
 
 namespace EVRILIO.DataAccess.Vehicle.BaseData
 {
