@@ -70,13 +70,13 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
                 sqlB.Sql("BANK_CODE", @"     AND B.BANK_CODE=@BANK_CODE ");
                 dicPara.Add("BANK_CODE", dicParam["BANK_CODE"].ToString());
             }
-            // When USELIKE is set, BANK_NAME is matched with LIKE using the PercentSignStyle.Right
+            // When USELIKE is set, BANK_NAME is matched with LIKE using the PercentSignStyle.后侧
             // style instead of equality. Without USELIKE it is an exact match.
             if (dicParam.ContainsKey("USELIKE") && !string.IsNullOrEmpty(dicParam["USELIKE"].ToString()))
             {
                 if (dicParam.ContainsKey("BANK_NAME") && !string.IsNullOrEmpty(dicParam["BANK_NAME"].ToString()))
                 {
-                    sqlB.Like("BANK_NAME", @"     AND B.BANK_NAME LIKE @BANK_NAME ", PercentSignStyle.Right);
+                    sqlB.Like("BANK_NAME", @"     AND B.BANK_NAME LIKE @BANK_NAME ", PercentSignStyle.后侧);
                     dicPara.Add("BANK_NAME", dicParam["BANK_NAME"].ToString());
                 }
             }

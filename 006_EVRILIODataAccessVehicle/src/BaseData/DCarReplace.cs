@@ -173,7 +173,7 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
             if (!dicParameter.ContainsKey("CAR_BRAND_CODE") || string.IsNullOrEmpty(dicParameter["CAR_BRAND_CODE"])) throw new DataAccessException("CAR_BRAND_CODE参数不存在");
             if (!dicParameter.ContainsKey("CAR_CONFIG_ID") || string.IsNullOrEmpty(dicParameter["CAR_CONFIG_ID"])) throw new DataAccessException("CAR_CONFIG_ID参数不存在");
 
-            IDictionary<string, object> dicValue = (Dictionary<string, object>)(dicParameter.ToObjectDict()).DicConstruct();
+            IDictionary<string, object> dicValue = (Dictionary<string, object>)(dicParameter.ToObjectDict<string>()).DicConstruct();
             string strWhere = "";
             DataTable dt = new DataTable();
             // With no enabled substitute for the brand and model, the result carries no DT_RESULT
@@ -824,7 +824,7 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
         /// <returns></returns>
         public IDictionary<string, object> QueryAssignMode(DbTransaction tran, IDictionary<string, string> dicParam)
         {
-            IDictionary<string, object> dicValue = (Dictionary<string, object>)(dicParam.ToObjectDict()).DicConstruct();
+            IDictionary<string, object> dicValue = (Dictionary<string, object>)(dicParam.ToObjectDict<string>()).DicConstruct();
             string message = "";
             SqlQueryParser sqlQuer = new SqlQueryParser();
             // Returns the base model's allocation modes that also belong to the substitute, both

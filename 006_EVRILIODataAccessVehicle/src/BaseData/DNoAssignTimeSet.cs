@@ -365,13 +365,13 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
             // Each optional filter is appended only when its key is supplied to QueryPage.
             // CAR_CONFIG_IDS, BASE_SERIES_IDS and IS_ONLINES go into IN lists, so they take
             // several values.
-            sql.Sql("CAR_CONFIG_IDS", @"     AND BC.CAR_CONFIG_ID IN (@CAR_CONFIG_IDS) /*车型配置ID*/", DbDataType.VarChar2);
-            sql.Sql("BASE_SERIES_IDS", @"     AND BC.BASE_SERIES_ID IN (@BASE_SERIES_IDS) /*基准车系ID*/", DbDataType.VarChar2);
+            sql.Sql("CAR_CONFIG_IDS", @"     AND BC.CAR_CONFIG_ID IN (@CAR_CONFIG_IDS) /*车型配置ID*/", DbDataType.文本);
+            sql.Sql("BASE_SERIES_IDS", @"     AND BC.BASE_SERIES_ID IN (@BASE_SERIES_IDS) /*基准车系ID*/", DbDataType.文本);
             // Filtering on A columns drops the configurations that have no time-period row,
             // because their A values are null. In effect this turns the outer join into an inner
             // one while the filter is set.
-            sql.Sql("IS_ONLINES", @"     AND A.IS_ONLINE IN (@IS_ONLINES) /*库存类型ID*/", DbDataType.VarChar2);
-            sql.Sql("IS_ENABLE", @"     AND A.IS_ENABLE = @IS_ENABLE /*是否可用*/", DbDataType.VarChar2);
+            sql.Sql("IS_ONLINES", @"     AND A.IS_ONLINE IN (@IS_ONLINES) /*库存类型ID*/", DbDataType.文本);
+            sql.Sql("IS_ENABLE", @"     AND A.IS_ENABLE = @IS_ENABLE /*是否可用*/", DbDataType.文本);
             // The ORDER BY must stay after all optional filters, because the Sql calls are
             // concatenated in call order.
             sql.Sql(@"   ORDER BY BC.CAR_SERIES_CODE,

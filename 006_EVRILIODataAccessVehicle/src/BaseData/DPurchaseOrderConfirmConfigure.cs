@@ -408,7 +408,7 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
                         {
                             AppendIdCondition(spa, dicQuery, dicParam["CAR_CONFIG_IDS"], "A.CAR_CONFIG_ID", "CAR_CONFIG_IDS_");
                         }
-                        spa.Like("CAR_CONFIG_CODE", " AND A.CAR_CONFIG_CODE LIKE @CAR_CONFIG_CODE ", PercentSignStyle.Left);
+                        spa.Like("CAR_CONFIG_CODE", " AND A.CAR_CONFIG_CODE LIKE @CAR_CONFIG_CODE ", PercentSignStyle.边左);
                         spa.Sql("CAR_BRAND_CODE", " AND A.CAR_BRAND_CODE = @CAR_BRAND_CODE ", DbDataType.VarChar); //品牌编码;       
                         // WM_CONCAT collapses the one-row-per-dealer settings that share the same
                         // dates and flag into a single row. DLR_IDS and CUST_NAME become

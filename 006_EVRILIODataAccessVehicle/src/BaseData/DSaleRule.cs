@@ -702,7 +702,7 @@ WHERE 1=1 ");
             }
             catch (Exception ex)
             {
-                ExceptionHelper.ExceptioinManage(ex, dicParam.ToObjectDict());
+                ExceptionHelper.ExceptioinManage(ex, dicParam);
             }
             return 0;
         }
@@ -745,7 +745,7 @@ WHERE 1=1 ");
             }
             catch (Exception ex)
             {
-                ExceptionHelper.ExceptioinManage(ex, dicParam.ToObjectDict());
+                ExceptionHelper.ExceptioinManage(ex, dicParam);
             }
             return 0;
         }
@@ -788,7 +788,7 @@ WHERE 1=1 ");
             }
             catch (Exception ex)
             {
-                ExceptionHelper.ExceptioinManage(ex, dicParam.ToObjectDict());
+                ExceptionHelper.ExceptioinManage(ex, dicParam);
             }
             return 0;
         }

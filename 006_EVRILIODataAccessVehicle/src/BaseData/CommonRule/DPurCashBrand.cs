@@ -787,7 +787,7 @@ FROM  T_VE_DB_PURCASH_TYPE A 	/*采购资金类型表*/
             }
             catch (Exception e)
             {
-                return ExceptionHelper.ExceptioinManage(e).ToStringDict();
+                return ExceptionHelper.ExceptioinManage(e);
             }
         }
 

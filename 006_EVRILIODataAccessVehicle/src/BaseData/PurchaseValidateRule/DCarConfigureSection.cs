@@ -2474,7 +2474,7 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData.PurchaseValidateRule
                 IDictionary<string, string> par = new Dictionary<string, string>();
                 
                 par["DLR_CODE"] = dicParam["DLR_CODE"];
-                DataTable df = DBVairable.QueryDataByVairable(sb.ToString(), par, StringHelper.GetGUID());
+                DataTable df = DBVairable.QueryDataByVairable(sb.ToString(), par);
                 if (df.Rows.Count > 0)
                 {
                     dicRow["Result"] = true;
@@ -2529,7 +2529,7 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData.PurchaseValidateRule
                     throw new Exception("参数DLR_CODE不存在");
                 }
                 par["DLR_CODE"] = dicParam["DLR_CODE"];
-                DataTable df = DBVairable.QueryDataByVairable(sb.ToString(), par, StringHelper.GetGUID());
+                DataTable df = DBVairable.QueryDataByVairable(sb.ToString(), par);
                 if (df.Rows.Count > 0)
                 {
                     dicRow["CAR_CONFIG_ID"] = df.Rows[0]["CAR_CONFIG_ID"].ToString();
@@ -2631,7 +2631,7 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData.PurchaseValidateRule
                 }
                 par["CUR_MONTH"] = dicParam["CUR_MONTH"];
 
-                DataTable dt = DBVairable.QueryDataByVairable(sb.ToString(), par, StringHelper.GetGUID());
+                DataTable dt = DBVairable.QueryDataByVairable(sb.ToString(), par);
                 dicRow["FLAG"] = "1";
                 dicRow["DT_RESULT"] = dt;
                 dicRow["USER_MSG"] = "查询对应月基准车系节配额数据成功!";
@@ -2666,7 +2666,7 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData.PurchaseValidateRule
             par["BASE_SERIES_CODE"] = dicParam["BASE_SERIES_CODE"];
 
 
-            DataTable dt = DBVairable.QueryDataByVairable(stb.ToString(), par, StringHelper.GetGUID());
+            DataTable dt = DBVairable.QueryDataByVairable(stb.ToString(), par);
             IDictionary<string, object> dicRow = new Dictionary<string, object>();
             dicRow["DT_RESULT"] = dt;
             dicRow["FLAG"] = "1";
