@@ -9,7 +9,7 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
     /// <summary>
     /// 车辆票据台帐
     /// </summary>
-    public class DBillLedger
+    public partial class DBillLedger
     {
         /// <summary>
         /// Every query name handed to QueryFunction is appended to this prefix, so the two must

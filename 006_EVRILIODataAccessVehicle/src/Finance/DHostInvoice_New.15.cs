@@ -5,7 +5,6 @@ using System.Text;
 using System.Data;
 using System.Data.Common;
 using EVRILIO.Tools;
-using EVRILIO.DataAccess.Common.Main;
 using VELTALIX.TEC.Data.Data2;
 
 namespace EVRILIO.DataAccess.Vehicle.Finance
@@ -31,12 +30,12 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                 while (isCollect)
                 {
                     dicData["COLLECT_BILL_NO"] = GetOrderCode(dicGetOrder);
-                    SqlQueryParser sql = new SqlQueryParser();
-                    sql.Sql("SELECT 1 FROM VE.T_VE_BU_INV_COLLECT_M M WHERE 1=1 ");
+                    SqlQueryParser sqlCollect = new SqlQueryParser();
+                    sqlCollect.Sql("SELECT 1 FROM VE.T_VE_BU_INV_COLLECT_M M WHERE 1=1 ");
                     //注：汇总单号
-                    sql.Sql("COLLECT_BILL_NO", " AND M.COLLECT_BILL_NO=@COLLECT_BILL_NO", DbDataType.Char);
+                    sqlCollect.Sql("COLLECT_BILL_NO", " AND M.COLLECT_BILL_NO=@COLLECT_BILL_NO", DbDataType.Char);
 
-                    DataTable dtCollect = sql.Query(dicData, tran);
+                    DataTable dtCollect = sqlCollect.Query(dicData, tran);
 
                     if (dtCollect != null && dtCollect.Rows.Count >= 1)
                     {

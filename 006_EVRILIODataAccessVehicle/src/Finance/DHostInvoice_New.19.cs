@@ -14,7 +14,7 @@ using EVRILIO.DataAccess.Common;
 
 namespace EVRILIO.DataAccess.Vehicle.Finance
 {
-    public class DHostInvoice_New
+    public partial class DHostInvoice_New
     {
         #region 发票登录
 

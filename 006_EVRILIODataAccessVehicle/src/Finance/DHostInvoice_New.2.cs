@@ -8,7 +8,7 @@ using EVRILIO.Tools;
 
 namespace EVRILIO.DataAccess.Vehicle.Finance
 {   
-    public class DHostInvoice_New
+    public partial class DHostInvoice_New
     {
         public DataTable QueryBill(DbTransaction tran, IDictionary<string, string> dicData)
         {

@@ -7,7 +7,6 @@ using System.Data.SqlClient;
 using System.Data.Common;
 using EVRILIO.DataAccess.Common; 
 using EVRILIO.DataAccess.Common.Finance;
-using EVRILIO.DataAccess.Common.Vehicle.AllManagement;
 
 namespace EVRILIO.DataAccess.Vehicle.Finance
 {

@@ -8,7 +8,7 @@ using System.Data;
 
 namespace EVRILIO.DataAccess.Vehicle.Finance
 {
-    public class DHostInvoice_New
+    public partial class DHostInvoice_New
     {
         #region 修改发票/汇总单状态
 

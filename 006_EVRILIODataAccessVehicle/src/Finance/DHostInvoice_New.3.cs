@@ -14,7 +14,7 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
     /// Data access for searching invoice applications. It either returns one page together with a
     /// total count and column sums, or returns all rows with the summed amount.
     /// </summary>
-    public class DHostInvoice_New
+    public partial class DHostInvoice_New
     {
         /// <summary>
         /// 主机厂统计发票申请信息

@@ -6,7 +6,7 @@ using System.Data;
 using EVRILIO.Tools;
 namespace EVRILIO.DataAccess.Vehicle.Finance
 {
-    public class DHostInvoice_New
+    public partial class DHostInvoice_New
     {
         public IDictionary<string, object> QueryApplyBill_Detail(DbTransaction tran, IDictionary<string, string> dicData)
         {

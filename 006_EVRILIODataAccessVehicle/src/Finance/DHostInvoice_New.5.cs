@@ -17,7 +17,7 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
     /// Builds the SQL for invoicing lookups. Filters are taken from string dictionaries, and a
     /// filter is skipped when its key is absent or its value is empty.
     /// </summary>
-    public class DHostInvoice_New
+    public partial class DHostInvoice_New
     {
 
         /// <summary>

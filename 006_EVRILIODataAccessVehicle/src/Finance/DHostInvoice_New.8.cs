@@ -10,7 +10,7 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
     /// 模块名称：主机厂发票开票信息导入
     /// 功能描述：主机厂发票开票信息导入
     /// </summary>
-    public class DHostInvoice_New
+    public partial class DHostInvoice_New
     {
         /// <summary>
         /// 修改发票导入数据（主机厂发票管理模块）

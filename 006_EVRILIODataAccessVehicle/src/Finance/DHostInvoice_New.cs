@@ -14,7 +14,7 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
     /// Every value is bound as a parameter except the sort and sum column names, which are filtered
     /// by pattern.
     /// </summary>
-    public  class DHostInvoice_New
+    public  partial class DHostInvoice_New
     {
         /**<summary>
 		* 描述：查询发票申请单清单信息

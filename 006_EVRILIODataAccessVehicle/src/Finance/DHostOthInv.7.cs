@@ -10,12 +10,9 @@ using System.Linq;
 using System.Text;
 using EVRILIO.Tools;
 using System.Data;
-using EVRILIO.Tools.EasyDac;
 using System.Data.Common;
 using EVRILIO.DataAccess.Common;
-using EVRILIO.Tools.SSO.Authentication;
 using System.Collections;
-using EVRILIO.Properties;
 
 namespace EVRILIO.DataAccess.Vehicle.Finance
 {

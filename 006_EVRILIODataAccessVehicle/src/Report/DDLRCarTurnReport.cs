@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
-using EVRILIO.DataAccess.Common.HelpCommon;
 using EVRILIO.DataAccess.Common;
 using EVRILIO.DataAccess.Vehicle.BaseData;
 using EVRILIO.Tools;

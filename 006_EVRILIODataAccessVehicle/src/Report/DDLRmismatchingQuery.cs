@@ -11,8 +11,6 @@ using EVRILIO.Tools;
 using System.Data;
 using EVRILIO.DataAccess.Common;
 using System.Data.Common;
-using EVRILIO.Tools.EasyDac;
-using EVRILIO.Properties;
 
 
 namespace EVRILIO.DataAccess.Vehicle.Report

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
-using EVRILIO.DataAccess.Common.HelpCommon; 
 using EVRILIO.DataAccess.Common;
 using EVRILIO.Tools;
 using VELTALIX.TEC.Data.Data2;

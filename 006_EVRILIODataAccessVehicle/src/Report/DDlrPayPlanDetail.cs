@@ -4,7 +4,6 @@ namespace EVRILIO.DataAccess.Vehicle.Report
     using System;
     using System.Collections.Generic;
     using EVRILIO.Tools;
-    using EVRILIO.Tools.Json;
     using System.Data.Common;
     using EVRILIO.DataAccess.Common;
     using VELTALIX.TEC.Data;

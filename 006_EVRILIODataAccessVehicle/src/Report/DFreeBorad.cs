@@ -5,7 +5,6 @@ namespace EVRILIO.DataAccess.Vehicle.Report
     using System.Collections.Generic;
     using System.Linq;
     using EVRILIO.Tools;
-    using EVRILIO.Tools.Json;
     using System.Data.Common;
     using EVRILIO.DataAccess.Common;
     using System.Data;

@@ -1,11 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using EVRILIO.DataAccess.Base;
-using EVRILIO.DataAccess.Vehicle.Base;
 using System.Data.Common;
 using System.Data;
-using EVRILIO.DataAccess.Backstage.org;
 using EVRILIO.Tools;
 using EVRILIO.DataAccess.Vehicle.BaseData;
 

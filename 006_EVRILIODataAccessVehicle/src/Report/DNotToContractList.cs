@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Data;
 using EVRILIO.Tools;
-using LY.TEC.Data.Data2;
+using VELTALIX.TEC.Data.Data2;
 using System.Data.Common;
 
 

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Text;
 
 
-using EVRILIO.DataAccess.Common.Utility;
 using EVRILIO.Tools;
 
 namespace EVRILIO.DataAccess.Vehicle.Report.CAP

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
-using EVRILIO.DataAccess.Common.Base;
 using EVRILIO.Tools;
 
 namespace EVRILIO.DataAccess.Vehicle.Report.CAP
