@@ -7,7 +7,6 @@ namespace EVRILIO.DataAccess.Vehicle.Report
     using System.Data.Common;
     using EVRILIO.DataAccess.Common;
     using VELTALIX.TEC.Data;
-    using System.Data.OracleClient;
     using EVRILIO.DataAccess.Vehicle.BaseData;
     using EVRILIO.DataAccess.Vehicle.Report;
     using System;

@@ -9,7 +9,6 @@ namespace EVRILIO.DataAccess.Vehicle.Report
     using EVRILIO.DataAccess.Common;
     using System.Data;
     using VELTALIX.TEC.Data;
-    using System.Data.OracleClient;
     using EVRILIO.DataAccess.Vehicle.BaseData;
 
 
