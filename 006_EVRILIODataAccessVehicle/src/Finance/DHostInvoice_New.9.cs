@@ -5,6 +5,7 @@ using System.Data.Common;
 using System.Text;
 using EVRILIO.DataAccess.Common;
 using EVRILIO.Tools;
+using EVRILIO.Tools.DataHandle;
 
 namespace EVRILIO.DataAccess.Vehicle.Finance
 {

@@ -4,7 +4,6 @@ using System.Data;
 using System.Data.Common;
 
 using EVRILIO.Tools;
-using VELTALIX.TEC.Data.DataAccess;
 using EVRILIO.DataAccess.Vehicle.BaseData;
 using EVRILIO.DataAccess.Common;
 

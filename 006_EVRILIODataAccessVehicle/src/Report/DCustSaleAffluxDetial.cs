@@ -193,7 +193,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
 
             if (dicParam.ContainsKey("VIN") && !string.IsNullOrEmpty(dicParam["VIN"]))
             {
-                sqlParser.Sql(StringHelper.SplitQueryConditionUseLike(dicParam["VIN"].Replace(" ", ""), "A.VIN", ","));
+                sqlParser.Sql(StringHelper.SplitQueryConditionUseLike(dicParam["VIN"].Replace(" ", ""), "A.VIN", new string[] { "," }));
             }
             if (Convert.ToBoolean(dicParam["IS_PAGE"]))
             {

@@ -3,10 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using EVRILIO.Tools;
 using VELTALIX.TEC.Data.Data2;
-using VELTALIX.TEC.Data.Data2.Command;
-using VELTALIX.TEC.Data.Data2.Utility;
-using VELTALIX.TEC.Data.Data2.DataTable;
-using VELTALIX.TEC.Data.Data2.Model;
 using EVRILIO.DataAccess.Common;
 
 namespace EVRILIO.DataAccess.Vehicle.Report
