@@ -4,11 +4,9 @@ namespace EVRILIO.DataAccess.Vehicle.Report
     using System;
     using System.Collections.Generic;
     using EVRILIO.Tools;
-    using EVRILIO.Tools.Json;
     using System.Data.Common;
     using EVRILIO.DataAccess.Common;
     using VELTALIX.TEC.Data;
-    using System.Data.OracleClient;
     using EVRILIO.DataAccess.Vehicle.BaseData;
     using EVRILIO.DataAccess.Vehicle.Report;
     using System;
