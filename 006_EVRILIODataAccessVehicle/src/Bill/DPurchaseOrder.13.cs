@@ -6,7 +6,6 @@ using System.Linq;
 
 using EVRILIO.DataAccess.Common;
 using EVRILIO.Tools;
-using EVRILIO.DataAccess.Vehicle.Basic;
 using VELTALIX.TEC.Data;
 
 namespace EVRILIO.DataAccess.Vehicle.Bill
@@ -14,7 +13,7 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
     /// <summary>
     /// DPurchaseOrder DAL。
     /// </summary>
-    public class DPurchaseOrder
+    public partial class DPurchaseOrder
     {
         /// <summary>
         /// 查询返回待生成采购单的列表【库存车】

@@ -4,14 +4,13 @@ using System.Collections.Generic;
 using System.Data.Common;
 using EVRILIO.DataAccess.Vehicle.BaseData;
 using EVRILIO.Tools;
-using VELTALIX.TEC.Data.data2.dbobject;
 
 namespace EVRILIO.DataAccess.Vehicle.Bill
 {
     /// <summary>
     /// 采购单查询
     /// </summary>
-    public class DPurchaseOrder
+    public partial class DPurchaseOrder
     {
         /// <summary>
         /// 采购单查询

@@ -3,12 +3,8 @@ using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using System.Data;
 using System.Data.Common;
-using EVRILIO.DataAccess.Common.Query;
-using EVRILIO.DataAccess.Common.Dao;
 using EVRILIO.Tools;
-using EVRILIO.Tools.OperateContext;
 using EVRILIO.DataAccess.Common;
-using EVRILIO.DataAccess.Vehicle.Query;
 
 namespace EVRILIO.DataAccess.Vehicle.Bill
 {
@@ -17,7 +13,7 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
     /// order header (B), its car configuration and colour row (VP) and its dealer organisation row
     /// (VD).
     /// </summary>
-    public class DPurchaseOrder
+    public partial class DPurchaseOrder
     {
         /// <summary>
         /// Accepts a comma-separated list whose items are either single-quoted text with no quote

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Data;
-using EVRILIO.DataAccess.Common.Db.DbProvider;
 using VELTALIX.TEC.Data;
 using System.Data.Common;
 using EVRILIO.Tools;
@@ -11,18 +10,11 @@ using EVRILIO.Tools;
 
 namespace EVRILIO.DataAccess.Vehicle.Car
 {
-  public class DDlrCar
+  public partial class DDlrCar
   {
     private static string EscapeSql(string value)
     {
       return value == null ? null : value.Replace("'", "''");
-    }
-
-    private static string QuoteSqlList(string list)
-    {
-      return string.Join(",", list.Split(',')
-        .Select(v => "'" + EscapeSql(v.Trim().Trim('\'')) + "'")
-        .ToArray());
     }
 
     #region StockManage_Others

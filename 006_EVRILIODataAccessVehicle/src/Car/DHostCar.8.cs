@@ -3,16 +3,13 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Data;
 using EVRILIO.Tools;
-using VELTALIX.TEC.Data.Data2.EO;
-using VELTALIX.TEC.Data.Data2.Query.Pagination;
-using VELTALIX.TEC.Data.Data2.Query;
 
 namespace EVRILIO.DataAccess.Vehicle.Car
 {
     /// <summary>
     /// 相应主机厂“经销商”下属的库存车数据访问类（参数中不传值，则该字段不作为查询条件）
     /// </summary>
-    public class DHostCar
+    public partial class DHostCar
     {
         /// <summary>
         /// 查询相应主机厂“经销商”（经销商）下库存车信息

@@ -5,12 +5,10 @@ namespace EVRILIO.DataAccess.Vehicle.Report
     using System.Collections.Generic;
     using System.Linq;
     using EVRILIO.Tools;
-    using EVRILIO.Tools.Json;
     using System.Data.Common;
     using EVRILIO.DataAccess.Common;
     using System.Data;
     using VELTALIX.TEC.Data;
-    using System.Data.OracleClient;
     using EVRILIO.DataAccess.Vehicle.BaseData;
 
 
