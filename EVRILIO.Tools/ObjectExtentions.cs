@@ -104,18 +104,6 @@ namespace EVRILIO.Tools
             return dic.Merge(other.ToStringDict());
         }
 
-        /// <summary>Throws when the key is missing or its value empty, naming the value by <paramref name="caption"/>.</summary>
-        public static void CheckStringNoEmpty(this IDictionary<string, string> dic, string key, string caption)
-        {
-            if (!dic.ContainsKey(key) || string.IsNullOrEmpty(dic[key]))
-                throw new DataAccessException(caption + "不能为空");
-        }
-
-        public static bool IsNullOrEmpty(this object value)
-        {
-            return value == null || value == DBNull.Value || value.ToString() == "";
-        }
-
         public static string FormatWith(this string format, params object[] args)
         {
             return string.Format(format, args);

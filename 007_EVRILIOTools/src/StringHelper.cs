@@ -393,7 +393,7 @@ namespace EVRILIO.Tools
         }
 
         #endregion
-        public static bool IsNullOrEmpty(object val)
+        public static bool IsNullOrEmpty(this object val)
         {
             if (val == null || val == DBNull.Value)
             {

@@ -25,7 +25,7 @@ namespace EVRILIO.Tools.DataHandle
         /// </summary>
         /// <param name="dicData"></param>
         /// <param name="key"></param>
-        public static void CheckStringNoEmpty(IDictionary<String, String> dicData, String key, String name)
+        public static void CheckStringNoEmpty(this IDictionary<String, String> dicData, String key, String name)
         {
             // A missing key and a null or empty value are treated alike; a whitespace-only value
             // passes this check.
