@@ -85,12 +85,15 @@ namespace VELTALIX.TEC.Data.Data2
             return new StoredProcedureSection(this, procedureName);
         }
 
-        /// <summary>Opens a connection and begins a transaction on it; the caller commits or rolls back.</summary>
+        /// <summary>
+        /// Opens a connection and begins a transaction on it; the caller commits or rolls back,
+        /// which closes the connection.
+        /// </summary>
         public DbTransaction BeginTransaction()
         {
             DbConnection conn = CreateConnection();
             conn.Open();
-            return conn.BeginTransaction();
+            return new GatewayTransaction(conn.BeginTransaction());
         }
 
         internal DbConnection CreateConnection()

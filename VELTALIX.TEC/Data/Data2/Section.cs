@@ -95,9 +95,10 @@ namespace VELTALIX.TEC.Data.Data2
             }
             if (transaction != null)
             {
+                DbTransaction tran = transaction is GatewayTransaction ? ((GatewayTransaction)transaction).Inner : transaction;
                 ownConnection = null;
-                cmd.Connection = transaction.Connection;
-                cmd.Transaction = transaction;
+                cmd.Connection = tran.Connection;
+                cmd.Transaction = tran;
             }
             else
             {
