@@ -4,6 +4,8 @@ set -euo pipefail
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
 dotnet build EVRILIO.slnx -nologo -v q
+# One run at a time on this machine: the database listens on one port.
+exec 9>/tmp/evrilio-test.lock; flock 9
 bash database/db.sh start
 trap 'bash database/db.sh stop' EXIT
 runner="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
