@@ -21,6 +21,17 @@ namespace EVRILIO.Tools.Enum
         /// <summary>
         /// 通用价格专门定义
         /// </summary>
-        Comm = 5
+        Comm = 5,
+
+        // 车系规则转换（CarSeriesSplit）的类型
+        VehicleApply = 6,
+
+        SalePart = 7,
+
+        SerName = 8,
+
+        SerCode = 9,
+
+        SerCodeLeft = 10
     }
 }
