@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
 using System.Text;
+using System.Text.RegularExpressions;
 
 namespace EVRILIO.Tools
 {
@@ -191,7 +192,9 @@ namespace EVRILIO.Tools
                 if (piece.Key == null || Has(values, piece.Key))
                     sql.Append(piece.Text).Append(' ');
             }
-            return sql.ToString();
+            // A marker that stands for a table (FROM @TABLE_NAME) can't be bound: the value, a table name, takes its place.
+            return Regex.Replace(sql.ToString(), @"(?i)\b(from|join)(\s+)[:@](\w+)", m => values.ContainsKey(m.Groups[3].Value) && Regex.IsMatch(values[m.Groups[3].Value] ?? "", @"^[A-Za-z_][\w.$#]*$")
+                ? m.Groups[1].Value + m.Groups[2].Value + values[m.Groups[3].Value] : m.Value);
         }
 
         private static bool Has(IDictionary<string, string> values, string key)

@@ -4,7 +4,7 @@
 # Usage: database/db.sh start|stop
 set -euo pipefail
 cd "$(dirname "$0")"
-PORT=54329
+PORT="${EVRILIO_DB_PORT:-54329}"
 MC_PORT=11299
 BIN=/usr/lib/postgresql/15/bin
 DIR="${EVRILIO_DB_DIR:-/tmp/evrilio-db-$(pwd | md5sum | cut -c1-8)}"

@@ -250,3 +250,7 @@ BEGIN
     END LOOP;
   END LOOP;
 END $$;
+
+-- Finance: dealer parts accounts and the purchase-fund brands they are kept under
+CREATE TABLE t_pa_bu_oem_dlr_account (dlr_account_id varchar, dlr_id varchar, dlr_account_code varchar, dlr_balance numeric, frozen_money numeric, credit_quota numeric, remark varchar, is_enable varchar DEFAULT '1', creator varchar, created_date timestamp DEFAULT localtimestamp(0), modifier varchar, last_updated_date timestamp DEFAULT localtimestamp(0), update_control_id varchar);
+CREATE TABLE t_ve_db_purcash_brand (purcash_brand_rel_id varchar, car_brand_code varchar, dlr_id varchar, used_car_brand_code varchar, model_name varchar, is_enable varchar DEFAULT '1', creator varchar, created_date timestamp DEFAULT localtimestamp(0), modifier varchar, last_updated_date timestamp DEFAULT localtimestamp(0), update_control_id varchar);

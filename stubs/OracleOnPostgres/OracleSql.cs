@@ -104,7 +104,7 @@ namespace OracleOnPostgres
 
         private static int Next(List<object> items, int i) { for (i++; i < items.Count; i++) if (IsSig(items[i])) return i; return -1; }
         private static int Prev(List<object> items, int i) { for (i--; i >= 0; i--) if (IsSig(items[i])) return i; return -1; }
-        private static string Low(List<object> items, int i) { return i < 0 ? null : (items[i] as string)?.ToLowerInvariant(); }
+        private static string Low(List<object> items, int i) { return i < 0 || i >= items.Count ? null : (items[i] as string)?.ToLowerInvariant(); }
 
         /// <summary>DECODE(x, s1, r1, ..., d) becomes CASE WHEN x IS NOT DISTINCT FROM s1 THEN r1 ... ELSE d END.</summary>
         private static void Decode(List<object> items, int i, Node call)
@@ -124,6 +124,125 @@ namespace OracleOnPostgres
             items[i] = "";
             call.Items.Clear();
             call.Items.AddRange(result);
+        }
+
+        private static readonly HashSet<string> SetOps = new HashSet<string> { "union", "except", "intersect" };
+        private static readonly HashSet<string> WhereEnd = new HashSet<string> { "group", "order", "having", "union", "except", "intersect", "connect", "start", "for" };
+
+        private static bool IsMarker(object o)
+        {
+            Node m = o as Node;
+            return m != null && m.Items.Count(IsSig) == 1 && m.Items.First(IsSig) as string == "+";
+        }
+
+        /// <summary>Drops the (+) markers of a condition (not inside its sub-queries); the tables their columns name.</summary>
+        private static void StripMarkers(List<object> items, HashSet<string> outer)
+        {
+            for (int i = 0; i < items.Count; i++)
+            {
+                if (IsMarker(items[i]))
+                {
+                    string column = items[Prev(items, i)] as string;
+                    if (column != null && column.Contains("."))
+                        outer.Add(column.Substring(0, column.LastIndexOf('.')).ToLowerInvariant());
+                    items.RemoveAt(i--);
+                }
+                else if (items[i] is Node && Low(((Node)items[i]).Items, Next(((Node)items[i]).Items, -1)) != "select")
+                    StripMarkers(((Node)items[i]).Items, outer);
+            }
+        }
+
+        /// <summary>
+        /// FROM a x, b y WHERE x.k = y.k(+) AND ... becomes FROM a x LEFT JOIN b y ON x.k = y.k WHERE 1=1 AND ...: the tables
+        /// a condition's (+) names are left-joined on those conditions after the others, which are cross-joined.
+        /// </summary>
+        private static void OuterJoins(List<object> items)
+        {
+            for (int f = 0; f < items.Count; f++)
+            {
+                if (Low(items, f) != "from") continue;
+                int w = f + 1;
+                while (w < items.Count && Low(items, w) != "where" && !SetOps.Contains(Low(items, w)) && Low(items, w) != "join") w++;
+                if (Low(items, w) != "where") continue;
+                int e = w + 1;
+                while (e < items.Count && !WhereEnd.Contains(Low(items, e))) e++;
+
+                // The conditions joined by AND (the AND of BETWEEN stays in its condition); any OR leaves the query as it is.
+                List<List<object>> conds = new List<List<object>> { new List<object>() };
+                bool between = false;
+                for (int i = w + 1; i < e; i++)
+                {
+                    string t = Low(items, i);
+                    if (t == "or") { conds = null; break; }
+                    if (t == "and" && !between) { conds.Add(new List<object>()); continue; }
+                    if (t == "between") between = true;
+                    else if (t == "and") between = false;
+                    conds[conds.Count - 1].Add(items[i]);
+                }
+                if (conds == null) continue;
+                Dictionary<string, List<List<object>>> on = new Dictionary<string, List<List<object>>>();
+                List<object> where = new List<object>();
+                foreach (List<object> c in conds)
+                {
+                    HashSet<string> outer = new HashSet<string>();
+                    StripMarkers(c, outer);
+                    if (outer.Count != 1)
+                    {
+                        where.AddRange(where.Count == 0 ? c : new object[] { " and " }.Concat(c));
+                        continue;
+                    }
+                    if (!on.ContainsKey(outer.First())) on[outer.First()] = new List<List<object>>();
+                    on[outer.First()].Add(c);
+                }
+                if (on.Count == 0) continue;
+
+                // The FROM list's tables, each under its alias (or its name).
+                List<List<object>> tables = new List<List<object>> { new List<object>() };
+                for (int i = f + 1; i < w; i++)
+                {
+                    if (Low(items, i) == ",") tables.Add(new List<object>());
+                    else tables[tables.Count - 1].Add(items[i]);
+                }
+                List<object> inner = new List<object>(), joined = new List<object>();
+                foreach (List<object> t in tables)
+                {
+                    int last = Prev(t, t.Count);
+                    string name = last < 0 ? null : Unqualified(Low(t, last) ?? "");
+                    if (name == null || !on.ContainsKey(name))
+                    {
+                        inner.AddRange(inner.Count == 0 ? t : new object[] { " cross join " }.Concat(t));
+                        continue;
+                    }
+                    joined.Add(" left join ");
+                    joined.AddRange(t);
+                    joined.Add(" on ");
+                    for (int k = 0; k < on[name].Count; k++)
+                        joined.AddRange(k == 0 ? on[name][k] : new object[] { " and " }.Concat(on[name][k]));
+                    joined.Add(" ");
+                    on.Remove(name);
+                }
+                if (on.Count > 0 || inner.Count == 0) continue;
+                if (where.Count == 0) where.Add(" 1=1 ");
+                items.RemoveRange(f + 1, e - f - 1);
+                items.InsertRange(f + 1, new object[] { " " }.Concat(inner).Concat(joined).Concat(new object[] { " where " }).Concat(where).Concat(new object[] { " " }));
+            }
+        }
+
+        /// <summary>An aggregate query without GROUP BY gives one row: its ORDER BY (on columns PostgreSQL refuses there) goes.</summary>
+        private static void OrderOfOneRow(List<object> items)
+        {
+            int select = Next(items, -1), from = items.FindIndex(o => (o as string)?.ToLowerInvariant() == "from");
+            if (Low(items, select) != "select" || from < 0) return;
+            bool aggregate = false;
+            for (int i = select + 1; i < from; i++)
+                if (new[] { "count", "sum", "max", "min", "avg" }.Contains(Low(items, i)) && items[Next(items, i)] is Node && Low(items, Next(items, Next(items, i))) != "over")
+                    aggregate = true;
+            for (int i = 0; i < items.Count; i++)
+                if ((Low(items, i) == "group" && Low(items, Next(items, i)) == "by") || SetOps.Contains(Low(items, i)))
+                    return;
+            int order = items.FindIndex(o => (o as string)?.ToLowerInvariant() == "order");
+            if (aggregate && order > from && Low(items, Next(items, order)) == "by")
+                items.RemoveRange(order, items.Count - order);
         }
 
         private static void Process(Node n, bool top, ref int alias)
@@ -149,11 +268,16 @@ namespace OracleOnPostgres
                     items[i] = "oracle.to_date";
                 else if (s == "minus")
                     items[i] = "except";
+                else if (s == "\uff0c")
+                    items[i] = ",";
                 else if (s == "table" && call != null && new[] { "from", "join", "," }.Contains(Low(items, Prev(items, i))))
                     items[i] = "rows from";
                 else if (s == "delete" && top && Prev(items, i) < 0 && Low(items, Next(items, i)) != "from")
                     items[i] = (string)items[i] + " from";
             }
+
+            OuterJoins(items);
+            OrderOfOneRow(items);
 
             // UPDATE t x SET x.a = ... (also MERGE's UPDATE SET) and INSERT [INTO t x] (x.a, x.b): the columns without alias.
             int first = Next(items, -1);

@@ -1,0 +1,127 @@
+using System.Collections.Generic;
+using System.Data;
+using System.Data.Common;
+using EVRILIO.DataAccess.APP.Public;
+using EVRILIO.DataAccess.Common;
+using EVRILIO.DataAccess.Common.Finance;
+using EVRILIO.DataAccess.Common.FileUpLoad;
+using EVRILIO.DataAccess.Common.NotifyManage;
+using EVRILIO.DataAccess.Common.OrgManage;
+using EVRILIO.Tools;
+using VELTALIX.TEC.Data.Data2;
+using Xunit;
+
+namespace EVRILIO.Tests
+{
+    /// <summary>One job of each data-access group of 005 (and 004's dealer list), through its own classes, against the database test.sh starts.</summary>
+    public class CommonDataTests
+    {
+        private static Dictionary<string, object> Request(params string[] pairs)
+        {
+            Dictionary<string, object> dic = new Dictionary<string, object> { { StaticConstant.UNIQUE_FLAG, "" } };
+            for (int i = 0; i + 1 < pairs.Length; i += 2)
+                dic[pairs[i]] = pairs[i + 1];
+            return dic;
+        }
+
+        [Fact]
+        public void OrgDealerDepartmentIsSavedThenListedAndItsCodeCounted()
+        {
+            DbTransaction tran = Gateway.Default.BeginTransaction();
+            new DSysDept().UpdateDlrDeptInfo(Request("DEPT_CODE", "ORGT1", "DEPT_NAME", "试驾部", "DEPT_DESC", "", "CAR_BRAND_CODE", "NISSAN", "IS_ENABLE", "1", "USER_ID", "U001"), tran);
+            tran.Commit();
+
+            DataTable dt = new DSysDept().QueryDlrDeptInfo(Request("DEPT_CODE", "ORGT1"));
+            Assert.Single(dt.Rows);
+            Assert.Equal(new object[] { "试驾部", "日产", "是" }, new[] { dt.Rows[0]["DEPT_NAME"], dt.Rows[0]["CAR_BRAND_CN"], dt.Rows[0]["ENABLE_STATUS"] });
+            Assert.Equal(1, new DSysDept().CheckDeptCode(Request("DEPT_CODE", "orgt1")));
+        }
+
+        [Fact]
+        public void FinanceAccountIsOpenedThenAddedToAndReadBack()
+        {
+            DBVairable.UpdateDataByVairable("insert into t_ve_db_purcash_brand (dlr_id, used_car_brand_code, car_brand_code, model_name) values ('HOST', 'NISSAN', 'NISSAN', 'PA')", new Dictionary<string, string>(), "");
+            DDLRAccountManage account = new DDLRAccountManage();
+            foreach (string amount in new[] { "50", "25.5" })
+            {
+                DbTransaction tran = Gateway.Default.BeginTransaction();
+                Assert.True(account.UpdateDlrAccountByDlrIDAndBrand(tran, new Dictionary<string, string> { { "DLR_ID", "HOST" }, { "DLR_ACCOUNT_CODE", "NISSAN" }, { "TRAN_AMOUNT", amount }, { "USER_ID", "U001" } }));
+                tran.Commit();
+            }
+
+            DataTable dt = account.QueryDlrAccountByDlrID(new Dictionary<string, string> { { "DLR_ID", "HOST" } });
+            Assert.Single(dt.Rows);
+            Assert.Equal(75.5m, System.Convert.ToDecimal(dt.Rows[0]["CAN_USE_MONEY"]));
+        }
+
+        [Fact]
+        public void NotifyAnnouncementIsSavedThenFoundInTheNoticeList()
+        {
+            DNotifyManage notify = new DNotifyManage();
+            Assert.Equal(1, notify.SaveNotice(Request("MSG_ID", "N1", "TITLE", "年终盘点", "CONTENT", "12月31日盘点", "EMP_ID", "E001")));
+
+            IDictionary<string, object> page = notify.GetNoticeList(Request("TITLE", "盘点", StaticConstant.PAGE_NO, "1", StaticConstant.PAGE_NUM, "10"));
+            DataTable dt = (DataTable)page["DT_RESULT"];
+            Assert.Single(dt.Rows);
+            Assert.Equal(new object[] { "N1", "系统管理员" }, new[] { dt.Rows[0]["ANNOUNCEMENT_ID"], dt.Rows[0]["EMP_NAME"] });
+        }
+
+        [Fact]
+        public void NotifyUnreadCountDropsWhenAMessageIsRead()
+        {
+            DBVairable.UpdateDataByVairable("insert into t_cyvatra_msg_pc (msg_id, emp_id, is_readed) values ('M1', 'E002', '0'), ('M2', 'E002', '0')", new Dictionary<string, string>(), "");
+            DNotifyManage notify = new DNotifyManage();
+            Dictionary<string, string> emp = new Dictionary<string, string> { { "EMP_ID", "E002" } };
+            Assert.Equal(2, notify.GetUnreadMsgCount(emp));
+
+            notify.UpdateReadedFlag(new List<string> { "M1" }, "E002");
+            Assert.Equal(1, notify.GetUnreadMsgCount(emp));
+        }
+
+        [Fact]
+        public void LookupValuesComeFromTheValueTableOrTheTypesOwnTable()
+        {
+            DataTable genders = new DLookupValue().QuerySingleValueListFromDB("'DB0022'");
+            Assert.Equal(new object[] { "1", "男" }, new[] { genders.Rows[0]["CODE"], genders.Rows[0]["NAME"] });
+
+            DBVairable.UpdateDataByVairable("insert into t_cyvatra_mdm_lookup_type (lookup_type_code, lookup_type_name, lookup_value_table) values ('MDM01', '品牌', 't_mdm_car_brand')", new Dictionary<string, string>(), "");
+            DataTable brands = new DMDMLookupValue().QuerySingleValueListFromDB("MDM01");
+            Assert.Equal("日产", brands.Rows[0]["CAR_BRAND_CN"]);
+        }
+
+        [Fact]
+        public void FileUploadIsRecordedThenListedForItsLink()
+        {
+            DBVairable.UpdateDataByVairable("insert into t_cyvatra_sys_file_upload_scene (scene_code, server_m_id, is_enable) values ('SC1', 'S1', '1')", new Dictionary<string, string>(), "");
+            DFileUpLoad files = new DFileUpLoad();
+            files.UploadFile(Request("UPLOAD_ID", "F1", "LINK_CODE", "L1", "SCENE_CODE", "SC1", "AT_FILE_NAME", "a.pdf", "FILE_SRC", "/SC1/a.pdf", "FILE_SIZE", "1024", "UPLOAD_EMP", "E001", "FILE_REAL_NAME", "合同.pdf", "CREATOR", "E001", "MODIFIER", "E001"));
+
+            DataTable dt = files.GetFilesList(Request("LINK_CODE", "L1", "SCENE_CODE", "SC1"));
+            Assert.Single(dt.Rows);
+            Assert.Equal(new object[] { "F1", "合同.pdf" }, new[] { dt.Rows[0]["UPLOAD_ID"], dt.Rows[0]["FILE_REAL_NAME"] });
+            Assert.True(files.FileExist(Request("LINK_CODE", "L1")));
+        }
+
+        [Fact]
+        public void SmsAccountIsSavedThenQueriedAndItsNameCounted()
+        {
+            DNotyfyAccount account = new DNotyfyAccount();
+            account.UpdateNotifyAccount(Request("ORG_CODE", "PV", "ORG_NAME", "乘用车公司", "ORG_TYPE", "1", "USER_NAME", "SMS01", "USER_PASSWORD", "pw", "SERVER_IP_ADDR", "127.0.0.1", "SERVER_PORT", "8080", "IS_ENABLE", "1", "USER_ID", "U001", "ORG_ID", "HOST"));
+
+            DataTable dt = account.QueryNotifyAccount(Request("USER_NAME", "SMS01"));
+            Assert.Single(dt.Rows);
+            Assert.Equal(new object[] { "HOST", "启用" }, new[] { dt.Rows[0]["ORG_ID"], dt.Rows[0]["ENABLE_NAME"] });
+            Assert.Equal(1, account.CheckAccountName(Request("USER_NAME", "sms01")));
+        }
+
+        [Fact]
+        public void AppDealerListHoldsTheDealerAndItsChildren()
+        {
+            DBVairable.UpdateDataByVairable("insert into t_mdm_org_dlr (dlr_id, dlr_code, dlr_short_name, parent_dlr_id, org_type) values ('D2', 'D2', '二网店', 'HOST', '2')", new Dictionary<string, string>(), "");
+            DataTable dt = new DPublic().QueryDlrInfo(new Dictionary<string, string> { { "DLR_ID", "HOST" } });
+
+            Assert.Equal(new object[] { "HOST", "D2" }, new[] { dt.Rows[0]["DLR_ID"], dt.Rows[1]["DLR_ID"] });
+            Assert.Equal("  二网店", dt.Rows[1]["DLR_SHORT_NAME"]);
+        }
+    }
+}
