@@ -239,6 +239,23 @@ CREATE SCHEMA dbms_lob;
 CREATE FUNCTION dbms_lob.substr(text, integer DEFAULT 32767, integer DEFAULT 1) RETURNS text LANGUAGE sql IMMUTABLE
   AS $$ SELECT substr($1, $3, $2) $$;
 
+-- Finance: dealer parts accounts and the purchase-fund brands they are kept under
+CREATE TABLE t_pa_bu_oem_dlr_account (dlr_account_id varchar, dlr_id varchar, dlr_account_code varchar, dlr_balance numeric, frozen_money numeric, credit_quota numeric, remark varchar, is_enable varchar DEFAULT '1', creator varchar, created_date timestamp DEFAULT localtimestamp(0), modifier varchar, last_updated_date timestamp DEFAULT localtimestamp(0), update_control_id varchar);
+CREATE TABLE t_ve_db_purcash_brand (purcash_brand_rel_id varchar, car_brand_code varchar, dlr_id varchar, used_car_brand_code varchar, model_name varchar, is_enable varchar DEFAULT '1', creator varchar, created_date timestamp DEFAULT localtimestamp(0), modifier varchar, last_updated_date timestamp DEFAULT localtimestamp(0), update_control_id varchar);
+
+-- Vehicle base data (006): car types and the periods a car configuration takes no part in allocation
+CREATE TABLE v_ve_base_cartypeconfig (car_brand_code varchar, car_brand_cn varchar, car_series_id varchar, car_series_code varchar, car_series_cn varchar, car_series_cncode varchar, car_series_en varchar, car_series_order_no numeric, base_series_id varchar, base_series_code varchar, base_series_cncode varchar, base_car_series_cn varchar, base_car_series_cncode varchar, base_car_series_en varchar, base_series_order_no numeric, large_car_type_id varchar, large_car_type_code varchar, large_car_type_cn varchar, large_car_type_en varchar, small_car_type_id varchar, small_car_type_code varchar, small_car_type_cn varchar, small_car_type_en varchar, small_car_type_order_no numeric, car_config_id varchar, car_config_code varchar, car_config_cn varchar, car_config_order_no numeric, std_car_id varchar, std_car_code varchar, std_car_cn varchar, std_car_en varchar, power_type varchar, speed_type varchar, let_standard varchar, engineer_type varchar, adapt_climate varchar, is_enable varchar DEFAULT '1');
+CREATE TABLE t_ve_db_no_partake_assign_time (no_partake_assign_time_id varchar, car_config_id varchar, no_partake_begin_date timestamp, no_partake_end_date timestamp, is_online varchar, is_enable varchar DEFAULT '1', creator varchar, created_date timestamp DEFAULT localtimestamp(0), modifier varchar, last_updated_date timestamp DEFAULT localtimestamp(0), update_control_id varchar);
+
+-- Finance: collected invoices and the SAP vouchers booked for them
+CREATE TABLE t_ve_bu_inv_collect_m (collect_invoice_m_id varchar, collect_bill_no varchar, dlr_id varchar, applicant_name varchar, collect_span_begin timestamp, collect_span_end timestamp, invoice_no varchar, inv_amount numeric, astatus varchar, is_enable varchar DEFAULT '1', creator varchar, created_date timestamp DEFAULT localtimestamp(0), modifier varchar, last_updated_date timestamp DEFAULT localtimestamp(0), update_control_id varchar);
+CREATE TABLE t_ve_fi_sapcredence (sapcredenceid varchar, collectno varchar, totalmoney numeric, accountyear varchar, credenceno varchar, credencedate varchar, detailnum varchar);
+CREATE TABLE t_ve_bu_oth_inv (oth_inv_id varchar, oth_inv_collect_id varchar, inv_oth_status numeric);
+CREATE TABLE t_ve_bu_oth_inv_collect (oth_inv_collect_id varchar);
+
+-- Org: the dealer columns the dealer screens read
+ALTER TABLE t_mdm_org_dlr ADD COLUMN area_id varchar;
+
 -- The SQL names tables also through their Oracle owners (MDM.T_MDM_..., VE.T_VE_..., CYVATRA....): each owner sees every table.
 DO $$
 DECLARE o text; t text;
@@ -250,7 +267,3 @@ BEGIN
     END LOOP;
   END LOOP;
 END $$;
-
--- Finance: dealer parts accounts and the purchase-fund brands they are kept under
-CREATE TABLE t_pa_bu_oem_dlr_account (dlr_account_id varchar, dlr_id varchar, dlr_account_code varchar, dlr_balance numeric, frozen_money numeric, credit_quota numeric, remark varchar, is_enable varchar DEFAULT '1', creator varchar, created_date timestamp DEFAULT localtimestamp(0), modifier varchar, last_updated_date timestamp DEFAULT localtimestamp(0), update_control_id varchar);
-CREATE TABLE t_ve_db_purcash_brand (purcash_brand_rel_id varchar, car_brand_code varchar, dlr_id varchar, used_car_brand_code varchar, model_name varchar, is_enable varchar DEFAULT '1', creator varchar, created_date timestamp DEFAULT localtimestamp(0), modifier varchar, last_updated_date timestamp DEFAULT localtimestamp(0), update_control_id varchar);

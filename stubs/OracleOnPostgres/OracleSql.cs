@@ -7,7 +7,8 @@ using System.Text;
 namespace OracleOnPostgres
 {
     /// <summary>
-    /// Bare SYSDATE and SYSTIMESTAMP, DECODE, TO_DATE (to orafce's, which keeps the time), SEQ.NEXTVAL, aliased columns in UPDATE SET and INSERT lists, MINUS, TABLE(f(x)), DELETE without FROM, ROWNUM (in the select list and in
+    /// Bare SYSDATE and SYSTIMESTAMP, DECODE, TO_DATE (to orafce's, which keeps the time), [OWNER.]SEQ.NEXTVAL, (+) outer joins,
+    /// ORDER BY in a one-row aggregate query, full-width commas, aliased columns in UPDATE SET and INSERT lists, MINUS, TABLE(f(x)), DELETE without FROM, ROWNUM (in the select list and in
     /// "WHERE/AND ROWNUM &lt;= N" filters, which become LIMIT N) and sub-queries in FROM without an alias.
     /// </summary>
     public static class OracleSql
@@ -263,7 +264,7 @@ namespace OracleOnPostgres
                 else if (s == "decode" && call != null)
                     Decode(items, i, call);
                 else if (s.EndsWith(".nextval") || s.EndsWith(".currval"))
-                    items[i] = s.Substring(s.Length - 7) + "('" + s.Substring(0, s.Length - 8) + "')";
+                    items[i] = s.Substring(s.Length - 7) + "('" + Unqualified(s.Substring(0, s.Length - 8)) + "')";
                 else if (s == "to_date" && call != null)
                     items[i] = "oracle.to_date";
                 else if (s == "minus")

@@ -38,6 +38,30 @@ namespace EVRILIO.Tests
         }
 
         [Fact]
+        public void OrgDealerIsCreatedWithItsOrgAndAdminThenUpdatedAndReadBack()
+        {
+            Dictionary<string, object> dlr = Request();
+            foreach (string key in ("DLR_ID,PARENT_DLR_ID,PARENT_ORG_ID,ORG_ID,EMP_ID,ADMIN_ID,MANAGE_ROLE,REGISTER_MONEY,DLR_LEVEL,LINK_ADDR,AREA_ID,BIG_AREA_ID,SMALL_AREA_ID,PROVINCE_ID,"
+                + "CITY_ID,COUNTY_ID,ONLINE_TIME,ONLINE_FLAG,DLR_FLAG_STATUS,LINK_DLR_ID,EMISSION_STANDARD,BELONG_MODULE,CLIMATE_STATUS,CERTIFICATE_FLAG,GUNO,DLR_NAME_OLD,DLR_BUSS_DATE,"
+                + "DLR_EN_NAME,IS_UPDATE_ORG,IS_UPDATE_USER,IS_UPDATE_EMP,IS_START_MONITOR").Split(','))
+                dlr[key] = "";
+            foreach (string pair in "DLR_CODE=D9001;DLR_SHORT_NAME=东城店;DLR_FULL_NAME=东城汽车销售;CAR_BRAND_CODE=NISSAN;ORG_TYPE=1;IS_ENABLE=1;USER_ID=U001;MANAGER_ACCOUNT=d9001;MANAGER_PASSWORD=pw".Split(';'))
+                dlr[pair.Split('=')[0]] = pair.Split('=')[1];
+            DDealerOrgInfo info = new DDealerOrgInfo();
+            foreach (string status in new[] { "1", "2" })
+            {
+                dlr["DLR_FLAG_STATUS"] = status;
+                DbTransaction tran = Gateway.Default.BeginTransaction();
+                info.UpdateDlrOrgInfo(dlr, tran);
+                tran.Commit();
+            }
+
+            DataTable dt = info.QueryDealerInfo(dlr);
+            Assert.Single(dt.Rows);
+            Assert.Equal(new object[] { dlr["DLR_ID"], "东城店", "2", "d9001" }, new[] { dt.Rows[0]["DLR_ID"], dt.Rows[0]["DLR_SHORT_NAME"], dt.Rows[0]["DLR_FLAG_STATUS"], dt.Rows[0]["MANAGER_ACCOUNT"] });
+        }
+
+        [Fact]
         public void FinanceAccountIsOpenedThenAddedToAndReadBack()
         {
             DBVairable.UpdateDataByVairable("insert into t_ve_db_purcash_brand (dlr_id, used_car_brand_code, car_brand_code, model_name) values ('HOST', 'NISSAN', 'NISSAN', 'PA')", new Dictionary<string, string>(), "");
