@@ -256,6 +256,16 @@ CREATE TABLE t_ve_bu_oth_inv_collect (oth_inv_collect_id varchar);
 -- Org: the dealer columns the dealer screens read
 ALTER TABLE t_mdm_org_dlr ADD COLUMN area_id varchar;
 
+-- Functions: names by id (employees, dealers, brands) and the OEM dealer of a brand (the host company, COMP_TYPE 'P')
+CREATE FUNCTION f_cyvatra_get_empname_by_empid(varchar) RETURNS varchar LANGUAGE sql STABLE AS $$ SELECT max(emp_name) FROM t_mdm_org_employee WHERE emp_id = $1 $$;
+CREATE FUNCTION f_cyvatra_get_empcode_by_empid(varchar) RETURNS varchar LANGUAGE sql STABLE AS $$ SELECT max(emp_code) FROM t_mdm_org_employee WHERE emp_id = $1 $$;
+CREATE FUNCTION f_cyvatra_get_empid_by_userid(varchar) RETURNS varchar LANGUAGE sql STABLE AS $$ SELECT max(emp_id) FROM t_eap_sys_user WHERE user_id = $1 $$;
+CREATE FUNCTION f_cyvatra_get_dlrname_by_dlrid(varchar) RETURNS varchar LANGUAGE sql STABLE AS $$ SELECT max(dlr_short_name) FROM t_mdm_org_dlr WHERE dlr_id = $1 $$;
+CREATE FUNCTION f_cyvatra_get_brandname_by_code(varchar) RETURNS varchar LANGUAGE sql STABLE AS $$ SELECT max(car_brand_cn) FROM t_mdm_car_brand WHERE car_brand_code = $1 $$;
+CREATE FUNCTION f_mdm_get_carbrand_by_code(varchar) RETURNS varchar LANGUAGE sql STABLE AS $$ SELECT max(car_brand_cn) FROM t_mdm_car_brand WHERE car_brand_code = $1 $$;
+CREATE FUNCTION f_cyvatra_get_brand_oem(varchar) RETURNS varchar LANGUAGE sql STABLE AS $$ SELECT max(dlr_id) FROM t_mdm_org_dlr WHERE car_brand_code = $1 AND comp_type = 'P' $$;
+UPDATE t_mdm_org_dlr SET comp_type = 'P' WHERE dlr_id = 'HOST';
+
 -- The SQL names tables also through their Oracle owners (MDM.T_MDM_..., VE.T_VE_..., CYVATRA....): each owner sees every table.
 DO $$
 DECLARE o text; t text;
@@ -264,6 +274,12 @@ BEGIN
     EXECUTE format('CREATE SCHEMA %I', o);
     FOR t IN SELECT tablename FROM pg_tables WHERE schemaname = 'public' LOOP
       EXECUTE format('CREATE VIEW %I.%I AS SELECT * FROM public.%I', o, t, t);
+    END LOOP;
+    -- and every function that returns one value (CYVATRA.F_DB_GETLOOKVALUE(...)).
+    FOR t IN SELECT format('CREATE FUNCTION %I.%I(%s) RETURNS %s LANGUAGE sql STABLE AS %L', o, proname, pg_get_function_identity_arguments(oid),
+               pg_get_function_result(oid), format('SELECT public.%I(%s)', proname, (SELECT string_agg('$' || n, ', ') FROM generate_series(1, pronargs) n)))
+             FROM pg_proc WHERE pronamespace = 'public'::regnamespace AND prokind = 'f' AND NOT proretset AND proallargtypes IS NULL LOOP
+      EXECUTE t;
     END LOOP;
   END LOOP;
 END $$;

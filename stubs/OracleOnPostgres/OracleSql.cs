@@ -7,8 +7,8 @@ using System.Text;
 namespace OracleOnPostgres
 {
     /// <summary>
-    /// Bare SYSDATE and SYSTIMESTAMP, DECODE, TO_DATE (to orafce's, which keeps the time), [OWNER.]SEQ.NEXTVAL, (+) outer joins,
-    /// ORDER BY in a one-row aggregate query, full-width commas, aliased columns in UPDATE SET and INSERT lists, MINUS, TABLE(f(x)), DELETE without FROM, ROWNUM (in the select list and in
+    /// Bare SYSDATE and SYSTIMESTAMP, DECODE, TO_DATE and SUBSTR (to orafce's, which keep the time and take negative positions and lengths), [OWNER.]SEQ.NEXTVAL, (+) outer joins,
+    /// ORDER BY in a one-row aggregate query, full-width commas and brackets, nested comments, DAY/MONTH/YEAR... as bare aliases, START WITH/CONNECT BY PRIOR, aliased columns in UPDATE SET and INSERT lists, MINUS, TABLE(f(x)), DELETE without FROM, ROWNUM (in the select list and in
     /// "WHERE/AND ROWNUM &lt;= N" filters, which become LIMIT N) and sub-queries in FROM without an alias.
     /// </summary>
     public static class OracleSql
@@ -51,9 +51,15 @@ namespace OracleOnPostgres
                     while (j < s.Length && s[j] != '\n') j++;
                 else if (c == '/' && j < s.Length && s[j] == '*')
                 {
+                    // Oracle's comments don't nest: a "/*" inside one is text (PostgreSQL would open a second comment).
                     int e = s.IndexOf("*/", j + 1, StringComparison.Ordinal);
                     j = e < 0 ? s.Length : e + 2;
+                    t.Add("/*" + s.Substring(i + 2, j - i - 2).Replace("/*", "/ *"));
+                    i = j;
+                    continue;
                 }
+                else if ("\uff08\uff09\uff0c".IndexOf(c) >= 0)
+                    c = "(),"["\uff08\uff09\uff0c".IndexOf(c)];
                 else if (c == '\'' || c == '"')
                 {
                     while (j < s.Length && !(s[j] == c && (j + 1 >= s.Length || s[j + 1] != c))) j += s[j] == c ? 2 : 1;
@@ -63,7 +69,7 @@ namespace OracleOnPostgres
                     while (j < s.Length && IsWordChar(s[j])) j++;
                 else if (j < s.Length && new[] { "<=", ">=", "<>", "!=", "||", ":=", "=>" }.Contains(s.Substring(i, 2)))
                     j++;
-                t.Add(s.Substring(i, j - i));
+                t.Add(j == i + 1 ? c.ToString() : s.Substring(i, j - i));
                 i = j;
             }
             return t;
@@ -229,6 +235,93 @@ namespace OracleOnPostgres
             }
         }
 
+        private static int Keyword(List<object> items, string first, string second, int from)
+        {
+            for (int i = Math.Max(from, 0); i < items.Count; i++)
+                if (Low(items, i) == first && Low(items, Next(items, i)) == second) return i;
+            return -1;
+        }
+
+        /// <summary>SYS_CONNECT_BY_PATH(x, sep) in the select list becomes column oop_pathN of the recursion, which builds it.</summary>
+        private static void Paths(List<object> items, int from, int to, string alias, List<object> start, List<object> step)
+        {
+            for (int i = from; i < to && i < items.Count; i++)
+            {
+                Node call = items[i] as Node;
+                if (call != null && Low(call.Items, Next(call.Items, -1)) != "select")
+                    Paths(call.Items, 0, call.Items.Count, alias, start, step);
+                if (Low(items, i) != "sys_connect_by_path" || !(items[Next(items, i)] is Node)) continue;
+                call = (Node)items[Next(items, i)];
+                int comma = call.Items.IndexOf(",");
+                Node x = new Node(), sep = new Node();
+                x.Items.AddRange(call.Items.Take(comma));
+                sep.Items.AddRange(call.Items.Skip(comma + 1));
+                string column = "oop_path" + (start.Count / 6 + 1);
+                start.AddRange(new object[] { ", ", sep, " || ", x, " as " + column });
+                start.Add("");
+                step.AddRange(new object[] { ", oop_h." + column + " || ", sep, " || ", x, "", "" });
+                items.RemoveAt(Next(items, i));
+                items[i] = alias + "." + column;
+            }
+        }
+
+        /// <summary>
+        /// SELECT ... FROM t a [WHERE w] START WITH s CONNECT BY PRIOR a.x = a.y: the rows of a recursive query over t (the rows s
+        /// picks, then those whose y is a found row's x), filtered by w.
+        /// </summary>
+        private static void ConnectBy(List<object> items)
+        {
+            int st = Keyword(items, "start", "with", 0), cb = Keyword(items, "connect", "by", 0);
+            int from = items.FindIndex(o => (o as string)?.ToLowerInvariant() == "from");
+            if (st < 0 || cb < 0 || from < 0) return;
+            int end = Math.Max(st, cb);
+            while (end < items.Count && Low(items, end) != "order" && Low(items, end) != "group" && !SetOps.Contains(Low(items, end))) end++;
+            int where = items.FindIndex(from, o => (o as string)?.ToLowerInvariant() == "where");
+            int tableEnd = where >= 0 && where < Math.Min(st, cb) ? where : Math.Min(st, cb);
+            List<object> table = items.GetRange(from + 1, tableEnd - from - 1).Where(IsSig).ToList();
+            if (table.Count < 1 || table.Count > 2 || !(table[0] is string)) return;
+            string alias = (string)table[table.Count - 1];
+            List<object> s = items.GetRange(Next(items, Next(items, st)), (st < cb ? cb : end) - Next(items, Next(items, st)));
+            List<object> c = items.GetRange(Next(items, Next(items, cb)), (cb < st ? st : end) - Next(items, Next(items, cb)));
+            for (int i = 0; i < c.Count; i++)
+            {
+                string t = Low(c, i);
+                if (t == "prior")
+                {
+                    int col = Next(c, i);
+                    c[col] = "oop_h." + Unqualified((string)c[col]);
+                    c[i] = "";
+                }
+                else if (t != null && IsSig(c[i]) && char.IsLetter(t[0]) && !t.Contains(".") && !new[] { "and", "or", "not", "is", "null" }.Contains(t)
+                    && !((c[Math.Max(Prev(c, i), 0)] as string ?? "").StartsWith("oop_h")))
+                    c[i] = alias + "." + c[i];
+            }
+            List<object> start = new List<object>(), step = new List<object>();
+            Paths(items, 0, from, alias, start, step);
+            from = items.FindIndex(o => (o as string)?.ToLowerInvariant() == "from");
+            Node inner = new Node(), cte = new Node();
+            inner.Items.AddRange(new object[] { "select " + alias + ".*" });
+            inner.Items.AddRange(start);
+            inner.Items.AddRange(new object[] { " from ", table[0], " " + alias + " where " });
+            inner.Items.AddRange(s);
+            inner.Items.Add(" union all select " + alias + ".*");
+            inner.Items.AddRange(step);
+            inner.Items.AddRange(new object[] { " from ", table[0], " " + alias + " join oop_h on " });
+            inner.Items.AddRange(c);
+            cte.Items.AddRange(new object[] { "with recursive oop_h as ", inner, " select * from oop_h" });
+            List<object> replaced = new List<object> { " ", cte, " " + alias + " " };
+            int whereAt = items.FindIndex(from, o => (o as string)?.ToLowerInvariant() == "where");
+            st = Keyword(items, "start", "with", from);
+            cb = Keyword(items, "connect", "by", from);
+            end = Math.Max(st, cb);
+            while (end < items.Count && Low(items, end) != "order" && Low(items, end) != "group" && !SetOps.Contains(Low(items, end))) end++;
+            if (whereAt >= 0 && whereAt < Math.Min(st, cb))
+                replaced.AddRange(items.GetRange(whereAt, Math.Min(st, cb) - whereAt));
+            replaced.Add(" ");
+            items.RemoveRange(from + 1, end - from - 1);
+            items.InsertRange(from + 1, replaced);
+        }
+
         /// <summary>An aggregate query without GROUP BY gives one row: its ORDER BY (on columns PostgreSQL refuses there) goes.</summary>
         private static void OrderOfOneRow(List<object> items)
         {
@@ -265,18 +358,21 @@ namespace OracleOnPostgres
                     Decode(items, i, call);
                 else if (s.EndsWith(".nextval") || s.EndsWith(".currval"))
                     items[i] = s.Substring(s.Length - 7) + "('" + Unqualified(s.Substring(0, s.Length - 8)) + "')";
-                else if (s == "to_date" && call != null)
-                    items[i] = "oracle.to_date";
+                else if ((s == "to_date" || s == "substr") && call != null)
+                    items[i] = "oracle." + s;
                 else if (s == "minus")
                     items[i] = "except";
-                else if (s == "\uff0c")
-                    items[i] = ",";
+                else if (new[] { "day", "month", "year", "hour", "minute", "second" }.Contains(s) && Prev(items, i) >= 0
+                    && (items[Prev(items, i)] is Node || !new[] { "select", ",", "as", "distinct", "interval" }.Contains(Low(items, Prev(items, i))))
+                    && new[] { ",", "from", null }.Contains(Low(items, Next(items, i))) && Low(items, Prev(items, Prev(items, i))) != "interval")
+                    items[i] = "as " + items[i];
                 else if (s == "table" && call != null && new[] { "from", "join", "," }.Contains(Low(items, Prev(items, i))))
                     items[i] = "rows from";
                 else if (s == "delete" && top && Prev(items, i) < 0 && Low(items, Next(items, i)) != "from")
                     items[i] = (string)items[i] + " from";
             }
 
+            ConnectBy(items);
             OuterJoins(items);
             OrderOfOneRow(items);
 

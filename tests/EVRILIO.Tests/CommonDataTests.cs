@@ -38,7 +38,7 @@ namespace EVRILIO.Tests
         }
 
         [Fact]
-        public void OrgDealerIsCreatedWithItsOrgAndAdminThenUpdatedAndReadBack()
+        public void OrgDealerIsCreatedInTheSalesTreeThenUpdatedAndListed()
         {
             Dictionary<string, object> dlr = Request();
             foreach (string key in ("DLR_ID,PARENT_DLR_ID,PARENT_ORG_ID,ORG_ID,EMP_ID,ADMIN_ID,MANAGE_ROLE,REGISTER_MONEY,DLR_LEVEL,LINK_ADDR,AREA_ID,BIG_AREA_ID,SMALL_AREA_ID,PROVINCE_ID,"
@@ -47,6 +47,11 @@ namespace EVRILIO.Tests
                 dlr[key] = "";
             foreach (string pair in "DLR_CODE=D9001;DLR_SHORT_NAME=东城店;DLR_FULL_NAME=东城汽车销售;CAR_BRAND_CODE=NISSAN;ORG_TYPE=1;IS_ENABLE=1;USER_ID=U001;MANAGER_ACCOUNT=d9001;MANAGER_PASSWORD=pw".Split(';'))
                 dlr[pair.Split('=')[0]] = pair.Split('=')[1];
+            DBVairable.UpdateDataByVairable(@"insert into t_mdm_org_relation_real (org_tree_id, parent_org_tree_id, link_id, org_code, org_name, tree_type, org_belong_type, companyid) values
+                ('OEM', '-1', 'HOST', 'PV', '乘用车', '1', '1', 'HOST'), ('BR', 'OEM', 'NISSAN', 'NISSAN', '日产', '1', '1', 'HOST'), ('AR', 'BR', 'AR', 'AR01', '东区', '1', '1', 'HOST'),
+                ('BA', 'AR', 'BA', 'BA01', '华东', '1', '1', 'HOST'), ('SA', 'BA', 'SA', 'SA01', '上海', '1', '1', 'HOST')", new Dictionary<string, string>(), "");
+            dlr["TREEORGID_SALSE"] = "SA";
+            dlr["COMPANY_ID"] = "HOST";
             DDealerOrgInfo info = new DDealerOrgInfo();
             foreach (string status in new[] { "1", "2" })
             {
@@ -59,6 +64,8 @@ namespace EVRILIO.Tests
             DataTable dt = info.QueryDealerInfo(dlr);
             Assert.Single(dt.Rows);
             Assert.Equal(new object[] { dlr["DLR_ID"], "东城店", "2", "d9001" }, new[] { dt.Rows[0]["DLR_ID"], dt.Rows[0]["DLR_SHORT_NAME"], dt.Rows[0]["DLR_FLAG_STATUS"], dt.Rows[0]["MANAGER_ACCOUNT"] });
+            DataTable list = info.QueryDealerList(Request("DLR_CODE", "D9001"));
+            Assert.Equal(new object[] { "东城店", "SA01", "华东" }, new[] { list.Rows[0]["DLR_SHORT_NAME"], list.Rows[0]["SMALL_AREA_CODE1"], list.Rows[0]["BIG_AREA_NAME1"] });
         }
 
         [Fact]
