@@ -149,7 +149,7 @@ namespace OracleOnPostgres
             {
                 if (IsMarker(items[i]))
                 {
-                    string column = items[Prev(items, i)] as string;
+                    string column = Prev(items, i) < 0 ? null : items[Prev(items, i)] as string;
                     if (column != null && column.Contains("."))
                         outer.Add(column.Substring(0, column.LastIndexOf('.')).ToLowerInvariant());
                     items.RemoveAt(i--);
@@ -292,8 +292,7 @@ namespace OracleOnPostgres
                     c[col] = "oop_h." + Unqualified((string)c[col]);
                     c[i] = "";
                 }
-                else if (t != null && IsSig(c[i]) && char.IsLetter(t[0]) && !t.Contains(".") && !new[] { "and", "or", "not", "is", "null" }.Contains(t)
-                    && !((c[Math.Max(Prev(c, i), 0)] as string ?? "").StartsWith("oop_h")))
+                else if (t != null && IsSig(c[i]) && char.IsLetter(t[0]) && !t.Contains(".") && !new[] { "and", "or", "not", "is", "null" }.Contains(t))
                     c[i] = alias + "." + c[i];
             }
             List<object> start = new List<object>(), step = new List<object>();
