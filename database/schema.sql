@@ -239,6 +239,33 @@ CREATE SCHEMA dbms_lob;
 CREATE FUNCTION dbms_lob.substr(text, integer DEFAULT 32767, integer DEFAULT 1) RETURNS text LANGUAGE sql IMMUTABLE
   AS $$ SELECT substr($1, $3, $2) $$;
 
+-- Finance: dealer parts accounts and the purchase-fund brands they are kept under
+CREATE TABLE t_pa_bu_oem_dlr_account (dlr_account_id varchar, dlr_id varchar, dlr_account_code varchar, dlr_balance numeric, frozen_money numeric, credit_quota numeric, remark varchar, is_enable varchar DEFAULT '1', creator varchar, created_date timestamp DEFAULT localtimestamp(0), modifier varchar, last_updated_date timestamp DEFAULT localtimestamp(0), update_control_id varchar);
+CREATE TABLE t_ve_db_purcash_brand (purcash_brand_rel_id varchar, car_brand_code varchar, dlr_id varchar, used_car_brand_code varchar, model_name varchar, is_enable varchar DEFAULT '1', creator varchar, created_date timestamp DEFAULT localtimestamp(0), modifier varchar, last_updated_date timestamp DEFAULT localtimestamp(0), update_control_id varchar);
+
+-- Vehicle base data (006): car types and the periods a car configuration takes no part in allocation
+CREATE TABLE v_ve_base_cartypeconfig (car_brand_code varchar, car_brand_cn varchar, car_series_id varchar, car_series_code varchar, car_series_cn varchar, car_series_cncode varchar, car_series_en varchar, car_series_order_no numeric, base_series_id varchar, base_series_code varchar, base_series_cncode varchar, base_car_series_cn varchar, base_car_series_cncode varchar, base_car_series_en varchar, base_series_order_no numeric, large_car_type_id varchar, large_car_type_code varchar, large_car_type_cn varchar, large_car_type_en varchar, small_car_type_id varchar, small_car_type_code varchar, small_car_type_cn varchar, small_car_type_en varchar, small_car_type_order_no numeric, car_config_id varchar, car_config_code varchar, car_config_cn varchar, car_config_order_no numeric, std_car_id varchar, std_car_code varchar, std_car_cn varchar, std_car_en varchar, power_type varchar, speed_type varchar, let_standard varchar, engineer_type varchar, adapt_climate varchar, is_enable varchar DEFAULT '1');
+CREATE TABLE t_ve_db_no_partake_assign_time (no_partake_assign_time_id varchar, car_config_id varchar, no_partake_begin_date timestamp, no_partake_end_date timestamp, is_online varchar, is_enable varchar DEFAULT '1', creator varchar, created_date timestamp DEFAULT localtimestamp(0), modifier varchar, last_updated_date timestamp DEFAULT localtimestamp(0), update_control_id varchar);
+
+-- Finance: collected invoices and the SAP vouchers booked for them
+CREATE TABLE t_ve_bu_inv_collect_m (collect_invoice_m_id varchar, collect_bill_no varchar, dlr_id varchar, applicant_name varchar, collect_span_begin timestamp, collect_span_end timestamp, invoice_no varchar, inv_amount numeric, astatus varchar, is_enable varchar DEFAULT '1', creator varchar, created_date timestamp DEFAULT localtimestamp(0), modifier varchar, last_updated_date timestamp DEFAULT localtimestamp(0), update_control_id varchar);
+CREATE TABLE t_ve_fi_sapcredence (sapcredenceid varchar, collectno varchar, totalmoney numeric, accountyear varchar, credenceno varchar, credencedate varchar, detailnum varchar);
+CREATE TABLE t_ve_bu_oth_inv (oth_inv_id varchar, oth_inv_collect_id varchar, inv_oth_status numeric);
+CREATE TABLE t_ve_bu_oth_inv_collect (oth_inv_collect_id varchar);
+
+-- Org: the dealer columns the dealer screens read
+ALTER TABLE t_mdm_org_dlr ADD COLUMN area_id varchar;
+
+-- Functions: names by id (employees, dealers, brands) and the OEM dealer of a brand (the host company, COMP_TYPE 'P')
+CREATE FUNCTION f_cyvatra_get_empname_by_empid(varchar) RETURNS varchar LANGUAGE sql STABLE AS $$ SELECT max(emp_name) FROM t_mdm_org_employee WHERE emp_id = $1 $$;
+CREATE FUNCTION f_cyvatra_get_empcode_by_empid(varchar) RETURNS varchar LANGUAGE sql STABLE AS $$ SELECT max(emp_code) FROM t_mdm_org_employee WHERE emp_id = $1 $$;
+CREATE FUNCTION f_cyvatra_get_empid_by_userid(varchar) RETURNS varchar LANGUAGE sql STABLE AS $$ SELECT max(emp_id) FROM t_eap_sys_user WHERE user_id = $1 $$;
+CREATE FUNCTION f_cyvatra_get_dlrname_by_dlrid(varchar) RETURNS varchar LANGUAGE sql STABLE AS $$ SELECT max(dlr_short_name) FROM t_mdm_org_dlr WHERE dlr_id = $1 $$;
+CREATE FUNCTION f_cyvatra_get_brandname_by_code(varchar) RETURNS varchar LANGUAGE sql STABLE AS $$ SELECT max(car_brand_cn) FROM t_mdm_car_brand WHERE car_brand_code = $1 $$;
+CREATE FUNCTION f_mdm_get_carbrand_by_code(varchar) RETURNS varchar LANGUAGE sql STABLE AS $$ SELECT max(car_brand_cn) FROM t_mdm_car_brand WHERE car_brand_code = $1 $$;
+CREATE FUNCTION f_cyvatra_get_brand_oem(varchar) RETURNS varchar LANGUAGE sql STABLE AS $$ SELECT max(dlr_id) FROM t_mdm_org_dlr WHERE car_brand_code = $1 AND comp_type = 'P' $$;
+UPDATE t_mdm_org_dlr SET comp_type = 'P' WHERE dlr_id = 'HOST';
+
 -- The SQL names tables also through their Oracle owners (MDM.T_MDM_..., VE.T_VE_..., CYVATRA....): each owner sees every table.
 DO $$
 DECLARE o text; t text;
@@ -247,6 +274,12 @@ BEGIN
     EXECUTE format('CREATE SCHEMA %I', o);
     FOR t IN SELECT tablename FROM pg_tables WHERE schemaname = 'public' LOOP
       EXECUTE format('CREATE VIEW %I.%I AS SELECT * FROM public.%I', o, t, t);
+    END LOOP;
+    -- and every function that returns one value (CYVATRA.F_DB_GETLOOKVALUE(...)).
+    FOR t IN SELECT format('CREATE FUNCTION %I.%I(%s) RETURNS %s LANGUAGE sql STABLE AS %L', o, proname, pg_get_function_identity_arguments(oid),
+               pg_get_function_result(oid), format('SELECT public.%I(%s)', proname, (SELECT string_agg('$' || n, ', ') FROM generate_series(1, pronargs) n)))
+             FROM pg_proc WHERE pronamespace = 'public'::regnamespace AND prokind = 'f' AND NOT proretset AND proallargtypes IS NULL LOOP
+      EXECUTE t;
     END LOOP;
   END LOOP;
 END $$;

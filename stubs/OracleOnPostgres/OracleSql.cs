@@ -7,7 +7,8 @@ using System.Text;
 namespace OracleOnPostgres
 {
     /// <summary>
-    /// Bare SYSDATE and SYSTIMESTAMP, DECODE, TO_DATE (to orafce's, which keeps the time), SEQ.NEXTVAL, aliased columns in UPDATE SET and INSERT lists, MINUS, TABLE(f(x)), DELETE without FROM, ROWNUM (in the select list and in
+    /// Bare SYSDATE and SYSTIMESTAMP, DECODE, TO_DATE and SUBSTR (to orafce's, which keep the time and take negative positions and lengths), [OWNER.]SEQ.NEXTVAL, (+) outer joins,
+    /// ORDER BY in a one-row aggregate query, full-width commas and brackets, nested comments, DAY/MONTH/YEAR... as bare aliases, START WITH/CONNECT BY PRIOR, aliased columns in UPDATE SET and INSERT lists, MINUS, TABLE(f(x)), DELETE without FROM, ROWNUM (in the select list and in
     /// "WHERE/AND ROWNUM &lt;= N" filters, which become LIMIT N) and sub-queries in FROM without an alias.
     /// </summary>
     public static class OracleSql
@@ -50,9 +51,15 @@ namespace OracleOnPostgres
                     while (j < s.Length && s[j] != '\n') j++;
                 else if (c == '/' && j < s.Length && s[j] == '*')
                 {
+                    // Oracle's comments don't nest: a "/*" inside one is text (PostgreSQL would open a second comment).
                     int e = s.IndexOf("*/", j + 1, StringComparison.Ordinal);
                     j = e < 0 ? s.Length : e + 2;
+                    t.Add("/*" + s.Substring(i + 2, j - i - 2).Replace("/*", "/ *"));
+                    i = j;
+                    continue;
                 }
+                else if ("\uff08\uff09\uff0c".IndexOf(c) >= 0)
+                    c = "(),"["\uff08\uff09\uff0c".IndexOf(c)];
                 else if (c == '\'' || c == '"')
                 {
                     while (j < s.Length && !(s[j] == c && (j + 1 >= s.Length || s[j + 1] != c))) j += s[j] == c ? 2 : 1;
@@ -62,7 +69,7 @@ namespace OracleOnPostgres
                     while (j < s.Length && IsWordChar(s[j])) j++;
                 else if (j < s.Length && new[] { "<=", ">=", "<>", "!=", "||", ":=", "=>" }.Contains(s.Substring(i, 2)))
                     j++;
-                t.Add(s.Substring(i, j - i));
+                t.Add(j == i + 1 ? c.ToString() : s.Substring(i, j - i));
                 i = j;
             }
             return t;
@@ -104,7 +111,7 @@ namespace OracleOnPostgres
 
         private static int Next(List<object> items, int i) { for (i++; i < items.Count; i++) if (IsSig(items[i])) return i; return -1; }
         private static int Prev(List<object> items, int i) { for (i--; i >= 0; i--) if (IsSig(items[i])) return i; return -1; }
-        private static string Low(List<object> items, int i) { return i < 0 ? null : (items[i] as string)?.ToLowerInvariant(); }
+        private static string Low(List<object> items, int i) { return i < 0 || i >= items.Count ? null : (items[i] as string)?.ToLowerInvariant(); }
 
         /// <summary>DECODE(x, s1, r1, ..., d) becomes CASE WHEN x IS NOT DISTINCT FROM s1 THEN r1 ... ELSE d END.</summary>
         private static void Decode(List<object> items, int i, Node call)
@@ -126,6 +133,211 @@ namespace OracleOnPostgres
             call.Items.AddRange(result);
         }
 
+        private static readonly HashSet<string> SetOps = new HashSet<string> { "union", "except", "intersect" };
+        private static readonly HashSet<string> WhereEnd = new HashSet<string> { "group", "order", "having", "union", "except", "intersect", "connect", "start", "for" };
+
+        private static bool IsMarker(object o)
+        {
+            Node m = o as Node;
+            return m != null && m.Items.Count(IsSig) == 1 && m.Items.First(IsSig) as string == "+";
+        }
+
+        /// <summary>Drops the (+) markers of a condition (not inside its sub-queries); the tables their columns name.</summary>
+        private static void StripMarkers(List<object> items, HashSet<string> outer)
+        {
+            for (int i = 0; i < items.Count; i++)
+            {
+                if (IsMarker(items[i]))
+                {
+                    string column = Prev(items, i) < 0 ? null : items[Prev(items, i)] as string;
+                    if (column != null && column.Contains("."))
+                        outer.Add(column.Substring(0, column.LastIndexOf('.')).ToLowerInvariant());
+                    items.RemoveAt(i--);
+                }
+                else if (items[i] is Node && Low(((Node)items[i]).Items, Next(((Node)items[i]).Items, -1)) != "select")
+                    StripMarkers(((Node)items[i]).Items, outer);
+            }
+        }
+
+        /// <summary>
+        /// FROM a x, b y WHERE x.k = y.k(+) AND ... becomes FROM a x LEFT JOIN b y ON x.k = y.k WHERE 1=1 AND ...: the tables
+        /// a condition's (+) names are left-joined on those conditions after the others, which are cross-joined.
+        /// </summary>
+        private static void OuterJoins(List<object> items)
+        {
+            for (int f = 0; f < items.Count; f++)
+            {
+                if (Low(items, f) != "from") continue;
+                int w = f + 1;
+                while (w < items.Count && Low(items, w) != "where" && !SetOps.Contains(Low(items, w)) && Low(items, w) != "join") w++;
+                if (Low(items, w) != "where") continue;
+                int e = w + 1;
+                while (e < items.Count && !WhereEnd.Contains(Low(items, e))) e++;
+
+                // The conditions joined by AND (the AND of BETWEEN stays in its condition); any OR leaves the query as it is.
+                List<List<object>> conds = new List<List<object>> { new List<object>() };
+                bool between = false;
+                for (int i = w + 1; i < e; i++)
+                {
+                    string t = Low(items, i);
+                    if (t == "or") { conds = null; break; }
+                    if (t == "and" && !between) { conds.Add(new List<object>()); continue; }
+                    if (t == "between") between = true;
+                    else if (t == "and") between = false;
+                    conds[conds.Count - 1].Add(items[i]);
+                }
+                if (conds == null) continue;
+                Dictionary<string, List<List<object>>> on = new Dictionary<string, List<List<object>>>();
+                List<object> where = new List<object>();
+                foreach (List<object> c in conds)
+                {
+                    HashSet<string> outer = new HashSet<string>();
+                    StripMarkers(c, outer);
+                    if (outer.Count != 1)
+                    {
+                        where.AddRange(where.Count == 0 ? c : new object[] { " and " }.Concat(c));
+                        continue;
+                    }
+                    if (!on.ContainsKey(outer.First())) on[outer.First()] = new List<List<object>>();
+                    on[outer.First()].Add(c);
+                }
+                if (on.Count == 0) continue;
+
+                // The FROM list's tables, each under its alias (or its name).
+                List<List<object>> tables = new List<List<object>> { new List<object>() };
+                for (int i = f + 1; i < w; i++)
+                {
+                    if (Low(items, i) == ",") tables.Add(new List<object>());
+                    else tables[tables.Count - 1].Add(items[i]);
+                }
+                List<object> inner = new List<object>(), joined = new List<object>();
+                foreach (List<object> t in tables)
+                {
+                    int last = Prev(t, t.Count);
+                    string name = last < 0 ? null : Unqualified(Low(t, last) ?? "");
+                    if (name == null || !on.ContainsKey(name))
+                    {
+                        inner.AddRange(inner.Count == 0 ? t : new object[] { " cross join " }.Concat(t));
+                        continue;
+                    }
+                    joined.Add(" left join ");
+                    joined.AddRange(t);
+                    joined.Add(" on ");
+                    for (int k = 0; k < on[name].Count; k++)
+                        joined.AddRange(k == 0 ? on[name][k] : new object[] { " and " }.Concat(on[name][k]));
+                    joined.Add(" ");
+                    on.Remove(name);
+                }
+                if (on.Count > 0 || inner.Count == 0) continue;
+                if (where.Count == 0) where.Add(" 1=1 ");
+                items.RemoveRange(f + 1, e - f - 1);
+                items.InsertRange(f + 1, new object[] { " " }.Concat(inner).Concat(joined).Concat(new object[] { " where " }).Concat(where).Concat(new object[] { " " }));
+            }
+        }
+
+        private static int Keyword(List<object> items, string first, string second, int from)
+        {
+            for (int i = Math.Max(from, 0); i < items.Count; i++)
+                if (Low(items, i) == first && Low(items, Next(items, i)) == second) return i;
+            return -1;
+        }
+
+        /// <summary>SYS_CONNECT_BY_PATH(x, sep) in the select list becomes column oop_pathN of the recursion, which builds it.</summary>
+        private static void Paths(List<object> items, int from, int to, string alias, List<object> start, List<object> step)
+        {
+            for (int i = from; i < to && i < items.Count; i++)
+            {
+                Node call = items[i] as Node;
+                if (call != null && Low(call.Items, Next(call.Items, -1)) != "select")
+                    Paths(call.Items, 0, call.Items.Count, alias, start, step);
+                if (Low(items, i) != "sys_connect_by_path" || !(items[Next(items, i)] is Node)) continue;
+                call = (Node)items[Next(items, i)];
+                int comma = call.Items.IndexOf(",");
+                Node x = new Node(), sep = new Node();
+                x.Items.AddRange(call.Items.Take(comma));
+                sep.Items.AddRange(call.Items.Skip(comma + 1));
+                string column = "oop_path" + (start.Count / 6 + 1);
+                start.AddRange(new object[] { ", ", sep, " || ", x, " as " + column });
+                start.Add("");
+                step.AddRange(new object[] { ", oop_h." + column + " || ", sep, " || ", x, "", "" });
+                items.RemoveAt(Next(items, i));
+                items[i] = alias + "." + column;
+            }
+        }
+
+        /// <summary>
+        /// SELECT ... FROM t a [WHERE w] START WITH s CONNECT BY PRIOR a.x = a.y: the rows of a recursive query over t (the rows s
+        /// picks, then those whose y is a found row's x), filtered by w.
+        /// </summary>
+        private static void ConnectBy(List<object> items)
+        {
+            int st = Keyword(items, "start", "with", 0), cb = Keyword(items, "connect", "by", 0);
+            int from = items.FindIndex(o => (o as string)?.ToLowerInvariant() == "from");
+            if (st < 0 || cb < 0 || from < 0) return;
+            int end = Math.Max(st, cb);
+            while (end < items.Count && Low(items, end) != "order" && Low(items, end) != "group" && !SetOps.Contains(Low(items, end))) end++;
+            int where = items.FindIndex(from, o => (o as string)?.ToLowerInvariant() == "where");
+            int tableEnd = where >= 0 && where < Math.Min(st, cb) ? where : Math.Min(st, cb);
+            List<object> table = items.GetRange(from + 1, tableEnd - from - 1).Where(IsSig).ToList();
+            if (table.Count < 1 || table.Count > 2 || !(table[0] is string)) return;
+            string alias = (string)table[table.Count - 1];
+            List<object> s = items.GetRange(Next(items, Next(items, st)), (st < cb ? cb : end) - Next(items, Next(items, st)));
+            List<object> c = items.GetRange(Next(items, Next(items, cb)), (cb < st ? st : end) - Next(items, Next(items, cb)));
+            for (int i = 0; i < c.Count; i++)
+            {
+                string t = Low(c, i);
+                if (t == "prior")
+                {
+                    int col = Next(c, i);
+                    c[col] = "oop_h." + Unqualified((string)c[col]);
+                    c[i] = "";
+                }
+                else if (t != null && IsSig(c[i]) && char.IsLetter(t[0]) && !t.Contains(".") && !new[] { "and", "or", "not", "is", "null" }.Contains(t))
+                    c[i] = alias + "." + c[i];
+            }
+            List<object> start = new List<object>(), step = new List<object>();
+            Paths(items, 0, from, alias, start, step);
+            from = items.FindIndex(o => (o as string)?.ToLowerInvariant() == "from");
+            Node inner = new Node(), cte = new Node();
+            inner.Items.AddRange(new object[] { "select " + alias + ".*" });
+            inner.Items.AddRange(start);
+            inner.Items.AddRange(new object[] { " from ", table[0], " " + alias + " where " });
+            inner.Items.AddRange(s);
+            inner.Items.Add(" union all select " + alias + ".*");
+            inner.Items.AddRange(step);
+            inner.Items.AddRange(new object[] { " from ", table[0], " " + alias + " join oop_h on " });
+            inner.Items.AddRange(c);
+            cte.Items.AddRange(new object[] { "with recursive oop_h as ", inner, " select * from oop_h" });
+            List<object> replaced = new List<object> { " ", cte, " " + alias + " " };
+            int whereAt = items.FindIndex(from, o => (o as string)?.ToLowerInvariant() == "where");
+            st = Keyword(items, "start", "with", from);
+            cb = Keyword(items, "connect", "by", from);
+            end = Math.Max(st, cb);
+            while (end < items.Count && Low(items, end) != "order" && Low(items, end) != "group" && !SetOps.Contains(Low(items, end))) end++;
+            if (whereAt >= 0 && whereAt < Math.Min(st, cb))
+                replaced.AddRange(items.GetRange(whereAt, Math.Min(st, cb) - whereAt));
+            replaced.Add(" ");
+            items.RemoveRange(from + 1, end - from - 1);
+            items.InsertRange(from + 1, replaced);
+        }
+
+        /// <summary>An aggregate query without GROUP BY gives one row: its ORDER BY (on columns PostgreSQL refuses there) goes.</summary>
+        private static void OrderOfOneRow(List<object> items)
+        {
+            int select = Next(items, -1), from = items.FindIndex(o => (o as string)?.ToLowerInvariant() == "from");
+            if (Low(items, select) != "select" || from < 0) return;
+            bool aggregate = false;
+            for (int i = select + 1; i < from; i++)
+                if (new[] { "count", "sum", "max", "min", "avg" }.Contains(Low(items, i)) && items[Next(items, i)] is Node && Low(items, Next(items, Next(items, i))) != "over")
+                    aggregate = true;
+            for (int i = 0; i < items.Count; i++)
+                if ((Low(items, i) == "group" && Low(items, Next(items, i)) == "by") || SetOps.Contains(Low(items, i)))
+                    return;
+            int order = items.FindIndex(o => (o as string)?.ToLowerInvariant() == "order");
+            if (aggregate && order > from && Low(items, Next(items, order)) == "by")
+                items.RemoveRange(order, items.Count - order);
+        }
+
         private static void Process(Node n, bool top, ref int alias)
         {
             List<object> items = n.Items;
@@ -144,16 +356,24 @@ namespace OracleOnPostgres
                 else if (s == "decode" && call != null)
                     Decode(items, i, call);
                 else if (s.EndsWith(".nextval") || s.EndsWith(".currval"))
-                    items[i] = s.Substring(s.Length - 7) + "('" + s.Substring(0, s.Length - 8) + "')";
-                else if (s == "to_date" && call != null)
-                    items[i] = "oracle.to_date";
+                    items[i] = s.Substring(s.Length - 7) + "('" + Unqualified(s.Substring(0, s.Length - 8)) + "')";
+                else if ((s == "to_date" || s == "substr") && call != null)
+                    items[i] = "oracle." + s;
                 else if (s == "minus")
                     items[i] = "except";
+                else if (new[] { "day", "month", "year", "hour", "minute", "second" }.Contains(s) && Prev(items, i) >= 0
+                    && (items[Prev(items, i)] is Node || !new[] { "select", ",", "as", "distinct", "interval" }.Contains(Low(items, Prev(items, i))))
+                    && new[] { ",", "from", null }.Contains(Low(items, Next(items, i))) && Low(items, Prev(items, Prev(items, i))) != "interval")
+                    items[i] = "as " + items[i];
                 else if (s == "table" && call != null && new[] { "from", "join", "," }.Contains(Low(items, Prev(items, i))))
                     items[i] = "rows from";
                 else if (s == "delete" && top && Prev(items, i) < 0 && Low(items, Next(items, i)) != "from")
                     items[i] = (string)items[i] + " from";
             }
+
+            ConnectBy(items);
+            OuterJoins(items);
+            OrderOfOneRow(items);
 
             // UPDATE t x SET x.a = ... (also MERGE's UPDATE SET) and INSERT [INTO t x] (x.a, x.b): the columns without alias.
             int first = Next(items, -1);

@@ -1,20 +1,168 @@
-using System;
 using System.Collections.Generic;
+using System.Data;
+using System.Data.Common;
+using EVRILIO.DataAccess.APP.Public;
 using EVRILIO.DataAccess.Common;
+using EVRILIO.DataAccess.Common.Finance;
+using EVRILIO.DataAccess.Common.FileUpLoad;
+using EVRILIO.DataAccess.Common.NotifyManage;
+using EVRILIO.DataAccess.Common.OrgManage;
+using EVRILIO.Tools;
+using VELTALIX.TEC.Data.Data2;
 using Xunit;
 
 namespace EVRILIO.Tests
 {
+    /// <summary>One job of each data-access group of 005 (and 004's dealer list), through its own classes, against the database test.sh starts.</summary>
     public class CommonDataTests
     {
+        private static Dictionary<string, object> Request(params string[] pairs)
+        {
+            Dictionary<string, object> dic = new Dictionary<string, object> { { StaticConstant.UNIQUE_FLAG, "" } };
+            for (int i = 0; i + 1 < pairs.Length; i += 2)
+                dic[pairs[i]] = pairs[i + 1];
+            return dic;
+        }
+
+        [Fact]
+        public void OrgDealerDepartmentIsSavedThenListedAndItsCodeCounted()
+        {
+            DbTransaction tran = Gateway.Default.BeginTransaction();
+            new DSysDept().UpdateDlrDeptInfo(Request("DEPT_CODE", "ORGT1", "DEPT_NAME", "试驾部", "DEPT_DESC", "", "CAR_BRAND_CODE", "NISSAN", "IS_ENABLE", "1", "USER_ID", "U001"), tran);
+            tran.Commit();
+
+            DataTable dt = new DSysDept().QueryDlrDeptInfo(Request("DEPT_CODE", "ORGT1"));
+            Assert.Single(dt.Rows);
+            Assert.Equal(new object[] { "试驾部", "日产", "是" }, new[] { dt.Rows[0]["DEPT_NAME"], dt.Rows[0]["CAR_BRAND_CN"], dt.Rows[0]["ENABLE_STATUS"] });
+            Assert.Equal(1, new DSysDept().CheckDeptCode(Request("DEPT_CODE", "orgt1")));
+        }
+
+        [Fact]
+        public void OrgDealerIsCreatedInTheSalesTreeThenUpdatedAndListed()
+        {
+            Dictionary<string, object> dlr = Request();
+            foreach (string key in ("DLR_ID,PARENT_DLR_ID,PARENT_ORG_ID,ORG_ID,EMP_ID,ADMIN_ID,MANAGE_ROLE,REGISTER_MONEY,DLR_LEVEL,LINK_ADDR,AREA_ID,BIG_AREA_ID,SMALL_AREA_ID,PROVINCE_ID,"
+                + "CITY_ID,COUNTY_ID,ONLINE_TIME,ONLINE_FLAG,DLR_FLAG_STATUS,LINK_DLR_ID,EMISSION_STANDARD,BELONG_MODULE,CLIMATE_STATUS,CERTIFICATE_FLAG,GUNO,DLR_NAME_OLD,DLR_BUSS_DATE,"
+                + "DLR_EN_NAME,IS_UPDATE_ORG,IS_UPDATE_USER,IS_UPDATE_EMP,IS_START_MONITOR").Split(','))
+                dlr[key] = "";
+            foreach (string pair in "DLR_CODE=D9001;DLR_SHORT_NAME=东城店;DLR_FULL_NAME=东城汽车销售;CAR_BRAND_CODE=NISSAN;ORG_TYPE=1;IS_ENABLE=1;USER_ID=U001;MANAGER_ACCOUNT=d9001;MANAGER_PASSWORD=pw".Split(';'))
+                dlr[pair.Split('=')[0]] = pair.Split('=')[1];
+            DBVairable.UpdateDataByVairable(@"insert into t_mdm_org_relation_real (org_tree_id, parent_org_tree_id, link_id, org_code, org_name, tree_type, org_belong_type, companyid) values
+                ('OEM', '-1', 'HOST', 'PV', '乘用车', '1', '1', 'HOST'), ('BR', 'OEM', 'NISSAN', 'NISSAN', '日产', '1', '1', 'HOST'), ('AR', 'BR', 'AR', 'AR01', '东区', '1', '1', 'HOST'),
+                ('BA', 'AR', 'BA', 'BA01', '华东', '1', '1', 'HOST'), ('SA', 'BA', 'SA', 'SA01', '上海', '1', '1', 'HOST')", new Dictionary<string, string>(), "");
+            dlr["TREEORGID_SALSE"] = "SA";
+            dlr["COMPANY_ID"] = "HOST";
+            DDealerOrgInfo info = new DDealerOrgInfo();
+            foreach (string status in new[] { "1", "2" })
+            {
+                dlr["DLR_FLAG_STATUS"] = status;
+                DbTransaction tran = Gateway.Default.BeginTransaction();
+                info.UpdateDlrOrgInfo(dlr, tran);
+                tran.Commit();
+            }
+
+            DataTable dt = info.QueryDealerInfo(dlr);
+            Assert.Single(dt.Rows);
+            Assert.Equal(new object[] { dlr["DLR_ID"], "东城店", "2", "d9001" }, new[] { dt.Rows[0]["DLR_ID"], dt.Rows[0]["DLR_SHORT_NAME"], dt.Rows[0]["DLR_FLAG_STATUS"], dt.Rows[0]["MANAGER_ACCOUNT"] });
+            DataTable list = info.QueryDealerList(Request("DLR_CODE", "D9001"));
+            Assert.Equal(new object[] { "东城店", "SA01", "华东" }, new[] { list.Rows[0]["DLR_SHORT_NAME"], list.Rows[0]["SMALL_AREA_CODE1"], list.Rows[0]["BIG_AREA_NAME1"] });
+        }
+
+        [Fact]
+        public void FinanceAccountIsOpenedThenAddedToAndReadBack()
+        {
+            DBVairable.UpdateDataByVairable("insert into t_ve_db_purcash_brand (dlr_id, used_car_brand_code, car_brand_code, model_name) values ('HOST', 'NISSAN', 'NISSAN', 'PA')", new Dictionary<string, string>(), "");
+            DDLRAccountManage account = new DDLRAccountManage();
+            foreach (string amount in new[] { "50", "25.5" })
+            {
+                DbTransaction tran = Gateway.Default.BeginTransaction();
+                Assert.True(account.UpdateDlrAccountByDlrIDAndBrand(tran, new Dictionary<string, string> { { "DLR_ID", "HOST" }, { "DLR_ACCOUNT_CODE", "NISSAN" }, { "TRAN_AMOUNT", amount }, { "USER_ID", "U001" } }));
+                tran.Commit();
+            }
+
+            DataTable dt = account.QueryDlrAccountByDlrID(new Dictionary<string, string> { { "DLR_ID", "HOST" } });
+            Assert.Single(dt.Rows);
+            Assert.Equal(75.5m, System.Convert.ToDecimal(dt.Rows[0]["CAN_USE_MONEY"]));
+        }
+
+        [Fact]
+        public void NotifyAnnouncementIsSavedThenFoundInTheNoticeList()
+        {
+            DNotifyManage notify = new DNotifyManage();
+            Assert.Equal(1, notify.SaveNotice(Request("MSG_ID", "N1", "TITLE", "年终盘点", "CONTENT", "12月31日盘点", "EMP_ID", "E001")));
+
+            IDictionary<string, object> page = notify.GetNoticeList(Request("TITLE", "盘点", StaticConstant.PAGE_NO, "1", StaticConstant.PAGE_NUM, "10"));
+            DataTable dt = (DataTable)page["DT_RESULT"];
+            Assert.Single(dt.Rows);
+            Assert.Equal(new object[] { "N1", "系统管理员" }, new[] { dt.Rows[0]["ANNOUNCEMENT_ID"], dt.Rows[0]["EMP_NAME"] });
+        }
+
+        [Fact]
+        public void NotifyUnreadCountDropsWhenAMessageIsRead()
+        {
+            DBVairable.UpdateDataByVairable("insert into t_cyvatra_msg_pc (msg_id, emp_id, is_readed) values ('M1', 'E002', '0'), ('M2', 'E002', '0')", new Dictionary<string, string>(), "");
+            DNotifyManage notify = new DNotifyManage();
+            Dictionary<string, string> emp = new Dictionary<string, string> { { "EMP_ID", "E002" } };
+            Assert.Equal(2, notify.GetUnreadMsgCount(emp));
+
+            notify.UpdateReadedFlag(new List<string> { "M1" }, "E002");
+            Assert.Equal(1, notify.GetUnreadMsgCount(emp));
+        }
+
+        [Fact]
+        public void LookupValuesComeFromTheValueTableOrTheTypesOwnTable()
+        {
+            DataTable genders = new DLookupValue().QuerySingleValueListFromDB("'DB0022'");
+            Assert.Equal(new object[] { "1", "男" }, new[] { genders.Rows[0]["CODE"], genders.Rows[0]["NAME"] });
+
+            DBVairable.UpdateDataByVairable("insert into t_cyvatra_mdm_lookup_type (lookup_type_code, lookup_type_name, lookup_value_table) values ('MDM01', '品牌', 't_mdm_car_brand')", new Dictionary<string, string>(), "");
+            DataTable brands = new DMDMLookupValue().QuerySingleValueListFromDB("MDM01");
+            Assert.Equal("日产", brands.Rows[0]["CAR_BRAND_CN"]);
+        }
+
+        [Fact]
+        public void FileUploadIsRecordedThenListedForItsLink()
+        {
+            DBVairable.UpdateDataByVairable("insert into t_cyvatra_sys_file_upload_scene (scene_code, server_m_id, is_enable) values ('SC1', 'S1', '1')", new Dictionary<string, string>(), "");
+            DFileUpLoad files = new DFileUpLoad();
+            files.UploadFile(Request("UPLOAD_ID", "F1", "LINK_CODE", "L1", "SCENE_CODE", "SC1", "AT_FILE_NAME", "a.pdf", "FILE_SRC", "/SC1/a.pdf", "FILE_SIZE", "1024", "UPLOAD_EMP", "E001", "FILE_REAL_NAME", "合同.pdf", "CREATOR", "E001", "MODIFIER", "E001"));
+
+            DataTable dt = files.GetFilesList(Request("LINK_CODE", "L1", "SCENE_CODE", "SC1"));
+            Assert.Single(dt.Rows);
+            Assert.Equal(new object[] { "F1", "合同.pdf" }, new[] { dt.Rows[0]["UPLOAD_ID"], dt.Rows[0]["FILE_REAL_NAME"] });
+            Assert.True(files.FileExist(Request("LINK_CODE", "L1")));
+        }
+
+        [Fact]
+        public void SmsAccountIsSavedThenQueriedAndItsNameCounted()
+        {
+            DNotyfyAccount account = new DNotyfyAccount();
+            account.UpdateNotifyAccount(Request("ORG_CODE", "PV", "ORG_NAME", "乘用车公司", "ORG_TYPE", "1", "USER_NAME", "SMS01", "USER_PASSWORD", "pw", "SERVER_IP_ADDR", "127.0.0.1", "SERVER_PORT", "8080", "IS_ENABLE", "1", "USER_ID", "U001", "ORG_ID", "HOST"));
+
+            DataTable dt = account.QueryNotifyAccount(Request("USER_NAME", "SMS01"));
+            Assert.Single(dt.Rows);
+            Assert.Equal(new object[] { "HOST", "启用" }, new[] { dt.Rows[0]["ORG_ID"], dt.Rows[0]["ENABLE_NAME"] });
+            Assert.Equal(1, account.CheckAccountName(Request("USER_NAME", "sms01")));
+        }
+
+        [Fact]
+        public void AppDealerListHoldsTheDealerAndItsChildren()
+        {
+            DBVairable.UpdateDataByVairable("insert into t_mdm_org_dlr (dlr_id, dlr_code, dlr_short_name, parent_dlr_id, org_type) values ('D2', 'D2', '二网店', 'HOST', '2')", new Dictionary<string, string>(), "");
+            DataTable dt = new DPublic().QueryDlrInfo(new Dictionary<string, string> { { "DLR_ID", "HOST" } });
+
+            Assert.Equal(new object[] { "HOST", "D2" }, new[] { dt.Rows[0]["DLR_ID"], dt.Rows[1]["DLR_ID"] });
+            Assert.Equal("  二网店", dt.Rows[1]["DLR_SHORT_NAME"]);
+        }
+
         [Fact]
         public void ReadConfigQueryShowsEnabledSettingsUnlessAskedOtherwise()
         {
             IDictionary<string, string> byDefault = new Dictionary<string, string>();
             IDictionary<string, string> disabled = new Dictionary<string, string> { { "IS_ENABLE", "0" } };
             // The filter is set before the query runs, so it holds whether or not a database answers.
-            try { new DReadConfigSet().QueryDBReadConfig(byDefault); } catch (Exception) { }
-            try { new DReadConfigSet().QueryDBReadConfig(disabled); } catch (Exception) { }
+            try { new DReadConfigSet().QueryDBReadConfig(byDefault); } catch (System.Exception) { }
+            try { new DReadConfigSet().QueryDBReadConfig(disabled); } catch (System.Exception) { }
             Assert.Equal("1", byDefault["IS_ENABLE"]);
             Assert.Equal("0", disabled["IS_ENABLE"]);
         }
