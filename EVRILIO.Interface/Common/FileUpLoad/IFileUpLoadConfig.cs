@@ -1,0 +1,13 @@
+using System.Collections.Generic;
+using System.Data;
+
+namespace EVRILIO.Interface.Common.FileUpLoad
+{
+    public interface IFileUpLoadConfig
+    {
+        IDictionary<string, object> CheckSceneCatalogExist(IDictionary<string, object> dic);
+        IDictionary<string, object> InitFormInfo(IDictionary<string, object> dic);
+        IDictionary<string, object> QueryInfo(IDictionary<string, object> dic);
+        IDictionary<string, object> SaveData(IDictionary<string, object> dic);
+    }
+}

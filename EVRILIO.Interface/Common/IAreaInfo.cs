@@ -1,0 +1,12 @@
+using System.Collections.Generic;
+using System.Data;
+
+namespace EVRILIO.Interface.Common
+{
+    public interface IAreaInfo
+    {
+        DataTable GetProvinceInfo();
+        DataTable GetCityInfo(IDictionary<string, string> dic);
+        DataTable GetSinAreaInfo(IDictionary<string, string> dic);
+    }
+}

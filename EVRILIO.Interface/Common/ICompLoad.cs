@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+using System.Data;
+
+namespace EVRILIO.Interface.Common
+{
+    public interface ICompLoad
+    {
+        IDictionary<string, object> LoadCompData(IDictionary<string, object> dic);
+    }
+}

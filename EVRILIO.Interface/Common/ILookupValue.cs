@@ -1,0 +1,13 @@
+using System.Collections.Generic;
+using System.Data;
+
+namespace EVRILIO.Interface.Common
+{
+    public interface ILookupValue
+    {
+        DataTable GetValueTypeListFromCache();
+        DataTable GetValueTypeListFromDB();
+        DataTable QuerySingleValueList(string typeCode);
+        IDictionary<string, object> QueryValueList(List<string> typeCodeList);
+    }
+}

@@ -1,0 +1,12 @@
+using System.Collections.Generic;
+using System.Data;
+
+namespace EVRILIO.Interface.Common
+{
+    public interface IMDMLookupValue
+    {
+        DataTable QuerySingleValueList(string typeCode);
+        DataTable QuerySingleValueListFromDB(string typeCode);
+        DataTable QueryTypeListFromDB();
+    }
+}
