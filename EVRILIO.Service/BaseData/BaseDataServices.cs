@@ -1,0 +1,49 @@
+using System.Collections.Generic;
+using System.Data;
+using EVRILIO.DataAccess.Common;
+using EVRILIO.DataAccess.Common.BaseData;
+using EVRILIO.Interface.Common.BaseData;
+using EVRILIO.Tools;
+
+namespace EVRILIO.Service.BaseData
+{
+    /// <summary>操作日志、在线用户、版本公告</summary>
+    public class OperLogService : IOperLog
+    {
+        private readonly DOperLog da = new DOperLog();
+
+        public int DeleteVerAnnouncement(DataTable dt) { return da.DeleteVerAnnouncement(dt); }
+        public IDictionary<string, object> GetALLOperLog(IDictionary<string, string> dic) { return ServiceHelper.Table(da.GetALLOperLogInfo(dic)); }
+        public DataTable GetAllUserList(IDictionary<string, object> dic) { return da.QueryToExcelUserList(dic); }
+        public IDictionary<string, object> GetOnLineUserList(IDictionary<string, object> dic) { return da.QueryUserList(dic); }
+
+        public IDictionary<string, object> GetOperDetailLog(IDictionary<string, string> dic)
+        {
+            IDictionary<string, object> result = ServiceHelper.Flag(true, "查询成功！");
+            result["执行详细信息"] = da.GetOperLogDetail(dic);
+            return result;
+        }
+
+        public IDictionary<string, object> GetOperLog(IDictionary<string, string> dic) { return da.GetOperLogInfo(dic); }
+        public DataTable GetRepeatItems(DataTable dt) { return da.GetRepeatItems(dt); }
+        public DataTable GetVersionAnnouncement(IDictionary<string, string> dic) { return da.GetVersionAnnouncement(dic); }
+
+        public IDictionary<string, object> InitUserOnlineForm(IDictionary<string, object> dic)
+        {
+            IDictionary<string, object> result = ServiceHelper.LookupByName("组织类别");
+            result["ORG_COUNT"] = da.QueryOrgTypeCount(dic);
+            result["HOUR_OP"] = da.QueryHourOpInfo(dic);
+            return result;
+        }
+
+        public IDictionary<string, object> QuerySysSqlExecInfo(IDictionary<string, string> dic) { return da.QuerySysSqlExecInfo(dic); }
+        public int SaveVersionAnnouncPatch(DataTable dt) { return da.SaveVersionAnnouncPatch(dt); }
+        public int SaveVersionAnnouncement(IDictionary<string, string> dic) { return da.SaveVersionAnnouncement(dic); }
+    }
+
+    /// <summary>日程</summary>
+    public class ScheduleService : ISchedule
+    {
+        public int WriteSchdule(IDictionary<string, string> dic) { return new DSchedule().WriteSchdule(dic); }
+    }
+}
