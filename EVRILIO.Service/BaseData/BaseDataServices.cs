@@ -46,4 +46,21 @@ namespace EVRILIO.Service.BaseData
     {
         public int WriteSchdule(IDictionary<string, string> dic) { return new DSchedule().WriteSchdule(dic); }
     }
+
+    /// <summary>下拉值维护</summary>
+    public class ValueListsManageService : IValueListsManage
+    {
+        private readonly DLookupValue da = new DLookupValue();
+
+        public IDictionary<string, object> InitFormInfo(IDictionary<string, object> dic)
+        {
+            IDictionary<string, object> result = ServiceHelper.LookupByName("是否启用");
+            result["品牌信息"] = new Common.BrandInfoService().GetBrandInfo()["dt"];
+            return result;
+        }
+
+        public IDictionary<string, object> QueryInfo(IDictionary<string, object> dic) { return ServiceHelper.Table(da.QueryTypeList()); }
+        public DataTable QueryInfoDetail(IDictionary<string, object> dic) { return da.QuerySingleValueListFromDB(dic["LOOKUP_TYPE_CODE"].ToString()); }
+        public IDictionary<string, object> SaveData(IDictionary<string, object> dic) { throw new System.NotSupportedException("IValueListsManage.SaveData: 005 has no data access of this purpose"); }
+    }
 }

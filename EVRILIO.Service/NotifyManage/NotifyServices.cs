@@ -147,4 +147,17 @@ namespace EVRILIO.Service.NotifyManage
         public int WriteSendLog(IDictionary<string, object> dic) { return da.WriteSendLog(dic); }
         public IDictionary<string, object> QuerySendLog(IDictionary<string, object> dic) { return da.QuerySendLog(dic); }
     }
+
+    /// <summary>提醒任务</summary>
+    public class MissionService : IMission
+    {
+        private readonly DNotifyManage da = new DNotifyManage();
+
+        public DataTable GetSysPositionType(IDictionary<string, object> dic) { return da.GetDLRSysPosition(ServiceHelper.ToStringDict(dic)); }
+        public int DeleteMission(IDictionary<string, string> dic) { throw new System.NotSupportedException("IMission.DeleteMission: 005 has no data access of this purpose"); }
+        public DataTable GetDLLList() { throw new System.NotSupportedException("IMission.GetDLLList: 005 has no data access of this purpose"); }
+        public DataTable GetMenuID(IDictionary<string, string> dic) { throw new System.NotSupportedException("IMission.GetMenuID: 005 has no data access of this purpose"); }
+        public DataTable GetRemindType(IDictionary<string, string> dic) { throw new System.NotSupportedException("IMission.GetRemindType: 005 has no data access of this purpose"); }
+        public int WriteMission(IDictionary<string, string> dic, DbTransaction tran) { throw new System.NotSupportedException("IMission.WriteMission: 005 has no data access of this purpose"); }
+    }
 }

@@ -8,7 +8,7 @@ namespace EVRILIO.UI.Common.NotifyManage
     class AttachmentInfo
     {
         #region attribute
-        private List<EVRILIO.Interface.Common.File> _Files;
+        private List<File> _Files;
         private string _LinkCode;
         private string _BrandCode;
         private string _SceneCode;
@@ -21,7 +21,7 @@ namespace EVRILIO.UI.Common.NotifyManage
         /// </summary>
         public AttachmentInfo()
         {
-            Files = new List<EVRILIO.Interface.Common.File>();
+            Files = new List<File>();
         }
         #endregion
 
@@ -29,7 +29,7 @@ namespace EVRILIO.UI.Common.NotifyManage
         /// <summary>
         /// 附件集合
         /// </summary>
-        public List<EVRILIO.Interface.Common.File> Files
+        public List<File> Files
         {
             get { return _Files; }
             set { _Files = value; }

@@ -84,8 +84,8 @@ namespace EVRILIO.UI.Common.NotifyManage
             // the pager is showing.
             pagingRequest[StaticConstant.PAGE_NO] = pagerNotice.CurrentPageNumer;
             pagingRequest[StaticConstant.PAGE_NUM] = pagerNotice.PageSize;
-            pagingRequest["MSG_TITLE"] = txtTitle.Text.Trim();
-            pagingRequest["CREATER"] = txtCreater.Text.Trim();
+            pagingRequest["TITLE"] = txtTitle.Text.Trim();
+            pagingRequest["NAME"] = txtCreater.Text.Trim();
             // Dates are passed as the editor text in yyyy-MM-dd form, and an empty text means no
             // bound.
             pagingRequest["BEGIN_DATE"] = dateFrom.Text;

@@ -16,7 +16,7 @@ namespace EVRILIO.UI.Common.SystemManage
     /// <summary>
     /// 用户使用情况分析
     /// </summary>
-    public partial class CYVATRA_UserOnLine : EVRILIO.Tools.CYVATRA_BaseForm
+    public partial class CYVATRA_UserOnLine : EVRILIO.UI.Common.CYVATRA_BaseForm
     {
         public CYVATRA_UserOnLine()
         {

@@ -9,7 +9,7 @@ namespace EVRILIO.UI.Common.SystemManage
     using C1.Win.C1List;
     using VELTALIX.Framework.Controls;
 
-    public partial class FrmExample : VELTALIX.Framework.Controls.CYVATRA_BaseForm
+    public partial class FrmExample : CYVATRA_BaseForm
     {
         private void InitializeComponentPart9()
         {
