@@ -67,8 +67,8 @@ namespace EVRILIO.Service
             IDictionary<string, object> result = Flag(true, "查询成功！");
             foreach (string name in typeNames)
             {
-                DataRow row = types.AsEnumerable().FirstOrDefault(r => r["TYPE_NAME"].ToString() == name);
-                result[name] = row == null ? new DataTable() : lookup.QuerySingleValueList(row["TYPE_VALUE"].ToString());
+                DataRow[] rows = types.Select("TYPE_NAME = '" + name + "'");
+                result[name] = rows.Length == 0 ? new DataTable() : lookup.QuerySingleValueList(rows[0]["TYPE_VALUE"].ToString());
             }
             return result;
         }

@@ -94,7 +94,7 @@ namespace EVRILIO.UI.Common
                     downloadWaitingBox.Close();
                     throw new Exception(ex.Message);
                 }
-                IDictionary<string, object> fileInfo = UIHelper.DictionaryNew2.CreateObjectDictionary(false);
+                IDictionary<string, object> fileInfo = UIHelper.DictionaryNew.CreateObjectDictionary(false);
                 fileInfo[StaticConstant.UNIQUE_FLAG] = Guid.NewGuid().ToString();
                 fileInfo["UPLOAD_ID"] = row["UPLOAD_ID"].ToString();
                 fileInfo["CREATOR"] = UserBusiInfo.USER_ID;
@@ -143,7 +143,7 @@ namespace EVRILIO.UI.Common
         /// </summary>
         private static string GetOrgTypeNameById(string orgTypeId)
         {
-            IDictionary<string, object> dic = UIHelper.DictionaryNew2.CreateObjectDictionary(false);
+            IDictionary<string, object> dic = UIHelper.DictionaryNew.CreateObjectDictionary(false);
             IDictionary<string, object> result = iFile.InitFormInfo(dic);
             // Loads the whole form lookup data on every call just to read this one table.
             DataTable dt = (DataTable) result["组织类别"];
@@ -161,7 +161,7 @@ namespace EVRILIO.UI.Common
 
         private static string GetBrandNameByCode(string brandcode)
         {
-            IDictionary<string, object> dic = UIHelper.DictionaryNew2.CreateObjectDictionary(false);
+            IDictionary<string, object> dic = UIHelper.DictionaryNew.CreateObjectDictionary(false);
             IDictionary<string, object> result = iFile.InitFormInfo(dic);
             DataTable dt = (DataTable)result["品牌信息"];
             foreach(DataRow row in dt.Rows)
@@ -174,7 +174,7 @@ namespace EVRILIO.UI.Common
 
         public static void DownLoad(string link_code)
         {
-            IDictionary<string, object> dic = UIHelper.DictionaryNew2.CreateObjectDictionary(false);
+            IDictionary<string, object> dic = UIHelper.DictionaryNew.CreateObjectDictionary(false);
             dic["LINK_CODE"] = link_code;
             dic["SCENE_CODE"] = string.Empty;
             dic["BRAND_CODE"] = string.Empty;
@@ -193,7 +193,7 @@ namespace EVRILIO.UI.Common
 
         public static void DownloadById(string upload_id)
         {
-            IDictionary<string, object> dic = UIHelper.DictionaryNew2.CreateObjectDictionary(false);
+            IDictionary<string, object> dic = UIHelper.DictionaryNew.CreateObjectDictionary(false);
             dic["UPLOAD_ID"] = upload_id;
             DataTable dt = ((IDictionary<string, object>)iFile.GetFilesList(dic))["DataTable"] as DataTable;
             if (dt.Rows.Count < 1)
@@ -210,7 +210,7 @@ namespace EVRILIO.UI.Common
         {
             try
             {
-                IDictionary<string, object> dic = UIHelper.DictionaryNew2.CreateObjectDictionary(false);
+                IDictionary<string, object> dic = UIHelper.DictionaryNew.CreateObjectDictionary(false);
                 string uploadId = StringHelper.GetGUID();
 
                 dic.Add("SCENE_CODE", sceneCode);
@@ -246,7 +246,7 @@ namespace EVRILIO.UI.Common
                 #endregion
                 FtpWeb ftp = new FtpWeb(ftpIp, "", ftpUsername, ftpPassword);
                 string transcoding = "";
-                IDictionary<string, object> judgeByFtpPath = UIHelper.DictionaryNew2.CreateObjectDictionary(false);
+                IDictionary<string, object> judgeByFtpPath = UIHelper.DictionaryNew.CreateObjectDictionary(false);
                 judgeByFtpPath["FILE_SRC"] = string.Format("ftp://{0}:{1}/{2}", ftpIp, ftpPort, ftpPath);
                 judgeByFtpPath["AT_FILE_NAME"] = (new FileInfo(localPath)).Name;
                 string isExist = iFile.FileExist(judgeByFtpPath).SafeGet(MessageType.消息返回标记).ToString();
@@ -287,7 +287,7 @@ namespace EVRILIO.UI.Common
                     throw new Exception(ex.Message);
                 }
                 FileInfo info = new FileInfo(localPath);
-                IDictionary<string, object> insert = UIHelper.DictionaryNew2.CreateObjectDictionary(false);
+                IDictionary<string, object> insert = UIHelper.DictionaryNew.CreateObjectDictionary(false);
                 // Reuses dic, which still holds the SCENE_CODE sent for the config lookup; insert
                 // stays unused.
                 dic[StaticConstant.UNIQUE_FLAG] = StringHelper.GetGUID();

@@ -164,7 +164,7 @@ namespace EVRILIO.UI.Common
 				DateTime begin = this.click_date;
 
 				DateTime end = DateTime.Now;
-				IDictionary<string, object> dicInParams = DictionaryNew2.CreateObjectDictionary(false);
+				IDictionary<string, object> dicInParams = DictionaryNew.CreateObjectDictionary(false);
 				string modeul_name = this.Text.ToString();
 				StringBuilder strContent = new StringBuilder();
 				// Only placeholders {0}, {1} and {3} are used, so module_name ({2}) never appears
@@ -564,7 +564,7 @@ namespace EVRILIO.UI.Common
 		/// <returns></returns>
 		public IDictionary<string, string> BuildDicFormTag(params Control[] controls)
 		{
-			IDictionary<string, string> dic = DictionaryNew2.CreateStringDictionary(false);
+			IDictionary<string, string> dic = DictionaryNew.CreateStringDictionary(false);
 			foreach (Control c in controls)
 			{
 				FormHelper.BuildDicFromTag(c, dic);

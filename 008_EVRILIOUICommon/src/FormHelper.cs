@@ -13,7 +13,6 @@ using System.Windows.Forms;
 using System.Collections.Generic;
 using VELTALIX.TEC.Framework.Common;
 using VELTALIX.Framework.Controls.Toolstrip;
-using EVRILIO.Excel;
 
 namespace EVRILIO.UI.Common
 {

@@ -47,7 +47,3 @@ namespace WinHtmlEditor
         public bool WebBrowserShortcutsEnabled { get; set; }
     }
 }
-
-namespace WinHtmlEditor.PlugIns
-{
-}

@@ -102,7 +102,7 @@ namespace EVRILIO.UI.Common.Controls
         /// </summary>
         private void GetFilesList()
         {
-            IDictionary<string, object> parameters = UIHelper.DictionaryNew2.CreateObjectDictionary(false);
+            IDictionary<string, object> parameters = UIHelper.DictionaryNew.CreateObjectDictionary(false);
             parameters["SENDING_LINK_ID"] = SENDING_LINK_ID;
             parameters["LINK_CODE"] = LINK_CODE;
             parameters["SCENE_ID"] = SCENE_ID;

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using EVRILIO.Interface.Common.NotifyManage;
 using EVRILIO.UI.Common.NotifyManage;
 using VELTALIX.TEC.Framework.Component.Container;
-using EVRILIO.Interface.Common.EAP_DataEntity;
 
 namespace EVRILIO.UI.Common.Controls
 {

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using System.Data;
 using EVRILIO.Tools;
 using EVRILIO.Interface.Common;
-using EVRILIO.Framework.Library;
 using VELTALIX.Framework.Controls;
 using System.Drawing;
 using C1.Win.C1FlexGrid;

@@ -97,7 +97,7 @@ namespace EVRILIO.UI.Common.FileUpLoad
         private void GetFilesList()
         {
 
-            IDictionary<string, object> inDict = DictionaryNew2.CreateObjectDictionary();
+            IDictionary<string, object> inDict = DictionaryNew.CreateObjectDictionary();
             inDict["LINK_CODE"] = LINK_CODE;
             inDict["SCENE_CODE"] = SCENE_CODE;
             inDict["BRAND_CODE"] = BRAND_CODE;
@@ -135,14 +135,14 @@ namespace EVRILIO.UI.Common.FileUpLoad
         private void Bind()
         {
             this.txtLinkCode.Text = this.LINK_CODE;
-            IDictionary<string, object> inDict = DictionaryNew2.CreateObjectDictionary();
+            IDictionary<string, object> inDict = DictionaryNew.CreateObjectDictionary();
             inDict[StaticConstant.UNIQUE_FLAG] = this.form_GUID;
             IDictionary<string, object> getValue = iFile.InitFormInfo(inDict);
             dtBrand = (DataTable)getValue["品牌信息"];
             this.txtBrand.Text = this.GetBrandNameByCode(BRAND_CODE);
 
 
-            IDictionary<string, object> inDict2 = DictionaryNew2.CreateObjectDictionary();
+            IDictionary<string, object> inDict2 = DictionaryNew.CreateObjectDictionary();
             inDict2.Add("SCENE_CODE", this.SCENE_CODE);
             IDictionary<string, object> getConfig = iFile.GetUploadConfig(inDict2);
             DataTable dtConfig = getConfig.SafeGet("DataTable") as DataTable;
@@ -283,7 +283,7 @@ namespace EVRILIO.UI.Common.FileUpLoad
                     }
                 }
 
-                IDictionary<string, object> dict = DictionaryNew2.CreateObjectDictionary();
+                IDictionary<string, object> dict = DictionaryNew.CreateObjectDictionary();
                 dict[StaticConstant.UNIQUE_FLAG] = this.form_GUID;
                 dict["UPLOAD_ID"] = r["UPLOAD_ID"].ToString();
                 dict["CREATOR"] = UserBusiInfo.USER_ID;

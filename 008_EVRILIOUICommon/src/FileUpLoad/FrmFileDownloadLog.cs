@@ -9,9 +9,7 @@ using VELTALIX.TEC.SysBasic;
 using EVRILIO.Caching;
 using EVRILIO.Caching.Enum;
 using EVRILIO.CacheData;
-using EVRILIO.Interface.Common.VehicleSceneVersion;
 using EVRILIO.Tools;
-using EVRILIO.UI.Common.VehicleSceneVersion;
 using C1.Win.C1Input;
 using System.Collections;
 using System.Data;
@@ -79,7 +77,7 @@ namespace EVRILIO.UI.Common.FileUpLoad
         }
         private IDictionary<string, object> GridQuery()
         {
-            IDictionary<string, object> dic = (Dictionary<string, object>)UIHelper.DictionaryNew2.CreateObjectDictionary(false);
+            IDictionary<string, object> dic = (Dictionary<string, object>)UIHelper.DictionaryNew.CreateObjectDictionary(false);
             dic["BRAND_CODE"] = this.com_brand.SelectedValue;
             dic["SCENE_ORG_TYPE"] = this.com_org_type.SelectedValue;
             dic["MODULE_ID"] = this.com_module.SelectedValue;
@@ -105,7 +103,7 @@ namespace EVRILIO.UI.Common.FileUpLoad
 
         private void BindData()
         {
-            IDictionary<string, object> dic = (Dictionary<string, object>)UIHelper.DictionaryNew2.CreateObjectDictionary(false);
+            IDictionary<string, object> dic = (Dictionary<string, object>)UIHelper.DictionaryNew.CreateObjectDictionary(false);
             dic[StaticConstant.UNIQUE_FLAG] = this.form_GUID;
             IFileUpLoadManage instance = ContainerContext.Container.Resolve<IFileUpLoadManage>();
             IDictionary<string, object> res = instance.InitFormInfo(dic);

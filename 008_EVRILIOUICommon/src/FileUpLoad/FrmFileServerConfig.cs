@@ -29,7 +29,7 @@ namespace EVRILIO.UI.Common.FileUpLoad
         {
             try
             {
-                IDictionary<string, object> dicData = DictionaryNew2.CreateObjectDictionary();
+                IDictionary<string, object> dicData = DictionaryNew.CreateObjectDictionary();
                 dicData[StaticConstant.UNIQUE_FLAG] = this.form_GUID;
 
                 IFileServerConfig iFileServerConfig = ContainerContext.Container.Resolve<IFileServerConfig>();
@@ -67,7 +67,7 @@ namespace EVRILIO.UI.Common.FileUpLoad
         {
             try
             {
-                IDictionary<string, object> dicData = DictionaryNew2.CreateObjectDictionary();
+                IDictionary<string, object> dicData = DictionaryNew.CreateObjectDictionary();
                 dicData[StaticConstant.UNIQUE_FLAG] = this.btn_Query.Guid;
                 dicData["SERVER_M_CODE"] = this.txt_SERVER_M_CODE.Text.Trim();
                 dicData["SERVER_M_NAME"] = this.txt_SERVER_M_NAME.Text.Trim();
@@ -122,7 +122,7 @@ namespace EVRILIO.UI.Common.FileUpLoad
                 // Save stops when the edit panel's required fields fail validation.
                 if(this.VerifyControls(true,this.lyGroupBox4)==false) return;
 
-                IDictionary<string, object> dicData = DictionaryNew2.CreateObjectDictionary();
+                IDictionary<string, object> dicData = DictionaryNew.CreateObjectDictionary();
                 dicData[StaticConstant.UNIQUE_FLAG] = this.btn_Save.Guid;
                 dicData["SERVER_M_CODE"] = this.txt2_SERVER_M_CODE.Text.Trim();
                 dicData["SERVER_M_NAME"] = this.txt2_SERVER_M_NAME.Text.Trim();

@@ -24,7 +24,7 @@ namespace EVRILIO.UI.Common.FileUpLoad
         {
             try
             {
-                IDictionary<string, object> dic = DictionaryNew2.CreateObjectDictionary();
+                IDictionary<string, object> dic = DictionaryNew.CreateObjectDictionary();
                 // The form GUID goes with the call so the service can tell which caller it serves.
                 dic[StaticConstant.UNIQUE_FLAG] = this.form_GUID;//窗体GUID值，用于区分调用者
                 //组件注入
@@ -90,7 +90,7 @@ namespace EVRILIO.UI.Common.FileUpLoad
         {
             try
             {
-                IDictionary<string, object> dic = DictionaryNew2.CreateObjectDictionary();
+                IDictionary<string, object> dic = DictionaryNew.CreateObjectDictionary();
                 dic[StaticConstant.UNIQUE_FLAG] = this.btn_Query.Guid;
                 dic["SCENE_CODE"] = this.txt_SCENE_CODE.Text.Trim();
                 dic["SCENE_NAME"] = this.txt_SCENE_NAME.Text.Trim();
@@ -151,7 +151,7 @@ namespace EVRILIO.UI.Common.FileUpLoad
                 //组件注入
                 IFileUpLoadConfig Inter = ContainerContext.Container.Resolve<IFileUpLoadConfig>();
 
-                IDictionary<string, object> dicSceneCata = DictionaryNew2.CreateObjectDictionary();
+                IDictionary<string, object> dicSceneCata = DictionaryNew.CreateObjectDictionary();
                 // The duplicate check must build the catalog exactly as Save stores it, module
                 // code plus underscore plus trimmed text. Otherwise the check and the stored value
                 // would not match.
@@ -168,7 +168,7 @@ namespace EVRILIO.UI.Common.FileUpLoad
                 }
 
                 //入参变量声明
-                IDictionary<string, object> dic = DictionaryNew2.CreateObjectDictionary();
+                IDictionary<string, object> dic = DictionaryNew.CreateObjectDictionary();
                 dic[StaticConstant.UNIQUE_FLAG] = this.btn_Save.Guid;
 
                 dic["SCENE_CODE"] = this.txt2_SCENE_CODE.Text.Trim();

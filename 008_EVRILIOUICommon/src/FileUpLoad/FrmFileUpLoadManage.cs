@@ -36,7 +36,7 @@ namespace EVRILIO.UI.Common.FileUpLoad
         {
             try
             {
-                IDictionary<string, object> conditionDic = DictionaryNew2.CreateObjectDictionary(false);
+                IDictionary<string, object> conditionDic = DictionaryNew.CreateObjectDictionary(false);
                 // InitFormInfo is keyed by this form's GUID, and the five lookup tables below are
                 // read from its result by fixed Chinese keys.
                 conditionDic[StaticConstant.UNIQUE_FLAG] = form_GUID;
@@ -107,7 +107,7 @@ namespace EVRILIO.UI.Common.FileUpLoad
         /// <returns></returns>
         private IDictionary<string, object> PageQuery()
         {
-            IDictionary<string, object> conditionDic = DictionaryNew2.CreateObjectDictionary(false);
+            IDictionary<string, object> conditionDic = DictionaryNew.CreateObjectDictionary(false);
             conditionDic[StaticConstant.UNIQUE_FLAG] = btn_Query.Guid;
             // SelectedValue is read without a null check. Each combo gets an extra "全部" item at
             // load, so a value is expected to be selected.
@@ -244,7 +244,7 @@ namespace EVRILIO.UI.Common.FileUpLoad
                     if (!ex.Message.Contains("No such file")) throw;
                 }
                 //删除数据库
-                IDictionary<string, object> conditionDic = DictionaryNew2.CreateObjectDictionary(false);
+                IDictionary<string, object> conditionDic = DictionaryNew.CreateObjectDictionary(false);
                 conditionDic["UPLOAD_ID"] = item["UPLOAD_ID"]; //附件上传BIZ.ID 
 
                 IDictionary<string, object> dic = iFile.DeleteFile(conditionDic);

@@ -7,7 +7,7 @@ using EVRILIO.Tools;
 using VELTALIX.TEC.Framework.Component;
 using EVRILIO.Interface.Common.FileUpLoad;
 using STD = VELTALIX.Framework.Controls.ControlsComm.StaticTools;
-using DictionaryNew2 = EVRILIO.Tools.UIHelper.DictionaryNew2;
+using DictionaryNew = EVRILIO.Tools.UIHelper.DictionaryNew;
 using ContainerContext = VELTALIX.TEC.Framework.Component.Container.ContainerContext;
 using System.Linq;
 
@@ -47,7 +47,7 @@ namespace EVRILIO.UI.Common.FileUpLoad
         /// </summary>
         private void Bind()
         {
-            IDictionary<string, object> dict = DictionaryNew2.CreateObjectDictionary(false);
+            IDictionary<string, object> dict = DictionaryNew.CreateObjectDictionary(false);
             dict[StaticConstant.UNIQUE_FLAG] = form_GUID;
             IFileUpLoadConfig iConfig = null;
             iConfig = ContainerContext.Container.Resolve<IFileUpLoadConfig>();
@@ -77,7 +77,7 @@ namespace EVRILIO.UI.Common.FileUpLoad
         {
             IFileUpLoadConfig iConfig = ContainerContext.Container.Resolve<IFileUpLoadConfig>();
             IDictionary<string, object> dict = null;
-            dict = DictionaryNew2.CreateObjectDictionary(false);
+            dict = DictionaryNew.CreateObjectDictionary(false);
             // An empty organisation type is passed so that the query lists every scene.
             dict["ORG_TYPE"] = string.Empty;
             IDictionary<string, object> dictDs = iConfig.QueryInfo(dict);
@@ -130,7 +130,7 @@ namespace EVRILIO.UI.Common.FileUpLoad
                     CYVATRA_FrmMsgBox.Show("场景目录名不能为空", "信息提示");
                     return;
                 }
-                IDictionary<string, object> ds = DictionaryNew2.CreateObjectDictionary(false);
+                IDictionary<string, object> ds = DictionaryNew.CreateObjectDictionary(false);
                 // The stored directory name is the selected module code, an underscore, then the
                 // trimmed entry; module "M1" with entry " docs " gives "M1_docs". This check and
                 // the save below must build it the same way, or the duplicate test looks at a
@@ -145,7 +145,7 @@ namespace EVRILIO.UI.Common.FileUpLoad
                     CYVATRA_FrmMsgBox.Show("场景目录名重复，请重新填写", "信息提示");
                     return;
                 }
-                IDictionary<string, object> dict = DictionaryNew2.CreateObjectDictionary(false);
+                IDictionary<string, object> dict = DictionaryNew.CreateObjectDictionary(false);
                 dict[StaticConstant.UNIQUE_FLAG] = btn_add.Guid;
                 dict["SCENE_CODE"] = txt_scenecode.Text.Trim();
                 dict["SCENE_NAME"] = txt_scenename.Text.Trim();

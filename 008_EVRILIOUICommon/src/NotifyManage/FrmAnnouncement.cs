@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using VELTALIX.Framework.Controls;
 using EVRILIO.CacheData;
 using EVRILIO.Interface.Common.NotifyManage;
-using EVRILIO.Interface.Common.PublicProperty;
 using EVRILIO.Tools;
 using EVRILIO.Tools.UIHelper;
 using C1.Win.C1FlexGrid;
@@ -79,7 +78,7 @@ namespace EVRILIO.UI.Common.NotifyManage
         /// <returns></returns>
         private IDictionary<string, object> DataQuery()
         {
-            IDictionary<string, object> pagingRequest = DictionaryNew2.CreateObjectDictionary(false);
+            IDictionary<string, object> pagingRequest = DictionaryNew.CreateObjectDictionary(false);
             // Page number and page size come from the pager, so DataQuery always fetches the page
             // the pager is showing.
             pagingRequest[StaticConstant.PAGE_NO] = pagerNotice.CurrentPageNumer;
@@ -287,7 +286,7 @@ namespace EVRILIO.UI.Common.NotifyManage
             // Anything other than OK on the confirmation cancels the whole delete.
             if (CYVATRA_FrmMsgBox.Show("确认要删除选中行吗", "信息提示", CYVATRA_FrmMsgBox.MyButtons.OKCancel, CYVATRA_FrmMsgBox.MyIcon.Question) != DialogResult.OK)
                 return;
-            IDictionary<string, object> dicParam = DictionaryNew2.CreateObjectDictionary(false);
+            IDictionary<string, object> dicParam = DictionaryNew.CreateObjectDictionary(false);
             int rows = 0;
             foreach (Row row in gridNotice.Rows)
             {

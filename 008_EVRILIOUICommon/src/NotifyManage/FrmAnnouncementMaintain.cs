@@ -1,4 +1,3 @@
-using WinHtmlEditor.PlugIns;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -73,7 +72,7 @@ namespace EVRILIO.UI.Common.NotifyManage
             }
             else
             {
-                IDictionary<string, object> conditions = DictionaryNew2.CreateObjectDictionary(false);
+                IDictionary<string, object> conditions = DictionaryNew.CreateObjectDictionary(false);
                 // Only an edited notice sends IS_NEW = "0"; a new one leaves the key out.
                 if (ID != string.Empty)
                     conditions["IS_NEW"] = "0";
@@ -138,7 +137,7 @@ namespace EVRILIO.UI.Common.NotifyManage
             string text = string.Empty;
             string value = string.Empty;
 
-            Dictionary<string, object> conditions = DictionaryNew2.CreateObjectDictionary(false);
+            Dictionary<string, object> conditions = DictionaryNew.CreateObjectDictionary(false);
             conditions["MSG_ID"] = msgid;
 
             DataTable dtAttachments = (Instance.GetAnnounceAttachments(conditions))[StaticConstant.DT_RESULT] as DataTable;
@@ -244,7 +243,7 @@ namespace EVRILIO.UI.Common.NotifyManage
         {
             string result = string.Empty;
             EVRILIO.Interface.Common.FileUpLoad.IFileUpLoadManage bll = VELTALIX.TEC.Framework.Component.Container.ContainerContext.Container.Resolve<EVRILIO.Interface.Common.FileUpLoad.IFileUpLoadManage>();
-            IDictionary<string, object> param = DictionaryNew2.CreateObjectDictionary(false);
+            IDictionary<string, object> param = DictionaryNew.CreateObjectDictionary(false);
             param.Add("SCENE_CODE", "cyvatra_notice_pic");
 
             IDictionary<string, object> outPram = bll.GetUploadConfig(param);

@@ -71,7 +71,7 @@ namespace EVRILIO.UI.Common.NotifyManage
         /// </summary>
         private IDictionary<string, object> Data_Query()
         {
-            var parameters = DictionaryNew2.CreateObjectDictionary(false);
+            var parameters = DictionaryNew.CreateObjectDictionary(false);
             parameters["CONFIG_CODE"] = txtConfigCode.Text.Trim();
             parameters["CONFIG_NAME"] = txtConfigName.Text.Trim();
             parameters["SEND_TYPE"] = combType.SelectedValue;
@@ -110,7 +110,7 @@ namespace EVRILIO.UI.Common.NotifyManage
             weekDt.Rows.Add("5", "星期五");
             weekDt.Rows.Add("6", "星期六");
             weekDt.Rows.Add("7", "星期日");
-            var parameters = DictionaryNew2.CreateObjectDictionary(false);
+            var parameters = DictionaryNew.CreateObjectDictionary(false);
             var result = iFile.InitFormInfo(parameters);
             //相关模块
             var moduleDt = (DataTable)result["相关模块"];
@@ -170,7 +170,7 @@ namespace EVRILIO.UI.Common.NotifyManage
                 combSendTime.Text = row["SEND_TIME_SPAN"].ToString().Substring(0, 3);
                 dtWeek.Text = row["SEND_TIME_SPAN"].ToString().Substring(3);
             }
-            var parameters = DictionaryNew2.CreateObjectDictionary(false);
+            var parameters = DictionaryNew.CreateObjectDictionary(false);
             parameters["CONFIG_ID"] = row["CONFIG_ID"];
             var dt = Instance.QueryReceivers(parameters).SafeGet(StaticConstant.DT_RESULT) as DataTable;
             swReceiver.Text = string.Join(",", dt.AsEnumerable().Select(r => r["RECEIVER"].ToString()).ToArray());
@@ -200,7 +200,7 @@ namespace EVRILIO.UI.Common.NotifyManage
                 CYVATRA_FrmMsgBox.Show("收件人不能为空", "信息提示");
                 return;
             }
-            var parameters = DictionaryNew2.CreateObjectDictionary(false);
+            var parameters = DictionaryNew.CreateObjectDictionary(false);
             if (combFrequency2.SelectedText.Equals("年") || combFrequency2.SelectedText.Equals("月") || combFrequency2.SelectedText.Equals("日"))
                 parameters["SEND_TIME_SPAN"] = dtSendTime.Text;
             if (combFrequency2.SelectedText.Equals("周"))
@@ -309,7 +309,7 @@ namespace EVRILIO.UI.Common.NotifyManage
 
         private void btnSend_Click(object sender, EventArgs e)
         {
-            var parameters = DictionaryNew2.CreateObjectDictionary(false);
+            var parameters = DictionaryNew.CreateObjectDictionary(false);
             parameters["CONFIG_ID"] = editingRow["CONFIG_ID"];
             parameters["CREATOR"] = UserBusiInfo.USER_ID;
             parameters["MODIFIER"] = UserBusiInfo.USER_ID;

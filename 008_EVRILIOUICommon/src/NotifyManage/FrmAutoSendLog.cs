@@ -86,7 +86,7 @@ namespace EVRILIO.UI.Common.NotifyManage
             dtFrequency.Rows.Add("3", "周");
             dtFrequency.Rows.Add("4", "一次");
 
-            IDictionary<string, object> dicCol = UIHelper.DictionaryNew2.CreateObjectDictionary(false);
+            IDictionary<string, object> dicCol = UIHelper.DictionaryNew.CreateObjectDictionary(false);
             IDictionary<string, object> dicResult = iFile.InitFormInfo(dicCol);
             // The module list comes from the upload config's "相关模块" entry. Its columns must be
             // "code" and "name" to match combModule's ValueMember and DisplayMember.
@@ -102,7 +102,7 @@ namespace EVRILIO.UI.Common.NotifyManage
         /// </summary>
         private IDictionary<string, object> Grid_Query()
         {
-            IDictionary<string, object> param = UIHelper.DictionaryNew2.CreateObjectDictionary(false);
+            IDictionary<string, object> param = UIHelper.DictionaryNew.CreateObjectDictionary(false);
             param["CONFIG_CODE"] = this.txtConfigCode.Text.Trim();
             param["CONFIG_NAME"] = this.txtConfigName.Text.Trim();
             param["SEND_TYPE"] = this.combType.SelectedValue;

@@ -61,7 +61,7 @@ namespace EVRILIO.UI.Common.NotifyManage
 
         private void FrmSysNotifySendSelect_Load(object sender, EventArgs e)
         {
-            IDictionary<string, object> dicParam = UIHelper.DictionaryNew2.CreateObjectDictionary(false);
+            IDictionary<string, object> dicParam = UIHelper.DictionaryNew.CreateObjectDictionary(false);
 
             dicParam[StaticConstant.UNIQUE_FLAG] = this.form_GUID;
             dicParam["SENDING_LINK_ID"] = this.Link_Id;
@@ -117,7 +117,7 @@ namespace EVRILIO.UI.Common.NotifyManage
                     return;
                 }
 
-                IDictionary<string, object> dicParam = UIHelper.DictionaryNew2.CreateObjectDictionary(false);
+                IDictionary<string, object> dicParam = UIHelper.DictionaryNew.CreateObjectDictionary(false);
 
                 // Save uses the button's Guid as the flag, while loading uses the form's.
                 dicParam[StaticConstant.UNIQUE_FLAG] = this.btn_Save.Guid;

@@ -90,7 +90,7 @@ namespace EVRILIO.UI.Common.NotifyManage
 
 			lyCombox22.SelectedValue = moduleID;
 
-			IDictionary<string, object> dictIn = EVRILIO.Tools.UIHelper.DictionaryNew2.CreateObjectDictionary(false);
+			IDictionary<string, object> dictIn = EVRILIO.Tools.UIHelper.DictionaryNew.CreateObjectDictionary(false);
 			dictIn[StaticConstant.UNIQUE_FLAG] = form_GUID;
 			dictIn["SENDING_LINK_ID"] = moduleID;
 			INotifySendSelect servImpl = ContainerContext.Container.Resolve<INotifySendSelect>();

@@ -13,7 +13,7 @@ using VELTALIX.TEC.Framework.Component.DataCollection;
 using VELTALIX.TEC.Framework.Component.UIContext;
 using VELTALIX.TEC.Framework.Config;
 using EVRILIO.Tools.UIHelper;
-using DictionaryNew2 = EVRILIO.Tools.UIHelper.DictionaryNew2;
+using DictionaryNew = EVRILIO.Tools.UIHelper.DictionaryNew;
 namespace EVRILIO.UI.Common.NotifyManage
 {
     /// <summary>
@@ -39,7 +39,7 @@ namespace EVRILIO.UI.Common.NotifyManage
         /// </summary>
         private void FrmSysNotifyTemplateSet_Load(object sender, EventArgs e)
         {
-            IDictionary<string, object> dict_In = DictionaryNew2.CreateObjectDictionary();
+            IDictionary<string, object> dict_In = DictionaryNew.CreateObjectDictionary();
             dict_In[StaticConstant.UNIQUE_FLAG] = form_GUID;
             INotifyTemplateSet INotifyTemplateSet1 = ContainerContext.Container.Resolve<INotifyTemplateSet>();
             IDictionary<string, object> returnDic = INotifyTemplateSet1.InitFormInfo(dict_In);
@@ -84,7 +84,7 @@ namespace EVRILIO.UI.Common.NotifyManage
         {
             try
             {
-                IDictionary<string, object> dict_In = DictionaryNew2.CreateObjectDictionary();
+                IDictionary<string, object> dict_In = DictionaryNew.CreateObjectDictionary();
                 dict_In[StaticConstant.UNIQUE_FLAG] = btn_Query.Guid;
                 dict_In["MODULE_CODE"] = txt_MODULE_CODE.Text.Trim();
                 dict_In["MODULE_NAME"] = txt_MODULE_NAME.Text.Trim();
@@ -139,7 +139,7 @@ namespace EVRILIO.UI.Common.NotifyManage
                     CYVATRA_FrmMsgBox.Show("标题过长，请控制在50个字符以内！", "信息提示");
                     return;
                 }
-                IDictionary<string, object> dict_In = DictionaryNew2.CreateObjectDictionary();
+                IDictionary<string, object> dict_In = DictionaryNew.CreateObjectDictionary();
                 dict_In[StaticConstant.UNIQUE_FLAG] = btn_Save.Guid;
                 dict_In["MODULE_CODE"] = txt2_MODULE_CODE.Text.Trim();
                 dict_In["MODULE_NAME"] = txt2_MODULE_NAME.Text.Trim();

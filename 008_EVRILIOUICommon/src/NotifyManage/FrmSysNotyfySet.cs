@@ -12,7 +12,6 @@ using EVRILIO.Interface.Vehicle;
 using EVRILIO.Tools;
 using EVRILIO.Tools.UIHelper;
 using VELTALIX.TEC.Framework.Component.Container;
-using EVRILIO.Interface.Common.EmpSelect;
 using EVRILIO.Interface.Common.BaseData;
 using EVRILIO.Interface.Common.FileUpLoad;
 using EVRILIO.UI.Common.Dialog;
@@ -62,7 +61,7 @@ namespace EVRILIO.UI.Common.NotifyManage
         private DataTable GetSceneSettings()
         {
             //获得查询参数集合
-            IDictionary<string, string> queryParams = EVRILIO.Tools.UIHelper.DictionaryNew2.CreateStringDictionary();
+            IDictionary<string, string> queryParams = EVRILIO.Tools.UIHelper.DictionaryNew.CreateStringDictionary();
 
             //场景编码
             if (this.txt_SCENE_CODE.Text != string.Empty)
@@ -113,7 +112,7 @@ namespace EVRILIO.UI.Common.NotifyManage
         /// </summary>
         private void Bind()
         {
-            IDictionary<string, object> dicQuery = EVRILIO.Tools.UIHelper.DictionaryNew2.CreateObjectDictionary();
+            IDictionary<string, object> dicQuery = EVRILIO.Tools.UIHelper.DictionaryNew.CreateObjectDictionary();
             IFileUpLoadConfig inst_IFileUpLoadConfig = ContainerContext.Container.Resolve<IFileUpLoadConfig>();
             IDictionary<string, object> dic = inst_IFileUpLoadConfig.InitFormInfo(dicQuery);
             DataTable dtModule = (DataTable)dic["相关模块"];
@@ -189,7 +188,7 @@ namespace EVRILIO.UI.Common.NotifyManage
         private void BindAlertObject(string fk_val)
         {
             // Recipients are linked to their scenario by RECEIVE_OBJ = SCENE_ID.
-            IDictionary<string, string> queryparams = EVRILIO.Tools.UIHelper.DictionaryNew2.CreateStringDictionary();
+            IDictionary<string, string> queryparams = EVRILIO.Tools.UIHelper.DictionaryNew.CreateStringDictionary();
             queryparams.Add("RECEIVE_OBJ", fk_val);
 
             IDictionary<string, object> datasource = Inst_NotifySet.GetSceneSettingsDetail(queryparams);
@@ -285,7 +284,7 @@ namespace EVRILIO.UI.Common.NotifyManage
             string BELONGTO = this.cbModule2.SelectedValue.ToString();
             string IS_ENABLE = this.cbEnabled2.SelectedValue.ToString();
 
-            IDictionary<string, string> InsertParams = EVRILIO.Tools.UIHelper.DictionaryNew2.CreateStringDictionary();
+            IDictionary<string, string> InsertParams = EVRILIO.Tools.UIHelper.DictionaryNew.CreateStringDictionary();
             InsertParams.Add("SCENE_CODE", SCENE_CODE.Trim());
             InsertParams.Add("ATTRIBUTE1", ATTRIBUTE1.Trim());
             InsertParams.Add("SEND_TYPE", SEND_TYPE);
@@ -412,7 +411,7 @@ namespace EVRILIO.UI.Common.NotifyManage
             }
             foreach (string receiver in receivers)
             {
-                detailParams = EVRILIO.Tools.UIHelper.DictionaryNew2.CreateStringDictionary();
+                detailParams = EVRILIO.Tools.UIHelper.DictionaryNew.CreateStringDictionary();
                 // Each recipient row gets its own GUID and is created enabled.
                 detailParams.Add("SCENE_DETAIL_ID", Guid.NewGuid().ToString());
                 detailParams.Add("RECEIVER", receiver);
@@ -462,7 +461,7 @@ namespace EVRILIO.UI.Common.NotifyManage
             if (CYVATRA_FrmMsgBox.Show("确认要删除吗", "信息提示", CYVATRA_FrmMsgBox.MyButtons.YesNo, CYVATRA_FrmMsgBox.MyIcon.Question, "") != DialogResult.Yes)
                 return;
 
-            IDictionary<string, string> delParam = EVRILIO.Tools.UIHelper.DictionaryNew2.CreateStringDictionary();
+            IDictionary<string, string> delParam = EVRILIO.Tools.UIHelper.DictionaryNew.CreateStringDictionary();
             delParam.Add("SCENE_ID", scene_editingRow["SCENE_ID"].ToString());
 
             IDictionary<string, object> result = Inst_NotifySet.DeleteSceneSettings(delParam);
@@ -510,7 +509,7 @@ namespace EVRILIO.UI.Common.NotifyManage
                 C1.Win.C1FlexGrid.Row row = gridAlertObject.Rows[K];
                 if (row["IS_SELECTED"].ToString().Equals("True") || row["IS_SELECTED"].ToString().Equals("1"))
                 {
-                    IDictionary<string, string> delParam = EVRILIO.Tools.UIHelper.DictionaryNew2.CreateStringDictionary();
+                    IDictionary<string, string> delParam = EVRILIO.Tools.UIHelper.DictionaryNew.CreateStringDictionary();
                     delParam.Add("SCENE_DETAIL_ID", row["SCENE_DETAIL_ID"].ToString());
 
                     IDictionary<string, object> result = Inst_NotifySet.DeleteSceneSettingsDetail(delParam);

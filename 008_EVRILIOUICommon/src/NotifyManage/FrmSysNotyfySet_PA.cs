@@ -40,7 +40,7 @@ namespace EVRILIO.UI.Common.NotifyManage
 
 		private DataTable GetSceneSettings()
 		{
-			IDictionary<string, string> param = DictionaryNew2.CreateStringDictionary(false);
+			IDictionary<string, string> param = DictionaryNew.CreateStringDictionary(false);
 
 			// An empty box adds no condition, so every scene matches on that field.
 			if (txt_SCENE_CODE.Text != string.Empty)
@@ -104,7 +104,7 @@ namespace EVRILIO.UI.Common.NotifyManage
 
 		private void Bind()
 		{
-			var inParam = DictionaryNew2.CreateObjectDictionary(false);
+			var inParam = DictionaryNew.CreateObjectDictionary(false);
 			IFileUpLoadConfig inst_FileUpLoadConfig = ContainerContext.Container.Resolve<IFileUpLoadConfig>();
 			var comboxData = inst_FileUpLoadConfig.InitFormInfo(inParam);
 			var dt = (DataTable)comboxData["相关模块"];
@@ -175,7 +175,7 @@ namespace EVRILIO.UI.Common.NotifyManage
 
 		private void BindAlertObject(string fk_val)
 		{
-			var inParam = DictionaryNew2.CreateStringDictionary(false);
+			var inParam = DictionaryNew.CreateStringDictionary(false);
 			inParam.Add("RECEIVE_OBJ", fk_val);
 			var outParam = Inst_NotifySet.GetSceneSettingsDetail(inParam);
 			var dt = (outParam.SafeGet(StaticConstant.DT_RESULT)) as DataTable;
@@ -250,7 +250,7 @@ namespace EVRILIO.UI.Common.NotifyManage
 
 
 
-			var inParam = DictionaryNew2.CreateStringDictionary(false);
+			var inParam = DictionaryNew.CreateStringDictionary(false);
 			inParam.Add("SCENE_CODE", txt_SCENE_CODE2.Text.Trim());
 			inParam.Add("ATTRIBUTE1", txt_SCENE_Name2.Text.Trim());
 			inParam.Add("SEND_TYPE", cbSendType2.SelectedValue.ToString());
@@ -388,7 +388,7 @@ namespace EVRILIO.UI.Common.NotifyManage
 
 			foreach (var receiver in receivers)
 			{
-				var inParam = DictionaryNew2.CreateStringDictionary(false);
+				var inParam = DictionaryNew.CreateStringDictionary(false);
 				inParam.Add("SCENE_DETAIL_ID", Guid.NewGuid().ToString());
 				inParam.Add("RECEIVER", receiver);
 				inParam.Add("RECEIVER_TYPE", cbRECEIVER_TYPE.SelectedValue.ToString());
@@ -431,7 +431,7 @@ namespace EVRILIO.UI.Common.NotifyManage
 			if (CYVATRA_FrmMsgBox.Show("确认要删除吗", "信息提示", CYVATRA_FrmMsgBox.MyButtons.YesNo, CYVATRA_FrmMsgBox.MyIcon.Question) != DialogResult.Yes)
 				return;
 
-			var inParam = DictionaryNew2.CreateStringDictionary(false);
+			var inParam = DictionaryNew.CreateStringDictionary(false);
 			inParam.Add("SCENE_ID", scene_editingRow["SCENE_ID"].ToString());
 			var outParam = Inst_NotifySet.DeleteSceneSettings(inParam);
 
@@ -480,7 +480,7 @@ namespace EVRILIO.UI.Common.NotifyManage
 				if (r["IS_SELECTED"].ToString().Equals("True") ||
 					r["IS_SELECTED"].ToString().Equals("1"))
 				{
-					var inParam = DictionaryNew2.CreateStringDictionary(false);
+					var inParam = DictionaryNew.CreateStringDictionary(false);
 					inParam.Add("SCENE_DETAIL_ID", r["SCENE_DETAIL_ID"].ToString());
 					var outParam = Inst_NotifySet.DeleteSceneSettingsDetail(inParam);
 					if (outParam.SafeGet(MessageType.消息返回标记).ToString().Equals("1"))

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Data;
 using System.Windows.Forms;
 using EVRILIO.Interface.Common.BaseData;
-using EVRILIO.Interface.Common.BasicData;
 using VELTALIX.TEC.Framework.Common;
 using VELTALIX.TEC.Framework.Component.Container;
 using EVRILIO.Tools;
@@ -91,7 +90,7 @@ namespace EVRILIO.UI.Common.SystemManage
             IDictionary<string, object> result = new Dictionary<string, object>();
             // Text filters are sent trimmed and only when non-blank, so a field holding only
             // spaces adds no condition. The date and seconds fields are compared untrimmed.
-            IDictionary<string, string> summyPara = DictionaryNew2.CreateStringDictionary(false);
+            IDictionary<string, string> summyPara = DictionaryNew.CreateStringDictionary(false);
             summyPara[StaticConstant.UNIQUE_FLAG] = this.btn_query.Guid;
             if (this.txt_username.Text.Trim() != string.Empty) summyPara["QUERY_USER_NAME"] = this.txt_username.Text.Trim();
             if (this.txt_ip_addr.Text.Trim() != string.Empty) summyPara["QUERY_IP_ADDR"] = this.txt_ip_addr.Text.Trim();
@@ -167,7 +166,7 @@ namespace EVRILIO.UI.Common.SystemManage
                 IDictionary<string, object> result_dic = new Dictionary<string, object>(); 
                 // Builds the same filters as PageData but leaves out the page number and size, so
                 // GetALLOperLog returns every matching entry rather than a single page.
-                IDictionary<string, string> summyPara = DictionaryNew2.CreateStringDictionary(false);
+                IDictionary<string, string> summyPara = DictionaryNew.CreateStringDictionary(false);
                 summyPara[StaticConstant.UNIQUE_FLAG] = this.btn_query.Guid;
                 if (this.txt_username.Text.Trim() != string.Empty) summyPara["QUERY_USER_NAME"] = this.txt_username.Text.Trim();
                 if (this.txt_ip_addr.Text.Trim() != string.Empty) summyPara["QUERY_IP_ADDR"] = this.txt_ip_addr.Text.Trim();

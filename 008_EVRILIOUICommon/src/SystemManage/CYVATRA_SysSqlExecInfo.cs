@@ -68,7 +68,7 @@ namespace EVRILIO.UI.Common.SystemManage
         {
             IDictionary<string, object> map = new Dictionary<string, object>();
             //设置查询参数
-            var dic = EVRILIO.Tools.UIHelper.DictionaryNew2.CreateStringDictionary(false);
+            var dic = EVRILIO.Tools.UIHelper.DictionaryNew.CreateStringDictionary(false);
             dic[EVRILIO.Tools.StaticConstant.UNIQUE_FLAG] = btn_query.Guid;
             // Empty fields add no key at all, leaving that filter off instead of sending an empty
             // value.

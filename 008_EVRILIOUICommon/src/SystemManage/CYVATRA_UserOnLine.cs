@@ -8,7 +8,6 @@ using EVRILIO.Tools;
 using EVRILIO.CacheData;
 using EVRILIO.Interface.Common.BaseData;
 
-using EVRILIO.UI.Common.SystemManage.Model;
 using EVRILIO.Tools.UIHelper;
 
 namespace EVRILIO.UI.Common.SystemManage
@@ -26,7 +25,7 @@ namespace EVRILIO.UI.Common.SystemManage
         #region 页面加载
         private void CYVATRA_UserOnLine_Load(object sender, EventArgs e)
         {
-            IDictionary<string, object> inDic = DictionaryNew2.CreateObjectDictionary(false);
+            IDictionary<string, object> inDic = DictionaryNew.CreateObjectDictionary(false);
             inDic[StaticConstant.UNIQUE_FLAG] = form_GUID;
 
             IOperLog _proxy = VELTALIX.TEC.Framework.Component.Container.ContainerContext.Container.Resolve<IOperLog>();
@@ -152,7 +151,7 @@ namespace EVRILIO.UI.Common.SystemManage
             IDictionary<string, object> result = new Dictionary<string, object>();
             try
             {
-                IDictionary<string, object> inDic = DictionaryNew2.CreateObjectDictionary(false);
+                IDictionary<string, object> inDic = DictionaryNew.CreateObjectDictionary(false);
                 // The query and both exports all send btn_query's Guid as the unique flag.
                 inDic[StaticConstant.UNIQUE_FLAG] = btn_query.Guid;//光标锁定处理
                 inDic[StaticConstant.PAGE_NO] = lyGridPager1.CurrentPageNumer.ToString();
@@ -189,7 +188,7 @@ namespace EVRILIO.UI.Common.SystemManage
             IDictionary<string, object> result = new Dictionary<string, object>();
             try
             {
-                IDictionary<string, object> inDic = DictionaryNew2.CreateObjectDictionary(false);
+                IDictionary<string, object> inDic = DictionaryNew.CreateObjectDictionary(false);
                 inDic[StaticConstant.UNIQUE_FLAG] = btn_query.Guid;//光标锁定处理
                 inDic[StaticConstant.PAGE_NO] = lyGridPager2.CurrentPageNumer.ToString();
                 inDic[StaticConstant.PAGE_NUM] = lyGridPager2.PageSize.ToString();
@@ -336,7 +335,7 @@ namespace EVRILIO.UI.Common.SystemManage
             DataTable dt = new DataTable();
             try
             {
-                IDictionary<string, object> inDic = DictionaryNew2.CreateObjectDictionary(false);
+                IDictionary<string, object> inDic = DictionaryNew.CreateObjectDictionary(false);
                 inDic[StaticConstant.UNIQUE_FLAG] = btn_query.Guid;//光标锁定处理
                 inDic["QUERY_TYPE"] = "MAIN";
                 inDic["QUERY_ORG_NAME"] = txt_ORG_NAME.Text.Trim();
@@ -391,7 +390,7 @@ namespace EVRILIO.UI.Common.SystemManage
             DataTable dt = new DataTable();
             try
             {
-                IDictionary<string, object> inDic = DictionaryNew2.CreateObjectDictionary(false);
+                IDictionary<string, object> inDic = DictionaryNew.CreateObjectDictionary(false);
                 inDic[StaticConstant.UNIQUE_FLAG] = btn_query.Guid;//光标锁定处理
                 // The detail export always uses the filter boxes and never the EMP_ID from a row
                 // click, so it can differ from what the detail grid shows.

@@ -5,8 +5,6 @@ using System.Text;
 using System.Windows.Forms;
 
 using EVRILIO.Interface.Common;
-using EVRILIO.Interface.CYVATRAControl;
-using EVRILIO.Model.Common;
 using VELTALIX.Framework.Controls;
 
 namespace EVRILIO.UI.Common.SystemManage

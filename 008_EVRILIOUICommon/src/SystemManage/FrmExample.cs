@@ -1,9 +1,7 @@
 using VELTALIX.Framework.Controls;
 using EVRILIO.Interface.Common;
-using EVRILIO.Invoke;
 using EVRILIO.Tools;
 using EVRILIO.UI.Common.Dialog;
-using EVRILIO.UI.Common.Information;
 using VELTALIX.ReportTool.ReportParameters;
 using VELTALIX.ReportTool.Winform;
 using Microsoft.Reporting.WinForms;

@@ -38,7 +38,7 @@ namespace EVRILIO.UI.Common.SystemManage
         {
             try
             {
-                IDictionary<string, object> inDict = DictionaryNew2.CreateObjectDictionary();
+                IDictionary<string, object> inDict = DictionaryNew.CreateObjectDictionary();
                 inDict[StaticConstant.UNIQUE_FLAG] = form_GUID;
 
                 var sysUserAuthoritySer = ContainerContext.Container.Resolve<IValueListsManage>();
@@ -87,7 +87,7 @@ namespace EVRILIO.UI.Common.SystemManage
         {
             try
             {
-                IDictionary<string, object> inDict = DictionaryNew2.CreateObjectDictionary();
+                IDictionary<string, object> inDict = DictionaryNew.CreateObjectDictionary();
                 inDict[StaticConstant.UNIQUE_FLAG] = btn_Query.Guid;
 
                 inDict["LOOKUP_TYPE_CODE"] = txt_TYPE_CODE.Text.Trim();
@@ -162,7 +162,7 @@ namespace EVRILIO.UI.Common.SystemManage
                     }
                 }
 
-                IDictionary<string, object> inDict = DictionaryNew2.CreateObjectDictionary();
+                IDictionary<string, object> inDict = DictionaryNew.CreateObjectDictionary();
                 inDict[StaticConstant.UNIQUE_FLAG] = btn_Save.Guid;
                 if (_addFlag) inDict["IS_ADD"] = "1"; else inDict["IS_ADD"] = "0";
                 // Dealers save under their own dealer id and company users under "HOST", the same
@@ -223,7 +223,7 @@ namespace EVRILIO.UI.Common.SystemManage
             // for the newly opened list.
             btn_Clear_Click(null, null);
 
-            IDictionary<string, object> inDict = DictionaryNew2.CreateObjectDictionary();
+            IDictionary<string, object> inDict = DictionaryNew.CreateObjectDictionary();
             inDict["LOOKUP_TYPE_CODE"] = drSelect["LOOKUP_TYPE_CODE"].ToString();
             var serv = ContainerContext.Container.Resolve<IValueListsManage>();
             DataTable dt = serv.QueryInfoDetail(inDict);

@@ -7,7 +7,6 @@ using EVRILIO.UI.Common;
 using VELTALIX.Framework.Controls;
 using C1.Win.C1FlexGrid;
 using C1.Win.C1List;
-using EVRILIO.UI.Common.Extend;
 using EVRILIO.Interface.Common.TinyMsg;
 using EVRILIO.Tools;
 using VELTALIX.ReportTool.Winform;
