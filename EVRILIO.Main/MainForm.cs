@@ -27,7 +27,7 @@ namespace EVRILIO.Main
             AddScreen(m0, "FrmCertificateQuey", () => new EVRILIO.UI.Common.NotifyManage.FrmCertificateQuey());
             AddScreen(m0, "FrmReadedList", () => new EVRILIO.UI.Common.NotifyManage.FrmReadedList());
             AddScreen(m0, "FrmAnnounceView", () => new EVRILIO.UI.Common.NotifyManage.FrmAnnounceView());
-            AddScreen(m0, "FrmAnnouncementMaintain", () => new EVRILIO.UI.Common.NotifyManage.FrmAnnouncementMaintain(NotifyManage.MaintainMode.Add));
+            AddScreen(m0, "FrmAnnouncementMaintain", () => new EVRILIO.UI.Common.NotifyManage.FrmAnnouncementMaintain(EVRILIO.UI.Common.NotifyManage.MaintainMode.Add));
             ToolStripMenuItem m7 = AddMenu(screens, "通知设置");
             AddScreen(m7, "FrmSysNotyfySet", () => new EVRILIO.UI.Common.NotifyManage.FrmSysNotyfySet());
             AddScreen(m7, "FrmSysNotyfySet_PA", () => new EVRILIO.UI.Common.NotifyManage.FrmSysNotyfySet_PA());
@@ -62,10 +62,7 @@ namespace EVRILIO.Main
             AddScreen(m34, "CYVATRA_UserOnLine", () => new EVRILIO.UI.Common.SystemManage.CYVATRA_UserOnLine());
             AddScreen(m34, "FrmVersionAdd", () => new EVRILIO.UI.Common.SystemManage.FrmVersionAdd());
             AddScreen(m34, "FrmVersionAnnouce", () => new EVRILIO.UI.Common.SystemManage.FrmVersionAnnouce());
-            AddScreen(m34, "FrmVersionView", () => new EVRILIO.UI.Common.SystemManage.FrmVersionView());
             AddScreen(m34, "ValueListsManage", () => new EVRILIO.UI.Common.SystemManage.ValueListsManage());
-            AddScreen(m34, "FrmExample", () => new EVRILIO.UI.Common.SystemManage.FrmExample());
-            AddScreen(m34, "SaleContractManage2", () => new EVRILIO.UI.Common.SystemManage.SaleContractManage2());
             AddScreen(m34, "FrmReadConfigSet", () => new EVRILIO.UI.Common.FrmReadConfigSet());
             AddScreen(m34, "FrmMenuSelectWindow", () => new EVRILIO.UI.Common.FrmMenuSelectWindow());
             AddScreen(m34, "CYVATRACalenderEdit", () => new EVRILIO.UI.Common.CYVATRACalenderEdit());

@@ -9,6 +9,7 @@ using System.IO;
 using EVRILIO.Tools;
 using System.Data;
 using EVRILIO.Interface.Common;
+using UIHelper = EVRILIO.Tools.UIHelper;
 
 namespace EVRILIO.UI.Common
 {

@@ -15,7 +15,6 @@ using VELTALIX.TEC.Framework.Component.Container;
 using System.IO;
 using System.Diagnostics;
 using C1.Win.C1FlexGrid.Util;
-using VELTALIX.TEC.Framework.Common.Exceptions;
 using EVRILIO.Tools.UIHelper;
 using VELTALIX.Framework.Controls;
 using System.Threading;

@@ -7,12 +7,10 @@ using System.Windows.Forms;
 using VELTALIX.Framework.Controls;
 using VELTALIX.TEC.Framework.Component.Container;
 using VELTALIX.TEC.Framework.Component;
-using VELTALIX.TEC.Framework.Component.ExceptionHandling;
-using VELTALIX.TEC.Framework.Component.Pager;
 using VELTALIX.TEC.Framework.Common;
-using VELTALIX.TEC.SysBasic.Common.Helper;
 using EVRILIO.Tools;
 using EVRILIO.Interface.Common;
+using UIHelper = EVRILIO.Tools.UIHelper;
 
 namespace EVRILIO.UI.Common
 {

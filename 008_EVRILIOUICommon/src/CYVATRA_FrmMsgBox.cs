@@ -119,6 +119,28 @@ namespace EVRILIO.UI.Common
             }
         }
 
+        /// <summary>提示框在 milliseconds 毫秒后自动关闭</summary>
+        public static DialogResult Show(int milliseconds, string message, string caption, string detail)
+        {
+            using (Timer timer = new Timer { Interval = milliseconds })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    timer.Stop();
+                    foreach (Form form in Application.OpenForms)
+                    {
+                        if (form is CYVATRA_FrmMsgBox && form.Modal)
+                        {
+                            form.Close();
+                            break;
+                        }
+                    }
+                };
+                timer.Start();
+                return Show(message, caption, detail);
+            }
+        }
+
         /// <summary>服务返回的结果：用户提醒信息为提示，原始异常信息为详细信息</summary>
         public static DialogResult Show(IDictionary<string, string> result)
         {

@@ -1,8 +1,6 @@
 using VELTALIX.Framework.Controls;
 using EVRILIO.Tools;
 using VELTALIX.TEC.Framework.Component.Container;
-using VELTALIX.TEC.SysBasic.Interface;
-using VELTALIX.TEC.SysBasic.Interface.Service.SqlInject;
 using EVRILIO.UI.Common.Dialog;
 using System.IO;
 using System.Data;
@@ -12,7 +10,6 @@ using System.Text;
 using System.Windows.Forms;
 using System.Collections.Generic;
 using VELTALIX.TEC.Framework.Common;
-using VELTALIX.Framework.Controls.Toolstrip;
 
 namespace EVRILIO.UI.Common
 {
@@ -1322,14 +1319,14 @@ namespace EVRILIO.UI.Common
             // Reopens the file just saved and rewrites it in place. Only the first sheet is
             // restyled, and the sheet's grid lines are turned off.
             System.IO.Stream fs = new System.IO.FileStream(fileName, System.IO.FileMode.Open, System.IO.FileAccess.Read);
-            VELTALIX.TEC.Excel.SS.UserModel.IWorkbook book = new VELTALIX.TEC.Excel.HSSF.UserModel.HSSFWorkbook(fs);
-            VELTALIX.TEC.Excel.SS.UserModel.ISheet sheet = book.GetSheetAt(0);
+            NPOI.SS.UserModel.IWorkbook book = new NPOI.HSSF.UserModel.HSSFWorkbook(fs);
+            NPOI.SS.UserModel.ISheet sheet = book.GetSheetAt(0);
             sheet.DisplayGridlines = false;
             int maxrow = sheet.LastRowNum;
             for (int i = 0; i <= maxrow; i++)
             {
 
-                VELTALIX.TEC.Excel.SS.UserModel.IRow row = sheet.GetRow(i);
+                NPOI.SS.UserModel.IRow row = sheet.GetRow(i);
                 var lastcellnum = row.LastCellNum;
                 for (int j = 0; j < lastcellnum; j++)
                 {
@@ -1337,11 +1334,11 @@ namespace EVRILIO.UI.Common
                     // cell in the range gets borders. Cell styles are shared objects in the
                     // workbook, so setting borders here changes every cell that uses the same
                     // style.
-                    VELTALIX.TEC.Excel.SS.UserModel.ICell cell = row.GetCell(j, VELTALIX.TEC.Excel.SS.UserModel.MissingCellPolicy.CREATE_NULL_AS_BLANK);
-                    cell.CellStyle.BorderLeft = VELTALIX.TEC.Excel.SS.UserModel.BorderStyle.THIN;
-                    cell.CellStyle.BorderRight = VELTALIX.TEC.Excel.SS.UserModel.BorderStyle.THIN;
-                    cell.CellStyle.BorderTop = VELTALIX.TEC.Excel.SS.UserModel.BorderStyle.THIN;
-                    cell.CellStyle.BorderBottom = VELTALIX.TEC.Excel.SS.UserModel.BorderStyle.THIN;
+                    NPOI.SS.UserModel.ICell cell = row.GetCell(j, NPOI.SS.UserModel.MissingCellPolicy.CREATE_NULL_AS_BLANK);
+                    cell.CellStyle.BorderLeft = NPOI.SS.UserModel.BorderStyle.Thin;
+                    cell.CellStyle.BorderRight = NPOI.SS.UserModel.BorderStyle.Thin;
+                    cell.CellStyle.BorderTop = NPOI.SS.UserModel.BorderStyle.Thin;
+                    cell.CellStyle.BorderBottom = NPOI.SS.UserModel.BorderStyle.Thin;
                 }
             }
             // The read stream has to be closed before the same file is opened with
@@ -1373,10 +1370,10 @@ namespace EVRILIO.UI.Common
                 for (int j = 0; j < lastcellnum; j++)
                 {
                     NPOI.SS.UserModel.ICell cell = row.GetCell(j, NPOI.SS.UserModel.MissingCellPolicy.CREATE_NULL_AS_BLANK);
-                    cell.CellStyle.BorderLeft = NPOI.SS.UserModel.BorderStyle.THIN;
-                    cell.CellStyle.BorderRight = NPOI.SS.UserModel.BorderStyle.THIN;
-                    cell.CellStyle.BorderTop = NPOI.SS.UserModel.BorderStyle.THIN;
-                    cell.CellStyle.BorderBottom = NPOI.SS.UserModel.BorderStyle.THIN;
+                    cell.CellStyle.BorderLeft = NPOI.SS.UserModel.BorderStyle.Thin;
+                    cell.CellStyle.BorderRight = NPOI.SS.UserModel.BorderStyle.Thin;
+                    cell.CellStyle.BorderTop = NPOI.SS.UserModel.BorderStyle.Thin;
+                    cell.CellStyle.BorderBottom = NPOI.SS.UserModel.BorderStyle.Thin;
                 }
             }
             fs.Close();

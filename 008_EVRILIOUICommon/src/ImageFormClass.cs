@@ -1,7 +1,8 @@
 using System.Drawing;
 using System.Windows.Forms;
 
-namespace EVRILIO.UI.Common;
+namespace EVRILIO.UI.Common
+{
 
 public static class ImageFormClass
 {
@@ -16,4 +17,5 @@ public static class ImageFormClass
 		// Stretch scales the image to the control's size, ignoring its aspect ratio.
 		torl.BackgroundImageLayout = ImageLayout.Stretch;
 	}
+}
 }

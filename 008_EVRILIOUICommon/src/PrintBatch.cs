@@ -12,6 +12,7 @@ using VELTALIX.TEC.Framework.Component.Container;
 using EVRILIO.Tools;
 using C1.Win.C1FlexGrid;
 using System.Windows.Forms;
+using PrintForm;
 
 namespace EVRILIO.UI.Common
 {

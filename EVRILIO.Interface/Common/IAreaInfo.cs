@@ -7,6 +7,7 @@ namespace EVRILIO.Interface.Common
     {
         DataTable GetProvinceInfo();
         DataTable GetCityInfo(IDictionary<string, string> dic);
+        IDictionary<string, object> GetAreaInfo(IDictionary<string, string> dic);
         DataTable GetSinAreaInfo(IDictionary<string, string> dic);
     }
 }

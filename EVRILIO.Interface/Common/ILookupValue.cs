@@ -8,6 +8,7 @@ namespace EVRILIO.Interface.Common
         DataTable GetValueTypeListFromCache();
         DataTable GetValueTypeListFromDB();
         DataTable QuerySingleValueList(string typeCode);
+        DataTable QuerySingleValueListFromDB(string typeCode);
         IDictionary<string, object> QueryValueList(List<string> typeCodeList);
     }
 }

@@ -12,6 +12,7 @@ namespace EVRILIO.Interface.Common
         IDictionary<string, object> GetWsMemberPointDetail(IDictionary<string, string> dic);
         string Get_WS_Point(IDictionary<string, object> dic);
         bool IsMemberDLR(IDictionary<string, string> dic);
+        IDictionary<string, object> QueryMaintainGroupFlag(IDictionary<string, string> dic);
         IDictionary<string, object> QueryCreditCard(IDictionary<string, string> dic);
         IDictionary<string, object> QueryMemberInfo(IDictionary<string, string> dic);
         IDictionary<string, object> UpdateWaitBill(IDictionary<string, string> dic);

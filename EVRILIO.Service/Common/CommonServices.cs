@@ -20,6 +20,15 @@ namespace EVRILIO.Service.Common
         public DataTable GetProvinceInfo() { return da.GetProvinceList(new Dictionary<string, string>()); }
         public DataTable GetCityInfo(IDictionary<string, string> dic) { return da.GetCityList(dic); }
         public DataTable GetSinAreaInfo(IDictionary<string, string> dic) { return da.GetALLSmallAreaList(dic); }
+
+        /// <summary>"Province"、"BigArea" 为 "1" 时分别取省份、大区，结果放在同名键下</summary>
+        public IDictionary<string, object> GetAreaInfo(IDictionary<string, string> dic)
+        {
+            IDictionary<string, object> result = ServiceHelper.Flag(true, "查询成功！");
+            if (dic.SafeGet("Province") == "1") result["Province"] = da.GetProvinceList(new Dictionary<string, string>());
+            if (dic.SafeGet("BigArea") == "1") result["BigArea"] = da.GetALLBigAreaList(new Dictionary<string, string>());
+            return result;
+        }
     }
 
     /// <summary>品牌、大区</summary>
@@ -77,6 +86,7 @@ namespace EVRILIO.Service.Common
         public DataTable GetValueTypeListFromCache() { return da.QueryTypeList(); }
         public DataTable GetValueTypeListFromDB() { return da.QueryTypeList(); }
         public DataTable QuerySingleValueList(string typeCode) { return da.QuerySingleValueList(typeCode); }
+        public DataTable QuerySingleValueListFromDB(string typeCode) { return da.QuerySingleValueListFromDB(typeCode); }
         public IDictionary<string, object> QueryValueList(List<string> typeCodeList) { return da.QueryValueList(typeCodeList); }
     }
 
@@ -166,6 +176,7 @@ namespace EVRILIO.Service.Common
         public IDictionary<string, object> QueryMemberInfo(IDictionary<string, string> dic) { return ServiceHelper.Table(da.QueryMemberInfo(dic)); }
         public IDictionary<string, object> QueryCreditCard(IDictionary<string, string> dic) { return ServiceHelper.Table(da.QueryCreditCard(dic)); }
         public DataTable GetSceneInfo(IDictionary<string, string> dic) { return daPoint.GetSceneInfo(dic); }
+        public IDictionary<string, object> QueryMaintainGroupFlag(IDictionary<string, string> dic) { return ServiceHelper.Table(da.QueryMaintainGroupFlag(dic)); }
 
         public IDictionary<string, object> UpdateWaitBill(IDictionary<string, string> dic)
         {

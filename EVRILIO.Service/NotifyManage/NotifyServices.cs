@@ -18,6 +18,7 @@ namespace EVRILIO.Service.NotifyManage
         public IDictionary<string, object> GetAnnounceAttachments(IDictionary<string, object> dic) { return ServiceHelper.Table(da.GetAnnounceAttachments(dic)); }
         public DataTable GetCertifyMsg(IDictionary<string, string> dic) { return da.GetCertifyMsg(dic); }
         public DataTable GetModulIDList(IDictionary<string, string> dic) { return da.GetModulIDList(dic); }
+        public DataTable GetModuleEmpList(IDictionary<string, string> dic) { return da.GetModuleEmpList(dic); }
         public IDictionary<string, object> GetNoticeList(IDictionary<string, object> dic) { return da.GetNoticeList(dic); }
         public DataTable GetReadedList(IDictionary<string, object> dic) { return da.GetReadedList(dic); }
         public DataTable GetSysPosition(IDictionary<string, string> dic) { return da.GetDLRSysPosition(dic); }

@@ -46,6 +46,6 @@ namespace EVRILIO.Service.TinyMsg
     /// <summary>短信充值</summary>
     public class TinyMsgPayService : ITinyMsgPay
     {
-        public IDictionary<string, object> LoadTinyMsgPay(IDictionary<string, object> dic) { throw new NotSupportedException("ITinyMsgPay.LoadTinyMsgPay: 005 has no data access of this purpose"); }
+        public IDictionary<string, object> LoadTinyMsgPay(IDictionary<string, string> dic) { throw new NotSupportedException("ITinyMsgPay.LoadTinyMsgPay: 005 has no data access of this purpose"); }
     }
 }

@@ -7,6 +7,7 @@ using VELTALIX.TEC.Framework.Component.Container;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
+using UIHelper = EVRILIO.Tools.UIHelper;
 
 namespace EVRILIO.UI.Common.Controls
 {

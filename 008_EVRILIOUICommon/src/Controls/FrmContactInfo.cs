@@ -9,6 +9,7 @@ using EVRILIO.Tools;
 using EVRILIO.UI.Common.Dialog;
 using VELTALIX.TEC.Framework.Component.Container;
 using EVRILIO.Interface.Common.NotifyManage;
+using UIHelper = EVRILIO.Tools.UIHelper;
 
 
 namespace EVRILIO.UI.Common.Controls

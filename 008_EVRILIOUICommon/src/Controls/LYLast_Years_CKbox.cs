@@ -1,5 +1,4 @@
 using VELTALIX.Framework.Controls;
-using VELTALIX.Framework.Controls.Service;
 using EVRILIO.Interface.Common;
 using EVRILIO.Tools;
 using VELTALIX.TEC.Framework.Component.Container;
@@ -10,6 +9,7 @@ using System.ComponentModel;
 using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
+using Framework = VELTALIX.Framework;
 
 namespace EVRILIO.UI.Common.Controls
 {

@@ -329,11 +329,11 @@ namespace EVRILIO.UI.Common.DataHisRecord
                     }
                     else if (c.GetType().Name == "LYDateTimePicker")
                     {
-                        LYDateTimePicker dt = (LYDateTimePicker)c;
+                        LYDateTimePicker dtp = (LYDateTimePicker)c;
                         if (value != "")
-                            dt.Value = value;
+                            dtp.Value = value;
                         else
-                            dt.Value = null;
+                            dtp.Value = null;
 
                     }
                     else if (c.GetType().Name == "LYSelectWindow")

@@ -139,7 +139,7 @@ namespace EVRILIO.UI.Common.Dialog
                             // in the id would break the Select.
                             DataRow[] dr = dtCity.Select("province_id ='" + dtProvince.Rows[i]["province_id"].ToString() + "'");
 
-                            VELTALIX.Framework.Controls2.LYTable control4 = new Framework.Controls2.LYTable();
+                            VELTALIX.Framework.Controls.LYTable control4 = new VELTALIX.Framework.Controls.LYTable();
                             control4.Name = "lyTable_" + dtProvince.Rows[i]["province_id"].ToString();
                             control4.Dock = DockStyle.Top;
                             control4.ColumnCount = colDisplayNum;

@@ -4,6 +4,7 @@ using System.Data;
 using EVRILIO.Tools;
 using VELTALIX.TEC.Framework.Component;
 using EVRILIO.Interface.Common.OrgManage;
+using UIHelper = EVRILIO.Tools.UIHelper;
 
 namespace EVRILIO.UI.Common.Dialog
 {

@@ -7,16 +7,15 @@ using VELTALIX.Framework.Controls;
 using EVRILIO.Caching;
 using System.Data;
 using EVRILIO.Interface.Common;
-using VELTALIX.TEC.Public.Common.ViewModel;
 using VELTALIX.TEC.Framework.Component.Container;
 using C1.Win.C1FlexGrid;
 using System.IO;
 using EVRILIO.Interface.Common.FileUpLoad;
-using EVRILIO.CacheData.CommonCache;
 using System.Threading;
 using EVRILIO.Tools;
 using System.Text.RegularExpressions;
 using System.Collections;
+using DictionaryNew = EVRILIO.Tools.UIHelper.DictionaryNew;
 
 namespace EVRILIO.UI.Common.FileUpLoad
 {

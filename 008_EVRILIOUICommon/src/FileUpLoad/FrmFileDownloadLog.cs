@@ -7,7 +7,6 @@ using VELTALIX.TEC.Framework.Component;
 using VELTALIX.TEC.Framework.Component.Container;
 using VELTALIX.TEC.SysBasic;
 using EVRILIO.Caching;
-using EVRILIO.Caching.Enum;
 using EVRILIO.CacheData;
 using EVRILIO.Tools;
 using C1.Win.C1Input;
@@ -16,6 +15,7 @@ using System.Data;
 using System.Diagnostics;
 using VELTALIX.TEC.Framework.Common;
 using EVRILIO.Interface.Common.FileUpLoad;
+using UIHelper = EVRILIO.Tools.UIHelper;
 
 namespace EVRILIO.UI.Common.FileUpLoad
 {

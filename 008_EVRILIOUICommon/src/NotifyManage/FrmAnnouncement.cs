@@ -241,10 +241,10 @@ namespace EVRILIO.UI.Common.NotifyManage
             int rowindex = gridNotice.Row; // 获取当前选中行的序号
             if (rowindex < 1)
             { //没有选中行
-                foreach (Row row in gridNotice.Rows)
+                foreach (Row r in gridNotice.Rows)
                 { //循环取得勾选行的序号
-                    if (row["IS_SELECT"].ToString().Equals("1"))
-                        rowindex = row.Index;
+                    if (r["IS_SELECT"].ToString().Equals("1"))
+                        rowindex = r.Index;
                 }
                 //从循环中获取rowindex
                 if (rowindex < 1)

@@ -15,7 +15,6 @@ using EVRILIO.Interface.Common.NotifyManage;
 using EVRILIO.Tools;
 using EVRILIO.Tools.UIHelper;
 using VELTALIX.TEC.Framework.Component.Container;
-using VELTALIX.TEC.Public.ConfigInfo;
 using EVRILIO.UI.Common.NotifyManage;
 
 namespace EVRILIO.UI.Common.NotifyManage

@@ -7,7 +7,6 @@ using EVRILIO.Interface.Common.NotifyManage;
 using EVRILIO.Tools;
 using EVRILIO.Tools.UIHelper;
 using VELTALIX.TEC.Framework.Component.Container;
-using VELTALIX.TEC.Framework.Tools.DataType;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

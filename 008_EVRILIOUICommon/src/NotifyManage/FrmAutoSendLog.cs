@@ -8,7 +8,7 @@ using EVRILIO.Interface.Common.NotifyManage;
 using EVRILIO.Tools;
 using VELTALIX.TEC.Framework.Component.Container;
 using VELTALIX.TEC.Public.Common;
-using VELTALIX.TEC.SysBasic.Common.Admin.Interface;
+using UIHelper = EVRILIO.Tools.UIHelper;
 
 namespace EVRILIO.UI.Common.NotifyManage
 {

@@ -82,8 +82,8 @@ namespace EVRILIO.UI.Common.NotifyManage
                 if (this.lyCombox21.SelectedIndex > 0) dicPageKey["TYPE"] = this.lyCombox21.SelectedValue;
                 // Dates are passed as "yyyy-MM-dd HH:mm:ss" text. For example, 2 March 2015 at
                 // midnight becomes "2015-03-02 00:00:00".
-                if (this.lyDateEdit21.Text != string.Empty) dicPageKey["BEGINDATE"] = this.lyDateEdit21.Value.ToString("yyyy-MM-dd HH:mm:ss");
-                if (this.lyDateEdit22.Text != string.Empty) dicPageKey["ENDDATE"] = this.lyDateEdit22.Value.ToString("yyyy-MM-dd HH:mm:ss");
+                if (this.lyDateEdit21.Text != string.Empty) dicPageKey["BEGINDATE"] = ((DateTime)this.lyDateEdit21.Value).ToString("yyyy-MM-dd HH:mm:ss");
+                if (this.lyDateEdit22.Text != string.Empty) dicPageKey["ENDDATE"] = ((DateTime)this.lyDateEdit22.Value).ToString("yyyy-MM-dd HH:mm:ss");
                 if (this.lyCombox22.SelectedIndex > 0) dicPageKey["SENDED"] = this.lyCombox22.SelectedValue;
                 if (this.lySelectWindow1.Value != null) dicPageKey["CREATOR"] = this.lySelectWindow1.Value;
 

@@ -9,6 +9,7 @@ using VELTALIX.Framework.Controls;
 using VELTALIX.TEC.Framework.Component;
 using VELTALIX.TEC.Framework.Component.Container;
 using EVRILIO.Interface.Common.NotifyManage;
+using UIHelper = EVRILIO.Tools.UIHelper;
 
 namespace EVRILIO.UI.Common.NotifyManage
 {
@@ -155,7 +156,7 @@ namespace EVRILIO.UI.Common.NotifyManage
 
         private void sel_EMP_ID_Click(object sender, EventArgs e)
         {
-            CYVATRA.UI.Common.Dialog.FrmEmplyoeeSelect emp = new Dialog.FrmEmplyoeeSelect(UserBusiInfo.ORG_ID, null, null, false, false);
+            EVRILIO.UI.Common.Dialog.FrmEmplyoeeSelect emp = new Dialog.FrmEmplyoeeSelect(UserBusiInfo.ORG_ID, null, null, false, false);
             if (emp.ShowDialog() == DialogResult.OK)
             {
                 DataRow[] drs = emp.drSelectRows;

@@ -9,11 +9,9 @@ using EVRILIO.Tools;
 using VELTALIX.TEC.Framework.Common;
 using VELTALIX.TEC.Framework.Component;
 using VELTALIX.TEC.Framework.Component.Container;
-using VELTALIX.TEC.Framework.Component.DataCollection;
-using VELTALIX.TEC.Framework.Component.UIContext;
-using VELTALIX.TEC.Framework.Config;
 using EVRILIO.Tools.UIHelper;
 using DictionaryNew = EVRILIO.Tools.UIHelper.DictionaryNew;
+using UIHelper = EVRILIO.Tools.UIHelper;
 namespace EVRILIO.UI.Common.NotifyManage
 {
     /// <summary>

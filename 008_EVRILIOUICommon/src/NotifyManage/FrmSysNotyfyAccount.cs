@@ -5,6 +5,7 @@ using VELTALIX.TEC.Framework.Component.Container;
 using EVRILIO.Interface.Common.NotifyManage;
 using System.Data;
 using EVRILIO.UI.Common.Dialog;
+using UIHelper = EVRILIO.Tools.UIHelper;
 
 namespace EVRILIO.UI.Common.NotifyManage
 {

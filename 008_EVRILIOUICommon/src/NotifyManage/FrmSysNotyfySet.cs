@@ -6,7 +6,6 @@ using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
 using VELTALIX.Framework.Controls;
-using VELTALIX.Framework.Controls.ControlsComm;
 using EVRILIO.Interface.Common.NotifyManage;
 using EVRILIO.Interface.Vehicle;
 using EVRILIO.Tools;
@@ -15,6 +14,7 @@ using VELTALIX.TEC.Framework.Component.Container;
 using EVRILIO.Interface.Common.BaseData;
 using EVRILIO.Interface.Common.FileUpLoad;
 using EVRILIO.UI.Common.Dialog;
+using UIHelper = EVRILIO.Tools.UIHelper;
 
 namespace EVRILIO.UI.Common.NotifyManage
 {

@@ -7,7 +7,6 @@ using EVRILIO.Interface.Common.BaseData;
 using VELTALIX.TEC.Framework.Common;
 using VELTALIX.TEC.Framework.Component.Container;
 using EVRILIO.Tools;
-using EVRILIO.Tools.SecurityPolicy;
 using EVRILIO.Tools.UIHelper;
 using VELTALIX.Framework.Controls;
 

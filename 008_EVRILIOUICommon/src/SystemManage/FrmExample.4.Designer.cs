@@ -1,7 +1,6 @@
 namespace EVRILIO.UI.Common.SystemManage
 {
     using VELTALIX.Framework.Controls;
-    using VELTALIX.Framework.Controls.ExtendCollection;
     using System;
     using System.ComponentModel;
     using System.Data.OracleClient;

@@ -2,8 +2,6 @@ using VELTALIX.Framework.Controls;
 using EVRILIO.Interface.Common;
 using EVRILIO.Tools;
 using EVRILIO.UI.Common.Dialog;
-using VELTALIX.ReportTool.ReportParameters;
-using VELTALIX.ReportTool.Winform;
 using Microsoft.Reporting.WinForms;
 using System;
 using System.Collections;

@@ -1,3 +1,4 @@
+using Framework = VELTALIX.Framework;
 namespace EVRILIO.UI.Common.SystemManage
 {
     public partial class SaleContractManage2 : CYVATRA_BaseForm

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
-using VELTALIX.Framework.UIComponent;
-using VELTALIX.Framework.Utilities;
 using EVRILIO.UI.Common.Controls;
 using VELTALIX.TEC.Framework.Component.Container;
 using EVRILIO.Interface.Common;

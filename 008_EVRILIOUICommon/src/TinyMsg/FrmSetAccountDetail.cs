@@ -9,7 +9,6 @@ using C1.Win.C1FlexGrid;
 using C1.Win.C1List;
 using EVRILIO.Interface.Common.TinyMsg;
 using EVRILIO.Tools;
-using VELTALIX.ReportTool.Winform;
 
 namespace EVRILIO.UI.Common.TinyMsg
 {

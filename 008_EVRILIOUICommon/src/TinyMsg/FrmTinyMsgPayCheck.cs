@@ -18,6 +18,9 @@ using NPOI.HSSF.Util;
 using NPOI.SS.UserModel;
 using System.IO;
 using System.Management;
+using TEC = VELTALIX.TEC;
+using BorderStyle = NPOI.SS.UserModel.BorderStyle;
+using HorizontalAlignment = NPOI.SS.UserModel.HorizontalAlignment;
 
 namespace EVRILIO.UI.Common.TinyMsg
 {

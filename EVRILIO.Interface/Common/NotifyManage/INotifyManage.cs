@@ -10,6 +10,7 @@ namespace EVRILIO.Interface.Common.NotifyManage
         IDictionary<string, object> GetALLMsg(IDictionary<string, object> dic);
         IDictionary<string, object> GetAnnounceAttachments(IDictionary<string, object> dic);
         DataTable GetCertifyMsg(IDictionary<string, string> dic);
+        DataTable GetModuleEmpList(IDictionary<string, string> dic);
         DataTable GetModulIDList(IDictionary<string, string> dic);
         IDictionary<string, object> GetNoticeList(IDictionary<string, object> dic);
         DataTable GetReadedList(IDictionary<string, object> dic);

@@ -5,6 +5,6 @@ namespace EVRILIO.Interface.Common.TinyMsg
 {
     public interface ITinyMsgPay
     {
-        IDictionary<string, object> LoadTinyMsgPay(IDictionary<string, object> dic);
+        IDictionary<string, object> LoadTinyMsgPay(IDictionary<string, string> dic);
     }
 }
