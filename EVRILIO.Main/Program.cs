@@ -17,6 +17,8 @@ using EVRILIO.Service.OrgManage;
 using EVRILIO.Service.TinyMsg;
 using EVRILIO.Tools;
 using VELTALIX.TEC.Framework.Component.Container;
+using VELTALIX.TEC.Public.Common.ParaEntity;
+using VELTALIX.TEC.SysBasic;
 
 namespace EVRILIO.Main
 {
@@ -79,7 +81,7 @@ namespace EVRILIO.Main
             DataTable login = DBVairable.QueryDataByVairable(@"SELECT U.USER_ID, U.USER_NAME, E.EMP_ID, E.EMP_NAME, P.DEPT_ID, P.DEPT_NAME,
                        D.DLR_ID, D.DLR_CODE, D.DLR_SHORT_NAME AS DLR_NAME, F.DLR_ID AS PARENT_DLR_ID, F.DLR_CODE AS PARENT_DLR_CODE,
                        F.DLR_SHORT_NAME AS PARENT_DLR_NAME, D.ORG_TYPE, D.DLR_TYPE, D.CAR_BRAND_CODE AS BRAND_CODE,
-                       C.DLR_ID AS COMPANY_ID, C.DLR_CODE AS COMPANY_CODE, C.DLR_SHORT_NAME AS COMPANY_NAME, '' AS HEAD_MANAGER, '' AS BUSIROOT
+                       C.DLR_ID AS COMPANY_ID, C.DLR_CODE AS COMPANY_CODE, C.DLR_SHORT_NAME AS COMPANY_NAME, '' AS HEAD_MANAGER, '' AS BUSIROOT, SYSDATE AS LOGIN_TIME
                   FROM T_EAP_SYS_USER U
                   JOIN T_MDM_ORG_EMPLOYEE E ON E.EMP_ID = U.EMP_ID
                   LEFT JOIN T_MDM_ORG_DEPT P ON P.DEPT_ID = U.DEPT_ID
@@ -89,7 +91,22 @@ namespace EVRILIO.Main
                  WHERE U.USER_NAME = @USER_NAME", param, null, null);
             IDictionary<string, object> info = new Dictionary<string, object>();
             info["LOGIN_INFO"] = login;
+            info["LOGIN_TIME"] = login.Rows[0]["LOGIN_TIME"];
             UserBusiInfo.SetLoginUerInfo(info);
+            DataTable menus = DBVairable.QueryDataByVairable(@"SELECT MENU_ID, MENU_NAME, PARENT_MENU_ID, MENU_ORDER, MENU_TYPE
+                  FROM T_EAP_SYS_MENU WHERE IS_ENABLE = '1'", new Dictionary<string, string>(), null, null);
+            DataRow user = login.Rows[0];
+            WinUILoader.Instance.UserInfo = new User
+            {
+                UserID = user["USER_ID"].ToString(),
+                UserName = user["USER_NAME"].ToString(),
+                OrgCode = user["DLR_CODE"].ToString(),
+                ParentOrgID = user["PARENT_DLR_ID"].ToString(),
+                ParentOrgCode = user["PARENT_DLR_CODE"].ToString(),
+                ParentOrgName = user["PARENT_DLR_NAME"].ToString(),
+                MenuPurview = menus
+            };
+            WinUILoader.Instance.AllMenuTable = menus;
         }
     }
 }
