@@ -9,6 +9,7 @@ using EVRILIO.Tools;
 using EVRILIO.UI.Common.Dialog;
 using VELTALIX.TEC.Framework.Component.Container;
 using EVRILIO.Interface.Common.NotifyManage;
+using UIHelper = EVRILIO.Tools.UIHelper;
 
 
 namespace EVRILIO.UI.Common.Controls
@@ -74,7 +75,7 @@ namespace EVRILIO.UI.Common.Controls
         /// <param name="e"></param>
         private void FrmContactInfo_Load(object sender, EventArgs e)
         {
-            IDictionary<string, object> dictionary = (Dictionary<string, object>)UIHelper.DictionaryNew2.CreateObjectDictionary(false);
+            IDictionary<string, object> dictionary = (Dictionary<string, object>)UIHelper.DictionaryNew.CreateObjectDictionary(false);
             dictionary[StaticConstant.UNIQUE_FLAG] = this.form_GUID;
             // The template ID selects which saved recipients and notification ways the service
             // returns.

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using VELTALIX.Framework.Controls;
 using EVRILIO.CacheData;
 using EVRILIO.Interface.Common.NotifyManage;
-using EVRILIO.Interface.Common.PublicProperty;
 using EVRILIO.Tools;
 using EVRILIO.Tools.UIHelper;
 using C1.Win.C1FlexGrid;
@@ -79,13 +78,13 @@ namespace EVRILIO.UI.Common.NotifyManage
         /// <returns></returns>
         private IDictionary<string, object> DataQuery()
         {
-            IDictionary<string, object> pagingRequest = DictionaryNew2.CreateObjectDictionary(false);
+            IDictionary<string, object> pagingRequest = DictionaryNew.CreateObjectDictionary(false);
             // Page number and page size come from the pager, so DataQuery always fetches the page
             // the pager is showing.
             pagingRequest[StaticConstant.PAGE_NO] = pagerNotice.CurrentPageNumer;
             pagingRequest[StaticConstant.PAGE_NUM] = pagerNotice.PageSize;
-            pagingRequest["MSG_TITLE"] = txtTitle.Text.Trim();
-            pagingRequest["CREATER"] = txtCreater.Text.Trim();
+            pagingRequest["TITLE"] = txtTitle.Text.Trim();
+            pagingRequest["NAME"] = txtCreater.Text.Trim();
             // Dates are passed as the editor text in yyyy-MM-dd form, and an empty text means no
             // bound.
             pagingRequest["BEGIN_DATE"] = dateFrom.Text;
@@ -242,10 +241,10 @@ namespace EVRILIO.UI.Common.NotifyManage
             int rowindex = gridNotice.Row; // 获取当前选中行的序号
             if (rowindex < 1)
             { //没有选中行
-                foreach (Row row in gridNotice.Rows)
+                foreach (Row r in gridNotice.Rows)
                 { //循环取得勾选行的序号
-                    if (row["IS_SELECT"].ToString().Equals("1"))
-                        rowindex = row.Index;
+                    if (r["IS_SELECT"].ToString().Equals("1"))
+                        rowindex = r.Index;
                 }
                 //从循环中获取rowindex
                 if (rowindex < 1)
@@ -287,7 +286,7 @@ namespace EVRILIO.UI.Common.NotifyManage
             // Anything other than OK on the confirmation cancels the whole delete.
             if (CYVATRA_FrmMsgBox.Show("确认要删除选中行吗", "信息提示", CYVATRA_FrmMsgBox.MyButtons.OKCancel, CYVATRA_FrmMsgBox.MyIcon.Question) != DialogResult.OK)
                 return;
-            IDictionary<string, object> dicParam = DictionaryNew2.CreateObjectDictionary(false);
+            IDictionary<string, object> dicParam = DictionaryNew.CreateObjectDictionary(false);
             int rows = 0;
             foreach (Row row in gridNotice.Rows)
             {

@@ -9,6 +9,7 @@ using VELTALIX.Framework.Controls;
 using VELTALIX.TEC.Framework.Component;
 using VELTALIX.TEC.Framework.Component.Container;
 using EVRILIO.Interface.Common.NotifyManage;
+using UIHelper = EVRILIO.Tools.UIHelper;
 
 namespace EVRILIO.UI.Common.NotifyManage
 {
@@ -61,7 +62,7 @@ namespace EVRILIO.UI.Common.NotifyManage
 
         private void FrmSysNotifySendSelect_Load(object sender, EventArgs e)
         {
-            IDictionary<string, object> dicParam = UIHelper.DictionaryNew2.CreateObjectDictionary(false);
+            IDictionary<string, object> dicParam = UIHelper.DictionaryNew.CreateObjectDictionary(false);
 
             dicParam[StaticConstant.UNIQUE_FLAG] = this.form_GUID;
             dicParam["SENDING_LINK_ID"] = this.Link_Id;
@@ -117,7 +118,7 @@ namespace EVRILIO.UI.Common.NotifyManage
                     return;
                 }
 
-                IDictionary<string, object> dicParam = UIHelper.DictionaryNew2.CreateObjectDictionary(false);
+                IDictionary<string, object> dicParam = UIHelper.DictionaryNew.CreateObjectDictionary(false);
 
                 // Save uses the button's Guid as the flag, while loading uses the form's.
                 dicParam[StaticConstant.UNIQUE_FLAG] = this.btn_Save.Guid;
@@ -155,7 +156,7 @@ namespace EVRILIO.UI.Common.NotifyManage
 
         private void sel_EMP_ID_Click(object sender, EventArgs e)
         {
-            CYVATRA.UI.Common.Dialog.FrmEmplyoeeSelect emp = new Dialog.FrmEmplyoeeSelect(UserBusiInfo.ORG_ID, null, null, false, false);
+            EVRILIO.UI.Common.Dialog.FrmEmplyoeeSelect emp = new Dialog.FrmEmplyoeeSelect(UserBusiInfo.ORG_ID, null, null, false, false);
             if (emp.ShowDialog() == DialogResult.OK)
             {
                 DataRow[] drs = emp.drSelectRows;

@@ -7,6 +7,8 @@ using EVRILIO.Tools;
 using EVRILIO.UI.Common.Dialog;
 using VELTALIX.TEC.Framework.Component.Container;
 using VELTALIX.Framework.Controls;
+using UIHelper = EVRILIO.Tools.UIHelper;
+using DialogResult = System.Windows.Forms.DialogResult;
 
 namespace EVRILIO.UI.Common.NotifyManage
 {
@@ -90,7 +92,7 @@ namespace EVRILIO.UI.Common.NotifyManage
 
 			lyCombox22.SelectedValue = moduleID;
 
-			IDictionary<string, object> dictIn = EVRILIO.Tools.UIHelper.DictionaryNew2.CreateObjectDictionary(false);
+			IDictionary<string, object> dictIn = EVRILIO.Tools.UIHelper.DictionaryNew.CreateObjectDictionary(false);
 			dictIn[StaticConstant.UNIQUE_FLAG] = form_GUID;
 			dictIn["SENDING_LINK_ID"] = moduleID;
 			INotifySendSelect servImpl = ContainerContext.Container.Resolve<INotifySendSelect>();
