@@ -266,6 +266,10 @@ CREATE FUNCTION f_mdm_get_carbrand_by_code(varchar) RETURNS varchar LANGUAGE sql
 CREATE FUNCTION f_cyvatra_get_brand_oem(varchar) RETURNS varchar LANGUAGE sql STABLE AS $$ SELECT max(dlr_id) FROM t_mdm_org_dlr WHERE car_brand_code = $1 AND comp_type = 'P' $$;
 UPDATE t_mdm_org_dlr SET comp_type = 'P' WHERE dlr_id = 'HOST';
 
+-- Configured statements (EVRILIO.Main/config/VELTALIX.TEC.config): an employee's to-do items, the SMS send log
+CREATE TABLE t_cyvatra_sys_schedule (schedule_id varchar PRIMARY KEY, emp_id varchar, subject varchar, discription varchar, color varchar, begin_date timestamp, end_date timestamp, is_enable varchar DEFAULT '1', creator varchar, created_date timestamp DEFAULT localtimestamp(0), modifier varchar, last_updated_date timestamp DEFAULT localtimestamp(0));
+CREATE TABLE t_cyvatra_sys_sms_log (sms_log_id varchar PRIMARY KEY, send_acc_id varchar, mobile varchar, send_content varchar, send_status varchar, dlr_id varchar, creator varchar, created_date timestamp DEFAULT localtimestamp(0));
+
 -- The SQL names tables also through their Oracle owners (MDM.T_MDM_..., VE.T_VE_..., CYVATRA....): each owner sees every table.
 DO $$
 DECLARE o text; t text;

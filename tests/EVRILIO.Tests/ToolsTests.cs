@@ -14,10 +14,10 @@ namespace EVRILIO.Tests
         [Fact]
         public void GetConfigSqlFillsConfiguredStatementAndDropsConditionWithoutValue()
         {
-            IDictionary<string, string> values = new Dictionary<string, string> { { "#DLR_CODE#", "D01" } };
-            string sql = GetConfigSQL.GetSQL("CYVATRA/测试/查询经销商", values);
-            Assert.Contains("FROM T_MDM_DLR WHERE DLR_CODE = 'D01'", sql);
-            Assert.DoesNotContain("DLR_NAME LIKE", sql);
+            IDictionary<string, string> values = new Dictionary<string, string> { { "#EMP_ID#", "E01" } };
+            string sql = GetConfigSQL.GetSQL("CYVATRA/系统公共/工作日程/查询待办事宜", values);
+            Assert.Contains("AND EMP_ID = 'E01'", sql);
+            Assert.DoesNotContain("SCHEDULE_ID =", sql);
             Assert.DoesNotContain("#", sql);
         }
 
