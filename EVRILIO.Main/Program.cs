@@ -25,7 +25,7 @@ namespace EVRILIO.Main
     /// <summary>
     /// The program's start: reads app.config, registers the services, signs the configured user in and opens the main window.
     /// </summary>
-    static class Program
+    public static class Program
     {
         [STAThread]
         static void Main()

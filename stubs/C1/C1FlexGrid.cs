@@ -696,7 +696,7 @@ namespace C1.Win.C1FlexGrid
 
         private bool CanEdit(int r, int c)
         {
-            return AllowEditing && cols[c].AllowEditing && rows[r].AllowEditing;
+            return AllowEditing && cols[c].AllowEditing && (r >= rows.Count || rows[r].AllowEditing);
         }
 
         private void View_ColumnHeaderMouseClick(object sender, DataGridViewCellMouseEventArgs e)

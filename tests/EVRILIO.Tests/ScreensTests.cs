@@ -1,0 +1,116 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Reflection;
+using System.Windows.Forms;
+using C1.Win.C1FlexGrid;
+using EVRILIO.Tools;
+using EVRILIO.UI.Common;
+using EVRILIO.UI.Common.NotifyManage;
+using Xunit;
+
+namespace EVRILIO.Tests
+{
+    /// <summary>
+    /// The screens of 008 through their own handlers, with the services the start registers and the
+    /// user it signs in, against the database that test.sh starts; message boxes are answered and recorded.
+    /// </summary>
+    public class ScreensTests
+    {
+        private static readonly object started = Start();
+        private readonly List<string> messages = new List<string>();
+
+        private static object Start()
+        {
+            EVRILIO.Main.Program.RegisterServices();
+            EVRILIO.Main.Program.SignIn("admin");
+            return new object();
+        }
+
+        [Fact]
+        public void AnnouncementSavedIsFoundByTheQuery()
+        {
+            string title = "公告" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            using (FrmAnnouncementMaintain maintain = Open(new FrmAnnouncementMaintain()))
+            {
+                Field<Control>(maintain, "txtTitle").Text = title;
+                Click(maintain, "btnSave_Click");
+            }
+            Assert.Contains("发布成功", messages);
+            Assert.Equal(1, CountNotices(title));
+
+            using (FrmAnnouncement query = Open(new FrmAnnouncement()))
+            {
+                Field<Control>(query, "txtTitle").Text = title;
+                Click(query, "btnQuery_Click");
+                C1FlexGrid grid = Field<C1FlexGrid>(query, "gridNotice");
+                Assert.Equal(grid.Rows.Fixed + 1, grid.Rows.Count);
+                Assert.Equal(title, grid[grid.Rows.Fixed, "ANNOUN_TITLE"]);
+            }
+        }
+
+        [Fact]
+        public void AnnouncementWithoutTitleIsRefused()
+        {
+            int before = CountNotices(null);
+            using (FrmAnnouncementMaintain maintain = Open(new FrmAnnouncementMaintain()))
+            {
+                Click(maintain, "btnSave_Click");
+            }
+            Assert.Equal(new[] { "请填写公告标题" }, messages);
+            Assert.Equal(before, CountNotices(null));
+        }
+
+        private static int CountNotices(string title)
+        {
+            IDictionary<string, string> param = new Dictionary<string, string>();
+            param["TITLE"] = title ?? string.Empty;
+            DataTable dt = DBVairable.QueryDataByVairable(
+                "select count(1) from t_cyvatra_sys_announcement where announ_title = :TITLE or :TITLE is null", param, "");
+            return Convert.ToInt32(dt.Rows[0][0]);
+        }
+
+        /// <summary>Shows the screen (its Load runs) with a timer that answers each message box it opens.</summary>
+        private T Open<T>(T form) where T : Form
+        {
+            Timer answer = new Timer { Interval = 100 };
+            answer.Tick += (s, e) =>
+            {
+                foreach (Form open in new List<Form>(OpenForms()))
+                {
+                    if (open is CYVATRA_FrmMsgBox && open.Modal)
+                    {
+                        foreach (Control c in open.Controls)
+                            if (c is Label) messages.Add(c.Text.TrimStart('?', '×', ' '));
+                        open.Close();
+                    }
+                }
+            };
+            answer.Start();
+            form.Disposed += (s, e) => answer.Dispose();
+            form.Show();
+            Application.DoEvents();
+            return form;
+        }
+
+        private static IEnumerable<Form> OpenForms()
+        {
+            foreach (Form f in Application.OpenForms) yield return f;
+        }
+
+        private static void Click(Form form, string handler)
+        {
+            form.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { form, EventArgs.Empty });
+        }
+
+        private static T Field<T>(Form form, string name) where T : class
+        {
+            for (Type t = form.GetType(); t != null; t = t.BaseType)
+            {
+                FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+                if (f != null) return (T)f.GetValue(form);
+            }
+            throw new MissingFieldException(form.GetType().Name, name);
+        }
+    }
+}
