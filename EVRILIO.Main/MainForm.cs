@@ -62,6 +62,7 @@ namespace EVRILIO.Main
             AddScreen(m34, "CYVATRA_UserOnLine", () => new EVRILIO.UI.Common.SystemManage.CYVATRA_UserOnLine());
             AddScreen(m34, "FrmVersionAdd", () => new EVRILIO.UI.Common.SystemManage.FrmVersionAdd());
             AddScreen(m34, "FrmVersionAnnouce", () => new EVRILIO.UI.Common.SystemManage.FrmVersionAnnouce());
+            AddScreen(m34, "FrmVersionView", () => new EVRILIO.UI.Common.SystemManage.FrmVersionView());
             AddScreen(m34, "ValueListsManage", () => new EVRILIO.UI.Common.SystemManage.ValueListsManage());
             AddScreen(m34, "FrmReadConfigSet", () => new EVRILIO.UI.Common.FrmReadConfigSet());
             AddScreen(m34, "FrmMenuSelectWindow", () => new EVRILIO.UI.Common.FrmMenuSelectWindow());

@@ -60,6 +60,33 @@ namespace PrintForm
             return Path.Combine(ApplicationPath, path);
         }
 
+        /// <summary>
+        /// 当前登录经销商数据（T_MDM_ORG_DLR 中登录用户所在经销商的一行），经销商变了重新读取
+        /// </summary>
+        public static DataTable CurrentDLRData
+        {
+            get
+            {
+                if (mCurrentDLRData == null || Current_DLR_ID != EVRILIO.Tools.UserBusiInfo.DLR_ID)
+                {
+                    Current_DLR_ID = EVRILIO.Tools.UserBusiInfo.DLR_ID;
+                    System.Collections.Generic.IDictionary<string, string> param = new System.Collections.Generic.Dictionary<string, string>();
+                    param["DLR_ID"] = Current_DLR_ID;
+                    mCurrentDLRData = EVRILIO.Tools.DBVairable.QueryDataByVairable("SELECT * FROM T_MDM_ORG_DLR WHERE DLR_ID = :DLR_ID", param, string.Empty);
+                }
+                return mCurrentDLRData;
+            }
+        }
+
+        /// <summary>
+        /// 当前经销商的标志：Logo 文件夹中以经销商编码命名的 JPEG
+        /// </summary>
+        public static ReportParameter GetDLRLogo()
+        {
+            string fullPath = GetFullPath(string.Format("Logo\\{0}.jpg", EVRILIO.Tools.UserBusiInfo.DLR_CODE));
+            return GetImage(fullPath, "DLRLogo");
+        }
+
         public static ReportParameter GetLogo(string carBrandCode)
         {
             if (string.IsNullOrEmpty(carBrandCode))
