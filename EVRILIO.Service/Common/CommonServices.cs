@@ -17,7 +17,7 @@ namespace EVRILIO.Service.Common
     {
         private readonly DOrganizationMgr da = new DOrganizationMgr();
 
-        public DataTable GetProvinceInfo() { return da.GetProvinceList(new Dictionary<string, string>()); }
+        public DataTable GetProvinceInfo() { return da.GetProvinceList(EVRILIO.Tools.UIHelper.DictionaryNew.CreateStringDictionary()); }
         public DataTable GetCityInfo(IDictionary<string, string> dic) { return da.GetCityList(dic); }
         public DataTable GetSinAreaInfo(IDictionary<string, string> dic) { return da.GetALLSmallAreaList(dic); }
 
@@ -25,8 +25,8 @@ namespace EVRILIO.Service.Common
         public IDictionary<string, object> GetAreaInfo(IDictionary<string, string> dic)
         {
             IDictionary<string, object> result = ServiceHelper.Flag(true, "查询成功！");
-            if (dic.SafeGet("Province") == "1") result["Province"] = da.GetProvinceList(new Dictionary<string, string>());
-            if (dic.SafeGet("BigArea") == "1") result["BigArea"] = da.GetALLBigAreaList(new Dictionary<string, string>());
+            if (dic.SafeGet("Province") == "1") result["Province"] = da.GetProvinceList(EVRILIO.Tools.UIHelper.DictionaryNew.CreateStringDictionary());
+            if (dic.SafeGet("BigArea") == "1") result["BigArea"] = da.GetALLBigAreaList(EVRILIO.Tools.UIHelper.DictionaryNew.CreateStringDictionary());
             return result;
         }
     }
@@ -194,7 +194,7 @@ namespace EVRILIO.Service.Common
         }
 
         public string DES_Encrypt(IDictionary<string, string> dic) { throw new NotSupportedException("IMemberHelperService.DES_Encrypt: 005 has no data access of this purpose"); }
-        public IDictionary<string, object> GetWaitBillInfo(IDictionary<string, string> dic) { throw new NotSupportedException("IMemberHelperService.GetWaitBillInfo: 005 has no data access of this purpose"); }
+        public IDictionary<string, object> GetWaitBillInfo(IDictionary<string, string> dic) { return ServiceHelper.Table(daPoint.GetWaitBill(dic)); }
         public IDictionary<string, object> GetWsMemberPointDetail(IDictionary<string, string> dic) { throw new NotSupportedException("IMemberHelperService.GetWsMemberPointDetail: 005 has no data access of this purpose"); }
         public string Get_WS_Point(IDictionary<string, object> dic) { throw new NotSupportedException("IMemberHelperService.Get_WS_Point: 005 has no data access of this purpose"); }
         public bool IsMemberDLR(IDictionary<string, string> dic) { throw new NotSupportedException("IMemberHelperService.IsMemberDLR: 005 has no data access of this purpose"); }
