@@ -44,7 +44,12 @@ namespace EVRILIO.Service.BaseData
     /// <summary>日程</summary>
     public class ScheduleService : ISchedule
     {
-        public int WriteSchdule(IDictionary<string, string> dic) { return new DSchedule().WriteSchdule(dic); }
+        /// <summary>日历送来的是不带 # 的键，配置的语句取 #KEY#：各键加一份 #KEY#（DSchedule 仍读 SCHEDULE_ID）</summary>
+        public int WriteSchdule(IDictionary<string, string> dic)
+        {
+            foreach (string key in new List<string>(dic.Keys)) if (!key.StartsWith("#")) dic["#" + key + "#"] = dic[key];
+            return new DSchedule().WriteSchdule(dic);
+        }
     }
 
     /// <summary>下拉值维护</summary>
@@ -61,6 +66,6 @@ namespace EVRILIO.Service.BaseData
 
         public IDictionary<string, object> QueryInfo(IDictionary<string, object> dic) { return ServiceHelper.Table(da.QueryTypeList()); }
         public DataTable QueryInfoDetail(IDictionary<string, object> dic) { return da.QuerySingleValueListFromDB(dic["LOOKUP_TYPE_CODE"].ToString()); }
-        public IDictionary<string, object> SaveData(IDictionary<string, object> dic) { throw new System.NotSupportedException("IValueListsManage.SaveData: 005 has no data access of this purpose"); }
+        public IDictionary<string, object> SaveData(IDictionary<string, object> dic) { return ServiceHelper.Saved(ServiceHelper.InTransaction(tran => new DValueListsManage().SaveData(dic, tran))); }
     }
 }

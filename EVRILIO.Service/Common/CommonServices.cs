@@ -139,7 +139,30 @@ namespace EVRILIO.Service.Common
 
         public DataTable QueryPeriod() { return da.QueryPeriod(); }
         public int SavePeriod(IDictionary<string, object> dicInfo) { return da.SavePeriod(dicInfo); }
-        public DataTable GetCategory() { return da.QueryPeriod().DefaultView.ToTable(true, "CATEGORY_NAME"); }
+        private readonly DCacheRefresh daRefresh = new DCacheRefresh();
+
+        /// <summary>程序缓存的类别：名称、缓存键、刷新方法</summary>
+        private static readonly Dictionary<string, KeyValuePair<string, Action>> Categories = new Dictionary<string, KeyValuePair<string, Action>>
+        {
+            { "品牌信息", new KeyValuePair<string, Action>(EVRILIO.CacheData.CacheTypeHead.BrandInfo, () => { new EVRILIO.Caching.CacheClient().Remove(EVRILIO.CacheData.CacheTypeHead.BrandInfo); EVRILIO.CacheData.COMMON.Brand.GetBrandInfo(); }) },
+            { "地区信息", new KeyValuePair<string, Action>("ProvinceInfo", () => { EVRILIO.CacheData.COMMON.CountryArea.RefreshProvinceInfo(); EVRILIO.CacheData.COMMON.CountryArea.RefreshCityInfo(); EVRILIO.CacheData.COMMON.CountryArea.RefreshCommunityInfo(); }) },
+        };
+
+        /// <summary>缓存类别：TYPE_NAME、TYPE_VALUE（缓存键）、UPDATE_TIME（上次刷新时间）</summary>
+        public DataTable GetCategory()
+        {
+            DataTable records = GetRefreshRecord();
+            DataTable dt = new DataTable();
+            dt.Columns.Add("TYPE_NAME");
+            dt.Columns.Add("TYPE_VALUE");
+            dt.Columns.Add("UPDATE_TIME");
+            foreach (KeyValuePair<string, KeyValuePair<string, Action>> category in Categories)
+            {
+                DataRow[] rows = records.Select("TYPE_NAME = '" + category.Key + "'");
+                dt.Rows.Add(category.Key, category.Value.Key, rows.Length > 0 ? rows[0]["UPDATE_TIME"] : DBNull.Value);
+            }
+            return dt;
+        }
 
         public IDictionary<string, string> GetTraceFlag()
         {
@@ -149,10 +172,38 @@ namespace EVRILIO.Service.Common
             return result;
         }
 
-        public DataTable GetRefreshRecord() { throw new NotSupportedException("ICacheManage.GetRefreshRecord: 005 has no data access of this purpose"); }
-        public DataTable GetCacheData(string categoryName) { throw new NotSupportedException("ICacheManage.GetCacheData: 005 has no data access of this purpose"); }
-        public DataTable GetServerStatus() { throw new NotSupportedException("ICacheManage.GetServerStatus: 005 has no data access of this purpose"); }
-        public void RefreshCategoryData(string categoryName) { throw new NotSupportedException("ICacheManage.RefreshCategoryData: 005 has no data access of this purpose"); }
+        public DataTable GetRefreshRecord() { return daRefresh.GetRefreshRecord(); }
+
+        /// <summary>类别缓存着的表（未缓存时先刷新）</summary>
+        public DataTable GetCacheData(string categoryName)
+        {
+            KeyValuePair<string, Action> category = Categories[categoryName];
+            DataTable dt = new EVRILIO.Caching.CacheClient().Get(category.Key) as DataTable;
+            if (dt == null)
+            {
+                category.Value();
+                dt = (DataTable)new EVRILIO.Caching.CacheClient().Get(category.Key);
+            }
+            return dt;
+        }
+
+        /// <summary>memcached 服务器的 stats：NAME、VALUE</summary>
+        public DataTable GetServerStatus()
+        {
+            DataTable dt = new DataTable();
+            dt.Columns.Add("NAME");
+            dt.Columns.Add("VALUE");
+            foreach (KeyValuePair<string, string> stat in VELTALIX.TEC.Framework.Component.Cache.MemcachedCache.Default.Stats())
+                dt.Rows.Add(stat.Key, stat.Value);
+            return dt;
+        }
+
+        /// <summary>重新读入类别的缓存，并记下刷新时间</summary>
+        public void RefreshCategoryData(string categoryName)
+        {
+            Categories[categoryName].Value();
+            daRefresh.WriteRefreshRecord(categoryName);
+        }
     }
 
     /// <summary>进入功能页面的记录</summary>
@@ -193,11 +244,22 @@ namespace EVRILIO.Service.Common
             }));
         }
 
-        public string DES_Encrypt(IDictionary<string, string> dic) { throw new NotSupportedException("IMemberHelperService.DES_Encrypt: 005 has no data access of this purpose"); }
+        /// <summary>PASS 以会员密码密钥（设置 DcrmDesKey）DES 加密，与 DCRM 的 PAY_PASSWORD 相比</summary>
+        public string DES_Encrypt(IDictionary<string, string> dic)
+        {
+            VELTALIX.TEC.Framework.Component.Security.Secret secret = new VELTALIX.TEC.Framework.Component.Security.Secret();
+            secret.Password = System.Configuration.ConfigurationManager.AppSettings["DcrmDesKey"];
+            return secret.EncryptDES(dic["PASS"]);
+        }
         public IDictionary<string, object> GetWaitBillInfo(IDictionary<string, string> dic) { return ServiceHelper.Table(daPoint.GetWaitBill(dic)); }
-        public IDictionary<string, object> GetWsMemberPointDetail(IDictionary<string, string> dic) { throw new NotSupportedException("IMemberHelperService.GetWsMemberPointDetail: 005 has no data access of this purpose"); }
-        public string Get_WS_Point(IDictionary<string, object> dic) { throw new NotSupportedException("IMemberHelperService.Get_WS_Point: 005 has no data access of this purpose"); }
-        public bool IsMemberDLR(IDictionary<string, string> dic) { throw new NotSupportedException("IMemberHelperService.IsMemberDLR: 005 has no data access of this purpose"); }
+        public IDictionary<string, object> GetWsMemberPointDetail(IDictionary<string, string> dic) { return Dcrm().GetMemberPointDetail(dic); }
+        public string Get_WS_Point(IDictionary<string, object> dic) { return Dcrm().Get_Point((DataTable)dic["获取积分"]); }
+
+        /// <summary>专营店有启用的会员卡级别即为会员网点</summary>
+        public bool IsMemberDLR(IDictionary<string, string> dic) { return da.QueryCardDegreeInfo(dic).Rows.Count > 0; }
+
+        /// <summary>DCRM 会员服务，地址为设置 DcrmWebServiceUrl</summary>
+        private static EVRILIO.Tools.Interface.DcrmWebService Dcrm() { return new EVRILIO.Tools.Interface.DcrmWebService(System.Configuration.ConfigurationManager.AppSettings["DcrmWebServiceUrl"]); }
     }
 
     /// <summary>查询期限配置</summary>

@@ -155,10 +155,26 @@ namespace EVRILIO.Service.NotifyManage
         private readonly DNotifyManage da = new DNotifyManage();
 
         public DataTable GetSysPositionType(IDictionary<string, object> dic) { return da.GetDLRSysPosition(ServiceHelper.ToStringDict(dic)); }
-        public int DeleteMission(IDictionary<string, string> dic) { throw new System.NotSupportedException("IMission.DeleteMission: 005 has no data access of this purpose"); }
-        public DataTable GetDLLList() { throw new System.NotSupportedException("IMission.GetDLLList: 005 has no data access of this purpose"); }
-        public DataTable GetMenuID(IDictionary<string, string> dic) { throw new System.NotSupportedException("IMission.GetMenuID: 005 has no data access of this purpose"); }
-        public DataTable GetRemindType(IDictionary<string, string> dic) { throw new System.NotSupportedException("IMission.GetRemindType: 005 has no data access of this purpose"); }
-        public int WriteMission(IDictionary<string, string> dic, DbTransaction tran) { throw new System.NotSupportedException("IMission.WriteMission: 005 has no data access of this purpose"); }
+        private readonly DMission daMission = new DMission();
+
+        public int DeleteMission(IDictionary<string, string> dic) { return ServiceHelper.InTransaction(tran => daMission.DeleteMission(dic, tran)); }
+        public DataTable GetMenuID(IDictionary<string, string> dic) { return daMission.GetMenuID(dic); }
+        public DataTable GetRemindType(IDictionary<string, string> dic) { return daMission.GetRemindType(dic); }
+
+        public int WriteMission(IDictionary<string, string> dic, DbTransaction tran)
+        {
+            return tran == null ? ServiceHelper.InTransaction(t => daMission.WriteMission(dic, t)) : daMission.WriteMission(dic, tran);
+        }
+
+        /// <summary>程序目录下的程序集（回调方法所在的 dll）：Name、Value 均为文件名</summary>
+        public DataTable GetDLLList()
+        {
+            DataTable dt = new DataTable();
+            dt.Columns.Add("Name");
+            dt.Columns.Add("Value");
+            foreach (string file in System.IO.Directory.GetFiles(System.AppDomain.CurrentDomain.BaseDirectory, "*.dll"))
+                dt.Rows.Add(System.IO.Path.GetFileName(file), System.IO.Path.GetFileName(file));
+            return dt;
+        }
     }
 }

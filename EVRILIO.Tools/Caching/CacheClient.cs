@@ -24,6 +24,12 @@ namespace EVRILIO.Caching
             return true;
         }
 
+        /// <summary>Drops the object kept under the key, so the next reader loads it again.</summary>
+        public void Remove(string key)
+        {
+            MemoryCache.Default.Remove(key);
+        }
+
         /// <summary>Replaces the object kept under the key; false when none was kept.</summary>
         public bool Update(string key, object value)
         {

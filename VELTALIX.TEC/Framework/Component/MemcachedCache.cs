@@ -48,6 +48,26 @@ namespace VELTALIX.TEC.Framework.Component.Cache
             }
         }
 
+        /// <summary>The server's "stats" lines (pid, uptime, curr_items, get_hits ...), by name.</summary>
+        public System.Collections.Generic.IDictionary<string, string> Stats()
+        {
+            System.Collections.Generic.IDictionary<string, string> stats = new System.Collections.Generic.Dictionary<string, string>();
+            lock (_lock)
+            {
+                using (TcpClient client = new TcpClient(_host, _port))
+                using (NetworkStream stream = client.GetStream())
+                {
+                    Write(stream, "stats\r\n", null);
+                    for (string line = ReadLine(stream); line.StartsWith("STAT "); line = ReadLine(stream))
+                    {
+                        string[] parts = line.Split(new[] { ' ' }, 3);
+                        stats[parts[1]] = parts.Length > 2 ? parts[2] : string.Empty;
+                    }
+                }
+            }
+            return stats;
+        }
+
         private void Set(string key, string value)
         {
             byte[] data = Encoding.UTF8.GetBytes(value);
