@@ -40,7 +40,7 @@ namespace EVRILIO.Service.Common
         public IDictionary<string, object> GetBrandInfoFromDB()
         {
             Stopwatch watch = Stopwatch.StartNew();
-            DataTable dt = new DLookupHelper().QueryLookupBySql("SELECT CAR_BRAND_CODE, CAR_BRAND_CN FROM T_MDM_CAR_BRAND WHERE IS_ENABLE = '1' ORDER BY CAR_BRAND_CODE");
+            DataTable dt = new DLookupHelper().QueryLookupBySql("SELECT CAR_BRAND_CODE, CAR_BRAND_CN, CAR_BRAND_EN FROM T_MDM_CAR_BRAND WHERE IS_ENABLE = '1' ORDER BY CAR_BRAND_CODE");
             IDictionary<string, object> result = ServiceHelper.Flag(true, "查询成功！");
             result["dt"] = dt;
             result["lastTime"] = watch.ElapsedMilliseconds;

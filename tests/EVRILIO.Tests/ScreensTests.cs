@@ -7,6 +7,7 @@ using C1.Win.C1FlexGrid;
 using EVRILIO.Tools;
 using EVRILIO.UI.Common;
 using EVRILIO.UI.Common.NotifyManage;
+using EVRILIO.UI.Common.SystemManage;
 using Xunit;
 
 namespace EVRILIO.Tests
@@ -61,6 +62,37 @@ namespace EVRILIO.Tests
             Assert.Equal(before, CountNotices(null));
         }
 
+        [Fact]
+        public void VersionNoteIsSaved()
+        {
+            string no = "V" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            using (FrmVersionAdd add = Open(new FrmVersionAdd()))
+            {
+                Field<Control>(add, "lyTextBox21").Text = no;
+                Field<Control>(add, "lyTextBox22").Text = "菜单";
+                Field<Control>(add, "lyTextBox24").Text = "前";
+                Field<Control>(add, "lyTextBox25").Text = "后";
+                Click(add, "lyButton1_Click");
+            }
+            Assert.Contains("保存成功", messages);
+            Assert.Equal(1, Count("select count(1) from t_cyvatra_version_annoucement where version_no = :U", no));
+        }
+
+        [Fact]
+        public void VersionNoteWithoutNumberIsRefused()
+        {
+            using (FrmVersionAdd add = Open(new FrmVersionAdd()))
+            {
+                Click(add, "lyButton1_Click");
+            }
+            Assert.Equal(new[] { "请填写版本号" }, messages);
+        }
+
+        private static int Count(string sql, string value)
+        {
+            return Convert.ToInt32(DBVairable.QueryDataByVairable(sql, new Dictionary<string, string> { { "U", value } }, "").Rows[0][0]);
+        }
+
         private static int CountNotices(string title)
         {
             IDictionary<string, string> param = new Dictionary<string, string>();
@@ -78,8 +110,9 @@ namespace EVRILIO.Tests
             {
                 foreach (Form open in new List<Form>(OpenForms()))
                 {
-                    if (open is CYVATRA_FrmMsgBox && open.Modal)
+                    if (open.Modal)
                     {
+                        if (!(open is CYVATRA_FrmMsgBox)) messages.Add(open.GetType().Name + ": " + open.Text);
                         foreach (Control c in open.Controls)
                             if (c is Label) messages.Add(c.Text.TrimStart('?', '×', ' '));
                         open.Close();
