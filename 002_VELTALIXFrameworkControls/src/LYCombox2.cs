@@ -681,6 +681,15 @@ namespace VELTALIX.Framework.Controls
             base.OnResize(e);
             ResizeControlWidth();
         }
+
+        /// <summary>
+        /// Takes every height as MinHeight when the bounds are set, so a parent that docks the control
+        /// (Dock = Fill in a taller cell) and the height forced on resize don't resize each other in turn.
+        /// </summary>
+        protected override void SetBoundsCore(int x, int y, int width, int height, BoundsSpecified specified)
+        {
+            base.SetBoundsCore(x, y, width, MinHeight, specified);
+        }
         /// <summary>
         /// Raises the wrapper's own MouseEnter when the pointer enters the inner combo.
         /// </summary>
