@@ -52,7 +52,6 @@ namespace EVRILIO.Main
             AddScreen(m26, "FrmFileUpLoadConfig", () => new EVRILIO.UI.Common.FileUpLoad.FrmFileUpLoadConfig());
             AddScreen(m26, "FrmSceneMgr", () => new EVRILIO.UI.Common.FileUpLoad.FrmSceneMgr());
             AddScreen(m26, "FrmFileUpLoadManage", () => new EVRILIO.UI.Common.FileUpLoad.FrmFileUpLoadManage());
-            AddScreen(m26, "FrmFileDownload", () => new EVRILIO.UI.Common.FileUpLoad.FrmFileDownload());
             AddScreen(m26, "FrmFileDownloadLog", () => new EVRILIO.UI.Common.FileUpLoad.FrmFileDownloadLog());
             AddScreen(m26, "FrmSettingImage", () => new EVRILIO.UI.Common.FileUpLoad.FrmSettingImage());
             ToolStripMenuItem m34 = AddMenu(screens, "系统管理");
@@ -66,7 +65,7 @@ namespace EVRILIO.Main
             AddScreen(m34, "ValueListsManage", () => new EVRILIO.UI.Common.SystemManage.ValueListsManage());
             AddScreen(m34, "FrmReadConfigSet", () => new EVRILIO.UI.Common.FrmReadConfigSet());
             AddScreen(m34, "FrmMenuSelectWindow", () => new EVRILIO.UI.Common.FrmMenuSelectWindow());
-            AddScreen(m34, "CYVATRACalenderEdit", () => new EVRILIO.UI.Common.CYVATRACalenderEdit());
+            AddScreen(m34, "CYVATRACalenderEdit", () => new EVRILIO.UI.Common.CYVATRACalenderEdit(string.Empty, string.Empty, DateTime.Now, DateTime.Now.AddHours(1), false));
             AddScreen(m34, "HisDataSave", () => new EVRILIO.UI.Common.DataHisRecord.HisDataSave());
             AddScreen(m34, "HisDataSelect", () => new EVRILIO.UI.Common.DataHisRecord.HisDataSelect());
             ToolStripMenuItem m50 = AddMenu(screens, "短信");
