@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Data;
+using System.Xml.Linq;
+using BankFrontEnd;
 using EVRILIO.Service.BaseData;
 using EVRILIO.Service.Common;
 using EVRILIO.Service.NotifyManage;
@@ -69,6 +71,34 @@ namespace EVRILIO.Tests
             DBVairable.UpdateDataByVairable("insert into t_mdm_dcrm_card_degree (card_degree_code, card_degree_name, dlr_code) values ('G1', '金卡', 'SVD1')", new Dictionary<string, string>(), null);
             Assert.True(service.IsMemberDLR(new Dictionary<string, string> { { "DLR_CODE", "SVD1" }, { "DLR_ID", "" } }));
             Assert.False(service.IsMemberDLR(new Dictionary<string, string> { { "DLR_CODE", "SVD2" }, { "DLR_ID", "" } }));
+        }
+
+        [Fact]
+        public void DcrmPointsAreReadForTheCardAndSceneAndASettlementOfAMemberDealerIsTaken()
+        {
+            XElement book = new XElement("Dcrm",
+                new XElement("Card", new XAttribute("IC_CARD_NO", "M1"), new XAttribute("DLR_CODE", "SVD1"), new XAttribute("DLR_CAN_USE_POINT", "800")),
+                new XElement("Point", new XAttribute("IC_CARD_NO", "M1"), new XAttribute("SCENE_CODE", "101"), new XAttribute("POINT_CODE", "V01")),
+                new XElement("Point", new XAttribute("IC_CARD_NO", "M1"), new XAttribute("SCENE_CODE", "102"), new XAttribute("POINT_CODE", "V02")));
+            using (DcrmServer server = new DcrmServer("http://127.0.0.1:18891/dcrm/", book))
+            {
+                server.Start();
+                MemberHelperService service = new MemberHelperService();
+                IDictionary<string, object> points = service.GetWsMemberPointDetail(new Dictionary<string, string> { { "DLR_CODE", "SVD1" }, { "IC_CARD_NO", "M1" }, { "SCENE_CODE", "101" } });
+                Assert.Equal("1", points[MessageType.消息返回标记]);
+                Assert.Equal("800", ((DataTable)points["会员卡积分"]).Rows[0]["DLR_CAN_USE_POINT"]);
+                DataTable virtualPoints = (DataTable)points["会员卡虚拟积分"];
+                Assert.Equal("V01", virtualPoints.Rows[0]["POINT_CODE"]);
+                Assert.Equal(1, virtualPoints.Rows.Count);
+
+                DataTable balance = new DataTable();
+                balance.Columns.AddRange(new[] { new DataColumn("DLR_CODE"), new DataColumn("BALANCE_CODE"), new DataColumn("BUSINESS_KEY"), new DataColumn("SCENE") });
+                balance.Rows.Add("SVD1", "B1", "RO1", "101");
+                Assert.Equal("1", service.Get_WS_Point(new Dictionary<string, object> { { "获取积分", balance } }));
+                balance.Rows[0]["DLR_CODE"] = "SVD2";
+                Assert.Equal("0", service.Get_WS_Point(new Dictionary<string, object> { { "获取积分", balance } }));
+                Assert.Single(book.Elements("Balance"));
+            }
         }
 
         [Fact]
