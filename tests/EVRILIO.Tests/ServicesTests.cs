@@ -47,6 +47,8 @@ namespace EVRILIO.Tests
 
             DataRow[] rows = service.QueryInfoDetail(new Dictionary<string, object> { { "LOOKUP_TYPE_CODE", "DB0022" } }).Select("CODE = '9'");
             Assert.Equal("不详", Assert.Single(rows)["NAME"]);
+            // DatabaseTests count the value lists: the value goes again whatever order the tests run in.
+            DBVairable.UpdateDataByVairable("delete from t_cyvatra_lookup_value where lookup_type_code = 'DB0022' and lookup_value_code = '9'", new Dictionary<string, string>(), null);
         }
 
         [Fact]
@@ -98,6 +100,32 @@ namespace EVRILIO.Tests
                 balance.Rows[0]["DLR_CODE"] = "SVD2";
                 Assert.Equal("0", service.Get_WS_Point(new Dictionary<string, object> { { "获取积分", balance } }));
                 Assert.Single(book.Elements("Balance"));
+            }
+        }
+
+        [Fact]
+        public void WeChatPayOrderIsRecordedWithItsQrCodeAndOnlyAPaymentTheServiceReportsIsBooked()
+        {
+            DBVairable.UpdateDataByVairable("update t_cyvatra_sys_info set parameter_value = 'http://127.0.0.1:18892/wxpay/' where parameter_code = 'SYS_CYVATRA_WXPAY_CIP_URL'", new Dictionary<string, string>(), null);
+            using (WxPayServer server = new WxPayServer("http://127.0.0.1:18892/wxpay/"))
+            {
+                server.Start();
+                Dictionary<string, string> order = new Dictionary<string, string> { { "DLR_ID", "HOST" }, { "MONEY", "1234" }, { "SENCE", "SE201" }, { "BIIL_ID", "G1" },
+                    { "PRODUCT_ID", "SVP01" }, { "BUSI_NO", "SVB01" }, { "VIN", "" }, { "DLR_CUST_NO", "" }, { "GOODS_BODY", "维修款" }, { "ATTACH", "" }, { "USER_ID", "HOST" } };
+                IDictionary<string, object> pay = new EVRILIO.Service.TinyMsg.TinyMsgPayService().LoadTinyMsgPay(order);
+                Assert.Equal(new object[] { "1", "SVP01", "gh_pv" }, new[] { pay["STATE"], pay["PRODUCT_ID"], ((DataTable)pay["收款对象"]).Rows[0]["CODE"] });
+                Assert.IsAssignableFrom<System.Drawing.Image>(pay["二维码"]);
+
+                DataTable rows = new DataTable();
+                rows.Columns.AddRange(new[] { new DataColumn("WEI_NO"), new DataColumn("BUSI_NO") });
+                rows.Rows.Add("SVP01", "SVB01");
+                Dictionary<string, object> sync = new Dictionary<string, object> { { "Datas", rows }, { "Param", new Dictionary<string, string> { { "DLR_ID", "HOST" }, { "CLIENT_IP", "127.0.0.1" } } } };
+                EVRILIO.Service.TinyMsg.TinyMsgPayCheckService check = new EVRILIO.Service.TinyMsg.TinyMsgPayCheckService();
+                Assert.Equal("1", check.RefurbishMsgPayDataInfo(sync)["MSG_TYPE"]);
+                Assert.Equal("SVP01", new EVRILIO.Service.TinyMsg.TinyMsgPayService().LoadTinyMsgPay(order)["PRODUCT_ID"]);
+                server.SetPaid("SVP01", "wx-buyer", 1234);
+                check.RefurbishMsgPayDataInfo(sync);
+                Assert.Contains("单据已付款", Assert.ThrowsAny<System.Exception>(() => new EVRILIO.Service.TinyMsg.TinyMsgPayService().LoadTinyMsgPay(order)).Message);
             }
         }
 
