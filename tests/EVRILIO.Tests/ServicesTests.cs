@@ -48,8 +48,6 @@ namespace EVRILIO.Tests
             DataRow[] rows = service.QueryInfoDetail(new Dictionary<string, object> { { "LOOKUP_TYPE_CODE", "DB0022" } }).Select("CODE = '9'");
             DBVairable.UpdateDataByVairable("delete from t_cyvatra_lookup_value where lookup_type_code = 'DB0022' and lookup_value_code = '9'", new Dictionary<string, string>(), "");
             Assert.Equal("不详", Assert.Single(rows)["NAME"]);
-            // DatabaseTests count the value lists: the value goes again whatever order the tests run in.
-            DBVairable.UpdateDataByVairable("delete from t_cyvatra_lookup_value where lookup_type_code = 'DB0022' and lookup_value_code = '9'", new Dictionary<string, string>(), null);
         }
 
         [Fact]
