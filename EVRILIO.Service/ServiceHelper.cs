@@ -54,6 +54,13 @@ namespace EVRILIO.Service
             }
         }
 
+        /// <summary>数据层以 #UNIQUE_FLAG# 记执行日志：界面未带时补一个</summary>
+        public static IDictionary<string, string> WithUniqueFlag(IDictionary<string, string> dic)
+        {
+            if (!dic.ContainsKey(StaticConstant.UNIQUE_FLAG)) dic[StaticConstant.UNIQUE_FLAG] = StringHelper.GetGUID();
+            return dic;
+        }
+
         public static IDictionary<string, string> ToStringDict(IDictionary<string, object> dic)
         {
             return dic.ToDictionary(p => p.Key, p => p.Value == null ? string.Empty : p.Value.ToString());

@@ -18,7 +18,7 @@ namespace EVRILIO.Service.Common
         private readonly DOrganizationMgr da = new DOrganizationMgr();
 
         public DataTable GetProvinceInfo() { return da.GetProvinceList(EVRILIO.Tools.UIHelper.DictionaryNew.CreateStringDictionary()); }
-        public DataTable GetCityInfo(IDictionary<string, string> dic) { return da.GetCityList(dic); }
+        public DataTable GetCityInfo(IDictionary<string, string> dic) { return da.GetCityList(ServiceHelper.WithUniqueFlag(dic)); }
         public DataTable GetSinAreaInfo(IDictionary<string, string> dic) { return da.GetALLSmallAreaList(dic); }
 
         /// <summary>"Province"、"BigArea" 为 "1" 时分别取省份、大区，结果放在同名键下</summary>
@@ -57,7 +57,12 @@ namespace EVRILIO.Service.Common
 
         public DataTable GetDealerInfo(IDictionary<string, string> dic) { return GetDealerInfoFromDB(dic); }
         public DataTable GetDealerInfoFromDB(IDictionary<string, string> dic) { return da.QueryDealerInfo(ToObject(dic)); }
-        public DataTable GetMutiBrandDealerInfo(IDictionary<string, object> dic) { return da.QueryDealerInfo(dic); }
+        /// <summary>仓库节点只在界面要时查（数据层读 SHOW_WAREHOUSE）</summary>
+        public DataTable GetMutiBrandDealerInfo(IDictionary<string, object> dic)
+        {
+            if (!dic.ContainsKey("SHOW_WAREHOUSE")) dic["SHOW_WAREHOUSE"] = false;
+            return da.QueryDealerInfo(dic);
+        }
         public DataTable GetProvinceDealer(IDictionary<string, string> dic) { return da.GetProvinceDealer(dic); }
         public DataTable GetProvinceDealerInfo(IDictionary<string, object> dic) { return da.GetAreaDealerInfo(ServiceHelper.ToStringDict(dic)); }
 
@@ -75,7 +80,7 @@ namespace EVRILIO.Service.Common
     /// <summary>员工角色</summary>
     public class EmployeeInfoService : IEmployeeInfo
     {
-        public DataTable GetEmployeeRole(IDictionary<string, string> dic) { return new DEmployeeMgr().GetEmpRoleList(dic); }
+        public DataTable GetEmployeeRole(IDictionary<string, string> dic) { return new DEmployeeMgr().GetEmpRoleList(ServiceHelper.WithUniqueFlag(dic)); }
     }
 
     /// <summary>下拉值</summary>
