@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
@@ -42,12 +43,13 @@ namespace EVRILIO.Service.NotifyManage
         public DataTable GetModulIDList(IDictionary<string, string> dic) { return da.GetModulIDList(dic); }
         public DataTable GetModuleEmpList(IDictionary<string, string> dic) { return da.GetModuleEmpList(dic); }
 
+        /// <summary>通知发送信息：界面按 EMP_ID/EMP_NAME/TYPE/MOBILE/EMAIL 显示，由 GetModuleEmpList 以 MODULE_ID 查出</summary>
         public IDictionary<string, object> InitFormInfo(IDictionary<string, object> dic)
         {
             IDictionary<string, object> result = ServiceHelper.LookupByName("通知方式");
             if (dic.ContainsKey("SENDING_LINK_ID"))
             {
-                result["通知发送信息"] = da.QueryNotifySendSelect(dic);
+                result["通知发送信息"] = da.GetModuleEmpList(new Dictionary<string, string> { { "MODULE_ID", Convert.ToString(dic["SENDING_LINK_ID"]) } });
             }
             return result;
         }
