@@ -230,7 +230,7 @@ INSERT INTO t_mdm_car_brand (car_brand_code, car_brand_cn, order_no) VALUES ('NI
 INSERT INTO t_cyvatra_lookup_type (lookup_type_code, lookup_type_name) VALUES ('DB0022', '性别'), ('DB0001', '相关模块');
 INSERT INTO t_cyvatra_lookup_value (lookup_type_code, lookup_type_name, lookup_value_code, lookup_value_name, order_no) VALUES
   ('DB0022', '性别', '1', '男', 1), ('DB0022', '性别', '2', '女', 2),
-  ('DB0001', '相关模块', 'VE', '整车销售', 1), ('DB0001', '相关模块', 'SE', '售后服务', 2), ('DB0001', '相关模块', 'FI', '财务', 3);
+  ('DB0001', '相关模块', 'VE', '整车销售', 1), ('DB0001', '相关模块', 'SE', '售后服务', 2), ('DB0001', '相关模块', 'FI', '财务', 3), ('DB0001', '相关模块', 'PA', '备件', 4);
 
 -- Value lists the screens' services look up by type name (是否启用, 组织类别, 通知方式, 业务模块; 相关模块 is DB0001)
 INSERT INTO t_cyvatra_lookup_type (lookup_type_code, lookup_type_name) VALUES
