@@ -6,6 +6,8 @@ using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
 using EVRILIO.Tools;
 using EVRILIO.UI.Common;
+using EVRILIO.UI.Common.Controls;
+using EVRILIO.UI.Common.Dialog;
 using EVRILIO.UI.Common.NotifyManage;
 using EVRILIO.UI.Common.SystemManage;
 using Xunit;
@@ -86,6 +88,46 @@ namespace EVRILIO.Tests
                 Click(add, "lyButton1_Click");
             }
             Assert.Equal(new[] { "请填写版本号" }, messages);
+        }
+
+        [Fact]
+        public void CityDialogGroupsCitiesUnderTheirProvince()
+        {
+            Execute("insert into t_mdm_org_province (province_id, province_code, province_name, order_no) values ('PS6', 'PS6', '省', 1)");
+            Execute("insert into t_mdm_org_city (city_id, city_code, city_name, province_id, is_enable, order_no) values ('CS6', 'CS6', '市', 'PS6', '1', 1)");
+            using (CYVATRA_CityQuery dialog = Open(new CYVATRA_CityQuery()))
+            {
+                Assert.Empty(messages);
+                Assert.Single(dialog.Controls.Find("CheckBox_PS6", true));
+            }
+        }
+
+        [Fact]
+        public void NotifyRecipientsShowTheirContacts()
+        {
+            Execute("insert into t_cyvatra_sys_sending_custom (send_user_id, emp_id, send_type, sending_link_id) values ('SS6', 'E001', '1', 'MS6')");
+            Execute("insert into t_cyvatra_sys_emp_send_info (emp_id, rec_mobile, rec_email) values ('E001', '13800000006', 'a@b.c')");
+            using (FrmContactInfo contacts = Open(new FrmContactInfo("MS6", "模板")))
+            {
+                C1FlexGrid grid = Field<C1FlexGrid>(contacts, "lyFlexGrid1");
+                Assert.Empty(messages);
+                Assert.Equal("13800000006", grid[grid.Rows.Fixed, "MOBILE"]);
+            }
+        }
+
+        [Fact]
+        public void NotifySetupOffersThePartsModule()
+        {
+            using (FrmSysNotyfySet_PA setup = Open(new FrmSysNotyfySet_PA()))
+            {
+                Assert.Empty(messages);
+                Assert.Equal("PA", ((DataTable)Field<VELTALIX.Framework.Controls.LYCombox2>(setup, "cbModule").DataSource).Rows[0]["CODE"]);
+            }
+        }
+
+        private static void Execute(string sql)
+        {
+            DBVairable.UpdateDataByVairable(sql, new Dictionary<string, string>(), "");
         }
 
         private static int Count(string sql, string value)
