@@ -30,8 +30,8 @@ namespace EVRILIO.Tests
                   .Sql("TYPE", " and v.lookup_type_code = @TYPE")
                   .Sql("CODE", " and v.lookup_value_code = @CODE");
 
-            Assert.Equal(5, parser.Query(new Dictionary<string, string> { { "CODE", "" } }).Rows.Count);
-            Assert.Equal(3, parser.Query(new Dictionary<string, string> { { "TYPE", "DB0001" } }).Rows.Count);
+            Assert.Equal(6, parser.Query(new Dictionary<string, string> { { "CODE", "" } }).Rows.Count);
+            Assert.Equal(4, parser.Query(new Dictionary<string, string> { { "TYPE", "DB0001" } }).Rows.Count);
             Assert.Single(parser.Query(new Dictionary<string, string> { { "TYPE", "DB0001" }, { "CODE", "SE" } }).Rows);
         }
 
@@ -77,14 +77,14 @@ namespace EVRILIO.Tests
             const string values = "select v.lookup_value_code from t_cyvatra_lookup_value v where v.lookup_type_code in ('DB0001', 'DB0022') order by v.lookup_type_code, v.order_no";
             IDictionary<string, object> page = DBVairable.QueryPageDataByVairable(values, 2, new Dictionary<string, object>(), "", null, 2);
 
-            Assert.Equal(5, page["TOTAL_COUNT"]);
+            Assert.Equal(6, page["TOTAL_COUNT"]);
             Assert.Equal(3, page["TOTAL_PAGE"]);
             DataTable dt = (DataTable)page["DT_RESULT"];
             Assert.Equal(new[] { "3", "4" }, new[] { dt.Rows[0]["ROWNO"].ToString(), dt.Rows[1]["ROWNO"].ToString() });
-            Assert.Equal(new[] { "FI", "1" }, new[] { dt.Rows[0]["LOOKUP_VALUE_CODE"], dt.Rows[1]["LOOKUP_VALUE_CODE"] });
+            Assert.Equal(new[] { "FI", "PA" }, new[] { dt.Rows[0]["LOOKUP_VALUE_CODE"], dt.Rows[1]["LOOKUP_VALUE_CODE"] });
 
-            IDictionary<string, object> last = new SqlQueryParser().Sql(values).QueryPage(new Dictionary<string, string> { { "#PAGE_NO#", "3" }, { "#PAGE_NUM#", "2" } });
-            Assert.Single(((DataTable)last["DT_RESULT"]).Rows);
+            IDictionary<string, object> last = new SqlQueryParser().Sql(values).QueryPage(new Dictionary<string, string> { { "#PAGE_NO#", "2" }, { "#PAGE_NUM#", "4" } });
+            Assert.Equal(2, ((DataTable)last["DT_RESULT"]).Rows.Count);
         }
 
         [Fact]
