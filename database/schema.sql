@@ -227,10 +227,19 @@ INSERT INTO t_eap_sys_user (user_id, user_name, password, emp_id, org_id, dlr_id
 INSERT INTO t_mdm_car_brand (car_brand_code, car_brand_cn, order_no) VALUES ('NISSAN', '日产', 1);
 
 -- Value lists the common screens read
-INSERT INTO t_cyvatra_lookup_type (lookup_type_code, lookup_type_name) VALUES ('DB0022', '性别'), ('DB0001', '所属模块');
+INSERT INTO t_cyvatra_lookup_type (lookup_type_code, lookup_type_name) VALUES ('DB0022', '性别'), ('DB0001', '相关模块');
 INSERT INTO t_cyvatra_lookup_value (lookup_type_code, lookup_type_name, lookup_value_code, lookup_value_name, order_no) VALUES
   ('DB0022', '性别', '1', '男', 1), ('DB0022', '性别', '2', '女', 2),
-  ('DB0001', '所属模块', 'VE', '整车销售', 1), ('DB0001', '所属模块', 'SE', '售后服务', 2), ('DB0001', '所属模块', 'FI', '财务', 3);
+  ('DB0001', '相关模块', 'VE', '整车销售', 1), ('DB0001', '相关模块', 'SE', '售后服务', 2), ('DB0001', '相关模块', 'FI', '财务', 3);
+
+-- Value lists the screens' services look up by type name (是否启用, 组织类别, 通知方式, 业务模块; 相关模块 is DB0001)
+INSERT INTO t_cyvatra_lookup_type (lookup_type_code, lookup_type_name) VALUES
+  ('DB9001', '是否启用'), ('DB0062', '组织类别'), ('DB9002', '通知方式'), ('DB9003', '业务模块');
+INSERT INTO t_cyvatra_lookup_value (lookup_type_code, lookup_type_name, lookup_value_code, lookup_value_name, order_no) VALUES
+  ('DB9001', '是否启用', '1', '是', 1), ('DB9001', '是否启用', '0', '否', 2),
+  ('DB0062', '组织类别', '1', '主机厂', 1), ('DB0062', '组织类别', '2', '专营店', 2),
+  ('DB9002', '通知方式', '0', 'PC消息', 1), ('DB9002', '通知方式', '1', '短信', 2), ('DB9002', '通知方式', '2', '邮件', 3),
+  ('DB9003', '业务模块', 'VE', '整车销售', 1), ('DB9003', '业务模块', 'SE', '售后服务', 2), ('DB9003', '业务模块', 'FI', '财务', 3);
 
 -- SYS_CONTEXT('SDP_CONTEXT', 'USERID'|'ORGID'): the session's sdp_context.userid / .orgid setting, NULL when unset.
 CREATE FUNCTION sys_context(varchar, varchar) RETURNS varchar LANGUAGE sql STABLE

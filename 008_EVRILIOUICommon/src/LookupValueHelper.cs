@@ -17,7 +17,7 @@ namespace EVRILIO.UI.Common
         public void AddSetting(LYCombox2 combox, string typeCode, bool addEmptyRow, DDL_First_Item_Type fit, string filter)
         {
             settings.Add(() => FormHelper.BindCombox(combox, CYVATRALookupValue.GetSingleTypeValue(typeCode, filter, null),
-                "LOOKUP_VALUE_CODE", "LOOKUP_VALUE_NAME", addEmptyRow, fit));
+                "CODE", "NAME", addEmptyRow, fit));
         }
 
         /// <summary>表格列按值列表把编码显示为名称</summary>
@@ -27,7 +27,7 @@ namespace EVRILIO.UI.Common
             {
                 IDictionary map = new Hashtable();
                 foreach (DataRow row in CYVATRALookupValue.GetSingleTypeValue(typeCode, filter, null).Rows)
-                    map[row["LOOKUP_VALUE_CODE"].ToString()] = row["LOOKUP_VALUE_NAME"].ToString();
+                    map[row["CODE"].ToString()] = row["NAME"].ToString();
                 grid.Cols[colName].DataMap = map;
             });
         }

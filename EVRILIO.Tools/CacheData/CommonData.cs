@@ -11,7 +11,7 @@ namespace EVRILIO.CacheData.COMMON
     /// </summary>
     public static class CYVATRALookupValue
     {
-        /// <summary>The enabled values of the type (LOOKUP_VALUE_CODE, LOOKUP_VALUE_NAME ...), filtered and sorted as a DataTable.Select.</summary>
+        /// <summary>The enabled values of the type (CODE, NAME ...), filtered and sorted as a DataTable.Select.</summary>
         public static DataTable GetSingleTypeValue(string typeCode, string filter, string sort)
         {
             DataTable values = Load(typeCode);
@@ -37,7 +37,7 @@ namespace EVRILIO.CacheData.COMMON
         {
             foreach (DataRow row in Load(typeCode).Rows)
             {
-                if (row["LOOKUP_VALUE_CODE"].ToString() == valueCode)
+                if (row["CODE"].ToString() == valueCode)
                     return true;
             }
             return false;
@@ -51,7 +51,7 @@ namespace EVRILIO.CacheData.COMMON
             {
                 IDictionary<string, string> dic = new Dictionary<string, string>();
                 dic["LOOKUP_TYPE_CODE"] = typeCode;
-                values = DBVairable.QueryDataByVairable(@"SELECT LOOKUP_TYPE_CODE, LOOKUP_VALUE_CODE, LOOKUP_VALUE_NAME, ORDER_NO
+                values = DBVairable.QueryDataByVairable(@"SELECT LOOKUP_TYPE_CODE, LOOKUP_VALUE_CODE AS CODE, LOOKUP_VALUE_NAME AS NAME, ORDER_NO
   FROM T_CYVATRA_LOOKUP_VALUE
  WHERE LOOKUP_TYPE_CODE = :LOOKUP_TYPE_CODE
    AND IS_ENABLE = '1'

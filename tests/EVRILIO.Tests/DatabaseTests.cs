@@ -26,7 +26,7 @@ namespace EVRILIO.Tests
         public void ParserKeepsOnlyThePiecesWhoseKeysHaveValues()
         {
             SqlQueryParser parser = new SqlQueryParser();
-            parser.Sql("select v.lookup_value_code from t_cyvatra_lookup_value v where v.is_enable = '1'")
+            parser.Sql("select v.lookup_value_code from t_cyvatra_lookup_value v where v.is_enable = '1' and v.lookup_type_code in ('DB0001', 'DB0022')")
                   .Sql("TYPE", " and v.lookup_type_code = @TYPE")
                   .Sql("CODE", " and v.lookup_value_code = @CODE");
 
@@ -74,7 +74,7 @@ namespace EVRILIO.Tests
         [Fact]
         public void PagingReturnsTheAskedPageAndTheTotals()
         {
-            const string values = "select v.lookup_value_code from t_cyvatra_lookup_value v order by v.lookup_type_code, v.order_no";
+            const string values = "select v.lookup_value_code from t_cyvatra_lookup_value v where v.lookup_type_code in ('DB0001', 'DB0022') order by v.lookup_type_code, v.order_no";
             IDictionary<string, object> page = DBVairable.QueryPageDataByVairable(values, 2, new Dictionary<string, object>(), "", null, 2);
 
             Assert.Equal(5, page["TOTAL_COUNT"]);
