@@ -279,10 +279,12 @@ UPDATE t_mdm_org_dlr SET comp_type = 'P' WHERE dlr_id = 'HOST';
 CREATE TABLE t_cyvatra_sys_schedule (schedule_id varchar PRIMARY KEY, emp_id varchar, subject varchar, discription varchar, color varchar, begin_date timestamp, end_date timestamp, is_enable varchar DEFAULT '1', creator varchar, created_date timestamp DEFAULT localtimestamp(0), modifier varchar, last_updated_date timestamp DEFAULT localtimestamp(0));
 CREATE TABLE t_cyvatra_sys_sms_log (sms_log_id varchar PRIMARY KEY, send_acc_id varchar, mobile varchar, send_content varchar, send_status varchar, dlr_id varchar, creator varchar, created_date timestamp DEFAULT localtimestamp(0));
 
--- Service data access (DMission, DValueListsManage, IsMemberDLR): to-do kinds, the forms that menus open, a value's owner and brand, member dealers' card levels
+-- Service data access (DMission, DValueListsManage, IsMemberDLR): to-do kinds, the forms that menus open, a value's owner and brand, built-in types and values, member dealers' card levels
 CREATE TABLE t_cyvatra_sys_remind (remind_id varchar PRIMARY KEY, remind_content varchar, remind_explain varchar, record_dll varchar, record_class varchar, record_method varchar, form_name varchar, menu_id varchar, param varchar, link_id varchar, icon_name varchar, remind_type varchar, is_enable varchar DEFAULT '1', creator varchar, created_date timestamp DEFAULT localtimestamp(0), modifier varchar, last_updated_date timestamp DEFAULT localtimestamp(0));
 CREATE TABLE t_eap_sys_form (form_id varchar PRIMARY KEY, form_name varchar, is_enable varchar DEFAULT '1');
 ALTER TABLE t_cyvatra_lookup_value ADD COLUMN dlr_id varchar, ADD COLUMN car_brand_code varchar;
+ALTER TABLE t_cyvatra_lookup_type ADD COLUMN is_system varchar DEFAULT '0';
+ALTER TABLE t_cyvatra_lookup_value ADD COLUMN is_system varchar DEFAULT '0';
 CREATE TABLE t_mdm_dcrm_card_degree (card_degree_code varchar, card_degree_name varchar, acce_buy_disc numeric, acce_sale_disc numeric, work_disc numeric, part_disc numeric, other_disc numeric, availabledate varchar, balance_modulus numeric, degree_source varchar, is_to_point varchar, dlr_code varchar, point_type varchar, to_point_rate numeric, is_enable varchar DEFAULT '1');
 
 -- The SQL names tables also through their Oracle owners (MDM.T_MDM_..., VE.T_VE_..., CYVATRA....): each owner sees every table.

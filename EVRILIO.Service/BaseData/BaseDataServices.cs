@@ -55,7 +55,7 @@ namespace EVRILIO.Service.BaseData
     /// <summary>下拉值维护</summary>
     public class ValueListsManageService : IValueListsManage
     {
-        private readonly DLookupValue da = new DLookupValue();
+        private readonly DValueListsManage da = new DValueListsManage();
 
         public IDictionary<string, object> InitFormInfo(IDictionary<string, object> dic)
         {
@@ -64,8 +64,8 @@ namespace EVRILIO.Service.BaseData
             return result;
         }
 
-        public IDictionary<string, object> QueryInfo(IDictionary<string, object> dic) { return ServiceHelper.Table(da.QueryTypeList()); }
-        public DataTable QueryInfoDetail(IDictionary<string, object> dic) { return da.QuerySingleValueListFromDB(dic["LOOKUP_TYPE_CODE"].ToString()); }
-        public IDictionary<string, object> SaveData(IDictionary<string, object> dic) { return ServiceHelper.Saved(ServiceHelper.InTransaction(tran => new DValueListsManage().SaveData(dic, tran))); }
+        public IDictionary<string, object> QueryInfo(IDictionary<string, object> dic) { return ServiceHelper.Table(da.QueryInfo(dic)); }
+        public DataTable QueryInfoDetail(IDictionary<string, object> dic) { return da.QueryInfoDetail(dic); }
+        public IDictionary<string, object> SaveData(IDictionary<string, object> dic) { return ServiceHelper.Saved(ServiceHelper.InTransaction(tran => da.SaveData(dic, tran))); }
     }
 }

@@ -88,6 +88,25 @@ namespace EVRILIO.Tests
             Assert.Equal(new[] { "请填写版本号" }, messages);
         }
 
+        [Fact]
+        public void ValueListTypeIsQueriedAndItsValuesShown()
+        {
+            using (ValueListsManage screen = Open(new ValueListsManage()))
+            {
+                Field<Control>(screen, "txt_TYPE_NAME").Text = "性";
+                Click(screen, "btn_Query_Click");
+                C1FlexGrid types = Field<C1FlexGrid>(screen, "lyFlexGrid1");
+                Assert.Equal(types.Rows.Fixed + 1, types.Rows.Count);
+                Assert.Equal("DB0022", types[types.Rows.Fixed, "LOOKUP_TYPE_CODE"]);
+
+                types.Row = types.Rows.Fixed;
+                Click(screen, "lyFlexGrid1_DoubleClick");
+                C1FlexGrid values = Field<C1FlexGrid>(screen, "lyFlexGrid2");
+                Assert.Equal("男", values[values.Rows.Fixed, "LOOKUP_VALUE_NAME"]);
+            }
+            Assert.Empty(messages);
+        }
+
         private static int Count(string sql, string value)
         {
             return Convert.ToInt32(DBVairable.QueryDataByVairable(sql, new Dictionary<string, string> { { "U", value } }, "").Rows[0][0]);

@@ -43,9 +43,9 @@ namespace EVRILIO.Tests
             dic["LOOKUP_VALUE_NAME"] = "不详";
             Assert.Equal("1", service.SaveData(dic)[MessageType.消息返回标记]);
 
-            DataRow[] rows = service.QueryInfoDetail(new Dictionary<string, object> { { "LOOKUP_TYPE_CODE", "DB0022" } }).Select("CODE = '9'");
+            DataRow[] rows = service.QueryInfoDetail(new Dictionary<string, object> { { "LOOKUP_TYPE_CODE", "DB0022" } }).Select("LOOKUP_VALUE_CODE = '9'");
             DBVairable.UpdateDataByVairable("delete from t_cyvatra_lookup_value where lookup_type_code = 'DB0022' and lookup_value_code = '9'", new Dictionary<string, string>(), "");
-            Assert.Equal("不详", Assert.Single(rows)["NAME"]);
+            Assert.Equal("不详", Assert.Single(rows)["LOOKUP_VALUE_NAME"]);
         }
 
         [Fact]
