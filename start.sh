@@ -3,6 +3,8 @@
 set -euo pipefail
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
+# The program was written for a Chinese Windows: dates show and reach the SQL as 2026/12/1 (zh-CN short date).
+export LANG=zh_CN.UTF-8
 dotnet build EVRILIO.Main/EVRILIO.Main.csproj -nologo -v q
 bash database/db.sh start
 dotnet build stubs/BankFrontEnd/BankFrontEnd.csproj -nologo -v q

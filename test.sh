@@ -3,6 +3,8 @@
 set -euo pipefail
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
+# The program was written for a Chinese Windows: dates show and reach the SQL as 2026/12/1 (zh-CN short date).
+export LANG=zh_CN.UTF-8
 dotnet build EVRILIO.slnx -nologo -v q
 # One run at a time on this machine: the database listens on one port.
 exec 9>/tmp/evrilio-test.lock; flock 9

@@ -15,7 +15,8 @@ namespace EVRILIO.Service.BaseData
         public int DeleteVerAnnouncement(DataTable dt) { return da.DeleteVerAnnouncement(dt); }
         public IDictionary<string, object> GetALLOperLog(IDictionary<string, string> dic) { return ServiceHelper.Table(da.GetALLOperLogInfo(dic)); }
         public DataTable GetAllUserList(IDictionary<string, object> dic) { return da.QueryToExcelUserList(dic); }
-        public IDictionary<string, object> GetOnLineUserList(IDictionary<string, object> dic) { return da.QueryUserList(dic); }
+        /// <summary>QUERY_TYPE "DETAIL"：所选员工（QUERY_EMP_ID）或条件下各用户的 IP 与最后操作时间；否则在线用户</summary>
+        public IDictionary<string, object> GetOnLineUserList(IDictionary<string, object> dic) { return dic.SafeGet("QUERY_TYPE") == "DETAIL" ? da.QueryUserList2(dic) : da.QueryUserList(dic); }
 
         public IDictionary<string, object> GetOperDetailLog(IDictionary<string, string> dic)
         {

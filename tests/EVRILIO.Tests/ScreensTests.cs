@@ -107,6 +107,22 @@ namespace EVRILIO.Tests
             Assert.Empty(messages);
         }
 
+        [Fact]
+        public void OperationLogRowIsFoundByUserName()
+        {
+            DBVairable.UpdateDataByVairable("insert into t_cyvatra_running_log (running_id, running_no, exec_start_time, exec_end_time, exec_result, exec_exception, creator, attribute1, attribute2)"
+                + " values ('RL1', 'RN1', localtimestamp, localtimestamp, '1', '查询', 'admin', '1500', '127.0.0.1')", new Dictionary<string, string>(), "");
+            using (CYVATRA_OperLogQuery query = Open(new CYVATRA_OperLogQuery()))
+            {
+                Field<Control>(query, "txt_username").Text = "adm";
+                Click(query, "lyButton1_Click");
+                C1FlexGrid grid = Field<C1FlexGrid>(query, "lyFlexGrid1");
+                Assert.Empty(messages);
+                Assert.Equal(grid.Rows.Fixed + 1, grid.Rows.Count);
+                Assert.Equal("查询", grid[grid.Rows.Fixed, "CONTENT"]);
+            }
+        }
+
         private static int Count(string sql, string value)
         {
             return Convert.ToInt32(DBVairable.QueryDataByVairable(sql, new Dictionary<string, string> { { "U", value } }, "").Rows[0][0]);
