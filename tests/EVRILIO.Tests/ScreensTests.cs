@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
 using EVRILIO.Tools;
 using EVRILIO.UI.Common;
+using EVRILIO.UI.Common.FileUpLoad;
 using EVRILIO.UI.Common.NotifyManage;
 using EVRILIO.UI.Common.SystemManage;
 using Xunit;
@@ -120,6 +121,29 @@ namespace EVRILIO.Tests
                 Assert.Empty(messages);
                 Assert.Equal(grid.Rows.Fixed + 1, grid.Rows.Count);
                 Assert.Equal("查询", grid[grid.Rows.Fixed, "CONTENT"]);
+            }
+        }
+
+        [Fact]
+        public void FileServerIsSavedAndFoundByTheQuery()
+        {
+            using (FrmFileServerConfig screen = Open(new FrmFileServerConfig()))
+            {
+                Field<Control>(screen, "txt2_SERVER_M_CODE").Text = "FS1";
+                Field<Control>(screen, "txt2_SERVER_M_NAME").Text = "文件服务器";
+                Field<Control>(screen, "txt2_SERVER_M_IPADDR").Text = "127.0.0.1";
+                Field<Control>(screen, "txt2_SERVER_M_PORT").Text = "21";
+                Field<Control>(screen, "txt2_SERVER_M_USER").Text = "ftp";
+                Field<Control>(screen, "txt2_SERVER_M_PAWD").Text = "ftp";
+                Field<VELTALIX.Framework.Controls.LYCombox2>(screen, "comb2_IS_ENABLE").SelectedValue = "1";
+                Click(screen, "btn_Save_Click");
+                Assert.Equal(new[] { "保存成功！" }, messages);
+
+                Field<Control>(screen, "txt_SERVER_M_CODE").Text = "FS1";
+                Click(screen, "btn_Query_Click");
+                C1FlexGrid grid = Field<C1FlexGrid>(screen, "lyFlexGrid1");
+                Assert.Equal(grid.Rows.Fixed + 1, grid.Rows.Count);
+                Assert.Equal("启用", grid[grid.Rows.Fixed, "ENABLE_NAME"]);
             }
         }
 
