@@ -1,11 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
 using EVRILIO.Tools;
 using EVRILIO.UI.Common;
+using EVRILIO.UI.Common.DataHisRecord;
 using EVRILIO.UI.Common.FileUpLoad;
 using EVRILIO.UI.Common.NotifyManage;
 using EVRILIO.UI.Common.SystemManage;
@@ -145,6 +147,23 @@ namespace EVRILIO.Tests
                 Assert.Equal(grid.Rows.Fixed + 1, grid.Rows.Count);
                 Assert.Equal("启用", grid[grid.Rows.Fixed, "ENABLE_NAME"]);
             }
+        }
+
+        [Fact]
+        public void ConditionsAreKeptAsHistoryAndReadBack()
+        {
+            string form = "FrmHis" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            Panel conditions = new Panel();
+            conditions.Controls.Add(new VELTALIX.Framework.Controls.LYTextBox2 { Name = "txtVin", Text = "VIN001" });
+            using (HisDataSave save = Open(new HisDataSave(form, conditions)))
+            {
+                Field<Control>(save, "Txt_Name").Text = "常用";
+                Click(save, "btn_Save_Click");
+            }
+            Assert.Equal(new[] { "暂存记录成功!" }, messages);
+            DataTable[] his = HisDataManage.GetControlsHis(form);
+            Assert.Equal("常用", Assert.Single(his[0].Rows.Cast<DataRow>())["NAME"]);
+            Assert.Equal("VIN001", Assert.Single(his[1].Select("KEY = 'txtVin'"))["VALUE"]);
         }
 
         private static int Count(string sql, string value)

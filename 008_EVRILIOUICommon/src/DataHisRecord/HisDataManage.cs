@@ -54,6 +54,7 @@ namespace EVRILIO.UI.Common.DataHisRecord
                 {
                     // An empty file is created here, so later calls find a file that has no record
                     // tables.
+                    Directory.CreateDirectory(AppDomain.CurrentDomain.BaseDirectory + "log\\USER_ACTION");
                     File.Create(fileName).Close();
                 }
                 if (ds.Tables.Contains(record_name)) {
