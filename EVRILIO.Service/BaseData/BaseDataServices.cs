@@ -15,7 +15,8 @@ namespace EVRILIO.Service.BaseData
         public int DeleteVerAnnouncement(DataTable dt) { return da.DeleteVerAnnouncement(dt); }
         public IDictionary<string, object> GetALLOperLog(IDictionary<string, string> dic) { return ServiceHelper.Table(da.GetALLOperLogInfo(dic)); }
         public DataTable GetAllUserList(IDictionary<string, object> dic) { return da.QueryToExcelUserList(dic); }
-        public IDictionary<string, object> GetOnLineUserList(IDictionary<string, object> dic) { return da.QueryUserList(dic); }
+        /// <summary>QUERY_TYPE "DETAIL"：所选员工（QUERY_EMP_ID）或条件下各用户的 IP 与最后操作时间；否则在线用户</summary>
+        public IDictionary<string, object> GetOnLineUserList(IDictionary<string, object> dic) { return dic.SafeGet("QUERY_TYPE") == "DETAIL" ? da.QueryUserList2(dic) : da.QueryUserList(dic); }
 
         public IDictionary<string, object> GetOperDetailLog(IDictionary<string, string> dic)
         {
@@ -55,7 +56,7 @@ namespace EVRILIO.Service.BaseData
     /// <summary>下拉值维护</summary>
     public class ValueListsManageService : IValueListsManage
     {
-        private readonly DLookupValue da = new DLookupValue();
+        private readonly DValueListsManage da = new DValueListsManage();
 
         public IDictionary<string, object> InitFormInfo(IDictionary<string, object> dic)
         {
@@ -64,8 +65,8 @@ namespace EVRILIO.Service.BaseData
             return result;
         }
 
-        public IDictionary<string, object> QueryInfo(IDictionary<string, object> dic) { return ServiceHelper.Table(da.QueryTypeList()); }
-        public DataTable QueryInfoDetail(IDictionary<string, object> dic) { return da.QuerySingleValueListFromDB(dic["LOOKUP_TYPE_CODE"].ToString()); }
-        public IDictionary<string, object> SaveData(IDictionary<string, object> dic) { return ServiceHelper.Saved(ServiceHelper.InTransaction(tran => new DValueListsManage().SaveData(dic, tran))); }
+        public IDictionary<string, object> QueryInfo(IDictionary<string, object> dic) { return ServiceHelper.Table(da.QueryInfo(dic)); }
+        public DataTable QueryInfoDetail(IDictionary<string, object> dic) { return da.QueryInfoDetail(dic); }
+        public IDictionary<string, object> SaveData(IDictionary<string, object> dic) { return ServiceHelper.Saved(ServiceHelper.InTransaction(tran => da.SaveData(dic, tran))); }
     }
 }

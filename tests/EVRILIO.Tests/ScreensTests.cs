@@ -1,13 +1,16 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
 using EVRILIO.Tools;
 using EVRILIO.UI.Common;
 using EVRILIO.UI.Common.Controls;
+using EVRILIO.UI.Common.DataHisRecord;
 using EVRILIO.UI.Common.Dialog;
+using EVRILIO.UI.Common.FileUpLoad;
 using EVRILIO.UI.Common.NotifyManage;
 using EVRILIO.UI.Common.SystemManage;
 using Xunit;
@@ -88,6 +91,81 @@ namespace EVRILIO.Tests
                 Click(add, "lyButton1_Click");
             }
             Assert.Equal(new[] { "请填写版本号" }, messages);
+        }
+
+        [Fact]
+        public void ValueListTypeIsQueriedAndItsValuesShown()
+        {
+            using (ValueListsManage screen = Open(new ValueListsManage()))
+            {
+                Field<Control>(screen, "txt_TYPE_NAME").Text = "性";
+                Click(screen, "btn_Query_Click");
+                C1FlexGrid types = Field<C1FlexGrid>(screen, "lyFlexGrid1");
+                Assert.Equal(types.Rows.Fixed + 1, types.Rows.Count);
+                Assert.Equal("DB0022", types[types.Rows.Fixed, "LOOKUP_TYPE_CODE"]);
+
+                types.Row = types.Rows.Fixed;
+                Click(screen, "lyFlexGrid1_DoubleClick");
+                C1FlexGrid values = Field<C1FlexGrid>(screen, "lyFlexGrid2");
+                Assert.Equal("男", values[values.Rows.Fixed, "LOOKUP_VALUE_NAME"]);
+            }
+            Assert.Empty(messages);
+        }
+
+        [Fact]
+        public void OperationLogRowIsFoundByUserName()
+        {
+            DBVairable.UpdateDataByVairable("insert into t_cyvatra_running_log (running_id, running_no, exec_start_time, exec_end_time, exec_result, exec_exception, creator, attribute1, attribute2)"
+                + " values ('RL1', 'RN1', localtimestamp, localtimestamp, '1', '查询', 'admin', '1500', '127.0.0.1')", new Dictionary<string, string>(), "");
+            using (CYVATRA_OperLogQuery query = Open(new CYVATRA_OperLogQuery()))
+            {
+                Field<Control>(query, "txt_username").Text = "adm";
+                Click(query, "lyButton1_Click");
+                C1FlexGrid grid = Field<C1FlexGrid>(query, "lyFlexGrid1");
+                Assert.Empty(messages);
+                Assert.Equal(grid.Rows.Fixed + 1, grid.Rows.Count);
+                Assert.Equal("查询", grid[grid.Rows.Fixed, "CONTENT"]);
+            }
+        }
+
+        [Fact]
+        public void FileServerIsSavedAndFoundByTheQuery()
+        {
+            using (FrmFileServerConfig screen = Open(new FrmFileServerConfig()))
+            {
+                Field<Control>(screen, "txt2_SERVER_M_CODE").Text = "FS1";
+                Field<Control>(screen, "txt2_SERVER_M_NAME").Text = "文件服务器";
+                Field<Control>(screen, "txt2_SERVER_M_IPADDR").Text = "127.0.0.1";
+                Field<Control>(screen, "txt2_SERVER_M_PORT").Text = "21";
+                Field<Control>(screen, "txt2_SERVER_M_USER").Text = "ftp";
+                Field<Control>(screen, "txt2_SERVER_M_PAWD").Text = "ftp";
+                Field<VELTALIX.Framework.Controls.LYCombox2>(screen, "comb2_IS_ENABLE").SelectedValue = "1";
+                Click(screen, "btn_Save_Click");
+                Assert.Equal(new[] { "保存成功！" }, messages);
+
+                Field<Control>(screen, "txt_SERVER_M_CODE").Text = "FS1";
+                Click(screen, "btn_Query_Click");
+                C1FlexGrid grid = Field<C1FlexGrid>(screen, "lyFlexGrid1");
+                Assert.Equal(grid.Rows.Fixed + 1, grid.Rows.Count);
+                Assert.Equal("启用", grid[grid.Rows.Fixed, "ENABLE_NAME"]);
+            }
+        }
+
+        [Fact]
+        public void ConditionsAreKeptAsHistoryAndReadBack()
+        {
+            string form = "FrmHis" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            Panel conditions = new Panel();
+            conditions.Controls.Add(new VELTALIX.Framework.Controls.LYTextBox2 { Name = "txtVin", Text = "VIN001" });
+            using (HisDataSave save = Open(new HisDataSave(form, conditions)))
+            {
+                Field<Control>(save, "Txt_Name").Text = "常用";
+                Click(save, "btn_Save_Click");
+            }
+            Assert.Equal(new[] { "暂存记录成功!" }, messages);
+            DataTable[] his = HisDataManage.GetControlsHis(form);
+            Assert.Equal("常用", Assert.Single(his[0].Rows.Cast<DataRow>())["NAME"]);
+            Assert.Equal("VIN001", Assert.Single(his[1].Select("KEY = 'txtVin'"))["VALUE"]);
         }
 
         [Fact]

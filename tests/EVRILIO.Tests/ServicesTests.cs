@@ -45,9 +45,20 @@ namespace EVRILIO.Tests
             dic["LOOKUP_VALUE_NAME"] = "不详";
             Assert.Equal("1", service.SaveData(dic)[MessageType.消息返回标记]);
 
-            DataRow[] rows = service.QueryInfoDetail(new Dictionary<string, object> { { "LOOKUP_TYPE_CODE", "DB0022" } }).Select("CODE = '9'");
+            DataRow[] rows = service.QueryInfoDetail(new Dictionary<string, object> { { "LOOKUP_TYPE_CODE", "DB0022" } }).Select("LOOKUP_VALUE_CODE = '9'");
             DBVairable.UpdateDataByVairable("delete from t_cyvatra_lookup_value where lookup_type_code = 'DB0022' and lookup_value_code = '9'", new Dictionary<string, string>(), "");
-            Assert.Equal("不详", Assert.Single(rows)["NAME"]);
+            Assert.Equal("不详", Assert.Single(rows)["LOOKUP_VALUE_NAME"]);
+        }
+
+        [Fact]
+        public void OnlineUserDetailGivesTheAddressOfTheChosenEmployee()
+        {
+            // CYVATRA_UserOnLine itself can't open under Mono (its charts are not implemented there).
+            DBVairable.UpdateDataByVairable("insert into t_mdm_org_account (login_id, login_name, emp_id) values ('L1', 'admin', 'E001');"
+                + " insert into t_cyvatra_running_log (running_id, method_user, attribute2) values ('RL2', 'admin', '10.0.0.9')", new Dictionary<string, string>(), "");
+            IDictionary<string, object> dic = new Dictionary<string, object> { { StaticConstant.UNIQUE_FLAG, "" }, { "QUERY_TYPE", "DETAIL" }, { "QUERY_EMP_ID", "E001" } };
+            DataTable dt = (DataTable)new OperLogService().GetOnLineUserList(dic)[StaticConstant.DT_RESULT];
+            Assert.Equal("10.0.0.9", Assert.Single(dt.Rows.Cast<DataRow>())["IP_ADR"]);
         }
 
         [Fact]
