@@ -291,6 +291,21 @@ ALTER TABLE t_cyvatra_lookup_type ADD COLUMN is_system varchar DEFAULT '0';
 ALTER TABLE t_cyvatra_lookup_value ADD COLUMN is_system varchar DEFAULT '0';
 CREATE TABLE t_mdm_dcrm_card_degree (card_degree_code varchar, card_degree_name varchar, acce_buy_disc numeric, acce_sale_disc numeric, work_disc numeric, part_disc numeric, other_disc numeric, availabledate varchar, balance_modulus numeric, degree_source varchar, is_to_point varchar, dlr_code varchar, point_type varchar, to_point_rate numeric, is_enable varchar DEFAULT '1');
 
+-- Dealers as they stand in each organisation tree (DDealerInfo, DPubFunFinance, DHostCar, DBigCustOrder): a dealer node of the tree (org_belong_type '1') links to its dealer
+CREATE VIEW v_cyvatra_dlr_org_info AS
+SELECT z.area_id, z.area_code, z.area_name, d.big_area_id, b.big_area_code, b.big_area_name, d.small_area_id, s.small_area_name,
+       d.province_id, p.province_name, d.city_id, c.city_name, d.dlr_id, d.dlr_code, d.dlr_short_name AS dlr_name, d.dlr_short_name,
+       d.dlr_full_name, d.manager_name, d.manager_tel, d.link_addr, d.car_brand_code, br.car_brand_cn, d.order_no,
+       r.companyid AS company_id, r.tree_type, d.org_type, NULL::varchar AS dlr_releation, d.is_enable
+  FROM t_mdm_org_dlr d
+  JOIN t_mdm_org_relation_real r ON r.link_id = d.dlr_id AND r.org_belong_type = '1'
+  LEFT JOIN t_mdm_org_big_area b ON b.big_area_id = d.big_area_id
+  LEFT JOIN t_mdm_org_zone z ON z.area_id = b.area_id
+  LEFT JOIN t_mdm_org_small_area s ON s.small_area_id = d.small_area_id
+  LEFT JOIN t_mdm_org_province p ON p.province_id = d.province_id
+  LEFT JOIN t_mdm_org_city c ON c.city_id = d.city_id
+  LEFT JOIN t_mdm_car_brand br ON br.car_brand_code = d.car_brand_code;
+
 -- The SQL names tables also through their Oracle owners (MDM.T_MDM_..., VE.T_VE_..., CYVATRA....): each owner sees every table.
 DO $$
 DECLARE o text; t text;

@@ -26,7 +26,8 @@ namespace EVRILIO.Service.Common
         {
             IDictionary<string, object> result = ServiceHelper.Flag(true, "查询成功！");
             if (dic.SafeGet("Province") == "1") result["Province"] = da.GetProvinceList(EVRILIO.Tools.UIHelper.DictionaryNew.CreateStringDictionary());
-            if (dic.SafeGet("BigArea") == "1") result["BigArea"] = da.GetALLBigAreaList(EVRILIO.Tools.UIHelper.DictionaryNew.CreateStringDictionary());
+            // 大区按组织树（TREE_TYPE）取：专营店挂在该树上的大区
+            if (dic.SafeGet("BigArea") == "1") result["BigArea"] = new DLookupHelper().QueryLookupBySql("SELECT DISTINCT BIG_AREA_ID, BIG_AREA_NAME, CAR_BRAND_CODE, TREE_TYPE FROM V_CYVATRA_DLR_ORG_INFO WHERE BIG_AREA_ID IS NOT NULL ORDER BY CAR_BRAND_CODE, BIG_AREA_ID");
             return result;
         }
     }
@@ -55,8 +56,9 @@ namespace EVRILIO.Service.Common
     {
         private readonly DDealerInfo da = new DDealerInfo();
 
+        /// <summary>界面传 BrandCode、TREE_TYPE、IS_ENABLE，要全称、地址、负责人：数据层 GetAreaDealerInfo</summary>
         public DataTable GetDealerInfo(IDictionary<string, string> dic) { return GetDealerInfoFromDB(dic); }
-        public DataTable GetDealerInfoFromDB(IDictionary<string, string> dic) { return da.QueryDealerInfo(ToObject(dic)); }
+        public DataTable GetDealerInfoFromDB(IDictionary<string, string> dic) { return da.GetAreaDealerInfo(dic); }
         /// <summary>仓库节点只在界面要时查（数据层读 SHOW_WAREHOUSE）</summary>
         public DataTable GetMutiBrandDealerInfo(IDictionary<string, object> dic)
         {
@@ -65,16 +67,6 @@ namespace EVRILIO.Service.Common
         }
         public DataTable GetProvinceDealer(IDictionary<string, string> dic) { return da.GetProvinceDealer(dic); }
         public DataTable GetProvinceDealerInfo(IDictionary<string, object> dic) { return da.GetAreaDealerInfo(ServiceHelper.ToStringDict(dic)); }
-
-        private static IDictionary<string, object> ToObject(IDictionary<string, string> dic)
-        {
-            IDictionary<string, object> result = new Dictionary<string, object>();
-            foreach (KeyValuePair<string, string> pair in dic)
-            {
-                result[pair.Key] = pair.Value;
-            }
-            return result;
-        }
     }
 
     /// <summary>员工角色</summary>

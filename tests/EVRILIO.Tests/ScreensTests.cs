@@ -203,6 +203,22 @@ namespace EVRILIO.Tests
             }
         }
 
+        [Fact]
+        public void DealerDialogListsADealerOfTheTree()
+        {
+            Execute("insert into t_mdm_org_dlr (dlr_id, dlr_code, dlr_short_name, dlr_full_name, link_addr, manager_name, is_enable) values ('DS7', 'S7', '店', '专营店全称', '地址', '经理', '1')");
+            Execute("insert into t_mdm_org_relation_real (org_tree_id, tree_type, org_belong_type, link_id) values ('TS7', '0', '1', 'DS7')");
+            using (CYVATRA_DealerQuery dialog = Open(new CYVATRA_DealerQuery()))
+            {
+                Click(dialog, "lyButton1_Click");
+                C1FlexGrid grid = Field<C1FlexGrid>(dialog, "lyFlexGrid1");
+                Assert.Empty(messages);
+                int row = Enumerable.Range(grid.Rows.Fixed, grid.Rows.Count - grid.Rows.Fixed).Single(r => "DS7".Equals(grid[r, "DLR_ID"]));
+                Assert.Equal("专营店全称", grid[row, "DLR_FULL_NAME"]);
+                Assert.Equal("经理", grid[row, "MANAGER_NAME"]);
+            }
+        }
+
         private static void Execute(string sql)
         {
             DBVairable.UpdateDataByVairable(sql, new Dictionary<string, string>(), "");
