@@ -32,8 +32,13 @@ namespace EVRILIO.Service.BaseData
         public IDictionary<string, object> InitUserOnlineForm(IDictionary<string, object> dic)
         {
             IDictionary<string, object> result = ServiceHelper.LookupByName("组织类别");
-            result["ORG_COUNT"] = da.QueryOrgTypeCount(dic);
-            result["HOUR_OP"] = da.QueryHourOpInfo(dic);
+            DataTable orgCount = da.QueryOrgTypeCount(dic), hourOp = da.QueryHourOpInfo(dic);
+            // The screen reads the counts as ONLINE_ALL_NUM/ONLINE_RATIO and NU_RATE (its charts make the shares); the queries name them QTY and NU.
+            orgCount.Columns.Add("ONLINE_ALL_NUM", typeof(decimal), "QTY");
+            orgCount.Columns.Add("ONLINE_RATIO", typeof(decimal), "QTY");
+            hourOp.Columns.Add("NU_RATE", typeof(decimal), "NU");
+            result["ORG_COUNT"] = orgCount;
+            result["HOUR_OP"] = hourOp;
             return result;
         }
 

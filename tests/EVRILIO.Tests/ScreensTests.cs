@@ -129,6 +129,24 @@ namespace EVRILIO.Tests
         }
 
         [Fact]
+        public void UsersOnlineScreenOpensAndListsTheUserWithLogRows()
+        {
+            DBVairable.UpdateDataByVairable("insert into t_mdm_org_account (login_id, login_name, emp_id) values ('L9', 'online9', 'E001');"
+                + " insert into t_cyvatra_running_log (running_id, method_user, attribute2) values ('RL9', 'online9', '10.0.0.8')", new Dictionary<string, string>(), "");
+            using (CYVATRA_UserOnLine screen = Open(new CYVATRA_UserOnLine()))
+            {
+                Field<Control>(screen, "txt_USER_NAME").Text = "online9";
+                Click(screen, "btn_query_Click");
+                C1FlexGrid grid = Field<C1FlexGrid>(screen, "lyFlexGrid1");
+                Assert.Empty(messages);
+                Assert.Equal(grid.Rows.Fixed + 1, grid.Rows.Count);
+                Assert.Equal("系统管理员", grid[grid.Rows.Fixed, "EMP_NAME"]);
+                // The pie of users by organisation type holds the type with the users' count.
+                Assert.Contains(Field<System.Windows.Forms.DataVisualization.Charting.Chart>(screen, "chart1").Series[0].Points, p => p.LegendText.StartsWith("#VALX") && p.LegendText != "#VALX0人");
+            }
+        }
+
+        [Fact]
         public void FileServerIsSavedAndFoundByTheQuery()
         {
             using (FrmFileServerConfig screen = Open(new FrmFileServerConfig()))

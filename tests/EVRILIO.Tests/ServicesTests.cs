@@ -53,7 +53,6 @@ namespace EVRILIO.Tests
         [Fact]
         public void OnlineUserDetailGivesTheAddressOfTheChosenEmployee()
         {
-            // CYVATRA_UserOnLine itself can't open under Mono (its charts are not implemented there).
             DBVairable.UpdateDataByVairable("insert into t_mdm_org_account (login_id, login_name, emp_id) values ('L1', 'admin', 'E001');"
                 + " insert into t_cyvatra_running_log (running_id, method_user, attribute2) values ('RL2', 'admin', '10.0.0.9')", new Dictionary<string, string>(), "");
             IDictionary<string, object> dic = new Dictionary<string, object> { { StaticConstant.UNIQUE_FLAG, "" }, { "QUERY_TYPE", "DETAIL" }, { "QUERY_EMP_ID", "E001" } };
