@@ -33,9 +33,9 @@ namespace EVRILIO.Service.BaseData
         {
             IDictionary<string, object> result = ServiceHelper.LookupByName("组织类别");
             DataTable orgCount = da.QueryOrgTypeCount(dic), hourOp = da.QueryHourOpInfo(dic);
-            // The screen reads the counts as ONLINE_ALL_NUM/ONLINE_RATIO and NU_RATE (its charts make the shares); the queries name them QTY and NU.
+            // The screen reads the count as ONLINE_ALL_NUM, its share as ONLINE_RATIO and the hourly count as NU_RATE; the queries name them QTY and NU.
             orgCount.Columns.Add("ONLINE_ALL_NUM", typeof(decimal), "QTY");
-            orgCount.Columns.Add("ONLINE_RATIO", typeof(decimal), "QTY");
+            orgCount.Columns.Add("ONLINE_RATIO", typeof(decimal), "QTY / Sum(QTY)");
             hourOp.Columns.Add("NU_RATE", typeof(decimal), "NU");
             result["ORG_COUNT"] = orgCount;
             result["HOUR_OP"] = hourOp;

@@ -144,6 +144,8 @@ namespace EVRILIO.Tests
                 // The pie of users by organisation type holds the type with the users' count.
                 Assert.Contains(Field<System.Windows.Forms.DataVisualization.Charting.Chart>(screen, "chart1").Series[0].Points, p => p.LegendText.StartsWith("#VALX") && p.LegendText != "#VALX0人");
             }
+            // The online-user detail of E001 in ServicesTests counts its own rows only.
+            Execute("delete from t_mdm_org_account where login_id = 'L9'; delete from t_cyvatra_running_log where running_id = 'RL9'");
         }
 
         [Fact]
