@@ -219,6 +219,24 @@ namespace EVRILIO.Tests
             }
         }
 
+        [Fact]
+        public void MessageListShowsASentMessageWithItsReadCount()
+        {
+            Execute("insert into t_cyvatra_sys_sending_msg (msg_id, msg_title, creator) values ('MS9', '站内信S9', 'E001')");
+            Execute("insert into t_cyvatra_sys_sending_msg_d (msg_send_id, msg_id, send_type, is_delived) values ('DS9', 'MS9', '0', '1')");
+            Execute("insert into t_cyvatra_msg_pc (msg_id, emp_id, is_readed) values ('MS9', 'E001', '1')");
+            using (FrmMsgManage manage = Open(new FrmMsgManage()))
+            {
+                Field<Control>(manage, "lyTextBox21").Text = "站内信S9";
+                Click(manage, "lyButton1_Click");
+                C1FlexGrid grid = Field<C1FlexGrid>(manage, "lyFlexGrid1");
+                Assert.Empty(messages);
+                Assert.Equal(grid.Rows.Fixed + 1, grid.Rows.Count);
+                Assert.Equal("MS9", grid[grid.Rows.Fixed, "msg_id"]);
+                Assert.Equal("1", Convert.ToString(grid[grid.Rows.Fixed, "count"]));
+            }
+        }
+
         private static void Execute(string sql)
         {
             DBVairable.UpdateDataByVairable(sql, new Dictionary<string, string>(), "");

@@ -779,8 +779,8 @@ namespace EVRILIO.DataAccess.Common.NotifyManage
                 }
                 // PAGE_NO is the page number and PAGE_NUM the page size, as passed to the paging
                 // query.
-                int page_num = int.Parse(dic["PAGE_NO"].ToString());
-                int page_size = int.Parse(dic["PAGE_NUM"].ToString());
+                int page_num = int.Parse(dic[StaticConstant.PAGE_NO].ToString());
+                int page_size = int.Parse(dic[StaticConstant.PAGE_NUM].ToString());
                 sql.Append(@" group by t.msg_id,t.creator,t1.send_type) c1 left join t_mdm_org_employee c2 on c1.creator=c2.emp_id
                                 left join (select count(1) as count,t3.msg_id from t_cyvatra_msg_pc t3 where t3.is_readed ='1' group by t3.msg_id) c3
                                 on c1.msg_id = c3.msg_id
