@@ -219,6 +219,24 @@ namespace EVRILIO.Tests
             }
         }
 
+        [Fact]
+        public void UploadedFileIsListedByItsBusinessNumber()
+        {
+            Execute("insert into t_cyvatra_sys_file_addr (server_m_id, server_m_code, server_m_name, server_m_ipaddr, is_enable) values ('FA10', 'FA10', '附件服务器', '127.0.0.1', '1')");
+            Execute("insert into t_cyvatra_sys_file_upload_scene (scene_id, scene_code, scene_name, server_m_id, is_enable) values ('SC10', 'SC10', '场景', 'FA10', '1')");
+            Execute("insert into t_cyvatra_sys_file_upload_info (upload_id, scene_code, link_code, at_file_name, file_src, upload_time, is_enable) values ('UP10', 'SC10', 'BILL10', 'a.txt', '/SC10', localtimestamp, '1')");
+            using (FrmFileUpLoadManage screen = Open(new FrmFileUpLoadManage()))
+            {
+                Field<Control>(screen, "txt_LINK_CODE").Text = "BILL10";
+                Click(screen, "btn_Query_Click");
+                C1FlexGrid grid = Field<C1FlexGrid>(screen, "lyFlexGrid1");
+                Assert.Empty(messages);
+                Assert.Equal(grid.Rows.Fixed + 1, grid.Rows.Count);
+                Assert.Equal("a.txt", grid[grid.Rows.Fixed, "AT_FILE_NAME"]);
+                Assert.Equal("附件服务器", grid[grid.Rows.Fixed, "SERVER_M_NAME"]);
+            }
+        }
+
         private static void Execute(string sql)
         {
             DBVairable.UpdateDataByVairable(sql, new Dictionary<string, string>(), "");
