@@ -13,6 +13,7 @@ using EVRILIO.UI.Common.Dialog;
 using EVRILIO.UI.Common.FileUpLoad;
 using EVRILIO.UI.Common.NotifyManage;
 using EVRILIO.UI.Common.SystemManage;
+using EVRILIO.UI.Common.TinyMsg;
 using Xunit;
 
 namespace EVRILIO.Tests
@@ -235,6 +236,31 @@ namespace EVRILIO.Tests
                 Assert.Equal("a.txt", grid[grid.Rows.Fixed, "AT_FILE_NAME"]);
                 Assert.Equal("附件服务器", grid[grid.Rows.Fixed, "SERVER_M_NAME"]);
             }
+        }
+
+        [Fact]
+        public void SmsAccountSavedIsFoundByTheQuery()
+        {
+            using (FrmSetAccountDetail detail = Open(new FrmSetAccountDetail()))
+            {
+                foreach (string box in new[] { "TXTDLR_PHONE", "TXTAPPID", "TXTDLR_ADDRESS", "TXTWECHATTOKEN", "TXTWECHATCODE", "TXTAPPSECRET_KEY", "TXTAPPSECRET_KEY_S", "TEXTPAY_KEY", "TEXTPAY_KEY_S" })
+                    Field<Control>(detail, box).Text = "K10";
+                Field<Control>(detail, "TXTWECHATNAME").Text = "公众号10";
+                Field<Control>(detail, "TEXTPAY_ACCOUNT").Text = "1010";
+                Field<VELTALIX.Framework.Controls.LYCombox2>(detail, "com_Is_Enable").SelectedValue = "1";
+                Click(detail, "SaveBtn_Click");
+            }
+            Assert.Equal(new[] { "新增成功！" }, messages);
+
+            using (FrmTinyMsgBaseUserSet query = Open(new FrmTinyMsgBaseUserSet()))
+            {
+                Field<Control>(query, "txtPublicAccount").Text = "公众号10";
+                Click(query, "QueryBtn_Click");
+                C1FlexGrid grid = Field<C1FlexGrid>(query, "lyFlexGrid_TinyMsgList");
+                Assert.Equal(grid.Rows.Fixed + 1, grid.Rows.Count);
+                Assert.Equal("启用", grid[grid.Rows.Fixed, "ENABLE_STATE"]);
+            }
+            Assert.Single(messages);
         }
 
         private static void Execute(string sql)
