@@ -8,6 +8,7 @@ using C1.Win.C1FlexGrid;
 using EVRILIO.Tools;
 using EVRILIO.UI.Common;
 using EVRILIO.UI.Common.Controls;
+using EVRILIO.UI.Common.DC;
 using EVRILIO.UI.Common.DataHisRecord;
 using EVRILIO.UI.Common.Dialog;
 using EVRILIO.UI.Common.FileUpLoad;
@@ -261,6 +262,30 @@ namespace EVRILIO.Tests
                 Assert.Equal("启用", grid[grid.Rows.Fixed, "ENABLE_STATE"]);
             }
             Assert.Single(messages);
+        }
+
+        [Fact]
+        public void MemberPointPaymentListsThePointsTheMemberServiceGives()
+        {
+            System.Xml.Linq.XElement book = System.Xml.Linq.XElement.Parse("<Dcrm><Card IC_CARD_NO='M10' DLR_CODE='D10' PV_CAN_USE_POINT='300' DLR_CAN_USE_POINT='800' MEMBER_CARD_BALANCE='50'"
+                + " END_DATE='2030-01-01' PV_POINT_LOWLIMIT='0' DLR_POINT_LOWLIMIT='0' CARD_BALANCE_LOWLIMIT='0' /></Dcrm>");
+            using (BankFrontEnd.DcrmServer server = new BankFrontEnd.DcrmServer("http://127.0.0.1:18891/dcrm/", book))
+            {
+                server.Start();
+                IDictionary<string, object> points = VELTALIX.TEC.Framework.Component.Container.ContainerContext.Container.Resolve<EVRILIO.Interface.Common.IMemberHelperService>()
+                    .GetWsMemberPointDetail(new Dictionary<string, string> { { "DLR_CODE", "D10" }, { "IC_CARD_NO", "M10" }, { "SCENE_CODE", "101" }, { "SMTYPE", "" }, { "CARTYPE", "" } });
+                DataSet member = new DataSet();
+                member.Tables.Add(((DataTable)points["会员卡积分"]).Copy());
+                member.Tables.Add(((DataTable)points["会员卡虚拟积分"]).Copy());
+                MemberEnterInfo enter = new MemberEnterInfo { Scene = "101", SceneName = "维修", DlrCode = "D10", Ic_card_no = "M10", ReceiveMoney = "1000" };
+                using (MemberPointPayList pay = Open(new MemberPointPayList(enter, member)))
+                {
+                    C1FlexGrid grid = Field<C1FlexGrid>(pay, "lyFlexGrid1");
+                    Assert.Empty(messages);
+                    Assert.Equal("DLR", grid[grid.Rows.Fixed + 1, "POINT_CODE"]);
+                    Assert.Equal(800m, Convert.ToDecimal(grid[grid.Rows.Fixed + 1, "INVENTED_POIOT"]));
+                }
+            }
         }
 
         private static void Execute(string sql)
