@@ -288,6 +288,22 @@ namespace EVRILIO.Tests
             }
         }
 
+        [Fact]
+        public void TableExportedToExcelIsReadBack()
+        {
+            DataTable dt = new DataTable();
+            dt.Columns.Add("VIN");
+            dt.Columns.Add("QTY", typeof(int));
+            dt.Rows.Add("VIN10", 3);
+            string path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "export10.xls");
+            ExcelHandle excel = new ExcelHandle();
+            Assert.True(excel.ExportExcelByPath(dt, path));
+            DataTable back = excel.ImportExcelByPath(path);
+            Assert.Equal("VIN10", Assert.Single(back.Rows.Cast<DataRow>())["VIN"]);
+            Assert.Equal("3", back.Rows[0]["QTY"].ToString());
+            Assert.Empty(messages);
+        }
+
         private static void Execute(string sql)
         {
             DBVairable.UpdateDataByVairable(sql, new Dictionary<string, string>(), "");
