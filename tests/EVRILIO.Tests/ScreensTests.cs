@@ -304,6 +304,21 @@ namespace EVRILIO.Tests
             Assert.Empty(messages);
         }
 
+        [Fact]
+        public void BatchPrintRendersTheReportAndLeavesNoPageFiles()
+        {
+            System.IO.Directory.CreateDirectory(PrintForm.PrintHelper.GetFullPath(System.IO.Path.Combine("RDLC", "Batch")));
+            System.IO.File.WriteAllText(PrintForm.PrintHelper.GetFullPath(System.IO.Path.Combine("RDLC", "Batch", "batch10.rdlc")), "<Report/>");
+            DataTable rows = new DataTable("DataSet1");
+            rows.Columns.Add("VIN");
+            rows.Rows.Add("VIN10");
+            PrintBatch batch = new PrintBatch();
+            Assert.Contains("TableName", Assert.ThrowsAny<Exception>(() => batch.AddDataSource(new DataTable())).Message);
+            batch.AddParameter("DLR", "店").PrintData("Batch", "batch10.rdlc", rows);
+            Assert.False(System.IO.File.Exists("page1.png"));
+            Assert.Single(batch.Report.DataSources);
+        }
+
         private static void Execute(string sql)
         {
             DBVairable.UpdateDataByVairable(sql, new Dictionary<string, string>(), "");
