@@ -240,6 +240,31 @@ namespace EVRILIO.Tests
         }
 
         [Fact]
+        public void UploadSceneSavedIsFoundByTheQuery()
+        {
+            Execute("insert into t_cyvatra_sys_file_addr (server_m_id, server_m_code, server_m_name, server_m_ipaddr, is_enable) values ('FB10', 'FB10', '场景服务器', '127.0.0.1', '1')");
+            using (FrmFileUpLoadConfig screen = Open(new FrmFileUpLoadConfig()))
+            {
+                Field<Control>(screen, "txt2_SCENE_CODE").Text = "SCN10";
+                Field<Control>(screen, "txt2_SCENE_NAME").Text = "场景10";
+                Field<Control>(screen, "txt2_SCENE_CATALOG").Text = "dir10";
+                Field<VELTALIX.Framework.Controls.LYCombox2>(screen, "comb2_ORG_TYPE").SelectedIndex = 1;
+                Field<VELTALIX.Framework.Controls.LYCombox2>(screen, "comb2_LINK_MODULE").SelectedIndex = 1;
+                Field<VELTALIX.Framework.Controls.LYCombox2>(screen, "comb2_SERVER_M_ID").SelectedValue = "FB10";
+                Field<VELTALIX.Framework.Controls.LYCombox2>(screen, "comb2_IS_ENABLE").SelectedValue = "1";
+                Click(screen, "btn_Save_Click");
+                Assert.Equal(new[] { "保存成功！" }, messages);
+
+                Field<Control>(screen, "txt_SCENE_CODE").Text = "SCN10";
+                Click(screen, "btn_Query_Click");
+                C1FlexGrid grid = Field<C1FlexGrid>(screen, "lyFlexGrid1");
+                Assert.Equal(grid.Rows.Fixed + 1, grid.Rows.Count);
+                Assert.Equal("场景10", grid[grid.Rows.Fixed, "SCENE_NAME"]);
+                Assert.Equal("启用", grid[grid.Rows.Fixed, "ENABLE_NAME"]);
+            }
+        }
+
+        [Fact]
         public void SmsAccountSavedIsFoundByTheQuery()
         {
             using (FrmSetAccountDetail detail = Open(new FrmSetAccountDetail()))
