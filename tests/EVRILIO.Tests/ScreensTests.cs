@@ -8,11 +8,13 @@ using C1.Win.C1FlexGrid;
 using EVRILIO.Tools;
 using EVRILIO.UI.Common;
 using EVRILIO.UI.Common.Controls;
+using EVRILIO.UI.Common.DC;
 using EVRILIO.UI.Common.DataHisRecord;
 using EVRILIO.UI.Common.Dialog;
 using EVRILIO.UI.Common.FileUpLoad;
 using EVRILIO.UI.Common.NotifyManage;
 using EVRILIO.UI.Common.SystemManage;
+using EVRILIO.UI.Common.TinyMsg;
 using Xunit;
 
 namespace EVRILIO.Tests
@@ -255,6 +257,129 @@ namespace EVRILIO.Tests
                 Assert.Equal("MS9", grid[grid.Rows.Fixed, "msg_id"]);
                 Assert.Equal("1", Convert.ToString(grid[grid.Rows.Fixed, "count"]));
             }
+        }
+
+        [Fact]
+        public void UploadedFileIsListedByItsBusinessNumber()
+        {
+            Execute("insert into t_cyvatra_sys_file_addr (server_m_id, server_m_code, server_m_name, server_m_ipaddr, is_enable) values ('FA10', 'FA10', '附件服务器', '127.0.0.1', '1')");
+            Execute("insert into t_cyvatra_sys_file_upload_scene (scene_id, scene_code, scene_name, server_m_id, is_enable) values ('SC10', 'SC10', '场景', 'FA10', '1')");
+            Execute("insert into t_cyvatra_sys_file_upload_info (upload_id, scene_code, link_code, at_file_name, file_src, upload_time, is_enable) values ('UP10', 'SC10', 'BILL10', 'a.txt', '/SC10', localtimestamp, '1')");
+            using (FrmFileUpLoadManage screen = Open(new FrmFileUpLoadManage()))
+            {
+                Field<Control>(screen, "txt_LINK_CODE").Text = "BILL10";
+                Click(screen, "btn_Query_Click");
+                C1FlexGrid grid = Field<C1FlexGrid>(screen, "lyFlexGrid1");
+                Assert.Empty(messages);
+                Assert.Equal(grid.Rows.Fixed + 1, grid.Rows.Count);
+                Assert.Equal("a.txt", grid[grid.Rows.Fixed, "AT_FILE_NAME"]);
+                Assert.Equal("附件服务器", grid[grid.Rows.Fixed, "SERVER_M_NAME"]);
+            }
+        }
+
+        [Fact]
+        public void UploadSceneSavedIsFoundByTheQuery()
+        {
+            Execute("insert into t_cyvatra_sys_file_addr (server_m_id, server_m_code, server_m_name, server_m_ipaddr, is_enable) values ('FB10', 'FB10', '场景服务器', '127.0.0.1', '1')");
+            using (FrmFileUpLoadConfig screen = Open(new FrmFileUpLoadConfig()))
+            {
+                Field<Control>(screen, "txt2_SCENE_CODE").Text = "SCN10";
+                Field<Control>(screen, "txt2_SCENE_NAME").Text = "场景10";
+                Field<Control>(screen, "txt2_SCENE_CATALOG").Text = "dir10";
+                Field<VELTALIX.Framework.Controls.LYCombox2>(screen, "comb2_ORG_TYPE").SelectedIndex = 1;
+                Field<VELTALIX.Framework.Controls.LYCombox2>(screen, "comb2_LINK_MODULE").SelectedIndex = 1;
+                Field<VELTALIX.Framework.Controls.LYCombox2>(screen, "comb2_SERVER_M_ID").SelectedValue = "FB10";
+                Field<VELTALIX.Framework.Controls.LYCombox2>(screen, "comb2_IS_ENABLE").SelectedValue = "1";
+                Click(screen, "btn_Save_Click");
+                Assert.Equal(new[] { "保存成功！" }, messages);
+
+                Field<Control>(screen, "txt_SCENE_CODE").Text = "SCN10";
+                Click(screen, "btn_Query_Click");
+                C1FlexGrid grid = Field<C1FlexGrid>(screen, "lyFlexGrid1");
+                Assert.Equal(grid.Rows.Fixed + 1, grid.Rows.Count);
+                Assert.Equal("场景10", grid[grid.Rows.Fixed, "SCENE_NAME"]);
+                Assert.Equal("启用", grid[grid.Rows.Fixed, "ENABLE_NAME"]);
+            }
+        }
+
+        [Fact]
+        public void SmsAccountSavedIsFoundByTheQuery()
+        {
+            using (FrmSetAccountDetail detail = Open(new FrmSetAccountDetail()))
+            {
+                foreach (string box in new[] { "TXTDLR_PHONE", "TXTAPPID", "TXTDLR_ADDRESS", "TXTWECHATTOKEN", "TXTWECHATCODE", "TXTAPPSECRET_KEY", "TXTAPPSECRET_KEY_S", "TEXTPAY_KEY", "TEXTPAY_KEY_S" })
+                    Field<Control>(detail, box).Text = "K10";
+                Field<Control>(detail, "TXTWECHATNAME").Text = "公众号10";
+                Field<Control>(detail, "TEXTPAY_ACCOUNT").Text = "1010";
+                Field<VELTALIX.Framework.Controls.LYCombox2>(detail, "com_Is_Enable").SelectedValue = "1";
+                Click(detail, "SaveBtn_Click");
+            }
+            Assert.Equal(new[] { "新增成功！" }, messages);
+
+            using (FrmTinyMsgBaseUserSet query = Open(new FrmTinyMsgBaseUserSet()))
+            {
+                Field<Control>(query, "txtPublicAccount").Text = "公众号10";
+                Click(query, "QueryBtn_Click");
+                C1FlexGrid grid = Field<C1FlexGrid>(query, "lyFlexGrid_TinyMsgList");
+                Assert.Equal(grid.Rows.Fixed + 1, grid.Rows.Count);
+                Assert.Equal("启用", grid[grid.Rows.Fixed, "ENABLE_STATE"]);
+            }
+            Assert.Single(messages);
+        }
+
+        [Fact]
+        public void MemberPointPaymentListsThePointsTheMemberServiceGives()
+        {
+            System.Xml.Linq.XElement book = System.Xml.Linq.XElement.Parse("<Dcrm><Card IC_CARD_NO='M10' DLR_CODE='D10' PV_CAN_USE_POINT='300' DLR_CAN_USE_POINT='800' MEMBER_CARD_BALANCE='50'"
+                + " END_DATE='2030-01-01' PV_POINT_LOWLIMIT='0' DLR_POINT_LOWLIMIT='0' CARD_BALANCE_LOWLIMIT='0' /></Dcrm>");
+            using (BankFrontEnd.DcrmServer server = new BankFrontEnd.DcrmServer("http://127.0.0.1:18891/dcrm/", book))
+            {
+                server.Start();
+                IDictionary<string, object> points = VELTALIX.TEC.Framework.Component.Container.ContainerContext.Container.Resolve<EVRILIO.Interface.Common.IMemberHelperService>()
+                    .GetWsMemberPointDetail(new Dictionary<string, string> { { "DLR_CODE", "D10" }, { "IC_CARD_NO", "M10" }, { "SCENE_CODE", "101" }, { "SMTYPE", "" }, { "CARTYPE", "" } });
+                DataSet member = new DataSet();
+                member.Tables.Add(((DataTable)points["会员卡积分"]).Copy());
+                member.Tables.Add(((DataTable)points["会员卡虚拟积分"]).Copy());
+                MemberEnterInfo enter = new MemberEnterInfo { Scene = "101", SceneName = "维修", DlrCode = "D10", Ic_card_no = "M10", ReceiveMoney = "1000" };
+                using (MemberPointPayList pay = Open(new MemberPointPayList(enter, member)))
+                {
+                    C1FlexGrid grid = Field<C1FlexGrid>(pay, "lyFlexGrid1");
+                    Assert.Empty(messages);
+                    Assert.Equal("DLR", grid[grid.Rows.Fixed + 1, "POINT_CODE"]);
+                    Assert.Equal(800m, Convert.ToDecimal(grid[grid.Rows.Fixed + 1, "INVENTED_POIOT"]));
+                }
+            }
+        }
+
+        [Fact]
+        public void TableExportedToExcelIsReadBack()
+        {
+            DataTable dt = new DataTable();
+            dt.Columns.Add("VIN");
+            dt.Columns.Add("QTY", typeof(int));
+            dt.Rows.Add("VIN10", 3);
+            string path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "export10.xls");
+            ExcelHandle excel = new ExcelHandle();
+            Assert.True(excel.ExportExcelByPath(dt, path));
+            DataTable back = excel.ImportExcelByPath(path);
+            Assert.Equal("VIN10", Assert.Single(back.Rows.Cast<DataRow>())["VIN"]);
+            Assert.Equal("3", back.Rows[0]["QTY"].ToString());
+            Assert.Empty(messages);
+        }
+
+        [Fact]
+        public void BatchPrintRendersTheReportAndLeavesNoPageFiles()
+        {
+            System.IO.Directory.CreateDirectory(PrintForm.PrintHelper.GetFullPath(System.IO.Path.Combine("RDLC", "Batch")));
+            System.IO.File.WriteAllText(PrintForm.PrintHelper.GetFullPath(System.IO.Path.Combine("RDLC", "Batch", "batch10.rdlc")), "<Report/>");
+            DataTable rows = new DataTable("DataSet1");
+            rows.Columns.Add("VIN");
+            rows.Rows.Add("VIN10");
+            PrintBatch batch = new PrintBatch();
+            Assert.Contains("TableName", Assert.ThrowsAny<Exception>(() => batch.AddDataSource(new DataTable())).Message);
+            batch.AddParameter("DLR", "店").PrintData("Batch", "batch10.rdlc", rows);
+            Assert.False(System.IO.File.Exists("page1.png"));
+            Assert.Single(batch.Report.DataSources);
         }
 
         private static void Execute(string sql)
