@@ -156,7 +156,8 @@ namespace VELTALIX.Framework.Controls {
 
         public void ShowToolTip() {
             if (this.Required) {
-                if (_state != ToolTipState.Right) {
+                // Off any form (a designer setting Required) Windows shows no tip; Mono's ToolTip.Show throws there.
+                if (_state != ToolTipState.Right && lb_img.FindForm() != null) {
                     _tip.UseAnimation = true;
                     _tip.UseFading = true;
                     // The hint hides itself after 2000 ms.
