@@ -66,7 +66,7 @@ namespace EVRILIO.Service.Common
             return da.QueryDealerInfo(dic);
         }
         public DataTable GetProvinceDealer(IDictionary<string, string> dic) { return da.GetProvinceDealer(dic); }
-        public DataTable GetProvinceDealerInfo(IDictionary<string, object> dic) { return da.GetAreaDealerInfo(ServiceHelper.ToStringDict(dic)); }
+        public DataTable GetProvinceDealerInfo(IDictionary<string, object> dic) { return da.QueryDealerInfo(dic); }
     }
 
     /// <summary>员工角色</summary>

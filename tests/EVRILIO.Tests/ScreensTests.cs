@@ -242,6 +242,13 @@ namespace EVRILIO.Tests
         }
 
         [Fact]
+        public void ProvinceDealerDialogGroupsTheDealersWithoutComplaint()
+        {
+            using (CYVATRA_DealerQueryByProvince dialog = Open(new CYVATRA_DealerQueryByProvince()))
+                Assert.Empty(messages);
+        }
+
+        [Fact]
         public void MessageListShowsASentMessageWithItsReadCount()
         {
             Execute("insert into t_cyvatra_sys_sending_msg (msg_id, msg_title, creator) values ('MS9', '站内信S9', 'E001')");
