@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
-using System.Linq;
 using EVRILIO.DataAccess.Common;
 using EVRILIO.Tools;
 using VELTALIX.TEC.Data.Data2;
@@ -59,11 +58,6 @@ namespace EVRILIO.Service
         {
             if (!dic.ContainsKey(StaticConstant.UNIQUE_FLAG)) dic[StaticConstant.UNIQUE_FLAG] = StringHelper.GetGUID();
             return dic;
-        }
-
-        public static IDictionary<string, string> ToStringDict(IDictionary<string, object> dic)
-        {
-            return dic.ToDictionary(p => p.Key, p => p.Value == null ? string.Empty : p.Value.ToString());
         }
 
         /// <summary>按下拉类型名称（如"是否启用"）取各类型的值，键为类型名称</summary>

@@ -208,7 +208,7 @@ namespace EVRILIO.Service.Common
     {
         public IDictionary<string, string> RecordUserAction(IDictionary<string, object> dic)
         {
-            int rows = new DOperLog().WriteCocOpenScreenLog(ServiceHelper.ToStringDict(dic));
+            int rows = new DOperLog().WriteCocOpenScreenLog(dic.ToStringDict());
             IDictionary<string, string> result = new Dictionary<string, string>();
             result[MessageType.消息返回标记] = rows > 0 ? "1" : "0";
             return result;
@@ -233,7 +233,7 @@ namespace EVRILIO.Service.Common
 
         public IDictionary<string, object> AddCreditConsume(IDictionary<string, object> dic)
         {
-            IDictionary<string, string> param = ServiceHelper.ToStringDict(dic);
+            IDictionary<string, string> param = dic.ToStringDict();
             return ServiceHelper.Saved(ServiceHelper.InTransaction(tran =>
             {
                 da.DeleteCreditConsume(tran, param);

@@ -98,6 +98,6 @@ namespace EVRILIO.Service.FileUpLoad
             return result;
         }
 
-        public int WriteToDownloadLog(IDictionary<string, object> dic) { return da.RecordDownloadLog(ServiceHelper.ToStringDict(dic)); }
+        public int WriteToDownloadLog(IDictionary<string, object> dic) { return da.RecordDownloadLog(dic.ToStringDict()); }
     }
 }

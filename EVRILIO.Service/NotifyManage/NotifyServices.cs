@@ -156,7 +156,7 @@ namespace EVRILIO.Service.NotifyManage
     {
         private readonly DNotifyManage da = new DNotifyManage();
 
-        public DataTable GetSysPositionType(IDictionary<string, object> dic) { return da.GetDLRSysPosition(ServiceHelper.ToStringDict(dic)); }
+        public DataTable GetSysPositionType(IDictionary<string, object> dic) { return da.GetDLRSysPosition(dic.ToStringDict()); }
         private readonly DMission daMission = new DMission();
 
         public int DeleteMission(IDictionary<string, string> dic) { return ServiceHelper.InTransaction(tran => daMission.DeleteMission(dic, tran)); }

@@ -117,8 +117,8 @@ namespace EVRILIO.Tests
         [Fact]
         public void OperationLogRowIsFoundByUserName()
         {
-            DBVairable.UpdateDataByVairable("insert into t_cyvatra_running_log (running_id, running_no, exec_start_time, exec_end_time, exec_result, exec_exception, creator, attribute1, attribute2)"
-                + " values ('RL1', 'RN1', localtimestamp, localtimestamp, '1', '查询', 'admin', '1500', '127.0.0.1')", new Dictionary<string, string>(), "");
+            Execute("insert into t_cyvatra_running_log (running_id, running_no, exec_start_time, exec_end_time, exec_result, exec_exception, creator, attribute1, attribute2)"
+                + " values ('RL1', 'RN1', localtimestamp, localtimestamp, '1', '查询', 'admin', '1500', '127.0.0.1')");
             using (CYVATRA_OperLogQuery query = Open(new CYVATRA_OperLogQuery()))
             {
                 Field<Control>(query, "txt_username").Text = "adm";
@@ -133,8 +133,8 @@ namespace EVRILIO.Tests
         [Fact]
         public void UsersOnlineScreenOpensAndListsTheUserWithLogRows()
         {
-            DBVairable.UpdateDataByVairable("insert into t_mdm_org_account (login_id, login_name, emp_id) values ('L9', 'online9', 'E001');"
-                + " insert into t_cyvatra_running_log (running_id, method_user, attribute2) values ('RL9', 'online9', '10.0.0.8')", new Dictionary<string, string>(), "");
+            Execute("insert into t_mdm_org_account (login_id, login_name, emp_id) values ('L9', 'online9', 'E001');"
+                + " insert into t_cyvatra_running_log (running_id, method_user, attribute2) values ('RL9', 'online9', '10.0.0.8')");
             using (CYVATRA_UserOnLine screen = Open(new CYVATRA_UserOnLine()))
             {
                 Field<Control>(screen, "txt_USER_NAME").Text = "online9";
