@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Forms;
+using EVRILIO.Tools;
 
 namespace EVRILIO.Main
 {
@@ -71,7 +72,11 @@ namespace EVRILIO.Main
             ToolStripMenuItem m50 = AddMenu(screens, "短信");
             AddScreen(m50, "FrmTinyMsgBaseUserSet", () => new EVRILIO.UI.Common.TinyMsg.FrmTinyMsgBaseUserSet());
             AddScreen(m50, "FrmSetAccountDetail", () => new EVRILIO.UI.Common.TinyMsg.FrmSetAccountDetail());
-            AddScreen(m50, "FrmTinyMsgPay", () => new EVRILIO.UI.Common.TinyMsg.FrmTinyMsgPay());
+            AddScreen(m50, "FrmTinyMsgPay", () => new EVRILIO.UI.Common.TinyMsg.FrmTinyMsgPay
+            {
+                CustName = UserBusiInfo.DLR_NAME, BusinessCode = Demo("DemoBillCode"), BIIL_ID = Demo("DemoBillCode"), PRODUCT_ID = Demo("DemoBillCode"),
+                PayMoney = Demo("DemoBillAmount"), GOODS_BODY = "短信充值", SENCE = Demo("DemoSmsPayScene"), GatheringObjectCode = string.Empty
+            });
             AddScreen(m50, "FrmTinyMsgPayCheck", () => new EVRILIO.UI.Common.TinyMsg.FrmTinyMsgPayCheck());
             ToolStripMenuItem m55 = AddMenu(screens, "选择");
             AddScreen(m55, "CYVATRA_DealerQuery", () => new EVRILIO.UI.Common.CYVATRA_DealerQuery());
@@ -84,9 +89,37 @@ namespace EVRILIO.Main
             AddScreen(m55, "FrmOrgInfoSelect", () => new EVRILIO.UI.Common.Dialog.FrmOrgInfoSelect());
             AddScreen(m55, "CYVATRA_PreGatherMoneyTransfer", () => new EVRILIO.UI.Common.Dialog.CYVATRA_PreGatherMoneyTransfer());
             ToolStripMenuItem m65 = AddMenu(screens, "会员支付");
-            AddScreen(m65, "FrmMemberLogin", () => new EVRILIO.UI.Common.FrmMemberLogin());
-            AddScreen(m65, "CreditCardPayment", () => new EVRILIO.UI.Common.DC.CreditCardPayment());
-            AddScreen(m65, "MemberPointPayList", () => new EVRILIO.UI.Common.DC.MemberPointPayList());
+            // The pay dialogs take a bill from the screen that settles it; no screen of 008 opens them, so the menu gives them the demo bill of app.config.
+            AddDialog(m65, "FrmMemberLogin + MemberPointPayList", () => EVRILIO.UI.Common.PayFormHelper.showPayForm(new EVRILIO.UI.Common.MemberEnterInfo
+            {
+                DlrId = UserBusiInfo.DLR_ID, DlrCode = UserBusiInfo.DLR_CODE, Ic_card_no = Demo("DemoMemberCardNo"), Scene = Demo("DemoPointScene"),
+                Mainkey = Demo("DemoBillCode"), BusinessKey = Demo("DemoBillCode"), ReceiveMoney = Demo("DemoBillAmount"), MaintainMoney = "0"
+            }).ErroMsg);
+            AddDialog(m65, "CreditCardPayment", () =>
+            {
+                EVRILIO.UI.Common.DC.UIInvokeResult result = EVRILIO.UI.Common.DC.UICreditCardHelper.InvokeCreditCardPaymentForm(new EVRILIO.UI.Common.DC.CreditCardPaymentParams
+                {
+                    DlrId = UserBusiInfo.DLR_ID, DlrCode = UserBusiInfo.DLR_CODE, MemberCardNo = Demo("DemoMemberCardNo"), CurrentSceneType = Demo("DemoCreditCardScene"),
+                    BALANCE_ORDER_CODE = Demo("DemoBillCode"), CreditCardTradeAmount = double.Parse(Demo("DemoBillAmount"))
+                });
+                return result.Result == EVRILIO.UI.Common.DC.ReturnResult.Invalid ? result.Message : null;
+            });
+        }
+
+        /// <summary>The demo bill's value <paramref name="key"/> in app.config.</summary>
+        private static string Demo(string key)
+        {
+            return System.Configuration.ConfigurationManager.AppSettings[key];
+        }
+
+        /// <summary>Adds a menu entry that runs a dialog through its helper and shows the refusal the helper gives back.</summary>
+        private static void AddDialog(ToolStripMenuItem parent, string text, Func<string> run)
+        {
+            parent.DropDownItems.Add(new ToolStripMenuItem(text, null, (s, e) =>
+            {
+                string message = run();
+                if (!string.IsNullOrEmpty(message)) EVRILIO.UI.Common.CYVATRA_FrmMsgBox.Show(message, "系统提示", "");
+            }));
         }
 
         /// <summary>Adds a sub-menu of screens under <paramref name="parent"/>.</summary>

@@ -306,6 +306,21 @@ SELECT z.area_id, z.area_code, z.area_name, d.big_area_id, b.big_area_code, b.bi
   LEFT JOIN t_mdm_org_city c ON c.city_id = d.city_id
   LEFT JOIN t_mdm_car_brand br ON br.car_brand_code = d.car_brand_code;
 
+-- Member payment (PayFormHelper, UICreditCardHelper): the scenes of member payments, settlements the member service missed, the
+-- member cards and their credit cards as DCRM hands them down, credit card spending; the demo card M0000001 of stubs/Dcrm/dcrm.xml
+-- at the signed-in dealer (PV, a member dealer), in scene 101 of scene type SE001
+CREATE TABLE t_fi_bu_member_scene (member_scene_id varchar, scene_parent_code varchar, scene_parent_name varchar, scene_code varchar, scene_name varchar, remark varchar, car_brand_code varchar, is_enable varchar DEFAULT '1', update_control_id varchar);
+CREATE TABLE t_fi_bu_member_waitbill (waitbill_id varchar, scene_code varchar, business_key varchar, main_key varchar, use_pv_point numeric, use_dlr_point numeric, use_card_amount numeric, fact_received_amount numeric, dlr_id varchar, dlr_code varchar, creator varchar, created_date timestamp DEFAULT localtimestamp(0), modifier varchar, last_updated_date timestamp DEFAULT localtimestamp(0), is_enable varchar DEFAULT '1', update_control_id varchar);
+CREATE TABLE t_mdm_dcrm_card_info (vin varchar, ic_card_no varchar, card_degree_code varchar, card_degree_name varchar, dlr_code varchar, state varchar DEFAULT '0');
+CREATE TABLE t_mdm_dcrm_credit_info (ic_card_no varchar, bank_code varchar, card_degree_name varchar, credit_dgree varchar, dlr_id varchar);
+CREATE TABLE t_mdm_dcrm_credit_degree (card_degree_code varchar, card_degree_name varchar, dlr_id varchar);
+CREATE TABLE t_fi_bu_credit_consume (card_no varchar, credit_name varchar, credit_code varchar, credit_dgree varchar, scene_code varchar, balance_order_code varchar, business_order_code varchar, consume_amount numeric, remark varchar, dlr_id varchar, creator varchar, created_date timestamp DEFAULT localtimestamp(0), modifier varchar, last_updated_date timestamp DEFAULT localtimestamp(0));
+INSERT INTO t_fi_bu_member_scene (member_scene_id, scene_parent_code, scene_parent_name, scene_code, scene_name) VALUES ('MS1', 'SE001', '售后维修', '101', '维修结算');
+INSERT INTO t_mdm_dcrm_card_degree (card_degree_code, card_degree_name, dlr_code) VALUES ('G1', '金卡', 'PV');
+INSERT INTO t_mdm_dcrm_card_info (vin, ic_card_no, card_degree_code, card_degree_name, dlr_code) VALUES ('LVIN0000000000001', 'M0000001', 'G1', '金卡', 'PV');
+INSERT INTO t_mdm_dcrm_credit_degree (card_degree_code, card_degree_name, dlr_id) VALUES ('C1', '白金卡', 'HOST');
+INSERT INTO t_mdm_dcrm_credit_info (ic_card_no, bank_code, card_degree_name, credit_dgree, dlr_id) VALUES ('M0000001', 'B001', '联名信用卡', 'C1', 'HOST');
+
 -- The SQL names tables also through their Oracle owners (MDM.T_MDM_..., VE.T_VE_..., CYVATRA....): each owner sees every table.
 DO $$
 DECLARE o text; t text;

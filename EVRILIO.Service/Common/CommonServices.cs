@@ -237,7 +237,17 @@ namespace EVRILIO.Service.Common
             return ServiceHelper.Saved(ServiceHelper.InTransaction(tran =>
             {
                 da.DeleteCreditConsume(tran, param);
-                return da.InsertCreditConsume(tran, param);
+                int rows = 0;
+                // 信用卡消费：每张卡一行（BANK_CODE, CARD_NAME, CARD_DEGREE_NAME, CONSUME_AMOUNT）
+                foreach (DataRow card in ((DataTable)dic["信用卡消费"]).Rows)
+                {
+                    param["CREDIT_CODE"] = card["BANK_CODE"].ToString();
+                    param["CREDIT_NAME"] = card["CARD_NAME"].ToString();
+                    param["CREDIT_DGREE"] = card["CARD_DEGREE_NAME"].ToString();
+                    param["CONSUME_AMOUNT"] = card["CONSUME_AMOUNT"].ToString();
+                    rows += da.InsertCreditConsume(tran, param);
+                }
+                return rows;
             }));
         }
 
