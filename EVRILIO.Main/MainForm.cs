@@ -65,6 +65,8 @@ namespace EVRILIO.Main
             AddScreen(m34, "ValueListsManage", () => new EVRILIO.UI.Common.SystemManage.ValueListsManage());
             AddScreen(m34, "FrmReadConfigSet", () => new EVRILIO.UI.Common.FrmReadConfigSet());
             AddScreen(m34, "FrmMenuSelectWindow", () => new EVRILIO.UI.Common.FrmMenuSelectWindow());
+            AddScreen(m34, "FrmExample", () => new EVRILIO.UI.Common.SystemManage.FrmExample());
+            AddScreen(m34, "SaleContractManage2", () => new EVRILIO.UI.Common.SystemManage.SaleContractManage2());
             AddScreen(m34, "CYVATRACalenderEdit", () => new EVRILIO.UI.Common.CYVATRACalenderEdit(string.Empty, string.Empty, DateTime.Now, DateTime.Now.AddHours(1), false));
             AddScreen(m34, "HisDataSave", () => new EVRILIO.UI.Common.DataHisRecord.HisDataSave());
             AddScreen(m34, "HisDataSelect", () => new EVRILIO.UI.Common.DataHisRecord.HisDataSelect());

@@ -25,7 +25,8 @@ namespace VELTALIX.Framework.Controls
             WhiteStyle,
             ToolBar,
             SingleSelect,
-            inputOnly
+            inputOnly,
+            通用
         }
 
         public enum ControlType

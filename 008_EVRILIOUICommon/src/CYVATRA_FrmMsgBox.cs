@@ -46,7 +46,7 @@ namespace EVRILIO.UI.Common
             Refresh();
         }
 
-        private void AddButton(string text, DialogResult result)
+        protected void AddButton(string text, DialogResult result)
         {
             Button button = new Button { Text = text, DialogResult = result };
             pnlButtons.Controls.Add(button);

@@ -592,6 +592,18 @@ namespace C1.Win.C1FlexGrid
             return r;
         }
 
+        /// <summary>The cell's rectangle; with show, the cell's row is first scrolled into view.</summary>
+        public Rectangle GetCellRect(int row, int col, bool show)
+        {
+            SyncNow();
+            int vr = viewRows.IndexOf(row);
+            if (show && vr >= 0 && vr < view.RowCount)
+            {
+                view.FirstDisplayedScrollingRowIndex = vr;
+            }
+            return GetCellRect(row, col);
+        }
+
         public void AutoSizeCols() { AutoSizeCols(0); }
 
         /// <summary>Sizes each scrollable column to its widest text plus extraSpace pixels.</summary>

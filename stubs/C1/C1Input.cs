@@ -24,6 +24,12 @@ namespace C1.Win.C1Input
 
     public delegate void DropDownClosedEventHandler(object sender, DropDownClosedEventArgs e);
 
+    /// <summary>Format settings of an editor: which of them come from the control's own.</summary>
+    public class FormatInfo
+    {
+        public FormatInfoInheritFlags Inherit { get; set; }
+    }
+
     /// <summary>
     /// Text box with a typed Value: the text is parsed to DataType, and a value is shown through
     /// FormatType/CustomFormat.
@@ -46,7 +52,7 @@ namespace C1.Win.C1Input
         public Color BorderColor { get; set; }
         public bool ShowContextMenu { get; set; }
         public bool EmptyAsNull { get; set; }
-        public string EditFormat { get; set; }
+        public FormatInfo EditFormat { get; } = new FormatInfo();
         public string DisplayFormat { get; set; }
         public object DataSource { get; set; }
         public string DataField { get; set; }
