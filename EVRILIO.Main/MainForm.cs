@@ -80,7 +80,7 @@ namespace EVRILIO.Main
             AddScreen(m55, "CYVATRA_DealerQueryByArea", () => new EVRILIO.UI.Common.Dialog.CYVATRA_DealerQueryByArea());
             AddScreen(m55, "CYVATRA_DealerQueryByProvince", () => new EVRILIO.UI.Common.Dialog.CYVATRA_DealerQueryByProvince());
             AddScreen(m55, "CYVATRA_QueryEmployee", () => new EVRILIO.UI.Common.Dialog.CYVATRA_QueryEmployee());
-            AddScreen(m55, "FrmEmplyoeeSelect", () => new EVRILIO.UI.Common.Dialog.FrmEmplyoeeSelect());
+            AddScreen(m55, "FrmEmplyoeeSelect", () => new EVRILIO.UI.Common.Dialog.FrmEmplyoeeSelect("", false));
             AddScreen(m55, "FrmOrgInfoSelect", () => new EVRILIO.UI.Common.Dialog.FrmOrgInfoSelect());
             AddScreen(m55, "CYVATRA_PreGatherMoneyTransfer", () => new EVRILIO.UI.Common.Dialog.CYVATRA_PreGatherMoneyTransfer());
             ToolStripMenuItem m65 = AddMenu(screens, "会员支付");

@@ -9,12 +9,14 @@ using EVRILIO.Interface.Common.FileUpLoad;
 using EVRILIO.Interface.Common.NotifyManage;
 using EVRILIO.Interface.Common.OrgManage;
 using EVRILIO.Interface.Common.TinyMsg;
+using EVRILIO.Interface.Vehicle.Finance;
 using EVRILIO.Service.BaseData;
 using EVRILIO.Service.Common;
 using EVRILIO.Service.FileUpLoad;
 using EVRILIO.Service.NotifyManage;
 using EVRILIO.Service.OrgManage;
 using EVRILIO.Service.TinyMsg;
+using EVRILIO.Service.Vehicle.Finance;
 using EVRILIO.Tools;
 using VELTALIX.TEC.Framework.Component.Container;
 using VELTALIX.TEC.Public.Common.ParaEntity;
@@ -71,6 +73,7 @@ namespace EVRILIO.Main
             c.Register<ITinyMsgBaseUserSet, TinyMsgBaseUserSetService>();
             c.Register<ITinyMsgPay, TinyMsgPayService>();
             c.Register<ITinyMsgPayCheck, TinyMsgPayCheckService>();
+            c.Register<IDLRCustAccount, DLRCustAccountService>();
         }
 
         /// <summary>Signs the user in with its row from the database: user, employee, department and dealer.</summary>

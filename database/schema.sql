@@ -323,3 +323,9 @@ BEGIN
     END LOOP;
   END LOOP;
 END $$;
+
+-- Selection dialogs: employees by system position (DSaleOrder.QueryEMPByPosition) and their dealers; a customer's prepayment account with its sub-accounts (DDLRCustAccount)
+CREATE VIEW v_cyvatra_dlr_org_ve AS SELECT dlr_id, dlr_code, dlr_short_name, dlr_full_name, parent_dlr_id FROM t_mdm_org_dlr;
+CREATE TABLE t_fi_bu_collect_account (account_id varchar PRIMARY KEY, account_code varchar, account_type varchar, account_name varchar, account_balance numeric, dlr_id varchar, freeze_bail numeric, is_enable varchar DEFAULT '1', created_date timestamp DEFAULT localtimestamp(0), update_control_id varchar);
+CREATE TABLE t_fi_bu_collect_cust (cust_account_id varchar PRIMARY KEY, cust_id varchar, cust_name varchar, cust_class varchar, account_id varchar, dlr_id varchar, is_enable varchar DEFAULT '1', created_date timestamp DEFAULT localtimestamp(0), update_control_id varchar);
+CREATE TABLE t_fi_bu_collect_balance (balance_id varchar PRIMARY KEY, account_id varchar, business_type varchar, account_balance numeric, dlr_id varchar, is_enable varchar DEFAULT '1', created_date timestamp DEFAULT localtimestamp(0), creator varchar, last_updated_date timestamp DEFAULT localtimestamp(0), modifier varchar, sdp_user_id varchar, sdp_org_id varchar, update_control_id varchar);

@@ -56,23 +56,24 @@ namespace EVRILIO.Service.Common
     {
         private readonly DDealerInfo da = new DDealerInfo();
 
-        /// <summary>界面传 BrandCode、TREE_TYPE、IS_ENABLE，要全称、地址、负责人：数据层 GetAreaDealerInfo</summary>
+        /// <summary>界面传 BrandCode、TREE_TYPE、IS_ENABLE、DLRName、DLRCODE、ProvinceID、BigAreaID，要全称、地址、负责人：数据层 GetAreaDealerInfo</summary>
         public DataTable GetDealerInfo(IDictionary<string, string> dic) { return GetDealerInfoFromDB(dic); }
         public DataTable GetDealerInfoFromDB(IDictionary<string, string> dic) { return da.GetAreaDealerInfo(dic); }
-        /// <summary>仓库节点只在界面要时查（数据层读 SHOW_WAREHOUSE）</summary>
-        public DataTable GetMutiBrandDealerInfo(IDictionary<string, object> dic)
-        {
-            if (!dic.ContainsKey("SHOW_WAREHOUSE")) dic["SHOW_WAREHOUSE"] = false;
-            return da.QueryDealerInfo(dic);
-        }
+        /// <summary>按大区选择：界面传 BrandCode、TREE_TYPE、ORG_TYPE、IS_ENABLE，要大区、小区：数据层 GetAreaDealerInfo</summary>
+        public DataTable GetMutiBrandDealerInfo(IDictionary<string, object> dic) { return da.GetAreaDealerInfo(dic.ToStringDict()); }
         public DataTable GetProvinceDealer(IDictionary<string, string> dic) { return da.GetProvinceDealer(dic); }
         public DataTable GetProvinceDealerInfo(IDictionary<string, object> dic) { return da.QueryDealerInfo(dic); }
     }
 
-    /// <summary>员工角色</summary>
+    /// <summary>按岗位选员工：界面传 DLR_ID、POSITION_CODE，按专营店（dlr_id、dlr_name）列员工（emp_id、emp_name、dept_id）</summary>
     public class EmployeeInfoService : IEmployeeInfo
     {
-        public DataTable GetEmployeeRole(IDictionary<string, string> dic) { return new DEmployeeMgr().GetEmpRoleList(ServiceHelper.WithUniqueFlag(dic)); }
+        public DataTable GetEmployeeRole(IDictionary<string, string> dic)
+        {
+            DataTable dt = new EVRILIO.DataAccess.Vehicle.Bill.DSaleOrder().QueryEMPByPosition(dic);
+            dt.Columns["DLR_SHORT_NAME"].ColumnName = "DLR_NAME";
+            return dt;
+        }
     }
 
     /// <summary>下拉值</summary>

@@ -14,12 +14,8 @@ namespace EVRILIO.Service.OrgManage
         {
             IDictionary<string, object> result = ServiceHelper.Flag(true, "查询成功！");
             result["ORG_ID"] = da.GetOrgRelIDByUser(dic);
-            IDictionary<string, object> deptParam = new Dictionary<string, object>();
-            foreach (KeyValuePair<string, string> pair in dic)
-            {
-                deptParam[pair.Key] = pair.Value;
-            }
-            result["DeptList"] = new DSysDept().QueryDeptList(deptParam);
+            // 界面按 COMPANYID 取本公司的部门节点，读 org_name、dept_id：组织树节点
+            result["DeptList"] = new DOrganizationMgr().GetMDMOrgInfo(dic);
             result["PositionList"] = da.GetDeptPositionList(dic);
             return result;
         }

@@ -313,6 +313,40 @@ namespace EVRILIO.DataAccess.Common.BaseData
                 para.parameterValue = idic["BrandCode"];
                 lstPara.Add(para);
             }
+            // The dealer dialog's filters: name and code match in part; ProvinceID (province codes)
+            // and BigAreaID come as quoted comma lists, "'A','B'".
+            if (idic.Keys.Contains("DLRName") && idic["DLRName"] != "")
+            {
+                sb.Append(" and r.DLR_SHORT_NAME like :DLRNAME");
+                para = new Parameter();
+                para.parameterName = "DLRNAME";
+                para.parameterValue = "%" + idic["DLRName"] + "%";
+                lstPara.Add(para);
+            }
+            if (idic.Keys.Contains("DLRCODE") && idic["DLRCODE"] != "")
+            {
+                sb.Append(" and r.DLR_CODE like :DLRCODE");
+                para = new Parameter();
+                para.parameterName = "DLRCODE";
+                para.parameterValue = "%" + idic["DLRCODE"] + "%";
+                lstPara.Add(para);
+            }
+            if (idic.Keys.Contains("ProvinceID") && idic["ProvinceID"] != "")
+            {
+                sb.Append(" and r.PROVINCE_ID in (select p.province_id from t_mdm_org_province p where p.province_code in (select a.column_value from table(STR2VARLIST(:PROVINCEID)) a))");
+                para = new Parameter();
+                para.parameterName = "PROVINCEID";
+                para.parameterValue = idic["ProvinceID"].Replace("'", "");
+                lstPara.Add(para);
+            }
+            if (idic.Keys.Contains("BigAreaID") && idic["BigAreaID"] != "")
+            {
+                sb.Append(" and r.BIG_AREA_ID in (select a.column_value from table(STR2VARLIST(:BIGAREAID)) a)");
+                para = new Parameter();
+                para.parameterName = "BIGAREAID";
+                para.parameterValue = idic["BigAreaID"].Replace("'", "");
+                lstPara.Add(para);
+            }
 
             if (idic.Keys.Contains("ORG_TYPE") && idic["ORG_TYPE"] != "")
             {

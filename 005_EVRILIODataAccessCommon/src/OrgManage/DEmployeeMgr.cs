@@ -734,8 +734,8 @@ namespace EVRILIO.DataAccess.Common.OrgManage
             {
                 strSql.Append(" and tuser1.user_id is null");
             }
-            int pageNo = int.Parse(dic["PAGE_NO"].ToString());
-            int pageNum = int.Parse(dic["PAGE_NUM"].ToString());
+            int pageNo = int.Parse(dic[StaticConstant.PAGE_NO].ToString());
+            int pageNum = int.Parse(dic[StaticConstant.PAGE_NUM].ToString());
             rs = DBVairable.QueryPageDataByVairable(strSql.ToString(), pageNo, paraList, dic[StaticConstant.UNIQUE_FLAG].ToString(), null, pageNum);
             return rs;
         }

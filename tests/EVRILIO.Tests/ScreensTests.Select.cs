@@ -1,0 +1,130 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using C1.Win.C1FlexGrid;
+using EVRILIO.UI.Common;
+using EVRILIO.UI.Common.Dialog;
+using VELTALIX.Framework.Controls;
+using Xunit;
+
+namespace EVRILIO.Tests
+{
+    /// <summary>The selection dialogs (menu group 选择): their queries and what they hand back.</summary>
+    public partial class ScreensTests
+    {
+        [Fact]
+        public void DealerDialogFiltersByNameCodeAndProvince()
+        {
+            Execute("insert into t_mdm_org_province (province_id, province_code, province_name, order_no) values ('PH31', 'PH31', '省H31', 1), ('PH32', 'PH32', '省H32', 2)");
+            Execute("insert into t_mdm_org_dlr (dlr_id, dlr_code, dlr_short_name, province_id, is_enable) values ('DH31', 'SELH31', '甲选择店', 'PH31', '1'), ('DH32', 'SELH32', '乙选择店', 'PH32', '1')");
+            Execute("insert into t_mdm_org_relation_real (org_tree_id, tree_type, org_belong_type, link_id) values ('TH31', '0', '1', 'DH31'), ('TH32', '0', '1', 'DH32')");
+            using (CYVATRA_DealerQuery dialog = Open(new CYVATRA_DealerQuery()))
+            {
+                C1FlexGrid grid = Field<C1FlexGrid>(dialog, "lyFlexGrid1");
+                Field<Control>(dialog, "lyTextBox21").Text = "甲选择";
+                Click(dialog, "lyButton1_Click");
+                Assert.Equal(new[] { "DH31" }, DealerIds(grid));
+
+                Field<Control>(dialog, "lyTextBox21").Text = "选择店";
+                Field<Control>(dialog, "lyTextBox22").Text = "SELH32";
+                Click(dialog, "lyButton1_Click");
+                Assert.Equal(new[] { "DH32" }, DealerIds(grid));
+
+                Field<Control>(dialog, "lyTextBox22").Text = "";
+                Field<LYDropDownList2>(dialog, "lyDropDownList22").SetCheckedItems(new List<object> { "PH31" });
+                Click(dialog, "lyButton1_Click");
+                Assert.Equal(new[] { "DH31" }, DealerIds(grid));
+
+                grid.Row = grid.Rows.Fixed;
+                Click(dialog, "lyButton2_Click");
+                Assert.Empty(messages);
+                Assert.Equal("SELH31", dialog.resCode);
+                Assert.Equal("甲选择店", dialog.resTable.Rows[0]["DLR_SHORT_NAME"]);
+            }
+        }
+
+        [Fact]
+        public void EmployeeDialogListsAnEmployeeUnderItsDealerAndHandsItBack()
+        {
+            Execute("insert into t_mdm_org_dlr (dlr_id, dlr_code, dlr_short_name, parent_dlr_id) values ('DH33', 'H33', '员工店H33', 'HOST')");
+            Execute("insert into t_mdm_org_employee (emp_id, emp_code, emp_name, dlr_id, dept_id) values ('EH33', 'EH33', '李四', 'DH33', 'D001')");
+            Execute("insert into t_mdm_org_station (station_id, station_code, station_name) values ('STH33', 'STH33', '销售顾问')");
+            Execute("insert into t_mdm_org_employee_station (emp_station_id, emp_id, station_id, dlr_id, station_type) values ('ESH33', 'EH33', 'STH33', 'DH33', '1')");
+            Execute("insert into t_cyvatra_sys_position (position_id, position_code, position_name) values ('POH33', 'H33POS', '销售顾问')");
+            Execute("insert into t_cyvatra_sys_position_detail (position_detail_id, position_id, station_id) values ('PDH33', 'POH33', 'STH33')");
+            using (CYVATRA_QueryEmployee dialog = Open(new CYVATRA_QueryEmployee("销售顾问", "HOST", "1", "H33POS")))
+            {
+                TreeView tree = Field<TreeView>(dialog, "treeView1");
+                TreeNode dealer = tree.Nodes.Cast<TreeNode>().Single();
+                Assert.Equal("员工店H33", dealer.Text);
+                tree.SelectedNode = dealer.Nodes.Cast<TreeNode>().Single();
+                Click(dialog, "lyButton1_Click");
+                Assert.Empty(messages);
+                Assert.Equal("EH33", dialog.resValue);
+                Assert.Equal("D001", dialog.resDept);
+            }
+            Execute("delete from t_mdm_org_employee where emp_id = 'EH33'");
+        }
+
+        [Fact]
+        public void EmployeeSelectPagesTheEmployeesOfTheOrganisation()
+        {
+            Execute("insert into t_mdm_org_employee (emp_id, emp_code, emp_name, dlr_id, dlr_code, dept_id) values ('EH35', 'EH35', '王五H35', 'DH35', 'H35', 'D001')");
+            Execute("insert into t_eap_sys_user (user_id, user_name, emp_id, dlr_id) values ('UH35', 'wangwu35', 'EH35', 'DH35')");
+            Execute("insert into t_mdm_org_info (org_id, org_code, org_name, org_type, link_id) values ('OH35', 'H35', '组织H35', '2', 'DH35')");
+            Execute("insert into t_mdm_org_relation_real (org_tree_id, tree_type, org_belong_type, link_id) values ('TOH35', '0', '1', 'OH35')");
+            using (FrmEmplyoeeSelect dialog = Open(new FrmEmplyoeeSelect("", false)))
+            {
+                Field<Control>(dialog, "lyTextBox21").Text = "王五H35";
+                Click(dialog, "lyButton1_Click");
+                C1FlexGrid grid = Field<C1FlexGrid>(dialog, "lyFlexGrid1");
+                Assert.Empty(messages);
+                Assert.Equal(grid.Rows.Fixed + 1, grid.Rows.Count);
+                Assert.Equal("组织H35", grid[grid.Rows.Fixed, "org_name"]);
+                grid.Row = grid.Rows.Fixed;
+                Click(dialog, "lyButton3_Click");
+                Assert.Empty(messages);
+                Assert.Equal("EH35", dialog.selEmpID);
+                Assert.Equal("DH35", dialog.selOrgID);
+            }
+            Execute("delete from t_eap_sys_user where user_id = 'UH35'");
+            Execute("delete from t_mdm_org_employee where emp_id = 'EH35'");
+        }
+
+        [Fact]
+        public void AreaDealerDialogGroupsDealersUnderBigAndSmallArea()
+        {
+            Execute("insert into t_mdm_org_big_area (big_area_id, big_area_code, big_area_name) values ('BAH34', 'BAH34', '大区H34')");
+            Execute("insert into t_mdm_org_small_area (small_area_id, small_area_code, small_area_name, big_area_id) values ('SAH34', 'SAH34', '小区H34', 'BAH34')");
+            Execute("insert into t_mdm_org_dlr (dlr_id, dlr_code, dlr_short_name, big_area_id, small_area_id, car_brand_code, is_enable) values ('DH34', 'H34', '区域店H34', 'BAH34', 'SAH34', 'NISSAN', '1')");
+            Execute("insert into t_mdm_org_relation_real (org_tree_id, tree_type, org_belong_type, link_id) values ('TH34', '0', '1', 'DH34')");
+            using (CYVATRA_DealerQueryByArea dialog = Open(new CYVATRA_DealerQueryByArea("NISSAN")))
+            {
+                Assert.Empty(messages);
+                Assert.Equal("大区H34", dialog.Controls.Find("CheckBox_BAH34", true).Single().Text);
+                Assert.Equal("区域店H34", dialog.Controls.Find("dlrCheckBox_DH34", true).Single().Text);
+            }
+        }
+
+        [Fact]
+        public void PrepaymentTransferListsTheSubAccountsOfTheCustomersAccount()
+        {
+            Execute("insert into t_fi_bu_collect_account (account_id, account_code, account_name, account_balance, dlr_id) values ('AH36', 'ACH36', '预收款H36', 500, 'HOST')");
+            Execute("insert into t_fi_bu_collect_cust (cust_account_id, cust_id, cust_name, account_id, dlr_id) values ('CAH36', 'CUH36', '客户H36', 'AH36', 'HOST')");
+            Execute("insert into t_fi_bu_collect_balance (balance_id, account_id, business_type, account_balance, dlr_id) values ('BH36', 'AH36', '1', 300, 'HOST')");
+            IDictionary<string, string> input = new Dictionary<string, string> { { "Cust_ID", "CUH36" }, { "Gathering_Item_Code", "1" }, { "ShouldAmount", "100" }, { "DLR_ID", "HOST" } };
+            using (CYVATRA_PreGatherMoneyTransfer dialog = Open(new CYVATRA_PreGatherMoneyTransfer(input)))
+            {
+                C1FlexGrid grid = Field<C1FlexGrid>(dialog, "lyFlexGrid1");
+                Assert.Equal("正常", Field<Control>(dialog, "lyLabel2").Text);
+                Assert.Equal(grid.Rows.Fixed + 1, grid.Rows.Count);
+                Assert.Equal("BH36", grid[grid.Rows.Fixed, "BALANCE_ID"]);
+            }
+        }
+
+        private static string[] DealerIds(C1FlexGrid grid)
+        {
+            return Enumerable.Range(grid.Rows.Fixed, grid.Rows.Count - grid.Rows.Fixed).Select(r => (string)grid[r, "DLR_ID"]).ToArray();
+        }
+    }
+}
