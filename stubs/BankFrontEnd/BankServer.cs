@@ -2,11 +2,9 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using System.IO;
 using System.Linq;
 using System.Net;
 using System.Text;
-using System.Threading;
 using System.Xml;
 using System.Xml.Linq;
 
@@ -16,7 +14,7 @@ namespace BankFrontEnd
     /// Listens on a 127.0.0.1 prefix; a CMBSDKPGK packet is answered as the CMB front end, a CMS packet as the ICBC one.
     /// The bank book is an XML file of &lt;Trans&gt; and &lt;Bill&gt; elements (see bank.xml).
     /// </summary>
-    public class BankServer : IDisposable
+    public class BankServer : StandInServer
     {
         private const int PageSize = 20;
         private static readonly string[] BillFields = { "BillNo", "BillStat", "BillType", "BillAmt", "BillOpenDate", "BillDueDate", "BillOpenName", "BillOpenAcc",
@@ -24,50 +22,27 @@ namespace BankFrontEnd
             "AcptLevel", "OpenerCorp", "OpenerLevel", "RecvAccName", "RecvAccNo", "RecvBankName", "NextAccName", "NextAccNo", "NextAccBank", "BankTranSerial",
             "BillFlag", "ContractFlag", "ContractNo", "InvoiceNo", "ReciteFlag" };
         private static readonly Encoding Gbk = Encoding.GetEncoding("GBK");
-        private readonly HttpListener listener = new HttpListener();
         private readonly XElement book;
 
-        public BankServer(string prefix, XElement bankBook)
+        public BankServer(string prefix, XElement bankBook) : base(prefix)
         {
             book = bankBook;
-            listener.Prefixes.Add(prefix);
         }
 
-        public void Start()
-        {
-            listener.Start();
-            new Thread(Loop) { IsBackground = true }.Start();
-        }
+        protected override Encoding ReplyEncoding { get { return Gbk; } }
 
-        public void Dispose()
-        {
-            listener.Close();
-        }
+        protected override string ContentType { get { return "text/xml"; } }
 
-        private void Loop()
+        protected override string Reply(HttpListenerContext ctx)
         {
-            while (listener.IsListening)
+            try
             {
-                HttpListenerContext ctx;
-                try { ctx = listener.GetContext(); }
-                catch (Exception) { return; }
-                string reply;
-                try
-                {
-                    string request;
-                    using (StreamReader r = new StreamReader(ctx.Request.InputStream, Gbk)) request = r.ReadToEnd();
-                    reply = Answer(request);
-                }
-                catch (Exception ex)
-                {
-                    ctx.Response.StatusCode = 400;
-                    reply = ex.Message;
-                }
-                byte[] bytes = Gbk.GetBytes(reply);
-                ctx.Response.ContentType = "text/xml";
-                ctx.Response.ContentLength64 = bytes.Length;
-                ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
-                ctx.Response.Close();
+                return Answer(Body(ctx));
+            }
+            catch (Exception ex)
+            {
+                ctx.Response.StatusCode = 400;
+                return ex.Message;
             }
         }
 

@@ -1,11 +1,9 @@
 // Stand-in for the DCRM member web service: answers the SOAP calls GetMemberPointDetail and Get_Point_DC from a member book.
 using System;
 using System.Data;
-using System.IO;
 using System.Linq;
 using System.Net;
 using System.Text;
-using System.Threading;
 using System.Xml;
 using System.Xml.Linq;
 
@@ -16,53 +14,28 @@ namespace BankFrontEnd
     /// its attributes the columns of the card table) and &lt;Point&gt; elements (its virtual points by scene); Get_Point_DC
     /// books each settlement it takes as a &lt;Balance&gt; element.
     /// </summary>
-    public class DcrmServer : IDisposable
+    public class DcrmServer : StandInServer
     {
         private static readonly XNamespace Soap = "http://schemas.xmlsoap.org/soap/envelope/";
         private static readonly XNamespace Tempuri = "http://tempuri.org/";
-        private readonly HttpListener listener = new HttpListener();
         private readonly XElement book;
 
-        public DcrmServer(string prefix, XElement memberBook)
+        public DcrmServer(string prefix, XElement memberBook) : base(prefix)
         {
             book = memberBook;
-            listener.Prefixes.Add(prefix);
         }
 
-        public void Start()
+        protected override string Reply(HttpListenerContext ctx)
         {
-            listener.Start();
-            new Thread(Loop) { IsBackground = true }.Start();
-        }
-
-        public void Dispose()
-        {
-            listener.Close();
-        }
-
-        private void Loop()
-        {
-            while (listener.IsListening)
+            try
             {
-                HttpListenerContext ctx;
-                try { ctx = listener.GetContext(); }
-                catch (Exception) { return; }
-                string reply;
-                try
-                {
-                    using (StreamReader r = new StreamReader(ctx.Request.InputStream, Encoding.UTF8)) reply = Answer(r.ReadToEnd());
-                }
-                catch (Exception ex)
-                {
-                    ctx.Response.StatusCode = 500;
-                    reply = new XElement(Soap + "Envelope", new XElement(Soap + "Body", new XElement(Soap + "Fault",
-                        new XElement("faultcode", "soap:Server"), new XElement("faultstring", ex.Message)))).ToString(SaveOptions.DisableFormatting);
-                }
-                byte[] bytes = Encoding.UTF8.GetBytes(reply);
-                ctx.Response.ContentType = "text/xml; charset=utf-8";
-                ctx.Response.ContentLength64 = bytes.Length;
-                ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
-                ctx.Response.Close();
+                return Answer(Body(ctx));
+            }
+            catch (Exception ex)
+            {
+                ctx.Response.StatusCode = 500;
+                return new XElement(Soap + "Envelope", new XElement(Soap + "Body", new XElement(Soap + "Fault",
+                    new XElement("faultcode", "soap:Server"), new XElement("faultstring", ex.Message)))).ToString(SaveOptions.DisableFormatting);
             }
         }
 
