@@ -306,6 +306,11 @@ SELECT z.area_id, z.area_code, z.area_name, d.big_area_id, b.big_area_code, b.bi
   LEFT JOIN t_mdm_org_city c ON c.city_id = d.city_id
   LEFT JOIN t_mdm_car_brand br ON br.car_brand_code = d.car_brand_code;
 
+-- Notify screens: a message detail waits to be sent ('0') until the sender marks it delivered ('1')
+ALTER TABLE t_cyvatra_sys_sending_msg_d ALTER COLUMN is_delived SET DEFAULT '0';
+-- the organisation types (组织类别's codes) that the SMS accounts name
+INSERT INTO t_eap_sys_values_list (dic_type, dic_key, dic_value) VALUES ('ORG_TYPE', '1', '主机厂'), ('ORG_TYPE', '2', '专营店');
+
 -- The SQL names tables also through their Oracle owners (MDM.T_MDM_..., VE.T_VE_..., CYVATRA....): each owner sees every table.
 DO $$
 DECLARE o text; t text;

@@ -63,8 +63,10 @@ namespace EVRILIO.Service.NotifyManage
             return SaveDatas(dic);
         }
 
+        /// <summary>发送人模板：一个新模板（无 MODULE_ID）得新编号；MODULE_INFO（EMP_ID/TYPE/MOBILE/EMAIL，界面表格）每个职员一行，无则为单个发送人</summary>
         public IDictionary<string, object> SaveDatas(IDictionary<string, object> dic)
         {
+            if (Convert.ToString(dic.SafeGet("MODULE_ID")) == string.Empty) dic["MODULE_ID"] = StringHelper.GetGUID();
             dic["EMP_ID"] = UserBusiInfo.EMP_ID;
             ServiceHelper.InTransaction(tran =>
             {
@@ -72,7 +74,15 @@ namespace EVRILIO.Service.NotifyManage
                 {
                     da.ClearNotifySendSelect(dic, tran);
                 }
-                da.UpdateNotifySendSelect(dic, tran);
+                if (!dic.ContainsKey("MODULE_INFO")) da.UpdateNotifySendSelect(dic, tran);
+                else foreach (DataRow row in ((DataTable)dic["MODULE_INFO"]).Select("EMP_ID <> ''"))
+                {
+                    dic["SEND_EMP_ID"] = row["EMP_ID"];
+                    dic["SEND_TYPE"] = row["TYPE"];
+                    dic["MOBILE"] = row["MOBILE"];
+                    dic["EMAIL"] = row["EMAIL"];
+                    da.UpdateNotifySendSelect(dic, tran);
+                }
                 return 1;
             });
             IDictionary<string, object> result = ServiceHelper.Flag(true, "保存成功！");
@@ -92,7 +102,12 @@ namespace EVRILIO.Service.NotifyManage
         public IDictionary<string, object> GetSceneSettings(IDictionary<string, string> dic) { return ServiceHelper.Table(da.GetSceneSettings(dic)); }
         public IDictionary<string, object> GetSceneSettingsDetail(IDictionary<string, string> dic) { return ServiceHelper.Table(da.GetSceneSettingsDetail(dic)); }
         public IDictionary<string, object> InsertSceneSettings(IDictionary<string, string> dic) { return ServiceHelper.Saved(da.InsertSceneSettings(dic)); }
-        public IDictionary<string, object> InsertSceneSettingsDetail(IDictionary<string, string> dic) { return ServiceHelper.Saved(da.InsertSceneSettingsDetail(dic)); }
+        /// <summary>收件人：数据层以 DLR_ID（写入 ATTRIBUTE1）结束语句，界面不带，取登录人的专营店</summary>
+        public IDictionary<string, object> InsertSceneSettingsDetail(IDictionary<string, string> dic)
+        {
+            if (!dic.ContainsKey("DLR_ID")) dic["DLR_ID"] = UserBusiInfo.DLR_ID;
+            return ServiceHelper.Saved(da.InsertSceneSettingsDetail(dic));
+        }
         public IDictionary<string, object> UpdateSceneSettings(IDictionary<string, string> dic) { return ServiceHelper.Saved(da.UpdateSceneSettings(dic)); }
     }
 
@@ -154,9 +169,8 @@ namespace EVRILIO.Service.NotifyManage
     /// <summary>提醒任务</summary>
     public class MissionService : IMission
     {
-        private readonly DNotifyManage da = new DNotifyManage();
-
-        public DataTable GetSysPositionType(IDictionary<string, object> dic) { return da.GetDLRSysPosition(dic.ToStringDict()); }
+        /// <summary>岗位类型（组织类型 ORG_TYPE，CODE/NAME）：界面以其过滤 GetSysPosition 的 SYS_ROLE_TYPE</summary>
+        public DataTable GetSysPositionType(IDictionary<string, object> dic) { return new EVRILIO.DataAccess.Common.OrgManage.MpFrameworkInfo().GetMpOrgType(dic); }
         private readonly DMission daMission = new DMission();
 
         public int DeleteMission(IDictionary<string, string> dic) { return ServiceHelper.InTransaction(tran => daMission.DeleteMission(dic, tran)); }

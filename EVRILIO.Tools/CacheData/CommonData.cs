@@ -51,7 +51,7 @@ namespace EVRILIO.CacheData.COMMON
             {
                 IDictionary<string, string> dic = new Dictionary<string, string>();
                 dic["LOOKUP_TYPE_CODE"] = typeCode;
-                values = DBVairable.QueryDataByVairable(@"SELECT LOOKUP_TYPE_CODE, LOOKUP_VALUE_CODE AS CODE, LOOKUP_VALUE_NAME AS NAME, ORDER_NO
+                values = DBVairable.QueryDataByVairable(@"SELECT LOOKUP_VALUE_CODE AS CODE, LOOKUP_VALUE_NAME AS NAME, LOOKUP_TYPE_CODE, ORDER_NO
   FROM T_CYVATRA_LOOKUP_VALUE
  WHERE LOOKUP_TYPE_CODE = :LOOKUP_TYPE_CODE
    AND IS_ENABLE = '1'

@@ -114,6 +114,22 @@ namespace C1.Win.C1List
             }
         }
 
+        private string displayMember = string.Empty;
+
+        /// <summary>The column shown; unlike a ComboBox's, it stays empty when only the value column is set.</summary>
+        public new string DisplayMember
+        {
+            get { return displayMember; }
+            set { displayMember = value ?? string.Empty; base.DisplayMember = value; }
+        }
+
+        /// <summary>The text of the chosen item, which the combo selects whole on choosing; else the edit's selection.</summary>
+        public new string SelectedText
+        {
+            get { return SelectedIndex >= 0 ? GetItemText(SelectedItem) : base.SelectedText; }
+            set { base.SelectedText = value; }
+        }
+
         /// <summary>The text is selected when the combo gets the focus.</summary>
         public bool AutoSelect { get; set; }
 
