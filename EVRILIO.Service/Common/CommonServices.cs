@@ -19,7 +19,7 @@ namespace EVRILIO.Service.Common
 
         public DataTable GetProvinceInfo() { return da.GetProvinceList(EVRILIO.Tools.UIHelper.DictionaryNew.CreateStringDictionary()); }
         public DataTable GetCityInfo(IDictionary<string, string> dic) { return da.GetCityList(ServiceHelper.WithUniqueFlag(dic)); }
-        public DataTable GetSinAreaInfo(IDictionary<string, string> dic) { return da.GetALLSmallAreaList(dic); }
+        public DataTable GetSinAreaInfo(IDictionary<string, string> dic) { return da.GetALLSmallAreaList(ServiceHelper.WithUniqueFlag(dic)); }
 
         /// <summary>"Province"、"BigArea" 为 "1" 时分别取省份、大区，结果放在同名键下</summary>
         public IDictionary<string, object> GetAreaInfo(IDictionary<string, string> dic)

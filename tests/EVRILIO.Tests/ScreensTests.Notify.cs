@@ -3,8 +3,10 @@ using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
+using EVRILIO.UI.Common.CacheManage;
 using EVRILIO.UI.Common.Controls;
 using EVRILIO.UI.Common.NotifyManage;
+using EVRILIO.UI.Common.SystemManage;
 using VELTALIX.Framework.Controls;
 using Xunit;
 
@@ -192,6 +194,65 @@ namespace EVRILIO.Tests
                 Assert.Equal("销售顾问", grid[grid.Rows.Fixed, "name"]);
                 // The position types offered are the organisation types.
                 Assert.Equal("专营店", ((DataTable)Field<LYCombox2>(screen, "lyCombox24").DataSource).Select("CODE = '2'")[0]["NAME"]);
+            }
+        }
+
+        [Fact]
+        public void CacheCategoryIsRefreshedAndItsTimeShown()
+        {
+            using (FrmCacheRefresh screen = Open(new FrmCacheRefresh()))
+            {
+                C1FlexGrid grid = Field<C1FlexGrid>(screen, "dataGridViewX1");
+                int row = Enumerable.Range(grid.Rows.Fixed, grid.Rows.Count - grid.Rows.Fixed).Single(r => "品牌信息".Equals(grid[r, "TYPE_NAME"]));
+                grid.Select(row, grid.Cols["OPERATION"].Index);
+                Click(screen, "dataGridViewX1_Click");
+                Assert.IsType<DataTable>(new EVRILIO.Caching.CacheClient().Get(EVRILIO.CacheData.CacheTypeHead.BrandInfo));
+                row = Enumerable.Range(grid.Rows.Fixed, grid.Rows.Count - grid.Rows.Fixed).Single(r => "品牌信息".Equals(grid[r, "TYPE_NAME"]));
+                Assert.NotEqual(string.Empty, Convert.ToString(grid[row, "UPDATE_TIME"]));
+
+                // A double click shows the category's cached table.
+                grid.Select(row, 1);
+                Click(screen, "dataGridViewX1_DoubleClick");
+            }
+            Assert.Contains("FrmCacheDetail: FrmCacheDetail", messages);
+        }
+
+        [Fact]
+        public void CacheServerStatsAreShown()
+        {
+            using (FrmCacheStats screen = Open(new FrmCacheStats()))
+            {
+                DataTable stats = (DataTable)Field<C1FlexGrid>(screen, "dataGridViewX1").DataSource;
+                Assert.NotEmpty(stats.Select("NAME = 'curr_connections'"));
+            }
+        }
+
+        [Fact]
+        public void CacheRefreshPeriodIsSavedAndShownAgain()
+        {
+            using (FrmRefresConfig screen = Open(new FrmRefresConfig()))
+            {
+                DataTable periods = (DataTable)Field<C1FlexGrid>(screen, "dataGridViewX1").DataSource;
+                periods.Select("Type_Name = '地区信息'")[0]["Period"] = "12";
+                Click(screen, "buttonX1_Click");
+            }
+            using (FrmRefresConfig screen = Open(new FrmRefresConfig()))
+            {
+                DataTable periods = (DataTable)Field<C1FlexGrid>(screen, "dataGridViewX1").DataSource;
+                Assert.Equal("12", periods.Select("Type_Name = '地区信息'")[0]["Period"]);
+            }
+            Assert.Equal(new[] { "设置成功" }, messages);
+        }
+
+        [Fact]
+        public void CacheTestLoadsTheBaseDataFromTheCacheAndTheDatabase()
+        {
+            using (CYVATRA_CacheTest screen = Open(new CYVATRA_CacheTest()))
+            {
+                Assert.Contains("(总共)加载用时", Field<Control>(screen, "lyTextBox21").Text);
+                Field<RadioButton>(screen, "lyRadioButton2").Checked = true;
+                Assert.Empty(messages);
+                Assert.NotEmpty(((DataTable)Field<LYCombox2>(screen, "lyCombox26").DataSource).Select("TYPE_VALUE = 'DB0022'"));
             }
         }
     }
