@@ -105,32 +105,10 @@ namespace EVRILIO.Tests
         }
 
         [Fact]
-        public void NotifyRecipientsSavedAsANewListAreShownAgain()
-        {
-            string name = "名单" + Guid.NewGuid().ToString("N").Substring(0, 6);
-            string id;
-            using (FrmContactInfo contacts = Open(new FrmContactInfo(string.Empty, string.Empty)))
-            {
-                Field<Control>(contacts, "lyTextBox21").Text = name;
-                DataTable rows = (DataTable)((BindingSource)Field<C1FlexGrid>(contacts, "lyFlexGrid1").DataSource).DataSource;
-                rows.Rows[0].ItemArray = new object[] { "系统管理员", "E001", "1", "13800000008", "a@b.c" };
-                Click(contacts, "btn_Save_Click");
-                Assert.Equal(new[] { "保存成功！" }, messages);
-                id = contacts.moduleID;
-            }
-            using (FrmContactInfo contacts = Open(new FrmContactInfo(id, name)))
-            {
-                C1FlexGrid grid = Field<C1FlexGrid>(contacts, "lyFlexGrid1");
-                Assert.Equal("13800000008", grid[grid.Rows.Fixed, "MOBILE"]);
-                Assert.Equal("1", grid[grid.Rows.Fixed, "TYPE"]);
-            }
-        }
-
-        [Fact]
-        public void NotifySceneSavedIsFoundAndTakesAUserAsReceiver()
+        public void NotifySceneIsSavedTakesAUserAsReceiverAndIsDeleted()
         {
             string code = "SC" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            using (FrmSysNotyfySet screen = Open(new FrmSysNotyfySet()))
+            using (FrmSysNotyfySet screen = Answering(new FrmSysNotyfySet(), DialogResult.Yes))
             {
                 Field<Control>(screen, "txt_SCENE_CODE2").Text = code;
                 Field<Control>(screen, "txt_SCENE_Name2").Text = "交车提醒";
@@ -152,8 +130,14 @@ namespace EVRILIO.Tests
                 C1FlexGrid receivers = Field<C1FlexGrid>(screen, "gridAlertObject");
                 Assert.Equal(receivers.Rows.Fixed + 1, receivers.Rows.Count);
                 Assert.Equal("系统管理员", receivers[receivers.Rows.Fixed, "RECEIVER_N"]);
+
+                receivers[receivers.Rows.Fixed, "IS_SELECTED"] = true;
+                Click(screen, "btnDelete2_Click");
+                Assert.Equal(receivers.Rows.Fixed, receivers.Rows.Count);
+                Click(screen, "btmDelete_Click");
+                Assert.Equal(grid.Rows.Fixed, grid.Rows.Count);
             }
-            Assert.Equal(new[] { "操作成功", "成功添加1条记录" }, messages);
+            Assert.Equal(new[] { "操作成功", "成功添加1条记录", "确认要删除吗", "成功删除1条数据", "确认要删除吗", "删除成功" }, messages);
         }
 
         [Fact]
@@ -254,6 +238,164 @@ namespace EVRILIO.Tests
                 Assert.Empty(messages);
                 Assert.NotEmpty(((DataTable)Field<LYCombox2>(screen, "lyCombox26").DataSource).Select("TYPE_VALUE = 'DB0022'"));
             }
+        }
+
+        [Fact]
+        public void SentMessageIsResentAndItsReadersListed()
+        {
+            Execute("insert into t_cyvatra_sys_sending_msg (msg_id, msg_title, creator) values ('MS12', '站内信S12', 'E001')");
+            Execute("insert into t_cyvatra_sys_sending_msg_d (msg_send_id, msg_id, send_type, is_delived) values ('DS12', 'MS12', '1', '1')");
+            Execute("insert into t_cyvatra_msg_pc (msg_id, emp_id, is_readed) values ('MS12', 'E001', '1')");
+            using (FrmMsgManage manage = Open(new FrmMsgManage()))
+            {
+                Field<Control>(manage, "lyTextBox21").Text = "站内信S12";
+                Click(manage, "lyButton1_Click");
+                C1FlexGrid grid = Field<C1FlexGrid>(manage, "lyFlexGrid1");
+                grid.Select(grid.Rows.Fixed, 10);
+                Click(manage, "lyFlexGrid1_Click");
+                Assert.Equal("否", grid[grid.Rows.Fixed, "dFlag"]);
+            }
+            Assert.Equal(new[] { "发送成功" }, messages);
+            using (FrmReadedList readers = Open(new FrmReadedList("MS12")))
+            {
+                C1FlexGrid grid = Field<C1FlexGrid>(readers, "lyFlexGrid1");
+                Assert.Equal("系统管理员", grid[grid.Rows.Fixed, "emp_name"]);
+            }
+        }
+
+        [Fact]
+        public void CertificateOfAFactoryUserIsFoundAsValid()
+        {
+            Execute("insert into t_eap_sys_user (user_id, user_name, emp_name, org_id) values ('U13', 'cert13', '证书用户13', 'O13');"
+                + " insert into t_mdm_org_relation_real (org_tree_id, companyid, org_name) values ('O13', 'HOST', '主机厂13');"
+                + " insert into t_cyvatra_running_his (exec_method, attribute1, attribute2, attribute3, attribute4, attribute5) values ('证书已认证', '127.0.0.1', 'cert13', 'HOST', '2026-01-01', '2027-01-01')");
+            using (FrmCertificateQuey query = Open(new FrmCertificateQuey()))
+            {
+                Field<Control>(query, "lyTextBox21").Text = "证书用户13";
+                Click(query, "lyButton2_Click");
+                C1FlexGrid grid = Field<C1FlexGrid>(query, "lyFlexGrid1");
+                Assert.Empty(messages);
+                Assert.Equal(grid.Rows.Fixed + 1, grid.Rows.Count);
+                Assert.Equal("是", grid[grid.Rows.Fixed, "VALIFLAG"]);
+                Assert.Equal("主机厂13", grid[grid.Rows.Fixed, "DLR_NAME"]);
+            }
+            Execute("delete from t_eap_sys_user where user_id = 'U13'; delete from t_mdm_org_relation_real where org_tree_id = 'O13'");
+        }
+
+        [Fact]
+        public void AnnouncementIsEditedViewedAndDeleted()
+        {
+            string title = "公告" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            Execute("insert into t_cyvatra_sys_announcement (announcement_id, announ_title, announ_content, creator) values ('AN14', '旧标题14', '内容', 'E001')");
+            using (FrmAnnouncementMaintain maintain = Open(new FrmAnnouncementMaintain("AN14")))
+            {
+                Assert.Equal("旧标题14", Field<Control>(maintain, "txtTitle").Text);
+                Field<Control>(maintain, "txtTitle").Text = title;
+                Click(maintain, "btnSave_Click");
+            }
+            using (FrmAnnounceView view = Open(new FrmAnnounceView("AN14")))
+                Assert.Equal(title, view.Text);
+            using (FrmAnnouncement query = Answering(new FrmAnnouncement(), DialogResult.OK))
+            {
+                Field<Control>(query, "txtTitle").Text = title;
+                Click(query, "btnQuery_Click");
+                C1FlexGrid grid = Field<C1FlexGrid>(query, "gridNotice");
+                grid[grid.Rows.Fixed, "IS_SELECT"] = true;
+                Click(query, "btnDelete_Click");
+            }
+            Assert.Equal(new[] { "发布成功", "确认要删除选中行吗", "共删除1条记录" }, messages);
+            Assert.Equal(0, CountNotices(title));
+        }
+
+        [Fact]
+        public void RecipientTemplateOfAMessageIsSavedReopenedAndDeleted()
+        {
+            string id;
+            using (FrmSysNotifySendSelects select = Open(new FrmSysNotifySendSelects("M15", string.Empty, string.Empty)))
+            {
+                Field<Control>(select, "lyTextBox21").Text = "模板15";
+                DataTable rows = (DataTable)((BindingSource)Field<C1FlexGrid>(select, "lyFlexGrid1").DataSource).DataSource;
+                rows.Rows[0].ItemArray = new object[] { "系统管理员", "E001", "0", "13800000015", "" };
+                Click(select, "btn_Save_Click");
+                Assert.Equal(DialogResult.OK, select.DialogResult);
+                id = select.moduleID;
+            }
+            using (FrmSysNotifySendSelects select = Open(new FrmSysNotifySendSelects("M15", id, "模板15")))
+            {
+                C1FlexGrid grid = Field<C1FlexGrid>(select, "lyFlexGrid1");
+                Assert.Equal("13800000015", grid[grid.Rows.Fixed, "MOBILE"]);
+                Assert.Equal("模板15", Field<Control>(select, "lyTextBox21").Text);
+            }
+            using (FrmContactInfo contacts = Open(new FrmContactInfo(id, "模板15")))
+                Click(contacts, "lyButton2_Click");
+            Assert.Equal(new[] { "删除成功" }, messages);
+            Assert.Equal(0, Count("select count(1) from t_cyvatra_sys_sending_custom where sending_link_id = :U", id));
+        }
+
+        [Fact]
+        public void RecipientWithoutANotifyWayIsRefused()
+        {
+            using (FrmContactInfo contacts = Open(new FrmContactInfo(string.Empty, string.Empty)))
+            {
+                Field<Control>(contacts, "lyTextBox21").Text = "模板16";
+                DataTable rows = (DataTable)((BindingSource)Field<C1FlexGrid>(contacts, "lyFlexGrid1").DataSource).DataSource;
+                rows.Rows[0].ItemArray = new object[] { "系统管理员", "E001", "", "", "" };
+                Click(contacts, "btn_Save_Click");
+            }
+            Assert.Equal(new[] { "通知方式不能为空！" }, messages);
+            Assert.Equal(0, Count("select count(1) from t_cyvatra_sys_sending_custom where attribute1 = :U", "模板16"));
+        }
+
+        [Fact]
+        public void SingleRecipientIsSavedWithItsMobile()
+        {
+            using (FrmSysNotifySendSelect select = Open(new FrmSysNotifySendSelect { Link_Code = "单据17" }))
+            {
+                Field<LYSelectWindow>(select, "sel_EMP_ID").Text = "系统管理员";
+                Field<LYSelectWindow>(select, "sel_EMP_ID").Value = "E001";
+                Field<LYCombox2>(select, "comb_SEND_TYPE").SelectedValue = "1";
+                Field<Control>(select, "txt_Moblie").Text = "13800000017";
+                Click(select, "btn_Save_Click");
+            }
+            Assert.Equal(new[] { "保存成功！" }, messages);
+            Assert.Equal(1, Count("select count(1) from t_cyvatra_sys_sending_custom where attribute1 = :U and emp_id = 'E001' and send_type = '1'", "单据17"));
+            Assert.Equal(1, Count("select count(1) from t_cyvatra_sys_emp_send_info where rec_mobile = :U", "13800000017"));
+        }
+
+        [Fact]
+        public void AutoSendReceiverDialogHandsBackTheTypedReceivers()
+        {
+            using (FrmAutoSendReceiverSelect select = Open(new FrmAutoSendReceiverSelect(true, null)))
+            {
+                C1FlexGrid grid = Field<C1FlexGrid>(select, "lyFlexGrid1");
+                grid[grid.Rows.Fixed, "RECEIVER"] = "客户";
+                grid[grid.Rows.Fixed, "MOBILE"] = "13800000018";
+                Click(select, "lyFlexGrid1_Click");
+                Assert.Equal(grid.Rows.Fixed + 2, grid.Rows.Count);
+                Click(select, "btnOK_Click");
+                Assert.Equal("客户", select.SelectedNames);
+                Assert.Equal(1, select.SelectedReceivers.Rows.Count);
+            }
+        }
+
+        /// <summary>Shows the screen with a timer that answers each message box it opens with <paramref name="answer"/>.</summary>
+        private T Answering<T>(T form, DialogResult answer) where T : Form
+        {
+            Timer timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+                {
+                    foreach (Control c in open.Controls)
+                        if (c is Label) messages.Add(c.Text.TrimStart('?', '×', ' '));
+                    open.DialogResult = answer;
+                }
+            };
+            timer.Start();
+            form.Disposed += (s, e) => timer.Dispose();
+            form.Show();
+            Application.DoEvents();
+            return form;
         }
     }
 }
