@@ -9,4 +9,5 @@ dotnet build EVRILIO.Main/EVRILIO.Main.csproj -nologo -v q
 bash database/db.sh start
 dotnet build stubs/BankFrontEnd/BankFrontEnd.csproj -nologo -v q
 mono stubs/BankFrontEnd/bin/Debug/BankFrontEnd.exe & bank=$!; trap 'kill $bank; bash database/db.sh stop' EXIT
-if [ -n "${DISPLAY:-}" ]; then mono EVRILIO.Main/bin/Debug/EVRILIO.Main.exe; else xvfb-run -a mono EVRILIO.Main/bin/Debug/EVRILIO.Main.exe; fi
+# It runs from its folder, as where it is installed (the reminder screen opens callback assemblies by file name).
+(cd EVRILIO.Main/bin/Debug && if [ -n "${DISPLAY:-}" ]; then mono EVRILIO.Main.exe; else xvfb-run -a mono EVRILIO.Main.exe; fi)

@@ -167,10 +167,10 @@ namespace EVRILIO.Tests
         public void ReminderTypesAreListedByNameWithTheirPositions()
         {
             Execute("insert into t_cyvatra_sys_position (position_id, position_code, position_name, org_realation_type) values ('PR11', 'PR11', '销售顾问', '2')");
-            Execute("insert into t_cyvatra_sys_remind (remind_id, remind_content, form_name, link_id, record_method) values ('RM11', '待回访R11', 'FrmVisit', 'PR11', 'Count')");
+            Execute("insert into t_cyvatra_sys_remind (remind_id, remind_content, form_name, link_id, record_method) values ('RM11', '待审核R11', 'FrmVisit', 'PR11', 'Count')");
             using (FrmSysRemind screen = Open(new FrmSysRemind()))
             {
-                Field<Control>(screen, "lyTextBox26").Text = "回访R11";
+                Field<Control>(screen, "lyTextBox26").Text = "审核R11";
                 Click(screen, "lyButton4_Click");
                 C1FlexGrid grid = Field<C1FlexGrid>(screen, "lyFlexGrid1");
                 Assert.Empty(messages);
@@ -179,6 +179,8 @@ namespace EVRILIO.Tests
                 // The position types offered are the organisation types.
                 Assert.Equal("专营店", ((DataTable)Field<LYCombox2>(screen, "lyCombox24").DataSource).Select("CODE = '2'")[0]["NAME"]);
             }
+            // Other tests list missions and positions by name: leave none behind.
+            Execute("delete from t_cyvatra_sys_remind where remind_id = 'RM11'; delete from t_cyvatra_sys_position where position_id = 'PR11'");
         }
 
         [Fact]
@@ -376,6 +378,37 @@ namespace EVRILIO.Tests
                 Assert.Equal("客户", select.SelectedNames);
                 Assert.Equal(1, select.SelectedReceivers.Rows.Count);
             }
+        }
+
+        [Fact]
+        public void ReminderTypeIsSavedWithItsCallback()
+        {
+            // The program runs from its folder: the callback's assembly is opened by its file name.
+            string folder = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
+            try
+            {
+                using (FrmSysRemind screen = Open(new FrmSysRemind()))
+                {
+                    Field<Control>(screen, "lyTextBox21").Text = "待审批R19";
+                    Field<Control>(screen, "lyTextBox25").Text = "FrmApprove";
+                    Field<Control>(screen, "lyTextBox23").Text = "MENU19";
+                    Field<LYCombox2>(screen, "lyCombox21").SelectedValue = "EVRILIO.Tools.dll";
+                    Field<LYCombox2>(screen, "lyCombox22").SelectedValue = "EVRILIO.Tools.StringHelper";
+                    Field<LYCombox2>(screen, "lyCombox23").SelectedValue = "GetGUID";
+                    Field<Control>(screen, "classNames").Text = "EVRILIO.Tools.StringHelper";
+                    Field<Control>(screen, "methodNames").Text = "GetGUID";
+                    Field<LYDropDownList2>(screen, "lyDropDownList21").CheckedItems = new System.Collections.Generic.List<object>();
+                    Click(screen, "lyButton1_Click");
+                }
+            }
+            finally
+            {
+                Environment.CurrentDirectory = folder;
+            }
+            Assert.Equal(new[] { "保存成功" }, messages);
+            Assert.Equal(1, Count("select count(1) from t_cyvatra_sys_remind where remind_content = :U and record_method = 'GetGUID'", "待审批R19"));
+            Execute("delete from t_cyvatra_sys_remind where remind_content = '待审批R19'");
         }
 
         /// <summary>Shows the screen with a timer that answers each message box it opens with <paramref name="answer"/>.</summary>
