@@ -320,6 +320,10 @@ INSERT INTO t_mdm_dcrm_card_degree (card_degree_code, card_degree_name, dlr_code
 INSERT INTO t_mdm_dcrm_card_info (vin, ic_card_no, card_degree_code, card_degree_name, dlr_code) VALUES ('LVIN0000000000001', 'M0000001', 'G1', '金卡', 'PV');
 INSERT INTO t_mdm_dcrm_credit_degree (card_degree_code, card_degree_name, dlr_id) VALUES ('C1', '白金卡', 'HOST');
 INSERT INTO t_mdm_dcrm_credit_info (ic_card_no, bank_code, card_degree_name, credit_dgree, dlr_id) VALUES ('M0000001', 'B001', '联名信用卡', 'C1', 'HOST');
+-- Notify screens: a message detail waits to be sent ('0') until the sender marks it delivered ('1')
+ALTER TABLE t_cyvatra_sys_sending_msg_d ALTER COLUMN is_delived SET DEFAULT '0';
+-- the organisation types (组织类别's codes) that the SMS accounts name
+INSERT INTO t_eap_sys_values_list (dic_type, dic_key, dic_value) VALUES ('ORG_TYPE', '1', '主机厂'), ('ORG_TYPE', '2', '专营店');
 
 -- The SQL names tables also through their Oracle owners (MDM.T_MDM_..., VE.T_VE_..., CYVATRA....): each owner sees every table.
 DO $$

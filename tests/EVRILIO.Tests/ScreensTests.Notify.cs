@@ -1,0 +1,434 @@
+using System;
+using System.Data;
+using System.Linq;
+using System.Windows.Forms;
+using C1.Win.C1FlexGrid;
+using EVRILIO.UI.Common.CacheManage;
+using EVRILIO.UI.Common.Controls;
+using EVRILIO.UI.Common.NotifyManage;
+using EVRILIO.UI.Common.SystemManage;
+using VELTALIX.Framework.Controls;
+using Xunit;
+
+namespace EVRILIO.Tests
+{
+    public partial class ScreensTests
+    {
+        [Fact]
+        public void AutoSendConfigSavedIsFoundAndSentToItsReceiver()
+        {
+            string code = "AS" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            DataTable receivers = new DataTable();
+            foreach (string c in new[] { "RECEIVER", "EMP_ID", "MOBILE", "EMAIL" }) receivers.Columns.Add(c);
+            receivers.Rows.Add("系统管理员", "E001", "13800000007", "a@b.c");
+            using (FrmAutoSendConfig config = Open(new FrmAutoSendConfig()))
+            {
+                Field<Control>(config, "txtConfigCode2").Text = code;
+                Field<Control>(config, "txtConfigName2").Text = "自动发送";
+                Field<LYCombox2>(config, "combModule").SelectedValue = "VE";
+                Field<LYCombox2>(config, "combType2").SelectedValue = "0";
+                Field<LYCombox2>(config, "combFrequency2").SelectedValue = "2";
+                Field<LYDateEdit2>(config, "dtSendTime").Value = new DateTime(2026, 1, 1, 8, 30, 0);
+                Field<LYSelectWindow>(config, "swReceiver").Value = receivers;
+                Field<Control>(config, "txtSQL").Text = "select 1 from dual";
+                Click(config, "btnSave_Click");
+                Assert.Equal(new[] { "保存成功" }, messages);
+
+                Field<Control>(config, "txtConfigCode").Text = code;
+                Click(config, "btnQuery_Click");
+                C1FlexGrid grid = Field<C1FlexGrid>(config, "lyFlexGrid1");
+                Assert.Equal(grid.Rows.Fixed + 1, grid.Rows.Count);
+                Assert.Equal("日", grid[grid.Rows.Fixed, "SEND_FREQUENCY_N"]);
+
+                grid.Select(grid.Rows.Fixed, 1);
+                Click(config, "lyFlexGrid1_DoubleClick");
+                Assert.Equal("系统管理员", Field<LYSelectWindow>(config, "swReceiver").Text);
+                Click(config, "btnSend_Click");
+            }
+            using (FrmAutoSendLog log = Open(new FrmAutoSendLog()))
+            {
+                Field<Control>(log, "txtConfigCode").Text = code;
+                Click(log, "btnQuery_Click");
+                C1FlexGrid grid = Field<C1FlexGrid>(log, "lyFlexGrid1");
+                Assert.Equal(grid.Rows.Fixed + 1, grid.Rows.Count);
+                Assert.Equal("13800000007", grid[grid.Rows.Fixed, "MOBILE"]);
+                Assert.Equal("未发送", grid[grid.Rows.Fixed, "STATUS_N"]);
+            }
+        }
+
+        [Fact]
+        public void NotifyTemplateSavedIsFoundAndItsCodeNotTakenTwice()
+        {
+            string code = "T" + Guid.NewGuid().ToString("N").Substring(0, 8).ToUpper();
+            using (FrmSysNotifyTemplateSet screen = Open(new FrmSysNotifyTemplateSet()))
+            {
+                for (int i = 0; i < 2; i++)
+                {
+                    Field<Control>(screen, "txt2_MODULE_CODE").Text = code;
+                    Field<Control>(screen, "txt2_MODULE_NAME").Text = "出车通知";
+                    Field<LYCombox2>(screen, "comb2_BELONGTO").SelectedValue = "SE";
+                    Field<LYCombox2>(screen, "comb2_IS_ENABLE").SelectedValue = "1";
+                    Field<Control>(screen, "txt2_TITLE_MODULE").Text = "出车";
+                    Field<Control>(screen, "txt2_CONTENT_MODULE").Text = "尊敬的[对象]，[服务人员]已经出车";
+                    Click(screen, "btn_Save_Click");
+                }
+                Field<Control>(screen, "txt_MODULE_CODE").Text = code;
+                Click(screen, "btn_Query_Click");
+                C1FlexGrid grid = Field<C1FlexGrid>(screen, "lyFlexGrid1");
+                Assert.Equal(grid.Rows.Fixed + 1, grid.Rows.Count);
+                Assert.Equal("售后服务", grid[grid.Rows.Fixed, "BELONGTO_NAME"]);
+            }
+        }
+
+        [Fact]
+        public void NotifyAccountSavedIsFound()
+        {
+            string name = "sms" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            using (FrmSysNotyfyAccount screen = Open(new FrmSysNotyfyAccount()))
+            {
+                Field<LYCombox2>(screen, "comb2_ORG_TYPE").SelectedValue = "2";
+                Field<LYSelectWindow>(screen, "sel2_ORG_CODE").Text = "S7";
+                Field<LYSelectWindow>(screen, "sel2_ORG_CODE").Value = "DS7";
+                Field<Control>(screen, "txt2_ORG_NAME").Text = "店";
+                Field<Control>(screen, "txt2_ACCOUNT_NAME").Text = name;
+                Field<Control>(screen, "txt2_PSWD").Text = "pw";
+                Field<Control>(screen, "txt2_IP_ADDR").Text = "127.0.0.1";
+                Field<Control>(screen, "txt2_PORT").Text = "8890";
+                Field<LYCombox2>(screen, "comb2_IS_ENABLE").SelectedValue = "1";
+                Click(screen, "btn_Save_Click");
+                Field<Control>(screen, "txt_ACCOUNT_NAME").Text = name;
+                Click(screen, "btn_Query_Click");
+                C1FlexGrid grid = Field<C1FlexGrid>(screen, "lyFlexGrid1");
+                Assert.Equal(grid.Rows.Fixed + 1, grid.Rows.Count);
+                Assert.Equal("专营店", grid[grid.Rows.Fixed, "ORG_TYPE_NAME"]);
+            }
+        }
+
+        [Fact]
+        public void NotifySceneIsSavedTakesAUserAsReceiverAndIsDeleted()
+        {
+            string code = "SC" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            using (FrmSysNotyfySet screen = Answering(new FrmSysNotyfySet(), DialogResult.Yes))
+            {
+                Field<Control>(screen, "txt_SCENE_CODE2").Text = code;
+                Field<Control>(screen, "txt_SCENE_Name2").Text = "交车提醒";
+                Field<LYCombox2>(screen, "cbModule2").SelectedValue = "SE";
+                Field<LYCombox2>(screen, "cbSendType2").SelectedValue = "1";
+                Click(screen, "btnSave_Click");
+                Field<Control>(screen, "txt_SCENE_CODE").Text = code;
+                Click(screen, "btn_Query_Click");
+                C1FlexGrid grid = Field<C1FlexGrid>(screen, "gridSceneInfo");
+                Assert.Equal(grid.Rows.Fixed + 1, grid.Rows.Count);
+                Assert.Equal("售后服务", grid[grid.Rows.Fixed, "BELONGTO_N"]);
+                Assert.Equal("短信", grid[grid.Rows.Fixed, "SEND_TYPE_N"]);
+
+                grid.Select(grid.Rows.Fixed, 1);
+                Click(screen, "gridSceneInfo_DoubleClick");
+                Field<LYSelectWindow>(screen, "winReceiver").Text = "系统管理员";
+                Field<LYSelectWindow>(screen, "winReceiver").Value = "E001";
+                Click(screen, "btnSaveDetail_Click");
+                C1FlexGrid receivers = Field<C1FlexGrid>(screen, "gridAlertObject");
+                Assert.Equal(receivers.Rows.Fixed + 1, receivers.Rows.Count);
+                Assert.Equal("系统管理员", receivers[receivers.Rows.Fixed, "RECEIVER_N"]);
+
+                receivers[receivers.Rows.Fixed, "IS_SELECTED"] = true;
+                Click(screen, "btnDelete2_Click");
+                Assert.Equal(receivers.Rows.Fixed, receivers.Rows.Count);
+                Click(screen, "btmDelete_Click");
+                Assert.Equal(grid.Rows.Fixed, grid.Rows.Count);
+            }
+            Assert.Equal(new[] { "操作成功", "成功添加1条记录", "确认要删除吗", "成功删除1条数据", "确认要删除吗", "删除成功" }, messages);
+        }
+
+        [Fact]
+        public void PartsNotifySceneIsRenamed()
+        {
+            string code = "PA" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            using (FrmSysNotyfySet_PA screen = Open(new FrmSysNotyfySet_PA()))
+            {
+                Field<Control>(screen, "txt_SCENE_CODE2").Text = code;
+                Field<Control>(screen, "txt_SCENE_Name2").Text = "到货提醒";
+                Click(screen, "btnSave_Click");
+                Field<Control>(screen, "txt_SCENE_CODE").Text = code;
+                Click(screen, "btn_Query_Click");
+                C1FlexGrid grid = Field<C1FlexGrid>(screen, "gridSceneInfo");
+                grid.Select(grid.Rows.Fixed, 1);
+                Click(screen, "gridSceneInfo_DoubleClick");
+                Field<Control>(screen, "txt_SCENE_Name2").Text = "到货通知";
+                Click(screen, "btnSave_Click");
+                Assert.Equal(grid.Rows.Fixed + 1, grid.Rows.Count);
+                Assert.Equal("到货通知", grid[grid.Rows.Fixed, "ATTRIBUTE1"]);
+                Assert.Equal("备件", grid[grid.Rows.Fixed, "BELONGTO_N"]);
+            }
+            Assert.Equal(new[] { "操作成功", "操作成功" }, messages);
+        }
+
+        [Fact]
+        public void ReminderTypesAreListedByNameWithTheirPositions()
+        {
+            Execute("insert into t_cyvatra_sys_position (position_id, position_code, position_name, org_realation_type) values ('PR11', 'PR11', '销售顾问', '2')");
+            Execute("insert into t_cyvatra_sys_remind (remind_id, remind_content, form_name, link_id, record_method) values ('RM11', '待审核R11', 'FrmVisit', 'PR11', 'Count')");
+            using (FrmSysRemind screen = Open(new FrmSysRemind()))
+            {
+                Field<Control>(screen, "lyTextBox26").Text = "审核R11";
+                Click(screen, "lyButton4_Click");
+                C1FlexGrid grid = Field<C1FlexGrid>(screen, "lyFlexGrid1");
+                Assert.Empty(messages);
+                Assert.Equal(grid.Rows.Fixed + 1, grid.Rows.Count);
+                Assert.Equal("销售顾问", grid[grid.Rows.Fixed, "name"]);
+                // The position types offered are the organisation types.
+                Assert.Equal("专营店", ((DataTable)Field<LYCombox2>(screen, "lyCombox24").DataSource).Select("CODE = '2'")[0]["NAME"]);
+            }
+            // Other tests list missions and positions by name: leave none behind.
+            Execute("delete from t_cyvatra_sys_remind where remind_id = 'RM11'; delete from t_cyvatra_sys_position where position_id = 'PR11'");
+        }
+
+        [Fact]
+        public void CacheCategoryIsRefreshedAndItsTimeShown()
+        {
+            using (FrmCacheRefresh screen = Open(new FrmCacheRefresh()))
+            {
+                C1FlexGrid grid = Field<C1FlexGrid>(screen, "dataGridViewX1");
+                int row = Enumerable.Range(grid.Rows.Fixed, grid.Rows.Count - grid.Rows.Fixed).Single(r => "品牌信息".Equals(grid[r, "TYPE_NAME"]));
+                grid.Select(row, grid.Cols["OPERATION"].Index);
+                Click(screen, "dataGridViewX1_Click");
+                Assert.IsType<DataTable>(new EVRILIO.Caching.CacheClient().Get(EVRILIO.CacheData.CacheTypeHead.BrandInfo));
+                row = Enumerable.Range(grid.Rows.Fixed, grid.Rows.Count - grid.Rows.Fixed).Single(r => "品牌信息".Equals(grid[r, "TYPE_NAME"]));
+                Assert.NotEqual(string.Empty, Convert.ToString(grid[row, "UPDATE_TIME"]));
+
+                // A double click shows the category's cached table.
+                grid.Select(row, 1);
+                Click(screen, "dataGridViewX1_DoubleClick");
+            }
+            Assert.Contains("FrmCacheDetail: FrmCacheDetail", messages);
+        }
+
+        [Fact]
+        public void CacheServerStatsAreShown()
+        {
+            using (FrmCacheStats screen = Open(new FrmCacheStats()))
+            {
+                DataTable stats = (DataTable)Field<C1FlexGrid>(screen, "dataGridViewX1").DataSource;
+                Assert.NotEmpty(stats.Select("NAME = 'curr_connections'"));
+            }
+        }
+
+        [Fact]
+        public void CacheRefreshPeriodIsSavedAndShownAgain()
+        {
+            using (FrmRefresConfig screen = Open(new FrmRefresConfig()))
+            {
+                DataTable periods = (DataTable)Field<C1FlexGrid>(screen, "dataGridViewX1").DataSource;
+                periods.Select("Type_Name = '地区信息'")[0]["Period"] = "12";
+                Click(screen, "buttonX1_Click");
+            }
+            using (FrmRefresConfig screen = Open(new FrmRefresConfig()))
+            {
+                DataTable periods = (DataTable)Field<C1FlexGrid>(screen, "dataGridViewX1").DataSource;
+                Assert.Equal("12", periods.Select("Type_Name = '地区信息'")[0]["Period"]);
+            }
+            Assert.Equal(new[] { "设置成功" }, messages);
+        }
+
+        [Fact]
+        public void CacheTestLoadsTheBaseDataFromTheCacheAndTheDatabase()
+        {
+            using (CYVATRA_CacheTest screen = Open(new CYVATRA_CacheTest()))
+            {
+                Assert.Contains("(总共)加载用时", Field<Control>(screen, "lyTextBox21").Text);
+                Field<RadioButton>(screen, "lyRadioButton2").Checked = true;
+                Assert.Empty(messages);
+                Assert.NotEmpty(((DataTable)Field<LYCombox2>(screen, "lyCombox26").DataSource).Select("TYPE_VALUE = 'DB0022'"));
+            }
+        }
+
+        [Fact]
+        public void SentMessageIsResentAndItsReadersListed()
+        {
+            Execute("insert into t_cyvatra_sys_sending_msg (msg_id, msg_title, creator) values ('MS12', '站内信S12', 'E001')");
+            Execute("insert into t_cyvatra_sys_sending_msg_d (msg_send_id, msg_id, send_type, is_delived) values ('DS12', 'MS12', '1', '1')");
+            Execute("insert into t_cyvatra_msg_pc (msg_id, emp_id, is_readed) values ('MS12', 'E001', '1')");
+            using (FrmMsgManage manage = Open(new FrmMsgManage()))
+            {
+                Field<Control>(manage, "lyTextBox21").Text = "站内信S12";
+                Click(manage, "lyButton1_Click");
+                C1FlexGrid grid = Field<C1FlexGrid>(manage, "lyFlexGrid1");
+                grid.Select(grid.Rows.Fixed, 10);
+                Click(manage, "lyFlexGrid1_Click");
+                Assert.Equal("否", grid[grid.Rows.Fixed, "dFlag"]);
+            }
+            Assert.Equal(new[] { "发送成功" }, messages);
+            using (FrmReadedList readers = Open(new FrmReadedList("MS12")))
+            {
+                C1FlexGrid grid = Field<C1FlexGrid>(readers, "lyFlexGrid1");
+                Assert.Equal("系统管理员", grid[grid.Rows.Fixed, "emp_name"]);
+            }
+        }
+
+        [Fact]
+        public void CertificateOfAFactoryUserIsFoundAsValid()
+        {
+            Execute("insert into t_eap_sys_user (user_id, user_name, emp_name, org_id) values ('U13', 'cert13', '证书用户13', 'O13');"
+                + " insert into t_mdm_org_relation_real (org_tree_id, companyid, org_name) values ('O13', 'HOST', '主机厂13');"
+                + " insert into t_cyvatra_running_his (exec_method, attribute1, attribute2, attribute3, attribute4, attribute5) values ('证书已认证', '127.0.0.1', 'cert13', 'HOST', '2026-01-01', '2027-01-01')");
+            using (FrmCertificateQuey query = Open(new FrmCertificateQuey()))
+            {
+                Field<Control>(query, "lyTextBox21").Text = "证书用户13";
+                Click(query, "lyButton2_Click");
+                C1FlexGrid grid = Field<C1FlexGrid>(query, "lyFlexGrid1");
+                Assert.Empty(messages);
+                Assert.Equal(grid.Rows.Fixed + 1, grid.Rows.Count);
+                Assert.Equal("是", grid[grid.Rows.Fixed, "VALIFLAG"]);
+                Assert.Equal("主机厂13", grid[grid.Rows.Fixed, "DLR_NAME"]);
+            }
+            Execute("delete from t_eap_sys_user where user_id = 'U13'; delete from t_mdm_org_relation_real where org_tree_id = 'O13'");
+        }
+
+        [Fact]
+        public void AnnouncementIsEditedViewedAndDeleted()
+        {
+            string title = "公告" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            Execute("insert into t_cyvatra_sys_announcement (announcement_id, announ_title, announ_content, creator) values ('AN14', '旧标题14', '内容', 'E001')");
+            using (FrmAnnouncementMaintain maintain = Open(new FrmAnnouncementMaintain("AN14")))
+            {
+                Assert.Equal("旧标题14", Field<Control>(maintain, "txtTitle").Text);
+                Field<Control>(maintain, "txtTitle").Text = title;
+                Click(maintain, "btnSave_Click");
+            }
+            using (FrmAnnounceView view = Open(new FrmAnnounceView("AN14")))
+                Assert.Equal(title, view.Text);
+            using (FrmAnnouncement query = Answering(new FrmAnnouncement(), DialogResult.OK))
+            {
+                Field<Control>(query, "txtTitle").Text = title;
+                Click(query, "btnQuery_Click");
+                C1FlexGrid grid = Field<C1FlexGrid>(query, "gridNotice");
+                grid[grid.Rows.Fixed, "IS_SELECT"] = true;
+                Click(query, "btnDelete_Click");
+            }
+            Assert.Equal(new[] { "发布成功", "确认要删除选中行吗", "共删除1条记录" }, messages);
+            Assert.Equal(0, CountNotices(title));
+        }
+
+        [Fact]
+        public void RecipientTemplateOfAMessageIsSavedReopenedAndDeleted()
+        {
+            string id;
+            using (FrmSysNotifySendSelects select = Open(new FrmSysNotifySendSelects("M15", string.Empty, string.Empty)))
+            {
+                Field<Control>(select, "lyTextBox21").Text = "模板15";
+                DataTable rows = (DataTable)((BindingSource)Field<C1FlexGrid>(select, "lyFlexGrid1").DataSource).DataSource;
+                rows.Rows[0].ItemArray = new object[] { "系统管理员", "E001", "0", "13800000015", "" };
+                Click(select, "btn_Save_Click");
+                Assert.Equal(DialogResult.OK, select.DialogResult);
+                id = select.moduleID;
+            }
+            using (FrmSysNotifySendSelects select = Open(new FrmSysNotifySendSelects("M15", id, "模板15")))
+            {
+                C1FlexGrid grid = Field<C1FlexGrid>(select, "lyFlexGrid1");
+                Assert.Equal("13800000015", grid[grid.Rows.Fixed, "MOBILE"]);
+                Assert.Equal("模板15", Field<Control>(select, "lyTextBox21").Text);
+            }
+            using (FrmContactInfo contacts = Open(new FrmContactInfo(id, "模板15")))
+                Click(contacts, "lyButton2_Click");
+            Assert.Equal(new[] { "删除成功" }, messages);
+            Assert.Equal(0, Count("select count(1) from t_cyvatra_sys_sending_custom where sending_link_id = :U", id));
+        }
+
+        [Fact]
+        public void RecipientWithoutANotifyWayIsRefused()
+        {
+            using (FrmContactInfo contacts = Open(new FrmContactInfo(string.Empty, string.Empty)))
+            {
+                Field<Control>(contacts, "lyTextBox21").Text = "模板16";
+                DataTable rows = (DataTable)((BindingSource)Field<C1FlexGrid>(contacts, "lyFlexGrid1").DataSource).DataSource;
+                rows.Rows[0].ItemArray = new object[] { "系统管理员", "E001", "", "", "" };
+                Click(contacts, "btn_Save_Click");
+            }
+            Assert.Equal(new[] { "通知方式不能为空！" }, messages);
+            Assert.Equal(0, Count("select count(1) from t_cyvatra_sys_sending_custom where attribute1 = :U", "模板16"));
+        }
+
+        [Fact]
+        public void SingleRecipientIsSavedWithItsMobile()
+        {
+            using (FrmSysNotifySendSelect select = Open(new FrmSysNotifySendSelect { Link_Code = "单据17" }))
+            {
+                Field<LYSelectWindow>(select, "sel_EMP_ID").Text = "系统管理员";
+                Field<LYSelectWindow>(select, "sel_EMP_ID").Value = "E001";
+                Field<LYCombox2>(select, "comb_SEND_TYPE").SelectedValue = "1";
+                Field<Control>(select, "txt_Moblie").Text = "13800000017";
+                Click(select, "btn_Save_Click");
+            }
+            Assert.Equal(new[] { "保存成功！" }, messages);
+            Assert.Equal(1, Count("select count(1) from t_cyvatra_sys_sending_custom where attribute1 = :U and emp_id = 'E001' and send_type = '1'", "单据17"));
+            Assert.Equal(1, Count("select count(1) from t_cyvatra_sys_emp_send_info where rec_mobile = :U", "13800000017"));
+        }
+
+        [Fact]
+        public void AutoSendReceiverDialogHandsBackTheTypedReceivers()
+        {
+            using (FrmAutoSendReceiverSelect select = Open(new FrmAutoSendReceiverSelect(true, null)))
+            {
+                C1FlexGrid grid = Field<C1FlexGrid>(select, "lyFlexGrid1");
+                grid[grid.Rows.Fixed, "RECEIVER"] = "客户";
+                grid[grid.Rows.Fixed, "MOBILE"] = "13800000018";
+                Click(select, "lyFlexGrid1_Click");
+                Assert.Equal(grid.Rows.Fixed + 2, grid.Rows.Count);
+                Click(select, "btnOK_Click");
+                Assert.Equal("客户", select.SelectedNames);
+                Assert.Equal(1, select.SelectedReceivers.Rows.Count);
+            }
+        }
+
+        [Fact]
+        public void ReminderTypeIsSavedWithItsCallback()
+        {
+            // The program runs from its folder: the callback's assembly is opened by its file name.
+            string folder = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
+            try
+            {
+                using (FrmSysRemind screen = Open(new FrmSysRemind()))
+                {
+                    Field<Control>(screen, "lyTextBox21").Text = "待审批R19";
+                    Field<Control>(screen, "lyTextBox25").Text = "FrmApprove";
+                    Field<Control>(screen, "lyTextBox23").Text = "MENU19";
+                    Field<LYCombox2>(screen, "lyCombox21").SelectedValue = "EVRILIO.Tools.dll";
+                    Field<LYCombox2>(screen, "lyCombox22").SelectedValue = "EVRILIO.Tools.StringHelper";
+                    Field<LYCombox2>(screen, "lyCombox23").SelectedValue = "GetGUID";
+                    Field<Control>(screen, "classNames").Text = "EVRILIO.Tools.StringHelper";
+                    Field<Control>(screen, "methodNames").Text = "GetGUID";
+                    Field<LYDropDownList2>(screen, "lyDropDownList21").CheckedItems = new System.Collections.Generic.List<object>();
+                    Click(screen, "lyButton1_Click");
+                }
+            }
+            finally
+            {
+                Environment.CurrentDirectory = folder;
+            }
+            Assert.Equal(new[] { "保存成功" }, messages);
+            Assert.Equal(1, Count("select count(1) from t_cyvatra_sys_remind where remind_content = :U and record_method = 'GetGUID'", "待审批R19"));
+            Execute("delete from t_cyvatra_sys_remind where remind_content = '待审批R19'");
+        }
+
+        /// <summary>Shows the screen with a timer that answers each message box it opens with <paramref name="answer"/>.</summary>
+        private T Answering<T>(T form, DialogResult answer) where T : Form
+        {
+            Timer timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+                {
+                    foreach (Control c in open.Controls)
+                        if (c is Label) messages.Add(c.Text.TrimStart('?', '×', ' '));
+                    open.DialogResult = answer;
+                }
+            };
+            timer.Start();
+            form.Disposed += (s, e) => timer.Dispose();
+            form.Show();
+            Application.DoEvents();
+            return form;
+        }
+    }
+}
