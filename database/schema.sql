@@ -306,6 +306,14 @@ SELECT z.area_id, z.area_code, z.area_name, d.big_area_id, b.big_area_code, b.bi
   LEFT JOIN t_mdm_org_city c ON c.city_id = d.city_id
   LEFT JOIN t_mdm_car_brand br ON br.car_brand_code = d.car_brand_code;
 
+-- System screens (附件, 系统管理, 短信): the signed-in user's name as the download log shows it; the cars and phones the SMS pay check shows; the business types of WeChat payments.
+UPDATE t_eap_sys_user SET emp_name = '系统管理员' WHERE user_id = 'U001';
+CREATE TABLE IF NOT EXISTS t_mdm_dlr_car (vin varchar, car_license_no varchar);
+ALTER TABLE t_mdm_dlr_cust_info ADD COLUMN IF NOT EXISTS phone varchar;
+INSERT INTO t_cyvatra_lookup_type (lookup_type_code, lookup_type_name) VALUES ('VE0290', '微信支付业务类型');
+INSERT INTO t_cyvatra_lookup_value (lookup_type_code, lookup_type_name, lookup_value_code, lookup_value_name, order_no) VALUES
+  ('VE0290', '微信支付业务类型', 'VE101', '整车销售收款', 1), ('VE0290', '微信支付业务类型', 'SE201', '维修结算收款', 2);
+
 -- The SQL names tables also through their Oracle owners (MDM.T_MDM_..., VE.T_VE_..., CYVATRA....): each owner sees every table.
 DO $$
 DECLARE o text; t text;

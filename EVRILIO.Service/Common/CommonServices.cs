@@ -275,7 +275,9 @@ namespace EVRILIO.Service.Common
         {
             if (da.QueryHasExistsMenu(dic))
             {
-                return Flag(0, "该菜单已配置！");
+                IDictionary<string, object> exists = Flag(0, "保存");
+                exists["USER_MSG"] = "该菜单已配置！";
+                return exists;
             }
             return Flag(da.InsertDBReadConfig(dic), "保存");
         }

@@ -114,6 +114,31 @@ namespace C1.Win.C1List
             }
         }
 
+        /// <summary>The column of the value; unlike a list control's, setting it leaves an empty DisplayMember empty.</summary>
+        public new string ValueMember
+        {
+            get { return base.ValueMember; }
+            set
+            {
+                bool noDisplay = DisplayMember.Length == 0;
+                base.ValueMember = value;
+                if (noDisplay) DisplayMember = string.Empty;
+            }
+        }
+
+        /// <summary>The value of the selected row; a value is also found by its text, so "" selects the row whose value is empty.</summary>
+        public new object SelectedValue
+        {
+            get { return base.SelectedValue; }
+            set
+            {
+                base.SelectedValue = value;
+                if (SelectedIndex < 0 && value != null && ValueMember.Length > 0)
+                    for (int i = 0; i < Items.Count; i++)
+                        if (Convert.ToString(FilterItemOnProperty(Items[i], ValueMember)) == value.ToString()) { SelectedIndex = i; break; }
+            }
+        }
+
         /// <summary>The text is selected when the combo gets the focus.</summary>
         public bool AutoSelect { get; set; }
 

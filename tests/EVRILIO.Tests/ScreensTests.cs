@@ -23,7 +23,7 @@ namespace EVRILIO.Tests
     /// The screens of 008 through their own handlers, with the services the start registers and the
     /// user it signs in, against the database that test.sh starts; message boxes are answered and recorded.
     /// </summary>
-    public class ScreensTests
+    public partial class ScreensTests
     {
         private static readonly object started = Start();
         private readonly List<string> messages = new List<string>();

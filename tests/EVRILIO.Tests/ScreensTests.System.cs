@@ -1,0 +1,365 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Windows.Forms;
+using C1.Win.C1FlexGrid;
+using EVRILIO.UI.Common;
+using EVRILIO.UI.Common.DataHisRecord;
+using EVRILIO.UI.Common.FileUpLoad;
+using EVRILIO.UI.Common.SystemManage;
+using EVRILIO.UI.Common.TinyMsg;
+using VELTALIX.Framework.Controls;
+using Xunit;
+
+namespace EVRILIO.Tests
+{
+    /// <summary>The screens of the start's menu groups 附件, 系统管理 and 短信.</summary>
+    public partial class ScreensTests
+    {
+        [Fact]
+        public void SqlExecInfoListsTheSlowStatementsOfTheMonth()
+        {
+            Execute("insert into t_cyvatra_running_log (running_id, running_no, exec_exception) values ('RL12', 'RN12', '保存订单');"
+                + " insert into t_cyvatra_running_log_d (running_no, exec_info, attribute1, attribute3, exec_start_time, exec_end_time)"
+                + " values ('RN12', 'select 12', '3000', '1', date_trunc('month', localtimestamp) + interval '1 hour', date_trunc('month', localtimestamp) + interval '1 hour'),"
+                + " ('RN12', 'select 1', '1000', '1', date_trunc('month', localtimestamp) + interval '1 hour', date_trunc('month', localtimestamp) + interval '1 hour')");
+            using (CYVATRA_SysSqlExecInfo screen = Open(new CYVATRA_SysSqlExecInfo()))
+            {
+                Field<Control>(screen, "txt_seconds").Text = "2";
+                Click(screen, "btn_query_Click");
+                C1FlexGrid grid = Field<C1FlexGrid>(screen, "lyFlexGrid1");
+                Assert.Empty(messages);
+                Assert.Equal(grid.Rows.Fixed + 1, grid.Rows.Count);
+                Assert.Equal("select 12", grid[grid.Rows.Fixed, "EXEC_INFO"]);
+                Assert.Equal("保存订单", grid[grid.Rows.Fixed, "OPER_INFO"]);
+            }
+            Execute("delete from t_cyvatra_running_log where running_id = 'RL12'; delete from t_cyvatra_running_log_d where running_no = 'RN12'");
+        }
+
+        [Fact]
+        public void OperationLogRowOpensItsDetailSteps()
+        {
+            Execute("insert into t_cyvatra_running_log (running_id, running_no, exec_start_time, exec_end_time, exec_result, exec_exception, creator) values ('RL13', 'RN13', localtimestamp, localtimestamp, '1', '明细', 'admin');"
+                + " insert into t_cyvatra_running_log_d (running_no, exec_info, attribute1, remark, exec_start_time) values ('RN13', 'update 13', '500', 'SQL', localtimestamp)");
+            using (CYVATRA_OperLogQuery query = Open(new CYVATRA_OperLogQuery()))
+            {
+                Field<Control>(query, "txt_username").Text = "adm";
+                Click(query, "lyButton1_Click");
+                C1FlexGrid grid = Field<C1FlexGrid>(query, "lyFlexGrid1");
+                grid.Row = Enumerable.Range(grid.Rows.Fixed, grid.Rows.Count - grid.Rows.Fixed).Single(r => "RN13".Equals(grid[r, "RUNNING_NO"]));
+                Click(query, "lyFlexGrid1_DoubleClick");
+                Assert.Contains(messages, m => m.StartsWith("CYVATRA_Log_D"));
+            }
+            using (CYVATRA_Log_D detail = Open(new CYVATRA_Log_D("RN13", "", "", "", "")))
+            {
+                C1FlexGrid grid = Field<C1FlexGrid>(detail, "lyFlexGrid1");
+                Assert.Equal(grid.Rows.Fixed + 1, grid.Rows.Count);
+                Assert.Equal("update 13", grid[grid.Rows.Fixed, "CONTENT"]);
+                Assert.Equal("SQL", grid[grid.Rows.Fixed, "TYPE"]);
+            }
+            Execute("delete from t_cyvatra_running_log where running_id = 'RL13'; delete from t_cyvatra_running_log_d where running_no = 'RN13'");
+        }
+
+        [Fact]
+        public void DownloadLogListsTheDownloadWithItsUser()
+        {
+            Execute("insert into t_cyvatra_sys_file_addr (server_m_id, server_m_code, server_m_name, server_m_ipaddr, is_enable) values ('FA14', 'FA14', '日志服务器', '127.0.0.1', '1')");
+            Execute("insert into t_cyvatra_sys_file_upload_scene (scene_id, scene_code, scene_name, server_m_id, org_type, link_module, is_enable) values ('SC14', 'SC14', '日志场景', 'FA14', '1', 'VE', '1')");
+            Execute("insert into t_cyvatra_sys_file_upload_info (upload_id, scene_code, link_code, at_file_name, file_src, attribute1, upload_time, is_enable) values ('UP14', 'SC14', 'BILL14', 'b.txt', '/SC14', 'NISSAN', localtimestamp, '1')");
+            ContainerResolve<EVRILIO.Interface.Common.FileUpLoad.IFileUpLoadManage>().WriteToDownloadLog(new Dictionary<string, object> { { "UPLOAD_ID", "UP14" }, { "CREATOR", "U001" }, { "MODIFIER", "U001" } });
+            using (FrmFileDownloadLog screen = Open(new FrmFileDownloadLog()))
+            {
+                Field<Control>(screen, "txt_link_code").Text = "BILL14";
+                Click(screen, "btn_query_Click");
+                C1FlexGrid grid = Field<C1FlexGrid>(screen, "grid_log");
+                Assert.Empty(messages);
+                Assert.Equal(grid.Rows.Fixed + 1, grid.Rows.Count);
+                Assert.Equal("b.txt", grid[grid.Rows.Fixed, "FILE_NAME"]);
+                Assert.Equal("日产", grid[grid.Rows.Fixed, "BRAND_NAME"]);
+                Assert.Equal("整车销售", grid[grid.Rows.Fixed, "MODULE_NAME"]);
+                Assert.Equal("系统管理员(admin)", grid[grid.Rows.Fixed, "DOWNLOAD_USER_NAME"]);
+            }
+        }
+
+        [Fact]
+        public void SceneAddedIsListedAndItsFolderIsNotTakenTwice()
+        {
+            Execute("insert into t_cyvatra_sys_file_addr (server_m_id, server_m_code, server_m_name, server_m_ipaddr, is_enable) values ('FC15', 'FC15', '场景管理服务器', '127.0.0.1', '1')");
+            using (FrmSceneMgr screen = Open(new FrmSceneMgr()))
+            {
+                Field<Control>(screen, "txt_scenecode").Text = "SCN15";
+                Field<Control>(screen, "txt_scenename").Text = "场景15";
+                Field<Control>(screen, "txt_catalog").Text = "dir15";
+                Field<LYCombox2>(screen, "com_module").SelectedValue = "VE";
+                Field<LYCombox2>(screen, "com_orgtype").SelectedValue = "1";
+                Field<LYCombox2>(screen, "com_server").SelectedValue = "FC15";
+                Field<LYCombox2>(screen, "com_enable").SelectedValue = "1";
+                Click(screen, "btn_add_Click");
+                Assert.Equal(new[] { "添加成功！" }, messages);
+                C1FlexGrid grid = Field<C1FlexGrid>(screen, "grid_scene");
+                int row = Enumerable.Range(grid.Rows.Fixed, grid.Rows.Count - grid.Rows.Fixed).Single(r => "SCN15".Equals(grid[r, "SCENE_CODE"]));
+                Assert.Equal("场景15", grid[row, "SCENE_NAME"]);
+
+                messages.Clear();
+                Field<Control>(screen, "txt_scenecode").Text = "SCN15B";
+                Field<Control>(screen, "txt_scenename").Text = "场景15B";
+                Field<Control>(screen, "txt_catalog").Text = "dir15";
+                Field<LYCombox2>(screen, "com_module").SelectedValue = "VE";
+                Click(screen, "btn_add_Click");
+                Assert.Equal(new[] { "场景目录名重复，请重新填写" }, messages);
+            }
+            Assert.Equal(1, Count("select count(1) from t_cyvatra_sys_file_upload_scene where scene_catalog = :U", "VE_dir15"));
+        }
+
+        [Fact]
+        public void ReadConfigIsSavedQueriedAndDeleted()
+        {
+            using (FrmReadConfigSet screen = OpenAnswering(new FrmReadConfigSet()))
+            {
+                LYSelectWindow function = Field<LYSelectWindow>(screen, "sw_function");
+                function.Value = "MENU16";
+                function.Text = "菜单16";
+                Field<LYCombox2>(screen, "cm_ModulType").SelectedValue = "PA";
+                Field<LYCombox2>(screen, "cm_Enable").SelectedValue = "1";
+                Field<LYCombox2>(screen, "cm_dataType").SelectedValue = "1";
+                Field<LYCombox2>(screen, "cm_N_Years_age").SelectedValue = "2";
+                Click(screen, "btn_Edit_Click");
+                Assert.Equal(new[] { "保存成功!" }, messages);
+
+                messages.Clear();
+                Field<Control>(screen, "sw_function_q").Text = "菜单16";
+                Click(screen, "btn_Query_Click");
+                C1FlexGrid grid = Field<C1FlexGrid>(screen, "fg_Result");
+                Assert.Equal(grid.Rows.Fixed + 1, grid.Rows.Count);
+                Assert.Equal("报表库", grid[grid.Rows.Fixed, "CONFIG_TYPE_CN"]);
+                Assert.Equal("历史库", grid[grid.Rows.Fixed, "CONFIG_TYPE_AGO_CN"]);
+
+                // The same menu is configured once only.
+                function.Value = "MENU16";
+                function.Text = "菜单16";
+                Field<LYCombox2>(screen, "cm_ModulType").SelectedValue = "PA";
+                Field<LYCombox2>(screen, "cm_Enable").SelectedValue = "1";
+                Field<LYCombox2>(screen, "cm_dataType").SelectedValue = "0";
+                Click(screen, "btn_Edit_Click");
+                Assert.Equal(new[] { "该菜单已配置！" }, messages);
+
+                messages.Clear();
+                grid.Row = grid.Rows.Fixed;
+                Click(screen, "btn_Delete_Click");
+                Assert.Contains("删除成功!", messages);
+            }
+            Assert.Equal(0, Count("select count(1) from t_pa_db_read_config where config_function = :U", "MENU16"));
+        }
+
+        [Fact]
+        public void MenuSelectReturnsTheChosenMenuAndIsOpenedByTheReadConfigScreen()
+        {
+            Execute("insert into t_eap_sys_menu (menu_id, menu_name, menu_type, parent_menu_id, menu_order, enabled) values ('M17', '模块17', 'M', '-1', '1', '1'), ('F17', '窗体17', 'F', 'M17', '1', '1')");
+            using (FrmMenuSelectWindow select = Open(new FrmMenuSelectWindow()))
+            {
+                TreeView tree = Field<TreeView>(select, "tree_Menu");
+                tree.SelectedNode = tree.Nodes.Find("F17", true).Single();
+                Click(select, "btn_Select_Click");
+                Assert.Equal("F17", select.SelectedValue);
+                Assert.Equal("窗体17", select.SelectedText);
+            }
+            using (FrmReadConfigSet screen = Open(new FrmReadConfigSet()))
+            {
+                Click(screen, "sw_function_Click");
+            }
+            Assert.Contains(messages, m => m.StartsWith("FrmMenuSelectWindow"));
+            Execute("delete from t_eap_sys_menu where menu_id in ('M17', 'F17')");
+        }
+
+        [Fact]
+        public void CalendarEntryIsSavedForTheUser()
+        {
+            using (CYVATRACalenderEdit edit = Open(new CYVATRACalenderEdit("日程18", "内容18", new DateTime(2026, 1, 2, 9, 0, 0), new DateTime(2026, 1, 2, 10, 0, 0), false)))
+            {
+                Click(edit, "lyButton1_Click");
+            }
+            Assert.Empty(messages);
+            DataTable dt = EVRILIO.Tools.DBVairable.QueryDataByVairable("select emp_id, discription, to_char(begin_date, 'yyyy-mm-dd hh24:mi') b from t_cyvatra_sys_schedule where subject = :U", new Dictionary<string, string> { { "U", "日程18" } }, "");
+            DataRow row = Assert.Single(dt.Rows.Cast<DataRow>());
+            Assert.Equal("E001", row["EMP_ID"]);
+            Assert.Equal("内容18", row["DISCRIPTION"]);
+            Assert.Equal("2026-01-02 09:00", row["B"]);
+        }
+
+        [Fact]
+        public void HistoryChosenFillsTheConditionsAndCanBeDeleted()
+        {
+            string form = "FrmSel" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            Panel conditions = new Panel();
+            LYTextBox2 vin = new LYTextBox2 { Name = "txtVin", Text = "VIN019" };
+            conditions.Controls.Add(vin);
+            using (HisDataSave save = Open(new HisDataSave(form, conditions)))
+            {
+                Field<Control>(save, "Txt_Name").Text = "常用19";
+                Click(save, "btn_Save_Click");
+            }
+            vin.Text = string.Empty;
+            messages.Clear();
+            using (HisDataSelect select = OpenAnswering(new HisDataSelect(form, conditions)))
+            {
+                C1FlexGrid grid = Field<C1FlexGrid>(select, "lyFlexGrid1");
+                grid.Row = grid.Rows.Fixed;
+                Click(select, "lyFlexGrid1_DoubleClick");
+                Assert.Equal("VIN019", vin.Text);
+            }
+            using (HisDataSelect select = OpenAnswering(new HisDataSelect(form, conditions)))
+            {
+                C1FlexGrid grid = Field<C1FlexGrid>(select, "lyFlexGrid1");
+                grid.Row = grid.Rows.Fixed;
+                Click(select, "itm_Click");
+                Assert.Contains("删除成功！", messages);
+            }
+            Assert.Empty(HisDataManage.GetControlsHis(form)[0].Rows);
+        }
+
+        [Fact]
+        public void SmsAccountIsEditedAndDeletedFromTheList()
+        {
+            Execute("insert into t_cyvatra_db_weixin_set (weixin_set_id, wechatcode, wechatname, dlr_id, dlr_code, is_enable, is_delete, appid, appsecret, wechattoken, pay_account, pay_safety_key, dlr_phone, dlr_address, update_control_id)"
+                + " values ('WX20', 'gh_20', '公众号20', 'HOST', 'PV', '0', '0', 'A20', 'S20', 'T20', 2020, 'K20', '020', '地址20', 'UC20')");
+            using (FrmTinyMsgBaseUserSet list = OpenAnswering(new FrmTinyMsgBaseUserSet()))
+            {
+                Field<Control>(list, "txtPublicAccount").Text = "公众号20";
+                Click(list, "QueryBtn_Click");
+                LYFlexGrid grid = Field<LYFlexGrid>(list, "lyFlexGrid_TinyMsgList");
+                Assert.Equal(grid.Rows.Fixed + 1, grid.Rows.Count);
+                grid.Row = grid.Rows.Fixed;
+                DataRow row = grid.FetchData().Rows[0];
+
+                using (FrmSetAccountDetail detail = Open(new FrmSetAccountDetail { reDr = row, IsAdd = false }))
+                {
+                    Assert.Equal("A20", Field<Control>(detail, "TXTAPPID").Text);
+                    Field<Control>(detail, "TXTDLR_PHONE").Text = "021";
+                    Click(detail, "SaveBtn_Click");
+                }
+                Assert.Equal(new[] { "修改成功！" }, messages);
+                Assert.Equal(1, Count("select count(1) from t_cyvatra_db_weixin_set where weixin_set_id = 'WX20' and dlr_phone = :U", "021"));
+
+                messages.Clear();
+                Click(list, "QueryBtn_Click");
+                grid.Row = grid.Rows.Fixed;
+                Click(list, "DeleteBtn_Click");
+                Assert.Contains("删除成功！", messages);
+                Assert.Equal(grid.Rows.Fixed, grid.Rows.Count);
+            }
+        }
+
+        [Fact]
+        public void SmsPayCheckListsAPendingPayment()
+        {
+            Execute("insert into t_cyvatra_wxpay_record (unique_id, wei_no, busi_no, busi_type, dlr_id, dlr_wei_account, dlr_cust_no, vin, amount, status, begin_time, is_enable)"
+                + " values ('WR21', 'WN21', 'BN21', 'SE201', 'HOST', 'gh_pv', 'C21', 'VIN21', 12300, '0', localtimestamp, '1')");
+            Execute("insert into t_mdm_dlr_car (vin, car_license_no) values ('VIN21', '粤A0021'); insert into t_mdm_dlr_cust_info (dlr_cust_no, cust_name, phone) values ('C21', '客户21', '13800000021')");
+            using (FrmTinyMsgPayCheck screen = Open(new FrmTinyMsgPayCheck()))
+            {
+                Field<Control>(screen, "TXT_BUSICODE").Text = "BN21";
+                Click(screen, "QueryBtn_Click");
+                C1FlexGrid grid = Field<C1FlexGrid>(screen, "lyFlexGrid_PayList");
+                Assert.Empty(messages);
+                Assert.Equal(grid.Rows.Fixed + 1, grid.Rows.Count);
+                Assert.Equal("未支付", grid[grid.Rows.Fixed, "STATUSCN"]);
+                Assert.Equal("维修结算收款", grid[grid.Rows.Fixed, "BUSI_TYPE"]);
+                Assert.Equal("粤A0021", grid[grid.Rows.Fixed, "CAR_NO"]);
+                Assert.Equal("13800000021", grid[grid.Rows.Fixed, "PHONE"]);
+                Assert.Equal(123m, Convert.ToDecimal(grid[grid.Rows.Fixed, "AMOUNT"]));
+            }
+        }
+
+        [Fact]
+        public void FileServerEditedKeepsItsCodeAndSavesTheNewLogin()
+        {
+            Execute("insert into t_cyvatra_sys_file_addr (server_m_id, server_m_code, server_m_name, server_m_ipaddr, server_m_port, server_m_user, server_m_pawd, is_enable) values ('FD22', 'FD22', '旧服务器', '127.0.0.1', '21', 'old', 'old', '1')");
+            using (FrmFileServerConfig screen = Open(new FrmFileServerConfig()))
+            {
+                Field<Control>(screen, "txt_SERVER_M_CODE").Text = "FD22";
+                Click(screen, "btn_Query_Click");
+                C1FlexGrid grid = Field<C1FlexGrid>(screen, "lyFlexGrid1");
+                grid.Row = grid.Rows.Fixed;
+                Click(screen, "lyFlexGrid1_DoubleClick");
+                Field<Control>(screen, "txt2_SERVER_M_USER").Text = "new";
+                Click(screen, "btn_Save_Click");
+            }
+            Assert.Equal(new[] { "保存成功！" }, messages);
+            Assert.Equal(1, Count("select count(1) from t_cyvatra_sys_file_addr where server_m_code = 'FD22' and server_m_user = :U", "new"));
+        }
+
+        [Fact]
+        public void VersionNotesAreQueriedAndDeleted()
+        {
+            Execute("insert into t_cyvatra_version_annoucement (unique_id, version_no, attribute1, belong_module, last_updated_date) values ('VA23', 'V23X', '菜单23', '共用', localtimestamp)");
+            using (FrmVersionView view = Open(new FrmVersionView()))
+            {
+                Field<Control>(view, "lyTextBox21").Text = "V23X";
+                Click(view, "lyButton1_Click");
+                C1FlexGrid grid = Field<C1FlexGrid>(view, "lyFlexGrid1");
+                Assert.Equal(grid.Rows.Fixed + 1, grid.Rows.Count);
+                Assert.Equal("菜单23", grid[grid.Rows.Fixed, "menu"]);
+            }
+            Assert.Empty(messages);
+            using (FrmVersionAnnouce screen = OpenAnswering(new FrmVersionAnnouce()))
+            {
+                Field<Control>(screen, "lyTextBox21").Text = "V23X";
+                Click(screen, "lyButton1_Click");
+                C1FlexGrid grid = Field<C1FlexGrid>(screen, "lyFlexGrid1");
+                Assert.Equal(grid.Rows.Fixed + 1, grid.Rows.Count);
+                grid[grid.Rows.Fixed, "IS_SELECT"] = true;
+                Click(screen, "lyButton2_Click");
+                Assert.Contains("共删除1条记录", messages);
+                Assert.Equal(grid.Rows.Fixed, grid.Rows.Count);
+            }
+        }
+
+        [Fact]
+        public void ValueIsAddedToAListType()
+        {
+            using (ValueListsManage screen = Open(new ValueListsManage()))
+            {
+                Field<Control>(screen, "txt_TYPE_NAME").Text = "性";
+                Click(screen, "btn_Query_Click");
+                C1FlexGrid types = Field<C1FlexGrid>(screen, "lyFlexGrid1");
+                types.Row = types.Rows.Fixed;
+                Click(screen, "lyFlexGrid1_DoubleClick");
+                Field<Control>(screen, "txt2_TYPE_CODE").Text = "9";
+                Field<Control>(screen, "txt2_TYPE_NAME").Text = "未知";
+                Click(screen, "btn_Save_Click");
+                Assert.Equal(new[] { "保存成功！" }, messages);
+                C1FlexGrid values = Field<C1FlexGrid>(screen, "lyFlexGrid2");
+                Assert.Contains(Enumerable.Range(values.Rows.Fixed, values.Rows.Count - values.Rows.Fixed), r => "未知".Equals(values[r, "LOOKUP_VALUE_NAME"]));
+            }
+            Execute("delete from t_cyvatra_lookup_value where lookup_type_code = 'DB0022' and lookup_value_code = '9'");
+        }
+
+        private static T ContainerResolve<T>()
+        {
+            return VELTALIX.TEC.Framework.Component.Container.ContainerContext.Container.Resolve<T>();
+        }
+
+        /// <summary>As Open, but a question box is answered with its first choice (是/确定).</summary>
+        private T OpenAnswering<T>(T form) where T : Form
+        {
+            Timer answer = new Timer { Interval = 100 };
+            answer.Tick += (s, e) =>
+            {
+                foreach (Form open in new List<Form>(OpenForms()))
+                {
+                    if (!open.Modal) continue;
+                    if (!(open is CYVATRA_FrmMsgBox)) messages.Add(open.GetType().Name + ": " + open.Text);
+                    foreach (Control c in open.Controls)
+                        if (c is Label) messages.Add(c.Text.TrimStart('?', '×', ' '));
+                    if (open is CYVATRA_FrmMsgBox) ((Button)open.AcceptButton).PerformClick(); else open.Close();
+                }
+            };
+            answer.Start();
+            form.Disposed += (s, e) => answer.Dispose();
+            form.Show();
+            Application.DoEvents();
+            return form;
+        }
+    }
+}
