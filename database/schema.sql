@@ -111,7 +111,7 @@ CREATE TABLE t_cyvatra_sys_info (
 , sys_info_id varchar, business_modle varchar, remark varchar, creator varchar, created_date timestamp DEFAULT localtimestamp(0), sdp_org_id varchar, sdp_user_id varchar);
 CREATE TABLE t_cyvatra_sys_file_upload_info (
   upload_id varchar PRIMARY KEY, scene_code varchar, link_code varchar, at_file_name varchar, file_src varchar,
-  file_size numeric, upload_time timestamp, server_m_ipaddr varchar, server_m_port varchar, attribute1 varchar,
+  file_size varchar, upload_time timestamp, server_m_ipaddr varchar, server_m_port varchar, attribute1 varchar,
   attribute2 varchar, is_enable varchar DEFAULT '1', creator varchar, created_date timestamp DEFAULT localtimestamp(0), modifier varchar, update_control_id varchar, upload_emp varchar);
 CREATE TABLE t_db_sys_operation_log (id varchar, userid varchar, tablename varchar, content varchar, createdtime timestamp);
 CREATE TABLE t_db_sys_error_log (id varchar, class varchar, method varchar, content varchar, createdtime timestamp);

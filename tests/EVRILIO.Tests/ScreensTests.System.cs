@@ -231,6 +231,9 @@ namespace EVRILIO.Tests
                 Assert.Equal(grid.Rows.Fixed + 1, grid.Rows.Count);
                 grid.Row = grid.Rows.Fixed;
                 DataRow row = grid.FetchData().Rows[0];
+                Click(list, "ModifiBtn_Click");
+                Assert.Equal(new[] { "FrmSetAccountDetail: 微信支付账号设置" }, messages);
+                messages.Clear();
 
                 using (FrmSetAccountDetail detail = Open(new FrmSetAccountDetail { reDr = row, IsAdd = false }))
                 {
@@ -333,6 +336,91 @@ namespace EVRILIO.Tests
                 Assert.Contains(Enumerable.Range(values.Rows.Fixed, values.Rows.Count - values.Rows.Fixed), r => "未知".Equals(values[r, "LOOKUP_VALUE_NAME"]));
             }
             Execute("delete from t_cyvatra_lookup_value where lookup_type_code = 'DB0022' and lookup_value_code = '9'");
+        }
+
+        [Fact]
+        public void SmsPayCheckSyncBooksThePaymentTheServiceReports()
+        {
+            Execute("update t_cyvatra_sys_info set parameter_value = 'http://127.0.0.1:18893/wxpay/' where parameter_code = 'SYS_CYVATRA_WXPAY_CIP_URL'");
+            Execute("insert into t_cyvatra_wxpay_record (unique_id, wei_no, busi_no, busi_type, dlr_id, dlr_wei_account, amount, status, begin_time, is_enable) values ('WR25', 'WN25', 'BN25', 'VE101', 'HOST', 'gh_pv', 500, '0', localtimestamp, '1')");
+            using (BankFrontEnd.WxPayServer server = new BankFrontEnd.WxPayServer("http://127.0.0.1:18893/wxpay/"))
+            using (FrmTinyMsgPayCheck screen = Open(new FrmTinyMsgPayCheck()))
+            {
+                server.Start();
+                server.SetPaid("WN25", "wx-buyer25", 500);
+                Field<Control>(screen, "TXT_BUSICODE").Text = "BN25";
+                Click(screen, "BTN_REFURBISH_Click");
+                Assert.Equal(new[] { "请先查询数据！" }, messages);
+
+                messages.Clear();
+                Click(screen, "QueryBtn_Click");
+                LYFlexGrid grid = Field<LYFlexGrid>(screen, "lyFlexGrid_PayList");
+                Click(screen, "BTN_REFURBISH_Click");
+                Assert.Equal(new[] { "请至少选择一条数据再进行同步！" }, messages);
+
+                messages.Clear();
+                grid.FetchData().Rows[0]["ISCHECK"] = 1;
+                Click(screen, "BTN_REFURBISH_Click");
+                Assert.Equal(new[] { "同步成功！" }, messages);
+                Assert.Equal(grid.Rows.Fixed, grid.Rows.Count);
+
+                Field<LYCombox2>(screen, "COM_PAYSTATE").SelectedValue = "1";
+                Click(screen, "QueryBtn_Click");
+                Assert.Equal("已支付", grid[grid.Rows.Fixed, "STATUSCN"]);
+            }
+        }
+
+        [Fact]
+        public void UploadedFileOpensItsDownloadListAndItsUploadDialog()
+        {
+            Execute("insert into t_cyvatra_sys_file_addr (server_m_id, server_m_code, server_m_name, server_m_ipaddr, is_enable) values ('FE26', 'FE26', '下载服务器', '127.0.0.1', '1')");
+            Execute("insert into t_cyvatra_sys_file_upload_scene (scene_id, scene_code, scene_name, server_m_id, is_enable) values ('SC26', 'SC26', '下载场景', 'FE26', '1')");
+            Execute("insert into t_cyvatra_sys_file_upload_info (upload_id, scene_code, link_code, at_file_name, file_src, file_size, attribute1, upload_time, is_enable)"
+                + " values ('UP26', 'SC26', 'BILL26', 'c.txt', 'ftp://127.0.0.1:21/SC26', '2048', 'NISSAN', localtimestamp, '1')");
+            using (FrmFileUpLoadManage screen = Open(new FrmFileUpLoadManage()))
+            {
+                Field<Control>(screen, "txt_LINK_CODE").Text = "BILL26";
+                Click(screen, "btn_Query_Click");
+                Field<C1FlexGrid>(screen, "lyFlexGrid1").Row = 1;
+                Click(screen, "lyButton1_Click");
+                Click(screen, "btn_Add_Click");
+            }
+            Assert.Contains(messages, m => m.StartsWith("FrmFileDownload:"));
+            Assert.Contains(messages, m => m.StartsWith("FrmFileUpLoadDetail:"));
+
+            messages.Clear();
+            using (FrmFileDownload download = Open(new FrmFileDownload("NISSAN", "BILL26", "SC26")))
+            {
+                C1FlexGrid grid = Field<C1FlexGrid>(download, "grid_attachments");
+                Assert.Equal(grid.Rows.Fixed + 1, grid.Rows.Count);
+                Assert.Equal("2.00 KB", grid[grid.Rows.Fixed, "FILE_SIZE"]);
+                Assert.Equal("日产", Field<Control>(download, "txtBrand").Text);
+                Assert.Equal("下载场景", Field<Control>(download, "txtScene").Text);
+                Click(download, "btn_download_Click");
+            }
+            Assert.Equal(new[] { "请先选择要下载的文件" }, messages);
+
+            messages.Clear();
+            using (FrmFileDownload download = Open(new FrmFileDownload("", "BILL26", "SC26")))
+                Assert.Equal(new[] { "品牌编码 业务单号 场景编码 不能为空" }, messages);
+        }
+
+        [Fact]
+        public void UploadDialogListsTheFilesOfItsBillAndDeletesOne()
+        {
+            Execute("insert into t_cyvatra_sys_file_addr (server_m_id, server_m_code, server_m_name, server_m_ipaddr, is_enable) values ('FF27', 'FF27', '上传服务器', '127.0.0.1', '1')");
+            Execute("insert into t_cyvatra_sys_file_upload_scene (scene_id, scene_code, scene_name, server_m_id, is_enable) values ('SC27', 'SC27', '上传场景', 'FF27', '1')");
+            Execute("insert into t_cyvatra_sys_file_upload_info (upload_id, scene_code, link_code, at_file_name, file_src, upload_time, is_enable) values ('UP27', 'SC27', 'BILL27', 'd.txt', 'ftp://127.0.0.1:21/SC27', localtimestamp, '1')");
+            using (FrmFileUpLoadDetail detail = Open(new FrmFileUpLoadDetail("NISSAN", "BILL27", "SC27")))
+            {
+                Assert.Equal("d.txt", detail.Files);
+                DataGridView grid = detail.Controls.OfType<DataGridView>().Single();
+                grid.CurrentCell = grid.Rows[0].Cells[0];
+                Click(detail, "btnDelete_Click");
+                Assert.Equal(string.Empty, detail.Files);
+            }
+            Assert.Single(messages);
+            Assert.Equal(1, Count("select count(1) from t_cyvatra_sys_file_upload_info where is_enable = '0' and upload_id = :U", "UP27"));
         }
 
         private static T ContainerResolve<T>()
