@@ -423,6 +423,64 @@ namespace EVRILIO.Tests
             Assert.Equal(1, Count("select count(1) from t_cyvatra_sys_file_upload_info where is_enable = '0' and upload_id = :U", "UP27"));
         }
 
+        [Fact]
+        public void OnlineUserClickedShowsTheAddressesItWorkedFromAndOpensItsLog()
+        {
+            Execute("insert into t_mdm_org_account (login_id, login_name, emp_id) values ('L28', 'online28', 'E001');"
+                + " insert into t_cyvatra_running_log (running_id, method_user, attribute2) values ('RL28', 'online28', '10.0.0.28')");
+            using (CYVATRA_UserOnLine screen = Open(new CYVATRA_UserOnLine()))
+            {
+                Field<Control>(screen, "txt_USER_NAME").Text = "online28";
+                Click(screen, "btn_query_Click");
+                Field<C1FlexGrid>(screen, "lyFlexGrid1").Row = 1;
+                Click(screen, "lyFlexGrid1_Click");
+                C1FlexGrid detail = Field<C1FlexGrid>(screen, "lyFlexGrid2");
+                Assert.Contains(Enumerable.Range(detail.Rows.Fixed, detail.Rows.Count - detail.Rows.Fixed), r => "10.0.0.28".Equals(detail[r, "IP_ADR"]));
+                Click(screen, "lyFlexGrid1_DoubleClick");
+            }
+            Assert.Equal(new[] { "CYVATRA_OperLogQuery: 用户操作日志" }, messages);
+            Execute("delete from t_mdm_org_account where login_id = 'L28'; delete from t_cyvatra_running_log where running_id = 'RL28'");
+        }
+
+        [Fact]
+        public void FileUploadedToTheFtpServerIsListedAndDeletedThere()
+        {
+            string root = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "ftp" + Guid.NewGuid().ToString("N"));
+            System.IO.Directory.CreateDirectory(root);
+            string local = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "e29.txt");
+            System.IO.File.WriteAllText(local, "附件29");
+            Execute("insert into t_cyvatra_sys_file_addr (server_m_id, server_m_code, server_m_name, server_m_ipaddr, server_m_port, server_m_user, server_m_pawd, is_enable) values ('FG29', 'FG29', 'FTP', '127.0.0.1', '21', 'ftp29', 'pw29', '1')");
+            Execute("insert into t_cyvatra_sys_file_upload_scene (scene_id, scene_code, scene_name, server_m_id, scene_catalog, is_enable) values ('SC29', 'SC29', 'FTP场景', 'FG29', 'att29', '1')");
+            using (System.Diagnostics.Process ftp = System.Diagnostics.Process.Start("/usr/bin/python3", "-m pyftpdlib -i 127.0.0.1 -p 21 -w -u ftp29 -P pw29 -d " + root))
+            {
+                try
+                {
+                    System.Threading.Thread.Sleep(1500);
+                    // The upload dialog's 添加 hands the chosen file to AttachmentHelper.Upload.
+                    using (FrmFileUpLoadDetail detail = Open(new FrmFileUpLoadDetail("NISSAN", "BILL29", "SC29")))
+                        Assert.NotEqual(string.Empty, AttachmentHelper.Upload("NISSAN", "BILL29", "SC29", local));
+                    Assert.Empty(messages);
+                    Assert.Equal("附件29", System.IO.File.ReadAllText(System.IO.Path.Combine(root, "att29", "e29.txt")));
+                    using (FrmFileUpLoadManage screen = OpenAnswering(new FrmFileUpLoadManage()))
+                    {
+                        Field<Control>(screen, "txt_LINK_CODE").Text = "BILL29";
+                        Click(screen, "btn_Query_Click");
+                        LYFlexGrid grid = Field<LYFlexGrid>(screen, "lyFlexGrid1");
+                        Assert.Equal("ftp://127.0.0.1:21/att29", grid[grid.Rows.Fixed, "FILE_SRC"]);
+                        grid.FetchData().Rows[0]["IS_SELECTED"] = true;
+                        Click(screen, "comb_Delete_Click");
+                        Assert.Equal(grid.Rows.Fixed, grid.Rows.Count);
+                    }
+                    Assert.Contains("成功删除1条数据", messages);
+                    Assert.False(System.IO.File.Exists(System.IO.Path.Combine(root, "att29", "e29.txt")));
+                }
+                finally
+                {
+                    ftp.Kill();
+                }
+            }
+        }
+
         private static T ContainerResolve<T>()
         {
             return VELTALIX.TEC.Framework.Component.Container.ContainerContext.Container.Resolve<T>();

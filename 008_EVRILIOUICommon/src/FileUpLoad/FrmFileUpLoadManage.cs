@@ -77,7 +77,7 @@ namespace EVRILIO.UI.Common.FileUpLoad
 
                 // Each entry is caption:field:…:align:width:…, and entries are separated by
                 // commas. The field names must match the columns returned by QueryInfoByPage.
-                lyFlexGrid1.Tag = "品牌:CAR_BRAND_CN:false:left:100:true," +
+                lyFlexGrid1.Tag = "选择:IS_SELECTED:true:center:40:true,品牌:CAR_BRAND_CN:false:left:100:true," +
                                   "组织类型:ORG_TYPE_NAME:false:left:60:true," +
                                   "相关模块:LINK_MODULE_NAME:false:left:80:true," +
                                   "文件服务器:SERVER_M_NAME:false:left:120:true," +
@@ -129,6 +129,9 @@ namespace EVRILIO.UI.Common.FileUpLoad
 
             IDictionary<string, object> dic = iFile.QueryInfoByPage(conditionDic);
             DataTable dtResult = (DataTable)dic[StaticConstant.DT_RESULT];
+            // The rows the delete works on are those ticked in this column.
+            dtResult.Columns.Add("IS_SELECTED", typeof(bool));
+            foreach (DataRow row in dtResult.Rows) row["IS_SELECTED"] = false;
             dic[StaticConstant.DT_RESULT] = dtResult;
             return dic;
         }
@@ -141,7 +144,7 @@ namespace EVRILIO.UI.Common.FileUpLoad
             {
                 // The column layout is set again before BindGrid. Any change here must also be
                 // made to the copy in the load handler.
-                lyFlexGrid1.Tag = "品牌:CAR_BRAND_CN:false:left:100:true," +
+                lyFlexGrid1.Tag = "选择:IS_SELECTED:true:center:40:true,品牌:CAR_BRAND_CN:false:left:100:true," +
                              "组织类型:ORG_TYPE_NAME:false:left:60:true," +
                              "相关模块:LINK_MODULE_NAME:false:left:80:true," +
                              "文件服务器:SERVER_M_NAME:false:left:120:true," +
