@@ -75,7 +75,7 @@ CREATE TABLE t_cyvatra_lookup_value (
   modifier varchar, last_updated_date timestamp DEFAULT localtimestamp(0), update_control_id varchar
 );
 CREATE TABLE t_eap_sys_values_list (
-  dic_type varchar, dic_key varchar, dic_value varchar, enabled varchar DEFAULT '1'
+  dic_id varchar, dic_type varchar, dic_key varchar, dic_value varchar, enabled varchar DEFAULT '1', remark varchar
 );
 CREATE FUNCTION f_db_getlookvalue(varchar, varchar, varchar) RETURNS varchar LANGUAGE sql STABLE
   AS $$ SELECT max(lookup_value_name) FROM t_cyvatra_lookup_value WHERE lookup_type_code = $1 AND lookup_value_code = $2 $$;

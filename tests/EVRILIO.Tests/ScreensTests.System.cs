@@ -481,6 +481,42 @@ namespace EVRILIO.Tests
             }
         }
 
+        [Fact]
+        public void MainPictureIsUploadedAndSetForTheBrand()
+        {
+            string root = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "ftp" + Guid.NewGuid().ToString("N"));
+            System.IO.Directory.CreateDirectory(root);
+            System.IO.Directory.CreateDirectory(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "resources", "login"));
+            string local = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "main30.png");
+            using (System.Drawing.Bitmap picture = new System.Drawing.Bitmap(20, 10))
+                picture.Save(local, System.Drawing.Imaging.ImageFormat.Png);
+            Execute("insert into t_cyvatra_sys_file_addr (server_m_id, server_m_code, server_m_name, server_m_ipaddr, server_m_port, server_m_user, server_m_pawd, is_enable) values ('FH30', 'FH30', '主图服务器', '127.0.0.1', '21', 'ftp30', 'pw30', '1')");
+            Execute("insert into t_cyvatra_sys_file_upload_scene (scene_id, scene_code, scene_name, server_m_id, scene_catalog, is_enable) values ('SC30', 'PICTURE_ATTACHMENT', '主图', 'FH30', 'pic30', '1')");
+            using (System.Diagnostics.Process ftp = System.Diagnostics.Process.Start("/usr/bin/python3", "-m pyftpdlib -i 127.0.0.1 -p 21 -w -u ftp30 -P pw30 -d " + root))
+            {
+                try
+                {
+                    System.Threading.Thread.Sleep(1500);
+                    using (FrmSettingImage screen = Open(new FrmSettingImage()))
+                    {
+                        // The picture as 选择图片 (an open-file dialog) leaves it.
+                        foreach (KeyValuePair<string, string> chosen in new Dictionary<string, string> { { "fileLocalPath", local }, { "fileRealName", "main30.png" }, { "postFix", "png" } })
+                            typeof(FrmSettingImage).GetField(chosen.Key, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(screen, chosen.Value);
+                        Field<LYCombox2>(screen, "lyCombox21").SelectedValue = "NISSAN";
+                        Click(screen, "lyButton2_Click");
+                    }
+                }
+                finally
+                {
+                    ftp.Kill();
+                }
+            }
+            string name = Assert.Single(System.IO.Directory.GetFiles(System.IO.Path.Combine(root, "pic30")).Select(System.IO.Path.GetFileName));
+            Assert.Equal(1, Count("select count(1) from t_eap_sys_values_list where dic_type = 'PICUTRE_NAME' and dic_key = 'NISSAN' and dic_value = :U", name));
+            Assert.Equal(1, Count("select count(1) from t_cyvatra_sys_file_upload_info where scene_code = 'PICTURE_ATTACHMENT' and attribute2 = :U", name));
+            // The screen still says 主图设置失败: Npgsql 6 reads no row count from PostgreSQL's MERGE, so SavePictureInfo gives 0.
+        }
+
         private static T ContainerResolve<T>()
         {
             return VELTALIX.TEC.Framework.Component.Container.ContainerContext.Container.Resolve<T>();
