@@ -75,7 +75,7 @@ CREATE TABLE t_cyvatra_lookup_value (
   modifier varchar, last_updated_date timestamp DEFAULT localtimestamp(0), update_control_id varchar
 );
 CREATE TABLE t_eap_sys_values_list (
-  dic_type varchar, dic_key varchar, dic_value varchar, enabled varchar DEFAULT '1'
+  dic_id varchar, dic_type varchar, dic_key varchar, dic_value varchar, enabled varchar DEFAULT '1', remark varchar
 );
 CREATE FUNCTION f_db_getlookvalue(varchar, varchar, varchar) RETURNS varchar LANGUAGE sql STABLE
   AS $$ SELECT max(lookup_value_name) FROM t_cyvatra_lookup_value WHERE lookup_type_code = $1 AND lookup_value_code = $2 $$;
@@ -111,7 +111,7 @@ CREATE TABLE t_cyvatra_sys_info (
 , sys_info_id varchar, business_modle varchar, remark varchar, creator varchar, created_date timestamp DEFAULT localtimestamp(0), sdp_org_id varchar, sdp_user_id varchar);
 CREATE TABLE t_cyvatra_sys_file_upload_info (
   upload_id varchar PRIMARY KEY, scene_code varchar, link_code varchar, at_file_name varchar, file_src varchar,
-  file_size numeric, upload_time timestamp, server_m_ipaddr varchar, server_m_port varchar, attribute1 varchar,
+  file_size varchar, upload_time timestamp, server_m_ipaddr varchar, server_m_port varchar, attribute1 varchar,
   attribute2 varchar, is_enable varchar DEFAULT '1', creator varchar, created_date timestamp DEFAULT localtimestamp(0), modifier varchar, update_control_id varchar, upload_emp varchar);
 CREATE TABLE t_db_sys_operation_log (id varchar, userid varchar, tablename varchar, content varchar, createdtime timestamp);
 CREATE TABLE t_db_sys_error_log (id varchar, class varchar, method varchar, content varchar, createdtime timestamp);
@@ -324,6 +324,13 @@ INSERT INTO t_mdm_dcrm_credit_info (ic_card_no, bank_code, card_degree_name, cre
 ALTER TABLE t_cyvatra_sys_sending_msg_d ALTER COLUMN is_delived SET DEFAULT '0';
 -- the organisation types (组织类别's codes) that the SMS accounts name
 INSERT INTO t_eap_sys_values_list (dic_type, dic_key, dic_value) VALUES ('ORG_TYPE', '1', '主机厂'), ('ORG_TYPE', '2', '专营店');
+-- System screens (附件, 系统管理, 短信): the signed-in user's name as the download log shows it; the cars and phones the SMS pay check shows; the business types of WeChat payments.
+UPDATE t_eap_sys_user SET emp_name = '系统管理员' WHERE user_id = 'U001';
+CREATE TABLE IF NOT EXISTS t_mdm_dlr_car (vin varchar, car_license_no varchar);
+ALTER TABLE t_mdm_dlr_cust_info ADD COLUMN IF NOT EXISTS phone varchar;
+INSERT INTO t_cyvatra_lookup_type (lookup_type_code, lookup_type_name) VALUES ('VE0290', '微信支付业务类型');
+INSERT INTO t_cyvatra_lookup_value (lookup_type_code, lookup_type_name, lookup_value_code, lookup_value_name, order_no) VALUES
+  ('VE0290', '微信支付业务类型', 'VE101', '整车销售收款', 1), ('VE0290', '微信支付业务类型', 'SE201', '维修结算收款', 2);
 
 -- The SQL names tables also through their Oracle owners (MDM.T_MDM_..., VE.T_VE_..., CYVATRA....): each owner sees every table.
 DO $$

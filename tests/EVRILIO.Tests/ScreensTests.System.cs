@@ -1,0 +1,547 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Windows.Forms;
+using C1.Win.C1FlexGrid;
+using EVRILIO.UI.Common;
+using EVRILIO.UI.Common.DataHisRecord;
+using EVRILIO.UI.Common.FileUpLoad;
+using EVRILIO.UI.Common.SystemManage;
+using EVRILIO.UI.Common.TinyMsg;
+using VELTALIX.Framework.Controls;
+using Xunit;
+
+namespace EVRILIO.Tests
+{
+    /// <summary>The screens of the start's menu groups 附件, 系统管理 and 短信.</summary>
+    public partial class ScreensTests
+    {
+        [Fact]
+        public void SqlExecInfoListsTheSlowStatementsOfTheMonth()
+        {
+            Execute("insert into t_cyvatra_running_log (running_id, running_no, exec_exception) values ('RL12', 'RN12', '保存订单');"
+                + " insert into t_cyvatra_running_log_d (running_no, exec_info, attribute1, attribute3, exec_start_time, exec_end_time)"
+                + " values ('RN12', 'select 12', '3000', '1', date_trunc('month', localtimestamp) + interval '1 hour', date_trunc('month', localtimestamp) + interval '1 hour'),"
+                + " ('RN12', 'select 1', '1000', '1', date_trunc('month', localtimestamp) + interval '1 hour', date_trunc('month', localtimestamp) + interval '1 hour')");
+            using (CYVATRA_SysSqlExecInfo screen = Open(new CYVATRA_SysSqlExecInfo()))
+            {
+                Field<Control>(screen, "txt_seconds").Text = "2";
+                Click(screen, "btn_query_Click");
+                C1FlexGrid grid = Field<C1FlexGrid>(screen, "lyFlexGrid1");
+                Assert.Empty(messages);
+                Assert.Equal(grid.Rows.Fixed + 1, grid.Rows.Count);
+                Assert.Equal("select 12", grid[grid.Rows.Fixed, "EXEC_INFO"]);
+                Assert.Equal("保存订单", grid[grid.Rows.Fixed, "OPER_INFO"]);
+            }
+            Execute("delete from t_cyvatra_running_log where running_id = 'RL12'; delete from t_cyvatra_running_log_d where running_no = 'RN12'");
+        }
+
+        [Fact]
+        public void OperationLogRowOpensItsDetailSteps()
+        {
+            Execute("insert into t_cyvatra_running_log (running_id, running_no, exec_start_time, exec_end_time, exec_result, exec_exception, creator) values ('RL13', 'RN13', localtimestamp, localtimestamp, '1', '明细', 'admin');"
+                + " insert into t_cyvatra_running_log_d (running_no, exec_info, attribute1, remark, exec_start_time) values ('RN13', 'update 13', '500', 'SQL', localtimestamp)");
+            using (CYVATRA_OperLogQuery query = Open(new CYVATRA_OperLogQuery()))
+            {
+                Field<Control>(query, "txt_username").Text = "adm";
+                Click(query, "lyButton1_Click");
+                C1FlexGrid grid = Field<C1FlexGrid>(query, "lyFlexGrid1");
+                grid.Row = Enumerable.Range(grid.Rows.Fixed, grid.Rows.Count - grid.Rows.Fixed).Single(r => "RN13".Equals(grid[r, "RUNNING_NO"]));
+                Click(query, "lyFlexGrid1_DoubleClick");
+                Assert.Contains(messages, m => m.StartsWith("CYVATRA_Log_D"));
+            }
+            using (CYVATRA_Log_D detail = Open(new CYVATRA_Log_D("RN13", "", "", "", "")))
+            {
+                C1FlexGrid grid = Field<C1FlexGrid>(detail, "lyFlexGrid1");
+                Assert.Equal(grid.Rows.Fixed + 1, grid.Rows.Count);
+                Assert.Equal("update 13", grid[grid.Rows.Fixed, "CONTENT"]);
+                Assert.Equal("SQL", grid[grid.Rows.Fixed, "TYPE"]);
+            }
+            Execute("delete from t_cyvatra_running_log where running_id = 'RL13'; delete from t_cyvatra_running_log_d where running_no = 'RN13'");
+        }
+
+        [Fact]
+        public void DownloadLogListsTheDownloadWithItsUser()
+        {
+            Execute("insert into t_cyvatra_sys_file_addr (server_m_id, server_m_code, server_m_name, server_m_ipaddr, is_enable) values ('FA14', 'FA14', '日志服务器', '127.0.0.1', '1')");
+            Execute("insert into t_cyvatra_sys_file_upload_scene (scene_id, scene_code, scene_name, server_m_id, org_type, link_module, is_enable) values ('SC14', 'SC14', '日志场景', 'FA14', '1', 'VE', '1')");
+            Execute("insert into t_cyvatra_sys_file_upload_info (upload_id, scene_code, link_code, at_file_name, file_src, attribute1, upload_time, is_enable) values ('UP14', 'SC14', 'BILL14', 'b.txt', '/SC14', 'NISSAN', localtimestamp, '1')");
+            ContainerResolve<EVRILIO.Interface.Common.FileUpLoad.IFileUpLoadManage>().WriteToDownloadLog(new Dictionary<string, object> { { "UPLOAD_ID", "UP14" }, { "CREATOR", "U001" }, { "MODIFIER", "U001" } });
+            using (FrmFileDownloadLog screen = Open(new FrmFileDownloadLog()))
+            {
+                Field<Control>(screen, "txt_link_code").Text = "BILL14";
+                Click(screen, "btn_query_Click");
+                C1FlexGrid grid = Field<C1FlexGrid>(screen, "grid_log");
+                Assert.Empty(messages);
+                Assert.Equal(grid.Rows.Fixed + 1, grid.Rows.Count);
+                Assert.Equal("b.txt", grid[grid.Rows.Fixed, "FILE_NAME"]);
+                Assert.Equal("日产", grid[grid.Rows.Fixed, "BRAND_NAME"]);
+                Assert.Equal("整车销售", grid[grid.Rows.Fixed, "MODULE_NAME"]);
+                Assert.Equal("系统管理员(admin)", grid[grid.Rows.Fixed, "DOWNLOAD_USER_NAME"]);
+            }
+        }
+
+        [Fact]
+        public void SceneAddedIsListedAndItsFolderIsNotTakenTwice()
+        {
+            Execute("insert into t_cyvatra_sys_file_addr (server_m_id, server_m_code, server_m_name, server_m_ipaddr, is_enable) values ('FC15', 'FC15', '场景管理服务器', '127.0.0.1', '1')");
+            using (FrmSceneMgr screen = Open(new FrmSceneMgr()))
+            {
+                Field<Control>(screen, "txt_scenecode").Text = "SCN15";
+                Field<Control>(screen, "txt_scenename").Text = "场景15";
+                Field<Control>(screen, "txt_catalog").Text = "dir15";
+                Field<LYCombox2>(screen, "com_module").SelectedValue = "VE";
+                Field<LYCombox2>(screen, "com_orgtype").SelectedValue = "1";
+                Field<LYCombox2>(screen, "com_server").SelectedValue = "FC15";
+                Field<LYCombox2>(screen, "com_enable").SelectedValue = "1";
+                Click(screen, "btn_add_Click");
+                Assert.Equal(new[] { "添加成功！" }, messages);
+                C1FlexGrid grid = Field<C1FlexGrid>(screen, "grid_scene");
+                int row = Enumerable.Range(grid.Rows.Fixed, grid.Rows.Count - grid.Rows.Fixed).Single(r => "SCN15".Equals(grid[r, "SCENE_CODE"]));
+                Assert.Equal("场景15", grid[row, "SCENE_NAME"]);
+
+                messages.Clear();
+                Field<Control>(screen, "txt_scenecode").Text = "SCN15B";
+                Field<Control>(screen, "txt_scenename").Text = "场景15B";
+                Field<Control>(screen, "txt_catalog").Text = "dir15";
+                Field<LYCombox2>(screen, "com_module").SelectedValue = "VE";
+                Click(screen, "btn_add_Click");
+                Assert.Equal(new[] { "场景目录名重复，请重新填写" }, messages);
+            }
+            Assert.Equal(1, Count("select count(1) from t_cyvatra_sys_file_upload_scene where scene_catalog = :U", "VE_dir15"));
+        }
+
+        [Fact]
+        public void ReadConfigIsSavedQueriedAndDeleted()
+        {
+            using (FrmReadConfigSet screen = OpenAnswering(new FrmReadConfigSet()))
+            {
+                LYSelectWindow function = Field<LYSelectWindow>(screen, "sw_function");
+                function.Value = "MENU16";
+                function.Text = "菜单16";
+                Field<LYCombox2>(screen, "cm_ModulType").SelectedValue = "PA";
+                Field<LYCombox2>(screen, "cm_Enable").SelectedValue = "1";
+                Field<LYCombox2>(screen, "cm_dataType").SelectedValue = "1";
+                Field<LYCombox2>(screen, "cm_N_Years_age").SelectedValue = "2";
+                Click(screen, "btn_Edit_Click");
+                Assert.Equal(new[] { "保存成功!" }, messages);
+
+                messages.Clear();
+                Field<Control>(screen, "sw_function_q").Text = "菜单16";
+                Click(screen, "btn_Query_Click");
+                C1FlexGrid grid = Field<C1FlexGrid>(screen, "fg_Result");
+                Assert.Equal(grid.Rows.Fixed + 1, grid.Rows.Count);
+                Assert.Equal("报表库", grid[grid.Rows.Fixed, "CONFIG_TYPE_CN"]);
+                Assert.Equal("历史库", grid[grid.Rows.Fixed, "CONFIG_TYPE_AGO_CN"]);
+
+                // The same menu is configured once only.
+                function.Value = "MENU16";
+                function.Text = "菜单16";
+                Field<LYCombox2>(screen, "cm_ModulType").SelectedValue = "PA";
+                Field<LYCombox2>(screen, "cm_Enable").SelectedValue = "1";
+                Field<LYCombox2>(screen, "cm_dataType").SelectedValue = "0";
+                Click(screen, "btn_Edit_Click");
+                Assert.Equal(new[] { "该菜单已配置！" }, messages);
+
+                messages.Clear();
+                grid.Row = grid.Rows.Fixed;
+                Click(screen, "btn_Delete_Click");
+                Assert.Contains("删除成功!", messages);
+            }
+            Assert.Equal(0, Count("select count(1) from t_pa_db_read_config where config_function = :U", "MENU16"));
+        }
+
+        [Fact]
+        public void MenuSelectReturnsTheChosenMenuAndIsOpenedByTheReadConfigScreen()
+        {
+            Execute("insert into t_eap_sys_menu (menu_id, menu_name, menu_type, parent_menu_id, menu_order, enabled) values ('M17', '模块17', 'M', '-1', '1', '1'), ('F17', '窗体17', 'F', 'M17', '1', '1')");
+            using (FrmMenuSelectWindow select = Open(new FrmMenuSelectWindow()))
+            {
+                TreeView tree = Field<TreeView>(select, "tree_Menu");
+                tree.SelectedNode = tree.Nodes.Find("F17", true).Single();
+                Click(select, "btn_Select_Click");
+                Assert.Equal("F17", select.SelectedValue);
+                Assert.Equal("窗体17", select.SelectedText);
+            }
+            using (FrmReadConfigSet screen = Open(new FrmReadConfigSet()))
+            {
+                Click(screen, "sw_function_Click");
+            }
+            Assert.Contains(messages, m => m.StartsWith("FrmMenuSelectWindow"));
+            Execute("delete from t_eap_sys_menu where menu_id in ('M17', 'F17')");
+        }
+
+        [Fact]
+        public void CalendarEntryIsSavedForTheUser()
+        {
+            using (CYVATRACalenderEdit edit = Open(new CYVATRACalenderEdit("日程18", "内容18", new DateTime(2026, 1, 2, 9, 0, 0), new DateTime(2026, 1, 2, 10, 0, 0), false)))
+            {
+                Click(edit, "lyButton1_Click");
+            }
+            Assert.Empty(messages);
+            DataTable dt = EVRILIO.Tools.DBVairable.QueryDataByVairable("select emp_id, discription, to_char(begin_date, 'yyyy-mm-dd hh24:mi') b from t_cyvatra_sys_schedule where subject = :U", new Dictionary<string, string> { { "U", "日程18" } }, "");
+            DataRow row = Assert.Single(dt.Rows.Cast<DataRow>());
+            Assert.Equal("E001", row["EMP_ID"]);
+            Assert.Equal("内容18", row["DISCRIPTION"]);
+            Assert.Equal("2026-01-02 09:00", row["B"]);
+        }
+
+        [Fact]
+        public void HistoryChosenFillsTheConditionsAndCanBeDeleted()
+        {
+            string form = "FrmSel" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            Panel conditions = new Panel();
+            LYTextBox2 vin = new LYTextBox2 { Name = "txtVin", Text = "VIN019" };
+            conditions.Controls.Add(vin);
+            using (HisDataSave save = Open(new HisDataSave(form, conditions)))
+            {
+                Field<Control>(save, "Txt_Name").Text = "常用19";
+                Click(save, "btn_Save_Click");
+            }
+            vin.Text = string.Empty;
+            messages.Clear();
+            using (HisDataSelect select = OpenAnswering(new HisDataSelect(form, conditions)))
+            {
+                C1FlexGrid grid = Field<C1FlexGrid>(select, "lyFlexGrid1");
+                grid.Row = grid.Rows.Fixed;
+                Click(select, "lyFlexGrid1_DoubleClick");
+                Assert.Equal("VIN019", vin.Text);
+            }
+            using (HisDataSelect select = OpenAnswering(new HisDataSelect(form, conditions)))
+            {
+                C1FlexGrid grid = Field<C1FlexGrid>(select, "lyFlexGrid1");
+                grid.Row = grid.Rows.Fixed;
+                Click(select, "itm_Click");
+                Assert.Contains("删除成功！", messages);
+            }
+            Assert.Empty(HisDataManage.GetControlsHis(form)[0].Rows);
+        }
+
+        [Fact]
+        public void SmsAccountIsEditedAndDeletedFromTheList()
+        {
+            Execute("insert into t_cyvatra_db_weixin_set (weixin_set_id, wechatcode, wechatname, dlr_id, dlr_code, is_enable, is_delete, appid, appsecret, wechattoken, pay_account, pay_safety_key, dlr_phone, dlr_address, update_control_id)"
+                + " values ('WX20', 'gh_20', '公众号20', 'HOST', 'PV', '0', '0', 'A20', 'S20', 'T20', 2020, 'K20', '020', '地址20', 'UC20')");
+            using (FrmTinyMsgBaseUserSet list = OpenAnswering(new FrmTinyMsgBaseUserSet()))
+            {
+                Field<Control>(list, "txtPublicAccount").Text = "公众号20";
+                Click(list, "QueryBtn_Click");
+                LYFlexGrid grid = Field<LYFlexGrid>(list, "lyFlexGrid_TinyMsgList");
+                Assert.Equal(grid.Rows.Fixed + 1, grid.Rows.Count);
+                grid.Row = grid.Rows.Fixed;
+                DataRow row = grid.FetchData().Rows[0];
+                Click(list, "ModifiBtn_Click");
+                Assert.Equal(new[] { "FrmSetAccountDetail: 微信支付账号设置" }, messages);
+                messages.Clear();
+
+                using (FrmSetAccountDetail detail = Open(new FrmSetAccountDetail { reDr = row, IsAdd = false }))
+                {
+                    Assert.Equal("A20", Field<Control>(detail, "TXTAPPID").Text);
+                    Field<Control>(detail, "TXTDLR_PHONE").Text = "021";
+                    Click(detail, "SaveBtn_Click");
+                }
+                Assert.Equal(new[] { "修改成功！" }, messages);
+                Assert.Equal(1, Count("select count(1) from t_cyvatra_db_weixin_set where weixin_set_id = 'WX20' and dlr_phone = :U", "021"));
+
+                messages.Clear();
+                Click(list, "QueryBtn_Click");
+                grid.Row = grid.Rows.Fixed;
+                Click(list, "DeleteBtn_Click");
+                Assert.Contains("删除成功！", messages);
+                Assert.Equal(grid.Rows.Fixed, grid.Rows.Count);
+            }
+        }
+
+        [Fact]
+        public void SmsPayCheckListsAPendingPayment()
+        {
+            Execute("insert into t_cyvatra_wxpay_record (unique_id, wei_no, busi_no, busi_type, dlr_id, dlr_wei_account, dlr_cust_no, vin, amount, status, begin_time, is_enable)"
+                + " values ('WR21', 'WN21', 'BN21', 'SE201', 'HOST', 'gh_pv', 'C21', 'VIN21', 12300, '0', localtimestamp, '1')");
+            Execute("insert into t_mdm_dlr_car (vin, car_license_no) values ('VIN21', '粤A0021'); insert into t_mdm_dlr_cust_info (dlr_cust_no, cust_name, phone) values ('C21', '客户21', '13800000021')");
+            using (FrmTinyMsgPayCheck screen = Open(new FrmTinyMsgPayCheck()))
+            {
+                Field<Control>(screen, "TXT_BUSICODE").Text = "BN21";
+                Click(screen, "QueryBtn_Click");
+                C1FlexGrid grid = Field<C1FlexGrid>(screen, "lyFlexGrid_PayList");
+                Assert.Empty(messages);
+                Assert.Equal(grid.Rows.Fixed + 1, grid.Rows.Count);
+                Assert.Equal("未支付", grid[grid.Rows.Fixed, "STATUSCN"]);
+                Assert.Equal("维修结算收款", grid[grid.Rows.Fixed, "BUSI_TYPE"]);
+                Assert.Equal("粤A0021", grid[grid.Rows.Fixed, "CAR_NO"]);
+                Assert.Equal("13800000021", grid[grid.Rows.Fixed, "PHONE"]);
+                Assert.Equal(123m, Convert.ToDecimal(grid[grid.Rows.Fixed, "AMOUNT"]));
+            }
+        }
+
+        [Fact]
+        public void FileServerEditedKeepsItsCodeAndSavesTheNewLogin()
+        {
+            Execute("insert into t_cyvatra_sys_file_addr (server_m_id, server_m_code, server_m_name, server_m_ipaddr, server_m_port, server_m_user, server_m_pawd, is_enable) values ('FD22', 'FD22', '旧服务器', '127.0.0.1', '21', 'old', 'old', '1')");
+            using (FrmFileServerConfig screen = Open(new FrmFileServerConfig()))
+            {
+                Field<Control>(screen, "txt_SERVER_M_CODE").Text = "FD22";
+                Click(screen, "btn_Query_Click");
+                C1FlexGrid grid = Field<C1FlexGrid>(screen, "lyFlexGrid1");
+                grid.Row = grid.Rows.Fixed;
+                Click(screen, "lyFlexGrid1_DoubleClick");
+                Field<Control>(screen, "txt2_SERVER_M_USER").Text = "new";
+                Click(screen, "btn_Save_Click");
+            }
+            Assert.Equal(new[] { "保存成功！" }, messages);
+            Assert.Equal(1, Count("select count(1) from t_cyvatra_sys_file_addr where server_m_code = 'FD22' and server_m_user = :U", "new"));
+        }
+
+        [Fact]
+        public void VersionNotesAreQueriedAndDeleted()
+        {
+            Execute("insert into t_cyvatra_version_annoucement (unique_id, version_no, attribute1, belong_module, last_updated_date) values ('VA23', 'V23X', '菜单23', '共用', localtimestamp)");
+            using (FrmVersionView view = Open(new FrmVersionView()))
+            {
+                Field<Control>(view, "lyTextBox21").Text = "V23X";
+                Click(view, "lyButton1_Click");
+                C1FlexGrid grid = Field<C1FlexGrid>(view, "lyFlexGrid1");
+                Assert.Equal(grid.Rows.Fixed + 1, grid.Rows.Count);
+                Assert.Equal("菜单23", grid[grid.Rows.Fixed, "menu"]);
+            }
+            Assert.Empty(messages);
+            using (FrmVersionAnnouce screen = OpenAnswering(new FrmVersionAnnouce()))
+            {
+                Field<Control>(screen, "lyTextBox21").Text = "V23X";
+                Click(screen, "lyButton1_Click");
+                C1FlexGrid grid = Field<C1FlexGrid>(screen, "lyFlexGrid1");
+                Assert.Equal(grid.Rows.Fixed + 1, grid.Rows.Count);
+                grid[grid.Rows.Fixed, "IS_SELECT"] = true;
+                Click(screen, "lyButton2_Click");
+                Assert.Contains("共删除1条记录", messages);
+                Assert.Equal(grid.Rows.Fixed, grid.Rows.Count);
+            }
+        }
+
+        [Fact]
+        public void ValueIsAddedToAListType()
+        {
+            using (ValueListsManage screen = Open(new ValueListsManage()))
+            {
+                Field<Control>(screen, "txt_TYPE_NAME").Text = "性";
+                Click(screen, "btn_Query_Click");
+                C1FlexGrid types = Field<C1FlexGrid>(screen, "lyFlexGrid1");
+                types.Row = types.Rows.Fixed;
+                Click(screen, "lyFlexGrid1_DoubleClick");
+                Field<Control>(screen, "txt2_TYPE_CODE").Text = "9";
+                Field<Control>(screen, "txt2_TYPE_NAME").Text = "未知";
+                Click(screen, "btn_Save_Click");
+                Assert.Equal(new[] { "保存成功！" }, messages);
+                C1FlexGrid values = Field<C1FlexGrid>(screen, "lyFlexGrid2");
+                Assert.Contains(Enumerable.Range(values.Rows.Fixed, values.Rows.Count - values.Rows.Fixed), r => "未知".Equals(values[r, "LOOKUP_VALUE_NAME"]));
+            }
+            Execute("delete from t_cyvatra_lookup_value where lookup_type_code = 'DB0022' and lookup_value_code = '9'");
+        }
+
+        [Fact]
+        public void SmsPayCheckSyncBooksThePaymentTheServiceReports()
+        {
+            Execute("update t_cyvatra_sys_info set parameter_value = 'http://127.0.0.1:18893/wxpay/' where parameter_code = 'SYS_CYVATRA_WXPAY_CIP_URL'");
+            Execute("insert into t_cyvatra_wxpay_record (unique_id, wei_no, busi_no, busi_type, dlr_id, dlr_wei_account, amount, status, begin_time, is_enable) values ('WR25', 'WN25', 'BN25', 'VE101', 'HOST', 'gh_pv', 500, '0', localtimestamp, '1')");
+            using (BankFrontEnd.WxPayServer server = new BankFrontEnd.WxPayServer("http://127.0.0.1:18893/wxpay/"))
+            using (FrmTinyMsgPayCheck screen = Open(new FrmTinyMsgPayCheck()))
+            {
+                server.Start();
+                server.SetPaid("WN25", "wx-buyer25", 500);
+                Field<Control>(screen, "TXT_BUSICODE").Text = "BN25";
+                Click(screen, "BTN_REFURBISH_Click");
+                Assert.Equal(new[] { "请先查询数据！" }, messages);
+
+                messages.Clear();
+                Click(screen, "QueryBtn_Click");
+                LYFlexGrid grid = Field<LYFlexGrid>(screen, "lyFlexGrid_PayList");
+                Click(screen, "BTN_REFURBISH_Click");
+                Assert.Equal(new[] { "请至少选择一条数据再进行同步！" }, messages);
+
+                messages.Clear();
+                grid.FetchData().Rows[0]["ISCHECK"] = 1;
+                Click(screen, "BTN_REFURBISH_Click");
+                Assert.Equal(new[] { "同步成功！" }, messages);
+                Assert.Equal(grid.Rows.Fixed, grid.Rows.Count);
+
+                Field<LYCombox2>(screen, "COM_PAYSTATE").SelectedValue = "1";
+                Click(screen, "QueryBtn_Click");
+                Assert.Equal("已支付", grid[grid.Rows.Fixed, "STATUSCN"]);
+            }
+        }
+
+        [Fact]
+        public void UploadedFileOpensItsDownloadListAndItsUploadDialog()
+        {
+            Execute("insert into t_cyvatra_sys_file_addr (server_m_id, server_m_code, server_m_name, server_m_ipaddr, is_enable) values ('FE26', 'FE26', '下载服务器', '127.0.0.1', '1')");
+            Execute("insert into t_cyvatra_sys_file_upload_scene (scene_id, scene_code, scene_name, server_m_id, is_enable) values ('SC26', 'SC26', '下载场景', 'FE26', '1')");
+            Execute("insert into t_cyvatra_sys_file_upload_info (upload_id, scene_code, link_code, at_file_name, file_src, file_size, attribute1, upload_time, is_enable)"
+                + " values ('UP26', 'SC26', 'BILL26', 'c.txt', 'ftp://127.0.0.1:21/SC26', '2048', 'NISSAN', localtimestamp, '1')");
+            using (FrmFileUpLoadManage screen = Open(new FrmFileUpLoadManage()))
+            {
+                Field<Control>(screen, "txt_LINK_CODE").Text = "BILL26";
+                Click(screen, "btn_Query_Click");
+                Field<C1FlexGrid>(screen, "lyFlexGrid1").Row = 1;
+                Click(screen, "lyButton1_Click");
+                Click(screen, "btn_Add_Click");
+            }
+            Assert.Contains(messages, m => m.StartsWith("FrmFileDownload:"));
+            Assert.Contains(messages, m => m.StartsWith("FrmFileUpLoadDetail:"));
+
+            messages.Clear();
+            using (FrmFileDownload download = Open(new FrmFileDownload("NISSAN", "BILL26", "SC26")))
+            {
+                C1FlexGrid grid = Field<C1FlexGrid>(download, "grid_attachments");
+                Assert.Equal(grid.Rows.Fixed + 1, grid.Rows.Count);
+                Assert.Equal("2.00 KB", grid[grid.Rows.Fixed, "FILE_SIZE"]);
+                Assert.Equal("日产", Field<Control>(download, "txtBrand").Text);
+                Assert.Equal("下载场景", Field<Control>(download, "txtScene").Text);
+                Click(download, "btn_download_Click");
+            }
+            Assert.Equal(new[] { "请先选择要下载的文件" }, messages);
+
+            messages.Clear();
+            using (FrmFileDownload download = Open(new FrmFileDownload("", "BILL26", "SC26")))
+                Assert.Equal(new[] { "品牌编码 业务单号 场景编码 不能为空" }, messages);
+        }
+
+        [Fact]
+        public void UploadDialogListsTheFilesOfItsBillAndDeletesOne()
+        {
+            Execute("insert into t_cyvatra_sys_file_addr (server_m_id, server_m_code, server_m_name, server_m_ipaddr, is_enable) values ('FF27', 'FF27', '上传服务器', '127.0.0.1', '1')");
+            Execute("insert into t_cyvatra_sys_file_upload_scene (scene_id, scene_code, scene_name, server_m_id, is_enable) values ('SC27', 'SC27', '上传场景', 'FF27', '1')");
+            Execute("insert into t_cyvatra_sys_file_upload_info (upload_id, scene_code, link_code, at_file_name, file_src, upload_time, is_enable) values ('UP27', 'SC27', 'BILL27', 'd.txt', 'ftp://127.0.0.1:21/SC27', localtimestamp, '1')");
+            using (FrmFileUpLoadDetail detail = Open(new FrmFileUpLoadDetail("NISSAN", "BILL27", "SC27")))
+            {
+                Assert.Equal("d.txt", detail.Files);
+                DataGridView grid = detail.Controls.OfType<DataGridView>().Single();
+                grid.CurrentCell = grid.Rows[0].Cells[0];
+                Click(detail, "btnDelete_Click");
+                Assert.Equal(string.Empty, detail.Files);
+            }
+            Assert.Single(messages);
+            Assert.Equal(1, Count("select count(1) from t_cyvatra_sys_file_upload_info where is_enable = '0' and upload_id = :U", "UP27"));
+        }
+
+        [Fact]
+        public void OnlineUserClickedShowsTheAddressesItWorkedFromAndOpensItsLog()
+        {
+            Execute("insert into t_mdm_org_account (login_id, login_name, emp_id) values ('L28', 'online28', 'E001');"
+                + " insert into t_cyvatra_running_log (running_id, method_user, attribute2) values ('RL28', 'online28', '10.0.0.28')");
+            using (CYVATRA_UserOnLine screen = Open(new CYVATRA_UserOnLine()))
+            {
+                Field<Control>(screen, "txt_USER_NAME").Text = "online28";
+                Click(screen, "btn_query_Click");
+                Field<C1FlexGrid>(screen, "lyFlexGrid1").Row = 1;
+                Click(screen, "lyFlexGrid1_Click");
+                C1FlexGrid detail = Field<C1FlexGrid>(screen, "lyFlexGrid2");
+                Assert.Contains(Enumerable.Range(detail.Rows.Fixed, detail.Rows.Count - detail.Rows.Fixed), r => "10.0.0.28".Equals(detail[r, "IP_ADR"]));
+                Click(screen, "lyFlexGrid1_DoubleClick");
+            }
+            Assert.Equal(new[] { "CYVATRA_OperLogQuery: 用户操作日志" }, messages);
+            Execute("delete from t_mdm_org_account where login_id = 'L28'; delete from t_cyvatra_running_log where running_id = 'RL28'");
+        }
+
+        [Fact]
+        public void FileUploadedToTheFtpServerIsListedAndDeletedThere()
+        {
+            string root = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "ftp" + Guid.NewGuid().ToString("N"));
+            System.IO.Directory.CreateDirectory(root);
+            string local = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "e29.txt");
+            System.IO.File.WriteAllText(local, "附件29");
+            Execute("insert into t_cyvatra_sys_file_addr (server_m_id, server_m_code, server_m_name, server_m_ipaddr, server_m_port, server_m_user, server_m_pawd, is_enable) values ('FG29', 'FG29', 'FTP', '127.0.0.1', '21', 'ftp29', 'pw29', '1')");
+            Execute("insert into t_cyvatra_sys_file_upload_scene (scene_id, scene_code, scene_name, server_m_id, scene_catalog, is_enable) values ('SC29', 'SC29', 'FTP场景', 'FG29', 'att29', '1')");
+            using (System.Diagnostics.Process ftp = System.Diagnostics.Process.Start("/usr/bin/python3", "-m pyftpdlib -i 127.0.0.1 -p 21 -w -u ftp29 -P pw29 -d " + root))
+            {
+                try
+                {
+                    System.Threading.Thread.Sleep(1500);
+                    // The upload dialog's 添加 hands the chosen file to AttachmentHelper.Upload.
+                    using (FrmFileUpLoadDetail detail = Open(new FrmFileUpLoadDetail("NISSAN", "BILL29", "SC29")))
+                        Assert.NotEqual(string.Empty, AttachmentHelper.Upload("NISSAN", "BILL29", "SC29", local));
+                    Assert.Empty(messages);
+                    Assert.Equal("附件29", System.IO.File.ReadAllText(System.IO.Path.Combine(root, "att29", "e29.txt")));
+                    using (FrmFileUpLoadManage screen = OpenAnswering(new FrmFileUpLoadManage()))
+                    {
+                        Field<Control>(screen, "txt_LINK_CODE").Text = "BILL29";
+                        Click(screen, "btn_Query_Click");
+                        LYFlexGrid grid = Field<LYFlexGrid>(screen, "lyFlexGrid1");
+                        Assert.Equal("ftp://127.0.0.1:21/att29", grid[grid.Rows.Fixed, "FILE_SRC"]);
+                        grid.FetchData().Rows[0]["IS_SELECTED"] = true;
+                        Click(screen, "comb_Delete_Click");
+                        Assert.Equal(grid.Rows.Fixed, grid.Rows.Count);
+                    }
+                    Assert.Contains("成功删除1条数据", messages);
+                    Assert.False(System.IO.File.Exists(System.IO.Path.Combine(root, "att29", "e29.txt")));
+                }
+                finally
+                {
+                    ftp.Kill();
+                }
+            }
+        }
+
+        [Fact]
+        public void MainPictureIsUploadedAndSetForTheBrand()
+        {
+            string root = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "ftp" + Guid.NewGuid().ToString("N"));
+            System.IO.Directory.CreateDirectory(root);
+            System.IO.Directory.CreateDirectory(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "resources", "login"));
+            string local = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "main30.png");
+            using (System.Drawing.Bitmap picture = new System.Drawing.Bitmap(20, 10))
+                picture.Save(local, System.Drawing.Imaging.ImageFormat.Png);
+            Execute("insert into t_cyvatra_sys_file_addr (server_m_id, server_m_code, server_m_name, server_m_ipaddr, server_m_port, server_m_user, server_m_pawd, is_enable) values ('FH30', 'FH30', '主图服务器', '127.0.0.1', '21', 'ftp30', 'pw30', '1')");
+            Execute("insert into t_cyvatra_sys_file_upload_scene (scene_id, scene_code, scene_name, server_m_id, scene_catalog, is_enable) values ('SC30', 'PICTURE_ATTACHMENT', '主图', 'FH30', 'pic30', '1')");
+            using (System.Diagnostics.Process ftp = System.Diagnostics.Process.Start("/usr/bin/python3", "-m pyftpdlib -i 127.0.0.1 -p 21 -w -u ftp30 -P pw30 -d " + root))
+            {
+                try
+                {
+                    System.Threading.Thread.Sleep(1500);
+                    using (FrmSettingImage screen = Open(new FrmSettingImage()))
+                    {
+                        // The picture as 选择图片 (an open-file dialog) leaves it.
+                        foreach (KeyValuePair<string, string> chosen in new Dictionary<string, string> { { "fileLocalPath", local }, { "fileRealName", "main30.png" }, { "postFix", "png" } })
+                            typeof(FrmSettingImage).GetField(chosen.Key, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(screen, chosen.Value);
+                        Field<LYCombox2>(screen, "lyCombox21").SelectedValue = "NISSAN";
+                        Click(screen, "lyButton2_Click");
+                    }
+                }
+                finally
+                {
+                    ftp.Kill();
+                }
+            }
+            string name = Assert.Single(System.IO.Directory.GetFiles(System.IO.Path.Combine(root, "pic30")).Select(System.IO.Path.GetFileName));
+            Assert.Equal(1, Count("select count(1) from t_eap_sys_values_list where dic_type = 'PICUTRE_NAME' and dic_key = 'NISSAN' and dic_value = :U", name));
+            Assert.Equal(1, Count("select count(1) from t_cyvatra_sys_file_upload_info where scene_code = 'PICTURE_ATTACHMENT' and attribute2 = :U", name));
+            // The screen still says 主图设置失败: Npgsql 6 reads no row count from PostgreSQL's MERGE, so SavePictureInfo gives 0.
+        }
+
+        private static T ContainerResolve<T>()
+        {
+            return VELTALIX.TEC.Framework.Component.Container.ContainerContext.Container.Resolve<T>();
+        }
+
+        /// <summary>As Open, but a question box is answered with its first choice (是/确定).</summary>
+        private T OpenAnswering<T>(T form) where T : Form
+        {
+            Timer answer = new Timer { Interval = 100 };
+            answer.Tick += (s, e) =>
+            {
+                foreach (Form open in new List<Form>(OpenForms()))
+                {
+                    if (!open.Modal) continue;
+                    if (!(open is CYVATRA_FrmMsgBox)) messages.Add(open.GetType().Name + ": " + open.Text);
+                    foreach (Control c in open.Controls)
+                        if (c is Label) messages.Add(c.Text.TrimStart('?', '×', ' '));
+                    if (open is CYVATRA_FrmMsgBox) ((Button)open.AcceptButton).PerformClick(); else open.Close();
+                }
+            };
+            answer.Start();
+            form.Disposed += (s, e) => answer.Dispose();
+            form.Show();
+            Application.DoEvents();
+            return form;
+        }
+    }
+}
