@@ -514,7 +514,7 @@ namespace EVRILIO.Tests
             string name = Assert.Single(System.IO.Directory.GetFiles(System.IO.Path.Combine(root, "pic30")).Select(System.IO.Path.GetFileName));
             Assert.Equal(1, Count("select count(1) from t_eap_sys_values_list where dic_type = 'PICUTRE_NAME' and dic_key = 'NISSAN' and dic_value = :U", name));
             Assert.Equal(1, Count("select count(1) from t_cyvatra_sys_file_upload_info where scene_code = 'PICTURE_ATTACHMENT' and attribute2 = :U", name));
-            // The screen still says 主图设置失败: Npgsql 6 reads no row count from PostgreSQL's MERGE, so SavePictureInfo gives 0.
+            Assert.Contains("主图设置成功", messages);
         }
 
         private static T ContainerResolve<T>()
