@@ -84,7 +84,7 @@ namespace EVRILIO.Main
             AddScreen(m55, "CYVATRA_DealerQuery", () => new EVRILIO.UI.Common.CYVATRA_DealerQuery());
             AddScreen(m55, "CYVATRA_CityQuery", () => new EVRILIO.UI.Common.Dialog.CYVATRA_CityQuery());
             AddScreen(m55, "CYVATRA_DealerProvince", () => new EVRILIO.UI.Common.Dialog.CYVATRA_DealerProvince());
-            AddScreen(m55, "CYVATRA_DealerQueryByArea", () => new EVRILIO.UI.Common.Dialog.CYVATRA_DealerQueryByArea());
+            AddScreen(m55, "CYVATRA_DealerQueryByArea", () => new EVRILIO.UI.Common.Dialog.CYVATRA_DealerQueryByArea(UserBusiInfo.BRAND_CODE));
             AddScreen(m55, "CYVATRA_DealerQueryByProvince", () => new EVRILIO.UI.Common.Dialog.CYVATRA_DealerQueryByProvince());
             AddScreen(m55, "CYVATRA_QueryEmployee", () => new EVRILIO.UI.Common.Dialog.CYVATRA_QueryEmployee());
             AddScreen(m55, "FrmEmplyoeeSelect", () => new EVRILIO.UI.Common.Dialog.FrmEmplyoeeSelect("", false));
