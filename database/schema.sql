@@ -238,7 +238,7 @@ INSERT INTO t_cyvatra_lookup_type (lookup_type_code, lookup_type_name) VALUES
 INSERT INTO t_cyvatra_lookup_value (lookup_type_code, lookup_type_name, lookup_value_code, lookup_value_name, order_no) VALUES
   ('DB9001', '是否启用', '1', '是', 1), ('DB9001', '是否启用', '0', '否', 2),
   ('DB0062', '组织类别', '1', '主机厂', 1), ('DB0062', '组织类别', '2', '专营店', 2),
-  ('DB9002', '通知方式', '0', 'PC消息', 1), ('DB9002', '通知方式', '1', '短信', 2), ('DB9002', '通知方式', '2', '邮件', 3),
+  ('DB9002', '通知方式', '1', 'PC消息', 1), ('DB9002', '通知方式', '2', '短信', 2), ('DB9002', '通知方式', '3', '邮件', 3),
   ('DB9003', '业务模块', 'VE', '整车销售', 1), ('DB9003', '业务模块', 'SE', '售后服务', 2), ('DB9003', '业务模块', 'FI', '财务', 3);
 
 -- WeChat payment: the signed-in dealer's public account, and the address of the WeChat pay stand-in (stubs/WxPay)
