@@ -108,7 +108,7 @@ namespace EVRILIO.Tests
         public void NotifySceneIsSavedTakesAUserAsReceiverAndIsDeleted()
         {
             string code = "SC" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            using (FrmSysNotyfySet screen = Answering(new FrmSysNotyfySet(), DialogResult.Yes))
+            using (FrmSysNotyfySet screen = Open(new FrmSysNotyfySet(), true))
             {
                 Field<Control>(screen, "txt_SCENE_CODE2").Text = code;
                 Field<Control>(screen, "txt_SCENE_Name2").Text = "交车提醒";
@@ -297,7 +297,7 @@ namespace EVRILIO.Tests
             }
             using (FrmAnnounceView view = Open(new FrmAnnounceView("AN14")))
                 Assert.Equal(title, view.Text);
-            using (FrmAnnouncement query = Answering(new FrmAnnouncement(), DialogResult.OK))
+            using (FrmAnnouncement query = Open(new FrmAnnouncement(), true))
             {
                 Field<Control>(query, "txtTitle").Text = title;
                 Click(query, "btnQuery_Click");
@@ -409,26 +409,6 @@ namespace EVRILIO.Tests
             Assert.Equal(new[] { "保存成功" }, messages);
             Assert.Equal(1, Count("select count(1) from t_cyvatra_sys_remind where remind_content = :U and record_method = 'GetGUID'", "待审批R19"));
             Execute("delete from t_cyvatra_sys_remind where remind_content = '待审批R19'");
-        }
-
-        /// <summary>Shows the screen with a timer that answers each message box it opens with <paramref name="answer"/>.</summary>
-        private T Answering<T>(T form, DialogResult answer) where T : Form
-        {
-            Timer timer = new Timer { Interval = 100 };
-            timer.Tick += (s, e) =>
-            {
-                foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
-                {
-                    foreach (Control c in open.Controls)
-                        if (c is Label) messages.Add(c.Text.TrimStart('?', '×', ' '));
-                    open.DialogResult = answer;
-                }
-            };
-            timer.Start();
-            form.Disposed += (s, e) => timer.Dispose();
-            form.Show();
-            Application.DoEvents();
-            return form;
         }
     }
 }

@@ -115,7 +115,7 @@ namespace EVRILIO.Tests
         [Fact]
         public void ReadConfigIsSavedQueriedAndDeleted()
         {
-            using (FrmReadConfigSet screen = OpenAnswering(new FrmReadConfigSet()))
+            using (FrmReadConfigSet screen = Open(new FrmReadConfigSet(), true))
             {
                 LYSelectWindow function = Field<LYSelectWindow>(screen, "sw_function");
                 function.Value = "MENU16";
@@ -201,14 +201,14 @@ namespace EVRILIO.Tests
             }
             vin.Text = string.Empty;
             messages.Clear();
-            using (HisDataSelect select = OpenAnswering(new HisDataSelect(form, conditions)))
+            using (HisDataSelect select = Open(new HisDataSelect(form, conditions), true))
             {
                 C1FlexGrid grid = Field<C1FlexGrid>(select, "lyFlexGrid1");
                 grid.Row = grid.Rows.Fixed;
                 Click(select, "lyFlexGrid1_DoubleClick");
                 Assert.Equal("VIN019", vin.Text);
             }
-            using (HisDataSelect select = OpenAnswering(new HisDataSelect(form, conditions)))
+            using (HisDataSelect select = Open(new HisDataSelect(form, conditions), true))
             {
                 C1FlexGrid grid = Field<C1FlexGrid>(select, "lyFlexGrid1");
                 grid.Row = grid.Rows.Fixed;
@@ -223,7 +223,7 @@ namespace EVRILIO.Tests
         {
             Execute("insert into t_cyvatra_db_weixin_set (weixin_set_id, wechatcode, wechatname, dlr_id, dlr_code, is_enable, is_delete, appid, appsecret, wechattoken, pay_account, pay_safety_key, dlr_phone, dlr_address, update_control_id)"
                 + " values ('WX20', 'gh_20', '公众号20', 'HOST', 'PV', '0', '0', 'A20', 'S20', 'T20', 2020, 'K20', '020', '地址20', 'UC20')");
-            using (FrmTinyMsgBaseUserSet list = OpenAnswering(new FrmTinyMsgBaseUserSet()))
+            using (FrmTinyMsgBaseUserSet list = Open(new FrmTinyMsgBaseUserSet(), true))
             {
                 Field<Control>(list, "txtPublicAccount").Text = "公众号20";
                 Click(list, "QueryBtn_Click");
@@ -305,7 +305,7 @@ namespace EVRILIO.Tests
                 Assert.Equal("菜单23", grid[grid.Rows.Fixed, "menu"]);
             }
             Assert.Empty(messages);
-            using (FrmVersionAnnouce screen = OpenAnswering(new FrmVersionAnnouce()))
+            using (FrmVersionAnnouce screen = Open(new FrmVersionAnnouce(), true))
             {
                 Field<Control>(screen, "lyTextBox21").Text = "V23X";
                 Click(screen, "lyButton1_Click");
@@ -461,7 +461,7 @@ namespace EVRILIO.Tests
                         Assert.NotEqual(string.Empty, AttachmentHelper.Upload("NISSAN", "BILL29", "SC29", local));
                     Assert.Empty(messages);
                     Assert.Equal("附件29", System.IO.File.ReadAllText(System.IO.Path.Combine(root, "att29", "e29.txt")));
-                    using (FrmFileUpLoadManage screen = OpenAnswering(new FrmFileUpLoadManage()))
+                    using (FrmFileUpLoadManage screen = Open(new FrmFileUpLoadManage(), true))
                     {
                         Field<Control>(screen, "txt_LINK_CODE").Text = "BILL29";
                         Click(screen, "btn_Query_Click");
@@ -520,28 +520,6 @@ namespace EVRILIO.Tests
         private static T ContainerResolve<T>()
         {
             return VELTALIX.TEC.Framework.Component.Container.ContainerContext.Container.Resolve<T>();
-        }
-
-        /// <summary>As Open, but a question box is answered with its first choice (是/确定).</summary>
-        private T OpenAnswering<T>(T form) where T : Form
-        {
-            Timer answer = new Timer { Interval = 100 };
-            answer.Tick += (s, e) =>
-            {
-                foreach (Form open in new List<Form>(OpenForms()))
-                {
-                    if (!open.Modal) continue;
-                    if (!(open is CYVATRA_FrmMsgBox)) messages.Add(open.GetType().Name + ": " + open.Text);
-                    foreach (Control c in open.Controls)
-                        if (c is Label) messages.Add(c.Text.TrimStart('?', '×', ' '));
-                    if (open is CYVATRA_FrmMsgBox) ((Button)open.AcceptButton).PerformClick(); else open.Close();
-                }
-            };
-            answer.Start();
-            form.Disposed += (s, e) => answer.Dispose();
-            form.Show();
-            Application.DoEvents();
-            return form;
         }
     }
 }

@@ -408,8 +408,9 @@ namespace EVRILIO.Tests
             return Convert.ToInt32(dt.Rows[0][0]);
         }
 
-        /// <summary>Shows the screen (its Load runs) with a timer that answers each message box it opens.</summary>
-        private T Open<T>(T form) where T : Form
+        /// <summary>Shows the screen (its Load runs) with a timer that closes each message box it opens, or with
+        /// <paramref name="accept"/> answers a question box with its first choice (是/确定).</summary>
+        private T Open<T>(T form, bool accept = false) where T : Form
         {
             Timer answer = new Timer { Interval = 100 };
             answer.Tick += (s, e) =>
@@ -421,7 +422,7 @@ namespace EVRILIO.Tests
                         if (!(open is CYVATRA_FrmMsgBox)) messages.Add(open.GetType().Name + ": " + open.Text);
                         foreach (Control c in open.Controls)
                             if (c is Label) messages.Add(c.Text.TrimStart('?', '×', ' '));
-                        open.Close();
+                        if (accept && open is CYVATRA_FrmMsgBox) ((Button)open.AcceptButton).PerformClick(); else open.Close();
                     }
                 }
             };
