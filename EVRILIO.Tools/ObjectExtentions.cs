@@ -53,10 +53,11 @@ namespace EVRILIO.Tools
             return dic.ToStringDict().DicFilterToNew(keys, withEmpty);
         }
 
-        /// <summary>A copy of the dictionary, so the caller's one is left as it is.</summary>
+        /// <summary>A new, empty dictionary of the caller's kind: the caller adds only the keys its next query or
+        /// statement takes, so none of the keys of <paramref name="dic"/> reach it.</summary>
         public static Dictionary<string, T> DicConstruct<T>(this IDictionary<string, T> dic)
         {
-            return new Dictionary<string, T>(dic);
+            return new Dictionary<string, T>();
         }
 
         /// <summary>A copy of the dictionary with every value changed to text (null to "").</summary>
