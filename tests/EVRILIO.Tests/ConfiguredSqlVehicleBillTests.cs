@@ -1,0 +1,75 @@
+using System.Collections.Generic;
+using System.Data;
+using System.Data.Common;
+using System.Linq;
+using EVRILIO.DataAccess.Vehicle.Bill;
+using EVRILIO.Tools;
+using VELTALIX.TEC.Data.Data2;
+using Xunit;
+
+namespace EVRILIO.Tests
+{
+    /// <summary>The 006 Bill/Car jobs whose SQL stands in the shipped config (EVRILIO.Main/config/VELTALIX.TEC.config), against the database test.sh starts.</summary>
+    public class ConfiguredSqlVehicleBillTests
+    {
+        private static Dictionary<string, string> Values(params string[] pairs)
+        {
+            Dictionary<string, string> dic = new Dictionary<string, string> { { StaticConstant.UNIQUE_FLAG, "" } };
+            for (int i = 0; i + 1 < pairs.Length; i += 2)
+                dic[pairs[i]] = pairs[i + 1];
+            return dic;
+        }
+
+        private static DataTable Query(string sql)
+        {
+            return DBVairable.QueryDataByVairable(sql, new Dictionary<string, string>(), "");
+        }
+
+        [Fact]
+        public void AgentServiceOrderIsFilledInPaidAndDeletedWithItsItems()
+        {
+            DBVairable.UpdateDataByVairable(@"insert into t_ve_bu_sale_order_agent (sale_order_agent_id, sale_order_d_id, sub_sale_order_code, agent_due_amount, received_amount, sale_agent_state, update_control_id)
+                values ('AG801', 'SOD801', 'SO801-1', 500, 0, '1', 'K1');
+                insert into t_ve_bu_sale_order_agent_d (sale_order_agent_d_id, sale_order_agent_id, agent_item_code, agent_item_price, agent_item_banc_fee, update_control_id)
+                values ('AGD801', 'AG801', 'SP', 300, 0, 'KD1'), ('AGD802', 'AG801', 'JC', 200, 0, 'KD2')", new Dictionary<string, string>(), "");
+            DAgentTransactOrder agent = new DAgentTransactOrder();
+            DbTransaction tran = Gateway.Default.BeginTransaction();
+            Assert.Equal("AG801", Assert.Single(agent.QuerySaleOrderAgent(tran, Values("#SALE_ORDER_D_ID#", "SOD801", "#SUB_SALE_ORDER_CODE#", "SO801-1")).Rows.Cast<DataRow>())["SALE_ORDER_AGENT_ID"]);
+            DataTable items = agent.QuerySaleOrderAgentDetail(tran, Values("#SALE_ORDER_AGENT_ID#", "AG801"));
+            Assert.Equal(new object[] { "JC", "SP" }, items.Rows.Cast<DataRow>().Select(r => r["AGENT_ITEM_CODE"]).ToArray());
+
+            agent.UpdateSaleOrderAgentReturn(tran, Values("#UPDATE_CONTROL_ID#", "K1", "#SALE_ORDER_AGENT_ID#", "AG801", "#AGENT_DUE_AMOUNT#", "520", "#SERVICE_FEE#", "20",
+                "#CAR_FIRST_NO#", "鄂A", "#CAR_LICENSE#", "12345", "#CAR_LICENSE_DATE#", "2024-03-05", "#AGENT_EMP_ID#", "E801", "#USER_ID#", "U001"));
+            agent.UpdateSaleOrderAgentDetailReturn(tran, Values("#UPDATE_CONTROL_ID#", "KD2", "#SALE_ORDER_AGENT_D_ID#", "AGD802", "#AGENT_ITEM_PRICE#", "200", "#AGENT_ITEM_BANC_FEE#", "180", "#USER_ID#", "U001"));
+            // the control id the return moved on no longer matches: the payment is refused as a concurrent edit
+            Assert.Throws<ConcurrencyException>(() => agent.UpdateSaleOrderByReceived(tran, Values("#UPDATE_CONTROL_ID#", "K1", "#SALE_ORDER_AGENT_ID#", "AG801", "#TOTAL_AMOUNT#", "520", "#USER_ID#", "U001")));
+            tran.Commit();
+
+            DataRow order = Query("select sale_agent_state, car_license, agent_due_amount, update_control_id from t_ve_bu_sale_order_agent where sale_order_agent_id = 'AG801'").Rows[0];
+            Assert.Equal(new object[] { "3", "12345", 520m }, new[] { order["SALE_AGENT_STATE"], order["CAR_LICENSE"], order["AGENT_DUE_AMOUNT"] });
+            Assert.Equal(180m, Query("select agent_item_banc_fee from t_ve_bu_sale_order_agent_d where sale_order_agent_d_id = 'AGD802'").Rows[0][0]);
+
+            tran = Gateway.Default.BeginTransaction();
+            agent.UpdateSaleOrderByReceived(tran, Values("#UPDATE_CONTROL_ID#", order["UPDATE_CONTROL_ID"].ToString(), "#SALE_ORDER_AGENT_ID#", "AG801", "#TOTAL_AMOUNT#", "520", "#USER_ID#", "U001"));
+            DataRow paid = agent.QuerySaleOrderAgent(tran, Values("#SALE_ORDER_D_ID#", "SOD801", "#SUB_SALE_ORDER_CODE#", "SO801-1")).Rows[0];
+            Assert.Equal(new object[] { "2", 520m }, new[] { paid["SALE_AGENT_STATE"], paid["RECEIVED_AMOUNT"] });
+            agent.DeleteSaleOrderAgent(tran, Values("#SALE_ORDER_AGENT_ID#", "AG801", "#UPDATE_CONTROL_ID#", paid["UPDATE_CONTROL_ID"].ToString(), "#USER_ID#", "U001"));
+            tran.Commit();
+            Assert.Equal(0, Query("select sale_order_agent_id from t_ve_bu_sale_order_agent where sale_order_agent_id = 'AG801' union all select sale_order_agent_id from t_ve_bu_sale_order_agent_d where sale_order_agent_id = 'AG801'").Rows.Count);
+        }
+
+        [Fact]
+        public void SaleOrderChangeIsLoggedAndListed()
+        {
+            DSaleOrderLog log = new DSaleOrderLog();
+            DbTransaction tran = Gateway.Default.BeginTransaction();
+            log.AddSaleOrderLog(tran, Values("#SALE_ORDER_D_ID#", "SOD802", "#SALE_ORDER_CODE#", "SO802", "#SUB_SALE_ORDER_CODE#", "SO802-1", "#OPERATE_TYPE#", "2",
+                "#BUY_CUST_ID#", "C802", "#DLR_ID#", "D802", "#CAR_BRAND_CODE#", "1", "#USER_ID#", "U001"));
+            DataTable dt = log.QuerySaleOrderLog(tran, Values("#SALE_ORDER_D_ID#", "SOD802"));
+            tran.Commit();
+            DBVairable.UpdateDataByVairable("delete from t_ve_bu_sale_order_log where sale_order_d_id = 'SOD802'", new Dictionary<string, string>(), "");
+            DataRow row = Assert.Single(dt.Rows.Cast<DataRow>());
+            Assert.Equal(new object[] { "SO802-1", "2", "U001" }, new[] { row["SUB_SALE_ORDER_CODE"], row["OPERATE_TYPE"], row["OPERATOR"] });
+        }
+    }
+}
