@@ -332,7 +332,8 @@ INSERT INTO t_cyvatra_lookup_type (lookup_type_code, lookup_type_name) VALUES ('
 INSERT INTO t_cyvatra_lookup_value (lookup_type_code, lookup_type_name, lookup_value_code, lookup_value_name, order_no) VALUES
   ('VE0290', '微信支付业务类型', 'VE101', '整车销售收款', 1), ('VE0290', '微信支付业务类型', 'SE201', '维修结算收款', 2);
 
--- 006 Bill/Car configured SQL (DAgentTransactOrder, DSaleOrderLog): the sale order's agent services with their items, the sale order change log
+-- 006 Bill/Car configured SQL (DAgentTransactOrder, DSaleOrderLog, DSaleOrderFavo, DPurRequireOrder, DPurMonthPlan, DImportTotalOrder): the sale order's agent services with their items,
+-- the sale order change log, favour requests, purchase requirements, month plans, the import car summary with its lines
 CREATE TABLE IF NOT EXISTS t_ve_bu_sale_order_agent (sale_order_agent_id varchar, sale_order_d_id varchar, sale_order_agent_code varchar, sub_sale_order_code varchar,
   buy_cust_id varchar, vin varchar, ca_emp_id varchar, agent_name varchar, agent_type varchar, agent_addr varchar, agent_due_amount numeric, received_amount numeric,
   service_fee numeric, car_first_no varchar, car_license varchar, car_license_date timestamp, agent_emp_id varchar, sale_agent_state varchar, dlr_id varchar,
@@ -345,6 +346,15 @@ CREATE TABLE IF NOT EXISTS t_ve_bu_sale_order_log (sale_order_log_id varchar, sa
   car_config_id varchar, car_color_id varchar, car_incolor_id varchar, vin varchar, operate_type varchar, operate_date timestamp, operator varchar, buy_cust_id varchar,
   link_order_id varchar, remark varchar, dlr_id varchar, car_brand_code varchar, creator varchar, created_date timestamp DEFAULT now(), modifier varchar,
   last_updated_date timestamp DEFAULT now(), is_enable varchar DEFAULT '1', update_control_id varchar DEFAULT sys_guid());
+CREATE TABLE IF NOT EXISTS t_ve_bu_sale_order_favo (sale_order_favo_id varchar, favo_state varchar, audit_date timestamp, audit_emp_id varchar, audit_desc varchar,
+  modifier varchar, last_updated_date timestamp DEFAULT now(), update_control_id varchar DEFAULT sys_guid());
+CREATE TABLE IF NOT EXISTS t_ve_bu_pur_require (month_plan_id varchar, demand_state varchar, modifier varchar, last_updated_date timestamp DEFAULT now(), update_control_id varchar DEFAULT sys_guid());
+CREATE TABLE IF NOT EXISTS t_ve_bu_month_plan (month_plan_id varchar, plan_status varchar, audit_time timestamp, modifier varchar, last_updated_date timestamp DEFAULT now(),
+  update_control_id varchar DEFAULT sys_guid());
+CREATE TABLE IF NOT EXISTS t_ve_bu_import_total_order (total_id varchar, total_no varchar, total_qty numeric, total_status varchar, dlr_id varchar, creator varchar,
+  created_date timestamp DEFAULT now(), modifier varchar, last_updated_date timestamp DEFAULT now(), is_enable varchar DEFAULT '1', update_control_id varchar DEFAULT sys_guid());
+CREATE TABLE IF NOT EXISTS t_ve_bu_import_total_order_d (total_d_id varchar, total_id varchar, pur_order_d_id varchar, total_status varchar, dlr_id varchar, creator varchar,
+  created_date timestamp DEFAULT now(), modifier varchar, last_updated_date timestamp DEFAULT now(), is_enable varchar DEFAULT '1', update_control_id varchar DEFAULT sys_guid());
 
 -- The SQL names tables also through their Oracle owners (MDM.T_MDM_..., VE.T_VE_..., CYVATRA....): each owner sees every table.
 DO $$

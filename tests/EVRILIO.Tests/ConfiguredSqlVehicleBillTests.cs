@@ -71,5 +71,39 @@ namespace EVRILIO.Tests
             DataRow row = Assert.Single(dt.Rows.Cast<DataRow>());
             Assert.Equal(new object[] { "SO802-1", "2", "U001" }, new[] { row["SUB_SALE_ORDER_CODE"], row["OPERATE_TYPE"], row["OPERATOR"] });
         }
+
+        [Fact]
+        public void FavourRequirementAndMonthPlanStatesMoveOnOnlyFromTheStampRead()
+        {
+            DBVairable.UpdateDataByVairable(@"insert into t_ve_bu_sale_order_favo (sale_order_favo_id, favo_state, update_control_id) values ('FV801', '0', 'KF');
+                insert into t_ve_bu_pur_require (month_plan_id, demand_state, update_control_id) values ('PR801', '1', 'KR');
+                insert into t_ve_bu_month_plan (month_plan_id, plan_status, update_control_id) values ('MP801', '1', 'KM')", new Dictionary<string, string>(), "");
+            DbTransaction tran = Gateway.Default.BeginTransaction();
+            Assert.Equal("1", new DSaleOrderFavo().UpdateSaleOrderFavoStatus(tran, Values("#SALE_ORDER_FAVO_ID#", "FV801", "#FAVO_STATE#", "1", "#AUDIT_EMP_ID#", "E801", "#UPDATE_CONTROL_ID#", "KF")));
+            new DPurRequireOrder().UpdatePurRequireOrderStatus(tran, Values("#MONTH_PLAN_ID#", "PR801", "#USER_ID#", "U001", "#UPDATE_CONTROL_ID#", "KR"));
+            new DPurMonthPlan().PVAuditMonthPlanOrder(tran, Values("#MONTH_PLAN_ID#", "MP801", "#USER_ID#", "U001", "#UPDATE_CONTROL_ID#", "KM"));
+            // a second audit with the stamp read before the first is refused
+            Assert.Throws<ConcurrencyException>(() => new DPurMonthPlan().PVAuditMonthPlanOrder(tran, Values("#MONTH_PLAN_ID#", "MP801", "#USER_ID#", "U001", "#UPDATE_CONTROL_ID#", "KM")));
+            tran.Commit();
+            DataRow row = Query(@"select f.favo_state, f.audit_emp_id, r.demand_state, m.plan_status from t_ve_bu_sale_order_favo f, t_ve_bu_pur_require r, t_ve_bu_month_plan m
+                where f.sale_order_favo_id = 'FV801' and r.month_plan_id = 'PR801' and m.month_plan_id = 'MP801'").Rows[0];
+            Assert.Equal(new object[] { "1", "E801", "2", "2" }, row.ItemArray);
+        }
+
+        [Fact]
+        public void ImportCarSummaryIsSavedWithALinePerPurchaseLine()
+        {
+            DataTable lines = new DataTable();
+            lines.Columns.Add("#PUR_ORDER_D_ID#");
+            lines.Rows.Add("POD801");
+            lines.Rows.Add("POD802");
+            DbTransaction tran = Gateway.Default.BeginTransaction();
+            IDictionary<string, object> result = new DImportTotalOrder().AddImportTotalOrder(tran, new Dictionary<string, object> { { "#DLR_ID#", "D803" }, { "#USER_ID#", "U001" }, { "#dtDetail#", lines } });
+            tran.Commit();
+            string id = result["#TOTAL_ID#"].ToString();
+            DataTable saved = Query("select o.total_no, o.total_qty, d.pur_order_d_id from t_ve_bu_import_total_order o join t_ve_bu_import_total_order_d d on d.total_id = o.total_id where o.total_id = '" + id + "' order by d.pur_order_d_id");
+            Assert.Equal(new object[] { "POD801", "POD802" }, saved.Rows.Cast<DataRow>().Select(r => r["PUR_ORDER_D_ID"]).ToArray());
+            Assert.Equal(new object[] { result["#TOTAL_NO#"], 2m }, new[] { saved.Rows[0]["TOTAL_NO"], saved.Rows[0]["TOTAL_QTY"] });
+        }
     }
 }
