@@ -26,6 +26,27 @@ namespace EVRILIO.Tests
         }
 
         [Fact]
+        public void AgentServiceOrderIsAddedWithItsItemsOnceASaleLine()
+        {
+            DataTable items = new DataTable { Columns = { "AGENT_ITEM_CODE", "AGENT_ITEM_NAME", "AGENT_ITEM_PRICE" }, Rows = { new object[] { "SP", "上牌", "300" } } };
+            IDictionary<string, object> order = new Dictionary<string, object> { { StaticConstant.UNIQUE_FLAG, "" } };
+            foreach (string[] pair in new[] { new[] { "SALE_ORDER_D_ID", "SOD805" }, new[] { "SUB_SALE_ORDER_CODE", "SO805-1" }, new[] { "BUY_CUST_ID", "C805" }, new[] { "VIN", "VIN805" },
+                new[] { "AGENT_TYPE", "1" }, new[] { "AGENT_ADDR", "武汉" }, new[] { "AGENT_DUE_AMOUNT", "300" }, new[] { "RECEIVED_AMOUNT", "0" }, new[] { "SERVICE_FEE", "0" },
+                new[] { "AGENT_EMP_ID", "E001" }, new[] { "DLR_ID", "HOST" }, new[] { "CAR_BRAND_CODE", "NISSAN" }, new[] { "USER_ID", "U001" } })
+                order["#" + pair[0] + "#"] = pair[1];
+            order["#DT_ORDER_D#"] = items;
+            DAgentTransactOrder agent = new DAgentTransactOrder();
+            DbTransaction tran = Gateway.Default.BeginTransaction();
+            agent.AddSaleOrderAgent(tran, order);
+            DataRow added = Assert.Single(agent.QuerySaleOrderAgent(tran, Values("#SALE_ORDER_D_ID#", "SOD805", "#SUB_SALE_ORDER_CODE#", "SO805-1")).Rows.Cast<DataRow>());
+            Assert.Equal("1", added["SALE_AGENT_STATE"]);
+            Assert.Equal("SP", Assert.Single(agent.QuerySaleOrderAgentDetail(tran, Values("#SALE_ORDER_AGENT_ID#", added["SALE_ORDER_AGENT_ID"].ToString())).Rows.Cast<DataRow>())["AGENT_ITEM_CODE"]);
+            order.Remove("#SALE_ORDER_AGENT_ID#"); order.Remove("#SALE_ORDER_AGENT_CODE#"); order.Remove("#SALE_AGENT_STATE#");
+            Assert.Equal("该订单已有代办服务销售单，无法新增", Assert.Throws<DataAccessException>(() => agent.AddSaleOrderAgent(tran, order)).Message);
+            tran.Rollback();
+        }
+
+        [Fact]
         public void AgentServiceOrderIsFilledInPaidAndDeletedWithItsItems()
         {
             DBVairable.UpdateDataByVairable(@"insert into t_ve_bu_sale_order_agent (sale_order_agent_id, sale_order_d_id, sub_sale_order_code, agent_due_amount, received_amount, sale_agent_state, update_control_id)
