@@ -1,0 +1,194 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.Common;
+using System.Linq;
+using EVRILIO.DataAccess.Common.Finance.DLRGathering;
+using EVRILIO.Tools;
+using VELTALIX.TEC.Data.Data2;
+using Xunit;
+
+namespace EVRILIO.Tests
+{
+    /// <summary>The finance jobs whose SQL stands in the config (专营店收款, 专营店销售收款单), through their 005 classes, against the database test.sh starts.</summary>
+    public class ConfiguredSqlFinanceTests
+    {
+        private static Dictionary<string, string> Values(params string[] pairs)
+        {
+            Dictionary<string, string> dic = new Dictionary<string, string>();
+            for (int i = 0; i + 1 < pairs.Length; i += 2)
+                dic[pairs[i]] = pairs[i + 1];
+            return dic;
+        }
+
+        private static T InTransaction<T>(Func<DbTransaction, T> work)
+        {
+            DbTransaction tran = Gateway.Default.BeginTransaction();
+            try
+            {
+                T result = work(tran);
+                tran.Commit();
+                return result;
+            }
+            catch
+            {
+                tran.Rollback();
+                throw;
+            }
+        }
+
+        private static void Sql(string sql)
+        {
+            DBVairable.UpdateDataByVairable(sql, new Dictionary<string, string>(), "");
+        }
+
+        [Fact]
+        public void GatheringItemIsAddedRefusedTwiceRenamedAndDisabled()
+        {
+            DGatheringItem items = new DGatheringItem();
+            try
+            {
+                string code = InTransaction(tran => items.AddGatheringItem(tran, Values("GATHERING_ITEM_NAME", "订金", "BUSINESS_TYPE", "VE", "DLR_ID", "D8811", "CAR_BRAND_CODE", "1", "CREATOR", "U001")));
+                InTransaction(tran => items.AddGatheringItem(tran, Values("GATHERING_ITEM_NAME", "尾款", "BUSINESS_TYPE", "VE", "DLR_ID", "D8811", "CAR_BRAND_CODE", "1", "CREATOR", "U001")));
+                var twice = Assert.Throws<DataAccessException>(() => InTransaction(tran => items.AddGatheringItem(tran,
+                    Values("GATHERING_ITEM_NAME", "订金", "BUSINESS_TYPE", "VE", "DLR_ID", "D8811", "CAR_BRAND_CODE", "1", "CREATOR", "U001"))));
+                Assert.Equal("相同的收款项目已存在.", twice.Message);
+
+                DataRow row = Assert.Single(items.QueryGatheringItem(null, Values("GATHERING_ITEM_CODE", code)).Rows.Cast<DataRow>());
+                Dictionary<string, string> item = Values("GATHERING_ITEM_CODE", code, "GATHERING_ITEM_NAME", "尾款", "BUSINESS_TYPE", "VE", "DLR_ID", "D8811", "CAR_BRAND_CODE", "1",
+                    "MODIFIER", "U001", "UPDATE_CONTROL_ID", row["UPDATE_CONTROL_ID"].ToString());
+                Assert.Equal("相同的收款项目已存在.", Assert.Throws<DataAccessException>(() => InTransaction(tran => items.UpdateGatheringItem(tran, item))).Message);
+                item["GATHERING_ITEM_NAME"] = "整车订金";
+                Assert.Equal("1", InTransaction(tran => items.UpdateGatheringItem(tran, item)));
+                Assert.Throws<ConcurrencyException>(() => InTransaction(tran => items.UpdateGatheringItem(tran, item)));
+
+                row = Assert.Single(items.QueryGatheringItem(null, Values("GATHERING_ITEM_CODE", code)).Rows.Cast<DataRow>());
+                Assert.Equal("整车订金", row["GATHERING_ITEM_NAME"]);
+                Assert.Equal("1", InTransaction(tran => items.UpdateGatheringItemState(tran, Values("GATHERING_ITEM_CODE", code, "IS_ENABLE", "0", "MODIFIER", "U001",
+                    "UPDATE_CONTROL_ID", row["UPDATE_CONTROL_ID"].ToString()))));
+                Assert.Equal(new object[] { "尾款" }, items.QueryGatheringItem(null, Values("DLR_ID", "D8811", "IS_ENABLE", "1")).Rows.Cast<DataRow>().Select(r => r["GATHERING_ITEM_NAME"]).ToArray());
+            }
+            finally
+            {
+                Sql("delete from t_fi_db_gathering_item where dlr_id = 'D8811'");
+            }
+        }
+
+        [Fact]
+        public void PayTypeIsAddedChangedAndPairedWithAGatheringItem()
+        {
+            DPayType payTypes = new DPayType();
+            DGetheringPayRel pairs = new DGetheringPayRel();
+            try
+            {
+                Dictionary<string, string> payType = Values("PAY_TYPE_P_CODE", "1", "PAY_TYPE_C_CODE", "11", "PAY_TYPE_NAME", "现金", "DLR_ID", "D8812", "CAR_BRAND_CODE", "1", "CREATOR", "U001");
+                string code = InTransaction(tran => payTypes.AddPayType(tran, payType));
+                Assert.Equal("相同的付款方式已存在.", Assert.Throws<DataAccessException>(() => InTransaction(tran => payTypes.AddPayType(tran,
+                    Values("PAY_TYPE_P_CODE", "1", "PAY_TYPE_C_CODE", "11", "PAY_TYPE_NAME", "现金", "DLR_ID", "D8812", "CAR_BRAND_CODE", "1", "CREATOR", "U001")))).Message);
+
+                DataRow row = Assert.Single(payTypes.QueryPayType(null, Values("DLR_ID", "D8812")).Rows.Cast<DataRow>());
+                Assert.Equal(code, row["PAY_TYPE_CODE"]);
+                Assert.Equal("1", InTransaction(tran => payTypes.UpdatePayType(tran, Values("PAY_TYPE_CODE", code, "PAY_TYPE_P_CODE", "1", "PAY_TYPE_C_CODE", "12", "PAY_TYPE_NAME", "刷卡",
+                    "DLR_ID", "D8812", "CAR_BRAND_CODE", "1", "IS_ENABLE", "1", "MODIFIER", "U001", "UPDATE_CONTROL_ID", row["UPDATE_CONTROL_ID"].ToString()))));
+                row = Assert.Single(payTypes.QueryPayType(null, Values("PAY_TYPE_CODE", code)).Rows.Cast<DataRow>());
+                Assert.Equal(new object[] { "12", "刷卡" }, new[] { row["PAY_TYPE_C_CODE"], row["PAY_TYPE_NAME"] });
+
+                Dictionary<string, string> pair = Values("DLR_ID", "D8812", "GATHERING_ITEM_CODE", "0", "PAY_TYPE_CODE", code, "CAR_BRAND_CODE", "1", "CREATOR", "U001");
+                string pairCode = InTransaction(tran => pairs.AddGatheringPayRel(tran, pair));
+                Assert.Equal("相同的对应信息已存在.", Assert.Throws<DataAccessException>(() => InTransaction(tran => pairs.AddGatheringPayRel(tran,
+                    Values("DLR_ID", "D8812", "GATHERING_ITEM_CODE", "0", "PAY_TYPE_CODE", code, "CAR_BRAND_CODE", "1", "CREATOR", "U001")))).Message);
+                row = Assert.Single(pairs.QueryGatheringPayRel(null, Values("PAY_TYPE_CODE", code)).Rows.Cast<DataRow>());
+                Assert.Equal(pairCode, row["GATHERING_PAY_REL_CODE"]);
+                Assert.Equal("1", InTransaction(tran => pairs.UpdateGatheringPayRelState(tran, Values("DLR_ID", "D8812", "GATHERING_PAY_REL_CODE", pairCode, "IS_ENABLE", "0",
+                    "MODIFIER", "U001", "UPDATE_CONTROL_ID", row["UPDATE_CONTROL_ID"].ToString()))));
+                Assert.Empty(pairs.QueryGatheringPayRel(null, Values("PAY_TYPE_CODE", code, "IS_ENABLE", "1")).Rows);
+
+                row = Assert.Single(payTypes.QueryPayType(null, Values("PAY_TYPE_CODE", code)).Rows.Cast<DataRow>());
+                Assert.Equal("1", InTransaction(tran => payTypes.UpdatePayTypeState(tran, Values("PAY_TYPE_CODE", code, "IS_ENABLE", "0", "MODIFIER", "U001",
+                    "UPDATE_CONTROL_ID", row["UPDATE_CONTROL_ID"].ToString()))));
+                Assert.Equal("0", Assert.Single(payTypes.QueryPayType(null, Values("PAY_TYPE_CODE", code)).Rows.Cast<DataRow>())["IS_ENABLE"]);
+            }
+            finally
+            {
+                Sql("delete from t_fi_db_pay_type where dlr_id = 'D8812'");
+                Sql("delete from t_fi_db_gathering_pay_rel where dlr_id = 'D8812'");
+            }
+        }
+
+        [Fact]
+        public void PointDetailIsSettledReversedAndMarkedSent()
+        {
+            DPointDetail points = new DPointDetail();
+            Func<DataRow> read = () => Assert.Single(points.QueryPointDetail(null, Values("POINT_DETAIL_ID", "PD8813")).Rows.Cast<DataRow>());
+            Sql(@"insert into t_fi_bu_point_detail (point_detail_id, ic_card_no, amount, amount_money, send_status, is_dms_balance, balance_state, dlr_id, car_brand_code, creator, update_control_id)
+                values ('PD8813', 'M0000001', 100, 10, '0', '1', '0', 'D8813', '1', 'U001', 'C1')");
+            try
+            {
+                Dictionary<string, string> balance = Values("POINT_DETAIL_ID", "PD8813", "MODIFIER", "U001", "BALANCE_MAN", "U001", "BALANCE_DATE", "2024-03-05 15:30:00", "UPDATE_CONTROL_ID", "C1");
+                Assert.Equal("1", InTransaction(tran => points.UpdatePointDetail_Balance(tran, balance)));
+                DataRow row = read();
+                Assert.Equal(new object[] { "1", new DateTime(2024, 3, 5, 15, 30, 0) }, new[] { row["BALANCE_STATE"], row["BALANCE_DATE"] });
+
+                balance["UPDATE_CONTROL_ID"] = row["UPDATE_CONTROL_ID"].ToString();
+                Assert.Equal("该记录已结算过.", Assert.Throws<DataAccessException>(() => InTransaction(tran => points.UpdatePointDetail_Balance(tran, balance))).Message);
+                Assert.Equal("1", InTransaction(tran => points.UpdatePointDetail_UnBalance(tran, balance)));
+                row = read();
+                Assert.Equal("0", row["BALANCE_STATE"]);
+
+                Assert.Equal("1", InTransaction(tran => points.UpdatePointDetail_SendStatus(tran, Values("POINT_DETAIL_ID", "PD8813", "MODIFIER", "U001",
+                    "UPDATE_CONTROL_ID", row["UPDATE_CONTROL_ID"].ToString()))));
+                Assert.Equal("1", read()["SEND_STATUS"]);
+            }
+            finally
+            {
+                Sql("delete from t_fi_bu_point_detail where point_detail_id = 'PD8813'");
+            }
+        }
+
+        [Fact]
+        public void GatheringOrderLineIsRepaidSettledInvoicedCheckedAndVouchered()
+        {
+            DGatheringOrder orders = new DGatheringOrder();
+            Func<DataRow> read = () => Assert.Single(orders.QueryGatheringOrderD(null, Values("GATHERING_ORDER_D_ID", "GD8814")).Rows.Cast<DataRow>());
+            Func<Dictionary<string, string>> line = () => Values("GATHERING_ORDER_D_ID", "GD8814", "MODIFIER", "U001", "UPDATE_CONTROL_ID", read()["UPDATE_CONTROL_ID"].ToString());
+            Sql(@"insert into t_fi_bu_gathering_order_d (gathering_order_d_id, gathering_order_id, pay_type, fact_received_amount, check_state, voucher_state, voucher_check_state, dlr_id, car_brand_code, creator, update_control_id)
+                values ('GD8814', 'G8814', '1', 5000, '0', '0', '0', 'D8814', '1', 'U001', 'C1')");
+            try
+            {
+                Dictionary<string, string> dic = line();
+                dic["PAY_TYPE"] = "2";
+                Assert.Equal("1", InTransaction(tran => orders.UpdateGatheringOrderD_PayType(tran, dic)));
+
+                dic = line();
+                dic["BALANCE_AMOUNT"] = "5000"; dic["BALANCE_TYPE"] = "1"; dic["BALANCE_BILL_NO"] = "B001"; dic["BALANCE_BILL_TYPE"] = "1";
+                Assert.Equal("1", InTransaction(tran => orders.UpdateGatheringOrderD_Balance(tran, dic)));
+
+                dic = line();
+                dic["BILL_TYPE"] = "1"; dic["INVOICE_DATE"] = "2024-03-05"; dic["BILL_AMOUNT"] = "5000"; dic["BILL_NO"] = "F001";
+                Assert.Equal("1", InTransaction(tran => orders.UpdateGatheringOrderD_Invoice(tran, dic)));
+
+                dic = line();
+                dic["CHECK_EMP_NAME"] = "U002";
+                Assert.Equal("1", InTransaction(tran => orders.UpdateGatheringOrderD_Checked(tran, dic)));
+                dic = line();
+                dic["CHECK_EMP_NAME"] = "U002";
+                Assert.Equal("已核对的收款明细不能重复核对", Assert.Throws<DataAccessException>(() => InTransaction(tran => orders.UpdateGatheringOrderD_CheckState(tran, dic))).Message);
+
+                Assert.Equal("未转凭证的收款明细不能做转凭证核对", Assert.Throws<DataAccessException>(() => InTransaction(tran => orders.UpdateGatheringOrderD_VoucherCheck(tran, line()))).Message);
+                Assert.Equal("1", InTransaction(tran => orders.UpdateGatheringOrderD_Voucher(tran, line())));
+                dic = line();
+                dic["VOUCHER_CHECK_STATE"] = "1";
+                Assert.Equal("1", InTransaction(tran => orders.UpdateGatheringOrderD_VoucherCheck(tran, dic)));
+
+                DataRow row = read();
+                Assert.Equal(new object[] { "2", 5000m, "B001", 5000m, "F001", new DateTime(2024, 3, 5), "1", "U002", "1", "1" },
+                    new[] { row["PAY_TYPE"], row["BALANCE_AMOUNT"], row["BALANCE_BILL_NO"], row["BILL_AMOUNT"], row["BILL_NO"], row["INVOICE_DATE"],
+                        row["CHECK_STATE"], row["CHECK_EMP_NAME"], row["VOUCHER_STATE"], row["VOUCHER_CHECK_STATE"] });
+            }
+            finally
+            {
+                Sql("delete from t_fi_bu_gathering_order_d where gathering_order_d_id = 'GD8814'");
+            }
+        }
+    }
+}
