@@ -341,6 +341,11 @@ CREATE TABLE IF NOT EXISTS t_fi_bu_point_detail (point_detail_id varchar, ic_car
 CREATE TABLE IF NOT EXISTS t_fi_bu_gathering_order_d (gathering_order_d_id varchar, gathering_order_id varchar, pay_type varchar, fact_received_amount numeric, bank_id varchar, bank_name varchar, bank_account varchar, diff_amount numeric, diff_reason varchar, check_state varchar, check_emp_name varchar, check_date timestamp, remark varchar, balance_amount numeric, bill_type varchar, balance_type varchar, balance_bill_no varchar, bill_amount numeric, bill_no varchar, balance_bill_type varchar, invoice_date timestamp, voucher_state varchar, voucher_check_state varchar, dlr_id varchar, car_brand_code varchar, is_enable varchar DEFAULT '1', creator varchar, created_date timestamp DEFAULT localtimestamp(0), modifier varchar, last_updated_date timestamp DEFAULT localtimestamp(0), update_control_id varchar);
 ALTER TABLE t_fi_bu_gathering_order_d ADD COLUMN IF NOT EXISTS invoice_date timestamp;
 CREATE TABLE IF NOT EXISTS t_ve_db_dlr_oth_fund (dlr_fund_id varchar, dlr_id varchar, cash_type varchar, car_brand_code varchar, credit_quota numeric, is_enable varchar DEFAULT '1', creator varchar, created_date timestamp DEFAULT localtimestamp(0), modifier varchar, last_updated_date timestamp DEFAULT localtimestamp(0), update_control_id varchar);
+-- the dealers the fund jobs accept (DPubFunFinance.IsDlr) and their fund log (DFundLog.AddFundLog)
+CREATE TABLE IF NOT EXISTS t_ve_db_dlr_saleinfo (dlr_id varchar, dlr_code varchar, inv_name varchar);
+CREATE TABLE IF NOT EXISTS t_vorg_organization (orgid numeric, dealerno varchar, saporgid varchar, copname_s varchar, invcopname varchar, status varchar);
+CREATE TABLE IF NOT EXISTS t_fi_nondlr (dlr_id varchar, dlr_code varchar, sap_orgid varchar, dlr_short_name varchar, inv_name varchar, is_enable varchar DEFAULT '1');
+CREATE TABLE IF NOT EXISTS t_ve_bu_dlr_account_r_log (dlr_account_r_log_id varchar, relate_type varchar, link_order_id varchar, dlr_id varchar, purcash_type_id varchar, car_brand_code varchar, business_type varchar, tran_amount numeric, business_date timestamp, remark varchar, creator varchar, modifier varchar, model_name varchar, log_status varchar);
 
 -- The SQL names tables also through their Oracle owners (MDM.T_MDM_..., VE.T_VE_..., CYVATRA....): each owner sees every table.
 DO $$

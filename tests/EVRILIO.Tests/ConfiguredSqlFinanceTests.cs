@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
 using System.Linq;
+using EVRILIO.DataAccess.Common.Finance;
 using EVRILIO.DataAccess.Common.Finance.DLRGathering;
 using EVRILIO.Tools;
 using VELTALIX.TEC.Data.Data2;
@@ -188,6 +189,30 @@ namespace EVRILIO.Tests
             finally
             {
                 Sql("delete from t_fi_bu_gathering_order_d where gathering_order_d_id = 'GD8814'");
+            }
+        }
+
+        [Fact]
+        public void DealerCashCreditIsSetAndLogged()
+        {
+            Sql(@"insert into t_fi_nondlr (dlr_id, dlr_code) values ('D8815', 'D8815');
+                insert into t_ve_db_dlr_oth_fund (dlr_fund_id, dlr_id, cash_type, car_brand_code, credit_quota, update_control_id) values ('F8815', 'D8815', '1', '1', 1000, 'C1'), ('F8816', 'D8815', '3', '1', 1000, 'C1')");
+            try
+            {
+                Dictionary<string, string> credit = Values("DLR_ID", "D8815", "DLR_ACCOUNT_CODE", "1", "TRAN_AMOUNT", "5000", "USER_ID", "U001", "DLR_UPDATE_CONTROL_ID", "C1");
+                Assert.True(InTransaction(tran => new DFundHandle_Vnn().UpdateDlrCreditLimitAmount(tran, credit)));
+                DataTable fund = DBVairable.QueryDataByVairable("select cash_type, credit_quota from t_ve_db_dlr_oth_fund where dlr_id = 'D8815' order by cash_type", new Dictionary<string, string>(), "");
+                Assert.Equal(new object[] { 5000m, 1000m }, fund.Rows.Cast<DataRow>().Select(r => r["CREDIT_QUOTA"]).ToArray());
+                DataTable log = DBVairable.QueryDataByVairable("select purcash_type_id, business_type, tran_amount from t_ve_bu_dlr_account_r_log where dlr_id = 'D8815'", new Dictionary<string, string>(), "");
+                Assert.Equal(new object[] { "1", "TMP_UPDATE_CreditLimit", 5000m }, Assert.Single(log.Rows.Cast<DataRow>()).ItemArray);
+
+                var stale = Assert.Throws<ConcurrencyException>(() => InTransaction(tran => new DFundHandle_Vnn().UpdateDlrCreditLimitAmount(tran, credit)));
+                Assert.Equal("更新专营店现金信用额失败", stale.Message);
+            }
+            finally
+            {
+                Sql(@"delete from t_fi_nondlr where dlr_id = 'D8815'; delete from t_ve_db_dlr_oth_fund where dlr_id = 'D8815';
+                    delete from t_ve_bu_dlr_account_r_log where dlr_id = 'D8815'");
             }
         }
     }
