@@ -104,6 +104,8 @@ namespace EVRILIO.Tools
                 {
                     string key = ee.Current.Key;
                     dic[key] = dicKeyValue[key];
+                    // 不带 # 的键同时作为 #KEY# 供语句取值（带 # 的同名键优先）
+                    if (!key.StartsWith("#") && !dicKeyValue.ContainsKey("#" + key + "#")) dic["#" + key + "#"] = dic[key];
                 }
 
                 sSql = SqlParserQueryParameter(sSql, dic);
@@ -193,6 +195,8 @@ namespace EVRILIO.Tools
                 {
                     string key = ee.Current.Key;
                     dic[key] = dicKeyValue[key];
+                    // 不带 # 的键同时作为 #KEY# 供语句取值（带 # 的同名键优先）
+                    if (!key.StartsWith("#") && !dicKeyValue.ContainsKey("#" + key + "#")) dic["#" + key + "#"] = dic[key];
                 }
 
                 sSql = SqlParserQueryParameterNew(sSql, dic);
@@ -225,6 +229,8 @@ namespace EVRILIO.Tools
                 {
                     string key = ee.Current.Key;
                     dic[key] = PreventSQLInfuse(dicKeyValue[key]);
+                    // 不带 # 的键同时作为 #KEY# 供语句取值（带 # 的同名键优先）
+                    if (!key.StartsWith("#") && !dicKeyValue.ContainsKey("#" + key + "#")) dic["#" + key + "#"] = dic[key];
                 }
 
                 sSql = SqlParserQueryParameterComp(sSql, dic);

@@ -50,12 +50,7 @@ namespace EVRILIO.Service.BaseData
     /// <summary>日程</summary>
     public class ScheduleService : ISchedule
     {
-        /// <summary>日历送来的是不带 # 的键，配置的语句取 #KEY#：各键加一份 #KEY#（DSchedule 仍读 SCHEDULE_ID）</summary>
-        public int WriteSchdule(IDictionary<string, string> dic)
-        {
-            foreach (string key in new List<string>(dic.Keys)) if (!key.StartsWith("#")) dic["#" + key + "#"] = dic[key];
-            return new DSchedule().WriteSchdule(dic);
-        }
+        public int WriteSchdule(IDictionary<string, string> dic) { return new DSchedule().WriteSchdule(dic); }
     }
 
     /// <summary>下拉值维护</summary>

@@ -178,7 +178,7 @@ namespace EVRILIO.DataAccess.Common.Finance
             }
 
             //1更新专营店现金账户
-            iRowsAffected = DBHelper.UpdateDataInfo(dicTemp.WithConfigKeys(), strPath + "更新专营店现金信用额", tran);
+            iRowsAffected = DBHelper.UpdateDataInfo(dicTemp, strPath + "更新专营店现金信用额", tran);
             // The configured statement is expected to filter on DLR_UPDATE_CONTROL_ID. Any result
             // other than one affected row aborts before logging.
             if (iRowsAffected != 1)
@@ -272,7 +272,7 @@ namespace EVRILIO.DataAccess.Common.Finance
 
 
             //1更新专营店现金信用额度
-            iRowsAffected = DBHelper.UpdateDataInfo(dicTemp.WithConfigKeys(), strPath + "累加专营店现金信用额", tran);
+            iRowsAffected = DBHelper.UpdateDataInfo(dicTemp, strPath + "累加专营店现金信用额", tran);
             // Exactly one row must change. Otherwise the credit change is abandoned and no log
             // entry is written.
             if (iRowsAffected != 1)
@@ -343,7 +343,7 @@ namespace EVRILIO.DataAccess.Common.Finance
             }
 
             //1更新专营店DFDLC账户 保证金信用额
-            iRowsAffected = DBHelper.UpdateDataInfo(dicTemp.WithConfigKeys(), strPath + "更新专营店DFDLC信用额", tran);
+            iRowsAffected = DBHelper.UpdateDataInfo(dicTemp, strPath + "更新专营店DFDLC信用额", tran);
             if (iRowsAffected != 1)
             {
                 throw new ConcurrencyException("更新专营店DFDLC信用额失败");
@@ -416,7 +416,7 @@ namespace EVRILIO.DataAccess.Common.Finance
 
 
             //1更新专营店DFDLC信用额度
-            iRowsAffected = DBHelper.UpdateDataInfo(dicTemp.WithConfigKeys(), strPath + "累加专营店DFDLC信用额", tran);
+            iRowsAffected = DBHelper.UpdateDataInfo(dicTemp, strPath + "累加专营店DFDLC信用额", tran);
             if (iRowsAffected != 1)
             {
                 throw new ConcurrencyException("累加专营店DFDLC信用额失败");
@@ -486,7 +486,7 @@ namespace EVRILIO.DataAccess.Common.Finance
             }
 
             //1更新专营店免息账户专营店
-            iRowsAffected = DBHelper.UpdateDataInfo(dicTemp.WithConfigKeys(), strPath + "更新专营店免息信用额", tran);
+            iRowsAffected = DBHelper.UpdateDataInfo(dicTemp, strPath + "更新专营店免息信用额", tran);
             if (iRowsAffected != 1)
             {
                 throw new ConcurrencyException("更新专营店免息信用额失败");
@@ -555,7 +555,7 @@ namespace EVRILIO.DataAccess.Common.Finance
 
 
             //1更新专营店免息账户专营店信用额度
-            iRowsAffected = DBHelper.UpdateDataInfo(dicTemp.WithConfigKeys(), strPath + "累加专营店免息信用额", tran);
+            iRowsAffected = DBHelper.UpdateDataInfo(dicTemp, strPath + "累加专营店免息信用额", tran);
             if (iRowsAffected != 1)
             {
                 throw new ConcurrencyException("累加专营店免息信用额失败");

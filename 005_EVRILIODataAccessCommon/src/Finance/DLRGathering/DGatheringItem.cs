@@ -74,7 +74,6 @@ namespace EVRILIO.DataAccess.Common.Finance.DLRGathering
             Paraque["CAR_BRAND_CODE"] = dicParam["CAR_BRAND_CODE"];
             Paraque["BUSINESS_TYPE"] = dicParam["BUSINESS_TYPE"];
             Paraque["GATHERING_ITEM_NAME"] = dicParam["GATHERING_ITEM_NAME"];
-            Paraque.Remove("GATHERING_ITEM_CODE");
             if (QueryGatheringItem(tran, Paraque).Rows.Count > 0)
             {
                 throw new DataAccessException("相同的收款项目已存在.");
@@ -85,7 +84,7 @@ namespace EVRILIO.DataAccess.Common.Finance.DLRGathering
             dic = ObjectExtentions.DicConstruct(dicParam);
 
             // The insert uses the caller's dictionary, which already carries the generated code.
-            int n = DBHelper.UpdateDataInfo(dicParam.WithConfigKeys(), "CYVATRA/系统公共/财务/专营店收款/专营店财务收款项目/新增专营店财务收款项目", tran);
+            int n = DBHelper.UpdateDataInfo(dicParam, "CYVATRA/系统公共/财务/专营店收款/专营店财务收款项目/新增专营店财务收款项目", tran);
 
             // Zero rows inserted is reported as a concurrency failure, not as a return value.
             if (n == 0)
@@ -160,7 +159,6 @@ namespace EVRILIO.DataAccess.Common.Finance.DLRGathering
             Paraque["CAR_BRAND_CODE"] = dicParam["CAR_BRAND_CODE"];
             Paraque["BUSINESS_TYPE"] = dicParam["BUSINESS_TYPE"];
             Paraque["GATHERING_ITEM_NAME"] = dicParam["GATHERING_ITEM_NAME"];
-            Paraque.Remove("GATHERING_ITEM_CODE");
             DataTable Seldt = QueryGatheringItem(tran, Paraque);
             // More than one match is always a conflict. A single match is allowed only when it is
             // the item being updated, so saving an item without renaming it still passes.
@@ -179,7 +177,7 @@ namespace EVRILIO.DataAccess.Common.Finance.DLRGathering
             dic = ObjectExtentions.DicConstruct(dicParam);
 
             // Zero affected rows means the item code or control ID no longer matched.
-            int n = DBHelper.UpdateDataInfo(dicParam.WithConfigKeys(), "CYVATRA/系统公共/财务/专营店收款/专营店财务收款项目/更新专营店财务收款项目", tran);
+            int n = DBHelper.UpdateDataInfo(dicParam, "CYVATRA/系统公共/财务/专营店收款/专营店财务收款项目/更新专营店财务收款项目", tran);
 
             if (n == 0)
             {
@@ -198,7 +196,7 @@ namespace EVRILIO.DataAccess.Common.Finance.DLRGathering
         /// <returns>数据结果集</returns>
         public System.Data.DataTable QueryGatheringItem(DbTransaction tran, IDictionary<string, string> dicParam)
         {
-            DataTable Dt = DBHelper.QueryDataFromConfig("CYVATRA/系统公共/财务/专营店收款/专营店财务收款项目/查询专营店财务收款项目", dicParam.WithConfigKeys(), tran);
+            DataTable Dt = DBHelper.QueryDataFromConfig("CYVATRA/系统公共/财务/专营店收款/专营店财务收款项目/查询专营店财务收款项目", dicParam, tran);
             return Dt;
         }
         #endregion
@@ -259,7 +257,7 @@ namespace EVRILIO.DataAccess.Common.Finance.DLRGathering
                 return "1";
             }
 
-            int n = DBHelper.UpdateDataInfo(dicParam.WithConfigKeys(), "CYVATRA/系统公共/财务/专营店收款/专营店财务收款项目/更新专营店财务收款项目状态", tran);
+            int n = DBHelper.UpdateDataInfo(dicParam, "CYVATRA/系统公共/财务/专营店收款/专营店财务收款项目/更新专营店财务收款项目状态", tran);
 
             // Zero rows means the code or control ID did not match the stored row.
             if (n == 0)

@@ -1585,7 +1585,7 @@ CREATOR   /*创建人*/
             parm = ObjectExtentions.DicConstruct(dicParam);
             // The statement is looked up by this path string, so renaming the path breaks the
             // update.
-            int result = DBHelper.UpdateDataInfo(dicParam.WithConfigKeys(), "CYVATRA/整车管理/车辆/财务/专营店销售收款单/更新专营店销售收款单明细_核对", tran);
+            int result = DBHelper.UpdateDataInfo(dicParam, "CYVATRA/整车管理/车辆/财务/专营店销售收款单/更新专营店销售收款单明细_核对", tran);
             if (result == 0)
             {
                 throw new ConcurrencyException("[CYVATRA/整车管理/车辆/财务/专营店销售收款单/更新专营店销售收款单明细_核对]影响行数为0.");
@@ -1597,7 +1597,7 @@ CREATOR   /*创建人*/
         {
             // The SQL comes from configuration under this key and runs inside the caller's
             // transaction, so rows just written in that transaction are visible.
-            DataTable dt = DBHelper.QueryDataFromConfig("CYVATRA/整车管理/车辆/财务/专营店销售收款单/查询专营店销售收款单明细", dicParam.WithConfigKeys(), tran);
+            DataTable dt = DBHelper.QueryDataFromConfig("CYVATRA/整车管理/车辆/财务/专营店销售收款单/查询专营店销售收款单明细", dicParam, tran);
             return dt;
         }
         //    [CYVATRA/整车管理/车辆/财务/专营店销售收款单/更新专营店销售收款单明细_付款方式](20130314成都)
@@ -1658,7 +1658,7 @@ CREATOR   /*创建人*/
                 throw new DataAccessException("收款明细不存在或者是无效的.");
 
             }
-            int result = DBHelper.UpdateDataInfo(dicParam.WithConfigKeys(), "CYVATRA/整车管理/车辆/财务/专营店销售收款单/更新专营店销售收款单明细_付款方式", tran);
+            int result = DBHelper.UpdateDataInfo(dicParam, "CYVATRA/整车管理/车辆/财务/专营店销售收款单/更新专营店销售收款单明细_付款方式", tran);
             if (result == 0)
             {
                 throw new ConcurrencyException("[CYVATRA/整车管理/车辆/财务/专营店销售收款单/更新专营店销售收款单明细_付款方式]影响行数为0.");
@@ -1714,7 +1714,7 @@ CREATOR   /*创建人*/
 
             }
 
-            int result = DBHelper.UpdateDataInfo(dicParam.WithConfigKeys(), "CYVATRA/整车管理/车辆/财务/专营店销售收款单/更新专营店销售收款单明细_核对状态", tran);
+            int result = DBHelper.UpdateDataInfo(dicParam, "CYVATRA/整车管理/车辆/财务/专营店销售收款单/更新专营店销售收款单明细_核对状态", tran);
             if (result == 0)
             {
                 throw new ConcurrencyException("[CYVATRA/整车管理/车辆/财务/专营店销售收款单/更新专营店销售收款单明细_核对状态]影响行数为0.");
@@ -1795,7 +1795,7 @@ CREATOR   /*创建人*/
 
             }
 
-            int result = DBHelper.UpdateDataInfo(dicParam.WithConfigKeys(), "CYVATRA/整车管理/车辆/财务/专营店销售收款单/更新专营店销售收款单明细_结算信息", tran);
+            int result = DBHelper.UpdateDataInfo(dicParam, "CYVATRA/整车管理/车辆/财务/专营店销售收款单/更新专营店销售收款单明细_结算信息", tran);
             if (result == 0)
             {
                 throw new ConcurrencyException("[CYVATRA/整车管理/车辆/财务/专营店销售收款单/更新专营店销售收款单明细_结算信息]影响行数为0.");
@@ -1871,7 +1871,7 @@ CREATOR   /*创建人*/
                 throw new DataAccessException("收款明细不存在或者是无效的.");
 
             }
-            int result = DBHelper.UpdateDataInfo(dicParam.WithConfigKeys(), "CYVATRA/整车管理/车辆/财务/专营店销售收款单/更新专营店销售收款单明细_开票信息", tran);
+            int result = DBHelper.UpdateDataInfo(dicParam, "CYVATRA/整车管理/车辆/财务/专营店销售收款单/更新专营店销售收款单明细_开票信息", tran);
             if (result == 0)
             {
                 throw new ConcurrencyException("[CYVATRA/整车管理/车辆/财务/专营店销售收款单/更新专营店销售收款单明细_开票信息]影响行数为0.");
@@ -1922,7 +1922,7 @@ CREATOR   /*创建人*/
                 throw new DataAccessException("收款明细不存在或者是无效的.");
 
             }
-            int result = DBHelper.UpdateDataInfo(dicParam.WithConfigKeys(), "CYVATRA/整车管理/车辆/财务/专营店销售收款单/更新专营店销售收款单明细_转凭证状态", tran);
+            int result = DBHelper.UpdateDataInfo(dicParam, "CYVATRA/整车管理/车辆/财务/专营店销售收款单/更新专营店销售收款单明细_转凭证状态", tran);
             if (result == 0)
             {
                 throw new ConcurrencyException("[CYVATRA/整车管理/车辆/财务/专营店销售收款单/更新专营店销售收款单明细_转凭证状态]影响行数为0.");
@@ -1983,7 +1983,7 @@ CREATOR   /*创建人*/
 
             // The new state values must be supplied by the caller in dicParam, because this method
             // sets none of them.
-            int result = DBHelper.UpdateDataInfo(dicParam.WithConfigKeys(), "CYVATRA/整车管理/车辆/财务/专营店销售收款单/更新专营店销售收款单明细_转凭证核对状态", tran);
+            int result = DBHelper.UpdateDataInfo(dicParam, "CYVATRA/整车管理/车辆/财务/专营店销售收款单/更新专营店销售收款单明细_转凭证核对状态", tran);
             if (result == 0)
             {
                 throw new ConcurrencyException("[CYVATRA/整车管理/车辆/财务/专营店销售收款单/更新专营店销售收款单明细_转凭证核对状态]影响行数为0.");

@@ -79,7 +79,6 @@ namespace EVRILIO.DataAccess.Common.Finance.DLRGathering
             dic["CAR_BRAND_CODE"] = dicParam["CAR_BRAND_CODE"];
             dic["GATHERING_ITEM_CODE"] = dicParam["GATHERING_ITEM_CODE"];
             dic["PAY_TYPE_CODE"] = dicParam["PAY_TYPE_CODE"];
-            dic.Remove("GATHERING_PAY_REL_CODE");
             if (QueryGatheringPayRel(tran, dic).Rows.Count > 0)
             {
                 throw new DataAccessException("相同的对应信息已存在.");
@@ -90,7 +89,7 @@ namespace EVRILIO.DataAccess.Common.Finance.DLRGathering
             dicResult = dicParam.DicConstruct();
 
             //执行数据库操作
-            int count = DBHelper.UpdateDataInfo(dicParam.WithConfigKeys(), "CYVATRA/系统公共/财务/专营店收款/收款项目与付款方式对应信息/新增收款项目与付款方式对应信息", tran);
+            int count = DBHelper.UpdateDataInfo(dicParam, "CYVATRA/系统公共/财务/专营店收款/收款项目与付款方式对应信息/新增收款项目与付款方式对应信息", tran);
             if (count == 0)
             {
                 throw new ConcurrencyException("[CYVATRA/系统公共/财务/专营店收款/收款项目与付款方式对应信息/新增收款项目与付款方式对应信息]影响行数为0.");
@@ -170,7 +169,7 @@ namespace EVRILIO.DataAccess.Common.Finance.DLRGathering
             }
 
             //执行数据库操作
-            int count = DBHelper.UpdateDataInfo(dicParam.WithConfigKeys(), "CYVATRA/系统公共/财务/专营店收款/收款项目与付款方式对应信息/更新收款项目与付款方式对应信息状态", tran);
+            int count = DBHelper.UpdateDataInfo(dicParam, "CYVATRA/系统公共/财务/专营店收款/收款项目与付款方式对应信息/更新收款项目与付款方式对应信息状态", tran);
             if (count == 0)
             {
                 throw new ConcurrencyException("[CYVATRA/系统公共/财务/专营店收款/收款项目与付款方式对应信息/更新收款项目与付款方式对应信息状态]影响行数为0.");
@@ -207,7 +206,7 @@ namespace EVRILIO.DataAccess.Common.Finance.DLRGathering
         /// </returns>
         public DataTable QueryGatheringPayRel(DbTransaction tran, IDictionary<string, string> dicParam)
         {
-            DataTable retValue = DBHelper.QueryDataFromConfig("CYVATRA/系统公共/财务/专营店收款/收款项目与付款方式对应信息/查询收款项目与付款方式对应信息", dicParam.WithConfigKeys(), tran);
+            DataTable retValue = DBHelper.QueryDataFromConfig("CYVATRA/系统公共/财务/专营店收款/收款项目与付款方式对应信息/查询收款项目与付款方式对应信息", dicParam, tran);
             return retValue;
         }
         #endregion

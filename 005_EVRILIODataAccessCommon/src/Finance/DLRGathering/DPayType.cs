@@ -71,13 +71,12 @@ namespace EVRILIO.DataAccess.Common.Finance.DLRGathering
             dicCondition["DLR_ID"] = dicParam["DLR_ID"];
             dicCondition["CAR_BRAND_CODE"] = dicParam["CAR_BRAND_CODE"];
             dicCondition["PAY_TYPE_NAME"] = dicParam["PAY_TYPE_NAME"];
-            dicCondition.Remove("PAY_TYPE_CODE");
             if (this.QueryPayType(tran, dicCondition).Rows.Count > 0)
             {
                 throw new DataAccessException("相同的付款方式已存在.");
             }
             #endregion
-            int resultInt = DBHelper.UpdateDataInfo(dicParam.WithConfigKeys(), "CYVATRA/系统公共/财务/专营店收款/专营店财务付款方式/新增专营店财务付款方式", tran);
+            int resultInt = DBHelper.UpdateDataInfo(dicParam, "CYVATRA/系统公共/财务/专营店收款/专营店财务付款方式/新增专营店财务付款方式", tran);
             // Zero rows inserted is treated as a concurrency failure.
             if (resultInt == 0)
             {
@@ -148,7 +147,7 @@ namespace EVRILIO.DataAccess.Common.Finance.DLRGathering
             #endregion
             // The config update is expected to match on PAY_TYPE_CODE and UPDATE_CONTROL_ID; zero
             // rows raises ConcurrencyException. No duplicate check is made here.
-            int resultInt = DBHelper.UpdateDataInfo(dicParam.WithConfigKeys(), "CYVATRA/系统公共/财务/专营店收款/专营店财务付款方式/更新专营店财务付款方式", tran);
+            int resultInt = DBHelper.UpdateDataInfo(dicParam, "CYVATRA/系统公共/财务/专营店收款/专营店财务付款方式/更新专营店财务付款方式", tran);
             if (resultInt == 0)
             {
                 throw new ConcurrencyException("[CYVATRA/系统公共/财务/专营店收款/专营店财务付款方式/更新专营店财务付款方式]影响行数为0.");
@@ -163,7 +162,7 @@ namespace EVRILIO.DataAccess.Common.Finance.DLRGathering
         /// <returns>数据表</returns>
         public DataTable QueryPayType(DbTransaction tran, IDictionary<string, string> dicParam)
         {
-            DataTable result = DBHelper.QueryDataFromConfig("CYVATRA/系统公共/财务/专营店收款/专营店财务付款方式/查询专营店财务付款方式", dicParam.WithConfigKeys(), tran
+            DataTable result = DBHelper.QueryDataFromConfig("CYVATRA/系统公共/财务/专营店收款/专营店财务付款方式/查询专营店财务付款方式", dicParam, tran
                                                             );
             return result;
         }
@@ -220,7 +219,7 @@ namespace EVRILIO.DataAccess.Common.Finance.DLRGathering
             }
             else
             {
-                int resultInt = DBHelper.UpdateDataInfo(dicParam.WithConfigKeys(), "CYVATRA/系统公共/财务/专营店收款/专营店财务付款方式/更新专营店财务付款方式状态", tran);
+                int resultInt = DBHelper.UpdateDataInfo(dicParam, "CYVATRA/系统公共/财务/专营店收款/专营店财务付款方式/更新专营店财务付款方式状态", tran);
                 if (resultInt == 0)
                 {
                     throw new ConcurrencyException("[CYVATRA/系统公共/财务/专营店收款/专营店财务付款方式/更新专营店财务付款方式状态]影响行数为0.");

@@ -339,7 +339,7 @@ namespace EVRILIO.DataAccess.Common.Finance.DLRGathering
             // The update runs as the named statement with the full input dictionary. If no row is
             // affected, for example because the token changed after the read, it ends as a
             // concurrency failure.
-            int strResultCount = DBHelper.UpdateDataInfo(dicParam.WithConfigKeys(), "CYVATRA/系统公共/专营店收款/会员积分消费明细/更新会员积分消费明细_结算信息", tran);
+            int strResultCount = DBHelper.UpdateDataInfo(dicParam, "CYVATRA/系统公共/专营店收款/会员积分消费明细/更新会员积分消费明细_结算信息", tran);
             if (strResultCount == 0)
             {
                 throw new ConcurrencyException(@"[CYVATRA/系统公共/专营店收款/会员积分消费明细/更新会员积分消费明细_结算信息]影响行数为0.");
@@ -428,7 +428,7 @@ namespace EVRILIO.DataAccess.Common.Finance.DLRGathering
             }
             // The named reversal statement receives the whole input dictionary. Zero affected rows
             // is treated as a concurrency conflict.
-            int strResultCount = DBHelper.UpdateDataInfo(dicParam.WithConfigKeys(), "CYVATRA/系统公共/专营店收款/会员积分消费明细/更新会员积分消费明细_反结算", tran);
+            int strResultCount = DBHelper.UpdateDataInfo(dicParam, "CYVATRA/系统公共/专营店收款/会员积分消费明细/更新会员积分消费明细_反结算", tran);
             if (strResultCount == 0)
             {
                 throw new ConcurrencyException(@"[CYVATRA/系统公共/专营店收款/会员积分消费明细/更新会员积分消费明细_反结算]影响行数为0.");
@@ -563,7 +563,7 @@ namespace EVRILIO.DataAccess.Common.Finance.DLRGathering
             }
             // The named send-status statement gets the full input. Zero affected rows is raised as
             // a concurrency conflict.
-            int strResultCount = DBHelper.UpdateDataInfo(dicParam.WithConfigKeys(), "CYVATRA/系统公共/专营店收款/会员积分消费明细/更新会员积分消费明细_发送标志", tran);
+            int strResultCount = DBHelper.UpdateDataInfo(dicParam, "CYVATRA/系统公共/专营店收款/会员积分消费明细/更新会员积分消费明细_发送标志", tran);
             if (strResultCount == 0)
             {
                 throw new ConcurrencyException(@"[CYVATRA/系统公共/专营店收款/会员积分消费明细/更新会员积分消费明细_发送标志]影响行数为0.");
