@@ -1,0 +1,169 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.Common;
+using System.Linq;
+using EVRILIO.DataAccess.Vehicle.Customer;
+using EVRILIO.Tools;
+using VELTALIX.TEC.Data.Data2;
+using Xunit;
+
+namespace EVRILIO.Tests
+{
+    /// <summary>The customer jobs of 006 (intent customers, showroom visits, follow-ups, marketing activities, test drives) through their configured SQL; each runs in a transaction that is rolled back.</summary>
+    public class ConfiguredSqlVehicleCustomerTests
+    {
+        private static Dictionary<string, string> Values(params string[] pairs)
+        {
+            Dictionary<string, string> dic = new Dictionary<string, string> { { StaticConstant.UNIQUE_FLAG, "" } };
+            for (int i = 0; i + 1 < pairs.Length; i += 2)
+                dic[pairs[i]] = pairs[i + 1];
+            return dic;
+        }
+
+        private static void RolledBack(Action<DbTransaction> work)
+        {
+            DbTransaction tran = Gateway.Default.BeginTransaction();
+            try { work(tran); }
+            finally { tran.Rollback(); }
+        }
+
+        private static DataTable Rows(DbTransaction tran, string sql)
+        {
+            return Gateway.Default.FromCustomSql(sql).SetTransaction(tran).ToDataSet().Tables[0];
+        }
+
+        private static string Today(int days = 0)
+        {
+            return DateTime.Today.AddDays(days).ToString("yyyy-MM-dd");
+        }
+
+        [Fact]
+        public void IntentCustomerIsAddedListedByAdviserAndDateAndItsLevelChangedOnlyWithTheCurrentToken()
+        {
+            RolledBack(tran =>
+            {
+                DIntentCustomer intent = new DIntentCustomer();
+                Dictionary<string, string> cust = Values("#DLR_ID#", "D8901", "#CA_EMP_ID#", "E8901", "#CUSTOMER_SOURCE#", "1", "#BUY_FORM#", "1", "#INTENT_LEVEL#", "A",
+                    "#INTENT_CAR_TYPE#", "T1", "#INTENT_CAR_COLOR#", "C1", "#IS_RECOMMEND#", "0", "#IS_VIP#", "0", "#INTENT_CUST_TYPE#", "1", "#COME_ORDER_CODE#", "CO1", "#CREATOR#", "U001");
+                string id = intent.AddCustIntent(tran, cust);
+                Gateway.Default.FromCustomSql("INSERT INTO T_MDM_DLR_CUST_INFO (DLR_CUST_NO, CUST_NAME) VALUES ('" + cust["#DLR_CUST_NO#"] + "', '张三')").SetTransaction(tran).ExecuteNonQuery();
+
+                DataTable listed = intent.QueryIntentCust(tran, Values("#DLR_ID#", "D8901", "#CA_EMP_ID#", "E8902,,E8901", "#CREATED_DATE_BEGIN#", Today(), "#CREATED_DATE_END#", Today()));
+                Assert.Equal(new object[] { id, "张三" }, new[] { Assert.Single(listed.Rows.Cast<DataRow>())["INTENT_CUST_NO"], listed.Rows[0]["CUST_NAME"] });
+                Assert.Empty(intent.QueryIntentCust(tran, Values("#DLR_ID#", "D8901", "#CREATED_DATE_BEGIN#", Today(1))).Rows);
+
+                IDictionary<string, object> info = intent.QueryIntentCustInfo(tran, Values("#DLR_CUST_NO#", cust["#DLR_CUST_NO#"]));
+                string token = ((DataTable)info["意向客户信息"]).Rows[0]["UPDATE_CONTROL_ID"].ToString();
+                Assert.Equal("张三", ((DataTable)info["专营店客户信息"]).Rows[0]["CUST_NAME"]);
+                Assert.Equal("1", intent.UpdateCustIntentLevel(tran, Values("#INTENT_CUST_NO#", id, "#INTENT_LEVEL#", "H", "#MODIFIER#", "U001", "#UPDATE_CONTROL_ID#", token)));
+                Assert.Throws<ConcurrencyException>(() => intent.UpdateCustIntent(tran, Values("#INTENT_CUST_NO#", id, "#MODIFIER#", "U001", "#UPDATE_CONTROL_ID#", token)));
+                DataTable now = Rows(tran, "SELECT INTENT_LEVEL, UPDATE_CONTROL_ID FROM T_MDM_DLR_CUST_INTENT WHERE INTENT_CUST_NO = '" + id + "'");
+                Assert.Equal("H", now.Rows[0]["INTENT_LEVEL"]);
+                Assert.Equal("1", intent.UpdateCustIntent(tran, Values("#INTENT_CUST_NO#", id, "#IS_VIP#", "1", "#MODIFIER#", "U001", "#UPDATE_CONTROL_ID#", now.Rows[0]["UPDATE_CONTROL_ID"].ToString())));
+                Assert.Equal(new object[] { "H", "1" }, Rows(tran, "SELECT INTENT_LEVEL, IS_VIP FROM T_MDM_DLR_CUST_INTENT WHERE INTENT_CUST_NO = '" + id + "'").Rows[0].ItemArray);
+
+                intent.AddCustAssignLog(tran, Values("#INTENT_CUST_ID#", id, "#NEW_CA_EMP_ID#", "E8902", "#CAR_BRAND_CODE#", "1", "#DLR_ID#", "D8901", "#CREATOR#", "U001"));
+                Assert.Equal("E8902", Assert.Single(intent.QueryCustAssignLog(tran, Values("#INTENT_CUST_ID#", id, "#ASSIGN_DATE_BEGIN#", Today(), "#ASSIGN_DATE_END#", Today())).Rows.Cast<DataRow>())["NEW_CA_EMP_ID"]);
+                Assert.Empty(intent.QueryCustAssignLog(tran, Values("#INTENT_CUST_ID#", id, "#ASSIGN_DATE_END#", Today(-1))).Rows);
+            });
+        }
+
+        [Fact]
+        public void ShowroomVisitIsRegisteredListedByDayAndStateThenConfirmed()
+        {
+            RolledBack(tran =>
+            {
+                DToShop shop = new DToShop();
+                Dictionary<string, string> come = Values("#DLR_ID#", "D8902", "#CREATOR#", "U001", "#HUMAN_QTY#", "2", "#CUST_SOURCE#", "1", "#COME_TIME#", Today() + " 10:00:00",
+                    "#LEAVE_DATE#", Today() + " 11:00:00", "#COME_TYPE#", "1", "#COME_STATE#", "1", "#CAR_BRAND_CODE#", "1", "#SALE_ACTION_ID#", "A1", "#SALE_CLUE_ID#", "C1", "#COME_PURPOSE_ID#", "P1");
+                string id = shop.AddComeOrder(tran, come);
+
+                DataTable listed = shop.QueryComeOrder(tran, Values("#DLR_ID#", "D8902", "#COME_DATE_START#", Today(), "#COME_DATE_END#", Today(), "#COME_STATE#", "1,3"));
+                DataRow row = Assert.Single(listed.Rows.Cast<DataRow>());
+                Assert.Equal(come["#COME_CODE#"], row["COME_CODE"]);
+                Assert.Empty(shop.QueryComeOrder(tran, Values("#DLR_ID#", "D8902", "#COME_STATE#", "2")).Rows);
+
+                shop.UpdateComeOrderStatus(tran, Values("#COME_ID#", id, "#COME_STATE#", "2", "#COME_PURPOSE_ID#", "P2", "#MODIFIER#", "U001", "#UPDATE_CONTROL_ID#", row["UPDATE_CONTROL_ID"].ToString()));
+                Assert.Equal(new object[] { "2", "P2" }, Rows(tran, "SELECT COME_STATE, COME_PURPOSE_ID FROM T_MDM_BU_COME_ORDER WHERE COME_ID = '" + id + "'").Rows[0].ItemArray);
+
+                shop.AddComeOrderIntentCar(tran, Values("#COME_ID#", id, "#INTENT_CAR_BRAND_CODE#", "1", "#INTENT_CAR_BRAND_NAME#", "品牌", "#INTENT_CAR_BASE_SERIES_CODE#", "S1",
+                    "#INTENT_CAR_BASE_SERIES_NAME#", "车系", "#CREATOR#", "U001"));
+                Assert.Equal("S1", Rows(tran, "SELECT INTENT_CAR_BASE_SERIES_CODE FROM T_MDM_BU_COME_INTENT_CAR WHERE COME_ID = '" + id + "'").Rows[0][0]);
+            });
+        }
+
+        [Fact]
+        public void FollowUpPlanIsAddedAndDoneItsResultRecordedAndTheGuideResultsReplaced()
+        {
+            RolledBack(tran =>
+            {
+                DVisitCustomer visit = new DVisitCustomer();
+                string plan = visit.AddVisitAppointment(tran, Values("#VISIT_RESULT_ID#", "R0", "#CUST_INTENT_ID#", "I8903", "#DLR_ID#", "D8903", "#NEXT_VISIT_DATE#", Today(3) + " 09:00:00",
+                    "#NEXT_TRACK_CONTENT#", "回访", "#NEXT_VISIT_MODE#", "1", "#CREATOR#", "U001"));
+                string token = Rows(tran, "SELECT UPDATE_CONTROL_ID FROM T_MDM_BU_VISIT_APPOINTME WHERE VISIT_APPOINTME_ID = '" + plan + "'").Rows[0][0].ToString();
+                visit.UpdateVisitAppointmentState(tran, Values("#VISIT_APPOINTME_ID#", plan, "#ACTION_STATE#", "1", "#MODIFIER#", "U001", "#UPDATE_CONTROL_ID#", token));
+                Assert.Equal("1", Rows(tran, "SELECT ACTION_STATE FROM T_MDM_BU_VISIT_APPOINTME WHERE VISIT_APPOINTME_ID = '" + plan + "'").Rows[0][0]);
+
+                visit.AddVisitResult(tran, Values("#RESULT_TYPE#", "1", "#INTENT_CUST_ID#", "I8903", "#INTENT_CAR_TYPE_ID#", "T1", "#FACT_VISIT_BEGIN_DATE#", Today() + " 09:00:00",
+                    "#FACT_VISIT_END_DATE#", Today() + " 09:30:00", "#INTENT_LEVEL#", "A", "#OLD_VISIT_DATE#", Today() + " 09:00:00", "#CONTACT_MODE_ID#", "1", "#VISIT_CONTENT#", "已联系",
+                    "#DLR_ID#", "D8903", "#CA_EMP_ID#", "E8903", "#CREATOR#", "U001"));
+                DataRow result = Assert.Single(visit.QueryVisitResult(tran, Values("#INTENT_CUST_ID#", "I8903")).Rows.Cast<DataRow>());
+                Assert.Equal(new object[] { "已联系", "01" }, new[] { result["VISIT_CONTENT"], result["AUDIT_STATUS"] });
+
+                Dictionary<string, string> guide = Values("#SALING_GUID_ID#", "G1,G2", "#INTENT_CUST_ID#", "I8903", "#CAR_BRAND_CODE#", "1", "#DLR_ID#", "D8903", "#CREATOR#", "U001");
+                visit.UpdateGuidResult(tran, guide);
+                guide["#SALING_GUID_ID#"] = "G3";
+                visit.UpdateGuidResult(tran, guide);
+                Assert.Equal(new object[] { "G3" }, visit.QueryGuidResult(tran, Values("#INTENT_CUST_ID#", "I8903")).Rows.Cast<DataRow>().Select(r => r["SALING_GUID_ID"]).ToArray());
+            });
+        }
+
+        [Fact]
+        public void MarketingActivityIsAddedAuditedWithItsResourcesAndAdvisersThenDeleted()
+        {
+            RolledBack(tran =>
+            {
+                DMarketingActivity activity = new DMarketingActivity();
+                string id = activity.AddActivity(tran, Values("#DLR_ID#", "D8904", "#SALE_ACTION_NAME#", "春季车展", "#SALE_ACTION_TYPE#", "1", "#BEGIN_DATE#", Today(-1) + " 00:00:00",
+                    "#END_DATE#", Today(5) + " 00:00:00", "#SALE_ACTIVITY_LEVEL#", "1", "#CAR_BRAND_CODE#", "1", "#CREATOR#", "U001"));
+                DataRow row = Assert.Single(activity.QueryActivity(tran, Values("#DLR_ID#", "D8904", "#BEGIN_DATE#", Today() + " 00:00:00", "#END_DATE#", Today() + " 00:00:00")).Rows.Cast<DataRow>());
+                Assert.Empty(activity.QueryActivity(tran, Values("#DLR_ID#", "D8904", "#BEGIN_DATE#", Today(-2) + " 00:00:00")).Rows);
+
+                activity.AuditActivity(tran, Values("#SALE_ACTION_ID#", id, "#PLAN_STATUS#", "1", "#AUDITOR#", "U001", "#LAST_UPDATED_DATE#", Today(), "#UPDATE_CONTROL_ID_OLD#", row["UPDATE_CONTROL_ID"].ToString()));
+                row = activity.QueryActivity(tran, Values("#SALE_ACTION_ID#", id)).Rows[0];
+                Assert.Equal("1", row["PLAN_STATUS"]);
+
+                activity.AddActivityResource(tran, Values("#SALE_ACTION_ID#", id, "#RES_NAME#", "礼品", "#RES_QTY#", "10", "#RESOURCE_AMOUNT#", "500", "#PRINCIPAL#", "李四", "#RES_DESC#", "伞",
+                    "#CAR_BRAND_CODE#", "1", "#DLR_ID#", "D8904", "#CREATOR#", "U001"));
+                Assert.Equal("礼品", Assert.Single(activity.QueryActivityResource(tran, Values("#SALE_ACTION_ID#", id)).Rows.Cast<DataRow>())["RES_NAME"]);
+
+                activity.AddActivityEmp(tran, Values("#SALE_ACTION_ID#", id, "#CA_EMP_ID#", "E8904", "#CREATOR#", "U001"));
+                Assert.Equal("1", activity.DeleteActivityEmps(tran, Values("#SALE_ACTION_ID#", id, "#MODIFIER#", "U001")));
+                Assert.Throws<ConcurrencyException>(() => activity.DeleteActivityEmps(tran, Values("#SALE_ACTION_ID#", id, "#MODIFIER#", "U001")));
+
+                activity.DeleteActivity(tran, Values("#SALE_ACTION_ID#", id, "#MODIFIER#", "U001", "#UPDATE_CONTROL_ID_OLD#", row["UPDATE_CONTROL_ID"].ToString()));
+                Assert.Empty(activity.QueryActivity(tran, Values("#SALE_ACTION_ID#", id)).Rows);
+            });
+        }
+
+        [Fact]
+        public void TestDriveIsRegisteredWithItsFeedbackAndTheCustomerReadByCode()
+        {
+            RolledBack(tran =>
+            {
+                DTestDrive drive = new DTestDrive();
+                Dictionary<string, string> order = Values("#DLR_ID#", "D8905", "#CUST_INTENT_ID#", "I8905", "#CUST_NAME#", "王五", "#CUST_TEL#", "13800000001", "#CUST_LISENCE_CODE#", "L1",
+                    "#ADDR_PROVINCE#", "粤", "#ADDR_CITY#", "广州", "#ADDR_COUNTY#", "天河", "#ADDR_STREET#", "一路", "#INTENT_CAR_TYPE_CODE#", "T1", "#CUST_LISENCE_TYPE#", "1",
+                    "#CURRENT_LEVEL#", "A", "#DIRVER_REGISTER_DATE#", Today() + " 10:00:00", "#CAR_BRAND_CODE#", "1", "#DIRVER_TYPE_CODE#", "1", "#DLR_SHORT_NAME#", "店",
+                    "#DRIVE_EMP_CODE#", "E8905", "#CAR_LICENSE#", "粤A00001", "#GIFT_QTY#", "1", "#CA_EMP_ID#", "E8905", "#CREATOR#", "U001", "#MODIFIER#", "U001");
+                string id = drive.AddDriveOrder(tran, order);
+                drive.AddDriveOption(tran, Values("#DRIVER_ID#", id, "#OPTION_CODE#", "O1", "#OPTION_VALUE#", "满意", "#CAR_BRAND_CODE#", "1", "#DLR_ID#", "D8905", "#CREATOR#", "U001"));
+                Assert.Equal(new object[] { order["#DIRVER_CODE#"], "满意" }, Rows(tran, "SELECT D.DIRVER_CODE, O.OPTION_VALUE FROM T_MDM_BU_DRIVER_ORDER D JOIN T_MDM_BU_DRIVER_OPTION O ON O.DRIVER_ID = D.DRIVER_ID WHERE D.DRIVER_ID = '" + id + "'").Rows[0].ItemArray);
+
+                Gateway.Default.FromCustomSql("INSERT INTO T_MDM_DLR_CUST_INFO (DLR_CUST_NO, CUST_NAME) VALUES ('DC8905', '王五')").SetTransaction(tran).ExecuteNonQuery();
+                Assert.Equal("王五", Assert.Single(new DCustomerInfor().QuerySingleCustInfo(tran, Values("tran", "1", "#DLR_CUST_NO#", "DC8905")).Rows.Cast<DataRow>())["CUST_NAME"]);
+            });
+        }
+    }
+}
