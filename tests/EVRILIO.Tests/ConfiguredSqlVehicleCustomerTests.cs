@@ -4,13 +4,14 @@ using System.Data;
 using System.Data.Common;
 using System.Linq;
 using EVRILIO.DataAccess.Vehicle.Customer;
+using EVRILIO.DataAccess.Vehicle.Finance;
 using EVRILIO.Tools;
 using VELTALIX.TEC.Data.Data2;
 using Xunit;
 
 namespace EVRILIO.Tests
 {
-    /// <summary>The customer jobs of 006 (intent customers, showroom visits, follow-ups, marketing activities, test drives) through their configured SQL; each runs in a transaction that is rolled back.</summary>
+    /// <summary>The customer and finance jobs of 006 (intent customers, showroom visits, follow-ups, marketing activities, test drives, host invoices, bill ledger) through their configured SQL; each runs in a transaction that is rolled back.</summary>
     public class ConfiguredSqlVehicleCustomerTests
     {
         private static Dictionary<string, string> Values(params string[] pairs)
@@ -163,6 +164,120 @@ namespace EVRILIO.Tests
 
                 Gateway.Default.FromCustomSql("INSERT INTO T_MDM_DLR_CUST_INFO (DLR_CUST_NO, CUST_NAME) VALUES ('DC8905', '王五')").SetTransaction(tran).ExecuteNonQuery();
                 Assert.Equal("王五", Assert.Single(new DCustomerInfor().QuerySingleCustInfo(tran, Values("tran", "1", "#DLR_CUST_NO#", "DC8905")).Rows.Cast<DataRow>())["CUST_NAME"]);
+            });
+        }
+
+        private static void Run(DbTransaction tran, string sql)
+        {
+            Gateway.Default.FromCustomSql(sql).SetTransaction(tran).ExecuteNonQuery();
+        }
+
+        private static object One(DbTransaction tran, string sql)
+        {
+            return Rows(tran, sql).Rows[0][0];
+        }
+
+        private static string AddHostInvoice(DbTransaction tran, DHostInvoice invoice, string amount)
+        {
+            Dictionary<string, string> main = Values("#INVOICE_APPLY_TYPE#", "1", "#DLR_ID#", "D8906", "#CUST_TYPE#", "A", "#APPLY_COMP_SHORT_NAME#", "店", "#APPLICANT_NAME#", "某专营店",
+                "#APPLICANT_ADDR#", "广州", "#APPLICANT_BANK#", "银行", "#APPLICANT_TAX#", "T1", "#APPLICANT_BANK_ACCOUNT#", "A1", "#CAR_BRAND_CODE#", "NISSAN", "#USER_ID#", "U001",
+                "#INV_APPLY_AMOUNT#", amount);
+            string id = invoice.AddHostInvoiceMain_AllParameter(tran, main)["#INV_APPLY_M_ID#"].ToString();
+            Run(tran, "INSERT INTO T_VE_BU_INV_APPLY_D (INV_APPLY_D_ID, INV_APPLY_M_ID, DLR_ID, CAR_ID, INVOICE_AMOUNT, INVOICE_APPLY_STATUS, UPDATE_CONTROL_ID) VALUES ('D" + id + "', '" + id + "', 'D8906', 'C" + id + "', " + amount + ", '1', 'X')");
+            return id;
+        }
+
+        [Fact]
+        public void HostInvoiceIsAppliedChangedOnlyWithItsTokenConfirmedAndLogged()
+        {
+            RolledBack(tran =>
+            {
+                DHostInvoice invoice = new DHostInvoice();
+                string id = AddHostInvoice(tran, invoice, "100000");
+                DataRow row = Rows(tran, "SELECT INVOICE_APPLY_NO, INVOICE_APPLY_STATUS, UPDATE_CONTROL_ID FROM T_VE_BU_INV_APPLY_M WHERE INV_APPLY_M_ID = '" + id + "'").Rows[0];
+                Assert.NotEqual("", row["INVOICE_APPLY_NO"].ToString());
+                string token = row["UPDATE_CONTROL_ID"].ToString();
+
+                invoice.UpdateHostInvoiceMain(tran, Values("#INV_APPLY_M_ID#", id, "#UPDATE_CONTROL_ID#", token, "#USER_ID#", "U001", "#INV_APPLY_AMOUNT#", "98000", "#CAR_BRAND_CODE#", "NISSAN"));
+                Assert.Throws<ConcurrencyException>(() => invoice.UpdateHostInvoiceMain(tran, Values("#INV_APPLY_M_ID#", id, "#UPDATE_CONTROL_ID#", token, "#USER_ID#", "U001",
+                    "#INV_APPLY_AMOUNT#", "97000", "#CAR_BRAND_CODE#", "NISSAN")));
+                token = One(tran, "SELECT UPDATE_CONTROL_ID FROM T_VE_BU_INV_APPLY_M WHERE INV_APPLY_M_ID = '" + id + "'").ToString();
+
+                Assert.Equal("1", invoice.UpdateStatusConfirmOfHostInvoice(tran, Values("#INV_APPLY_M_ID#", id, "#UPDATE_CONTROL_ID#", token, "#USER_ID#", "U001", "#CAR_BRAND_CODE#", "NISSAN"))[MessageType.消息返回标记]);
+                Assert.Equal(new object[] { 98000m, "5", "5" }, Rows(tran, "SELECT M.INV_APPLY_AMOUNT, M.INVOICE_APPLY_STATUS, D.INVOICE_APPLY_STATUS FROM T_VE_BU_INV_APPLY_M M JOIN T_VE_BU_INV_APPLY_D D ON D.INV_APPLY_M_ID = M.INV_APPLY_M_ID WHERE M.INV_APPLY_M_ID = '" + id + "'").Rows[0].ItemArray);
+                Assert.Equal(new object[] { "CarSell", "5" }, Rows(tran, "SELECT LOG_TYPE, RACTIONCODE FROM T_VE_BU_INV_LOG WHERE LINK_ORDER_ID = '" + id + "'").Rows[0].ItemArray);
+            });
+        }
+
+        [Fact]
+        public void HostInvoicesAreCollectedAuditedExportedAndTheCollectCancelled()
+        {
+            RolledBack(tran =>
+            {
+                DHostInvoice invoice = new DHostInvoice();
+                string id = AddHostInvoice(tran, invoice, "50000");
+                invoice.ExeCollectInvoice(tran, Values("#INV_APPLY_M_ID_LIST#", id + ",", "#INVOICETYPE#", "1", "#CAR_BRAND_CODE#", "NISSAN", "#USER_ID#", "U001", "#TAX_RATE#", "0.13",
+                    "#INV_AMOUNT#", "50000", "#COLLECT_BILL_NO#", "CB8906", "#COLLECT_SPAN_BEGIN#", Today(-30), "#COLLECT_SPAN_END#", Today()));
+                DataRow collect = Rows(tran, "SELECT COLLECT_INVOICE_M_ID, UPDATE_CONTROL_ID, APPLY_DLR_ID FROM T_VE_BU_INV_COLLECT_M WHERE COLLECT_BILL_NO = 'CB8906'").Rows[0];
+                string collectId = collect["COLLECT_INVOICE_M_ID"].ToString();
+                Assert.Equal("D8906", collect["APPLY_DLR_ID"]);
+                Assert.Equal("99", One(tran, "SELECT INVOICE_APPLY_STATUS FROM T_VE_BU_INV_APPLY_M WHERE INV_APPLY_M_ID = '" + id + "'"));
+
+                invoice.UpdateStatusAuditOfHostCollectInv(tran, Values("#COLLECT_INVOICE_M_ID#", collectId, "#UPDATE_CONTROL_ID#", collect["UPDATE_CONTROL_ID"].ToString(), "#CAR_BRAND_CODE#", "NISSAN", "#USER_ID#", "U001"));
+                Dictionary<string, string> export = Values("#COLLECT_INVOICE_M_ID#", collectId, "#CAR_BRAND_CODE#", "NISSAN", "#USER_ID#", "U001",
+                    "#UPDATE_CONTROL_ID#", One(tran, "SELECT UPDATE_CONTROL_ID FROM T_VE_BU_INV_COLLECT_M WHERE COLLECT_INVOICE_M_ID = '" + collectId + "'").ToString());
+                invoice.UpdateStatusExportOfHostCollectInv(tran, export);
+                Assert.Equal(new object[] { "15", "6", "6" }, Rows(tran, "SELECT C.ASTATUS, M.INVOICE_APPLY_STATUS, D.INVOICE_APPLY_STATUS FROM T_VE_BU_INV_COLLECT_M C, T_VE_BU_INV_APPLY_M M, T_VE_BU_INV_APPLY_D D WHERE C.COLLECT_INVOICE_M_ID = '" + collectId + "' AND M.INV_APPLY_M_ID = '" + id + "' AND D.INV_APPLY_M_ID = M.INV_APPLY_M_ID").Rows[0].ItemArray);
+
+                Run(tran, "INSERT INTO T_VE_BU_DISCOUNT_ORDER (DISCOUNT_ORDER_ID, COLLECT_BILL_NO, HANDLE_STATUS) VALUES ('DO8906', 'CB8906', '30')");
+                invoice.UpdateStatusCancelOfHostCollectInv(tran, Values("#COLLECT_INVOICE_M_ID#", collectId, "#CAR_BRAND_CODE#", "NISSAN", "#USER_ID#", "U001",
+                    "#UPDATE_CONTROL_ID#", One(tran, "SELECT UPDATE_CONTROL_ID FROM T_VE_BU_INV_COLLECT_M WHERE COLLECT_INVOICE_M_ID = '" + collectId + "'").ToString()));
+                Assert.Equal(new object[] { "0", "88", "35" }, Rows(tran, "SELECT C.ASTATUS, M.INVOICE_APPLY_STATUS, O.HANDLE_STATUS FROM T_VE_BU_INV_COLLECT_M C, T_VE_BU_INV_APPLY_M M, T_VE_BU_DISCOUNT_ORDER O WHERE C.COLLECT_INVOICE_M_ID = '" + collectId + "' AND M.INV_APPLY_M_ID = '" + id + "' AND O.DISCOUNT_ORDER_ID = 'DO8906'").Rows[0].ItemArray);
+            });
+        }
+
+        [Fact]
+        public void OtherSaleInvoiceIsAppliedNumberedByItsKindAuditedAndCollected()
+        {
+            RolledBack(tran =>
+            {
+                Run(tran, "INSERT INTO T_VE_DB_VE_DISCOUNT_TYPE (DISCOUNT_TYPE_ID, DISCOUNT_TYPE_CODE) VALUES ('TY8907', 'QT')");
+                Run(tran, "INSERT INTO T_VE_DB_VE_DISCOUNT_ITEM (DISCOUNT_ITEM_ID, DISCOUNT_ITEM_CODE) VALUES ('IT8907', 'FW')");
+                DHostInvoice invoice = new DHostInvoice();
+                Dictionary<string, string> apply = Values("#INV_OTH_ITEM_ID#", "IT8907", "#INV_OTH_TYPE_ID#", "TY8907", "#DLR_ID#", "D8907", "#BEGIN_DATE#", Today(-30), "#END_DATE#", Today(),
+                    "#INV_OTH_NUM#", "2", "#PRICE#", "150", "#INV_OTH_SUM#", "300", "#CAR_BRAND_CODE#", "NISSAN", "#USER_ID#", "U001");
+                string id = invoice.AddOtherInvoiceApply(tran, apply)["#INV_OTH_ID#"].ToString();
+                Assert.StartsWith("QTFW", apply["#INV_OTH_NO#"]);
+
+                invoice.BusinessAuditOtherInvoiceApply(tran, Values("#INV_OTH_ID#", id, "#USER_ID#", "U001", "#CAR_BRAND_CODE#", "NISSAN",
+                    "#UPDATE_CONTROL_ID#", One(tran, "SELECT UPDATE_CONTROL_ID FROM T_VE_BU_OTH_INV WHERE INV_OTH_ID = '" + id + "'").ToString()));
+                Assert.Equal(5m, One(tran, "SELECT INV_OTH_STATUS FROM T_VE_BU_OTH_INV WHERE INV_OTH_ID = '" + id + "'"));
+                Assert.Equal("5", One(tran, "SELECT RACTIONCODE FROM T_VE_BU_INV_LOG WHERE LINK_ORDER_ID = '" + id + "'"));
+
+                string collectId = invoice.CollectOtherInvoiceApply(tran, Values("#INV_OTH_ID_LIST#", id, "#USER_ID#", "U001", "#CAR_BRAND_CODE#", "NISSAN"))["#OTH_INV_COLLECT_ID#"].ToString();
+                DataRow collect = Rows(tran, "SELECT INV_OTH_SUM, ASTATUS, UPDATE_CONTROL_ID FROM T_VE_BU_OTH_INV_COLLECT WHERE OTH_INV_COLLECT_ID = '" + collectId + "'").Rows[0];
+                Assert.Equal(new object[] { 300m, "20" }, new[] { collect["INV_OTH_SUM"], collect["ASTATUS"] });
+                invoice.AuditCollectOtherInvoice(tran, Values("#OTH_INV_COLLECT_ID#", collectId, "#UPDATE_CONTROL_ID#", collect["UPDATE_CONTROL_ID"].ToString(), "#USER_ID#", "U001", "#CAR_BRAND_CODE#", "NISSAN"));
+                Assert.Equal(new object[] { "25", 25m }, Rows(tran, "SELECT C.ASTATUS, O.INV_OTH_STATUS FROM T_VE_BU_OTH_INV_COLLECT C JOIN T_VE_BU_OTH_INV O ON O.OTH_INV_COLLECT_ID = C.OTH_INV_COLLECT_ID WHERE C.OTH_INV_COLLECT_ID = '" + collectId + "'").Rows[0].ItemArray);
+            });
+        }
+
+        [Fact]
+        public void DealerInvoiceQuotaReplacesTheEnabledOneAndBillsAreReadFromHeldOrHistory()
+        {
+            RolledBack(tran =>
+            {
+                DHostInvoice invoice = new DHostInvoice();
+                invoice.AddDlrInvAmount(tran, Values("#DLR_ID#", "D8908", "#BEGIN_DATE#", Today(-30), "#END_DATE#", Today(), "#AMOUNT#", "100000", "#USER_ID#", "U001"));
+                invoice.AddDlrInvAmount(tran, Values("#DLR_ID#", "D8908", "#BEGIN_DATE#", Today(), "#END_DATE#", Today(30), "#AMOUNT#", "200000", "#USER_ID#", "U001"));
+                Assert.Equal(200000m, Assert.Single(invoice.QueryDlrInvAmount(tran, Values("#DLR_ID#", "D8908", "#IS_ENABLE#", "1")).Rows.Cast<DataRow>())["AMOUNT"]);
+                Assert.Equal(2, invoice.QueryDlrInvAmount(tran, Values("#DLR_ID#", "D8908")).Rows.Count);
+
+                Run(tran, "INSERT INTO T_FI_BILL_INFO (BILL_INFO_ID, BILL_NO, DLR_ID, AMOUNT) VALUES ('B8908', 'BN8908', 'D8908', 1000)");
+                Run(tran, "INSERT INTO T_FI_BILL_INFO_HIS (BILL_INFO_ID, BILL_NO, DLR_ID, AMOUNT) VALUES ('H8908', 'BN8908', 'D8908', 900)");
+                DBillLedger ledger = new DBillLedger();
+                Assert.Equal("B8908", Assert.Single(ledger.QueryBill(tran, Values("#DLR_ID#", "D8908")).Rows.Cast<DataRow>())["BILL_INFO_ID"]);
+                Assert.Equal("H8908", Assert.Single(ledger.QueryBill(tran, Values("#DLR_ID#", "D8908", "#BILLSTATUS#", "HIS")).Rows.Cast<DataRow>())["BILL_INFO_ID"]);
             });
         }
     }

@@ -1113,8 +1113,8 @@ FROM 	T_VE_BU_OTH_INV_COLLECT A 	/*其他销售发票汇总表*/
             if (!dicData.ContainsKey("#INVOICE_APPLY_NO#") || string.IsNullOrEmpty(dicData["#INVOICE_APPLY_NO#"]))
             {
                 IDictionary<string, string> dicParam = ObjectExtentions.DicConstruct(dicData);
-                dicParam["#DLR_ID#"] = StaticConstant.MAIN_ID;
-                dicParam["#FORM_TYPE_ID#"] = OrderCodeType.发票申请单;
+                dicParam["DLR_ID"] = StaticConstant.MAIN_ID;
+                dicParam["FORM_TYPE_ID"] = OrderCodeType.发票申请单;
                 // 申请单号登记
                 dicData["#INVOICE_APPLY_NO#"] = DBHelper.GetOrderCode(dicParam);
             }
@@ -2452,10 +2452,10 @@ FROM 	T_VE_BU_OTH_INV_COLLECT A 	/*其他销售发票汇总表*/
             if (!dicData.ContainsKey("#INVOICE_APPLY_NO#") || string.IsNullOrEmpty(dicData["#INVOICE_APPLY_NO#"]))
             {
                 IDictionary<string, string> dicParam = ObjectExtentions.DicConstruct(dicData);
-                dicParam["#DLR_ID#"] = StaticConstant.MAIN_ID;
+                dicParam["DLR_ID"] = StaticConstant.MAIN_ID;
                 // Red applications get numbers from the 红票申请单 form type, separate from ordinary
                 // applications.
-                dicParam["#FORM_TYPE_ID#"] = OrderCodeType.红票申请单;
+                dicParam["FORM_TYPE_ID"] = OrderCodeType.红票申请单;
                 // 申请单号登记
                 dicData["#INVOICE_APPLY_NO#"] = DBHelper.GetOrderCode(dicParam);
             }
@@ -2763,9 +2763,9 @@ FROM 	T_VE_BU_OTH_INV_COLLECT A 	/*其他销售发票汇总表*/
             }
 
             IDictionary<string, string> dicParam = ObjectExtentions.DicConstruct(dicData);
-            dicParam["#DLR_ID#"] = StaticConstant.MAIN_ID;
+            dicParam["DLR_ID"] = StaticConstant.MAIN_ID;
             // The order code is requested under StaticConstant.MAIN_ID with the 其他销售单 form type.
-            dicParam["#FORM_TYPE_ID#"] = OrderCodeType.其他销售单;
+            dicParam["FORM_TYPE_ID"] = OrderCodeType.其他销售单;
             // 申请单号登记
             strVal = strType + strKind + DBHelper.GetOrderCode(dicParam);
             return strVal;
@@ -3042,8 +3042,8 @@ FROM 	T_VE_BU_OTH_INV_COLLECT A 	/*其他销售发票汇总表*/
                 // The order code is taken for the 其他销售发票汇总单 form type, using a copy of dicData
                 // with the main dealer id.
                 IDictionary<string, string> dicParam1 = ObjectExtentions.DicConstruct(dicData);
-                dicParam1["#DLR_ID#"] = StaticConstant.MAIN_ID;
-                dicParam1["#FORM_TYPE_ID#"] = OrderCodeType.其他销售发票汇总单;
+                dicParam1["DLR_ID"] = StaticConstant.MAIN_ID;
+                dicParam1["FORM_TYPE_ID"] = OrderCodeType.其他销售发票汇总单;
                 // 申请单号登记
                 dicParam["#OTH_INV_COLLECT_NO#"] = DBHelper.GetOrderCode(dicParam1);
             }
