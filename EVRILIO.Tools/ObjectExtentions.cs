@@ -53,11 +53,13 @@ namespace EVRILIO.Tools
             return dic.ToStringDict().DicFilterToNew(keys, withEmpty);
         }
 
-        /// <summary>A new, empty dictionary of the caller's kind: the caller adds only the keys its next query or
-        /// statement takes, so none of the keys of <paramref name="dic"/> reach it.</summary>
+        /// <summary>A new dictionary built from the caller's one: it carries only its unique flag (the trace key of the
+        /// call), and the caller adds the keys its next query or statement takes.</summary>
         public static Dictionary<string, T> DicConstruct<T>(this IDictionary<string, T> dic)
         {
-            return new Dictionary<string, T>();
+            Dictionary<string, T> result = new Dictionary<string, T>();
+            if (dic.ContainsKey(StaticConstant.UNIQUE_FLAG)) result[StaticConstant.UNIQUE_FLAG] = dic[StaticConstant.UNIQUE_FLAG];
+            return result;
         }
 
         /// <summary>A copy of the dictionary with every value changed to text (null to "").</summary>
