@@ -332,6 +332,37 @@ INSERT INTO t_cyvatra_lookup_type (lookup_type_code, lookup_type_name) VALUES ('
 INSERT INTO t_cyvatra_lookup_value (lookup_type_code, lookup_type_name, lookup_value_code, lookup_value_name, order_no) VALUES
   ('VE0290', '微信支付业务类型', 'VE101', '整车销售收款', 1), ('VE0290', '微信支付业务类型', 'SE201', '维修结算收款', 2);
 
+-- 006 BaseData configured SQL (DFinancePeriodSet, DCarTypeGroup, DBrandPrivilege, DDlrTrustCredit)
+CREATE TABLE IF NOT EXISTS t_ve_db_finance_period (period_id varchar PRIMARY KEY);
+ALTER TABLE t_ve_db_finance_period ADD COLUMN IF NOT EXISTS car_brand_code varchar, ADD COLUMN IF NOT EXISTS finance_period varchar,
+  ADD COLUMN IF NOT EXISTS begin_date timestamp, ADD COLUMN IF NOT EXISTS end_date timestamp, ADD COLUMN IF NOT EXISTS period_status varchar,
+  ADD COLUMN IF NOT EXISTS is_enable varchar DEFAULT '1', ADD COLUMN IF NOT EXISTS creator varchar, ADD COLUMN IF NOT EXISTS created_date timestamp DEFAULT localtimestamp(0),
+  ADD COLUMN IF NOT EXISTS modifier varchar, ADD COLUMN IF NOT EXISTS last_updated_date timestamp DEFAULT localtimestamp(0), ADD COLUMN IF NOT EXISTS update_control_id varchar;
+CREATE TABLE IF NOT EXISTS t_ve_db_cartype_group_m (cartype_group_m_id varchar PRIMARY KEY, cartype_group_m_code varchar, cartype_group_m_name varchar,
+  car_brand_code varchar, is_enable varchar DEFAULT '1', creator varchar, created_date timestamp DEFAULT localtimestamp(0), modifier varchar,
+  last_updated_date timestamp DEFAULT localtimestamp(0), update_control_id varchar);
+CREATE TABLE IF NOT EXISTS t_ve_db_cartype_group_d (cartype_group_d_id varchar PRIMARY KEY, cartype_group_m_id varchar, car_config_id varchar,
+  car_brand_code varchar, is_enable varchar DEFAULT '1', creator varchar, created_date timestamp DEFAULT localtimestamp(0), modifier varchar,
+  last_updated_date timestamp DEFAULT localtimestamp(0), update_control_id varchar);
+CREATE TABLE IF NOT EXISTS t_ve_db_org_cartype_group (org_cartype_group_id varchar PRIMARY KEY, dlr_id varchar, cartype_group_m_id varchar,
+  is_enable varchar DEFAULT '1', creator varchar, created_date timestamp DEFAULT localtimestamp(0), modifier varchar,
+  last_updated_date timestamp DEFAULT localtimestamp(0), update_control_id varchar);
+CREATE TABLE IF NOT EXISTS t_ve_db_org_dlr_brand (org_dlr_brand_id varchar PRIMARY KEY, dlr_id varchar, car_brand_code varchar,
+  is_enable varchar DEFAULT '1', creator varchar, created_date timestamp DEFAULT localtimestamp(0), modifier varchar,
+  last_updated_date timestamp DEFAULT localtimestamp(0), update_control_id varchar);
+CREATE TABLE IF NOT EXISTS t_ve_db_org_dept_brand (org_dept_brand_id varchar PRIMARY KEY, dept_id varchar, car_brand_code varchar,
+  is_enable varchar DEFAULT '1', creator varchar, created_date timestamp DEFAULT localtimestamp(0), modifier varchar,
+  last_updated_date timestamp DEFAULT localtimestamp(0), update_control_id varchar);
+CREATE TABLE IF NOT EXISTS t_ve_db_entrust_credit (dlr_id varchar);
+ALTER TABLE t_ve_db_entrust_credit ADD COLUMN IF NOT EXISTS trust_credit_id varchar, ADD COLUMN IF NOT EXISTS car_brand_code varchar,
+  ADD COLUMN IF NOT EXISTS purcash_type_id varchar, ADD COLUMN IF NOT EXISTS trust_cre_num varchar, ADD COLUMN IF NOT EXISTS bank_name varchar,
+  ADD COLUMN IF NOT EXISTS bank_addr varchar, ADD COLUMN IF NOT EXISTS zip varchar, ADD COLUMN IF NOT EXISTS link_man varchar, ADD COLUMN IF NOT EXISTS link_tel varchar,
+  ADD COLUMN IF NOT EXISTS sign_man varchar, ADD COLUMN IF NOT EXISTS trust_cre_no varchar, ADD COLUMN IF NOT EXISTS x_bank_name varchar,
+  ADD COLUMN IF NOT EXISTS x_bank_addr varchar, ADD COLUMN IF NOT EXISTS x_post_code varchar, ADD COLUMN IF NOT EXISTS x_link_man varchar,
+  ADD COLUMN IF NOT EXISTS x_phone varchar, ADD COLUMN IF NOT EXISTS start_effect_date timestamp, ADD COLUMN IF NOT EXISTS end_effect_date timestamp,
+  ADD COLUMN IF NOT EXISTS is_enable varchar DEFAULT '1', ADD COLUMN IF NOT EXISTS creator varchar, ADD COLUMN IF NOT EXISTS created_date timestamp DEFAULT localtimestamp(0),
+  ADD COLUMN IF NOT EXISTS modifier varchar, ADD COLUMN IF NOT EXISTS last_updated_date timestamp DEFAULT localtimestamp(0), ADD COLUMN IF NOT EXISTS update_control_id varchar;
+
 -- The SQL names tables also through their Oracle owners (MDM.T_MDM_..., VE.T_VE_..., CYVATRA....): each owner sees every table.
 DO $$
 DECLARE o text; t text;

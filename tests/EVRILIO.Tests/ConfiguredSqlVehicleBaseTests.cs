@@ -1,0 +1,126 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.Common;
+using System.Linq;
+using EVRILIO.DataAccess.Vehicle.BaseData;
+using EVRILIO.Tools;
+using VELTALIX.TEC.Data.Data2;
+using Xunit;
+
+namespace EVRILIO.Tests
+{
+    /// <summary>The vehicle base data jobs of 006 (src/BaseData) whose SQL stands in the shipped config, through their classes, against the database test.sh starts.</summary>
+    public class ConfiguredSqlVehicleBaseTests
+    {
+        private static Dictionary<string, string> Values(params string[] pairs)
+        {
+            Dictionary<string, string> dic = new Dictionary<string, string> { { StaticConstant.UNIQUE_FLAG, "" }, { "#USER_ID#", "U001" } };
+            for (int i = 0; i + 1 < pairs.Length; i += 2)
+                dic[pairs[i]] = pairs[i + 1];
+            return dic;
+        }
+
+        private static void InTransaction(Action<DbTransaction> work)
+        {
+            DbTransaction tran = Gateway.Default.BeginTransaction();
+            work(tran);
+            tran.Commit();
+        }
+
+        private static string[] Column(DataTable dt, string column)
+        {
+            return dt.Rows.Cast<DataRow>().Select(r => r[column].ToString()).ToArray();
+        }
+
+        [Fact]
+        public void FinancePeriodSetAsCurrentClosesTheEarlierOneAndDropsTheLaterOnes()
+        {
+            DFinancePeriodSet periods = new DFinancePeriodSet();
+            foreach (string[] p in new[] { new[] { "2024-05", "2024-05-01", "2024-05-31", "0" }, new[] { "2024-03", "2024-03-01", "2024-03-31", "1" },
+                new[] { "2024-04", "2024-04-01", "2024-04-30", "1" } })
+                InTransaction(tran => periods.SaveFinancePeriodSet(tran, Values("#CAR_BRAND_CODE#", "B801", "#FINANCE_PERIOD#", p[0], "#BEGIN_DATE#", p[1],
+                    "#END_DATE#", p[2], "#PERIOD_STATUS#", p[3])));
+
+            Assert.Equal(new[] { "2024-03", "2024-04" }, Column(periods.QueryFinancePeriodSet(null, Values("#CAR_BRAND_CODE#", "B801")), "FINANCE_PERIOD"));
+            Assert.Equal(new[] { "2024-04-30" }, Column(periods.QueryCurrentFinancePeriod(null, Values("#CAR_BRAND_CODE#", "B801")), "END_DATE"));
+            Assert.Equal(new[] { "2024-03" }, Column(periods.QueryLastColsedFinancePeriod(null, Values("#CAR_BRAND_CODE#", "B801")), "FINANCE_PERIOD"));
+            Assert.Throws<DataAccessException>(() => periods.SaveFinancePeriodSet(null, Values("#CAR_BRAND_CODE#", "B801", "#FINANCE_PERIOD#", "2024-06",
+                "#BEGIN_DATE#", "2024-06-01", "#END_DATE#", "2024-07-01", "#PERIOD_STATUS#", "1")));
+        }
+
+        [Fact]
+        public void CarTypeGroupIsKeptWithItsConfigsAndDealers()
+        {
+            DBVairable.UpdateDataByVairable(@"insert into v_ve_base_cartypeconfig (car_brand_code, car_config_id, car_config_code, car_config_cn) values
+                ('B802', 'CC801', 'C801', '轩逸 舒适版'), ('B802', 'CC802', 'C802', '轩逸 豪华版')", new Dictionary<string, string>(), "");
+            DCarTypeGroup groups = new DCarTypeGroup();
+            InTransaction(tran => groups.SaveCartypeGroup(tran, Values("#CARTYPE_GROUP_M_CODE#", "G801", "#CARTYPE_GROUP_M_NAME#", "轩逸组", "#CAR_BRAND_CODE#", "B802", "#IS_ENABLE#", "1")));
+            DataRow group = Assert.Single(groups.QueryCartypeGroup(null, Values("#CAR_BRAND_CODE#", "B802")).Rows.Cast<DataRow>());
+            string groupId = group["CARTYPE_GROUP_M_ID"].ToString();
+            InTransaction(tran => groups.SaveCartypeGroup(tran, Values("#CARTYPE_GROUP_M_CODE#", "G801", "#CARTYPE_GROUP_M_NAME#", "轩逸系列", "#CAR_BRAND_CODE#", "B802",
+                "#IS_ENABLE#", "1", "#CARTYPE_GROUP_M_ID#", groupId, "#UPDATE_CONTROL_ID#", group["UPDATE_CONTROL_ID"].ToString())));
+            Assert.Throws<ConcurrencyException>(() => groups.SaveCartypeGroup(null, Values("#CARTYPE_GROUP_M_CODE#", "G801", "#CARTYPE_GROUP_M_NAME#", "旧名",
+                "#CAR_BRAND_CODE#", "B802", "#IS_ENABLE#", "1", "#CARTYPE_GROUP_M_ID#", groupId, "#UPDATE_CONTROL_ID#", group["UPDATE_CONTROL_ID"].ToString())));
+            Assert.Equal(new[] { "轩逸系列" }, Column(groups.QueryCartypeGroup(null, Values("#CAR_BRAND_CODE#", "B802")), "CARTYPE_GROUP_M_NAME"));
+
+            Dictionary<string, string> ofGroup = Values("#CARTYPE_GROUP_M_ID#", groupId, "#CAR_BRAND_CODE#", "B802");
+            InTransaction(tran => groups.AddCartypeGroup_D(tran, Values("#CARTYPE_GROUP_M_ID#", groupId, "#CAR_BRAND_CODE#", "B802", "#CAR_CONFIG_ID#", "CC801")));
+            Assert.Equal(new[] { "C801" }, Column(groups.QueryCartypeGroup_D(null, ofGroup), "CAR_CONFIG_CODE"));
+            Assert.Equal(new[] { "C802" }, Column(groups.QueryCartypeGroup_TD(null, ofGroup), "CAR_CONFIG_CODE"));
+            DataRow item = groups.QueryCartypeGroup_D(null, ofGroup).Rows[0];
+            InTransaction(tran => groups.CancelCartypeGroup_D(tran, Values("#CARTYPE_GROUP_D_ID#", item["CARTYPE_GROUP_D_ID"].ToString(), "#UPDATE_CONTROL_ID#", item["UPDATE_CONTROL_ID"].ToString())));
+            Assert.Empty(groups.QueryCartypeGroup_D(null, ofGroup).Rows);
+            Assert.Equal(2, groups.QueryCartypeGroup_TD(null, ofGroup).Rows.Count);
+
+            InTransaction(tran => groups.SaveDlrCartypeGroup(tran, Values("#CARTYPE_GROUP_M_ID#", groupId, "#DLR_ID#", "HOST")));
+            DataRow dlr = Assert.Single(groups.QueryDlrCartypeGroup(null, Values("#CAR_BRAND_CODE#", "B802")).Rows.Cast<DataRow>());
+            Assert.Equal(new object[] { "PV", "1" }, new[] { dlr["DLR_CODE"], dlr["IS_ENABLE"] });
+            InTransaction(tran => groups.SaveDlrCartypeGroup(tran, Values("#CARTYPE_GROUP_M_ID#", groupId, "#DLR_ID#", "HOST", "#IS_ENABLE#", "0",
+                "#ORG_CARTYPE_GROUP_ID#", dlr["ORG_CARTYPE_GROUP_ID"].ToString(), "#UPDATE_CONTROL_ID#", dlr["UPDATE_CONTROL_ID"].ToString())));
+            Assert.Equal(new[] { "0" }, Column(groups.QueryDlrCartypeGroup(null, Values("#CAR_BRAND_CODE#", "B802")), "IS_ENABLE"));
+            DBVairable.UpdateDataByVairable("delete from v_ve_base_cartypeconfig where car_brand_code = 'B802'", new Dictionary<string, string>(), "");
+        }
+
+        [Fact]
+        public void BrandsOfADealerAndOfADepartmentAreGrantedAndWithdrawn()
+        {
+            DBrandPrivilege brands = new DBrandPrivilege();
+            InTransaction(tran => brands.SaveOrgDlrBrand(tran, Values("#DLR_ID#", "HOST", "#CAR_BRAND_CODE#", "NISSAN", "#IS_ENABLE#", "1")));
+            DataRow dlr = Assert.Single(brands.QueryOrgDlrBrand(null, Values("#DLR_ID#", "HOST")).Rows.Cast<DataRow>());
+            Assert.Equal("日产", dlr["CAR_BRAND_CN"]);
+            InTransaction(tran => brands.SaveOrgDlrBrand(tran, Values("#DLR_ID#", "HOST", "#CAR_BRAND_CODE#", "NISSAN", "#IS_ENABLE#", "0",
+                "#ORG_DLR_BRAND_ID#", dlr["ORG_DLR_BRAND_ID"].ToString(), "#UPDATE_CONTROL_ID#", dlr["UPDATE_CONTROL_ID"].ToString())));
+            Assert.Empty(brands.QueryOrgDlrBrand(null, Values("#DLR_ID#", "HOST", "#IS_ENABLE#", "1")).Rows);
+
+            InTransaction(tran => brands.SaveOrgDeptBrand(tran, Values("#DEPT_ID#", "D001", "#CAR_BRAND_CODE#", "NISSAN", "#IS_ENABLE#", "1")));
+            DataRow dept = Assert.Single(brands.QueryOrgDeptBrand(null, Values("#CAR_BRAND_CODE#", "NISSAN")).Rows.Cast<DataRow>());
+            Assert.Equal("系统管理部", dept["DEPT_NAME"]);
+            Assert.Throws<ConcurrencyException>(() => brands.SaveOrgDeptBrand(null, Values("#DEPT_ID#", "D001", "#CAR_BRAND_CODE#", "NISSAN", "#IS_ENABLE#", "0",
+                "#ORG_DEPT_BRAND_ID#", dept["ORG_DEPT_BRAND_ID"].ToString(), "#UPDATE_CONTROL_ID#", "stale")));
+            DBVairable.UpdateDataByVairable("delete from t_ve_db_org_dlr_brand; delete from t_ve_db_org_dept_brand", new Dictionary<string, string>(), "");
+        }
+
+        [Fact]
+        public void DealerTrustCreditIsAddedOnceAndAChangeKeepsTheOldOneAsHistory()
+        {
+            DDlrTrustCredit credits = new DDlrTrustCredit();
+            Dictionary<string, string> credit = Values("#CAR_BRAND_CODE#", "NISSAN", "#DLR_ID#", "HOST", "#TRUST_CRE_NUM#", "1", "#BANK_NAME#", "工商银行",
+                "#BANK_ADDR#", "广州市天河路1号", "#ZIP#", "510000", "#LINK_MAN#", "张三", "#LINK_TEL#", "020-88888888", "#SIGN_MAN#", "李四",
+                "#TRUST_CRE_NO#", "WT801", "#X_BANK_NAME#", "建设银行", "#X_BANK_ADDR#", "广州市中山路2号", "#X_POST_CODE#", "510001",
+                "#X_LINK_MAN#", "王五", "#X_PHONE#", "020-66666666", "#START_EFFECT_DATE#", "2024-01-01", "#END_EFFECT_DATE#", "2024-12-31");
+            string id = null;
+            InTransaction(tran => id = credits.AddDlrTrustCredit(tran, credit));
+            Assert.Throws<DataAccessException>(() => credits.AddDlrTrustCredit(null, Values(credit.SelectMany(p => new[] { p.Key, p.Value }).ToArray())));
+
+            credit["#BANK_NAME#"] = "农业银行";
+            InTransaction(tran => credits.UpdateDlrTrustCredit(tran, credit));
+            DataRow now = Assert.Single(credits.QueryDlrTrustCredit(null, Values("#CAR_BRAND_CODE#", "NISSAN")).Rows.Cast<DataRow>());
+            Assert.Equal(new object[] { "农业银行", "2024-12-31" }, new[] { now["BANK_NAME"], now["END_EFFECT_DATE"] });
+            Assert.NotEqual(id, now["TRUST_CREDIT_ID"]);
+            DataTable history = credits.QueryHistoryDlrTrustCredit(null, Values("#DLR_ID#", "HOST"));
+            Assert.Equal(new[] { "0", "1" }, Column(history, "IS_ENABLE").OrderBy(s => s).ToArray());
+            DBVairable.UpdateDataByVairable("delete from t_ve_db_entrust_credit where trust_credit_id is not null", new Dictionary<string, string>(), "");
+        }
+    }
+}
