@@ -363,6 +363,20 @@ ALTER TABLE t_ve_db_entrust_credit ADD COLUMN IF NOT EXISTS trust_credit_id varc
   ADD COLUMN IF NOT EXISTS is_enable varchar DEFAULT '1', ADD COLUMN IF NOT EXISTS creator varchar, ADD COLUMN IF NOT EXISTS created_date timestamp DEFAULT localtimestamp(0),
   ADD COLUMN IF NOT EXISTS modifier varchar, ADD COLUMN IF NOT EXISTS last_updated_date timestamp DEFAULT localtimestamp(0), ADD COLUMN IF NOT EXISTS update_control_id varchar;
 
+CREATE TABLE IF NOT EXISTS t_ve_db_roll_need_err_month (roll_need_err_month_id varchar PRIMARY KEY);
+ALTER TABLE t_ve_db_roll_need_err_month ADD COLUMN IF NOT EXISTS adapt_month varchar, ADD COLUMN IF NOT EXISTS n3_month numeric,
+  ADD COLUMN IF NOT EXISTS n2_month numeric, ADD COLUMN IF NOT EXISTS n1_month numeric, ADD COLUMN IF NOT EXISTS car_brand_code varchar,
+  ADD COLUMN IF NOT EXISTS is_enable varchar DEFAULT '1', ADD COLUMN IF NOT EXISTS creator varchar, ADD COLUMN IF NOT EXISTS created_date timestamp DEFAULT localtimestamp(0),
+  ADD COLUMN IF NOT EXISTS modifier varchar, ADD COLUMN IF NOT EXISTS last_updated_date timestamp DEFAULT localtimestamp(0), ADD COLUMN IF NOT EXISTS update_control_id varchar;
+CREATE TABLE IF NOT EXISTS t_ve_db_roll_base_series_coef (roll_base_series_coef_id varchar PRIMARY KEY);
+ALTER TABLE t_ve_db_roll_base_series_coef ADD COLUMN IF NOT EXISTS base_series_id varchar, ADD COLUMN IF NOT EXISTS coefficient numeric,
+  ADD COLUMN IF NOT EXISTS car_brand_code varchar, ADD COLUMN IF NOT EXISTS is_enable varchar DEFAULT '1', ADD COLUMN IF NOT EXISTS creator varchar,
+  ADD COLUMN IF NOT EXISTS created_date timestamp DEFAULT localtimestamp(0), ADD COLUMN IF NOT EXISTS modifier varchar,
+  ADD COLUMN IF NOT EXISTS last_updated_date timestamp DEFAULT localtimestamp(0), ADD COLUMN IF NOT EXISTS update_control_id varchar;
+CREATE TABLE IF NOT EXISTS t_mdm_ve_base_series (base_series_id varchar PRIMARY KEY);
+ALTER TABLE t_mdm_ve_base_series ADD COLUMN IF NOT EXISTS base_series_code varchar, ADD COLUMN IF NOT EXISTS base_car_series_cn varchar,
+  ADD COLUMN IF NOT EXISTS car_brand_code varchar, ADD COLUMN IF NOT EXISTS is_enable varchar DEFAULT '1';
+
 -- The SQL names tables also through their Oracle owners (MDM.T_MDM_..., VE.T_VE_..., CYVATRA....): each owner sees every table.
 DO $$
 DECLARE o text; t text;

@@ -122,5 +122,37 @@ namespace EVRILIO.Tests
             Assert.Equal(new[] { "0", "1" }, Column(history, "IS_ENABLE").OrderBy(s => s).ToArray());
             DBVairable.UpdateDataByVairable("delete from t_ve_db_entrust_credit where trust_credit_id is not null", new Dictionary<string, string>(), "");
         }
+
+        [Fact]
+        public void RollingDemandWeightsReplaceTheMonthsEarlierOnesAndTheBaseSeriesOnes()
+        {
+            DMonthCarRequirementSet weights = new DMonthCarRequirementSet();
+            Dictionary<string, string> month = Values("#CAR_BRAND_CODE#", "B803", "#ADAPT_MONTH#", "2099-01", "#N3_MONTH#", "0.2", "#N2_MONTH#", "0.3", "#N1_MONTH#", "0.5");
+            InTransaction(tran => weights.SaveRollNeedErrMonth(tran, month));
+            month["#N1_MONTH#"] = "0.4";
+            month["#N2_MONTH#"] = "0.4";
+            InTransaction(tran => weights.SaveRollNeedErrMonth(tran, month));
+            DataRow row = Assert.Single(weights.QueryRollNeedErrMonth(null, Values("#CAR_BRAND_CODE#", "B803", "#ADAPT_MONTH#", "2099-01")).Rows.Cast<DataRow>());
+            Assert.Equal(0.4m, row["N1_MONTH"]);
+            month["#N1_MONTH#"] = "0.5";
+            Assert.Throws<DataAccessException>(() => weights.SaveRollNeedErrMonth(null, month));
+
+            DBVairable.UpdateDataByVairable(@"insert into t_mdm_ve_base_series (base_series_id, base_series_code, base_car_series_cn, car_brand_code) values
+                ('BS801', 'S801', '轩逸', 'B803'), ('BS802', 'S802', '天籁', 'B803')", new Dictionary<string, string>(), "");
+            DataTable series = new DataTable();
+            series.Columns.Add("#BASE_SERIES_ID#");
+            series.Columns.Add("#BASE_SERIES_CODE#");
+            series.Columns.Add("#COEFFICIENT#");
+            series.Rows.Add("BS801", "S801", "0.6");
+            series.Rows.Add("BS802", "S802", "0.4");
+            Dictionary<string, object> data = new Dictionary<string, object> { { StaticConstant.UNIQUE_FLAG, "" }, { "#USER_ID#", "U001" }, { "#BaseSeriesCoefficient#", series } };
+            InTransaction(tran => weights.SaveBaseSeriesCoefficient(tran, data));
+            series.Rows[0]["#COEFFICIENT#"] = "0.7";
+            series.Rows[1]["#COEFFICIENT#"] = "0.3";
+            InTransaction(tran => weights.SaveBaseSeriesCoefficient(tran, data));
+            DataTable dt = weights.QueryBaseSeriesCoefficient(null, Values("#CAR_BRAND_CODE#", "B803"));
+            Assert.Equal(new[] { "0.7", "0.3" }, Column(dt, "COEFFICIENT"));
+            DBVairable.UpdateDataByVairable("delete from t_mdm_ve_base_series where car_brand_code = 'B803'", new Dictionary<string, string>(), "");
+        }
     }
 }
