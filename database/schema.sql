@@ -377,6 +377,15 @@ CREATE TABLE IF NOT EXISTS t_mdm_ve_base_series (base_series_id varchar PRIMARY 
 ALTER TABLE t_mdm_ve_base_series ADD COLUMN IF NOT EXISTS base_series_code varchar, ADD COLUMN IF NOT EXISTS base_car_series_cn varchar,
   ADD COLUMN IF NOT EXISTS car_brand_code varchar, ADD COLUMN IF NOT EXISTS is_enable varchar DEFAULT '1';
 
+CREATE TABLE IF NOT EXISTS t_ve_db_car_stock_house (car_stock_house_id varchar PRIMARY KEY);
+ALTER TABLE t_ve_db_car_stock_house ADD COLUMN IF NOT EXISTS car_house_code varchar, ADD COLUMN IF NOT EXISTS car_house_name varchar,
+  ADD COLUMN IF NOT EXISTS car_house_addr varchar, ADD COLUMN IF NOT EXISTS car_house_tel varchar, ADD COLUMN IF NOT EXISTS car_house_fax varchar,
+  ADD COLUMN IF NOT EXISTS car_house_manager varchar, ADD COLUMN IF NOT EXISTS answer_code varchar, ADD COLUMN IF NOT EXISTS company_code varchar,
+  ADD COLUMN IF NOT EXISTS car_house_type varchar, ADD COLUMN IF NOT EXISTS remark varchar, ADD COLUMN IF NOT EXISTS car_store_use varchar,
+  ADD COLUMN IF NOT EXISTS car_store_class varchar, ADD COLUMN IF NOT EXISTS dlr_id varchar, ADD COLUMN IF NOT EXISTS is_default_addr varchar,
+  ADD COLUMN IF NOT EXISTS is_enable varchar DEFAULT '1', ADD COLUMN IF NOT EXISTS creator varchar, ADD COLUMN IF NOT EXISTS created_date timestamp DEFAULT localtimestamp(0),
+  ADD COLUMN IF NOT EXISTS modifier varchar, ADD COLUMN IF NOT EXISTS last_updated_date timestamp DEFAULT localtimestamp(0), ADD COLUMN IF NOT EXISTS update_control_id varchar;
+
 -- The SQL names tables also through their Oracle owners (MDM.T_MDM_..., VE.T_VE_..., CYVATRA....): each owner sees every table.
 DO $$
 DECLARE o text; t text;

@@ -154,5 +154,36 @@ namespace EVRILIO.Tests
             Assert.Equal(new[] { "0.7", "0.3" }, Column(dt, "COEFFICIENT"));
             DBVairable.UpdateDataByVairable("delete from t_mdm_ve_base_series where car_brand_code = 'B803'", new Dictionary<string, string>(), "");
         }
+
+        [Fact]
+        public void DealerHousesGetTheirMoveInCodesOnlyWithOneDefaultEach()
+        {
+            DBVairable.UpdateDataByVairable(@"insert into t_mdm_org_dlr (dlr_id, dlr_code, dlr_short_name, big_area_id, car_brand_code) values ('DLR801', 'S801', '东风店', 'BA801', 'B804');
+                insert into t_mdm_org_big_area (big_area_id, big_area_name, car_brand_code) values ('BA801', '华南大区', 'B804');
+                insert into t_ve_db_car_stock_house (car_stock_house_id, car_house_code, car_house_name, dlr_id) values ('H801', 'K1', '主仓', 'DLR801'), ('H802', 'K2', '二仓', 'DLR801')",
+                new Dictionary<string, string>(), "");
+            DDlrStore store = new DDlrStore();
+            DataTable houses = new DataTable();
+            foreach (string column in new[] { "DLR_ID", "CAR_STOCK_HOUSE_ID", "ANSWER_CODE", "IS_DEFAULT_ADDR" })
+                houses.Columns.Add(column);
+            houses.Rows.Add("DLR801", "H801", "A801", "1");
+            houses.Rows.Add("DLR801", "H802", "A802", "0");
+            Dictionary<string, object> data = new Dictionary<string, object> { { StaticConstant.UNIQUE_FLAG, "" }, { "#USER_ID#", "U001" }, { "#DT_HOUSE#", houses } };
+            InTransaction(tran => store.UpdateDlrStockHouseAnswerCode(tran, data));
+
+            InTransaction(tran =>
+            {
+                Assert.Equal(new[] { "华南大区" }, Column(store.QueryDlrBigArea(tran, Values("#CAR_BRAND_CODE#", "B804")), "BIG_AREA_NAME"));
+                Assert.Equal(new[] { "A801", "A802" }, Column(store.QueryDlrStockHouseByArea(tran, Values("#AREA_ID#", "BA801", "#IS_CONTAIN_ADDR_ENABLE#", "0")), "ANSWER_CODE"));
+                Assert.Equal(new[] { "H801" }, Column(store.QueryDlrStockHouseDefaultAddr(tran, Values("#DLR_ID#", "DLR801")), "CAR_STOCK_HOUSE_ID"));
+            });
+
+            houses.Rows[1]["IS_DEFAULT_ADDR"] = "1";
+            DbTransaction twoDefaults = Gateway.Default.BeginTransaction();
+            Assert.Equal("专营店默认搬入地只有一个!", Assert.Throws<DataAccessException>(() => store.UpdateDlrStockHouseAnswerCode(twoDefaults, data)).Message);
+            twoDefaults.Rollback();
+            DBVairable.UpdateDataByVairable("delete from t_ve_db_car_stock_house where dlr_id = 'DLR801'; delete from t_mdm_org_big_area where big_area_id = 'BA801'; delete from t_mdm_org_dlr where dlr_id = 'DLR801'",
+                new Dictionary<string, string>(), "");
+        }
     }
 }
