@@ -386,6 +386,12 @@ ALTER TABLE t_ve_db_car_stock_house ADD COLUMN IF NOT EXISTS car_house_code varc
   ADD COLUMN IF NOT EXISTS is_enable varchar DEFAULT '1', ADD COLUMN IF NOT EXISTS creator varchar, ADD COLUMN IF NOT EXISTS created_date timestamp DEFAULT localtimestamp(0),
   ADD COLUMN IF NOT EXISTS modifier varchar, ADD COLUMN IF NOT EXISTS last_updated_date timestamp DEFAULT localtimestamp(0), ADD COLUMN IF NOT EXISTS update_control_id varchar;
 
+CREATE TABLE IF NOT EXISTS t_ve_db_base_deduct_limit (deduct_limit_id varchar);
+ALTER TABLE t_ve_db_base_deduct_limit ADD COLUMN IF NOT EXISTS cash_type_id varchar, ADD COLUMN IF NOT EXISTS base_series_id varchar,
+  ADD COLUMN IF NOT EXISTS deduct_day numeric, ADD COLUMN IF NOT EXISTS vls_rel_code varchar, ADD COLUMN IF NOT EXISTS is_enable varchar DEFAULT '1',
+  ADD COLUMN IF NOT EXISTS creator varchar, ADD COLUMN IF NOT EXISTS created_date timestamp DEFAULT localtimestamp(0), ADD COLUMN IF NOT EXISTS modifier varchar,
+  ADD COLUMN IF NOT EXISTS last_updated_date timestamp DEFAULT localtimestamp(0), ADD COLUMN IF NOT EXISTS update_control_id varchar;
+
 -- The SQL names tables also through their Oracle owners (MDM.T_MDM_..., VE.T_VE_..., CYVATRA....): each owner sees every table.
 DO $$
 DECLARE o text; t text;

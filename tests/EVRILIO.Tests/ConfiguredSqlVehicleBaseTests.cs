@@ -185,5 +185,28 @@ namespace EVRILIO.Tests
             DBVairable.UpdateDataByVairable("delete from t_ve_db_car_stock_house where dlr_id = 'DLR801'; delete from t_mdm_org_big_area where big_area_id = 'BA801'; delete from t_mdm_org_dlr where dlr_id = 'DLR801'",
                 new Dictionary<string, string>(), "");
         }
+
+        [Fact]
+        public void NoAssignTimeSpanAndDeductLimitAreChangedOnlyWithTheirControlId()
+        {
+            DBVairable.UpdateDataByVairable(@"insert into t_ve_db_no_partake_assign_time (no_partake_assign_time_id, car_config_id, update_control_id) values ('NP801', 'CC801', 'UC801')",
+                new Dictionary<string, string>(), "");
+            DNoAssignTimeSet set = new DNoAssignTimeSet();
+            Dictionary<string, string> span = Values("#USERID#", "U001", "#NO_PARTAKE_ASSIGN_TIME_ID#", "NP801", "#UPDATE_CONTROL_ID#", "UC801", "#STATUS#", "1",
+                "#NO_PARTAKE_BEGIN_DATE#", "2024-03-01 08:00:00", "#NO_PARTAKE_END_DATE#", "2024-03-10 18:00:00");
+            InTransaction(tran => set.UpdateNoAssignTime(tran, span));
+            Assert.Throws<ConcurrencyException>(() => set.UpdateNoAssignTime(null, span));
+            DataTable dt = DBVairable.QueryDataByVairable("select no_partake_end_date from t_ve_db_no_partake_assign_time where no_partake_assign_time_id = 'NP801'", new Dictionary<string, string>(), "");
+            Assert.Equal(new DateTime(2024, 3, 10, 18, 0, 0), dt.Rows[0][0]);
+
+            InTransaction(tran => set.AddDeductLimit(tran, Values("#USERID#", "U001", "#CASH_TYPE_ID#", "PC801", "#BASE_SERIES_ID#", "BS801", "#DEDUCT_DAY#", "5")));
+            DataRow limit = DBVairable.QueryDataByVairable("select deduct_limit_id, update_control_id from t_ve_db_base_deduct_limit where cash_type_id = 'PC801'",
+                new Dictionary<string, string>(), "").Rows[0];
+            InTransaction(tran => set.ModifyDeductLimit(tran, Values("#USERID#", "U001", "#CASH_TYPE_ID#", "PC801", "#BASE_SERIES_ID#", "BS801", "#DEDUCT_DAY#", "7",
+                "#DEDUCT_LIMIT_ID#", limit["DEDUCT_LIMIT_ID"].ToString(), "#UPDATE_CONTROL_ID#", limit["UPDATE_CONTROL_ID"].ToString())));
+            Assert.Equal(7m, DBVairable.QueryDataByVairable("select deduct_day from t_ve_db_base_deduct_limit where cash_type_id = 'PC801'", new Dictionary<string, string>(), "").Rows[0][0]);
+            DBVairable.UpdateDataByVairable("delete from t_ve_db_no_partake_assign_time where no_partake_assign_time_id = 'NP801'; delete from t_ve_db_base_deduct_limit where cash_type_id = 'PC801'",
+                new Dictionary<string, string>(), "");
+        }
     }
 }
