@@ -392,6 +392,31 @@ ALTER TABLE t_ve_db_base_deduct_limit ADD COLUMN IF NOT EXISTS cash_type_id varc
   ADD COLUMN IF NOT EXISTS creator varchar, ADD COLUMN IF NOT EXISTS created_date timestamp DEFAULT localtimestamp(0), ADD COLUMN IF NOT EXISTS modifier varchar,
   ADD COLUMN IF NOT EXISTS last_updated_date timestamp DEFAULT localtimestamp(0), ADD COLUMN IF NOT EXISTS update_control_id varchar;
 
+CREATE TABLE IF NOT EXISTS t_ve_db_purcash_type (purcash_type_id varchar);
+ALTER TABLE t_ve_db_purcash_type ADD COLUMN IF NOT EXISTS purcash_type_code varchar, ADD COLUMN IF NOT EXISTS purcash_type_name varchar, 
+  ADD COLUMN IF NOT EXISTS is_enable varchar DEFAULT '1', ADD COLUMN IF NOT EXISTS creator varchar, ADD COLUMN IF NOT EXISTS created_date timestamp DEFAULT localtimestamp(0),
+  ADD COLUMN IF NOT EXISTS modifier varchar, ADD COLUMN IF NOT EXISTS last_updated_date timestamp DEFAULT localtimestamp(0), ADD COLUMN IF NOT EXISTS update_control_id varchar;
+CREATE TABLE IF NOT EXISTS t_ve_db_purcash_type_brand (purcash_type_brand_id varchar);
+ALTER TABLE t_ve_db_purcash_type_brand ADD COLUMN IF NOT EXISTS purcash_type_id varchar, ADD COLUMN IF NOT EXISTS car_brand_code varchar, ADD COLUMN IF NOT EXISTS bail_type varchar, ADD COLUMN IF NOT EXISTS buy_flag varchar, ADD COLUMN IF NOT EXISTS message_send varchar, ADD COLUMN IF NOT EXISTS cancel_day numeric, ADD COLUMN IF NOT EXISTS is_online_status varchar, ADD COLUMN IF NOT EXISTS is_batch_status varchar, 
+  ADD COLUMN IF NOT EXISTS is_enable varchar DEFAULT '1', ADD COLUMN IF NOT EXISTS creator varchar, ADD COLUMN IF NOT EXISTS created_date timestamp DEFAULT localtimestamp(0),
+  ADD COLUMN IF NOT EXISTS modifier varchar, ADD COLUMN IF NOT EXISTS last_updated_date timestamp DEFAULT localtimestamp(0), ADD COLUMN IF NOT EXISTS update_control_id varchar;
+CREATE TABLE IF NOT EXISTS t_ve_db_order_type (order_type_id varchar);
+ALTER TABLE t_ve_db_order_type ADD COLUMN IF NOT EXISTS order_type_code varchar, ADD COLUMN IF NOT EXISTS order_type_name varchar, 
+  ADD COLUMN IF NOT EXISTS is_enable varchar DEFAULT '1', ADD COLUMN IF NOT EXISTS creator varchar, ADD COLUMN IF NOT EXISTS created_date timestamp DEFAULT localtimestamp(0),
+  ADD COLUMN IF NOT EXISTS modifier varchar, ADD COLUMN IF NOT EXISTS last_updated_date timestamp DEFAULT localtimestamp(0), ADD COLUMN IF NOT EXISTS update_control_id varchar;
+CREATE TABLE IF NOT EXISTS t_ve_db_order_type_brand (order_type_brand_id varchar);
+ALTER TABLE t_ve_db_order_type_brand ADD COLUMN IF NOT EXISTS order_type_id varchar, ADD COLUMN IF NOT EXISTS car_brand_code varchar, ADD COLUMN IF NOT EXISTS dis_order numeric, ADD COLUMN IF NOT EXISTS is_online_status varchar, ADD COLUMN IF NOT EXISTS is_batch_status varchar, 
+  ADD COLUMN IF NOT EXISTS is_enable varchar DEFAULT '1', ADD COLUMN IF NOT EXISTS creator varchar, ADD COLUMN IF NOT EXISTS created_date timestamp DEFAULT localtimestamp(0),
+  ADD COLUMN IF NOT EXISTS modifier varchar, ADD COLUMN IF NOT EXISTS last_updated_date timestamp DEFAULT localtimestamp(0), ADD COLUMN IF NOT EXISTS update_control_id varchar;
+CREATE TABLE IF NOT EXISTS t_ve_db_discashtype (discashtype_id varchar);
+ALTER TABLE t_ve_db_discashtype ADD COLUMN IF NOT EXISTS purcash_type_id varchar, ADD COLUMN IF NOT EXISTS order_no numeric, ADD COLUMN IF NOT EXISTS is_online_status varchar, ADD COLUMN IF NOT EXISTS is_batch_status varchar, ADD COLUMN IF NOT EXISTS car_brand_code varchar, 
+  ADD COLUMN IF NOT EXISTS is_enable varchar DEFAULT '1', ADD COLUMN IF NOT EXISTS creator varchar, ADD COLUMN IF NOT EXISTS created_date timestamp DEFAULT localtimestamp(0),
+  ADD COLUMN IF NOT EXISTS modifier varchar, ADD COLUMN IF NOT EXISTS last_updated_date timestamp DEFAULT localtimestamp(0), ADD COLUMN IF NOT EXISTS update_control_id varchar;
+CREATE TABLE IF NOT EXISTS t_ve_db_discashtype_log (discashtype_id varchar);
+ALTER TABLE t_ve_db_discashtype_log ADD COLUMN IF NOT EXISTS purcash_type_id varchar, ADD COLUMN IF NOT EXISTS order_no numeric, ADD COLUMN IF NOT EXISTS is_online_status varchar, ADD COLUMN IF NOT EXISTS is_batch_status varchar, ADD COLUMN IF NOT EXISTS car_brand_code varchar, 
+  ADD COLUMN IF NOT EXISTS is_enable varchar DEFAULT '1', ADD COLUMN IF NOT EXISTS creator varchar, ADD COLUMN IF NOT EXISTS created_date timestamp DEFAULT localtimestamp(0),
+  ADD COLUMN IF NOT EXISTS modifier varchar, ADD COLUMN IF NOT EXISTS last_updated_date timestamp DEFAULT localtimestamp(0), ADD COLUMN IF NOT EXISTS update_control_id varchar;
+
 -- The SQL names tables also through their Oracle owners (MDM.T_MDM_..., VE.T_VE_..., CYVATRA....): each owner sees every table.
 DO $$
 DECLARE o text; t text;

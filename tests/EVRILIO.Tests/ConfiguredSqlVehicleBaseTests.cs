@@ -208,5 +208,41 @@ namespace EVRILIO.Tests
             DBVairable.UpdateDataByVairable("delete from t_ve_db_no_partake_assign_time where no_partake_assign_time_id = 'NP801'; delete from t_ve_db_base_deduct_limit where cash_type_id = 'PC801'",
                 new Dictionary<string, string>(), "");
         }
+
+        [Fact]
+        public void FundAndOrderTypesOfABrandAreSetToTakePartInAssignment()
+        {
+            DBVairable.UpdateDataByVairable(@"insert into t_ve_db_purcash_type (purcash_type_id, purcash_type_name) values ('PT801', '现金'), ('PT802', '承兑');
+                insert into t_ve_db_purcash_type_brand (purcash_type_brand_id, purcash_type_id, car_brand_code, update_control_id) values ('PB801', 'PT801', 'B805', 'UC1'), ('PB802', 'PT802', 'B805', 'UC2');
+                insert into t_ve_db_discashtype (discashtype_id, purcash_type_id, car_brand_code, order_no, update_control_id) values ('DC801', 'PT801', 'B805', 1, 'UC3');
+                insert into t_ve_db_order_type (order_type_id, order_type_name) values ('OT801', '常规订单');
+                insert into t_ve_db_order_type_brand (order_type_brand_id, order_type_id, car_brand_code, update_control_id) values ('OB801', 'OT801', 'B805', 'UC4')",
+                new Dictionary<string, string>(), "");
+            DPurCashTypeDistributeSet cash = new DPurCashTypeDistributeSet();
+            Assert.Equal(new[] { "PB801", "PB802" }, Column(cash.QueryPurCashTypeDistribute(null, Values("#CAR_BRAND_CODE#", "B805")), "PURCASH_TYPE_BRAND_ID"));
+            InTransaction(tran => cash.SavePurCashTypeDistribute(tran, Values("#PURCASH_TYPE_BRAND_ID#", "PB802", "#UPDATE_CONTROL_ID#", "UC2", "#BAIL_TYPE#", "1",
+                "#BUY_FLAG#", "1", "#MESSAGE_SEND#", "0", "#CANCEL_DAY#", "3", "#IS_ENABLE#", "0")));
+            Assert.Equal(new[] { "PB801" }, Column(cash.QueryPurCashTypeDistribute(null, Values("#CAR_BRAND_CODE#", "B805", "#IS_ENABLE#", "1")), "PURCASH_TYPE_BRAND_ID"));
+            Assert.Equal(false, cash.IsPurCashTypeDistribute(null, Values("#PURCASH_TYPE_ID#", "PT801", "#CAR_BRAND_CODE#", "B805"))["#是否参与实时分配#"]);
+            Assert.Throws<DataAccessException>(() => cash.IsPurCashTypeDistribute(null, Values("#PURCASH_TYPE_ID#", "PT802", "#CAR_BRAND_CODE#", "B805")));
+
+            DAssignPurchaseOrderConfigure order = new DAssignPurchaseOrderConfigure();
+            InTransaction(tran => order.UpdatePurCashAssignConfig(tran, Values("#DISCASHTYPE_ID#", "DC801", "#PURCASH_TYPE_ID#", "PT801", "#ORDER_NO#", "2",
+                "#IS_ONLINE_STATUS#", "1", "#IS_BATCH_STATUS#", "0", "#CAR_BRAND_CODE#", "B805", "#UPDATE_CONTROL_ID#", "UC3")));
+            DataRow assigned = Assert.Single(order.QueryPurCashAssignConfig(Values("#CAR_BRAND_CODE#", "B805")).Rows.Cast<DataRow>());
+            Assert.Equal(new object[] { 2m, "1" }, new[] { assigned["ORDER_NO"], assigned["IS_ONLINE_STATUS"] });
+            Assert.Equal(1m, DBVairable.QueryDataByVairable("select order_no from t_ve_db_discashtype_log where purcash_type_id = 'PT801'", new Dictionary<string, string>(), "").Rows[0][0]);
+            Assert.Throws<ConcurrencyException>(() => order.UpdatePurCashAssignConfig(null, Values("#DISCASHTYPE_ID#", "DC801", "#PURCASH_TYPE_ID#", "PT801", "#ORDER_NO#", "3",
+                "#IS_ONLINE_STATUS#", "1", "#IS_BATCH_STATUS#", "0", "#CAR_BRAND_CODE#", "B805", "#UPDATE_CONTROL_ID#", "UC3")));
+
+            DPurOrderTypeDistributeSet types = new DPurOrderTypeDistributeSet();
+            InTransaction(tran => types.SavePurOrderTypeDistribute(tran, Values("#ORDER_TYPE_BRAND_ID#", "OB801", "#UPDATE_CONTROL_ID#", "UC4", "#DIS_ORDER#", "1",
+                "#IS_ONLINE_STATUS#", "0", "#IS_BATCH_STATUS#", "1")));
+            Assert.Equal(new[] { "常规订单" }, Column(types.QueryPurOrderTypeDistribute(null, Values("#CAR_BRAND_CODE#", "B805")), "ORDER_TYPE_NAME"));
+            Assert.Equal(true, types.IsPurOrderTypeDistribute(null, Values("#ORDER_TYPE_ID#", "OT801", "#CAR_BRAND_CODE#", "B805"))["#是否参与批次分配#"]);
+            DBVairable.UpdateDataByVairable(@"delete from t_ve_db_purcash_type where purcash_type_id in ('PT801', 'PT802'); delete from t_ve_db_purcash_type_brand where car_brand_code = 'B805';
+                delete from t_ve_db_discashtype where car_brand_code = 'B805'; delete from t_ve_db_discashtype_log where car_brand_code = 'B805';
+                delete from t_ve_db_order_type where order_type_id = 'OT801'; delete from t_ve_db_order_type_brand where car_brand_code = 'B805'", new Dictionary<string, string>(), "");
+        }
     }
 }
