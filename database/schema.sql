@@ -417,6 +417,15 @@ ALTER TABLE t_ve_db_discashtype_log ADD COLUMN IF NOT EXISTS purcash_type_id var
   ADD COLUMN IF NOT EXISTS is_enable varchar DEFAULT '1', ADD COLUMN IF NOT EXISTS creator varchar, ADD COLUMN IF NOT EXISTS created_date timestamp DEFAULT localtimestamp(0),
   ADD COLUMN IF NOT EXISTS modifier varchar, ADD COLUMN IF NOT EXISTS last_updated_date timestamp DEFAULT localtimestamp(0), ADD COLUMN IF NOT EXISTS update_control_id varchar;
 
+CREATE TABLE IF NOT EXISTS t_ve_db_car_agent (car_agent_id varchar);
+ALTER TABLE t_ve_db_car_agent ADD COLUMN IF NOT EXISTS agent_code varchar, ADD COLUMN IF NOT EXISTS agent_name varchar, ADD COLUMN IF NOT EXISTS agent_type varchar, ADD COLUMN IF NOT EXISTS agent_addr varchar, ADD COLUMN IF NOT EXISTS agent_remark varchar, ADD COLUMN IF NOT EXISTS car_brand_code varchar, ADD COLUMN IF NOT EXISTS dlr_id varchar, 
+  ADD COLUMN IF NOT EXISTS is_enable varchar DEFAULT '1', ADD COLUMN IF NOT EXISTS creator varchar, ADD COLUMN IF NOT EXISTS created_date timestamp DEFAULT localtimestamp(0),
+  ADD COLUMN IF NOT EXISTS modifier varchar, ADD COLUMN IF NOT EXISTS last_updated_date timestamp DEFAULT localtimestamp(0), ADD COLUMN IF NOT EXISTS update_control_id varchar;
+CREATE TABLE IF NOT EXISTS t_ve_db_car_agent_item (agent_item_id varchar);
+ALTER TABLE t_ve_db_car_agent_item ADD COLUMN IF NOT EXISTS car_agent_id varchar, ADD COLUMN IF NOT EXISTS agent_item_code varchar, ADD COLUMN IF NOT EXISTS agent_code varchar, ADD COLUMN IF NOT EXISTS agent_item_name varchar, ADD COLUMN IF NOT EXISTS agent_item_price numeric, ADD COLUMN IF NOT EXISTS car_agent_item_cost numeric, ADD COLUMN IF NOT EXISTS car_agent_remark varchar, ADD COLUMN IF NOT EXISTS car_brand_code varchar, ADD COLUMN IF NOT EXISTS dlr_id varchar, 
+  ADD COLUMN IF NOT EXISTS is_enable varchar DEFAULT '1', ADD COLUMN IF NOT EXISTS creator varchar, ADD COLUMN IF NOT EXISTS created_date timestamp DEFAULT localtimestamp(0),
+  ADD COLUMN IF NOT EXISTS modifier varchar, ADD COLUMN IF NOT EXISTS last_updated_date timestamp DEFAULT localtimestamp(0), ADD COLUMN IF NOT EXISTS update_control_id varchar;
+
 -- The SQL names tables also through their Oracle owners (MDM.T_MDM_..., VE.T_VE_..., CYVATRA....): each owner sees every table.
 DO $$
 DECLARE o text; t text;

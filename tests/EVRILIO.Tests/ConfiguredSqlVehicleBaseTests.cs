@@ -244,5 +244,18 @@ namespace EVRILIO.Tests
                 delete from t_ve_db_discashtype where car_brand_code = 'B805'; delete from t_ve_db_discashtype_log where car_brand_code = 'B805';
                 delete from t_ve_db_order_type where order_type_id = 'OT801'; delete from t_ve_db_order_type_brand where car_brand_code = 'B805'", new Dictionary<string, string>(), "");
         }
+
+        [Fact]
+        public void AgencyServicesAreListedWithTheirItemsAndAnItemIsDeleted()
+        {
+            DBVairable.UpdateDataByVairable(@"insert into t_ve_db_car_agent (car_agent_id, agent_code, agent_name, dlr_id, car_brand_code) values ('CA801', 'AG1', '上牌', 'DLR802', 'NISSAN');
+                insert into t_ve_db_car_agent_item (agent_item_id, car_agent_id, agent_item_code, agent_item_name, agent_item_price, dlr_id) values
+                ('AI801', 'CA801', 'I1', '临牌', 100, 'DLR802'), ('AI802', 'CA801', 'I2', '正式牌', 300, 'DLR802')", new Dictionary<string, string>(), "");
+            LicensePlateFeeManage fees = new LicensePlateFeeManage();
+            Assert.Equal(new[] { "临牌", "正式牌" }, Column(fees.GetCarBandAgentInfo(Values("#DLR_ID#", "DLR802")), "AGENT_ITEM_NAME"));
+            Assert.True(fees.DeleteCarBandAgentItemInfo(Values("#AGENT_ITEM_ID#", "AI801")));
+            Assert.Equal(new[] { "AI802" }, Column(fees.GetCarBandAgentItemInfo(Values("#CAR_AGENT_ID#", "CA801")), "AGENT_ITEM_ID"));
+            DBVairable.UpdateDataByVairable("delete from t_ve_db_car_agent_item where dlr_id = 'DLR802'; delete from t_ve_db_car_agent where dlr_id = 'DLR802'", new Dictionary<string, string>(), "");
+        }
     }
 }
