@@ -426,6 +426,19 @@ ALTER TABLE t_ve_db_car_agent_item ADD COLUMN IF NOT EXISTS car_agent_id varchar
   ADD COLUMN IF NOT EXISTS is_enable varchar DEFAULT '1', ADD COLUMN IF NOT EXISTS creator varchar, ADD COLUMN IF NOT EXISTS created_date timestamp DEFAULT localtimestamp(0),
   ADD COLUMN IF NOT EXISTS modifier varchar, ADD COLUMN IF NOT EXISTS last_updated_date timestamp DEFAULT localtimestamp(0), ADD COLUMN IF NOT EXISTS update_control_id varchar;
 
+CREATE TABLE IF NOT EXISTS t_ve_db_batch_assign_auto_run (batch_assign_auto_run_id varchar);
+ALTER TABLE t_ve_db_batch_assign_auto_run ADD COLUMN IF NOT EXISTS runtime timestamp, ADD COLUMN IF NOT EXISTS car_brand_code varchar, 
+  ADD COLUMN IF NOT EXISTS is_enable varchar DEFAULT '1', ADD COLUMN IF NOT EXISTS creator varchar, ADD COLUMN IF NOT EXISTS created_date timestamp DEFAULT localtimestamp(0),
+  ADD COLUMN IF NOT EXISTS modifier varchar, ADD COLUMN IF NOT EXISTS last_updated_date timestamp DEFAULT localtimestamp(0), ADD COLUMN IF NOT EXISTS update_control_id varchar;
+CREATE TABLE IF NOT EXISTS t_ve_db_assign_num_by_org (dlr_id varchar);
+ALTER TABLE t_ve_db_assign_num_by_org ADD COLUMN IF NOT EXISTS car_config_id varchar, 
+  ADD COLUMN IF NOT EXISTS is_enable varchar DEFAULT '1', ADD COLUMN IF NOT EXISTS creator varchar, ADD COLUMN IF NOT EXISTS created_date timestamp DEFAULT localtimestamp(0),
+  ADD COLUMN IF NOT EXISTS modifier varchar, ADD COLUMN IF NOT EXISTS last_updated_date timestamp DEFAULT localtimestamp(0), ADD COLUMN IF NOT EXISTS update_control_id varchar;
+CREATE TABLE IF NOT EXISTS t_ve_db_order_car_config (order_car_config_id varchar);
+ALTER TABLE t_ve_db_order_car_config ADD COLUMN IF NOT EXISTS car_config_id varchar, ADD COLUMN IF NOT EXISTS car_config_code varchar, ADD COLUMN IF NOT EXISTS car_color_id varchar, ADD COLUMN IF NOT EXISTS car_incolor_id varchar, ADD COLUMN IF NOT EXISTS is_order_car_config varchar, ADD COLUMN IF NOT EXISTS order_types varchar, ADD COLUMN IF NOT EXISTS car_brand_code varchar, 
+  ADD COLUMN IF NOT EXISTS is_enable varchar DEFAULT '1', ADD COLUMN IF NOT EXISTS creator varchar, ADD COLUMN IF NOT EXISTS created_date timestamp DEFAULT localtimestamp(0),
+  ADD COLUMN IF NOT EXISTS modifier varchar, ADD COLUMN IF NOT EXISTS last_updated_date timestamp DEFAULT localtimestamp(0), ADD COLUMN IF NOT EXISTS update_control_id varchar;
+
 -- The SQL names tables also through their Oracle owners (MDM.T_MDM_..., VE.T_VE_..., CYVATRA....): each owner sees every table.
 DO $$
 DECLARE o text; t text;

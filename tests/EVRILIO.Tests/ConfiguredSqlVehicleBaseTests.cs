@@ -4,6 +4,7 @@ using System.Data;
 using System.Data.Common;
 using System.Linq;
 using EVRILIO.DataAccess.Vehicle.BaseData;
+using EVRILIO.DataAccess.Vehicle.BaseData.PurchaseBatchAssignRule;
 using EVRILIO.Tools;
 using VELTALIX.TEC.Data.Data2;
 using Xunit;
@@ -256,6 +257,29 @@ namespace EVRILIO.Tests
             Assert.True(fees.DeleteCarBandAgentItemInfo(Values("#AGENT_ITEM_ID#", "AI801")));
             Assert.Equal(new[] { "AI802" }, Column(fees.GetCarBandAgentItemInfo(Values("#CAR_AGENT_ID#", "CA801")), "AGENT_ITEM_ID"));
             DBVairable.UpdateDataByVairable("delete from t_ve_db_car_agent_item where dlr_id = 'DLR802'; delete from t_ve_db_car_agent where dlr_id = 'DLR802'", new Dictionary<string, string>(), "");
+        }
+
+        [Fact]
+        public void OrderCarConfigAutoRunDayAndDealerLimitAreLookedUp()
+        {
+            DBVairable.UpdateDataByVairable(@"insert into t_ve_db_order_car_config (order_car_config_id, car_config_id, car_color_id, car_incolor_id, is_order_car_config, car_brand_code) values
+                ('OC801', 'CC801', 'CO1', 'IN1', '1', 'B806'), ('OC802', 'CC802', 'CO1', 'IN1', '0', 'B806');
+                insert into t_ve_db_batch_assign_auto_run (batch_assign_auto_run_id, runtime, car_brand_code) values ('AR801', '2024-03-05 09:30:00', 'B806');
+                insert into t_ve_db_assign_num_by_org (dlr_id, car_config_id) values ('DLR803', 'BS801')", new Dictionary<string, string>(), "");
+            DOrderCarConfigConfigure orderCars = new DOrderCarConfigConfigure();
+            InTransaction(tran =>
+            {
+                Dictionary<string, string> car = Values("#CAR_CONFIG_ID#", "CC801", "#CAR_COLOR_ID#", "CO1", "#CAR_INCOLOR_ID#", "IN1", "#CAR_BRAND_CODE#", "B806");
+                Assert.Equal("1", orderCars.CheckCarConfigIsOrderCar(tran, car)[MessageType.消息返回标记]);
+                car["#CAR_CONFIG_ID#"] = "CC802";
+                Assert.Equal("该车型配置不是订单车型", orderCars.CheckCarConfigIsOrderCar(tran, car)[MessageType.用户提醒信息]);
+            });
+            Assert.Equal(new[] { "2024-03-05" }, Column(new DAssignAutoRunTimeSet().QueryAssignAutoRunDay(null, Values("#CAR_BRAND_CODE#", "B806")), "RUNDATE"));
+            DDlrDistributeCarNumSet limits = new DDlrDistributeCarNumSet();
+            Assert.True(limits.DlrDistributeCarNumSetExists(Values("#DLR_ID#", "DLR803"), null));
+            Assert.False(limits.DlrDistributeCarNumSetExists(Values("#DLR_ID#", "DLR804"), null));
+            DBVairable.UpdateDataByVairable(@"delete from t_ve_db_order_car_config where car_brand_code = 'B806'; delete from t_ve_db_batch_assign_auto_run where car_brand_code = 'B806';
+                delete from t_ve_db_assign_num_by_org where dlr_id = 'DLR803'", new Dictionary<string, string>(), "");
         }
     }
 }
