@@ -440,6 +440,112 @@ CREATE TABLE IF NOT EXISTS t_fi_bill_info ();
 ALTER TABLE t_fi_bill_info ADD COLUMN IF NOT EXISTS bill_info_id varchar, ADD COLUMN IF NOT EXISTS bill_no varchar, ADD COLUMN IF NOT EXISTS dlr_id varchar, ADD COLUMN IF NOT EXISTS amount numeric, ADD COLUMN IF NOT EXISTS sign_date timestamp, ADD COLUMN IF NOT EXISTS bill_open_date timestamp, ADD COLUMN IF NOT EXISTS bill_due_date timestamp, ADD COLUMN IF NOT EXISTS bill_state varchar, ADD COLUMN IF NOT EXISTS bill_open_bank varchar, ADD COLUMN IF NOT EXISTS bill_hold_bank varchar, ADD COLUMN IF NOT EXISTS bill_hold_account varchar, ADD COLUMN IF NOT EXISTS is_electro varchar, ADD COLUMN IF NOT EXISTS dlr_account_code varchar, ADD COLUMN IF NOT EXISTS created_date timestamp DEFAULT localtimestamp(0), ADD COLUMN IF NOT EXISTS creator varchar, ADD COLUMN IF NOT EXISTS is_enable varchar DEFAULT '1', ADD COLUMN IF NOT EXISTS last_updated_date timestamp DEFAULT localtimestamp(0), ADD COLUMN IF NOT EXISTS modifier varchar, ADD COLUMN IF NOT EXISTS update_control_id varchar;
 CREATE TABLE IF NOT EXISTS t_fi_bill_info_his ();
 ALTER TABLE t_fi_bill_info_his ADD COLUMN IF NOT EXISTS bill_info_id varchar, ADD COLUMN IF NOT EXISTS bill_no varchar, ADD COLUMN IF NOT EXISTS dlr_id varchar, ADD COLUMN IF NOT EXISTS amount numeric, ADD COLUMN IF NOT EXISTS sign_date timestamp, ADD COLUMN IF NOT EXISTS bill_open_date timestamp, ADD COLUMN IF NOT EXISTS bill_due_date timestamp, ADD COLUMN IF NOT EXISTS bill_state varchar, ADD COLUMN IF NOT EXISTS bill_open_bank varchar, ADD COLUMN IF NOT EXISTS bill_hold_bank varchar, ADD COLUMN IF NOT EXISTS bill_hold_account varchar, ADD COLUMN IF NOT EXISTS is_electro varchar, ADD COLUMN IF NOT EXISTS dlr_account_code varchar, ADD COLUMN IF NOT EXISTS created_date timestamp DEFAULT localtimestamp(0), ADD COLUMN IF NOT EXISTS creator varchar, ADD COLUMN IF NOT EXISTS is_enable varchar DEFAULT '1', ADD COLUMN IF NOT EXISTS last_updated_date timestamp DEFAULT localtimestamp(0), ADD COLUMN IF NOT EXISTS modifier varchar, ADD COLUMN IF NOT EXISTS update_control_id varchar;
+-- 006 BaseData configured SQL (DFinancePeriodSet, DCarTypeGroup, DBrandPrivilege, DDlrTrustCredit)
+CREATE TABLE IF NOT EXISTS t_ve_db_finance_period (period_id varchar PRIMARY KEY);
+ALTER TABLE t_ve_db_finance_period ADD COLUMN IF NOT EXISTS car_brand_code varchar, ADD COLUMN IF NOT EXISTS finance_period varchar,
+  ADD COLUMN IF NOT EXISTS begin_date timestamp, ADD COLUMN IF NOT EXISTS end_date timestamp, ADD COLUMN IF NOT EXISTS period_status varchar,
+  ADD COLUMN IF NOT EXISTS is_enable varchar DEFAULT '1', ADD COLUMN IF NOT EXISTS creator varchar, ADD COLUMN IF NOT EXISTS created_date timestamp DEFAULT localtimestamp(0),
+  ADD COLUMN IF NOT EXISTS modifier varchar, ADD COLUMN IF NOT EXISTS last_updated_date timestamp DEFAULT localtimestamp(0), ADD COLUMN IF NOT EXISTS update_control_id varchar;
+CREATE TABLE IF NOT EXISTS t_ve_db_cartype_group_m (cartype_group_m_id varchar PRIMARY KEY, cartype_group_m_code varchar, cartype_group_m_name varchar,
+  car_brand_code varchar, is_enable varchar DEFAULT '1', creator varchar, created_date timestamp DEFAULT localtimestamp(0), modifier varchar,
+  last_updated_date timestamp DEFAULT localtimestamp(0), update_control_id varchar);
+CREATE TABLE IF NOT EXISTS t_ve_db_cartype_group_d (cartype_group_d_id varchar PRIMARY KEY, cartype_group_m_id varchar, car_config_id varchar,
+  car_brand_code varchar, is_enable varchar DEFAULT '1', creator varchar, created_date timestamp DEFAULT localtimestamp(0), modifier varchar,
+  last_updated_date timestamp DEFAULT localtimestamp(0), update_control_id varchar);
+CREATE TABLE IF NOT EXISTS t_ve_db_org_cartype_group (org_cartype_group_id varchar PRIMARY KEY, dlr_id varchar, cartype_group_m_id varchar,
+  is_enable varchar DEFAULT '1', creator varchar, created_date timestamp DEFAULT localtimestamp(0), modifier varchar,
+  last_updated_date timestamp DEFAULT localtimestamp(0), update_control_id varchar);
+CREATE TABLE IF NOT EXISTS t_ve_db_org_dlr_brand (org_dlr_brand_id varchar PRIMARY KEY, dlr_id varchar, car_brand_code varchar,
+  is_enable varchar DEFAULT '1', creator varchar, created_date timestamp DEFAULT localtimestamp(0), modifier varchar,
+  last_updated_date timestamp DEFAULT localtimestamp(0), update_control_id varchar);
+CREATE TABLE IF NOT EXISTS t_ve_db_org_dept_brand (org_dept_brand_id varchar PRIMARY KEY, dept_id varchar, car_brand_code varchar,
+  is_enable varchar DEFAULT '1', creator varchar, created_date timestamp DEFAULT localtimestamp(0), modifier varchar,
+  last_updated_date timestamp DEFAULT localtimestamp(0), update_control_id varchar);
+CREATE TABLE IF NOT EXISTS t_ve_db_entrust_credit (dlr_id varchar);
+ALTER TABLE t_ve_db_entrust_credit ADD COLUMN IF NOT EXISTS trust_credit_id varchar, ADD COLUMN IF NOT EXISTS car_brand_code varchar,
+  ADD COLUMN IF NOT EXISTS purcash_type_id varchar, ADD COLUMN IF NOT EXISTS trust_cre_num varchar, ADD COLUMN IF NOT EXISTS bank_name varchar,
+  ADD COLUMN IF NOT EXISTS bank_addr varchar, ADD COLUMN IF NOT EXISTS zip varchar, ADD COLUMN IF NOT EXISTS link_man varchar, ADD COLUMN IF NOT EXISTS link_tel varchar,
+  ADD COLUMN IF NOT EXISTS sign_man varchar, ADD COLUMN IF NOT EXISTS trust_cre_no varchar, ADD COLUMN IF NOT EXISTS x_bank_name varchar,
+  ADD COLUMN IF NOT EXISTS x_bank_addr varchar, ADD COLUMN IF NOT EXISTS x_post_code varchar, ADD COLUMN IF NOT EXISTS x_link_man varchar,
+  ADD COLUMN IF NOT EXISTS x_phone varchar, ADD COLUMN IF NOT EXISTS start_effect_date timestamp, ADD COLUMN IF NOT EXISTS end_effect_date timestamp,
+  ADD COLUMN IF NOT EXISTS is_enable varchar DEFAULT '1', ADD COLUMN IF NOT EXISTS creator varchar, ADD COLUMN IF NOT EXISTS created_date timestamp DEFAULT localtimestamp(0),
+  ADD COLUMN IF NOT EXISTS modifier varchar, ADD COLUMN IF NOT EXISTS last_updated_date timestamp DEFAULT localtimestamp(0), ADD COLUMN IF NOT EXISTS update_control_id varchar;
+
+CREATE TABLE IF NOT EXISTS t_ve_db_roll_need_err_month (roll_need_err_month_id varchar PRIMARY KEY);
+ALTER TABLE t_ve_db_roll_need_err_month ADD COLUMN IF NOT EXISTS adapt_month varchar, ADD COLUMN IF NOT EXISTS n3_month numeric,
+  ADD COLUMN IF NOT EXISTS n2_month numeric, ADD COLUMN IF NOT EXISTS n1_month numeric, ADD COLUMN IF NOT EXISTS car_brand_code varchar,
+  ADD COLUMN IF NOT EXISTS is_enable varchar DEFAULT '1', ADD COLUMN IF NOT EXISTS creator varchar, ADD COLUMN IF NOT EXISTS created_date timestamp DEFAULT localtimestamp(0),
+  ADD COLUMN IF NOT EXISTS modifier varchar, ADD COLUMN IF NOT EXISTS last_updated_date timestamp DEFAULT localtimestamp(0), ADD COLUMN IF NOT EXISTS update_control_id varchar;
+CREATE TABLE IF NOT EXISTS t_ve_db_roll_base_series_coef (roll_base_series_coef_id varchar PRIMARY KEY);
+ALTER TABLE t_ve_db_roll_base_series_coef ADD COLUMN IF NOT EXISTS base_series_id varchar, ADD COLUMN IF NOT EXISTS coefficient numeric,
+  ADD COLUMN IF NOT EXISTS car_brand_code varchar, ADD COLUMN IF NOT EXISTS is_enable varchar DEFAULT '1', ADD COLUMN IF NOT EXISTS creator varchar,
+  ADD COLUMN IF NOT EXISTS created_date timestamp DEFAULT localtimestamp(0), ADD COLUMN IF NOT EXISTS modifier varchar,
+  ADD COLUMN IF NOT EXISTS last_updated_date timestamp DEFAULT localtimestamp(0), ADD COLUMN IF NOT EXISTS update_control_id varchar;
+CREATE TABLE IF NOT EXISTS t_mdm_ve_base_series (base_series_id varchar PRIMARY KEY);
+ALTER TABLE t_mdm_ve_base_series ADD COLUMN IF NOT EXISTS base_series_code varchar, ADD COLUMN IF NOT EXISTS base_car_series_cn varchar,
+  ADD COLUMN IF NOT EXISTS car_brand_code varchar, ADD COLUMN IF NOT EXISTS is_enable varchar DEFAULT '1';
+
+CREATE TABLE IF NOT EXISTS t_ve_db_car_stock_house (car_stock_house_id varchar PRIMARY KEY);
+ALTER TABLE t_ve_db_car_stock_house ADD COLUMN IF NOT EXISTS car_house_code varchar, ADD COLUMN IF NOT EXISTS car_house_name varchar,
+  ADD COLUMN IF NOT EXISTS car_house_addr varchar, ADD COLUMN IF NOT EXISTS car_house_tel varchar, ADD COLUMN IF NOT EXISTS car_house_fax varchar,
+  ADD COLUMN IF NOT EXISTS car_house_manager varchar, ADD COLUMN IF NOT EXISTS answer_code varchar, ADD COLUMN IF NOT EXISTS company_code varchar,
+  ADD COLUMN IF NOT EXISTS car_house_type varchar, ADD COLUMN IF NOT EXISTS remark varchar, ADD COLUMN IF NOT EXISTS car_store_use varchar,
+  ADD COLUMN IF NOT EXISTS car_store_class varchar, ADD COLUMN IF NOT EXISTS dlr_id varchar, ADD COLUMN IF NOT EXISTS is_default_addr varchar,
+  ADD COLUMN IF NOT EXISTS is_enable varchar DEFAULT '1', ADD COLUMN IF NOT EXISTS creator varchar, ADD COLUMN IF NOT EXISTS created_date timestamp DEFAULT localtimestamp(0),
+  ADD COLUMN IF NOT EXISTS modifier varchar, ADD COLUMN IF NOT EXISTS last_updated_date timestamp DEFAULT localtimestamp(0), ADD COLUMN IF NOT EXISTS update_control_id varchar;
+
+CREATE TABLE IF NOT EXISTS t_ve_db_base_deduct_limit (deduct_limit_id varchar);
+ALTER TABLE t_ve_db_base_deduct_limit ADD COLUMN IF NOT EXISTS cash_type_id varchar, ADD COLUMN IF NOT EXISTS base_series_id varchar,
+  ADD COLUMN IF NOT EXISTS deduct_day numeric, ADD COLUMN IF NOT EXISTS vls_rel_code varchar, ADD COLUMN IF NOT EXISTS is_enable varchar DEFAULT '1',
+  ADD COLUMN IF NOT EXISTS creator varchar, ADD COLUMN IF NOT EXISTS created_date timestamp DEFAULT localtimestamp(0), ADD COLUMN IF NOT EXISTS modifier varchar,
+  ADD COLUMN IF NOT EXISTS last_updated_date timestamp DEFAULT localtimestamp(0), ADD COLUMN IF NOT EXISTS update_control_id varchar;
+
+CREATE TABLE IF NOT EXISTS t_ve_db_purcash_type (purcash_type_id varchar);
+ALTER TABLE t_ve_db_purcash_type ADD COLUMN IF NOT EXISTS purcash_type_code varchar, ADD COLUMN IF NOT EXISTS purcash_type_name varchar, 
+  ADD COLUMN IF NOT EXISTS is_enable varchar DEFAULT '1', ADD COLUMN IF NOT EXISTS creator varchar, ADD COLUMN IF NOT EXISTS created_date timestamp DEFAULT localtimestamp(0),
+  ADD COLUMN IF NOT EXISTS modifier varchar, ADD COLUMN IF NOT EXISTS last_updated_date timestamp DEFAULT localtimestamp(0), ADD COLUMN IF NOT EXISTS update_control_id varchar;
+CREATE TABLE IF NOT EXISTS t_ve_db_purcash_type_brand (purcash_type_brand_id varchar);
+ALTER TABLE t_ve_db_purcash_type_brand ADD COLUMN IF NOT EXISTS purcash_type_id varchar, ADD COLUMN IF NOT EXISTS car_brand_code varchar, ADD COLUMN IF NOT EXISTS bail_type varchar, ADD COLUMN IF NOT EXISTS buy_flag varchar, ADD COLUMN IF NOT EXISTS message_send varchar, ADD COLUMN IF NOT EXISTS cancel_day numeric, ADD COLUMN IF NOT EXISTS is_online_status varchar, ADD COLUMN IF NOT EXISTS is_batch_status varchar, 
+  ADD COLUMN IF NOT EXISTS is_enable varchar DEFAULT '1', ADD COLUMN IF NOT EXISTS creator varchar, ADD COLUMN IF NOT EXISTS created_date timestamp DEFAULT localtimestamp(0),
+  ADD COLUMN IF NOT EXISTS modifier varchar, ADD COLUMN IF NOT EXISTS last_updated_date timestamp DEFAULT localtimestamp(0), ADD COLUMN IF NOT EXISTS update_control_id varchar;
+CREATE TABLE IF NOT EXISTS t_ve_db_order_type (order_type_id varchar);
+ALTER TABLE t_ve_db_order_type ADD COLUMN IF NOT EXISTS order_type_code varchar, ADD COLUMN IF NOT EXISTS order_type_name varchar, 
+  ADD COLUMN IF NOT EXISTS is_enable varchar DEFAULT '1', ADD COLUMN IF NOT EXISTS creator varchar, ADD COLUMN IF NOT EXISTS created_date timestamp DEFAULT localtimestamp(0),
+  ADD COLUMN IF NOT EXISTS modifier varchar, ADD COLUMN IF NOT EXISTS last_updated_date timestamp DEFAULT localtimestamp(0), ADD COLUMN IF NOT EXISTS update_control_id varchar;
+CREATE TABLE IF NOT EXISTS t_ve_db_order_type_brand (order_type_brand_id varchar);
+ALTER TABLE t_ve_db_order_type_brand ADD COLUMN IF NOT EXISTS order_type_id varchar, ADD COLUMN IF NOT EXISTS car_brand_code varchar, ADD COLUMN IF NOT EXISTS dis_order numeric, ADD COLUMN IF NOT EXISTS is_online_status varchar, ADD COLUMN IF NOT EXISTS is_batch_status varchar, 
+  ADD COLUMN IF NOT EXISTS is_enable varchar DEFAULT '1', ADD COLUMN IF NOT EXISTS creator varchar, ADD COLUMN IF NOT EXISTS created_date timestamp DEFAULT localtimestamp(0),
+  ADD COLUMN IF NOT EXISTS modifier varchar, ADD COLUMN IF NOT EXISTS last_updated_date timestamp DEFAULT localtimestamp(0), ADD COLUMN IF NOT EXISTS update_control_id varchar;
+CREATE TABLE IF NOT EXISTS t_ve_db_discashtype (discashtype_id varchar);
+ALTER TABLE t_ve_db_discashtype ADD COLUMN IF NOT EXISTS purcash_type_id varchar, ADD COLUMN IF NOT EXISTS order_no numeric, ADD COLUMN IF NOT EXISTS is_online_status varchar, ADD COLUMN IF NOT EXISTS is_batch_status varchar, ADD COLUMN IF NOT EXISTS car_brand_code varchar, 
+  ADD COLUMN IF NOT EXISTS is_enable varchar DEFAULT '1', ADD COLUMN IF NOT EXISTS creator varchar, ADD COLUMN IF NOT EXISTS created_date timestamp DEFAULT localtimestamp(0),
+  ADD COLUMN IF NOT EXISTS modifier varchar, ADD COLUMN IF NOT EXISTS last_updated_date timestamp DEFAULT localtimestamp(0), ADD COLUMN IF NOT EXISTS update_control_id varchar;
+CREATE TABLE IF NOT EXISTS t_ve_db_discashtype_log (discashtype_id varchar);
+ALTER TABLE t_ve_db_discashtype_log ADD COLUMN IF NOT EXISTS purcash_type_id varchar, ADD COLUMN IF NOT EXISTS order_no numeric, ADD COLUMN IF NOT EXISTS is_online_status varchar, ADD COLUMN IF NOT EXISTS is_batch_status varchar, ADD COLUMN IF NOT EXISTS car_brand_code varchar, 
+  ADD COLUMN IF NOT EXISTS is_enable varchar DEFAULT '1', ADD COLUMN IF NOT EXISTS creator varchar, ADD COLUMN IF NOT EXISTS created_date timestamp DEFAULT localtimestamp(0),
+  ADD COLUMN IF NOT EXISTS modifier varchar, ADD COLUMN IF NOT EXISTS last_updated_date timestamp DEFAULT localtimestamp(0), ADD COLUMN IF NOT EXISTS update_control_id varchar;
+
+CREATE TABLE IF NOT EXISTS t_ve_db_car_agent (car_agent_id varchar);
+ALTER TABLE t_ve_db_car_agent ADD COLUMN IF NOT EXISTS agent_code varchar, ADD COLUMN IF NOT EXISTS agent_name varchar, ADD COLUMN IF NOT EXISTS agent_type varchar, ADD COLUMN IF NOT EXISTS agent_addr varchar, ADD COLUMN IF NOT EXISTS agent_remark varchar, ADD COLUMN IF NOT EXISTS car_brand_code varchar, ADD COLUMN IF NOT EXISTS dlr_id varchar, 
+  ADD COLUMN IF NOT EXISTS is_enable varchar DEFAULT '1', ADD COLUMN IF NOT EXISTS creator varchar, ADD COLUMN IF NOT EXISTS created_date timestamp DEFAULT localtimestamp(0),
+  ADD COLUMN IF NOT EXISTS modifier varchar, ADD COLUMN IF NOT EXISTS last_updated_date timestamp DEFAULT localtimestamp(0), ADD COLUMN IF NOT EXISTS update_control_id varchar;
+CREATE TABLE IF NOT EXISTS t_ve_db_car_agent_item (agent_item_id varchar);
+ALTER TABLE t_ve_db_car_agent_item ADD COLUMN IF NOT EXISTS car_agent_id varchar, ADD COLUMN IF NOT EXISTS agent_item_code varchar, ADD COLUMN IF NOT EXISTS agent_code varchar, ADD COLUMN IF NOT EXISTS agent_item_name varchar, ADD COLUMN IF NOT EXISTS agent_item_price numeric, ADD COLUMN IF NOT EXISTS car_agent_item_cost numeric, ADD COLUMN IF NOT EXISTS car_agent_remark varchar, ADD COLUMN IF NOT EXISTS car_brand_code varchar, ADD COLUMN IF NOT EXISTS dlr_id varchar, 
+  ADD COLUMN IF NOT EXISTS is_enable varchar DEFAULT '1', ADD COLUMN IF NOT EXISTS creator varchar, ADD COLUMN IF NOT EXISTS created_date timestamp DEFAULT localtimestamp(0),
+  ADD COLUMN IF NOT EXISTS modifier varchar, ADD COLUMN IF NOT EXISTS last_updated_date timestamp DEFAULT localtimestamp(0), ADD COLUMN IF NOT EXISTS update_control_id varchar;
+
+CREATE TABLE IF NOT EXISTS t_ve_db_batch_assign_auto_run (batch_assign_auto_run_id varchar);
+ALTER TABLE t_ve_db_batch_assign_auto_run ADD COLUMN IF NOT EXISTS runtime timestamp, ADD COLUMN IF NOT EXISTS car_brand_code varchar, 
+  ADD COLUMN IF NOT EXISTS is_enable varchar DEFAULT '1', ADD COLUMN IF NOT EXISTS creator varchar, ADD COLUMN IF NOT EXISTS created_date timestamp DEFAULT localtimestamp(0),
+  ADD COLUMN IF NOT EXISTS modifier varchar, ADD COLUMN IF NOT EXISTS last_updated_date timestamp DEFAULT localtimestamp(0), ADD COLUMN IF NOT EXISTS update_control_id varchar;
+CREATE TABLE IF NOT EXISTS t_ve_db_assign_num_by_org (dlr_id varchar);
+ALTER TABLE t_ve_db_assign_num_by_org ADD COLUMN IF NOT EXISTS car_config_id varchar, 
+  ADD COLUMN IF NOT EXISTS is_enable varchar DEFAULT '1', ADD COLUMN IF NOT EXISTS creator varchar, ADD COLUMN IF NOT EXISTS created_date timestamp DEFAULT localtimestamp(0),
+  ADD COLUMN IF NOT EXISTS modifier varchar, ADD COLUMN IF NOT EXISTS last_updated_date timestamp DEFAULT localtimestamp(0), ADD COLUMN IF NOT EXISTS update_control_id varchar;
+CREATE TABLE IF NOT EXISTS t_ve_db_order_car_config (order_car_config_id varchar);
+ALTER TABLE t_ve_db_order_car_config ADD COLUMN IF NOT EXISTS car_config_id varchar, ADD COLUMN IF NOT EXISTS car_config_code varchar, ADD COLUMN IF NOT EXISTS car_color_id varchar, ADD COLUMN IF NOT EXISTS car_incolor_id varchar, ADD COLUMN IF NOT EXISTS is_order_car_config varchar, ADD COLUMN IF NOT EXISTS order_types varchar, ADD COLUMN IF NOT EXISTS car_brand_code varchar, 
+  ADD COLUMN IF NOT EXISTS is_enable varchar DEFAULT '1', ADD COLUMN IF NOT EXISTS creator varchar, ADD COLUMN IF NOT EXISTS created_date timestamp DEFAULT localtimestamp(0),
+  ADD COLUMN IF NOT EXISTS modifier varchar, ADD COLUMN IF NOT EXISTS last_updated_date timestamp DEFAULT localtimestamp(0), ADD COLUMN IF NOT EXISTS update_control_id varchar;
 
 -- The SQL names tables also through their Oracle owners (MDM.T_MDM_..., VE.T_VE_..., CYVATRA....): each owner sees every table.
 DO $$
