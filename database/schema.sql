@@ -547,6 +547,34 @@ ALTER TABLE t_ve_db_order_car_config ADD COLUMN IF NOT EXISTS car_config_id varc
   ADD COLUMN IF NOT EXISTS is_enable varchar DEFAULT '1', ADD COLUMN IF NOT EXISTS creator varchar, ADD COLUMN IF NOT EXISTS created_date timestamp DEFAULT localtimestamp(0),
   ADD COLUMN IF NOT EXISTS modifier varchar, ADD COLUMN IF NOT EXISTS last_updated_date timestamp DEFAULT localtimestamp(0), ADD COLUMN IF NOT EXISTS update_control_id varchar;
 
+-- 006 DCarAssign, DPurchaseOrderConfirmConfigure: the distribute mode of each car config, the purchase order confirm time ranges and their log
+CREATE TABLE IF NOT EXISTS t_ve_db_carconfig_dismode (carconfig_dismode_id varchar);
+ALTER TABLE t_ve_db_carconfig_dismode ADD COLUMN IF NOT EXISTS car_config_id varchar, ADD COLUMN IF NOT EXISTS distribute_mode varchar, 
+  ADD COLUMN IF NOT EXISTS is_enable varchar DEFAULT '1', ADD COLUMN IF NOT EXISTS creator varchar, ADD COLUMN IF NOT EXISTS created_date timestamp DEFAULT localtimestamp(0),
+  ADD COLUMN IF NOT EXISTS modifier varchar, ADD COLUMN IF NOT EXISTS last_updated_date timestamp DEFAULT localtimestamp(0), ADD COLUMN IF NOT EXISTS update_control_id varchar;
+CREATE TABLE IF NOT EXISTS t_ve_db_inordertime_set (inordertime_set_id varchar);
+ALTER TABLE t_ve_db_inordertime_set ADD COLUMN IF NOT EXISTS set_mode varchar, ADD COLUMN IF NOT EXISTS base_series_id varchar, ADD COLUMN IF NOT EXISTS car_config_id varchar, ADD COLUMN IF NOT EXISTS dlr_id varchar, 
+  ADD COLUMN IF NOT EXISTS comfirm_begin_date timestamp, ADD COLUMN IF NOT EXISTS comfirm_end_date timestamp, ADD COLUMN IF NOT EXISTS limit_begin_date timestamp, ADD COLUMN IF NOT EXISTS limit_end_date timestamp, 
+  ADD COLUMN IF NOT EXISTS car_brand_code varchar, ADD COLUMN IF NOT EXISTS sdp_user_id varchar, ADD COLUMN IF NOT EXISTS sdp_org_id varchar, 
+  ADD COLUMN IF NOT EXISTS is_enable varchar DEFAULT '1', ADD COLUMN IF NOT EXISTS creator varchar, ADD COLUMN IF NOT EXISTS created_date timestamp DEFAULT localtimestamp(0),
+  ADD COLUMN IF NOT EXISTS modifier varchar, ADD COLUMN IF NOT EXISTS last_updated_date timestamp DEFAULT localtimestamp(0), ADD COLUMN IF NOT EXISTS update_control_id varchar;
+CREATE TABLE IF NOT EXISTS t_ve_db_inordertime_set_log (LIKE t_ve_db_inordertime_set);
+-- 006 DHostInvoice.BusinessCheckOtherInvoiceApply -> DDLRAccount.DeductAmountByOtherOrder: the dealer's cash it takes the invoice sum from
+ALTER TABLE t_ve_db_dlr_oth_fund ADD COLUMN IF NOT EXISTS remain_amount numeric, ADD COLUMN IF NOT EXISTS input_tota numeric, ADD COLUMN IF NOT EXISTS output_total numeric, ADD COLUMN IF NOT EXISTS cash_name varchar, 
+  ADD COLUMN IF NOT EXISTS model_name varchar, ADD COLUMN IF NOT EXISTS freeze_bail numeric, ADD COLUMN IF NOT EXISTS used_amount numeric, ADD COLUMN IF NOT EXISTS temp_credit_limit numeric, 
+  ADD COLUMN IF NOT EXISTS temp_limit_duedate timestamp, ADD COLUMN IF NOT EXISTS credit_status varchar;
+ALTER TABLE t_ve_db_purcash_type ADD COLUMN IF NOT EXISTS fund_group varchar, ADD COLUMN IF NOT EXISTS account_mark varchar;
+CREATE TABLE IF NOT EXISTS t_ve_db_dlr_account (dlr_account_code varchar);
+ALTER TABLE t_ve_db_dlr_account ADD COLUMN IF NOT EXISTS dlr_account_name varchar, ADD COLUMN IF NOT EXISTS model_name varchar, ADD COLUMN IF NOT EXISTS is_enable varchar DEFAULT '1';
+CREATE TABLE IF NOT EXISTS t_ve_db_dlr_cash_switch (dlr_id varchar);
+ALTER TABLE t_ve_db_dlr_cash_switch ADD COLUMN IF NOT EXISTS order_confirm_switch varchar, ADD COLUMN IF NOT EXISTS assign_switch varchar, ADD COLUMN IF NOT EXISTS carout_confirm_switch varchar, 
+  ADD COLUMN IF NOT EXISTS is_enable varchar DEFAULT '1';
+ALTER TABLE t_mdm_org_dlr ADD COLUMN IF NOT EXISTS old_dlr_id varchar;
+CREATE TABLE IF NOT EXISTS ls_t_vorg_dealeraccount_r (changeid numeric);
+ALTER TABLE ls_t_vorg_dealeraccount_r ADD COLUMN IF NOT EXISTS orgid varchar, ADD COLUMN IF NOT EXISTS billid varchar, ADD COLUMN IF NOT EXISTS billtype varchar, ADD COLUMN IF NOT EXISTS opertype varchar, 
+  ADD COLUMN IF NOT EXISTS cash numeric, ADD COLUMN IF NOT EXISTS paytype varchar, ADD COLUMN IF NOT EXISTS note varchar, ADD COLUMN IF NOT EXISTS indate timestamp, ADD COLUMN IF NOT EXISTS austatus varchar, 
+  ADD COLUMN IF NOT EXISTS cdate timestamp, ADD COLUMN IF NOT EXISTS cuserid varchar, ADD COLUMN IF NOT EXISTS cash_type_no varchar, ADD COLUMN IF NOT EXISTS status varchar, ADD COLUMN IF NOT EXISTS sc_id varchar;
+
 -- The SQL names tables also through their Oracle owners (MDM.T_MDM_..., VE.T_VE_..., CYVATRA....): each owner sees every table.
 DO $$
 DECLARE o text; t text;

@@ -9,7 +9,8 @@ namespace OracleOnPostgres
     /// <summary>
     /// Bare SYSDATE and SYSTIMESTAMP, DECODE, TO_DATE and SUBSTR (to orafce's, which keep the time and take negative positions and lengths), [OWNER.]SEQ.NEXTVAL, (+) outer joins,
     /// ORDER BY in a one-row aggregate query, full-width commas and brackets, nested comments, DAY/MONTH/YEAR... as bare aliases, START WITH/CONNECT BY PRIOR, aliased columns in UPDATE SET and INSERT lists, MINUS, TABLE(f(x)), DELETE without FROM, ROWNUM (in the select list and in
-    /// "WHERE/AND ROWNUM &lt;= N" filters, which become LIMIT N) and sub-queries in FROM without an alias.
+    /// "WHERE/AND ROWNUM &lt;= N" filters, which become LIMIT N), sub-queries in FROM without an alias, FOR UPDATE WAIT N (a plain FOR UPDATE)
+    /// and anonymous blocks BEGIN s1; s2; ... END; of plain statements (their statements, run one after another).
     /// </summary>
     public static class OracleSql
     {
@@ -26,10 +27,30 @@ namespace OracleOnPostgres
             if (string.IsNullOrEmpty(sql)) return sql;
             int pos = 0, alias = 0;
             Node root = Parse(Tokenize(sql), ref pos);
-            Process(root, true, ref alias);
             StringBuilder sb = new StringBuilder();
-            Write(root, sb);
+            foreach (Node statement in Block(root))
+            {
+                Process(statement, true, ref alias);
+                Write(statement, sb);
+                if (statement != root) sb.Append(";\n");
+            }
             return sb.ToString();
+        }
+
+        /// <summary>The statements of BEGIN s1; s2; ... END; (each one a node of its own), else the one statement.</summary>
+        private static List<Node> Block(Node root)
+        {
+            List<object> items = root.Items;
+            int begin = Next(items, -1), end = Prev(items, items.Count);
+            if (Low(items, end) == ";") end = Prev(items, end);
+            if (Low(items, begin) != "begin" || Low(items, end) != "end" || begin >= end) return new List<Node> { root };
+            List<Node> statements = new List<Node> { new Node() };
+            for (int i = begin + 1; i < end; i++)
+            {
+                if (Low(items, i) == ";") statements.Add(new Node());
+                else statements[statements.Count - 1].Items.Add(items[i]);
+            }
+            return statements.Where(n => n.Items.Any(IsSig)).ToList();
         }
 
         private static List<string> Tokenize(string s)
@@ -367,6 +388,11 @@ namespace OracleOnPostgres
                     items[i] = "as " + items[i];
                 else if (s == "table" && call != null && new[] { "from", "join", "," }.Contains(Low(items, Prev(items, i))))
                     items[i] = "rows from";
+                else if (s == "wait" && Low(items, Prev(items, i)) == "update" && Low(items, Prev(items, Prev(items, i))) == "for" && Next(items, i) >= 0)
+                {
+                    items[Next(items, i)] = "";
+                    items[i] = "";
+                }
                 else if (s == "delete" && top && Prev(items, i) < 0 && Low(items, Next(items, i)) != "from")
                     items[i] = (string)items[i] + " from";
             }

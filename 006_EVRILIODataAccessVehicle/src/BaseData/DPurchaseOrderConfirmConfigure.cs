@@ -1138,8 +1138,6 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
                 throw new DataAccessException("启用/停用参数不存在");
             }
 
-            // DicConstruct already copies the input, so these Add calls throw if that copy
-            // contains the same keys.
             dicLog.Add("INORDERTIME_SET_ID", dicPurOrderDuration["INORDERTIME_SET_ID"].ToString().Trim());
             dicLog.Add("UPDATE_CONTROL_ID", dicPurOrderDuration["UPDATE_CONTROL_ID"].ToString().Trim());
             dicLog.Add("USER_ID", dicPurOrderDuration["USER_ID"].ToString().Trim());

@@ -2889,12 +2889,16 @@ FROM 	T_VE_BU_OTH_INV_COLLECT A 	/*其他销售发票汇总表*/
                 throw new DataAccessException("查询其他销售单发票申请单失败");
             }
             IDictionary<string, string> dicParam_new = ObjectExtentions.DicConstruct(dicParam);
-            dicParam_new["#OTHER_ORDER_ID#"] = dicParam["#INV_OTH_ID#"]; // 其他销售损单ID
+            dicParam_new["OTHER_ORDER_ID"] = dicParam["#INV_OTH_ID#"]; // 其他销售损单ID
             // RELATE_TYPE "9" tags the account movement as an other-sales deduction.
-            dicParam_new["#RELATE_TYPE#"] = "9";//关联单据类型 9：其他销售单扣款
-            dicParam_new["#DLR_ID#"] = dtDiscountOrder.Rows[0]["DLR_ID"].ToString();
-            dicParam_new["#DEDUCT_PRICE#"] = dtDiscountOrder.Rows[0]["INV_OTH_SUM"].ToString(); // 扣款金额
-            dicParam_new["#USER_ID#"] = dicParam["#USER_ID#"];
+            dicParam_new["RELATE_TYPE"] = "9";//关联单据类型 9：其他销售单扣款
+            dicParam_new["DLR_ID"] = dtDiscountOrder.Rows[0]["DLR_ID"].ToString();
+            dicParam_new["DEDUCT_PRICE"] = dtDiscountOrder.Rows[0]["INV_OTH_SUM"].ToString(); // 扣款金额
+            dicParam_new["USER_ID"] = dicParam["#USER_ID#"];
+            dicParam_new["DLR_ACCOUNT_CODE"] = dtDiscountOrder.Rows[0]["CAR_BRAND_CODE"].ToString();
+            dicParam_new["PURCASH_TYPE_ID"] = "1";
+            dicParam_new["CASH_TYPE"] = "1";
+            dicParam_new["REMARK"] = dtDiscountOrder.Rows[0]["REMARK"].ToString();
             DDLRAccount dlrAccount = new DDLRAccount();
             // The dealer account change runs in the same transaction, so a failure here rolls back
             // with the review when the caller aborts.

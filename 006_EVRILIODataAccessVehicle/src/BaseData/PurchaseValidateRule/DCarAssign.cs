@@ -121,7 +121,7 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData.PurchaseValidateRule
                 if (!string.IsNullOrEmpty(row["CAR_CONFIG_IDS"].ToString()) && !string.IsNullOrEmpty(row["DISTRIBUTE_MODES"].ToString()))
                 {
                     var arrCarConfigIds = row["CAR_CONFIG_IDS"].ToString().Split(',');
-                    var arrDistributeModes = row["#DISTRIBUTE_MODES#"].ToString().Split(',');
+                    var arrDistributeModes = row["DISTRIBUTE_MODES"].ToString().Split(',');
                     if (arrCarConfigIds.Length != arrDistributeModes.Length)
                     {
                         throw new DataAccessException("主键ID与控制ID个数不一致");
@@ -129,7 +129,7 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData.PurchaseValidateRule
                     dicParam["CAR_SERIES_ID"] = row["CAR_SERIES_ID"].ToString();
                     dicParam["DISTRIBUTE_MODE"] = row["DISTRIBUTE_MODE"].ToString();
                     dicParam["USER_ID"] = row["USER_ID"].ToString();
-                    var dataTemp = DBHelper.QueryDataFromConfig($"{strSqlPre}判断车型分配模式记录是否存在", dicIn, tran);
+                    var dataTemp = DBHelper.QueryDataFromConfig($"{strSqlPre}判断车型分配模式记录是否存在", dicParam, tran);
                     if (dataTemp != null && dataTemp.Rows.Count > 0 && dataTemp.Rows.Count == arrCarConfigIds.Length)
                     {
                         IDictionary<string, string> tempDict = new Dictionary<string, string>();
@@ -497,7 +497,7 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData.PurchaseValidateRule
             if (!dicParameter.ContainsKey("RP_CAR_CONFIG_ID") || string.IsNullOrEmpty(dicParameter["RP_CAR_CONFIG_ID"])) throw new DataAccessException("RP_CAR_CONFIG_ID参数不存在");
             IDictionary<string, string> dicParameterTemp = dicParameter.DicConstruct();
             dicParameterTemp["CAR_BRAND_CODE"] = dicParameter["CAR_BRAND_CODE"];
-            dicParameterTemp["CAR_CONFIG_ID#"] = dicParameter["CAR_CONFIG_ID"];
+            dicParameterTemp["CAR_CONFIG_ID"] = dicParameter["CAR_CONFIG_ID"];
             DCarAssign dCarAssign = new DCarAssign();
             string assignMode = dCarAssign.QueryAssignModeToStr(tran, dicParameterTemp);
             if (assignMode == string.Empty) throw new DataAccessException($"原车型{dicParameterTemp["CAR_CONFIG_ID"]}车型分配模式数据缺失");
