@@ -1,0 +1,123 @@
+using System.Collections.Generic;
+using System.Data;
+using System.Data.Common;
+using System.Linq;
+using EVRILIO.DataAccess.Vehicle.Bill;
+using EVRILIO.DataAccess.Vehicle.Car;
+using EVRILIO.Tools;
+using VELTALIX.TEC.Data.Data2;
+using Xunit;
+
+namespace EVRILIO.Tests
+{
+    /// <summary>The 006 Car and Bill jobs (DDlrCar, DHostCar, DPurReturnOrder, DTransferOrder, DPurchaseOrder) whose SQL stands in the shipped config, against the database test.sh starts.</summary>
+    public class ConfiguredSqlVehicleCarTests
+    {
+        private static Dictionary<string, string> Values(params string[] pairs)
+        {
+            Dictionary<string, string> dic = new Dictionary<string, string> { { StaticConstant.UNIQUE_FLAG, "" }, { "USER_ID", "U001" } };
+            for (int i = 0; i + 1 < pairs.Length; i += 2)
+                dic[pairs[i]] = pairs[i + 1];
+            return dic;
+        }
+
+        private static DataTable Query(string sql)
+        {
+            return DBVairable.QueryDataByVairable(sql, new Dictionary<string, string>(), "");
+        }
+
+        private static void Execute(string sql)
+        {
+            DBVairable.UpdateDataByVairable(sql, new Dictionary<string, string>(), "");
+        }
+
+        private static void InTransaction(System.Action<DbTransaction> work)
+        {
+            DbTransaction tran = Gateway.Default.BeginTransaction();
+            try
+            {
+                work(tran);
+                tran.Commit();
+            }
+            catch
+            {
+                tran.Rollback();
+                throw;
+            }
+        }
+
+        private static string Control(string table, string key, string id)
+        {
+            return Query(string.Format("select update_control_id from {0} where {1} = '{2}'", table, key, id)).Rows[0][0].ToString();
+        }
+
+        [Fact]
+        public void DealerStockCarIsPricedAssignedFreedAndHandedOver()
+        {
+            Execute(@"insert into t_mdm_dlr_car_store (car_store_id, car_id, vin, dlr_id, move_state, assign_state, update_control_id) values ('CS901', 'CAR901', 'VIN901', 'D901', 'DS001', '0', 'K1');
+                insert into t_mdm_dlr_car (vin, car_id, dlr_id, car_brand_code, update_control_id) values ('VIN901', 'CAR901', 'D901', 'NISSAN', 'C1')");
+            try
+            {
+                DDlrCar car = new DDlrCar();
+                InTransaction(tran =>
+                {
+                    DataRow free = Assert.Single(car.QueryDlrCarForPriceManage(tran, Values("DLR_ID", "D901")).Rows.Cast<DataRow>());
+                    Assert.Equal("VIN901", free["VIN"]);
+                    car.UpdateDlrCarForSpecitalPrice(tran, Values("IS_SPECITAL_PRICE", "1", "SPECITAL_PRICE", "98000", "CAR_ID", "CAR901", "UPDATE_CONTROL_ID", free["UPDATE_CONTROL_ID"].ToString()));
+                });
+                string priced = Control("t_mdm_dlr_car_store", "car_id", "CAR901");
+                InTransaction(tran => car.UpdateDlrCarStoreForPreAssign(tran, Values("ASSIGN_STATE", "1", "ASSIGN_ORDER_CODE", "AS901", "CAR_ID", "CAR901", "UPDATE_CONTROL_ID", priced)));
+                // the stamp the assignment replaced is refused as a concurrent edit
+                Assert.Throws<ConcurrencyException>(() => InTransaction(tran => car.UpdateDlrCarStoreForPreAssign(tran, Values("ASSIGN_STATE", "1", "ASSIGN_ORDER_CODE", "AS902", "CAR_ID", "CAR901", "UPDATE_CONTROL_ID", priced))));
+                DataRow stored = Query("select specital_price, assign_state, assign_order_code, update_control_id from t_mdm_dlr_car_store where car_id = 'CAR901'").Rows[0];
+                Assert.Equal(new object[] { 98000m, "1", "AS901" }, new[] { stored["SPECITAL_PRICE"], stored["ASSIGN_STATE"], stored["ASSIGN_ORDER_CODE"] });
+
+                InTransaction(tran =>
+                {
+                    // without an old car the sales assign frees the given one and hands back the stamp it set
+                    Dictionary<string, string> assign = Values("OLD_CAR_ID", "", "CAR_ID", "CAR901", "UPDATE_CONTROL_ID", stored["UPDATE_CONTROL_ID"].ToString());
+                    car.UpdateDlrCarForSalesAssign(tran, assign);
+                    car.UpdateDlrCarForDelivery(tran, Values("OWNER_CODE", "OW901", "CAR_ID", "CAR901", "UPDATE_CONTROL_ID_STORE", assign["UPDATE_CONTROL_ID"], "HANDOVER_PERSON", "E001", "HANDOVER_DATE", "2024-03-05", "VEH_HI_TYPE", "1", "VEH_CON_ID", "SVR901"));
+                });
+                Assert.Equal(new object[] { "0", "SM000", "DS001" }, Query("select assign_state, move_state, pre_move_state from t_mdm_dlr_car_store where car_id = 'CAR901'").Rows[0].ItemArray);
+                Assert.Equal(new object[] { "VIN901", "OW901", "D901" }, Query("select vin, owner_code, dlr_id from t_mdm_dlr_car_sale where car_id = 'CAR901'").Rows[0].ItemArray);
+            }
+            finally
+            {
+                Execute("delete from t_mdm_dlr_car_store where car_id = 'CAR901'; delete from t_mdm_dlr_car where car_id = 'CAR901'; delete from t_mdm_dlr_car_sale where car_id = 'CAR901'");
+            }
+        }
+
+        [Fact]
+        public void PurchaseReturnIsStockedOutSettledAndItsInvoiceHandled()
+        {
+            Execute(@"insert into t_ve_bu_pur_return_order (pur_return_id, pur_return_code, dlr_id, return_status, update_control_id) values ('PR901', 'PRC901', 'D901', '600', 'M1');
+                insert into t_ve_bu_pur_return_order_d (pur_return_d_id, pur_return_id, car_id, vin, return_status, invoice_handle_method, update_control_id) values ('PRD901', 'PR901', 'CAR901', 'VIN901', '600', '1', 'D1')");
+            try
+            {
+                DPurReturnOrder returns = new DPurReturnOrder();
+                Dictionary<string, string> order = Values("#PUR_RETURN_ID#", "PR901", "#USER_ID#", "U001", "#UPDATE_CONTROL_ID_M#", "M1", "#UPDATE_CONTROL_ID#", "D1");
+                InTransaction(tran => returns.UpdatePurReturnOrderOut(tran, order));
+                Assert.Equal(new object[] { "750", "750" }, Query("select m.return_status, d.return_status from t_ve_bu_pur_return_order m, t_ve_bu_pur_return_order_d d where m.pur_return_id = 'PR901' and d.pur_return_id = m.pur_return_id").Rows[0].ItemArray);
+                // settling wants the return stocked out at the dealer (800): at 750 it is refused
+                order["#UPDATE_CONTROL_ID_M#"] = Control("t_ve_bu_pur_return_order", "pur_return_id", "PR901");
+                order["#UPDATE_CONTROL_ID#"] = Control("t_ve_bu_pur_return_order_d", "pur_return_d_id", "PRD901");
+                Assert.Throws<ConcurrencyException>(() => InTransaction(tran => returns.FIBalancePurReturnOrder(tran, order)));
+
+                Execute("update t_ve_bu_pur_return_order set return_status = '800' where pur_return_id = 'PR901'; update t_ve_bu_pur_return_order_d set return_status = '800' where pur_return_id = 'PR901'");
+                InTransaction(tran =>
+                {
+                    returns.FIBalancePurReturnOrder(tran, order);
+                    DataRow line = Assert.Single(returns.QueryReturnOrderInvoiceInfo(tran, Values("PUR_RETURN_ID", "PR901")).Rows.Cast<DataRow>());
+                    Assert.Equal(new object[] { "VIN901", "850", "1" }, new[] { line["VIN"], line["D_RETURN_STATUS"], line["INVOICE_HANDLE_METHOD"] });
+                    returns.UpdatReturnOrderInvoiceMethod(tran, Values("#PUR_RETURN_D_ID#", "PRD901", "#USER_ID#", "U001", "#INVOICE_HANDLE_METHOD#", "4", "#UPDATE_CONTROL_ID#", line["UPDATE_CONTROL_ID"].ToString()));
+                });
+                Assert.Equal(new object[] { "850", "850", "4" }, Query("select m.return_status, d.return_status, d.invoice_handle_method from t_ve_bu_pur_return_order m, t_ve_bu_pur_return_order_d d where m.pur_return_id = 'PR901' and d.pur_return_id = m.pur_return_id").Rows[0].ItemArray);
+            }
+            finally
+            {
+                Execute("delete from t_ve_bu_pur_return_order where pur_return_id = 'PR901'; delete from t_ve_bu_pur_return_order_d where pur_return_id = 'PR901'");
+            }
+        }
+    }
+}
