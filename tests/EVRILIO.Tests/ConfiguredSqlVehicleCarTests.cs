@@ -119,5 +119,55 @@ namespace EVRILIO.Tests
                 Execute("delete from t_ve_bu_pur_return_order where pur_return_id = 'PR901'; delete from t_ve_bu_pur_return_order_d where pur_return_id = 'PR901'");
             }
         }
+
+        [Fact]
+        public void HostCarMovesByBillStatusAndTheDealerReturnConfirmation()
+        {
+            Execute("insert into t_mdm_dlr_car_store (car_store_id, car_id, vin, dlr_id, move_state, update_control_id) values ('CS902', 'CAR902', 'VIN902', 'HOST', 'PM600', 'K2')");
+            try
+            {
+                DHostCar host = new DHostCar();
+                Dictionary<string, string> car = Values("#CAR_ID#", "CAR902", "#USER_ID#", "U001", "#CAR_STORE_ID#", "CS902", "#UPDATE_CONTROL_ID#", "K2", "#BILL_STATUS#", "700");
+                InTransaction(tran => host.UpdateCarMoveStatus(tran, car));
+                Assert.Equal(new object[] { "PM700", "PM600" }, Query("select move_state, pre_move_state from t_mdm_dlr_car_store where car_store_id = 'CS902'").Rows[0].ItemArray);
+                // a bill status without a move state is refused
+                car["#BILL_STATUS#"] = "ZZ";
+                Assert.Equal("方法:DataAccess.Vehicle.Car.DHostCar.UpdateCarMoveStatus,获取单据状态对应流转状态失败！",
+                    Assert.Throws<DataAccessException>(() => InTransaction(tran => host.UpdateCarMoveStatus(tran, car))).Message);
+
+                Dictionary<string, string> confirm = Values("#CAR_ID#", "CAR902", "#USER_ID#", "U001", "#CAR_STORE_ID#", "CS902", "#OPERATE_TYPE#", OperationType.审核,
+                    "#UPDATE_CONTROL_ID#", Control("t_mdm_dlr_car_store", "car_store_id", "CS902"));
+                InTransaction(tran => host.UpdateDlrReturnPVConfirmCar(tran, confirm));
+                Assert.Equal("PR102", Query("select move_state from t_mdm_dlr_car_store where car_store_id = 'CS902'").Rows[0][0]);
+                // the rejection puts the car back into the state the confirmation left
+                confirm["#OPERATE_TYPE#"] = OperationType.驳回;
+                confirm["#UPDATE_CONTROL_ID#"] = Control("t_mdm_dlr_car_store", "car_store_id", "CS902");
+                InTransaction(tran => host.UpdateDlrReturnPVConfirmCar(tran, confirm));
+                Assert.Equal(new object[] { "PM700", "PR102" }, Query("select move_state, pre_move_state from t_mdm_dlr_car_store where car_store_id = 'CS902'").Rows[0].ItemArray);
+            }
+            finally
+            {
+                Execute("delete from t_mdm_dlr_car_store where car_store_id = 'CS902'");
+            }
+        }
+
+        [Fact]
+        public void PurchaseOrderChecksWhetherAVinIsTakenByAnImport()
+        {
+            Execute("insert into t_ve_bu_pur_order_in (pur_order_in_id, vin, in_status, build_status) values ('IN901', 'VIN903', '1', '1')");
+            try
+            {
+                DPurchaseOrder orders = new DPurchaseOrder();
+                InTransaction(tran =>
+                {
+                    Assert.True(orders.CheckVINIsAssign(tran, Values("#VIN#", "VIN903")));
+                    Assert.False(orders.CheckVINIsAssign(tran, Values("#VIN#", "VIN904")));
+                });
+            }
+            finally
+            {
+                Execute("delete from t_ve_bu_pur_order_in where pur_order_in_id = 'IN901'");
+            }
+        }
     }
 }

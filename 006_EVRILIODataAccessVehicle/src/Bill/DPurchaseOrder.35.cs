@@ -14,7 +14,7 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
 {
     public partial class DPurchaseOrder
     {
-        private string strPath = string.Empty;
+        private string strPath = "CYVATRA/整车管理/单据/采购单/";
         private DDLRAccount ddlrAccount = new DDLRAccount();
         private DCarChange dCarChange = new DCarChange();
         private DCarConfigureSection dCarConfigureSection = new DCarConfigureSection();
