@@ -31,6 +31,15 @@ namespace EVRILIO.Service
             return result;
         }
 
+        /// <summary>处理结果，以界面读的 FLAG、USER_MSG 为键</summary>
+        public static IDictionary<string, object> UserFlag(bool ok, string message)
+        {
+            IDictionary<string, object> result = new Dictionary<string, object>();
+            result["FLAG"] = ok ? "1" : "0";
+            result["USER_MSG"] = message;
+            return result;
+        }
+
         public static IDictionary<string, object> Saved(int rows)
         {
             return Flag(rows > 0, rows > 0 ? "保存成功！" : "保存失败！");

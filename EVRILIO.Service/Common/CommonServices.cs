@@ -286,9 +286,7 @@ namespace EVRILIO.Service.Common
         {
             if (da.QueryHasExistsMenu(dic))
             {
-                IDictionary<string, object> exists = Flag(0, "保存");
-                exists["USER_MSG"] = "该菜单已配置！";
-                return exists;
+                return ServiceHelper.UserFlag(false, "该菜单已配置！");
             }
             return Flag(da.InsertDBReadConfig(dic), "保存");
         }
@@ -300,10 +298,7 @@ namespace EVRILIO.Service.Common
 
         private static IDictionary<string, object> Flag(int rows, string action)
         {
-            IDictionary<string, object> result = new Dictionary<string, object>();
-            result["FLAG"] = rows > 0 ? "1" : "0";
-            result["USER_MSG"] = rows > 0 ? action + "成功！" : action + "失败！";
-            return result;
+            return ServiceHelper.UserFlag(rows > 0, rows > 0 ? action + "成功！" : action + "失败！");
         }
     }
 }

@@ -16,9 +16,7 @@ namespace EVRILIO.Service.Vehicle.Finance
 
         private static IDictionary<string, object> Result(string key, DataTable dt)
         {
-            IDictionary<string, object> result = new Dictionary<string, object>();
-            result["FLAG"] = "1";
-            result["USER_MSG"] = "查询成功！";
+            IDictionary<string, object> result = ServiceHelper.UserFlag(true, "查询成功！");
             result[key] = dt;
             return result;
         }
