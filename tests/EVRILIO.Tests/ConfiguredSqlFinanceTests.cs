@@ -8,20 +8,13 @@ using EVRILIO.DataAccess.Common.Finance.DLRGathering;
 using EVRILIO.Tools;
 using VELTALIX.TEC.Data.Data2;
 using Xunit;
+using static EVRILIO.Tests.ConfiguredSqlTests;
 
 namespace EVRILIO.Tests
 {
     /// <summary>The finance jobs whose SQL stands in the config (专营店收款, 专营店销售收款单), through their 005 classes, against the database test.sh starts.</summary>
     public class ConfiguredSqlFinanceTests
     {
-        private static Dictionary<string, string> Values(params string[] pairs)
-        {
-            Dictionary<string, string> dic = new Dictionary<string, string>();
-            for (int i = 0; i + 1 < pairs.Length; i += 2)
-                dic[pairs[i]] = pairs[i + 1];
-            return dic;
-        }
-
         private static T InTransaction<T>(Func<DbTransaction, T> work)
         {
             DbTransaction tran = Gateway.Default.BeginTransaction();

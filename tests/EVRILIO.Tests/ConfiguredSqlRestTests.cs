@@ -10,20 +10,13 @@ using EVRILIO.DataAccess.Vehicle.Finance;
 using EVRILIO.Tools;
 using VELTALIX.TEC.Data.Data2;
 using Xunit;
+using static EVRILIO.Tests.ConfiguredSqlTests;
 
 namespace EVRILIO.Tests
 {
     /// <summary>The car config distribute modes, the purchase order confirm time ranges, adding to a dealer's credit and the business check of an other sales invoice, against the database test.sh starts.</summary>
     public class ConfiguredSqlRestTests
     {
-        private static Dictionary<string, string> Values(params string[] pairs)
-        {
-            Dictionary<string, string> dic = new Dictionary<string, string> { { StaticConstant.UNIQUE_FLAG, "" } };
-            for (int i = 0; i + 1 < pairs.Length; i += 2)
-                dic[pairs[i]] = pairs[i + 1];
-            return dic;
-        }
-
         private static T InTransaction<T>(Func<DbTransaction, T> work)
         {
             DbTransaction tran = Gateway.Default.BeginTransaction();

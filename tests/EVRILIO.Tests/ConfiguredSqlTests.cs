@@ -15,12 +15,19 @@ namespace EVRILIO.Tests
     /// <summary>The jobs whose SQL stands in the shipped config (EVRILIO.Main/config/VELTALIX.TEC.config), through their 005 classes, against the database test.sh starts.</summary>
     public class ConfiguredSqlTests
     {
-        private static Dictionary<string, string> Values(params string[] pairs)
+        /// <summary>A call's dictionary: the unique flag, then the key/value pairs given (the configured-SQL tests share it).</summary>
+        internal static Dictionary<string, string> Values(params string[] pairs)
         {
             Dictionary<string, string> dic = new Dictionary<string, string> { { StaticConstant.UNIQUE_FLAG, "" } };
             for (int i = 0; i + 1 < pairs.Length; i += 2)
                 dic[pairs[i]] = pairs[i + 1];
             return dic;
+        }
+
+        /// <summary>The rows a test's own SQL reads.</summary>
+        internal static DataTable Query(string sql)
+        {
+            return DBVairable.QueryDataByVairable(sql, new Dictionary<string, string>(), "");
         }
 
         private static void InTransaction(Func<DbTransaction, int> work)

@@ -16,10 +16,7 @@ namespace EVRILIO.Tests
     {
         private static Dictionary<string, string> Values(params string[] pairs)
         {
-            Dictionary<string, string> dic = new Dictionary<string, string> { { StaticConstant.UNIQUE_FLAG, "" }, { "#USER_ID#", "U001" } };
-            for (int i = 0; i + 1 < pairs.Length; i += 2)
-                dic[pairs[i]] = pairs[i + 1];
-            return dic;
+            return ConfiguredSqlTests.Values(new[] { "#USER_ID#", "U001" }.Concat(pairs).ToArray());
         }
 
         private static void InTransaction(Action<DbTransaction> work)

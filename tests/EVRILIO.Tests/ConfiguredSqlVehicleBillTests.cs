@@ -6,25 +6,13 @@ using EVRILIO.DataAccess.Vehicle.Bill;
 using EVRILIO.Tools;
 using VELTALIX.TEC.Data.Data2;
 using Xunit;
+using static EVRILIO.Tests.ConfiguredSqlTests;
 
 namespace EVRILIO.Tests
 {
     /// <summary>The 006 Bill/Car jobs whose SQL stands in the shipped config (EVRILIO.Main/config/VELTALIX.TEC.config), against the database test.sh starts.</summary>
     public class ConfiguredSqlVehicleBillTests
     {
-        private static Dictionary<string, string> Values(params string[] pairs)
-        {
-            Dictionary<string, string> dic = new Dictionary<string, string> { { StaticConstant.UNIQUE_FLAG, "" } };
-            for (int i = 0; i + 1 < pairs.Length; i += 2)
-                dic[pairs[i]] = pairs[i + 1];
-            return dic;
-        }
-
-        private static DataTable Query(string sql)
-        {
-            return DBVairable.QueryDataByVairable(sql, new Dictionary<string, string>(), "");
-        }
-
         [Fact]
         public void AgentServiceOrderIsAddedWithItsItemsOnceASaleLine()
         {

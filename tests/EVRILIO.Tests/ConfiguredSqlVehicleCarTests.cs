@@ -7,6 +7,7 @@ using EVRILIO.DataAccess.Vehicle.Car;
 using EVRILIO.Tools;
 using VELTALIX.TEC.Data.Data2;
 using Xunit;
+using static EVRILIO.Tests.ConfiguredSqlTests;
 
 namespace EVRILIO.Tests
 {
@@ -15,15 +16,7 @@ namespace EVRILIO.Tests
     {
         private static Dictionary<string, string> Values(params string[] pairs)
         {
-            Dictionary<string, string> dic = new Dictionary<string, string> { { StaticConstant.UNIQUE_FLAG, "" }, { "USER_ID", "U001" } };
-            for (int i = 0; i + 1 < pairs.Length; i += 2)
-                dic[pairs[i]] = pairs[i + 1];
-            return dic;
-        }
-
-        private static DataTable Query(string sql)
-        {
-            return DBVairable.QueryDataByVairable(sql, new Dictionary<string, string>(), "");
+            return ConfiguredSqlTests.Values(new[] { "USER_ID", "U001" }.Concat(pairs).ToArray());
         }
 
         private static void Execute(string sql)

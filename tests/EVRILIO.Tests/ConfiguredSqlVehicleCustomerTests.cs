@@ -8,20 +8,13 @@ using EVRILIO.DataAccess.Vehicle.Finance;
 using EVRILIO.Tools;
 using VELTALIX.TEC.Data.Data2;
 using Xunit;
+using static EVRILIO.Tests.ConfiguredSqlTests;
 
 namespace EVRILIO.Tests
 {
     /// <summary>The customer and finance jobs of 006 (intent customers, showroom visits, follow-ups, marketing activities, test drives, host invoices, bill ledger) through their configured SQL; each runs in a transaction that is rolled back.</summary>
     public class ConfiguredSqlVehicleCustomerTests
     {
-        private static Dictionary<string, string> Values(params string[] pairs)
-        {
-            Dictionary<string, string> dic = new Dictionary<string, string> { { StaticConstant.UNIQUE_FLAG, "" } };
-            for (int i = 0; i + 1 < pairs.Length; i += 2)
-                dic[pairs[i]] = pairs[i + 1];
-            return dic;
-        }
-
         private static void RolledBack(Action<DbTransaction> work)
         {
             DbTransaction tran = Gateway.Default.BeginTransaction();
