@@ -1,6 +1,7 @@
 #!/usr/bin/env bash
 # Starts or stops the project's own PostgreSQL 15 + orafce cluster (stands in for the Oracle database)
-# on 127.0.0.1:54329 with a fresh database `evrilio` loaded from schema.sql, and memcached on 127.0.0.1:11299.
+# on 127.0.0.1:54329 with a fresh database `evrilio` loaded from schema.sql, and memcached on 127.0.0.1:11299 (emptied when
+# it runs already).
 # Usage: database/db.sh start|stop
 set -euo pipefail
 cd "$(dirname "$0")"
@@ -32,6 +33,9 @@ SQL
   psql_su -d evrilio -f - <schema.sql >/dev/null
   if ! (exec 3<>/dev/tcp/127.0.0.1/$MC_PORT) 2>/dev/null; then
     memcached -d -l 127.0.0.1 -p "$MC_PORT" -U 0 -u "$(id -un)" -P "$DIR/memcached.pid"
+  else
+    # The database is loaded afresh: the program's cache of the old one goes too.
+    (exec 3<>/dev/tcp/127.0.0.1/$MC_PORT; printf 'flush_all\r\nquit\r\n' >&3; cat <&3 >/dev/null)
   fi
 }
 

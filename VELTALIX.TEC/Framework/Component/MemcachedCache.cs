@@ -2,13 +2,15 @@ using System;
 using System.Configuration;
 using System.IO;
 using System.Net.Sockets;
+using System.Runtime.Serialization.Formatters.Binary;
 using System.Text;
 
 namespace VELTALIX.TEC.Framework.Component.Cache
 {
     /// <summary>
     /// A memcached client over the text protocol. The server is the appSettings value
-    /// "MemcachedServer" (host:port), by default 127.0.0.1:11299. Values are kept as UTF-8 text.
+    /// "MemcachedServer" (host:port), by default 127.0.0.1:11299. Strings are kept as UTF-8 text
+    /// (flags 0), other objects (DataTables, object arrays ...) as their binary serialization (flags 1).
     /// </summary>
     public class MemcachedCache
     {
@@ -17,6 +19,7 @@ namespace VELTALIX.TEC.Framework.Component.Cache
         private readonly string _host;
         private readonly int _port;
         private readonly object _lock = new object();
+        private const int Serialized = 1;
 
         public MemcachedCache(string server)
         {
@@ -44,8 +47,26 @@ namespace VELTALIX.TEC.Framework.Component.Cache
                 if (value == null)
                     Send("delete " + key + "\r\n", null);
                 else
-                    Set(key, Convert.ToString(value));
+                    Store("set", key, value);
             }
+        }
+
+        /// <summary>Replaces the value kept under <paramref name="key"/>; false when none is kept.</summary>
+        public bool Replace(string key, object value)
+        {
+            return Store("replace", key, value);
+        }
+
+        /// <summary>
+        /// Adds <paramref name="delta"/> to the counter under the key ("incr") and returns it; a missing
+        /// counter is added as <paramref name="defaultValue"/>.
+        /// </summary>
+        public ulong Increment(string key, ulong defaultValue, ulong delta)
+        {
+            string reply = Send("incr " + key + " " + delta + "\r\n", null);
+            if (reply != "NOT_FOUND")
+                return ulong.Parse(reply);
+            return Store("add", key, defaultValue.ToString()) ? defaultValue : Increment(key, defaultValue, delta);
         }
 
         /// <summary>The server's "stats" lines (pid, uptime, curr_items, get_hits ...), by name.</summary>
@@ -68,15 +89,28 @@ namespace VELTALIX.TEC.Framework.Component.Cache
             return stats;
         }
 
-        private void Set(string key, string value)
+        private bool Store(string command, string key, object value)
         {
-            byte[] data = Encoding.UTF8.GetBytes(value);
-            string reply = Send("set " + key + " 0 0 " + data.Length + "\r\n", data);
-            if (reply != "STORED")
-                throw new IOException("memcached set " + key + ": " + reply);
+            byte[] data;
+            int flags = 0;
+            if (value is string)
+                data = Encoding.UTF8.GetBytes((string)value);
+            else
+            {
+                using (MemoryStream buffer = new MemoryStream())
+                {
+                    new BinaryFormatter().Serialize(buffer, value);
+                    data = buffer.ToArray();
+                }
+                flags = Serialized;
+            }
+            string reply = Send(command + " " + key + " " + flags + " 0 " + data.Length + "\r\n", data);
+            if (reply != "STORED" && reply != "NOT_STORED")
+                throw new IOException("memcached " + command + " " + key + ": " + reply);
+            return reply == "STORED";
         }
 
-        private string Get(string key)
+        private object Get(string key)
         {
             lock (_lock)
             {
@@ -99,6 +133,8 @@ namespace VELTALIX.TEC.Framework.Component.Cache
                         read += n;
                     }
                     ReadLine(stream);
+                    if (int.Parse(header[2]) == Serialized)
+                        return new BinaryFormatter().Deserialize(new MemoryStream(data, 0, data.Length - 2));
                     return Encoding.UTF8.GetString(data, 0, data.Length - 2);
                 }
             }
