@@ -196,11 +196,12 @@ namespace EVRILIO.Service.Common
             return dt;
         }
 
-        /// <summary>重新读入类别的缓存，并记下刷新时间</summary>
+        /// <summary>重新读入类别的缓存，并记下刷新时间；缓存的类别（缓存查看读的 CacheDataManage）随之更新</summary>
         public void RefreshCategoryData(string categoryName)
         {
             Categories[categoryName].Value();
             daRefresh.WriteRefreshRecord(categoryName);
+            new EVRILIO.Caching.CacheClient().Set("CacheDataManage", GetCategory());
         }
     }
 

@@ -189,11 +189,11 @@ namespace EVRILIO.Tests
             using (FrmCacheRefresh screen = Open(new FrmCacheRefresh()))
             {
                 C1FlexGrid grid = Field<C1FlexGrid>(screen, "dataGridViewX1");
-                int row = Enumerable.Range(grid.Rows.Fixed, grid.Rows.Count - grid.Rows.Fixed).Single(r => "品牌信息".Equals(grid[r, "TYPE_NAME"]));
+                int row = Row(grid, "品牌信息");
                 grid.Select(row, grid.Cols["OPERATION"].Index);
                 Click(screen, "dataGridViewX1_Click");
                 Assert.IsType<DataTable>(new EVRILIO.Caching.CacheClient().Get(EVRILIO.CacheData.CacheTypeHead.BrandInfo));
-                row = Enumerable.Range(grid.Rows.Fixed, grid.Rows.Count - grid.Rows.Fixed).Single(r => "品牌信息".Equals(grid[r, "TYPE_NAME"]));
+                row = Row(grid, "品牌信息");
                 Assert.NotEqual(string.Empty, Convert.ToString(grid[row, "UPDATE_TIME"]));
 
                 // A double click shows the category's cached table.
@@ -211,6 +211,51 @@ namespace EVRILIO.Tests
                 DataTable stats = (DataTable)Field<C1FlexGrid>(screen, "dataGridViewX1").DataSource;
                 Assert.NotEmpty(stats.Select("NAME = 'curr_connections'"));
             }
+        }
+
+        [Fact]
+        public void RefreshedBrandsAreOnTheMemcachedServerAndTheCacheScreensShowThem()
+        {
+            // Dropped first, so that the refresh adds both to the server.
+            new EVRILIO.Caching.CacheClient().Remove(EVRILIO.CacheData.CacheTypeHead.BrandInfo);
+            new EVRILIO.Caching.CacheClient().Remove("CacheDataManage");
+            int items = CacheServerItems();
+            using (FrmCacheRefresh screen = Open(new FrmCacheRefresh()))
+            {
+                C1FlexGrid grid = Field<C1FlexGrid>(screen, "dataGridViewX1");
+                grid.Select(Row(grid, "品牌信息"), grid.Cols["OPERATION"].Index);
+                Click(screen, "dataGridViewX1_Click");
+            }
+            // A plain get from another client finds the brands.
+            using (System.Net.Sockets.TcpClient client = new System.Net.Sockets.TcpClient("127.0.0.1", 11299))
+            {
+                byte[] get = System.Text.Encoding.ASCII.GetBytes("get BrandInfo\r\nquit\r\n");
+                client.GetStream().Write(get, 0, get.Length);
+                Assert.Contains("NISSAN", new System.IO.StreamReader(client.GetStream()).ReadToEnd());
+            }
+            Assert.True(CacheServerItems() > items);
+
+            DataTable shown = null;
+            using (FrmCacheReview review = new FrmCacheReview())
+            {
+                review.Show();
+                C1FlexGrid grid = Field<C1FlexGrid>(review, "dataGridViewX1");
+                grid.Select(Row(grid, "品牌信息"), 1);
+                Dialogs(() => { Click(review, "dataGridViewX1_DoubleClick_1"); return 0; },
+                    detail => { shown = (DataTable)Field<C1FlexGrid>(detail, "dataGridViewX1").DataSource; detail.Close(); });
+            }
+            Assert.Contains(shown.Rows.Cast<DataRow>(), r => "NISSAN".Equals(r["CAR_BRAND_CODE"]));
+        }
+
+        private int CacheServerItems()
+        {
+            using (FrmCacheStats screen = Open(new FrmCacheStats()))
+                return int.Parse(((DataTable)Field<C1FlexGrid>(screen, "dataGridViewX1").DataSource).Select("NAME = 'curr_items'")[0]["VALUE"].ToString());
+        }
+
+        private static int Row(C1FlexGrid grid, string typeName)
+        {
+            return Enumerable.Range(grid.Rows.Fixed, grid.Rows.Count - grid.Rows.Fixed).Single(r => typeName.Equals(grid[r, "TYPE_NAME"]));
         }
 
         [Fact]
