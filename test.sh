@@ -8,7 +8,8 @@ export LANG=zh_CN.UTF-8
 dotnet build EVRILIO.slnx -nologo -v q
 # One run at a time on this machine: the database listens on one port.
 exec 9>/tmp/evrilio-test.lock; flock 9
-bash database/db.sh start
+# The database and memcached outlive a killed run: they must not hold the lock.
+bash database/db.sh start 9>&-
 trap 'bash database/db.sh stop' EXIT
 runner="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
 xvfb-run -a mono "$runner" tests/EVRILIO.Tests/bin/Debug/EVRILIO.Tests.dll -parallel none "$@"
