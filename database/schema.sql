@@ -16,6 +16,9 @@ CREATE FUNCTION to_char(text) RETURNS text LANGUAGE sql IMMUTABLE AS $$ SELECT $
 -- 'a,b,c' -> rows a, b, c (used as TABLE(STR2VARLIST(:IDLIST)))
 CREATE FUNCTION str2varlist(text) RETURNS TABLE (column_value varchar) LANGUAGE sql IMMUTABLE
   AS $$ SELECT trim(v) FROM unnest(string_to_array($1, ',')) v WHERE trim(v) <> '' $$;
+-- ADD_MONTHS(d, n) with a number n (e.g. ADD_MONTHS(SYSDATE, - :MONTHS), a bound string negated): orafce's takes an integer
+CREATE FUNCTION add_months(timestamp, numeric) RETURNS timestamp LANGUAGE sql STABLE
+  AS $$ SELECT oracle.add_months($1::timestamptz, trunc($2)::int) $$;
 -- WMSYS.WM_CONCAT(x): the values joined by ',' (orafce has the plain WM_CONCAT, not under its Oracle owner)
 CREATE SCHEMA wmsys;
 CREATE FUNCTION wmsys.wm_concat_step(text, text) RETURNS text LANGUAGE sql IMMUTABLE
@@ -998,7 +1001,7 @@ CREATE TABLE t_fi_db_cash_flow (cash_flow_id varchar, cash_flow_code varchar, ca
 CREATE TABLE t_fi_db_subject (subject_id varchar, subject_code varchar, subject_name varchar, subject_level varchar, subject_type varchar,
   dlr_id varchar, is_enable varchar, update_control_id varchar);
 CREATE TABLE t_fi_db_u8_rule (rule_id varchar, u8_code varchar, u8_name varchar, file_type varchar, business_code varchar, business_name varchar,
-  dlr_id varchar, creator varchar, modifier varchar, update_control_id varchar, last_updated_date timestamp, is_enable varchar);
+  dlr_id varchar, creator varchar, modifier varchar, update_control_id varchar DEFAULT sys_guid(), last_updated_date timestamp DEFAULT localtimestamp(0), is_enable varchar DEFAULT '1');
 CREATE TABLE t_fi_db_voucher_subject (voucher_subject_id varchar, certificate_type varchar, subject_dire varchar, summary_assemble varchar,
   summary_assemble_code varchar, subject_code varchar, subject_name varchar, amount_config numeric, check_type_code varchar, dept_aide_check varchar,
   emp_aide_check varchar, cust_aide_check varchar, supply_aide_check varchar, business_adit_check varchar, item_adit_check varchar,
@@ -1675,7 +1678,7 @@ CREATE TABLE t_ve_cap_sarea_referkpi_info (referencekpi_id varchar, reference_id
 CREATE TABLE t_ve_cap_supervisor_for_dlr (sfd_id varchar, emp_id varchar, dlr_id varchar, remark varchar, is_enable varchar,
   update_control_id varchar, creator varchar, modifier varchar, last_updated_date timestamp);
 CREATE TABLE t_ve_db_credit_bank (cbank_id varchar, cbank_full_name varchar, cbank_short_name varchar, cbank_phone varchar, dlr_id varchar,
-  modifier varchar, last_updated_date timestamp, is_enable varchar, update_control_id varchar, creator varchar);
+  modifier varchar, last_updated_date timestamp DEFAULT localtimestamp(0), is_enable varchar, update_control_id varchar DEFAULT sys_guid(), creator varchar);
 CREATE TABLE t_ve_db_credit_para (credit_para_id varchar, credit_type varchar, age_limit numeric, interest_rate numeric, bank_id varchar,
   order_no varchar, remark varchar, is_enable varchar, update_control_id varchar, modifier varchar, last_updated_date timestamp,
   car_brand_code varchar, creator varchar);

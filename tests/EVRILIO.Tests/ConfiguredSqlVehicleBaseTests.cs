@@ -19,7 +19,7 @@ namespace EVRILIO.Tests
             return ConfiguredSqlTests.Values(new[] { "#USER_ID#", "U001" }.Concat(pairs).ToArray());
         }
 
-        private static void InTransaction(Action<DbTransaction> work)
+        internal static void InTransaction(Action<DbTransaction> work)
         {
             DbTransaction tran = Gateway.Default.BeginTransaction();
             work(tran);

@@ -162,5 +162,27 @@ namespace EVRILIO.Tests
                 Execute("delete from t_ve_bu_pur_order_in where pur_order_in_id = 'IN901'");
             }
         }
+
+        [Fact]
+        public void CarsWaitingForStockInAreListedForTheDealer()
+        {
+            Execute(@"insert into t_mdm_org_dlr (dlr_id, dlr_code, parent_dlr_id) values ('D905', 'S905', 'HOST');
+                insert into t_mdm_dlr_car_store (car_store_id, car_id, vin, dlr_id, dlr_code, move_state, is_enable) values
+                ('CS905', 'CAR905', 'VIN905', 'D905', 'S905', 'PM910', '1'), ('CS906', 'CAR906', 'VIN906', 'D905', 'S905', 'SM000', '1');
+                insert into t_mdm_dlr_car (car_id, vin, car_brand_code, car_config_code, is_enable) values ('CAR905', 'VIN905', 'NISSAN', 'C905', '1'), ('CAR906', 'VIN906', 'NISSAN', 'C905', '1')");
+            try
+            {
+                InTransaction(tran =>
+                {
+                    DataTable dt = new DDlrCar().QueryCarWaitInStock(tran, Values("PARENT_DLR_ID", "HOST", "DLR_ID", "D905", "DLR_CODE", "S905"));
+                    DataRow car = Assert.Single(dt.Rows.Cast<DataRow>());
+                    Assert.Equal(new object[] { "VIN905", "C905" }, new[] { car["VIN"], car["CAR_CONFIG_CODE"] });
+                });
+            }
+            finally
+            {
+                Execute("delete from t_mdm_org_dlr where dlr_id = 'D905'; delete from t_mdm_dlr_car_store where dlr_id = 'D905'; delete from t_mdm_dlr_car where car_config_code = 'C905'");
+            }
+        }
     }
 }
