@@ -1135,8 +1135,8 @@ CREATE TABLE t_ve_db_base_series_quota (dlr_id varchar, base_series_id varchar, 
 CREATE TABLE t_ve_db_base_series_quota_log (assing_quota_id varchar, dlr_id varchar, base_series_id varchar, exprot_month varchar,
   assign_quota varchar, car_brand_code varchar, creator varchar, modifier varchar);
 CREATE TABLE t_ve_db_baseseries_freeze_bail (baseseries_freeze_bail_id varchar, purcash_type_id varchar, base_series_id varchar, freeze_way varchar,
-  freeze_bail numeric, car_brand_code varchar, is_enable varchar, update_control_id varchar, stock_type varchar, freeze_node varchar,
-  order_type_id varchar, creator varchar, modifier varchar, last_updated_date timestamp);
+  freeze_bail varchar, car_brand_code varchar, is_enable varchar DEFAULT '1', update_control_id varchar DEFAULT sys_guid(), stock_type varchar, freeze_node varchar,
+  order_type_id varchar, creator varchar, modifier varchar, last_updated_date timestamp DEFAULT localtimestamp(0));
 CREATE TABLE t_ve_db_batch_assign_invalid (order_type_id varchar, is_enable varchar, car_brand_code varchar, assign_invalid_id varchar,
   invalid_type varchar, delay_days numeric, modifier varchar, creator varchar);
 CREATE TABLE t_ve_db_batch_assign_principle (order_type_id varchar, base_series_id varchar, purcash_type_id varchar, is_enable varchar,
