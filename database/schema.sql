@@ -1885,7 +1885,7 @@ CREATE TABLE t_ve_adc_ve_carseries (cname varchar, ve_carseries_id varchar, dmsn
 CREATE TABLE t_ve_bu_banlance_defined (is_balance varchar, vin varchar, is_enable varchar, dlr_id varchar, banlance_defined_id varchar,
   creator varchar, modifier varchar, sys_guid varchar, last_updated_date timestamp);
 CREATE TABLE t_ve_bu_come_order (dlr_id varchar, created_date timestamp);
-CREATE TABLE t_ve_bu_kpis_report (calculate_date timestamp, dlr_come_add_deliver numeric, dlr_come_remain_deliver numeric,
+CREATE TABLE t_ve_bu_kpis_report (calculate_date varchar, dlr_come_add_deliver numeric, dlr_come_remain_deliver numeric,
   dlr_come_order_deliver numeric, dlr_retain_add_deliver numeric, dlr_retain_remain_deliver numeric, dlr_retain_order_deliver numeric,
   dlr_develop_add_deliver numeric, dlr_develop_remain_deliver numeric, dlr_develop_order_deliver numeric, direct_net_deliver numeric,
   no_direct_net_deliver numeric, vip_cust_deliver numeric, dlr_id varchar, base_car_series_code varchar, dlr_uc_replace varchar,
