@@ -1008,11 +1008,11 @@ CREATE TABLE t_fi_db_voucher_subject (voucher_subject_id varchar, certificate_ty
   jour_item_1 varchar, jour_item_2 varchar, jour_item_3 varchar, jour_item_4 varchar, jour_item_5 varchar, jour_item_6 varchar, jour_item_7 varchar,
   jour_item_8 varchar, jour_item_9 varchar, jour_item_10 varchar, jour_item_11 varchar, jour_item_12 varchar, jour_item_13 varchar,
   jour_item_14 varchar, jour_item_15 varchar, jour_item_16 varchar, is_enable varchar, created_date timestamp, creator varchar,
-  last_updated_date timestamp, modifier varchar, dlr_id varchar, bill_type varchar, pay_type varchar, update_control_id varchar);
+  last_updated_date timestamp DEFAULT localtimestamp(0), modifier varchar, dlr_id varchar, bill_type varchar, pay_type varchar, update_control_id varchar DEFAULT sys_guid());
 CREATE TABLE t_md_e3sv_user_mdm (m_login_id varchar, m_dept_name varchar);
 CREATE TABLE t_mdm_bank (bank_id varchar, bank_code varchar, bank_name varchar, bank_short_name varchar, parent_bank_id varchar, addr1 varchar,
   addr2 varchar, relation_name varchar, phone1 varchar, phone2 varchar, fax varchar, bank_level varchar, remark varchar, order_no varchar,
-  is_enable varchar, is_system varchar, update_control_id varchar, creator varchar, modifier varchar, last_updated_date timestamp);
+  is_enable varchar, is_system varchar, update_control_id varchar DEFAULT sys_guid(), creator varchar, modifier varchar, last_updated_date timestamp DEFAULT localtimestamp(0));
 CREATE TABLE t_mdm_car_type_color (car_config_id varchar, car_color_id varchar, car_incolor_id varchar, supply_status varchar,
   supply_color_price numeric, is_enable varchar, dlr_color_price numeric, car_type_color_id varchar, car_config_code varchar,
   update_control_id varchar, creator varchar, created_date timestamp, modifier varchar, last_updated_date timestamp);
@@ -1120,8 +1120,8 @@ CREATE TABLE t_ve_db_assing_quota_log (assing_quota_log_id varchar, dlr_id varch
   car_brand_code varchar, creator varchar, modifier varchar, remark varchar, pur_order_d_id varchar, created_date timestamp, is_enable varchar,
   last_updated_date timestamp, log_ip varchar);
 CREATE TABLE t_ve_db_auto_deduct_time (auto_deduct_time_id varchar, car_brand_code varchar, auto_deduct_class varchar, deduct_start_month varchar,
-  deduct_end_month varchar, deduct_start_day numeric, deduct_end_day numeric, is_enable varchar, update_control_id varchar, creator varchar,
-  modifier varchar, last_updated_date timestamp);
+  deduct_end_month varchar, deduct_start_day numeric, deduct_end_day numeric, is_enable varchar, update_control_id varchar DEFAULT sys_guid(), creator varchar,
+  modifier varchar, last_updated_date timestamp DEFAULT localtimestamp(0));
 CREATE TABLE t_ve_db_autootherinfo (assess1 varchar, assess2 varchar, assess3 varchar, modifier varchar, last_updated_date timestamp,
   update_control_id varchar, dlr_id varchar, creator varchar, created_date timestamp, is_enable varchar, car_brand_code varchar);
 CREATE TABLE t_ve_db_base_series_coef (base_series_coef_id varchar, coefficient varchar, update_control_id varchar, base_series_id varchar,
@@ -1149,8 +1149,8 @@ CREATE TABLE t_ve_db_batch_assign_time (is_enable varchar, runtime timestamp, ca
 CREATE TABLE t_ve_db_batch_base_series (dlr_id varchar, base_series_id varchar, batch_base_series_id varchar, update_control_id varchar,
   is_enable varchar, creator varchar, created_date timestamp, modifier varchar, last_updated_date timestamp);
 CREATE TABLE t_ve_db_batch_order_schedule (set_type_code varchar, modifier varchar, order_begin_time timestamp, order_end_time timestamp,
-  is_enable varchar, update_control_id varchar, batch_order_schedule_id varchar, base_series_id varchar, creator varchar, created_date timestamp,
-  last_updated_date timestamp, sdp_user_id varchar, sdp_org_id varchar);
+  is_enable varchar, update_control_id varchar DEFAULT sys_guid(), batch_order_schedule_id varchar, base_series_id varchar, creator varchar, created_date timestamp,
+  last_updated_date timestamp DEFAULT localtimestamp(0), sdp_user_id varchar, sdp_org_id varchar);
 CREATE TABLE t_ve_db_big_purorder_audit (car_config_id varchar, car_color_id varchar, car_incolor_id varchar, dlr_id varchar, is_enable varchar,
   car_brand_code varchar, big_purorder_audit_id varchar, update_control_id varchar, last_updated_date timestamp, modifier varchar,
   created_date timestamp, creator varchar);
@@ -1657,30 +1657,30 @@ CREATE TABLE t_mdm_large_car_type (large_car_type_id varchar, base_series_id var
 CREATE TABLE t_mdm_middle_car_type (std_car_id varchar, large_car_type_id varchar, car_brand_code varchar, std_car_code varchar, std_car_cn varchar,
   std_car_en varchar, std_car_type_desc varchar, special_flag varchar, creator varchar, created_date timestamp, modifier varchar,
   last_updated_date timestamp, is_enable varchar, update_control_id varchar);
-CREATE TABLE t_ve_cap_base_big_reference (big_reference_id varchar, big_reference_name varchar, order_no varchar, update_control_id varchar,
-  is_enable varchar, creator varchar, modifier varchar, last_updated_date timestamp);
+CREATE TABLE t_ve_cap_base_big_reference (big_reference_id varchar, big_reference_name varchar, order_no varchar, update_control_id varchar DEFAULT sys_guid(),
+  is_enable varchar, creator varchar, modifier varchar, last_updated_date timestamp DEFAULT localtimestamp(0));
 CREATE TABLE t_ve_cap_base_kpis_scan (scan_id varchar, kpi_rule_code varchar, kpi_rule_name varchar, min_value numeric, max_value numeric,
-  remark varchar, is_enable varchar, update_control_id varchar, creator varchar, modifier varchar, last_updated_date timestamp);
+  remark varchar, is_enable varchar, update_control_id varchar DEFAULT sys_guid(), creator varchar, modifier varchar, last_updated_date timestamp DEFAULT localtimestamp(0));
 CREATE TABLE t_ve_cap_base_kpiscore (base_kpiscore_id varchar, base_value numeric, program_score varchar, remark1 varchar, remark2 varchar,
-  remark3 varchar, is_enable varchar, update_control_id varchar, trans_status varchar, kpis_code varchar, kpis_name varchar, creator varchar,
-  modifier varchar, last_updated_date timestamp);
+  remark3 varchar, is_enable varchar, update_control_id varchar DEFAULT sys_guid(), trans_status varchar, kpis_code varchar, kpis_name varchar, creator varchar,
+  modifier varchar, last_updated_date timestamp DEFAULT localtimestamp(0));
 CREATE TABLE t_ve_cap_base_referdlr_info (reference_dlr_id varchar, reference_id varchar, dlr_id varchar, is_enable varchar,
   update_control_id varchar, creator varchar, modifier varchar);
 CREATE TABLE t_ve_cap_base_reference_sys (reference_id varchar, reference_name varchar, order_no varchar, big_area_id varchar, is_enable varchar,
-  reference_area_id varchar, update_control_id varchar, creator varchar, modifier varchar, last_updated_date timestamp);
+  reference_area_id varchar, update_control_id varchar DEFAULT sys_guid(), creator varchar, modifier varchar, last_updated_date timestamp DEFAULT localtimestamp(0));
 CREATE TABLE t_ve_cap_cartype_plan (thirteen_pname varchar, description varchar, is_plan_sale varchar, isuse varchar, plan_sale_begin_date timestamp,
   plan_sale_end_date timestamp, remark1 varchar, remark2 varchar, remark3 varchar, remark4 varchar, remark5 varchar, car_brand_code varchar,
   cartype_plan_id varchar, eigteen_code varchar, is_enable varchar, update_control_id varchar, last_updated_date timestamp, creator varchar,
   modifier varchar);
 CREATE TABLE t_ve_cap_kpis (kpis_code varchar, kpis_name varchar, kpis_id varchar, is_enable varchar);
 CREATE TABLE t_ve_cap_sarea_referkpi_info (referencekpi_id varchar, reference_id varchar, kpis_id varchar, history_criterion varchar,
-  kpi_criterion varchar, is_enable varchar, update_control_id varchar, creator varchar, modifier varchar, last_updated_date timestamp);
+  kpi_criterion varchar, is_enable varchar, update_control_id varchar DEFAULT sys_guid(), creator varchar, modifier varchar, last_updated_date timestamp DEFAULT localtimestamp(0));
 CREATE TABLE t_ve_cap_supervisor_for_dlr (sfd_id varchar, emp_id varchar, dlr_id varchar, remark varchar, is_enable varchar,
-  update_control_id varchar, creator varchar, modifier varchar, last_updated_date timestamp);
+  update_control_id varchar DEFAULT sys_guid(), creator varchar, modifier varchar, last_updated_date timestamp DEFAULT localtimestamp(0));
 CREATE TABLE t_ve_db_credit_bank (cbank_id varchar, cbank_full_name varchar, cbank_short_name varchar, cbank_phone varchar, dlr_id varchar,
   modifier varchar, last_updated_date timestamp DEFAULT localtimestamp(0), is_enable varchar, update_control_id varchar DEFAULT sys_guid(), creator varchar);
 CREATE TABLE t_ve_db_credit_para (credit_para_id varchar, credit_type varchar, age_limit numeric, interest_rate numeric, bank_id varchar,
-  order_no varchar, remark varchar, is_enable varchar, update_control_id varchar, modifier varchar, last_updated_date timestamp,
+  order_no varchar, remark varchar, is_enable varchar, update_control_id varchar DEFAULT sys_guid(), modifier varchar, last_updated_date timestamp DEFAULT localtimestamp(0),
   car_brand_code varchar, creator varchar);
 -- 006 Car
 CREATE TABLE t_base_bigarea (bigarea varchar, name varchar, orderno varchar);
