@@ -639,7 +639,15 @@ namespace C1.Win.C1FlexGrid
                 try { view.CurrentCell = view[vc, vr]; } catch (InvalidOperationException) { }
                 finally { syncing = false; }
             }
+            MovePosition();
             OnSelChange(EventArgs.Empty);
+        }
+
+        /// <summary>The bound BindingSource's current item follows the grid's row.</summary>
+        private void MovePosition()
+        {
+            var bs = dataSource as BindingSource;
+            if (bs != null && row >= rows.Fixed && row < rows.Count && rows[row].DataSource != null) bs.Position = bs.IndexOf(rows[row].DataSource);
         }
 
         public event EventHandler SelChange;
@@ -696,6 +704,7 @@ namespace C1.Win.C1FlexGrid
             row = viewRows[view.CurrentCell.RowIndex];
             col = viewCols[view.CurrentCell.ColumnIndex];
             rowSel = row; colSel = col;
+            MovePosition();
             if (view.SelectedCells.Count > 0)
             {
                 foreach (DataGridViewCell cell in view.SelectedCells)

@@ -517,6 +517,31 @@ namespace EVRILIO.Tests
             Assert.Contains("主图设置成功", messages);
         }
 
+        [Fact]
+        public void ValuePickedOnTheFifthRowIsTheOneEdited()
+        {
+            Execute("insert into t_cyvatra_lookup_type (lookup_type_code, lookup_type_name) values ('VLI12', '值列表I12')");
+            Execute("insert into t_cyvatra_lookup_value (lookup_type_code, lookup_type_name, lookup_value_code, lookup_value_name, order_no)"
+                + " select 'VLI12', '值列表I12', 'V' || n, '值' || n, n from generate_series(1, 6) n");
+            using (ValueListsManage screen = Open(new ValueListsManage()))
+            {
+                Field<Control>(screen, "txt_TYPE_NAME").Text = "值列表I12";
+                Click(screen, "btn_Query_Click");
+                C1FlexGrid types = Field<C1FlexGrid>(screen, "lyFlexGrid1");
+                types.Row = types.Rows.Fixed;
+                Click(screen, "lyFlexGrid1_DoubleClick");
+                C1FlexGrid values = Field<C1FlexGrid>(screen, "lyFlexGrid2");
+                values.Refresh();
+                DataGridView view = values.Controls.OfType<DataGridView>().Single();
+                view.CurrentCell = view[0, 4];
+                Click(screen, "lyFlexGrid2_DoubleClick");
+                Assert.Equal(values[values.Rows.Fixed + 4, "LOOKUP_VALUE_CODE"], Field<Control>(screen, "txt2_TYPE_CODE").Text);
+                Assert.Equal("值5", Field<Control>(screen, "txt2_TYPE_NAME").Text);
+            }
+            Assert.Empty(messages);
+            Execute("delete from t_cyvatra_lookup_type where lookup_type_code = 'VLI12'; delete from t_cyvatra_lookup_value where lookup_type_code = 'VLI12'");
+        }
+
         private static T ContainerResolve<T>()
         {
             return VELTALIX.TEC.Framework.Component.Container.ContainerContext.Container.Resolve<T>();
