@@ -86,7 +86,7 @@ namespace C1.Win.C1Input
         [Bindable(true)]
         public object Value
         {
-            get { return value; }
+            get { return value ?? Parse(string.Empty); }
             set
             {
                 this.value = value is string ? Parse((string)value) : value;
@@ -243,7 +243,6 @@ namespace C1.Win.C1Input
         public C1DateEdit()
         {
             DataType = typeof(DateTime);
-            EmptyAsNull = true;
             VisibleButtons = DropDownControlButtonFlags.DropDown;
             buttonBar.Dock = DockStyle.Bottom;
             buttonBar.Height = 26;

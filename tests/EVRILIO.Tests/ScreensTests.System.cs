@@ -542,6 +542,23 @@ namespace EVRILIO.Tests
             Execute("delete from t_cyvatra_lookup_type where lookup_type_code = 'VLI12'; delete from t_cyvatra_lookup_value where lookup_type_code = 'VLI12'");
         }
 
+        [Fact]
+        public void ConditionsWithAnEmptyDateAreKept()
+        {
+            string name = "记录" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            using (SaleContractManage2 screen = Open(new SaleContractManage2()))
+            {
+                EVRILIO.UI.Common.Controls.DataHisRecordControl record = Field<EVRILIO.UI.Common.Controls.DataHisRecordControl>(screen, "dataHisRecordControl1");
+                Assert.Equal("", Field<LYDateEdit>(screen, "lyDateEdit1").Text);
+                using (HisDataSave save = Open(new HisDataSave(record.Form_Name, record.Ctl_record)))
+                {
+                    Field<Control>(save, "Txt_Name").Text = name;
+                    Click(save, "btn_Save_Click");
+                }
+            }
+            Assert.Equal(new[] { "暂存记录成功!" }, messages);
+        }
+
         private static T ContainerResolve<T>()
         {
             return VELTALIX.TEC.Framework.Component.Container.ContainerContext.Container.Resolve<T>();
