@@ -559,6 +559,41 @@ namespace EVRILIO.Tests
             Assert.Equal(new[] { "暂存记录成功!" }, messages);
         }
 
+        [Fact]
+        public void OperationLogExportWritesTheRowsShown()
+        {
+            Execute("insert into t_cyvatra_running_log (running_id, running_no, exec_start_time, exec_end_time, exec_result, exec_exception, creator, attribute1, attribute2) values"
+                + " ('RLI12A', 'RNI12A', localtimestamp, localtimestamp, '1', '导出一', 'admin', '100', '10.0.12.1'), ('RLI12B', 'RNI12B', localtimestamp - interval '1 hour', localtimestamp, '1', '导出二', 'admin', '200', '10.0.12.1')");
+            saveAs = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "oplogI12.xls");
+            System.IO.File.Delete(saveAs);
+            using (CYVATRA_OperLogQuery query = Open(new CYVATRA_OperLogQuery()))
+            {
+                Field<Control>(query, "txt_ip_addr").Text = "10.0.12.1";
+                Click(query, "lyButton1_Click");
+                C1FlexGrid grid = Field<C1FlexGrid>(query, "lyFlexGrid1");
+                Click(query, "btn_excel_Click");
+                Assert.Empty(messages);
+                NPOI.SS.UserModel.ISheet sheet = new NPOI.HSSF.UserModel.HSSFWorkbook(System.IO.File.OpenRead(saveAs)).GetSheetAt(0);
+                int content = sheet.GetRow(1).Cells.Single(c => c.StringCellValue == "操作内容").ColumnIndex;
+                Assert.Equal(Enumerable.Range(grid.Rows.Fixed, grid.Rows.Count - grid.Rows.Fixed).Select(r => grid[r, "CONTENT"]),
+                    Enumerable.Range(2, sheet.LastRowNum - 1).Select(r => sheet.GetRow(r).GetCell(content).StringCellValue));
+                Assert.Equal(new object[] { "导出一", "导出二" }, Enumerable.Range(grid.Rows.Fixed, 2).Select(r => grid[r, "CONTENT"]));
+            }
+            Execute("delete from t_cyvatra_running_log where running_id in ('RLI12A', 'RLI12B')");
+        }
+
+        [Fact]
+        public void VersionNoteTemplateIsDownloaded()
+        {
+            saveAs = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "versionI12.xlsx");
+            System.IO.File.Delete(saveAs);
+            using (FrmVersionAnnouce screen = Open(new FrmVersionAnnouce()))
+                Click(screen, "lyLinkLabel1_LinkClicked", new LinkLabelLinkClickedEventArgs(null));
+            Assert.Equal(new[] { "模板下载成功" }, messages);
+            Assert.Equal(new[] { "版本号", "使用组织", "所属模块", "菜单名", "修改前", "修改后", "备注" },
+                new ExcelHandle().ImportExcelByPath(saveAs).Columns.Cast<DataColumn>().Select(c => c.ColumnName));
+        }
+
         private static T ContainerResolve<T>()
         {
             return VELTALIX.TEC.Framework.Component.Container.ContainerContext.Container.Resolve<T>();

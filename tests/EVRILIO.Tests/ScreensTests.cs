@@ -27,6 +27,8 @@ namespace EVRILIO.Tests
     {
         private static readonly object started = Start();
         private readonly List<string> messages = new List<string>();
+        /// <summary>The path a file save dialog is answered with (typed as its file name, then saved).</summary>
+        private string saveAs;
 
         private static object Start()
         {
@@ -417,7 +419,12 @@ namespace EVRILIO.Tests
             {
                 foreach (Form open in new List<Form>(OpenForms()))
                 {
-                    if (open.Modal)
+                    if (open.Modal && saveAs != null && open.GetType().DeclaringType == typeof(CommonDialog))
+                    {
+                        open.Controls.OfType<ComboBox>().Single(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = saveAs;
+                        ((Button)open.AcceptButton).PerformClick();
+                    }
+                    else if (open.Modal)
                     {
                         if (!(open is CYVATRA_FrmMsgBox)) messages.Add(open.GetType().Name + ": " + open.Text);
                         foreach (Control c in open.Controls)
@@ -438,9 +445,9 @@ namespace EVRILIO.Tests
             foreach (Form f in Application.OpenForms) yield return f;
         }
 
-        private static void Click(Form form, string handler)
+        private static void Click(Form form, string handler, EventArgs e = null)
         {
-            form.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { form, EventArgs.Empty });
+            form.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { form, e ?? EventArgs.Empty });
         }
 
         private static T Field<T>(Form form, string name) where T : class
