@@ -252,8 +252,8 @@ namespace Microsoft.Office.Interop.Excel
         public Range EntireColumn { get { return new Range(worksheet, 1, c1, worksheet.MaxRow, c2); } }
         public Range get_Resize(object rowSize, object columnSize) { return new Range(worksheet, r1, c1, r1 + Convert.ToInt32(rowSize) - 1, c1 + Convert.ToInt32(columnSize) - 1); }
 
-        /// <summary>A two-dimensional array fills the block from its top-left; any other value goes into every cell. Text starting
-        /// with '=' is a formula, with an apostrophe text as it stands.</summary>
+        /// <summary>A two-dimensional array fills the block from its top-left; any other value goes into every cell (of merged cells,
+        /// the top-left one holds it). Text starting with '=' is a formula, with an apostrophe text as it stands.</summary>
         public object Value
         {
             set
@@ -266,7 +266,9 @@ namespace Microsoft.Office.Interop.Excel
                             SetCell(Cell(r1 + r, c1 + c), array.GetValue(r, c));
                     return;
                 }
-                foreach (ICell cell in Each()) SetCell(cell, value);
+                foreach (ICell cell in Each())
+                    if (!Sheet.MergedRegions.Any(m => m.IsInRange(cell.RowIndex, cell.ColumnIndex) && (m.FirstRow != cell.RowIndex || m.FirstColumn != cell.ColumnIndex)))
+                        SetCell(cell, value);
             }
         }
 
