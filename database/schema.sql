@@ -375,7 +375,7 @@ CREATE TABLE IF NOT EXISTS t_vorg_organization (orgid numeric, dealerno varchar,
 CREATE TABLE IF NOT EXISTS t_fi_nondlr (dlr_id varchar, dlr_code varchar, sap_orgid varchar, dlr_short_name varchar, inv_name varchar, is_enable varchar DEFAULT '1', update_control_id varchar, dealer_type varchar, inv_addr varchar, second_sap_orgid varchar, dealer_releation varchar, creator varchar, created_date timestamp, modifier varchar, last_updated_date timestamp, sdp_user_id varchar, sdp_org_id varchar);
 CREATE TABLE IF NOT EXISTS t_ve_bu_dlr_account_r_log (dlr_account_r_log_id varchar, relate_type varchar, link_order_id varchar, dlr_id varchar, purcash_type_id varchar, car_brand_code varchar, business_type varchar, tran_amount numeric, business_date timestamp, remark varchar, creator varchar, modifier varchar, model_name varchar, log_status varchar, is_enable varchar, update_control_id varchar, last_updated_date timestamp, created_date timestamp);
 -- 006 Customer (DIntentCustomer, DToShop, DTestDrive, DCustomerInfor, DVisitCustomer, DMarketingActivity): the tables of their configured statements
-CREATE TABLE IF NOT EXISTS t_mdm_dlr_cust_intent (ic_card_no varchar, car_license_status varchar, vip_type_code varchar, info_source varchar, info_source_desc varchar, first_intent_level varchar, retain_recommend_code varchar, retain_recommend_card_code varchar, retain_relation_code varchar, introducer varchar, introducer_sex varchar, introducer_phone varchar, introducer_type varchar, sale_plan_code varchar, sale_clue_code varchar, visit_code varchar, asc_id varchar, data_source varchar, clue_cust_no varchar, car_brand_code varchar, car_use_type varchar, intent_type varchar, car_purpose varchar, is_credit varchar, is_retain_cust varchar);
+CREATE TABLE IF NOT EXISTS t_mdm_dlr_cust_intent (ic_card_no varchar, car_license_status varchar, vip_type_code varchar, info_source varchar, info_source_desc varchar, first_intent_level varchar, retain_recommend_code varchar, retain_recommend_card_code varchar, retain_relation_code varchar, introducer varchar, introducer_sex varchar, introducer_phone varchar, introducer_type varchar, sale_plan_code varchar, sale_clue_code varchar, visit_code varchar, asc_id varchar, data_source varchar, clue_cust_no varchar, car_brand_code varchar, car_use_type varchar, intent_type varchar, car_purpose varchar, is_credit varchar, is_retain_cust varchar, order_date timestamp);
 ALTER TABLE t_mdm_dlr_cust_intent ADD COLUMN IF NOT EXISTS intent_cust_no varchar, ADD COLUMN IF NOT EXISTS dlr_cust_no varchar, ADD COLUMN IF NOT EXISTS dlr_id varchar, ADD COLUMN IF NOT EXISTS ca_emp_id varchar, ADD COLUMN IF NOT EXISTS customer_source varchar, ADD COLUMN IF NOT EXISTS buy_form varchar, ADD COLUMN IF NOT EXISTS intent_level varchar, ADD COLUMN IF NOT EXISTS intent_car_type varchar, ADD COLUMN IF NOT EXISTS intent_car_color varchar, ADD COLUMN IF NOT EXISTS is_recommend varchar, ADD COLUMN IF NOT EXISTS is_vip varchar, ADD COLUMN IF NOT EXISTS intent_cust_type varchar, ADD COLUMN IF NOT EXISTS come_order_code varchar, ADD COLUMN IF NOT EXISTS pre_visit_date timestamp, ADD COLUMN IF NOT EXISTS created_date timestamp DEFAULT localtimestamp(0), ADD COLUMN IF NOT EXISTS creator varchar, ADD COLUMN IF NOT EXISTS is_enable varchar DEFAULT '1', ADD COLUMN IF NOT EXISTS last_updated_date timestamp DEFAULT localtimestamp(0), ADD COLUMN IF NOT EXISTS modifier varchar, ADD COLUMN IF NOT EXISTS update_control_id varchar;
 CREATE TABLE IF NOT EXISTS t_mdm_bu_cust_assign_log ();
 ALTER TABLE t_mdm_bu_cust_assign_log ADD COLUMN IF NOT EXISTS cust_assign_id varchar, ADD COLUMN IF NOT EXISTS intent_cust_id varchar, ADD COLUMN IF NOT EXISTS new_ca_emp_id varchar, ADD COLUMN IF NOT EXISTS car_brand_code varchar, ADD COLUMN IF NOT EXISTS dlr_id varchar, ADD COLUMN IF NOT EXISTS assign_date timestamp, ADD COLUMN IF NOT EXISTS created_date timestamp DEFAULT localtimestamp(0), ADD COLUMN IF NOT EXISTS creator varchar, ADD COLUMN IF NOT EXISTS is_enable varchar DEFAULT '1', ADD COLUMN IF NOT EXISTS last_updated_date timestamp DEFAULT localtimestamp(0), ADD COLUMN IF NOT EXISTS modifier varchar, ADD COLUMN IF NOT EXISTS update_control_id varchar;
@@ -633,8 +633,22 @@ ALTER TABLE t_ve_bu_transfer_order_d ADD COLUMN IF NOT EXISTS transfer_order_id 
   ADD COLUMN IF NOT EXISTS is_enable varchar DEFAULT '1', ADD COLUMN IF NOT EXISTS creator varchar, ADD COLUMN IF NOT EXISTS created_date timestamp DEFAULT localtimestamp(0),
   ADD COLUMN IF NOT EXISTS modifier varchar, ADD COLUMN IF NOT EXISTS last_updated_date timestamp DEFAULT localtimestamp(0), ADD COLUMN IF NOT EXISTS update_control_id varchar;
 
--- Selection dialogs: employees by system position (DSaleOrder.QueryEMPByPosition) and their dealers; a customer's prepayment account with its sub-accounts (DDLRCustAccount)
-CREATE VIEW v_cyvatra_dlr_org_ve AS SELECT dlr_id, dlr_code, dlr_short_name, dlr_full_name, parent_dlr_id FROM t_mdm_org_dlr;
+-- Selection dialogs: employees by system position (DSaleOrder.QueryEMPByPosition) and their dealers (with the brand, areas, order numbers and kinds that the vehicle jobs read of them); a customer's prepayment account with its sub-accounts (DDLRCustAccount)
+CREATE VIEW v_cyvatra_dlr_org_ve AS
+SELECT d.dlr_id, d.dlr_code, d.dlr_short_name, d.dlr_full_name, d.parent_dlr_id, d.car_brand_code, br.car_brand_cn,
+       z.area_id, z.area_code, z.area_name, z.order_no AS zone_order_no, d.big_area_id, b.big_area_code, b.big_area_name,
+       b.order_no AS big_area_order_no, d.small_area_id, s.small_area_code, s.small_area_name, s.order_no AS small_area_order_no,
+       d.province_id, p.province_code, p.province_name, p.order_no AS province_order_no, d.city_id, c.city_code, c.city_name,
+       c.order_no AS city_order_no, d.order_no, d.order_no AS dlr_order_no, d.org_type, d.comp_type, d.dlr_sort, d.manager_name,
+       d.manager_tel, r.tree_type, d.is_enable
+  FROM t_mdm_org_dlr d
+  LEFT JOIN t_mdm_org_relation_real r ON r.link_id = d.dlr_id AND r.org_belong_type = '1'
+  LEFT JOIN t_mdm_org_big_area b ON b.big_area_id = d.big_area_id
+  LEFT JOIN t_mdm_org_zone z ON z.area_id = b.area_id
+  LEFT JOIN t_mdm_org_small_area s ON s.small_area_id = d.small_area_id
+  LEFT JOIN t_mdm_org_province p ON p.province_id = d.province_id
+  LEFT JOIN t_mdm_org_city c ON c.city_id = d.city_id
+  LEFT JOIN t_mdm_car_brand br ON br.car_brand_code = d.car_brand_code;
 CREATE TABLE t_fi_bu_collect_account (account_id varchar PRIMARY KEY, account_code varchar, account_type varchar, account_name varchar, account_balance numeric, dlr_id varchar, freeze_bail numeric, is_enable varchar DEFAULT '1', created_date timestamp DEFAULT localtimestamp(0), update_control_id varchar, creator varchar, last_updated_date timestamp, modifier varchar, sdp_user_id varchar, sdp_org_id varchar);
 CREATE TABLE t_fi_bu_collect_cust (cust_account_id varchar PRIMARY KEY, cust_id varchar, cust_name varchar, cust_class varchar, account_id varchar, dlr_id varchar, is_enable varchar DEFAULT '1', created_date timestamp DEFAULT localtimestamp(0), update_control_id varchar, creator varchar, last_updated_date timestamp, modifier varchar, sdp_user_id varchar, sdp_org_id varchar);
 CREATE TABLE t_fi_bu_collect_balance (balance_id varchar PRIMARY KEY, account_id varchar, business_type varchar, account_balance numeric, dlr_id varchar, is_enable varchar DEFAULT '1', created_date timestamp DEFAULT localtimestamp(0), creator varchar, last_updated_date timestamp DEFAULT localtimestamp(0), modifier varchar, sdp_user_id varchar, sdp_org_id varchar, update_control_id varchar, cust_account_id varchar, cust_id varchar);
@@ -809,10 +823,10 @@ CREATE TABLE t_ve_bu_sale_order (sale_order_id varchar, sale_order_code varchar,
   buy_type_id varchar, sale_mode_id varchar, buy_user_id varchar, dlr_vip_state varchar, dlr_vip_date timestamp, is_to_purchase varchar,
   update_control_id varchar, creator varchar, created_date timestamp, modifier varchar, last_updated_date timestamp, pur_order_id varchar,
   pur_date timestamp, pur_order_code varchar, purchase_order_type_id varchar, supply_id varchar, sec_dlr_id varchar, delivery_date timestamp);
-CREATE TABLE t_ve_bu_sale_order_d (sub_sale_order_code varchar, pre_despoist varchar, vin varchar, received_despoist varchar,
+CREATE TABLE t_ve_bu_sale_order_d (sub_sale_order_code varchar, pre_despoist numeric, vin varchar, received_despoist numeric,
   received_amount numeric, loan_amount numeric, sale_order_state varchar, favo_apply_state varchar, sale_contract_code varchar,
   gathering_date timestamp, gathering_man varchar, invoice_price numeric, dlr_point_amount numeric, factory_point_amount numeric,
-  consume_card_amount numeric, update_control_id varchar, received_loan_poundage varchar, loan_poundage varchar, contract_price numeric,
+  consume_card_amount numeric, update_control_id varchar, received_loan_poundage numeric, loan_poundage numeric, contract_price numeric,
   rece_contract_price numeric, car_brand_code varchar, sale_order_id varchar, is_enable varchar, abnormal_type varchar, dlr_id varchar,
   first_gathering_date timestamp, modifier varchar, last_updated_date timestamp, sale_order_d_id varchar, created_date timestamp,
   abnormal_state varchar, assign_work_code varchar, pre_deliver_date timestamp, fact_price numeric, car_cust_id varchar, car_id varchar,
@@ -980,7 +994,7 @@ CREATE TABLE t_cash (type_id varchar);
 CREATE TABLE t_emp (emp_name varchar, login_id varchar);
 CREATE TABLE t_ve_db_answer_kpi (answer_date timestamp, assgin_num numeric, effective_order_num numeric, spro_w_num numeric,
   first_spro_w_num numeric, spro_all_num numeric, sj_houser_w_num numeric, first_sj_houser_w_num numeric, sj_house_num numeric,
-  ch_order_w_num numeric, ch_order_num numeric, ch_date_num timestamp, car_brand_code varchar);
+  ch_order_w_num numeric, ch_order_num numeric, ch_date_num numeric, car_brand_code varchar);
 CREATE TABLE t_ve_db_dlr_oth_fund_his (oth_fund_his_id varchar, dlr_id varchar, cash_type varchar, car_brand_code varchar, model_name varchar,
   archives_date timestamp, remain_amount numeric, sdp_org_id varchar, last_updated_date timestamp);
 CREATE TABLE t_ve_db_fund_balance (year_month varchar, dlr_id varchar, cash_type varchar, car_brand_code varchar, model_name varchar);
@@ -1464,9 +1478,9 @@ CREATE TABLE t_ve_bu_bc_dlr_policy_d (authorization_code varchar, basic_policy_i
   basic_policy_type varchar, basic_policy_content varchar, policy_value numeric, policy_car_config_id varchar, update_control_id varchar,
   is_enable varchar, basic_policy_code varchar, creator varchar, modifier varchar, last_updated_date timestamp);
 CREATE TABLE t_ve_bu_bc_purchase_info (purchase_info_id varchar, relate_bc_bill_type varchar, relat_bc_bill_id varchar, car_config_id varchar,
-  car_color_id varchar, car_incolor_id varchar, original_price numeric, purchase_fact_prcie varchar, pur_qty numeric, creator varchar,
-  created_date timestamp, modifier varchar, last_updated_date timestamp, is_enable varchar, sdp_user_id varchar, sdp_org_id varchar,
-  update_control_id varchar, dlr_sale_price numeric, local_tp_price numeric, allow_pur_price numeric);
+  car_color_id varchar, car_incolor_id varchar, original_price numeric, purchase_fact_prcie numeric, pur_qty numeric, creator varchar,
+  created_date timestamp DEFAULT localtimestamp(0), modifier varchar, last_updated_date timestamp DEFAULT localtimestamp(0), is_enable varchar DEFAULT '1', sdp_user_id varchar, sdp_org_id varchar,
+  update_control_id varchar DEFAULT sys_guid(), dlr_sale_price numeric, local_tp_price numeric, allow_pur_price numeric);
 CREATE TABLE t_ve_bu_bc_vin_list (bc_apply_status varchar, bc_square_status varchar, authorization_code varchar, update_control_id varchar,
   vin_list_id varchar, dlr_id varchar, is_enable varchar, apply_date timestamp, apply_user varchar, audit_date timestamp, audit_user varchar,
   audit_remark varchar, bc_square_date timestamp, bc_square_user varchar, bc_square_remark varchar, created_date timestamp, creator varchar,
@@ -1602,9 +1616,9 @@ CREATE TABLE t_ve_bu_unctm_order (unctm_order_id varchar, ctmorderid varchar, or
   muserid varchar, cdate timestamp, mdate timestamp, status varchar, old_id varchar, car_brand_code varchar, area_name varchar,
   big_area_name varchar, small_area_name varchar, province_name varchar, city_name varchar, dlr_short_name varchar);
 CREATE TABLE t_ve_bu_vip_order (order_emp_id varchar, feat_emp_id varchar, cbank_id varchar, price numeric, vip_order_id varchar,
-  update_control_id varchar, expect_delivery_date timestamp, delivery_division varchar, mortgage_fee numeric, mortgage_times varchar,
+  update_control_id varchar, expect_delivery_date timestamp, delivery_division varchar, mortgage_fee numeric, mortgage_times numeric,
   pay_type varchar, buy_type varchar, buy_for varchar, total_amount numeric, tax_rate numeric, traval_fee numeric, other_item_1 varchar,
-  other_sum_1 varchar, other_item_2 varchar, other_sum_2 varchar, vip_order_status varchar, modifier varchar, last_updated_date timestamp,
+  other_sum_1 numeric, other_item_2 varchar, other_sum_2 numeric, vip_order_status varchar, modifier varchar, last_updated_date timestamp,
   creator varchar, created_date timestamp, is_enable varchar);
 CREATE TABLE t_ve_bu_vip_order_d (vip_order_status varchar, delivery_qty numeric, vip_order_d_id varchar, update_control_id varchar,
   reject_reason_code varchar, vip_order_d_code varchar, sale_order_d_id varchar, vip_order_id varchar, car_brand_code varchar,

@@ -8,7 +8,7 @@ namespace OracleOnPostgres
 {
     /// <summary>
     /// Bare SYSDATE and SYSTIMESTAMP, DECODE, TO_DATE and SUBSTR (to orafce's, which keep the time and take negative positions and lengths), [OWNER.]SEQ.NEXTVAL, (+) outer joins,
-    /// ORDER BY in a one-row aggregate query, full-width commas and brackets, nested comments, DAY/MONTH/YEAR... as bare aliases, START WITH/CONNECT BY PRIOR, aliased columns in UPDATE SET and INSERT lists, MINUS, TABLE(f(x)), DELETE without FROM, ROWNUM (in the select list and in
+    /// ORDER BY in a one-row aggregate query, full-width commas and brackets, nested comments, DAY/MONTH/YEAR... as bare aliases, START WITH/CONNECT BY PRIOR, aliased columns in UPDATE SET and INSERT lists, MINUS, @NAME markers right after an operator (PostgreSQL reads "=@" as one), TABLE(f(x)), DELETE without FROM, ROWNUM (in the select list and in
     /// "WHERE/AND ROWNUM &lt;= N" filters, which become LIMIT N), sub-queries in FROM without an alias, FOR UPDATE WAIT N (a plain FOR UPDATE)
     /// and anonymous blocks BEGIN s1; s2; ... END; of plain statements (their statements, run one after another).
     /// </summary>
@@ -134,7 +134,7 @@ namespace OracleOnPostgres
         private static int Prev(List<object> items, int i) { for (i--; i >= 0; i--) if (IsSig(items[i])) return i; return -1; }
         private static string Low(List<object> items, int i) { return i < 0 || i >= items.Count ? null : (items[i] as string)?.ToLowerInvariant(); }
 
-        /// <summary>DECODE(x, s1, r1, ..., d) becomes CASE WHEN x IS NOT DISTINCT FROM s1 THEN r1 ... ELSE d END.</summary>
+        /// <summary>DECODE(x, s1, r1, ..., d) becomes CASE WHEN x IS NOT DISTINCT FROM s1 THEN r1 ... ELSE d END (a search value '' is Oracle's NULL).</summary>
         private static void Decode(List<object> items, int i, Node call)
         {
             List<Node> args = new List<Node> { new Node() };
@@ -145,7 +145,7 @@ namespace OracleOnPostgres
             }
             List<object> result = new List<object> { "case" };
             for (int k = 1; k + 1 < args.Count; k += 2)
-                result.AddRange(new object[] { " when ", args[0], " is not distinct from ", args[k], " then ", args[k + 1] });
+                result.AddRange(new object[] { " when ", args[0], " is not distinct from ", args[k].Items.Where(IsSig).SequenceEqual(new[] { "''" }) ? (object)"null" : args[k], " then ", args[k + 1] });
             if (args.Count % 2 == 0)
                 result.AddRange(new object[] { " else ", args[args.Count - 1] });
             result.Add(" end");
@@ -382,6 +382,8 @@ namespace OracleOnPostgres
                     items[i] = "oracle." + s;
                 else if (s == "minus")
                     items[i] = "except";
+                else if (s.Length > 1 && s[0] == '@' && char.IsLetter(s[1]))
+                    items[i] = " " + items[i];
                 else if (new[] { "day", "month", "year", "hour", "minute", "second" }.Contains(s) && Prev(items, i) >= 0
                     && (items[Prev(items, i)] is Node || !new[] { "select", ",", "as", "distinct", "interval" }.Contains(Low(items, Prev(items, i))))
                     && new[] { ",", "from", null }.Contains(Low(items, Next(items, i))) && Low(items, Prev(items, Prev(items, i))) != "interval")

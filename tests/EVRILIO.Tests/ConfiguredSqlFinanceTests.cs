@@ -5,6 +5,8 @@ using System.Data.Common;
 using System.Linq;
 using EVRILIO.DataAccess.Common.Finance;
 using EVRILIO.DataAccess.Common.Finance.DLRGathering;
+using EVRILIO.DataAccess.Vehicle.Finance;
+using EVRILIO.DataAccess.Vehicle.Finance.DLRFinance.Gathering;
 using EVRILIO.Tools;
 using VELTALIX.TEC.Data.Data2;
 using Xunit;
@@ -182,6 +184,45 @@ namespace EVRILIO.Tests
             finally
             {
                 Sql("delete from t_fi_bu_gathering_order_d where gathering_order_d_id = 'GD8814'");
+            }
+        }
+
+        [Fact]
+        public void PrepaymentAccountIsAddedWithItsCustomerAndReadBack()
+        {
+            DDLRCustAccount accounts = new DDLRCustAccount();
+            DbTransaction tran = Gateway.Default.BeginTransaction();
+            try
+            {
+                string id = accounts.AddCollectAccount(tran, Values("ACCOUNT_CODE", "YS8816", "ACCOUNT_TYPE", "1", "ACCOUNT_NAME", "张三预收款", "DLR_ID", "D8816", "CREATOR", "U001"));
+                Assert.Equal("账户编码已存在.", Assert.Throws<DataAccessException>(() => accounts.AddCollectAccount(tran,
+                    Values("ACCOUNT_CODE", "YS8816", "ACCOUNT_TYPE", "1", "ACCOUNT_NAME", "张三预收款", "DLR_ID", "D8816", "CREATOR", "U001"))).Message);
+                accounts.AddCollectCust(tran, Values("CUST_ID", "C8816", "CUST_NAME", "张三", "CUST_CLASS", "0", "ACCOUNT_ID", id, "DLR_ID", "D8816", "CREATOR", "U001"));
+                DataRow row = Assert.Single(accounts.QueryCollectCust(tran, Values("CUST_ID", "C8816")).Rows.Cast<DataRow>());
+                Assert.Equal(new object[] { id, "YS8816", "张三预收款", 0m, "张三" }, new[] { row["ACCOUNT_ID"], row["ACCOUNT_CODE"], row["ACCOUNT_NAME"], row["ACCOUNT_BALANCE"], row["CUST_NAME"] });
+                Assert.Equal("该客户已关联预收款账户，不能重复关联.", Assert.Throws<DataAccessException>(() => accounts.AddCollectCust(tran,
+                    Values("CUST_ID", "C8816", "CUST_NAME", "张三", "CUST_CLASS", "0", "ACCOUNT_ID", id, "DLR_ID", "D8816", "CREATOR", "U001"))).Message);
+            }
+            finally
+            {
+                tran.Rollback();
+            }
+        }
+
+        [Fact]
+        public void GatheringOrderIsListedWithTheCouponsItTook()
+        {
+            Sql(@"insert into t_fi_bu_gathering_order (gathering_order_id, gathering_order_code, cust_name, gathering_amount, fact_received_amount, gatering_date, dlr_id, is_enable)
+                values ('GO8817', 'SK8817', '张三', 5000, 4800, '2024-03-05', 'D8817', '1');
+                insert into t_ve_bu_coupon_use (gathering_order_code, coupon_amount, isenable) values ('SK8817', 150, '1'), ('SK8817', 50, '1'), ('SK8817', 100, '0')");
+            try
+            {
+                DataRow row = Assert.Single(new DGathering().QueryGatheringOrder(Values("DLR_ID", "D8817")).Rows.Cast<DataRow>());
+                Assert.Equal(new object[] { "SK8817", 5000m, 4800m, 200m }, new[] { row["GATHERING_ORDER_CODE"], row["GATHERING_AMOUNT"], row["FACT_RECEIVED_AMOUNT"], row["COUPON_AMOUNT"] });
+            }
+            finally
+            {
+                Sql("delete from t_fi_bu_gathering_order where dlr_id = 'D8817'; delete from t_ve_bu_coupon_use where gathering_order_code = 'SK8817'");
             }
         }
 

@@ -68,6 +68,59 @@ namespace EVRILIO.Tests
         }
 
         [Fact]
+        public void SaleOrderIsAddedWithItsLineAndReadBack()
+        {
+            DSaleOrder order = new DSaleOrder();
+            DbTransaction tran = Gateway.Default.BeginTransaction();
+            order.AddSaleOrder(tran, Values("SALE_ORDER_ID", "SO806", "SALE_ORDER_CODE", "XS806", "SALE_TYPE_ID", "1", "BUY_CUST_ID", "C806", "CUST_INTENT_ID", "I806",
+                "CA_EMP_ID", "E806", "BUY_MODLE_ID", "1", "CAR_BRAND_CODE", "1", "DLR_ID", "D806", "SALE_ORDER_DATE", "2024-03-05", "USER_ID", "U001", "IS_ENABLE", "1"));
+            order.AddSaleOrderDetail(tran, Values("SALE_ORDER_D_ID", "SOD806", "SALE_ORDER_ID", "SO806", "CAR_CUST_ID", "C806", "SUB_SALE_ORDER_CODE", "XS806-1",
+                "CAR_CONFIG_ID", "CC806", "CAR_COLOR_ID", "CL806", "CAR_INCOLOR_ID", "IC806", "FACT_PRICE", "150000", "PRE_DESPOIST", "5000", "SALE_ORDER_STATE", "01",
+                "ABNORMAL_TYPE", "0", "PRE_DELIVER_DATE", "2024-03-20", "SALE_DLR_ID", "D806", "CAR_BRAND_CODE", "1", "USER_ID", "U001", "IS_ENABLE", "1"));
+            tran.Commit();
+            try
+            {
+                DataTable page = (DataTable)order.QuerySaleOrder(Values("DLR_ID", "D806", "SALE_ORDER_DATE_START", "2024-03-05", "SALE_ORDER_DATE_END", "2024-03-05"))[StaticConstant.DT_RESULT];
+                DataRow row = Assert.Single(page.Rows.Cast<DataRow>());
+                Assert.Equal(new object[] { "SOD806", "XS806", "XS806-1", 150000m, 5000m, "2024-03-05 00:00:00" },
+                    new[] { row["SALE_ORDER_D_ID"], row["SALE_ORDER_CODE"], row["SUB_SALE_ORDER_CODE"], row["FACT_PRICE"], row["PRE_DESPOIST"], row["SALE_ORDER_DATE"] });
+                Assert.Equal("1", Assert.Single(order.QuerySaleOrderD(Values("SALE_ORDER_ID", "SO806")).Rows.Cast<DataRow>())["SALE_TYPE_ID"]);
+            }
+            finally
+            {
+                DBVairable.UpdateDataByVairable("delete from t_ve_bu_sale_order where sale_order_id = 'SO806'; delete from t_ve_bu_sale_order_d where sale_order_id = 'SO806'", new Dictionary<string, string>(), "");
+            }
+        }
+
+        [Fact]
+        public void BigCustomerOrderIsAddedWithItsLineAndListedWithItsSaleOrder()
+        {
+            DbTransaction tran = Gateway.Default.BeginTransaction();
+            try
+            {
+                Gateway.Default.FromCustomSql(@"insert into t_ve_bu_sale_order (sale_order_id, sale_order_code, sale_type_id, buy_cust_id, is_enable) values ('SO807', 'XS807', '4', 'C807', '1');
+                    insert into t_ve_bu_sale_order_d (sale_order_d_id, sale_order_id, sub_sale_order_code, car_config_id, car_color_id, car_incolor_id, sale_dlr_id, fact_price)
+                    values ('SOD807', 'SO807', 'XS807-1', 'CC807', 'CL807', 'IC807', 'HOST', 150000);
+                    insert into t_mdm_dlr_cust_info (dlr_cust_no, cust_name) values ('C807', '某集团');
+                    insert into t_mdm_dlr_cust_intent (intent_cust_no, dlr_cust_no) values ('I807', 'C807');
+                    insert into v_ve_base_cartypeconfigcolor (car_config_id, car_color_id, car_incolor_id, car_brand_code, car_config_code) values ('CC807', 'CL807', 'IC807', 'NISSAN', 'CODE807')")
+                    .SetTransaction(tran).ExecuteNonQuery();
+                DBigCustOrder orders = new DBigCustOrder();
+                orders.AddBigCustOrder(Values("VIP_ORDER_ID", "VO807", "PAY_TYPE", "2", "MORTGAGE_FEE", "120000", "MORTGAGE_TIMES", "24", "EXPECT_DELIVERY_DATE", "2024-04-01",
+                    "PRICE", "150000", "OTHER_ITEM_1", "上牌", "OTHER_SUM_1", "500", "ORDER_EMP_ID", "E001", "USER_ID", "U001"), tran);
+                orders.AddBigCustOrderD(Values("VIP_ORDER_D_ID", "VOD807", "VIP_ORDER_ID", "VO807", "SALE_ORDER_D_ID", "SOD807", "DELIVERY_QTY", "1", "CAR_BRAND_CODE", "NISSAN",
+                    "VIP_ORDER_D_CODE", "VC807", "USER_ID", "U001"), tran);
+                DataRow row = Assert.Single(orders.QueryBigCustOrderInfo(tran, Values("VIP_ORDER_D_ID", "VOD807")).Rows.Cast<DataRow>());
+                Assert.Equal(new object[] { "XS807", "某集团", "乘用车公司", "系统管理员", "A", 24m, 500m },
+                    new[] { row["SALE_ORDER_CODE"], row["CUST_NAME"], row["DLR_SHORT_NAME"], row["ORDER_EMP_NAME"], row["VIP_ORDER_STATUS"], row["MORTGAGE_TIMES"], row["OTHER_SUM_1"] });
+            }
+            finally
+            {
+                tran.Rollback();
+            }
+        }
+
+        [Fact]
         public void SaleOrderChangeIsLoggedAndListed()
         {
             DSaleOrderLog log = new DSaleOrderLog();

@@ -4,6 +4,7 @@ using System.Data.Common;
 using System.Linq;
 using EVRILIO.DataAccess.Vehicle.Bill;
 using EVRILIO.DataAccess.Vehicle.Car;
+using EVRILIO.DataAccess.Vehicle.Interface;
 using EVRILIO.Tools;
 using VELTALIX.TEC.Data.Data2;
 using Xunit;
@@ -160,6 +161,24 @@ namespace EVRILIO.Tests
             finally
             {
                 Execute("delete from t_ve_bu_pur_order_in where pur_order_in_id = 'IN901'");
+            }
+        }
+
+        [Fact]
+        public void LoanCarAllotmentIsRecordedAndItsReleaseDisablesIt()
+        {
+            try
+            {
+                InTransaction(tran => new DDNAFInterface().AddDNAFAllot(tran, Values("CAR_BRAND_CODE", "NISSAN", "DLR_ID", "HOST", "VIN", "VIN8841", "CAR_PRICE", "150000",
+                    "ASS_DATE", "2024-03-05 10:00:00")));
+                InTransaction(tran => new DDNAFInterface().CancelDNAFAllot(tran, Values("CAR_BRAND_CODE", "NISSAN", "DLR_ID", "HOST", "VIN", "VIN8841", "CAR_PRICE", "150000",
+                    "ASS_DATE", "2024-03-06 10:00:00", "CREATOR", "U001")));
+                DataTable rows = Query("select assign_type, is_enable, creator, car_price from t_ve_bu_dnaf_allot where vin = 'VIN8841' order by assign_type");
+                Assert.Equal(new object[] { "1", "0", "SYSTEM", 150000m, "2", "0", "U001", 150000m }, rows.Rows.Cast<DataRow>().SelectMany(r => r.ItemArray).ToArray());
+            }
+            finally
+            {
+                Execute("delete from t_ve_bu_dnaf_allot where vin = 'VIN8841'");
             }
         }
     }

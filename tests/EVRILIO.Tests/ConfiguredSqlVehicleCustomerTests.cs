@@ -3,8 +3,10 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
 using System.Linq;
+using EVRILIO.DataAccess.Vehicle.BigCustomer;
 using EVRILIO.DataAccess.Vehicle.Customer;
 using EVRILIO.DataAccess.Vehicle.Finance;
+using EVRILIO.DataAccess.Vehicle.Sale.ExtBiz;
 using EVRILIO.Tools;
 using VELTALIX.TEC.Data.Data2;
 using Xunit;
@@ -158,6 +160,62 @@ namespace EVRILIO.Tests
                 Gateway.Default.FromCustomSql("INSERT INTO T_MDM_DLR_CUST_INFO (DLR_CUST_NO, CUST_NAME) VALUES ('DC8905', '王五')").SetTransaction(tran).ExecuteNonQuery();
                 Assert.Equal("王五", Assert.Single(new DCustomerInfor().QuerySingleCustInfo(tran, Values("tran", "1", "#DLR_CUST_NO#", "DC8905")).Rows.Cast<DataRow>())["CUST_NAME"]);
             });
+        }
+
+        [Fact]
+        public void BigCustomerPurchaseInfoIsAddedListedByItsAuthorizationAndDeleted()
+        {
+            RolledBack(tran =>
+            {
+                Run(tran, @"INSERT INTO T_VE_BU_BC_AUTHORIZATION (AUTHORIZATION_ID, AUTHORIZATION_CODE, IS_ENABLE) VALUES ('AU8909', 'AC8909', '1');
+                    INSERT INTO V_VE_BASE_CARTYPECONFIG (CAR_CONFIG_ID, CAR_CONFIG_CODE, CAR_BRAND_CN) VALUES ('CC8909', 'CODE8909', '日产')");
+                DBCPurchaseInfo purchase = new DBCPurchaseInfo();
+                purchase.AddDBCPurchaseInfo(tran, Values("PURCHASE_INFO_ID", "PI8909", "RELATE_BC_BILL_TYPE", "1", "RELAT_BC_BILL_ID", "AU8909", "CAR_CONFIG_ID", "CC8909",
+                    "ORIGINAL_PRICE", "150000", "PURCHASE_FACT_PRICE", "142000", "PUR_QTY", "10", "CREATOR", "U001", "MODIFIER", "U001", "DLR_SALE_PRICE", "145000", "LOCAL_TP_PRICE", "0"));
+                DataRow row = Assert.Single(purchase.QueryDBCPurchaseInfoByAC(tran, Values("AUTHORIZATION_CODE", "AC8909", "IS_ENABLE", "1")).Rows.Cast<DataRow>());
+                Assert.Equal(new object[] { "CODE8909", 142000m, 10m, 145000m }, new[] { row["CAR_CONFIG_CODE"], row["PURCHASE_FACT_PRCIE"], row["PUR_QTY"], row["DLR_SALE_PRICE"] });
+                purchase.DeleteDBCPurchaseInfo(tran, Values("PURCHASE_INFO_ID", "PI8909", "UPDATE_CONTROL_ID", row["UPDATE_CONTROL_ID"].ToString()));
+                Assert.Empty(purchase.QueryDBCPurchaseInfoByAC(tran, Values("AUTHORIZATION_CODE", "AC8909", "IS_ENABLE", "1")).Rows);
+            });
+        }
+
+        [Fact]
+        public void IntentCustomerGivenUpEndsItsFollowUpPlans()
+        {
+            RolledBack(tran =>
+            {
+                Run(tran, @"INSERT INTO T_MDM_DLR_CUST_INTENT (INTENT_CUST_NO, INTENT_LEVEL) VALUES ('I8910', 'A');
+                    INSERT INTO T_MDM_BU_VISIT_APPOINTME (VISIT_APPOINTME_ID, CUST_INTENT_ID, IS_ENABLE) VALUES ('VA8910', 'I8910', '1')");
+                new DMdmDlrCustIntent().UpdateIntentLevel(tran, Values("INTENT_LEVEL", "O", "PRE_VISIT_DATE", Today() + " 10:00:00", "order_date_new", Today(), "INTENT_CUST_NO", "I8910"));
+                Assert.Equal(new object[] { "O", DateTime.Today }, Rows(tran, "SELECT INTENT_LEVEL, ORDER_DATE FROM T_MDM_DLR_CUST_INTENT WHERE INTENT_CUST_NO = 'I8910'").Rows[0].ItemArray);
+                Assert.Equal("0", One(tran, "SELECT IS_ENABLE FROM T_MDM_BU_VISIT_APPOINTME WHERE VISIT_APPOINTME_ID = 'VA8910'"));
+            });
+        }
+
+        [Fact]
+        public void DealersOfTheUsersBrandsAreListedWithTheirAreasAndKinds()
+        {
+            DBVairable.UpdateDataByVairable(@"INSERT INTO T_MDM_ORG_ZONE (AREA_ID, AREA_NAME, ORDER_NO) VALUES ('Z8911', '华南', 1);
+                INSERT INTO T_MDM_ORG_BIG_AREA (BIG_AREA_ID, AREA_ID, BIG_AREA_NAME, ORDER_NO) VALUES ('B8911', 'Z8911', '广东大区', 2);
+                INSERT INTO T_MDM_ORG_SMALL_AREA (SMALL_AREA_ID, SMALL_AREA_NAME, ORDER_NO) VALUES ('S8911', '广州小区', 3);
+                INSERT INTO T_MDM_ORG_DLR (DLR_ID, DLR_CODE, DLR_SHORT_NAME, ORG_TYPE, COMP_TYPE, DLR_SORT, BIG_AREA_ID, SMALL_AREA_ID, CAR_BRAND_CODE, ORDER_NO)
+                VALUES ('D8911', 'D8911', '广州店', '1', 'D', '1', 'B8911', 'S8911', 'NISSAN', 5);
+                INSERT INTO V_CYVATRA_ORG_BRAND_RELATION (DLR_ID, CAR_BRAND_CODE, RELATION_TYPE) VALUES ('D8911', 'NISSAN', '0');
+                INSERT INTO T_MDM_ORG_EMPLOYEE_BR (EMP_ID, CAR_BRAND_CODE) VALUES ('E001', 'NISSAN');
+                INSERT INTO T_MDM_ORG_ACCOUNT (EMP_ID, LOGIN_ID) VALUES ('E001', 'admin')", new Dictionary<string, string>(), "");
+            try
+            {
+                DataRow row = Assert.Single(new DQueryDLRCustInfo().QueryDLRInfo(Values("CAR_BRAND_CODE", "NISSAN", "USER_ID", "admin", "IF_CONTAINS_PV", "0")).Rows.Cast<DataRow>());
+                Assert.Equal(new object[] { "D8911", "广东大区", "广州小区", "D", "1", 2m, 3m, 5m },
+                    new[] { row["DLR_ID"], row["BIG_AREA_NAME"], row["SMALL_AREA_NAME"], row["COMP_TYPE"], row["DLR_SORT"], row["BIG_AREA_ORDER_NO"], row["SMALL_AREA_ORDER_NO"], row["DLR_ORDER_NO"] });
+            }
+            finally
+            {
+                DBVairable.UpdateDataByVairable(@"DELETE FROM T_MDM_ORG_ZONE WHERE AREA_ID = 'Z8911'; DELETE FROM T_MDM_ORG_BIG_AREA WHERE BIG_AREA_ID = 'B8911';
+                    DELETE FROM T_MDM_ORG_SMALL_AREA WHERE SMALL_AREA_ID = 'S8911'; DELETE FROM T_MDM_ORG_DLR WHERE DLR_ID = 'D8911';
+                    DELETE FROM V_CYVATRA_ORG_BRAND_RELATION WHERE DLR_ID = 'D8911'; DELETE FROM T_MDM_ORG_EMPLOYEE_BR WHERE EMP_ID = 'E001'; DELETE FROM T_MDM_ORG_ACCOUNT WHERE LOGIN_ID = 'admin'",
+                    new Dictionary<string, string>(), "");
+            }
         }
 
         private static void Run(DbTransaction tran, string sql)
