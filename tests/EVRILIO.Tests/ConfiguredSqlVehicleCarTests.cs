@@ -82,6 +82,37 @@ namespace EVRILIO.Tests
         }
 
         [Fact]
+        public void DealerStockIsTotalledGroupedCheckedAndOfferedForAssign()
+        {
+            Execute(@"insert into t_mdm_dlr_car_store (car_store_id, car_id, vin, dlr_id, move_state, car_stock_house_id, last_in_dlrstock_date, update_control_id) values
+                  ('CS905', 'CAR905', 'VIN905', 'D905', 'DS001', 'H905', localtimestamp - interval '2 day', 'K5');
+                insert into t_mdm_dlr_car_store (car_store_id, car_id, vin, dlr_id, move_state, invoice_date, in_store_status, update_control_id) values ('CS906', 'CAR906', 'VIN906', 'D905', 'PM910', '2024-03-05', '0', 'K6');
+                insert into t_mdm_dlr_car (vin, car_id, dlr_id, car_brand_code, car_series_code, car_config_id, car_color_id) values
+                  ('VIN905', 'CAR905', 'D905', 'NISSAN', 'S905', 'CFG905', 'COL905'), ('VIN906', 'CAR906', 'D905', 'NISSAN', 'S905', 'CFG905', 'COL905');
+                insert into t_mdm_car_color (car_color_id, car_color_code, car_color_name, car_brand_code) values ('COL905', 'C905', '珍珠白', 'NISSAN')");
+            try
+            {
+                DDlrCar car = new DDlrCar();
+                InTransaction(tran =>
+                {
+                    string week = System.DateTime.Today.AddDays(-7).ToString("yyyy-MM-dd");
+                    DataRow total = Assert.Single(car.QueryDlrCarTotalStore(tran, Values("DLR_ID", "D905", "CAR_BRAND_CODE", "NISSAN", "MOVE_STATE_LIST", "'DS001'", "LAST_IN_DLRSTOCK_DATE_BEGIN", week)).Rows.Cast<DataRow>());
+                    Assert.Equal(1m, System.Convert.ToDecimal(total["STORE_SUM"]));
+                    DataRow check = Assert.Single(car.QueryCarWaitInStockCheck(tran, Values("DLR_ID", "D905", "IS_CHECK", "0", "INVOICE_DATE_BEGIN", "2024-03-01")).Rows.Cast<DataRow>());
+                    Assert.Equal("VIN906", check["VIN"]);
+                    DataRow free = Assert.Single(car.QueryDlrStoreCarForAssign(tran, Values("DLR_ID", "D905", "CAR_COLOR_ID_LIST", "'COL905'", "CAR_STOCK_HOUSE_ID_LIST", "'H905'")).Rows.Cast<DataRow>());
+                    Assert.Equal(new object[] { "VIN905", 2m }, new[] { free["VIN"], System.Convert.ToDecimal(free["MAX_DIFF"]) });
+                    DataRow series = Assert.Single(car.QueryDlrCarStoreGroup(tran, Values("GROUP_TYPE", "车系", "DLR_ID", "D905", "CAR_BRAND_CODE", "NISSAN", "MOVE_STATE_LIST", "'DS001'")).Rows.Cast<DataRow>());
+                    Assert.Equal(new object[] { "S905", 1m, 1m }, new[] { series["CAR_SERIES_CODE"], System.Convert.ToDecimal(series["STORE_SUM"]), System.Convert.ToDecimal(series["CAR_0_TO_3_DAY_SUM"]) });
+                });
+            }
+            finally
+            {
+                Execute("delete from t_mdm_dlr_car_store where dlr_id = 'D905'; delete from t_mdm_dlr_car where dlr_id = 'D905'; delete from t_mdm_car_color where car_color_id = 'COL905'");
+            }
+        }
+
+        [Fact]
         public void PurchaseReturnIsStockedOutSettledAndItsInvoiceHandled()
         {
             Execute(@"insert into t_ve_bu_pur_return_order (pur_return_id, pur_return_code, dlr_id, return_status, update_control_id) values ('PR901', 'PRC901', 'D901', '600', 'M1');
