@@ -240,9 +240,13 @@ INSERT INTO t_cyvatra_lookup_value (lookup_type_code, lookup_type_name, lookup_v
   ('DB0062', '组织类别', '1', '主机厂', 1), ('DB0062', '组织类别', '2', '专营店', 2),
   ('DB9002', '通知方式', '1', 'PC消息', 1), ('DB9002', '通知方式', '2', '短信', 2), ('DB9002', '通知方式', '3', '邮件', 3),
   ('DB9003', '业务模块', 'VE', '整车销售', 1), ('DB9003', '业务模块', 'SE', '售后服务', 2), ('DB9003', '业务模块', 'FI', '财务', 3);
+-- the dealers' company types (T_MDM_ORG_DLR.COMP_TYPE) as the online-user screen and DTransferConfigure name them
+INSERT INTO t_cyvatra_lookup_type (lookup_type_code, lookup_type_name) VALUES ('VE0266', '用户类别');
+INSERT INTO t_cyvatra_lookup_value (lookup_type_code, lookup_type_name, lookup_value_code, lookup_value_name, order_no) VALUES
+  ('VE0266', '用户类别', 'P', '厂商', 1), ('VE0266', '用户类别', 'D', '专营店', 2);
 
 -- WeChat payment: the signed-in dealer's public account, and the address of the WeChat pay stand-in (stubs/WxPay)
-INSERT INTO t_cyvatra_db_weixin_set (weixin_set_id, wechatcode, wechatname, dlr_id, dlr_code) VALUES ('WX1', 'gh_pv', '乘用车公司服务号', 'HOST', 'PV');
+INSERT INTO t_cyvatra_db_weixin_set (weixin_set_id, wechatcode, wechatname, dlr_id, dlr_code, is_delete) VALUES ('WX1', 'gh_pv', '乘用车公司服务号', 'HOST', 'PV', '0');
 INSERT INTO t_cyvatra_sys_info (parameter_code, parameter_name, parameter_value) VALUES ('SYS_CYVATRA_WXPAY_CIP_URL', 'CIP微信现金收款服务地址前缀', 'http://127.0.0.1:8892/wxpay/');
 
 -- SYS_CONTEXT('SDP_CONTEXT', 'USERID'|'ORGID'): the session's sdp_context.userid / .orgid setting, NULL when unset.
@@ -305,6 +309,9 @@ SELECT z.area_id, z.area_code, z.area_name, d.big_area_id, b.big_area_code, b.bi
   LEFT JOIN t_mdm_org_province p ON p.province_id = d.province_id
   LEFT JOIN t_mdm_org_city c ON c.city_id = d.city_id
   LEFT JOIN t_mdm_car_brand br ON br.car_brand_code = d.car_brand_code;
+-- the signed-in company's node at the top of the sales tree
+INSERT INTO t_mdm_org_relation_real (org_tree_id, parent_org_tree_id, link_id, org_code, org_name, tree_type, org_belong_type, companyid)
+  VALUES ('OEM', '-1', 'HOST', 'PV', '乘用车公司', '1', '1', 'HOST');
 
 -- Member payment (PayFormHelper, UICreditCardHelper): the scenes of member payments, settlements the member service missed, the
 -- member cards and their credit cards as DCRM hands them down, credit card spending; the demo card M0000001 of stubs/Dcrm/dcrm.xml

@@ -31,7 +31,9 @@ namespace EVRILIO.Service.BaseData
 
         public IDictionary<string, object> InitUserOnlineForm(IDictionary<string, object> dic)
         {
-            IDictionary<string, object> result = ServiceHelper.LookupByName("组织类别");
+            // The screen's 组织类别 filters the users by their dealer's COMP_TYPE, whose codes the lookup 用户类别 holds.
+            IDictionary<string, object> result = ServiceHelper.LookupByName("用户类别");
+            result["组织类别"] = result["用户类别"];
             DataTable orgCount = da.QueryOrgTypeCount(dic), hourOp = da.QueryHourOpInfo(dic);
             // The screen reads the count as ONLINE_ALL_NUM, its share as ONLINE_RATIO and the hourly count as NU_RATE; the queries name them QTY and NU.
             orgCount.Columns.Add("ONLINE_ALL_NUM", typeof(decimal), "QTY");

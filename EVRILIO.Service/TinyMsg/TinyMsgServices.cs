@@ -1,10 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Data.Common;
 using System.Net;
 using System.Xml.Linq;
 using EVRILIO.DataAccess.Common.TinyMsg;
 using EVRILIO.Interface.Common.TinyMsg;
+using EVRILIO.Tools;
 
 namespace EVRILIO.Service.TinyMsg
 {
@@ -22,8 +24,15 @@ namespace EVRILIO.Service.TinyMsg
             return result;
         }
 
-        public IDictionary<string, object> AddTinyMsgBaseUserSetInfo(IDictionary<string, string> dic) { return Result(ServiceHelper.InTransaction(tran => da.AddTinyMsgBaseUserSetInfo(dic, tran)), "新增"); }
-        public IDictionary<string, object> UpdateTinyMsgBaseUserSetInfo(IDictionary<string, string> dic) { return Result(ServiceHelper.InTransaction(tran => da.UpdateTinyMsgBaseUserSetInfo(dic, tran)), "修改"); }
+        public IDictionary<string, object> AddTinyMsgBaseUserSetInfo(IDictionary<string, string> dic) { return Result(ServiceHelper.InTransaction(tran => Save(dic, tran, da.AddTinyMsgBaseUserSetInfo)), "新增"); }
+        public IDictionary<string, object> UpdateTinyMsgBaseUserSetInfo(IDictionary<string, string> dic) { return Result(ServiceHelper.InTransaction(tran => Save(dic, tran, da.UpdateTinyMsgBaseUserSetInfo)), "修改"); }
+
+        /// <summary>ISBACKALL "1"（用户已同意）：先停用本店其余启用的账号，再保存</summary>
+        private int Save(IDictionary<string, string> dic, DbTransaction tran, Func<IDictionary<string, string>, DbTransaction, int> save)
+        {
+            if (dic.SafeGet("ISBACKALL") == "1") da.DisableTinyMsgBaseUserSetInfo(dic, tran);
+            return save(dic, tran);
+        }
         public IDictionary<string, object> DeteleTinyMsgBaseUserSetInfo(IDictionary<string, string> dic) { return Result(ServiceHelper.InTransaction(tran => da.DeteleTinyMsgBaseUserSetInfo(dic, tran)), "删除"); }
 
         internal static IDictionary<string, object> Result(int rows, string action)

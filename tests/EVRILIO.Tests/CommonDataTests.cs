@@ -48,7 +48,7 @@ namespace EVRILIO.Tests
             foreach (string pair in "DLR_CODE=D9001;DLR_SHORT_NAME=东城店;DLR_FULL_NAME=东城汽车销售;CAR_BRAND_CODE=NISSAN;ORG_TYPE=1;IS_ENABLE=1;USER_ID=U001;MANAGER_ACCOUNT=d9001;MANAGER_PASSWORD=pw".Split(';'))
                 dlr[pair.Split('=')[0]] = pair.Split('=')[1];
             DBVairable.UpdateDataByVairable(@"insert into t_mdm_org_relation_real (org_tree_id, parent_org_tree_id, link_id, org_code, org_name, tree_type, org_belong_type, companyid) values
-                ('OEM', '-1', 'HOST', 'PV', '乘用车', '1', '1', 'HOST'), ('BR', 'OEM', 'NISSAN', 'NISSAN', '日产', '1', '1', 'HOST'), ('AR', 'BR', 'AR', 'AR01', '东区', '1', '1', 'HOST'),
+                ('BR', 'OEM', 'NISSAN', 'NISSAN', '日产', '1', '1', 'HOST'), ('AR', 'BR', 'AR', 'AR01', '东区', '1', '1', 'HOST'),
                 ('BA', 'AR', 'BA', 'BA01', '华东', '1', '1', 'HOST'), ('SA', 'BA', 'SA', 'SA01', '上海', '1', '1', 'HOST')", new Dictionary<string, string>(), "");
             dlr["TREEORGID_SALSE"] = "SA";
             dlr["COMPANY_ID"] = "HOST";

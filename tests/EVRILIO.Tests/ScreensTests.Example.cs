@@ -28,6 +28,17 @@ namespace EVRILIO.Tests
         }
 
         [Fact]
+        public void ExampleReportQueryFindsTheSignedInDealer()
+        {
+            using (FrmExample example = Open(new FrmExample()))
+            {
+                Field<Control>(example, "lyTextBox212").Text = "PV";
+                Click(example, "lyButton25_Click");
+            }
+            Assert.Equal(new[] { "共1条" }, messages);
+        }
+
+        [Fact]
         public void ExampleCrossTableSumsTheSourceByDealerUnderModelHeaders()
         {
             using (FrmExample example = Open(new FrmExample()))

@@ -443,6 +443,27 @@ namespace EVRILIO.Tests
         }
 
         [Fact]
+        public void OnlineUsersAreListedByTheOrganisationTypeChosen()
+        {
+            Execute("insert into t_mdm_org_dlr (dlr_id, dlr_code, dlr_short_name, comp_type) values ('D30', 'D30', '专营店30', 'D');"
+                + " insert into t_mdm_org_employee (emp_id, emp_code, emp_name, dlr_id) values ('E30', 'E30', '员工30', 'D30');"
+                + " insert into t_mdm_org_account (login_id, login_name, emp_id) values ('L30', 'online30', 'E30');"
+                + " insert into t_cyvatra_running_log (running_id, method_user) values ('RL30', 'online30')");
+            using (CYVATRA_UserOnLine screen = Open(new CYVATRA_UserOnLine()))
+            {
+                LYCombox2 type = Field<LYCombox2>(screen, "comb_ORG_TYPE");
+                type.SelectedValue = ((DataTable)type.DataSource).Select("NAME = '专营店'")[0]["CODE"];
+                Field<Control>(screen, "txt_USER_NAME").Text = "online30";
+                Click(screen, "btn_query_Click");
+                C1FlexGrid grid = Field<C1FlexGrid>(screen, "lyFlexGrid1");
+                Assert.Equal(grid.Rows.Fixed + 1, grid.Rows.Count);
+                Assert.Equal("专营店30", grid[grid.Rows.Fixed, "ORG_NAME"]);
+            }
+            Assert.Empty(messages);
+            Execute("delete from t_mdm_org_dlr where dlr_id = 'D30'; delete from t_mdm_org_employee where emp_id = 'E30'; delete from t_mdm_org_account where login_id = 'L30'; delete from t_cyvatra_running_log where running_id = 'RL30'");
+        }
+
+        [Fact]
         public void FileUploadedToTheFtpServerIsListedAndDeletedThere()
         {
             string root = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "ftp" + Guid.NewGuid().ToString("N"));

@@ -310,28 +310,39 @@ namespace EVRILIO.Tests
         }
 
         [Fact]
-        public void SmsAccountSavedIsFoundByTheQuery()
+        public void SmsAccountSavedEnabledIsFoundByTheQueryAndDisablesTheDealersOther()
         {
-            using (FrmSetAccountDetail detail = Open(new FrmSetAccountDetail()))
+            try
             {
-                foreach (string box in new[] { "TXTDLR_PHONE", "TXTAPPID", "TXTDLR_ADDRESS", "TXTWECHATTOKEN", "TXTWECHATCODE", "TXTAPPSECRET_KEY", "TXTAPPSECRET_KEY_S", "TEXTPAY_KEY", "TEXTPAY_KEY_S" })
-                    Field<Control>(detail, box).Text = "K10";
-                Field<Control>(detail, "TXTWECHATNAME").Text = "公众号10";
-                Field<Control>(detail, "TEXTPAY_ACCOUNT").Text = "1010";
-                Field<VELTALIX.Framework.Controls.LYCombox2>(detail, "com_Is_Enable").SelectedValue = "1";
-                Click(detail, "SaveBtn_Click");
-            }
-            Assert.Equal(new[] { "新增成功！" }, messages);
+                // the dealer's account the start brings is enabled: saving another enabled one asks to disable it
+                using (FrmSetAccountDetail detail = Open(new FrmSetAccountDetail(), true))
+                {
+                    foreach (string box in new[] { "TXTDLR_PHONE", "TXTAPPID", "TXTDLR_ADDRESS", "TXTWECHATTOKEN", "TXTWECHATCODE", "TXTAPPSECRET_KEY", "TXTAPPSECRET_KEY_S", "TEXTPAY_KEY", "TEXTPAY_KEY_S" })
+                        Field<Control>(detail, box).Text = "K10";
+                    Field<Control>(detail, "TXTWECHATNAME").Text = "公众号10";
+                    Field<Control>(detail, "TEXTPAY_ACCOUNT").Text = "1010";
+                    Field<VELTALIX.Framework.Controls.LYCombox2>(detail, "com_Is_Enable").SelectedValue = "1";
+                    Click(detail, "SaveBtn_Click");
+                }
+                Assert.Equal(new[] { "当前系统已存在状态为启用的公众号【乘用车公司服务号】,如需继续保存，需将这些公众号重置为停用状态，确认要继续保存吗？", "新增成功！" }, messages);
 
-            using (FrmTinyMsgBaseUserSet query = Open(new FrmTinyMsgBaseUserSet()))
-            {
-                Field<Control>(query, "txtPublicAccount").Text = "公众号10";
-                Click(query, "QueryBtn_Click");
-                C1FlexGrid grid = Field<C1FlexGrid>(query, "lyFlexGrid_TinyMsgList");
-                Assert.Equal(grid.Rows.Fixed + 1, grid.Rows.Count);
-                Assert.Equal("启用", grid[grid.Rows.Fixed, "ENABLE_STATE"]);
+                using (FrmTinyMsgBaseUserSet query = Open(new FrmTinyMsgBaseUserSet()))
+                {
+                    C1FlexGrid grid = Field<C1FlexGrid>(query, "lyFlexGrid_TinyMsgList");
+                    foreach (string[] account in new[] { new[] { "公众号10", "启用" }, new[] { "乘用车公司服务号", "停用" } })
+                    {
+                        Field<Control>(query, "txtPublicAccount").Text = account[0];
+                        Click(query, "QueryBtn_Click");
+                        Assert.Equal(grid.Rows.Fixed + 1, grid.Rows.Count);
+                        Assert.Equal(account[1], grid[grid.Rows.Fixed, "ENABLE_STATE"]);
+                    }
+                }
+                Assert.Equal(2, messages.Count);
             }
-            Assert.Single(messages);
+            finally
+            {
+                Execute("delete from t_cyvatra_db_weixin_set where wechatname = '公众号10'; update t_cyvatra_db_weixin_set set is_enable = '1' where weixin_set_id = 'WX1'");
+            }
         }
 
         [Fact]
