@@ -90,7 +90,7 @@ namespace EVRILIO.Tests
                 insert into t_mdm_dlr_car_store (car_store_id, car_id, vin, dlr_id, move_state, invoice_date, in_store_status, update_control_id) values ('CS906', 'CAR906', 'VIN906', 'D905', 'PM910', '2024-03-05', '0', 'K6');
                 insert into t_mdm_dlr_car (vin, car_id, dlr_id, car_brand_code, car_series_code, car_config_id, car_color_id) values
                   ('VIN905', 'CAR905', 'D905', 'NISSAN', 'S905', 'CFG905', 'COL905'), ('VIN906', 'CAR906', 'D905', 'NISSAN', 'S905', 'CFG905', 'COL905');
-                insert into t_mdm_car_color (car_color_id, car_color_code, car_color_name, car_brand_code) values ('COL905', 'C905', '珍珠白', 'NISSAN')");
+                insert into t_mdm_car_color (car_color_id, car_color_code, car_color_name, car_brand_code, is_enable) values ('COL905', 'C905', '珍珠白', 'NISSAN', '1')");
             try
             {
                 DDlrCar car = new DDlrCar();
