@@ -312,7 +312,7 @@ namespace C1.Win.C1FlexGrid
             view.CellBeginEdit += View_CellBeginEdit;
             view.CellFormatting += View_CellFormatting;
             view.CurrentCellChanged += View_CurrentCellChanged;
-            view.SelectionChanged += (s, e) => OnSelChange(EventArgs.Empty);
+            view.SelectionChanged += (s, e) => { SelectionToRange(); OnSelChange(EventArgs.Empty); };
             view.CellContentClick += View_CellContentClick;
             view.CurrentCellDirtyStateChanged += (s, e) => { if (view.IsCurrentCellDirty && view.CurrentCell is DataGridViewCheckBoxCell) view.CommitEdit(DataGridViewDataErrorContexts.Commit); OnChangeEdit(EventArgs.Empty); };
             view.EditingControlShowing += (s, e) => { e.Control.KeyPress -= Editor_KeyPress; e.Control.KeyPress += Editor_KeyPress; };
@@ -705,13 +705,17 @@ namespace C1.Win.C1FlexGrid
             col = viewCols[view.CurrentCell.ColumnIndex];
             rowSel = row; colSel = col;
             MovePosition();
-            if (view.SelectedCells.Count > 0)
+        }
+
+        /// <summary>RowSel and ColSel: the selected cell farthest from the current one (the selection is set after the current cell).</summary>
+        private void SelectionToRange()
+        {
+            if (syncing || view.CurrentCell == null) return;
+            rowSel = row; colSel = col;
+            foreach (DataGridViewCell cell in view.SelectedCells)
             {
-                foreach (DataGridViewCell cell in view.SelectedCells)
-                {
-                    if (cell.RowIndex >= 0 && Math.Abs(viewRows[cell.RowIndex] - row) > Math.Abs(rowSel - row)) rowSel = viewRows[cell.RowIndex];
-                    if (cell.ColumnIndex >= 0 && Math.Abs(viewCols[cell.ColumnIndex] - col) > Math.Abs(colSel - col)) colSel = viewCols[cell.ColumnIndex];
-                }
+                if (cell.RowIndex >= 0 && Math.Abs(viewRows[cell.RowIndex] - row) > Math.Abs(rowSel - row)) rowSel = viewRows[cell.RowIndex];
+                if (cell.ColumnIndex >= 0 && Math.Abs(viewCols[cell.ColumnIndex] - col) > Math.Abs(colSel - col)) colSel = viewCols[cell.ColumnIndex];
             }
         }
 

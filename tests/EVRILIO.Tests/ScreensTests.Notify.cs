@@ -223,7 +223,10 @@ namespace EVRILIO.Tests
             using (FrmCacheRefresh screen = Open(new FrmCacheRefresh()))
             {
                 C1FlexGrid grid = Field<C1FlexGrid>(screen, "dataGridViewX1");
-                grid.Select(Row(grid, "品牌信息"), grid.Cols["OPERATION"].Index);
+                // picked as a click does: the view's current cell, then its selection
+                grid.Refresh();
+                DataGridView view = grid.Controls.OfType<DataGridView>().Single();
+                view.CurrentCell = view["OPERATION", Row(grid, "品牌信息") - grid.Rows.Fixed];
                 Click(screen, "dataGridViewX1_Click");
             }
             // A plain get from another client finds the brands.
