@@ -642,8 +642,8 @@ CREATE TABLE t_fi_bu_collect_balance (balance_id varchar PRIMARY KEY, account_id
 -- The rest of the tables and views that the SQL of 004, 005 and 006 names, by the part (and folder) that names each first, with
 -- the columns that SQL uses. No file gives their definitions: a view stands here as a table of its columns.
 -- 004
-CREATE TABLE t_app_db_menu (menu_code varchar, menu_name varchar, menu_id varchar, parent_code varchar, order_no varchar, remark varchar,
-  creator varchar, created_date timestamp, modifier varchar, last_updated_date timestamp, is_enable varchar, update_control_id varchar,
+CREATE TABLE t_app_db_menu (menu_code varchar, menu_name varchar, menu_id varchar DEFAULT sys_guid(), parent_code varchar, order_no varchar, remark varchar,
+  creator varchar, created_date timestamp DEFAULT localtimestamp(0), modifier varchar, last_updated_date timestamp DEFAULT localtimestamp(0), is_enable varchar DEFAULT '1', update_control_id varchar DEFAULT sys_guid(),
   menu_type varchar, menu_user varchar);
 CREATE TABLE t_app_db_role (role_id varchar, role_name varchar, role_level varchar, remark varchar, creator varchar, created_date timestamp,
   modifier varchar, last_updated_date timestamp, is_enable varchar, update_control_id varchar);
@@ -673,7 +673,7 @@ CREATE TABLE t_eap_sys_attachment (original_file_name varchar, file_name varchar
   file_id varchar, file_content varchar, is_deleted varchar, created_by varchar);
 -- 004 VE
 CREATE TABLE t_app_bu_dirver_route (route_id varchar, questionnaire_code varchar, dlr_id varchar, route_name varchar, attachment_id varchar,
-  remark varchar, creator varchar, created_date timestamp, last_updated_date timestamp, update_control_id varchar, is_enable varchar);
+  remark varchar, creator varchar, created_date timestamp DEFAULT localtimestamp(0), last_updated_date timestamp DEFAULT localtimestamp(0), update_control_id varchar DEFAULT sys_guid(), is_enable varchar DEFAULT '1');
 CREATE TABLE t_app_bu_talkover_feeitem (talkover_formula_id varchar, feeitem_name varchar, feeitem_code varchar, feeitem_formula varchar,
   feeitem_disc varchar, remark varchar, is_enable varchar, update_control_id varchar, dlr_id varchar, last_updated_date timestamp);
 CREATE TABLE t_app_db_acce (acce_id varchar, acce_name varchar, adapt_car_type varchar, acce_introduction varchar, acce_qty numeric,
@@ -692,13 +692,13 @@ CREATE TABLE t_mdm_ve_car_series (car_series_id varchar, car_series_code varchar
   old_carseries_id varchar);
 -- 005 BankService
 CREATE TABLE t_fi_bank_msg (account_no varchar, deal_date timestamp, bank_serial_no varchar, electro_money_id varchar, time_stamp varchar,
-  account_name varchar, amount numeric, recipient_account varchar, recipient_name varchar, recipient_bank varchar, money_use numeric,
-  summary varchar, debit_credit numeric, relation_no varchar, creator varchar, modifier varchar, is_bail varchar, company_code varchar,
+  account_name varchar, amount numeric, recipient_account varchar, recipient_name varchar, recipient_bank varchar, money_use varchar,
+  summary varchar, debit_credit varchar, relation_no varchar, creator varchar, modifier varchar, is_bail varchar, company_code varchar,
   gathering_bank varchar, strike_mark varchar, pre_voucher_no varchar, business_type varchar, is_enable varchar, return_bill varchar,
   total_number numeric, add_info varchar, business_code varchar, secondly_account varchar, english_summary varchar, area_code varchar,
   voucher_type varchar, currency_type varchar, post_script varchar, created_date timestamp, last_updated_date timestamp, sdp_user_id varchar,
   sdp_org_id varchar, update_control_id varchar, debit_amount numeric, credit_amount numeric);
-CREATE TABLE t_fi_bill_detail (bill_type varchar, bill_no timestamp, bill_detail_id varchar, sign_date timestamp, bill_open_date timestamp,
+CREATE TABLE t_fi_bill_detail (bill_type varchar, bill_no varchar, bill_detail_id varchar, sign_date timestamp, bill_open_date timestamp,
   bill_due_date timestamp, amount numeric, bill_open_name varchar, bill_open_account varchar, bill_open_bank varchar, accept_name varchar,
   accept_bank_no varchar, accept_account varchar, accept_bank varchar, bill_hold_name varchar, receive_account varchar, bill_flag varchar,
   sign_account varchar, bill_hold_bank varchar, receive_bank varchar, bill_state varchar, recite_flag varchar, contract_flag varchar,
@@ -706,29 +706,32 @@ CREATE TABLE t_fi_bill_detail (bill_type varchar, bill_no timestamp, bill_detail
   open_ensure_name varchar, accept_ensure_name varchar, company_code varchar, creator varchar, modifier varchar, last_updated_date timestamp,
   update_control_id varchar);
 CREATE TABLE t_fi_bill_operation (trans_code varchar, account_no varchar, bill_no varchar, bill_open_name varchar, bill_open_account varchar,
-  accept_ensure_address varchar, amount numeric, reject_remark varchar, phone_list varchar, xml varchar, gbk varchar, cms numeric, pub numeric,
-  transcode numeric, cis numeric, bankcode numeric, trandate numeric, trantime numeric, fseqno numeric, billno numeric, billopenname numeric,
-  billopenacc numeric, accno numeric, billamt numeric, signflag varchar, addr numeric, rejectreason numeric, rejectremark varchar, smsflag varchar,
-  reclist numeric, phonelist varchar, signtime numeric, reqreserved1 numeric, reqreserved2 numeric, sign_flag timestamp, bill_sign_code varchar,
+  accept_ensure_address varchar, amount numeric, reject_remark varchar, phone_list varchar,
+  sign_flag varchar, bill_sign_code varchar,
   operate_date timestamp, result varchar, rec_list varchar, creator varchar, modifier varchar, last_updated_date timestamp, reject_reason varchar);
 CREATE TABLE t_fi_bill_send (del_rep_id varchar, system_code varchar, deal_date timestamp, bill_id varchar, send_count numeric, send_flag varchar,
   creator varchar, modifier varchar, last_updated_date timestamp, update_control_id varchar);
-CREATE TABLE t_fi_bill_simple (hold_account varchar, bill_no timestamp, bill_open_name varchar, bill_open_account varchar, bill_open_bank varchar,
-  amount numeric, xml varchar, gbk varchar, cms numeric, pub numeric, transcode numeric, cis numeric, bankcode numeric, trandate numeric,
-  trantime numeric, fseqno numeric, billno numeric, billopenname numeric, billopenacc numeric, accno numeric, billamt numeric, dueflag varchar,
-  valuedate numeric, onlineflag varchar, reason numeric, smsflag varchar, reclist numeric, phonelist varchar, signtime numeric, reqreserved1 numeric,
-  reqreserved2 numeric, bill_id varchar, sign_date timestamp, bill_open_date timestamp, bill_due_date timestamp, bill_endorser_name varchar,
+CREATE TABLE t_fi_bill_simple (hold_account varchar, bill_no varchar, bill_open_name varchar, bill_open_account varchar, bill_open_bank varchar,
+  amount numeric, bill_id varchar, sign_date timestamp, bill_open_date timestamp, bill_due_date timestamp, bill_endorser_name varchar,
   opener_level varchar, opener_corp varchar, opener_due_date timestamp, accept_bank varchar, accept_ensure_address varchar, accept_name varchar,
   accept_level varchar, accept_bank_no varchar, accept_account varchar, bill_hold_name varchar, bill_type varchar, bill_flag varchar,
   sign_account varchar, bill_hold_bank varchar, receive_bank varchar, bank_serial_no varchar, bill_state varchar, recite_flag varchar,
   contract_flag varchar, receive_account varchar, receive_name varchar, account_no varchar, bill_hold_account varchar, contract_code varchar,
   invoice_no varchar, creator varchar, modifier varchar, last_updated_date timestamp, update_control_id varchar, is_enable varchar);
 CREATE TABLE t_fi_lookup_value (lookup_value_name varchar, attribute2 varchar, is_enable varchar, lookup_type_code varchar,
-  lookup_value_code varchar, update_control_id varchar, attribute1 varchar, attribute3 varchar, creator varchar, modifier varchar);
+  lookup_value_code varchar, update_control_id varchar, attribute1 varchar, attribute3 varchar, attribute4 varchar, creator varchar, modifier varchar);
+-- The bank interfaces' settings, matching stubs/BankFrontEnd/bank.xml: CMB's front-end address and account (ATTRIBUTE2 its branch,
+-- ATTRIBUTE3 the company, ATTRIBUTE4 the system its receipts go to); ICBC's (history, DAYS back) and ICBCBILL's (e-bills) accounts and ids.
+INSERT INTO t_fi_lookup_value (lookup_type_code, lookup_value_code, lookup_value_name, attribute2, attribute3, attribute4, is_enable) VALUES
+  ('CMB', 'SERVERURL_CMB', 'http://127.0.0.1:8890/cmb/', NULL, NULL, NULL, '1'), ('CMB', 'ACCOUNT_NO1', '6226000000000001', '广州分行', 'PV', 'VE', '1'),
+  ('ICBC', 'DAYS', '3', NULL, NULL, NULL, '1'), ('ICBC', 'ACCOUNT_NO1', '6222000000000001', NULL, 'PV', 'VE', '1'), ('ICBC', 'BANKCODE', '102', NULL, NULL, NULL, '1'),
+  ('ICBC', 'CIS', 'CIS01', NULL, NULL, NULL, '1'), ('ICBC', 'ID', 'user.y.0200', NULL, NULL, NULL, '1'), ('ICBC', 'AREA_CODE', '0200', NULL, NULL, NULL, '1'),
+  ('ICBCBILL', 'ACCOUNT_NO1', '6222000000000001', NULL, 'PV', 'VE', '1'), ('ICBCBILL', 'BANKCODE', '102', NULL, NULL, NULL, '1'),
+  ('ICBCBILL', 'CIS', 'CIS01', NULL, NULL, NULL, '1'), ('ICBCBILL', 'ID', 'user.y.0200', NULL, NULL, NULL, '1');
 CREATE TABLE t_fi_money_send (del_rep_id varchar, system_code varchar, deal_date timestamp, electro_money_id varchar, send_count numeric,
   send_flag varchar, creator varchar, modifier varchar, last_updated_date timestamp, update_control_id varchar);
 CREATE TABLE t_ifr_ve_fi_y2v_yq (y2v_yq_id varchar, sendid varchar, business_date timestamp, remark varchar, tran_amount numeric, invuname varchar,
-  invaccount varchar, invbankname varchar, pv_bank_name varchar, pv_account varchar, car_brand_code varchar, model_name varchar, bank_number numeric,
+  invaccount varchar, invbankname varchar, pv_bank_name varchar, pv_account varchar, car_brand_code varchar, model_name varchar, bank_number varchar,
   comp_code varchar, ticket_no varchar, handle_flag varchar, ifstatus varchar, creator varchar, modifier varchar, receive_ticket_date timestamp,
   out_ticket_date timestamp, end_ticket_date timestamp, ticket_state varchar, is_out_ticket_man varchar, billopenname varchar,
   update_control_id varchar, created_date timestamp, last_updated_date timestamp, is_enable varchar);
@@ -766,7 +769,7 @@ CREATE TABLE t_fi_bu_gathering_order (gathering_order_id varchar, gathering_orde
 CREATE TABLE t_ifr_ve_fi_y2v_yq_his (y2v_yq_id varchar, sendid varchar, business_date timestamp, remark varchar, tran_amount numeric,
   invuname varchar, invaccount varchar, invbankname varchar, pv_bank_name varchar, pv_account varchar, ticket_no varchar,
   receive_ticket_date timestamp, out_ticket_date timestamp, end_ticket_date timestamp, car_brand_code varchar, handle_flag varchar,
-  bank_number numeric, ticket_state varchar, is_out_ticket_man varchar, billopenname varchar, comp_code varchar, ifstatus varchar, creator varchar,
+  bank_number varchar, ticket_state varchar, is_out_ticket_man varchar, billopenname varchar, comp_code varchar, ifstatus varchar, creator varchar,
   created_date timestamp, modifier varchar, last_updated_date timestamp, is_enable varchar, update_control_id varchar, model_name varchar,
   dlr_id varchar, cash_type varchar, dlr_account_code varchar, user_id varchar);
 CREATE TABLE t_pa_db_sap_cyvatra_mapping (cyvatra_mapping_code varchar, mapping_type varchar, sap_mapping_code varchar);
@@ -775,15 +778,15 @@ CREATE TABLE t_vcar_bankroll_type (cashtype varchar, cashtypeid varchar, status 
 CREATE TABLE t_vctm_accounts (accountid varchar, bankid varchar, custid varchar, bankname varchar, invuname varchar, invaccount varchar,
   custtype varchar, cdate varchar, cuserid varchar, status varchar, cashtypeid varchar);
 CREATE TABLE t_ve_bu_dlr_account_r_draft (dlr_id varchar, tran_amount numeric, remark varchar, business_date timestamp, pv_bank varchar,
-  pv_account varchar, bank_number numeric, dlr_account_r_draft_id varchar, car_brand_code varchar, purcash_type_id varchar, business_type varchar,
+  pv_account varchar, bank_number varchar, dlr_account_r_draft_id varchar, car_brand_code varchar, purcash_type_id varchar, business_type varchar,
   dlr_name varchar, dlr_account varchar, out_ticket_bank varchar, comp_code varchar, ticket_no varchar, receive_ticket_date timestamp,
   out_ticket_date timestamp, end_ticket_date timestamp, is_out_ticket_man varchar, ticket_type varchar, creator varchar, modifier varchar,
   audit_status varchar, audit_date timestamp, business_class varchar, model_name varchar, update_control_id varchar, last_updated_date timestamp,
   is_enable varchar, user_id varchar, bill_no varchar, bill_open_bank varchar, bill_open_date timestamp, bill_due_date timestamp,
   sign_date timestamp, receive_bank varchar, receive_account varchar, is_electro varchar, is_opener varchar, bill_open_name varchar,
   bill_no_old varchar, offsetstatus varchar, link_order_id varchar, dlr_account_code varchar, created_date timestamp);
-CREATE TABLE t_ve_bu_dlr_account_r_info (dlr_id varchar, tran_amount numeric, remark varchar, business_date timestamp, pv_bank timestamp,
-  pv_account varchar, bank_number numeric, dlr_account_r_info_id varchar, car_brand_code varchar, purcash_type_id varchar, business_type varchar,
+CREATE TABLE t_ve_bu_dlr_account_r_info (dlr_id varchar, tran_amount numeric, remark varchar, business_date timestamp, pv_bank varchar,
+  pv_account varchar, bank_number varchar, dlr_account_r_info_id varchar, car_brand_code varchar, purcash_type_id varchar, business_type varchar,
   dlr_name varchar, dlr_account varchar, dlr_bank varchar, comp_code varchar, creator varchar, modifier varchar, audit_status varchar,
   audit_date timestamp, business_class varchar, model_name varchar, update_control_id varchar, last_updated_date timestamp, is_enable varchar,
   maxno varchar, user_id varchar, dlr_account_r_id varchar, created_date timestamp, offsetstatus varchar, link_order_id varchar,
@@ -855,54 +858,6 @@ CREATE TABLE t_ifs_ve_sap_s001 (s001_id varchar, collect_invoice_m_id varchar, c
 CREATE TABLE t_ifs_ve_sap_s002 (s002_id varchar, cash_bill_id varchar, cash_bill_no varchar, created_date timestamp);
 CREATE TABLE t_ifs_ve_sap_s003 (s003_id varchar, collect_invoice_m_id varchar, collect_bill_no varchar, created_date timestamp);
 CREATE TABLE t_ifs_ve_sap_s004 (s004_id varchar, oth_inv_collect_id varchar, created_date timestamp);
--- 005 NotifyManage
-CREATE TABLE dlr_id (id varchar);
-CREATE TABLE emp_id (id varchar);
-CREATE TABLE receiver (id varchar);
-CREATE TABLE receiver_type (id varchar);
--- 005 OrgManage
-CREATE TABLE birth_date (id varchar);
-CREATE TABLE brand_code (id varchar);
-CREATE TABLE business_date (id varchar);
-CREATE TABLE class (id varchar);
-CREATE TABLE creator (id varchar);
-CREATE TABLE cred_no (id varchar);
-CREATE TABLE cred_type_code (id varchar);
-CREATE TABLE degree_code (id varchar);
-CREATE TABLE degreepro (id varchar);
-CREATE TABLE dlr_code (id varchar);
-CREATE TABLE driver_date (id varchar);
-CREATE TABLE email (id varchar);
-CREATE TABLE emp_code (id varchar);
-CREATE TABLE emp_name (id varchar);
-CREATE TABLE employ_date (id varchar);
-CREATE TABLE employ_type (id varchar);
-CREATE TABLE family_phone (id varchar);
-CREATE TABLE fax (id varchar);
-CREATE TABLE gender_code (id varchar);
-CREATE TABLE group_code (id varchar);
-CREATE TABLE group_id (id varchar);
-CREATE TABLE head_id (id varchar);
-CREATE TABLE is_driver (id varchar);
-CREATE TABLE is_enable (id varchar);
-CREATE TABLE is_frozen (id varchar);
-CREATE TABLE leave_date (id varchar);
-CREATE TABLE manage_role (id varchar);
-CREATE TABLE marriaged_code (id varchar);
-CREATE TABLE mobile (id varchar);
-CREATE TABLE modifier (id varchar);
-CREATE TABLE nation_code (id varchar);
-CREATE TABLE nationality_code (id varchar);
-CREATE TABLE native_place (id varchar);
-CREATE TABLE person_addr (id varchar);
-CREATE TABLE politics_code (id varchar);
-CREATE TABLE position_id (id varchar);
-CREATE TABLE school (id varchar);
-CREATE TABLE second_man (id varchar);
-CREATE TABLE second_man_tel (id varchar);
-CREATE TABLE user_id (id varchar);
-CREATE TABLE work_tel (id varchar);
-CREATE TABLE zip (id varchar);
 -- 005 Service
 CREATE TABLE t_se_bu_acce_order (is_out_flag varchar, acce_order_state varchar, modifier varchar, last_updated_date timestamp,
   update_control_id varchar, acce_order_id varchar, pre_amount numeric, sum_due_amount numeric, acce_order_code varchar, creator varchar,
@@ -934,7 +889,7 @@ CREATE TABLE t_se_bu_repair_order (repair_order_id varchar, repair_order_code va
   is_wait varchar, cs_desc varchar, dispose_info varchar, main_workitem varchar, is_cancel_balance varchar, repair_order_status varchar,
   is_clean varchar, is_come_qty varchar, wi_due_amount numeric, part_due_fee numeric, sum_other_due_amount numeric, repair_order_amount numeric,
   discount_amount numeric, part_amount numeric, other_amount numeric, fact_amount numeric, wi_amount numeric, runup_amount numeric,
-  is_gather varchar, balance_times numeric, dlr_code varchar, dlr_id varchar, creator varchar, modifier numeric, is_enable varchar,
+  is_gather varchar, balance_times numeric, dlr_code varchar, dlr_id varchar, creator varchar, modifier varchar, is_enable varchar,
   max_repair_type_code varchar, max_business_type varchar, main_partitem varchar, last_updated_date timestamp, update_control_id varchar,
   delivery_date timestamp);
 CREATE TABLE t_se_bu_repair_part (repair_part_id varchar, repair_order_id varchar, repair_type_code varchar, part_price numeric, is_can_edit varchar,
@@ -942,7 +897,7 @@ CREATE TABLE t_se_bu_repair_part (repair_part_id varchar, repair_order_id varcha
   apply_return_qty numeric, part_name varchar, out_qty numeric, acce_code varchar, acce_qty numeric, is_back_part varchar,
   part_back_repiar_qty numeric, vin varchar, is_share varchar, repair_order_code varchar, part_no varchar, is_back_repair varchar,
   return_qty numeric, part_amount numeric, pre_part_amount numeric, is_cust_pay varchar, business_type varchar, part_qty numeric, creator varchar,
-  modifier numeric, is_enable varchar, duty_emp_id varchar, last_updated_date timestamp, update_control_id varchar, cost_amount numeric,
+  modifier varchar, is_enable varchar, duty_emp_id varchar, last_updated_date timestamp, update_control_id varchar, cost_amount numeric,
   price_amount numeric, picking_person_code varchar, combo_sale_code varchar);
 CREATE TABLE t_se_bu_return_apply_order (last_updated_date timestamp, modifier varchar, update_control_id varchar, return_apply_order_id varchar,
   return_apply_order_code varchar, is_enable varchar, bill_type varchar, source_code varchar);

@@ -1,10 +1,18 @@
 using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
 using System.Xml;
 using System.Xml.Linq;
 using BankFrontEnd;
+using EVRILIO.DataAccess.Common.BankService.CMBInterface;
+using EVRILIO.DataAccess.Common.BankService.ICBCInterface;
 using EVRILIO.DataAccess.Common.BankService.ICBCInterfaceBill;
+using EVRILIO.DataAccess.Common.BankService.IcbcBillClass;
 using EVRILIO.DataAccess.Common.BankService.Public;
+using EVRILIO.Tools;
 using Xunit;
+using static EVRILIO.DataAccess.Common.BankService.Public.DataAccess;
 
 namespace EVRILIO.Tests
 {
@@ -14,7 +22,7 @@ namespace EVRILIO.Tests
 
         private static BankServer StartBank(params XElement[] bills)
         {
-            BankServer server = new BankServer("http://127.0.0.1:18890/icbc/", new XElement("Bank", bills));
+            BankServer server = new BankServer("http://127.0.0.1:18890/", new XElement("Bank", bills));
             server.Start();
             return server;
         }
@@ -66,6 +74,66 @@ namespace EVRILIO.Tests
             packet.LoadXml(command.getXMLCommand());
             Assert.Equal("12", packet.SelectSingleNode("CMS/eb/in/OpType").InnerText);
             Assert.Equal("11", EVRILIO.DataAccess.Common.BankService.Public.DataAccess.lyDB.GetOptype("UNKNOWN"));
+        }
+
+        private static XElement Trans(string account, DateTime date, string serial)
+        {
+            return new XElement("Trans", new XAttribute("Account", account), new XAttribute("Date", date.ToString("yyyyMMdd")), new XAttribute("Time", "093015"),
+                new XAttribute("Amount", "150000.00"), new XAttribute("PayerAcc", "6222000000000009"), new XAttribute("PayerName", "示例汽车销售服务有限公司"),
+                new XAttribute("PayerBank", "工商银行"), new XAttribute("Summary", "购车款"), new XAttribute("Serial", serial), new XAttribute("Ref", "R" + serial));
+        }
+
+        [Fact]
+        public void CmbTransactionsOfTheLookupAccountAreQueriedFromTheFrontEndItNames()
+        {
+            string seeded = lyDB.GetLookupValueName("CMB", "SERVERURL_CMB");
+            Assert.True(lyDB.UpdateLookupValueName("CMB", "SERVERURL_CMB", "http://127.0.0.1:18890/cmb/"));
+            try
+            {
+                using (StartBank(Trans("6226000000000001", DateTime.Today, "CMB0001")))
+                {
+                    Assert.True(new cmbFunction().RunCMBTest());
+                    DataRow account = lyDB.GetBankAccount("2").Rows.Cast<DataRow>().Single();
+                    string msg;
+                    XmlDocument reply = new XmlDocument();
+                    reply.LoadXml(new cmbFunction().GetTransInfo(account["BANK_ACCOUNT"].ToString(), account["BRANCH_BANK"].ToString(), DateTime.Today.ToString("yyyyMMdd"), DateTime.Today.ToString("yyyyMMdd"), out msg));
+                    Assert.Equal("", msg);
+                    Assert.Equal("CMB0001", reply.SelectSingleNode("CMBSDKPGK/NTQTSINFZ/REFNBR").InnerText);
+                }
+            }
+            finally
+            {
+                lyDB.UpdateLookupValueName("CMB", "SERVERURL_CMB", seeded);
+            }
+        }
+
+        [Fact]
+        public void IcbcHistoryGoesBackTheLookupDaysAndBillsThatCanBeSignedAreKeptThenSigned()
+        {
+            XElement bill = new XElement("Bill", new XAttribute("BillNo", "B901"), new XAttribute("BillAmt", "10000000"), new XAttribute("BillOpenName", "示例汽车销售服务有限公司"),
+                new XAttribute("BillOpenAcc", "6222000000000009"), new XAttribute("BillOpenBank", "工商银行示例支行"), new XAttribute("SignAccNo", "6222000000000001"),
+                new XAttribute("BillHoldName", "示例汽车销售服务有限公司"), new XAttribute("BillHoldAcc", "6222000000000009"), new XAttribute("OpType", "12"));
+            using (StartBank(Trans("6222000000000001", DateTime.Today.AddDays(-3), "ICBC0001"), Trans("6222000000000001", DateTime.Today.AddDays(-4), "ICBC0002"), bill))
+            {
+                Assert.True(new IcbcRunTest().RuICBCTest());
+                DataRow account = lyDB.GetBankAccount("1").Rows.Cast<DataRow>().Single();
+                IcbcResultAll history = new IcbcResultAll(new IcbcCommandAll("QHISD", account["CIS"].ToString(), account["BANKCODE"].ToString(), account["ID"].ToString(),
+                    account["BANK_ACCOUNT"].ToString(), account["AREA_CODE"].ToString(), ""));
+                Assert.True(history.SendCommand());
+                XmlDocument reply = new XmlDocument();
+                reply.LoadXml(history.ErrData);
+                Assert.Equal(new[] { "ICBC0001" }, reply.SelectNodes("CMS/eb/out/rd/VouhNo").Cast<XmlNode>().Select(n => n.InnerText).ToArray());
+
+                new QueryCanOP().ReceiveOperate("QBENDOS");
+                DataRow op = ConfiguredSqlTests.Query("select account_no, amount, sign_flag, bill_sign_code from t_fi_bill_operation where bill_no = 'B901'").Rows.Cast<DataRow>().Single();
+                Assert.Equal(new object[] { "6222000000000001", 100000m, "1" }, new[] { op["ACCOUNT_NO"], op["AMOUNT"], op["SIGN_FLAG"] });
+
+                DBVairable.UpdateDataByVairable("insert into t_fi_bill_detail (bill_detail_id, bill_no, bill_type) values ('BD901', 'B901', 'AC01')", new Dictionary<string, string>(), "");
+                new QueryCanOP().OpertatorBIll("BSENDO", "6222000000000001", "B901", op["BILL_SIGN_CODE"].ToString(), "1");
+                Assert.Equal(new object[] { "QBENDOS", "2", "BSENDO", "SU00" }, ConfiguredSqlTests.Query("select trans_code, sign_flag from t_fi_bill_operation where bill_no = 'B901' order by operate_date, trans_code desc")
+                    .Rows.Cast<DataRow>().SelectMany(r => r.ItemArray).ToArray());
+                Assert.Equal("VE", ConfiguredSqlTests.Query("select system_code from t_fi_bill_send where bill_id = 'B901'").Rows.Cast<DataRow>().Single()[0]);
+            }
         }
 
         [Fact]

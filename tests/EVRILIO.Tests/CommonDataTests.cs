@@ -1,12 +1,17 @@
 using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
+using System.Linq;
+using EVRILIO.DataAccess.APP;
 using EVRILIO.DataAccess.APP.Public;
+using EVRILIO.DataAccess.APP.VE;
 using EVRILIO.DataAccess.Common;
 using EVRILIO.DataAccess.Common.Finance;
 using EVRILIO.DataAccess.Common.FileUpLoad;
 using EVRILIO.DataAccess.Common.NotifyManage;
 using EVRILIO.DataAccess.Common.OrgManage;
+using EVRILIO.DataAccess.Common.Service;
+using EVRILIO.DataAccess.Common.SparePart;
 using EVRILIO.Tools;
 using VELTALIX.TEC.Data.Data2;
 using Xunit;
@@ -110,6 +115,23 @@ namespace EVRILIO.Tests
         }
 
         [Fact]
+        public void NotifySentAndDraftMessagesListTheirReceiversJoined()
+        {
+            DBVairable.UpdateDataByVairable(@"insert into t_mdm_org_employee (emp_id, emp_code, emp_name) values ('E803', 'E803', '王销售');
+                insert into t_cyvatra_sys_position (position_id, position_code, position_name) values ('PS1', 'PC1', '销售顾问'), ('PS2', 'PC2', '展厅经理')", new Dictionary<string, string>(), "");
+            DNotifyManage notify = new DNotifyManage();
+            foreach (string[] msg in new[] { new[] { "M801", "1", "E001,E803", "0" }, new[] { "M802", "0", "PC1,PC2", "1" } })
+                notify.SaveMsg(new Dictionary<string, string> { { "MSG_GEN_ID", msg[0] }, { "FLAG", msg[1] }, { "RECEIVER", msg[2] }, { "RECEIVER_TYPE", msg[3] }, { "CONTENT", "周五盘点" },
+                    { "TITLE", "盘点" }, { "SOURCE_ID", "" }, { "EMP_ID", "E801" }, { "TYPE", "1" }, { "DLR_ID", "HOST" } });
+
+            Dictionary<string, string> sender = new Dictionary<string, string> { { "EMP_ID", "E801" } };
+            DataRow sent = notify.GetSendedMessage(sender).Rows.Cast<DataRow>().Single();
+            DataRow draft = notify.GetDraftMessage(sender).Rows.Cast<DataRow>().Single();
+            Assert.Equal(new[] { "M801", "王销售,系统管理员", "M802", "展厅经理,销售顾问" }, new[] { sent["MSG_ID"].ToString(), string.Join(",", sent["RECIVER_NAME"].ToString().Split(',').OrderBy(n => n, System.StringComparer.Ordinal)),
+                draft["MSG_ID"].ToString(), string.Join(",", draft["RECIVER_NAME"].ToString().Split(',').OrderBy(n => n, System.StringComparer.Ordinal)) });
+        }
+
+        [Fact]
         public void LookupValuesComeFromTheValueTableOrTheTypesOwnTable()
         {
             DataTable genders = new DLookupValue().QuerySingleValueListFromDB("'DB0022'");
@@ -153,6 +175,89 @@ namespace EVRILIO.Tests
 
             Assert.Equal(new object[] { "HOST", "D2" }, new[] { dt.Rows[0]["DLR_ID"], dt.Rows[1]["DLR_ID"] });
             Assert.Equal("  二网店", dt.Rows[1]["DLR_SHORT_NAME"]);
+        }
+
+        [Fact]
+        public void AppMenuAndDriveRouteAreSavedAndReadBackWithTheDealersConfig()
+        {
+            DSystemManage system = new DSystemManage();
+            Dictionary<string, string> menu = new Dictionary<string, string> { { "MENU_ID", "" }, { "MENU_CODE", "APP01" }, { "MENU_NAME", "试驾" }, { "PARENT_CODE", "APP" },
+                { "ORDER_NO", "1" }, { "MENU_TYPE", "2" }, { "MENU_USER", "2" }, { "REMARK", "销售" } };
+            Assert.Equal("1", system.SaveMenuInfo(menu, null)[MessageType.消息返回标记]);
+            Assert.Equal("0", system.SaveMenuInfo(menu, null)[MessageType.消息返回标记]);
+            DataRow row = ((DataTable)system.QueryMenuList(new Dictionary<string, string> { { "MENU_CODE", "APP01" } })[StaticConstant.DT_RESULT]).Rows.Cast<DataRow>().Single();
+            Assert.Equal(new object[] { "试驾", "手机", "DLR专用" }, new[] { row["MENU_NAME"], row["MENU_TYPE_NAME"], row["MENU_USER_NAME"] });
+            menu["MENU_ID"] = row["MENU_ID"].ToString();
+            menu["UPDATE_CONTROL_ID"] = row["UPDATE_CONTROL_ID"].ToString();
+            menu["MENU_NAME"] = "试乘试驾";
+            Assert.Equal("1", system.SaveMenuInfo(menu, null)[MessageType.消息返回标记]);
+            Assert.Equal("试乘试驾", ((DataTable)system.QueryMenuList(new Dictionary<string, string> { { "MENU_CODE", "APP01" } })[StaticConstant.DT_RESULT]).Rows[0]["MENU_NAME"]);
+
+            DBVairable.UpdateDataByVairable(@"insert into t_app_db_sys_config (sys_config_id, config_code, config_name, config_value1, dlr_id, brand_code, is_enable) values
+                ('C1', 'ROUTE_MAX', '试驾路线数', '5', 'HOST', 'NISSAN', '1'), ('C2', 'ROUTE_MAX', '试驾路线数', '9', 'HOST', 'NISSAN', '0')", new Dictionary<string, string>(), "");
+            DataTable config = new DPublic().GetSystemConfig(new Dictionary<string, string> { { "CONFIG_CODE", "ROUTE_MAX" }, { "DLR_ID", "HOST" } });
+            Assert.Equal("5", config.Rows.Cast<DataRow>().Single()["CONFIG_VALUE1"]);
+
+            DVE ve = new DVE();
+            Dictionary<string, string> route = new Dictionary<string, string> { { "STATUS", "1" }, { "ROUTE_ID", "R1" }, { "QUESTIONNAIRE_CODE", "Q1" }, { "DLR_ID", "HOST" },
+                { "ROUTE_NAME", "滨江路线" }, { "ATTACHMENT_ID", "A1" }, { "REMARK", "" }, { "CREATOR", "U001" } };
+            Assert.Equal(1, ve.SaveDriveRouteInfo(route));
+            row = ve.QueryDriveRouteInfo(new Dictionary<string, string> { { "DLR_ID", "HOST" } }).Rows.Cast<DataRow>().Single();
+            Assert.Equal(new object[] { "R1", "滨江路线" }, new[] { row["ROUTE_ID"], row["ROUTE_NAME"] });
+            route["STATUS"] = "2";
+            route["UPDATE_CONTROL_ID"] = row["UPDATE_CONTROL_ID"].ToString();
+            route["ROUTE_NAME"] = "江滨路线";
+            Assert.Equal(1, ve.SaveDriveRouteInfo(route));
+            Assert.Equal("江滨路线", ve.QueryDriveRouteInfo(new Dictionary<string, string> { { "ROUTE_NAME", "江滨" } }).Rows[0]["ROUTE_NAME"]);
+        }
+
+        [Fact]
+        public void ServiceRepairPartsGoOutOfStoreUnderTheOrdersControlId()
+        {
+            DBVairable.UpdateDataByVairable(@"insert into t_se_bu_repair_order (repair_order_id, repair_order_code, update_control_id) values ('RO2', 'RO2', 'C1');
+                insert into t_se_bu_repair_part (repair_part_id, repair_order_id, part_no, out_qty) values ('RP2', 'RO2', 'P1', 1)", new Dictionary<string, string>(), "");
+            DataTable parts = new DataTable();
+            foreach (string column in new[] { "REPAIR_PART_ID", "PART_NO", "OUT_QTY", "COST_AMOUNT", "PRICE_AMOUNT" })
+                parts.Columns.Add(column);
+            parts.Rows.Add("RP2", "P1", "2", "60", "70.2");
+            Dictionary<string, object> outStore = new Dictionary<string, object> { { StaticConstant.UNIQUE_FLAG, "" }, { "维修出库备件", parts }, { "REPAIR_ORDER_ID", "RO2" },
+                { "UPDATE_CONTROL_ID", "C1" }, { "USER_ID", "U001" }, { "REPAIR_ORDER_CODE", "RO2" } };
+            DbTransaction tran = Gateway.Default.BeginTransaction();
+            Assert.Equal(1, new DRepairPartOut().SaveOutStore(tran, outStore));
+            tran.Commit();
+
+            DataTable part = DBVairable.QueryDataByVairable("select out_qty, price_amount, modifier from t_se_bu_repair_part where repair_part_id = 'RP2'", new Dictionary<string, string>(), "");
+            Assert.Equal(new object[] { 3m, 70.2m, "U001" }, part.Rows[0].ItemArray);
+            Assert.Throws<ConcurrencyException>(() => new DRepairPartOut().SaveOutStore(Gateway.Default.BeginTransaction(), outStore));
+        }
+
+        [Fact]
+        public void SparePartOpinionsAreKeptAndShortPartsOfOpenOrdersRegistered()
+        {
+            DFrequentOpinion opinions = new DFrequentOpinion();
+            opinions.InsertFrequentOpinion(new Dictionary<string, string> { { "OPINIION_CONTENT", "同意" }, { "IS_DEFAULT", "0" }, { "USER_ID", "U001" } });
+            opinions.InsertFrequentOpinion(new Dictionary<string, string> { { "OPINIION_CONTENT", "尽快到货" }, { "IS_DEFAULT", "1" }, { "USER_ID", "U001" } });
+            Assert.Equal(new object[] { "尽快到货", "同意" }, opinions.QueryFrequentOpinion(new Dictionary<string, string> { { "USER_ID", "U001" } }).Rows.Cast<DataRow>().Select(r => r["OPINIION_CONTENT"]).ToArray());
+
+            DBVairable.UpdateDataByVairable(@"insert into v_pa_query_part_list (part_id, part_no, part_name, unit, part_brand_code, dlr_price) values ('PI1', 'P1', '机油滤清器', '个', 'NISSAN', 30);
+                insert into v_pa_query_dlr_part_extend (part_id, part_no, dlr_id, store_qty, distribute_qty, can_use_qty_real) values ('PI1', 'P1', 'HOST', 2, 6, -4);
+                insert into t_se_bu_repair_order (repair_order_id, repair_order_code, bill_type, repair_order_status, is_enable, dlr_id, car_type_code, sa_emp_id, creator, modifier)
+                  values ('RO1', 'RO1', '31803', '31001', '1', 'HOST', 'T1', 'E001', 'U001', 'U001');
+                insert into t_se_bu_repair_part (repair_part_id, repair_order_id, part_no, business_type, part_qty, out_qty, part_price, part_discount, is_enable, is_need_out)
+                  values ('RP1', 'RO1', 'P1', '1', 5, 1, 45, 1, '1', '1');
+                insert into t_se_bu_acce_order (acce_order_id, acce_order_code, acce_order_state, is_enable, dlr_id, car_type_code, sale_emp_id, creator, modifier)
+                  values ('AO1', 'AO1', '32401', '1', 'HOST', 'T1', 'E001', 'U001', 'U001');
+                insert into t_se_bu_acce_part (acce_part_id, acce_order_id, part_no, part_qty, out_qty, part_price, part_discount, is_enable) values ('AP1', 'AO1', 'P1', 3, 0, 45, 1, '1')", new Dictionary<string, string>(), "");
+            DAutoRegisterLackPart lack = new DAutoRegisterLackPart();
+            foreach (string[] order in new[] { new[] { "1", "RO1" }, new[] { "2", "AO1" } })
+            {
+                DbTransaction tran = Gateway.Default.BeginTransaction();
+                lack.AutoRegisterLackPart(tran, new Dictionary<string, object> { { StaticConstant.UNIQUE_FLAG, "" }, { "DLR_ID", "HOST" }, { "RELATE_TYPE", order[0] }, { "LINK_ORDER_ID", order[1] }, { "USER_ID", "U001" } });
+                tran.Commit();
+            }
+            DataTable lines = DBVairable.QueryDataByVairable(@"select a.link_order_id, a.reg_emp_name, d.part_no, d.lack_qty from t_pa_bu_lack_part_order a join t_pa_bu_lack_part_order_d d on d.lack_part_id = a.lack_part_id
+                order by a.link_order_id desc", new Dictionary<string, string>(), "");
+            Assert.Equal(new object[] { "RO1", "系统管理员", "P1", 4m, "AO1", "系统管理员", "P1", 3m }, lines.Rows.Cast<DataRow>().SelectMany(r => r.ItemArray).ToArray());
         }
 
         [Fact]

@@ -1,6 +1,10 @@
 using System.Collections.Generic;
+using System.Data;
+using System.Data.Common;
+using System.Linq;
 using EVRILIO.DataAccess.Common.Finance;
 using EVRILIO.Tools;
+using VELTALIX.TEC.Data.Data2;
 using Xunit;
 
 namespace EVRILIO.Tests
@@ -23,6 +27,27 @@ namespace EVRILIO.Tests
             Assert.Equal("收款单ID字段为空", noBill.Message);
             var noUser = Assert.Throws<DataAccessException>(() => cash.DlrUnAuditRecordHandle(null, new Dictionary<string, string> { { "CASH_BILL_ID", "C1" } }));
             Assert.Equal("操作人字段为空", noUser.Message);
+        }
+
+        [Fact]
+        public void BankRecordIsFoundByItsSerialThenPostedToTheDealerPartsAccount()
+        {
+            DBVairable.UpdateDataByVairable(@"insert into t_ifr_ve_fi_y2v_yq (y2v_yq_id, sendid, business_date, tran_amount, invuname, pv_account, bank_number, handle_flag, ifstatus, model_name, update_control_id)
+                  values ('Y901', 'S901', date '2024-01-05', 100, '示例汽车销售服务有限公司', '6222000000000001', 'ICBC0901', '1', '0', 'PA', 'C1');
+                insert into t_mdm_org_dlr (dlr_id, dlr_code, car_brand_code) values ('D904', 'D904', 'NISSAN');
+                insert into v_cyvatra_dlr_org_pa (dlr_id, dlr_code) values ('D904', 'D904');
+                insert into t_ve_db_purcash_brand (dlr_id, used_car_brand_code, car_brand_code, model_name) values ('D904', 'NISSAN', 'NISSAN', 'PA')", new Dictionary<string, string>(), "");
+            DDLRCashEnter cash = new DDLRCashEnter();
+            Dictionary<string, string> query = new Dictionary<string, string> { { StaticConstant.UNIQUE_FLAG, "" }, { "BUSINESS_DATE_BEG", "2024-01-01" }, { "BUSINESS_DATE_END", "2024-01-05" }, { "BANK_NUMBER", "0901" } };
+            DataRow record = cash.QueryBankRecord(null, query).Rows.Cast<DataRow>().Single();
+
+            DbTransaction tran = Gateway.Default.BeginTransaction();
+            Assert.Equal("1", cash.IncreaseAmountByBank(tran, new Dictionary<string, string> { { StaticConstant.UNIQUE_FLAG, "" }, { "CUST_TYPE", "A" }, { "DLR_ID", "D904" },
+                { "DLR_ACCOUNT_CODE", "NISSAN" }, { "PURCASH_TYPE_ID", "1" }, { "USER_ID", "U001" }, { "USER_NAME", "admin" }, { "Y2V_YQ_ID", record["Y2V_YQ_ID"].ToString() },
+                { "UPDATE_CONTROL_ID", record["UPDATE_CONTROL_ID"].ToString() }, { "TRAN_AMOUNT", record["TRAN_AMOUNT"].ToString() }, { "MODEL_NAME", "PA" }, { "TICKET_NO", "" } })[MessageType.消息返回标记]);
+            tran.Commit();
+            Assert.Empty(cash.QueryBankRecord(null, query).Rows);
+            Assert.Equal(100m, new DDLRAccountManage().QueryDlrAccountByDlrID(new Dictionary<string, string> { { "DLR_ID", "D904" } }).Rows[0]["CAN_USE_MONEY"]);
         }
     }
 }

@@ -120,6 +120,7 @@ namespace EVRILIO.DataAccess.Common.BankService.ICBCInterfaceBill
             string sql = "SELECT 1 FROM T_FI_BILL_OPERATION WHERE BILL_NO='" + SqlText(billno) + "' AND TRANS_CODE='" + SqlText(transcode) + "'";
             sqlCom.Clear();
             DataTable dt = sqlCom.Sql(sql).Query(dic);
+            sqlCom.Clear();
             StringBuilder cmd = null;
             //不存在该记录，生成操作数据
             if (dt != null && dt.Rows.Count <= 0)
