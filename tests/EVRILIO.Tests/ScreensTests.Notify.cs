@@ -394,10 +394,11 @@ namespace EVRILIO.Tests
                     Field<Control>(screen, "lyTextBox25").Text = "FrmApprove";
                     Field<Control>(screen, "lyTextBox23").Text = "MENU19";
                     Field<LYCombox2>(screen, "lyCombox21").SelectedValue = "EVRILIO.Tools.dll";
-                    Field<LYCombox2>(screen, "lyCombox22").SelectedValue = "EVRILIO.Tools.StringHelper";
-                    Field<LYCombox2>(screen, "lyCombox23").SelectedValue = "GetGUID";
-                    Field<Control>(screen, "classNames").Text = "EVRILIO.Tools.StringHelper";
-                    Field<Control>(screen, "methodNames").Text = "GetGUID";
+                    // The class and method are picked from the lists the DLL fills.
+                    LYCombox2 classes = Field<LYCombox2>(screen, "lyCombox22"), methods = Field<LYCombox2>(screen, "lyCombox23");
+                    Assert.True(classes.Visible && methods.Visible);
+                    classes.SelectedValue = "EVRILIO.Tools.StringHelper";
+                    methods.SelectedValue = "GetGUID";
                     Field<LYDropDownList2>(screen, "lyDropDownList21").CheckedItems = new System.Collections.Generic.List<object>();
                     Click(screen, "lyButton1_Click");
                 }
@@ -407,7 +408,7 @@ namespace EVRILIO.Tests
                 Environment.CurrentDirectory = folder;
             }
             Assert.Equal(new[] { "保存成功" }, messages);
-            Assert.Equal(1, Count("select count(1) from t_cyvatra_sys_remind where remind_content = :U and record_method = 'GetGUID'", "待审批R19"));
+            Assert.Equal(1, Count("select count(1) from t_cyvatra_sys_remind where remind_content = :U and record_class = 'EVRILIO.Tools.StringHelper' and record_method = 'GetGUID'", "待审批R19"));
             Execute("delete from t_cyvatra_sys_remind where remind_content = '待审批R19'");
         }
     }

@@ -221,8 +221,17 @@ namespace EVRILIO.UI.Common.NotifyManage
 
             //绑定方法列表
             MethodName();
+            classNames.Text = Convert.ToString(lyCombox22.SelectedValue);
 
             #endregion
+        }
+
+        /// <summary>
+        /// 方法改变时
+        /// </summary>
+        private void lyCombox23_SelectedValueChanged(object sender, EventArgs e)
+        {
+            methodNames.Text = Convert.ToString(lyCombox23.SelectedValue);
         }
 
         private void MethodName()
@@ -413,8 +422,8 @@ namespace EVRILIO.UI.Common.NotifyManage
                         MethodName();
                         lyCombox23.SelectedValue = rows[0]["record_method"].ToString();
 
-                        // The class and method combos are hidden, so these text boxes hold the
-                        // values that Save actually writes. They are filled last so the combo
+                        // The class and method picked in the combos fill these text boxes, which
+                        // hold the values that Save writes. They are filled last so the combo
                         // rebinds above cannot leave them stale.
                         classNames.Text = rows[0]["RECORD_CLASS"].ToString();
                         methodNames.Text = rows[0]["RECORD_METHOD"].ToString();
@@ -1260,7 +1269,7 @@ namespace EVRILIO.UI.Common.NotifyManage
             this.lyCombox23.Required = true;
             this.lyCombox23.Size = new System.Drawing.Size(52, 20);
             this.lyCombox23.TabIndex = 11;
-            this.lyCombox23.Visible = false;
+            this.lyCombox23.SelectedValueChanged += new System.EventHandler(this.lyCombox23_SelectedValueChanged);
             // 
             // lyLabel5
             // 
@@ -1295,7 +1304,6 @@ namespace EVRILIO.UI.Common.NotifyManage
             this.lyCombox22.Required = true;
             this.lyCombox22.Size = new System.Drawing.Size(52, 20);
             this.lyCombox22.TabIndex = 9;
-            this.lyCombox22.Visible = false;
             this.lyCombox22.SelectedValueChanged += new System.EventHandler(this.lyCombox22_SelectedValueChanged);
             // 
             // lyLabel4
