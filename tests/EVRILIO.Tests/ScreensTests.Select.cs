@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
@@ -107,18 +108,27 @@ namespace EVRILIO.Tests
         }
 
         [Fact]
-        public void PrepaymentTransferListsTheSubAccountsOfTheCustomersAccount()
+        public void PrepaymentTransferListsTheSubAccountsAndHandsBackTheOneGivenAnAmount()
         {
             Execute("insert into t_fi_bu_collect_account (account_id, account_code, account_name, account_balance, dlr_id) values ('AH36', 'ACH36', '预收款H36', 500, 'HOST')");
             Execute("insert into t_fi_bu_collect_cust (cust_account_id, cust_id, cust_name, account_id, dlr_id) values ('CAH36', 'CUH36', '客户H36', 'AH36', 'HOST')");
-            Execute("insert into t_fi_bu_collect_balance (balance_id, account_id, business_type, account_balance, dlr_id) values ('BH36', 'AH36', '1', 300, 'HOST')");
-            IDictionary<string, string> input = new Dictionary<string, string> { { "Cust_ID", "CUH36" }, { "Gathering_Item_Code", "1" }, { "ShouldAmount", "100" }, { "DLR_ID", "HOST" } };
+            Execute("insert into t_fi_bu_collect_balance (balance_id, account_id, business_type, account_balance, dlr_id) values ('BH36', 'AH36', '1', 300, 'HOST'), ('BH36B', 'AH36', '2', 200, 'HOST')");
+            IDictionary<string, string> input = new Dictionary<string, string> { { "Cust_ID", "CUH36" }, { "Gathering_Item_Code", "1" }, { "ShouldAmount", "100" }, { "DLR_ID", "HOST" }, { "BillNo", "BILLH36" } };
             using (CYVATRA_PreGatherMoneyTransfer dialog = Open(new CYVATRA_PreGatherMoneyTransfer(input)))
             {
                 C1FlexGrid grid = Field<C1FlexGrid>(dialog, "lyFlexGrid1");
                 Assert.Equal("正常", Field<Control>(dialog, "lyLabel2").Text);
-                Assert.Equal(grid.Rows.Fixed + 1, grid.Rows.Count);
-                Assert.Equal("BH36", grid[grid.Rows.Fixed, "BALANCE_ID"]);
+                Assert.Equal(grid.Rows.Fixed + 2, grid.Rows.Count);
+                int row = Enumerable.Range(grid.Rows.Fixed, 2).Single(r => "BH36".Equals(grid[r, "BALANCE_ID"]));
+
+                // 100 typed into the first account's 转出金额 (column 4), the other left unticked.
+                Click(dialog, "lyFlexGrid1_BeforeEdit", new RowColEventArgs(row, 4));
+                grid[row, "SHOULD_BALANCE"] = "100";
+                Click(dialog, "lyFlexGrid1_AfterEdit", new RowColEventArgs(row, 4));
+                Click(dialog, "lyButtonSave_Click");
+                DataRow line = Assert.Single(dialog.Result.Rows.Cast<DataRow>());
+                Assert.Equal("BH36", line["COLLECT_DETIAL_ID"]);
+                Assert.Equal("100", line["Change_Amount"]);
             }
         }
 

@@ -438,9 +438,9 @@ namespace EVRILIO.Tests
             foreach (Form f in Application.OpenForms) yield return f;
         }
 
-        private static void Click(Form form, string handler)
+        private static void Click(Form form, string handler, EventArgs args = null)
         {
-            form.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { form, EventArgs.Empty });
+            form.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { form, args ?? EventArgs.Empty });
         }
 
         private static T Field<T>(Form form, string name) where T : class

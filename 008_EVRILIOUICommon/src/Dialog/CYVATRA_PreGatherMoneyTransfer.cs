@@ -603,9 +603,9 @@ namespace EVRILIO.UI.Common.Dialog
             for (int i = 0; i < table.Rows.Count; i++)
             {
                 DataRow row = table.Rows[i];
-                // Only rows whose IS_SELECTED is exactly "false" or empty are dropped. Other
-                // values, such as the "0" set at load, are kept.
-                if ((row["IS_SELECTED"].ToString() == "false") || string.IsNullOrEmpty(row["IS_SELECTED"].ToString()))
+                // Only ticked rows ("true" in any case) are kept. Other values, such as the "0"
+                // set at load, "false" or empty, are dropped.
+                if (!string.Equals(row["IS_SELECTED"].ToString(), "true", StringComparison.OrdinalIgnoreCase))
                 {
                     table.Rows.Remove(row);
                     // Steps back after a removal so the row that moves into index i is not
