@@ -43,13 +43,23 @@ namespace EVRILIO.Service.NotifyManage
         public DataTable GetModulIDList(IDictionary<string, string> dic) { return da.GetModulIDList(dic); }
         public DataTable GetModuleEmpList(IDictionary<string, string> dic) { return da.GetModuleEmpList(dic); }
 
-        /// <summary>通知发送信息：界面按 EMP_ID/EMP_NAME/TYPE/MOBILE/EMAIL 显示，由 GetModuleEmpList 以 MODULE_ID 查出</summary>
+        /// <summary>
+        /// 通知发送信息：模板与联系人界面的表格按 EMP_NAME/EMP_ID/TYPE/MOBILE/EMAIL 显示（GetModuleEmpList 以 MODULE_ID 查出），
+        /// 单个发送人界面读保存的发送人的 SEND_USER_ID/SEND_TYPE/SENDING_LINK_ID/ATTRIBUTE1-3（QueryNotifySendSelect），按 EMP_ID 并入
+        /// </summary>
         public IDictionary<string, object> InitFormInfo(IDictionary<string, object> dic)
         {
             IDictionary<string, object> result = ServiceHelper.LookupByName("通知方式");
             if (dic.ContainsKey("SENDING_LINK_ID"))
             {
-                result["通知发送信息"] = da.GetModuleEmpList(new Dictionary<string, string> { { "MODULE_ID", Convert.ToString(dic["SENDING_LINK_ID"]) } });
+                DataTable recipients = da.GetModuleEmpList(new Dictionary<string, string> { { "MODULE_ID", Convert.ToString(dic["SENDING_LINK_ID"]) } });
+                DataTable saved = da.QueryNotifySendSelect(dic);
+                saved.Columns.Remove("EMP_NAME");
+                recipients.PrimaryKey = new[] { recipients.Columns["EMP_ID"] };
+                recipients.Merge(saved);
+                recipients.PrimaryKey = null;
+                recipients.Columns["EMP_ID"].AllowDBNull = true;
+                result["通知发送信息"] = recipients;
             }
             return result;
         }

@@ -365,6 +365,19 @@ namespace EVRILIO.Tests
         }
 
         [Fact]
+        public void SavedRecipientIsShownWhenItsLinkIsOpenedAgain()
+        {
+            Execute("insert into t_cyvatra_sys_sending_custom (send_user_id, emp_id, send_type, sending_link_id, attribute1) values ('SS37', 'E001', '2', 'ML37', '单据37')");
+            using (FrmSysNotifySendSelect select = Open(new FrmSysNotifySendSelect { Link_Id = "ML37" }))
+            {
+                Assert.Empty(messages);
+                Assert.Equal("系统管理员", Field<LYSelectWindow>(select, "sel_EMP_ID").Text);
+                Assert.Equal("2", Field<LYCombox2>(select, "comb_SEND_TYPE").SelectedValue);
+                Assert.Equal("单据37", Field<Control>(select, "txt_Link_Code").Text);
+            }
+        }
+
+        [Fact]
         public void AutoSendReceiverDialogHandsBackTheTypedReceivers()
         {
             using (FrmAutoSendReceiverSelect select = Open(new FrmAutoSendReceiverSelect(true, null)))
