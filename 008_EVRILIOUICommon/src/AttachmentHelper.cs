@@ -265,9 +265,9 @@ namespace EVRILIO.UI.Common
                     }
                     catch (Exception ex)
                     {
-                        // The "already exists" error is matched on the English text "already" in
-                        // the message; other errors stop the upload.
-                        if (!ex.Message.Contains("already")) //目录已存在则不处理
+                        // The "already exists" error is matched on the English text "already" or
+                        // "File exists" in the message; other errors stop the upload.
+                        if (!ex.Message.Contains("already") && !ex.Message.Contains("File exists")) //目录已存在则不处理
                             throw;
                     }
                     //进入目录
@@ -295,6 +295,7 @@ namespace EVRILIO.UI.Common
                 dic["LINK_CODE"] = linkCode;
                 dic["SCENE_CODE"] = sceneCode;
                 dic["AT_FILE_NAME"] = info.Name;
+                dic["FILE_REAL_NAME"] = info.Name;
                 dic["FILE_SRC"] = string.Format("ftp://{0}:{1}/{2}", ftpIp, ftpPort, ftpPath);
                 dic["FILE_SIZE"] = info.Length;
                 dic["UPLOAD_EMP"] = UserBusiInfo.USER_ID;

@@ -445,76 +445,125 @@ namespace EVRILIO.Tests
         [Fact]
         public void FileUploadedToTheFtpServerIsListedAndDeletedThere()
         {
-            string root = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "ftp" + Guid.NewGuid().ToString("N"));
-            System.IO.Directory.CreateDirectory(root);
             string local = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "e29.txt");
             System.IO.File.WriteAllText(local, "附件29");
             Execute("insert into t_cyvatra_sys_file_addr (server_m_id, server_m_code, server_m_name, server_m_ipaddr, server_m_port, server_m_user, server_m_pawd, is_enable) values ('FG29', 'FG29', 'FTP', '127.0.0.1', '21', 'ftp29', 'pw29', '1')");
             Execute("insert into t_cyvatra_sys_file_upload_scene (scene_id, scene_code, scene_name, server_m_id, scene_catalog, is_enable) values ('SC29', 'SC29', 'FTP场景', 'FG29', 'att29', '1')");
-            using (System.Diagnostics.Process ftp = System.Diagnostics.Process.Start("/usr/bin/python3", "-m pyftpdlib -i 127.0.0.1 -p 21 -w -u ftp29 -P pw29 -d " + root))
+            WithFtpServer("ftp29", "pw29", root =>
             {
-                try
+                // The upload dialog's 添加 hands the chosen file to AttachmentHelper.Upload.
+                using (FrmFileUpLoadDetail detail = Open(new FrmFileUpLoadDetail("NISSAN", "BILL29", "SC29")))
+                    Assert.NotEqual(string.Empty, AttachmentHelper.Upload("NISSAN", "BILL29", "SC29", local));
+                Assert.Empty(messages);
+                Assert.Equal("附件29", System.IO.File.ReadAllText(System.IO.Path.Combine(root, "att29", "e29.txt")));
+                using (FrmFileUpLoadManage screen = Open(new FrmFileUpLoadManage(), true))
                 {
-                    System.Threading.Thread.Sleep(1500);
-                    // The upload dialog's 添加 hands the chosen file to AttachmentHelper.Upload.
-                    using (FrmFileUpLoadDetail detail = Open(new FrmFileUpLoadDetail("NISSAN", "BILL29", "SC29")))
-                        Assert.NotEqual(string.Empty, AttachmentHelper.Upload("NISSAN", "BILL29", "SC29", local));
-                    Assert.Empty(messages);
-                    Assert.Equal("附件29", System.IO.File.ReadAllText(System.IO.Path.Combine(root, "att29", "e29.txt")));
-                    using (FrmFileUpLoadManage screen = Open(new FrmFileUpLoadManage(), true))
-                    {
-                        Field<Control>(screen, "txt_LINK_CODE").Text = "BILL29";
-                        Click(screen, "btn_Query_Click");
-                        LYFlexGrid grid = Field<LYFlexGrid>(screen, "lyFlexGrid1");
-                        Assert.Equal("ftp://127.0.0.1:21/att29", grid[grid.Rows.Fixed, "FILE_SRC"]);
-                        grid.FetchData().Rows[0]["IS_SELECTED"] = true;
-                        Click(screen, "comb_Delete_Click");
-                        Assert.Equal(grid.Rows.Fixed, grid.Rows.Count);
-                    }
-                    Assert.Contains("成功删除1条数据", messages);
-                    Assert.False(System.IO.File.Exists(System.IO.Path.Combine(root, "att29", "e29.txt")));
+                    Field<Control>(screen, "txt_LINK_CODE").Text = "BILL29";
+                    Click(screen, "btn_Query_Click");
+                    LYFlexGrid grid = Field<LYFlexGrid>(screen, "lyFlexGrid1");
+                    Assert.Equal("ftp://127.0.0.1:21/att29", grid[grid.Rows.Fixed, "FILE_SRC"]);
+                    grid.FetchData().Rows[0]["IS_SELECTED"] = true;
+                    Click(screen, "comb_Delete_Click");
+                    Assert.Equal(grid.Rows.Fixed, grid.Rows.Count);
                 }
-                finally
+                Assert.Contains("成功删除1条数据", messages);
+                Assert.False(System.IO.File.Exists(System.IO.Path.Combine(root, "att29", "e29.txt")));
+            });
+        }
+
+        [Fact]
+        public void SecondFileOfASceneIsUploadedAndDownloadedUnderItsName()
+        {
+            string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "down" + Guid.NewGuid().ToString("N"));
+            System.IO.Directory.CreateDirectory(folder);
+            string first = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "f31.txt"), second = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "g31.txt");
+            System.IO.File.WriteAllText(first, "附件31");
+            System.IO.File.WriteAllText(second, "附件31B");
+            Execute("insert into t_cyvatra_sys_file_addr (server_m_id, server_m_code, server_m_name, server_m_ipaddr, server_m_port, server_m_user, server_m_pawd, is_enable) values ('FI31', 'FI31', 'FTP', '127.0.0.1', '21', 'ftp31', 'pw31', '1')");
+            Execute("insert into t_cyvatra_sys_file_upload_scene (scene_id, scene_code, scene_name, server_m_id, scene_catalog, is_enable) values ('SC31', 'SC31', '两个附件', 'FI31', 'att31', '1')");
+            WithFtpServer("ftp31", "pw31", root =>
+            {
+                // The upload dialog's 添加, twice into the same scene.
+                using (FrmFileUpLoadDetail detail = Open(new FrmFileUpLoadDetail("NISSAN", "BILL31", "SC31")))
+                    Assert.Equal(2, new[] { first, second }.Count(file => AttachmentHelper.Upload("NISSAN", "BILL31", "SC31", file) != string.Empty));
+                Assert.Empty(messages);
+                using (FrmFileDownload download = Open(new FrmFileDownload("NISSAN", "BILL31", "SC31")))
                 {
-                    ftp.Kill();
+                    C1FlexGrid grid = Field<C1FlexGrid>(download, "grid_attachments");
+                    Row row = grid.Rows[Enumerable.Range(grid.Rows.Fixed, 2).Single(r => "g31.txt".Equals(grid[r, "AT_FILE_NAME"]))];
+                    // 下载 of that row into the folder 选择 (a folder dialog) leaves, with its waiting box.
+                    foreach (KeyValuePair<string, object> chosen in new Dictionary<string, object> { { "directory", folder + "/" }, { "rows_waitingToDownload", new List<Row> { row } }, { "downloadWaitingBox", new CYVATRA_FrmMsgBox() } })
+                        typeof(FrmFileDownload).GetField(chosen.Key, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(download, chosen.Value);
+                    typeof(FrmFileDownload).GetMethod("DownLoadFile", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(download, null);
                 }
+            });
+            Assert.Equal(new[] { "下载完成" }, messages);
+            Assert.Equal("附件31B", System.IO.File.ReadAllText(System.IO.Path.Combine(folder, "g31.txt")));
+        }
+
+        [Fact]
+        public void DownloadControlListsTheFilesOfItsBill()
+        {
+            Execute("insert into t_cyvatra_sys_file_addr (server_m_id, server_m_code, server_m_name, server_m_ipaddr, is_enable) values ('FJ32', 'FJ32', '控件服务器', '127.0.0.1', '1')");
+            Execute("insert into t_cyvatra_sys_file_upload_scene (scene_id, scene_code, scene_name, server_m_id, is_enable) values ('SC32', 'SC32', '控件场景', 'FJ32', '1')");
+            Execute("insert into t_cyvatra_sys_file_upload_info (upload_id, scene_code, link_code, at_file_name, file_src, upload_time, is_enable) values ('UP32', 'SC32', 'BILL32', 'h.txt', 'ftp://127.0.0.1:21/SC32', localtimestamp, '1')");
+            EVRILIO.UI.Common.Controls.DownloadControl control = new EVRILIO.UI.Common.Controls.DownloadControl(string.Empty, "BILL32", string.Empty);
+            using (Form host = Open(new Form { Controls = { control } }))
+            {
+                C1FlexGrid grid = (C1FlexGrid)control.Controls.Find("grid_attachments", true).Single();
+                Assert.Equal(grid.Rows.Fixed + 1, grid.Rows.Count);
+                Assert.Equal("h.txt", grid[grid.Rows.Fixed, "AT_FILE_NAME"]);
+                Assert.Equal("SC32", grid[grid.Rows.Fixed, "SCENE_ID"]);
             }
+            Assert.Empty(messages);
         }
 
         [Fact]
         public void MainPictureIsUploadedAndSetForTheBrand()
         {
-            string root = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "ftp" + Guid.NewGuid().ToString("N"));
-            System.IO.Directory.CreateDirectory(root);
-            System.IO.Directory.CreateDirectory(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "resources", "login"));
+            // 设置为主图 copies the picture into the program's resources/login first.
+            string login = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "resources", "login");
+            if (System.IO.Directory.Exists(login)) System.IO.Directory.Delete(login, true);
             string local = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "main30.png");
             using (System.Drawing.Bitmap picture = new System.Drawing.Bitmap(20, 10))
                 picture.Save(local, System.Drawing.Imaging.ImageFormat.Png);
             Execute("insert into t_cyvatra_sys_file_addr (server_m_id, server_m_code, server_m_name, server_m_ipaddr, server_m_port, server_m_user, server_m_pawd, is_enable) values ('FH30', 'FH30', '主图服务器', '127.0.0.1', '21', 'ftp30', 'pw30', '1')");
             Execute("insert into t_cyvatra_sys_file_upload_scene (scene_id, scene_code, scene_name, server_m_id, scene_catalog, is_enable) values ('SC30', 'PICTURE_ATTACHMENT', '主图', 'FH30', 'pic30', '1')");
-            using (System.Diagnostics.Process ftp = System.Diagnostics.Process.Start("/usr/bin/python3", "-m pyftpdlib -i 127.0.0.1 -p 21 -w -u ftp30 -P pw30 -d " + root))
+            string root = WithFtpServer("ftp30", "pw30", _ =>
+            {
+                using (FrmSettingImage screen = Open(new FrmSettingImage()))
+                {
+                    // The picture as 选择图片 (an open-file dialog) leaves it.
+                    foreach (KeyValuePair<string, string> chosen in new Dictionary<string, string> { { "fileLocalPath", local }, { "fileRealName", "main30.png" }, { "postFix", "png" } })
+                        typeof(FrmSettingImage).GetField(chosen.Key, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(screen, chosen.Value);
+                    Field<LYCombox2>(screen, "lyCombox21").SelectedValue = "NISSAN";
+                    Click(screen, "lyButton2_Click");
+                }
+            });
+            string name = Assert.Single(System.IO.Directory.GetFiles(System.IO.Path.Combine(root, "pic30")).Select(System.IO.Path.GetFileName));
+            Assert.Equal(1, Count("select count(1) from t_eap_sys_values_list where dic_type = 'PICUTRE_NAME' and dic_key = 'NISSAN' and dic_value = :U", name));
+            Assert.Equal(1, Count("select count(1) from t_cyvatra_sys_file_upload_info where scene_code = 'PICTURE_ATTACHMENT' and attribute2 = :U", name));
+            Assert.Contains("主图设置成功", messages);
+        }
+
+        /// <summary>Runs <paramref name="job"/> while Debian's pyftpdlib serves a new folder (given to the job, and returned) on 127.0.0.1:21 to <paramref name="user"/>.</summary>
+        private static string WithFtpServer(string user, string password, Action<string> job)
+        {
+            string root = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "ftp" + Guid.NewGuid().ToString("N"));
+            System.IO.Directory.CreateDirectory(root);
+            using (System.Diagnostics.Process ftp = System.Diagnostics.Process.Start("/usr/bin/python3", "-m pyftpdlib -i 127.0.0.1 -p 21 -w -u " + user + " -P " + password + " -d " + root))
             {
                 try
                 {
                     System.Threading.Thread.Sleep(1500);
-                    using (FrmSettingImage screen = Open(new FrmSettingImage()))
-                    {
-                        // The picture as 选择图片 (an open-file dialog) leaves it.
-                        foreach (KeyValuePair<string, string> chosen in new Dictionary<string, string> { { "fileLocalPath", local }, { "fileRealName", "main30.png" }, { "postFix", "png" } })
-                            typeof(FrmSettingImage).GetField(chosen.Key, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(screen, chosen.Value);
-                        Field<LYCombox2>(screen, "lyCombox21").SelectedValue = "NISSAN";
-                        Click(screen, "lyButton2_Click");
-                    }
+                    job(root);
                 }
                 finally
                 {
                     ftp.Kill();
                 }
             }
-            string name = Assert.Single(System.IO.Directory.GetFiles(System.IO.Path.Combine(root, "pic30")).Select(System.IO.Path.GetFileName));
-            Assert.Equal(1, Count("select count(1) from t_eap_sys_values_list where dic_type = 'PICUTRE_NAME' and dic_key = 'NISSAN' and dic_value = :U", name));
-            Assert.Equal(1, Count("select count(1) from t_cyvatra_sys_file_upload_info where scene_code = 'PICTURE_ATTACHMENT' and attribute2 = :U", name));
-            Assert.Contains("主图设置成功", messages);
+            return root;
         }
 
         private static T ContainerResolve<T>()

@@ -359,7 +359,9 @@ VALUES
                                TO_CHAR(FILES.UPLOAD_TIME,'YYYY-MM-DD HH24:MI:SS') UPLOAD_TIME,
                                SERVER.SERVER_M_USER,
                                SERVER.SERVER_M_PAWD,
-                               FILES.ATTRIBUTE2 AS FILE_REAL_NAME 
+                               FILES.ATTRIBUTE2 AS FILE_REAL_NAME,
+                               SCENE.SCENE_ID,
+                               NULL AS SENDING_LINK_ID /*附件不记关联业务ID*/
                          FROM T_CYVATRA_SYS_FILE_UPLOAD_INFO FILES
                          LEFT JOIN T_CYVATRA_SYS_FILE_UPLOAD_SCENE SCENE ON FILES.SCENE_CODE = SCENE.SCENE_CODE 
                          LEFT JOIN T_CYVATRA_SYS_FILE_ADDR SERVER ON SCENE.SERVER_M_ID=SERVER.SERVER_M_ID WHERE 1=1 and SCENE.Is_Enable='1'");

@@ -170,6 +170,7 @@ namespace EVRILIO.UI.Common.FileUpLoad
             // file never collide on the server.
             fileNameInDB = StringHelper.GetGUID() + "." + postFix;
             string sourceFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "resources", "login");
+            Directory.CreateDirectory(sourceFile);
             //图片拷贝到临时目录
             if (!File.Exists(sourceFile + "/" + fileRealName)) File.Copy(fileLocalPath, sourceFile + "/" + fileRealName);
 
@@ -208,10 +209,11 @@ namespace EVRILIO.UI.Common.FileUpLoad
             string[] dirs = dir.Split('/'); string str = string.Empty;
             foreach (var item in dirs)
             {
-                // An error whose message contains "already" is taken to mean that the folder
-                // exists. Any other error is rethrown and ends the click with no database write.
+                // An error whose message contains "already" or "File exists" is taken to mean
+                // that the folder exists. Any other error is rethrown and ends the click with no
+                // database write.
                 try { ftpweb.MakeDir(item); }
-                catch (Exception ex) { if (!ex.Message.Contains("already")) throw; }
+                catch (Exception ex) { if (!ex.Message.Contains("already") && !ex.Message.Contains("File exists")) throw; }
                 str += item + "/";
                 ftpweb = new FtpWeb(ipAddress, str, user, pwd);
             }
