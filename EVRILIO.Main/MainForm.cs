@@ -69,8 +69,6 @@ namespace EVRILIO.Main
             AddScreen(m34, "FrmExample", () => new EVRILIO.UI.Common.SystemManage.FrmExample());
             AddScreen(m34, "SaleContractManage2", () => new EVRILIO.UI.Common.SystemManage.SaleContractManage2());
             AddScreen(m34, "CYVATRACalenderEdit", () => new EVRILIO.UI.Common.CYVATRACalenderEdit(string.Empty, string.Empty, DateTime.Now, DateTime.Now.AddHours(1), false));
-            AddScreen(m34, "HisDataSave", () => new EVRILIO.UI.Common.DataHisRecord.HisDataSave());
-            AddScreen(m34, "HisDataSelect", () => new EVRILIO.UI.Common.DataHisRecord.HisDataSelect());
             ToolStripMenuItem m50 = AddMenu(screens, "短信");
             AddScreen(m50, "FrmTinyMsgBaseUserSet", () => new EVRILIO.UI.Common.TinyMsg.FrmTinyMsgBaseUserSet());
             AddScreen(m50, "FrmSetAccountDetail", () => new EVRILIO.UI.Common.TinyMsg.FrmSetAccountDetail());

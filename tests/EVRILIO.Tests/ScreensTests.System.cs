@@ -519,6 +519,19 @@ namespace EVRILIO.Tests
         }
 
         [Fact]
+        public void HistoryDialogsAreLeftToTheirControlNotPutOnTheMenu()
+        {
+            using (EVRILIO.Main.MainForm main = new EVRILIO.Main.MainForm("admin"))
+            {
+                ToolStripMenuItem screens = (ToolStripMenuItem)main.MainMenuStrip.Items[0];
+                List<string> entries = screens.DropDownItems.Cast<ToolStripMenuItem>().SelectMany(g => g.DropDownItems.Cast<ToolStripItem>()).Select(i => i.Text).ToList();
+                Assert.Contains("SaleContractManage2", entries);
+                Assert.DoesNotContain("HisDataSave", entries);
+                Assert.DoesNotContain("HisDataSelect", entries);
+            }
+        }
+
+        [Fact]
         public void MainPictureIsUploadedAndSetForTheBrand()
         {
             // 设置为主图 copies the picture into the program's resources/login first.
