@@ -10,7 +10,8 @@ namespace OracleOnPostgres
     /// Bare SYSDATE and SYSTIMESTAMP, DECODE, TO_DATE and SUBSTR (to orafce's, which keep the time and take negative positions and lengths), [OWNER.]SEQ.NEXTVAL, (+) outer joins,
     /// ORDER BY in a one-row aggregate query, full-width commas and brackets, nested comments, DAY/MONTH/YEAR... as bare aliases, START WITH/CONNECT BY PRIOR, aliased columns in UPDATE SET and INSERT lists, MINUS, TABLE(f(x)), DELETE without FROM, ROWNUM (in the select list and in
     /// "WHERE/AND ROWNUM &lt;= N" filters, which become LIMIT N), sub-queries in FROM without an alias, FOR UPDATE WAIT N (a plain FOR UPDATE)
-    /// and anonymous blocks BEGIN s1; s2; ... END; of plain statements (their statements, run one after another).
+    /// and anonymous blocks BEGIN s1; s2; ... END; of plain statements (their statements, run one after another);
+    /// WMSYS.WM_CONCAT (to orafce's). STRING_AGG, which Oracle has not, is refused as Oracle refuses it.
     /// </summary>
     public static class OracleSql
     {
@@ -380,6 +381,10 @@ namespace OracleOnPostgres
                     items[i] = s.Substring(s.Length - 7) + "('" + Unqualified(s.Substring(0, s.Length - 8)) + "')";
                 else if ((s == "to_date" || s == "substr") && call != null)
                     items[i] = "oracle." + s;
+                else if (s == "wmsys.wm_concat" && call != null)
+                    items[i] = "oracle.wm_concat";
+                else if (s == "string_agg" && call != null)
+                    throw new ArgumentException("ORA-00904: \"STRING_AGG\": invalid identifier");
                 else if (s == "minus")
                     items[i] = "except";
                 else if (new[] { "day", "month", "year", "hour", "minute", "second" }.Contains(s) && Prev(items, i) >= 0
