@@ -628,6 +628,11 @@ ALTER TABLE t_ve_bu_transfer_order_d ADD COLUMN IF NOT EXISTS transfer_order_id 
   ADD COLUMN IF NOT EXISTS is_enable varchar DEFAULT '1', ADD COLUMN IF NOT EXISTS creator varchar, ADD COLUMN IF NOT EXISTS created_date timestamp DEFAULT localtimestamp(0),
   ADD COLUMN IF NOT EXISTS modifier varchar, ADD COLUMN IF NOT EXISTS last_updated_date timestamp DEFAULT localtimestamp(0), ADD COLUMN IF NOT EXISTS update_control_id varchar;
 
+-- Bank services (005 BankService: DataAccess.GetBankAccount, CmbXml, UpdateBillDetail): the finance lookups that hold the bank accounts
+-- (LOOKUP_TYPE_CODE 'ICBC', 'ICBCBILL', 'CMB'; codes ACCOUNT_NO..., CIS, BANKCODE, ID) and the CMB front end's address
+CREATE TABLE t_fi_lookup_value (lookup_type_code varchar, lookup_value_code varchar, lookup_value_name varchar, attribute1 varchar, attribute2 varchar, attribute3 varchar,
+  is_enable varchar DEFAULT '1', creator varchar, created_date timestamp DEFAULT localtimestamp(0), modifier varchar, last_updated_date timestamp DEFAULT localtimestamp(0), update_control_id varchar);
+
 -- The SQL names tables also through their Oracle owners (MDM.T_MDM_..., VE.T_VE_..., CYVATRA....): each owner sees every table.
 DO $$
 DECLARE o text; t text;

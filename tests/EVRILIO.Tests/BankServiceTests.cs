@@ -59,6 +59,15 @@ namespace EVRILIO.Tests
         }
 
         [Fact]
+        public void BillDetailIsAskedOfTheBankForTheConfiguredAccount()
+        {
+            EVRILIO.Tools.DBVairable.UpdateDataByVairable("insert into t_fi_lookup_value (lookup_type_code, lookup_value_code, lookup_value_name) values"
+                + " ('ICBCBILL', 'ACCOUNT_NO1', '4000'), ('ICBCBILL', 'CIS', 'CIS01'), ('ICBCBILL', 'BANKCODE', '102'), ('ICBCBILL', 'ID', 'user.y.0200')", new System.Collections.Generic.Dictionary<string, string>(), "");
+            using (StartBank())
+                Assert.StartsWith("B0116 ", new UpdateBillDetail().UpdateDetail(" 4000 ", "000"));
+        }
+
+        [Fact]
         public void CanOperateQueryAsksForTheOperationTypeOfItsTransCode()
         {
             IcbcCommandBillQCanOP command = new IcbcCommandBillQCanOP("QBENDOS", "CIS01", "102", "user.y.0200", "");

@@ -20,7 +20,7 @@ namespace EVRILIO.DataAccess.Common.BankService.ICBCInterfaceBill
             {
                 for (int i = 0; i < dtBankAcc.Rows.Count; i++)
                 {
-                    if (dtBankAcc.Rows[i][""].ToString().Trim() != accno)
+                    if (dtBankAcc.Rows[i]["BANK_ACCOUNT"].ToString().Trim() != accno)
                     {
                         continue;
                     }
