@@ -69,10 +69,8 @@ namespace EVRILIO.Tests
         [Fact]
         public void BillDetailIsAskedOfTheBankForTheConfiguredAccount()
         {
-            EVRILIO.Tools.DBVairable.UpdateDataByVairable("insert into t_fi_lookup_value (lookup_type_code, lookup_value_code, lookup_value_name) values"
-                + " ('ICBCBILL', 'ACCOUNT_NO1', '4000'), ('ICBCBILL', 'CIS', 'CIS01'), ('ICBCBILL', 'BANKCODE', '102'), ('ICBCBILL', 'ID', 'user.y.0200')", new System.Collections.Generic.Dictionary<string, string>(), "");
             using (StartBank())
-                Assert.StartsWith("B0116 ", new UpdateBillDetail().UpdateDetail(" 4000 ", "000"));
+                Assert.StartsWith("B0116 ", new UpdateBillDetail().UpdateDetail(" 6222000000000001 ", "000"));
         }
 
         [Fact]
