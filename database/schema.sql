@@ -63,13 +63,13 @@ CREATE TABLE t_mdm_org_dlr (
   last_updated_date timestamp DEFAULT localtimestamp(0), update_control_id varchar, ai_dlr_code varchar, belong_module varchar, cap_dlr_code varchar, certificate_flag varchar, climate_status varchar, comp_type varchar, dlr_buss_date timestamp, dlr_name_old varchar, dlr_sort varchar, emission_standard varchar, guno varchar, link_dlr_id varchar, net_id varchar, online_flag varchar, online_time timestamp, p_dlr_code varchar, register_money numeric, s_dlr_code varchar, uc_dlr_code varchar, v_dlr_code varchar, init_date timestamp, comp_name varchar, wechat varchar, dlr_releation varchar, parent_org_id varchar, user_id varchar, admin_id varchar, is_update_org varchar, is_update_user varchar, is_update_emp varchar, is_start_monitor varchar, org_id varchar, u_org_code varchar, u_org_name varchar, releation_status varchar, sale_email varchar, zip varchar, email varchar, dlr_answer_code varchar, group_id varchar, phone varchar, big_area_order_no varchar, small_area_order_no varchar, link_order_id varchar, area_name varchar, big_area_name varchar, small_area_name varchar, province_name varchar, city_name varchar, small_car_type_code varchar, car_config_id varchar, car_config_code varchar, car_color_namecode varchar, lookup_value_name varchar);
 CREATE TABLE t_mdm_car_brand (
   car_brand_code varchar PRIMARY KEY, car_brand_cn varchar, car_brand_en varchar, order_no numeric,
-  is_enable varchar DEFAULT '1'
-, update_control_id varchar);
+  is_enable varchar DEFAULT '1',
+  update_control_id varchar);
 CREATE TABLE t_cyvatra_sys_position (
   position_id varchar PRIMARY KEY, position_code varchar, position_name varchar, org_realation_type varchar,
   built_in varchar, is_enable varchar DEFAULT '1', creator varchar, created_date timestamp DEFAULT localtimestamp(0),
-  modifier varchar, last_updated_date timestamp DEFAULT localtimestamp(0)
-, column_value numeric, user_id varchar);
+  modifier varchar, last_updated_date timestamp DEFAULT localtimestamp(0),
+  column_value numeric, user_id varchar);
 
 -- Lookups and value lists
 CREATE TABLE t_cyvatra_lookup_type (
@@ -80,11 +80,10 @@ CREATE TABLE t_cyvatra_lookup_value (
   lookup_type_code varchar, lookup_type_name varchar, lookup_value_code varchar, lookup_value_name varchar,
   attribute1 varchar, attribute2 varchar, attribute3 varchar, attribute4 varchar, attribute5 varchar,
   order_no numeric, is_enable varchar DEFAULT '1', creator varchar, created_date timestamp DEFAULT localtimestamp(0),
-  modifier varchar, last_updated_date timestamp DEFAULT localtimestamp(0), update_control_id varchar
-, tran_amount numeric, business_date timestamp, remark varchar, pv_bank varchar, pv_account varchar, bank_number numeric, dlr_name varchar, offsetstatus varchar, dlr_account_code varchar, user_id varchar, model_name varchar, comp_code varchar, sdp_user_id varchar);
+  modifier varchar, last_updated_date timestamp DEFAULT localtimestamp(0), update_control_id varchar, sdp_user_id varchar);
 CREATE TABLE t_eap_sys_values_list (
-  dic_id varchar, dic_type varchar, dic_key varchar, dic_value varchar, enabled varchar DEFAULT '1', remark varchar
-, picture_name varchar);
+  dic_id varchar, dic_type varchar, dic_key varchar, dic_value varchar, enabled varchar DEFAULT '1', remark varchar,
+  picture_name varchar);
 CREATE FUNCTION f_db_getlookvalue(varchar, varchar, varchar) RETURNS varchar LANGUAGE sql STABLE
   AS $$ SELECT max(lookup_value_name) FROM t_cyvatra_lookup_value WHERE lookup_type_code = $1 AND lookup_value_code = $2 $$;
 CREATE FUNCTION f_cyvatra_get_empname_by_userid(varchar) RETURNS varchar LANGUAGE sql STABLE
@@ -94,8 +93,8 @@ CREATE FUNCTION f_cyvatra_get_empname_by_userid(varchar) RETURNS varchar LANGUAG
 CREATE TABLE t_cyvatra_sys_sending_msg (
   msg_id varchar PRIMARY KEY, msg_title varchar, msg_content varchar, sending_flag varchar, source_id varchar,
   dlr_id varchar, attribute1 varchar, creator varchar, created_date timestamp DEFAULT localtimestamp(0),
-  modifier varchar, last_updated_date timestamp DEFAULT localtimestamp(0)
-, title varchar, flag varchar, emp_id varchar);
+  modifier varchar, last_updated_date timestamp DEFAULT localtimestamp(0),
+  title varchar, flag varchar, emp_id varchar);
 CREATE TABLE t_cyvatra_sys_sending_msg_d (
   msg_send_id varchar, msg_id varchar, mgs_receiver varchar, receiver_type varchar, send_type varchar,
   is_delived varchar, dlr_id varchar, creator varchar, created_date timestamp DEFAULT localtimestamp(0),
@@ -115,8 +114,8 @@ CREATE TABLE t_cyvatra_sys_info (
   parameter_code varchar, parameter_name varchar, parameter_value varchar, modle_subclass varchar, dlr_id varchar,
   car_brand_code varchar, attribute1 varchar, attribute2 varchar, attribute3 varchar, attribute4 varchar,
   attribute5 varchar, is_enable varchar DEFAULT '1', modifier varchar,
-  last_updated_date timestamp DEFAULT localtimestamp(0), update_control_id varchar
-, sys_info_id varchar, business_modle varchar, remark varchar, creator varchar, created_date timestamp DEFAULT localtimestamp(0), sdp_org_id varchar, sdp_user_id varchar);
+  last_updated_date timestamp DEFAULT localtimestamp(0), update_control_id varchar,
+  sys_info_id varchar, business_modle varchar, remark varchar, creator varchar, created_date timestamp DEFAULT localtimestamp(0), sdp_org_id varchar, sdp_user_id varchar);
 CREATE TABLE t_cyvatra_sys_file_upload_info (
   upload_id varchar PRIMARY KEY, scene_code varchar, link_code varchar, at_file_name varchar, file_src varchar,
   file_size varchar, upload_time timestamp, server_m_ipaddr varchar, server_m_port varchar, attribute1 varchar,
@@ -1789,7 +1788,6 @@ CREATE TABLE t_ve_db_invoice_import_bak (bid varchar, invoice_no varchar, collec
   group_notax_money numeric, group_tax numeric, collect_num numeric, creator varchar, created_date timestamp, modifier varchar,
   last_updated_date timestamp, ret_amount numeric, ret_amount_tax numeric, pname varchar, car_type_price numeric, car_type_tax varchar,
   status varchar, remark varchar);
-CREATE TABLE update_control_id (id varchar);
 CREATE TABLE v_vorg_organization_all (dlr_short_name varchar, sap_dlr_id varchar, dlr_id varchar);
 -- 006 Interface
 CREATE TABLE t_ve_bu_dnaf_allot (dnaf_allot_id varchar, car_brand_code varchar, dlr_id varchar, vin varchar, car_price numeric, ass_date timestamp,
