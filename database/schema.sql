@@ -666,8 +666,8 @@ CREATE TABLE t_fi_bu_collect_balance (balance_id varchar PRIMARY KEY, account_id
 -- The rest of the tables and views that the SQL of 004, 005 and 006 names, by the part (and folder) that names each first, with
 -- the columns that SQL uses. No file gives their definitions: a view stands here as a table of its columns.
 -- 004
-CREATE TABLE t_app_db_menu (menu_code varchar, menu_name varchar, menu_id varchar, parent_code varchar, order_no varchar, remark varchar,
-  creator varchar, created_date timestamp, modifier varchar, last_updated_date timestamp, is_enable varchar, update_control_id varchar,
+CREATE TABLE t_app_db_menu (menu_code varchar, menu_name varchar, menu_id varchar DEFAULT sys_guid(), parent_code varchar, order_no varchar, remark varchar,
+  creator varchar, created_date timestamp, modifier varchar, last_updated_date timestamp, is_enable varchar DEFAULT '1', update_control_id varchar DEFAULT sys_guid(),
   menu_type varchar, menu_user varchar);
 CREATE TABLE t_app_db_role (role_id varchar, role_name varchar, role_level varchar, remark varchar, creator varchar, created_date timestamp,
   modifier varchar, last_updated_date timestamp, is_enable varchar, update_control_id varchar);

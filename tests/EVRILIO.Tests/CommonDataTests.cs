@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
+using System.Linq;
+using EVRILIO.DataAccess.APP;
 using EVRILIO.DataAccess.APP.Public;
 using EVRILIO.DataAccess.Common;
 using EVRILIO.DataAccess.Common.Finance;
@@ -13,7 +15,7 @@ using Xunit;
 
 namespace EVRILIO.Tests
 {
-    /// <summary>One job of each data-access group of 005 (and 004's dealer list), through its own classes, against the database test.sh starts.</summary>
+    /// <summary>One job of each data-access group of 005 (and 004's dealer list and menu), through its own classes, against the database test.sh starts.</summary>
     public class CommonDataTests
     {
         private static Dictionary<string, object> Request(params string[] pairs)
@@ -153,6 +155,21 @@ namespace EVRILIO.Tests
 
             Assert.Equal(new object[] { "HOST", "D2" }, new[] { dt.Rows[0]["DLR_ID"], dt.Rows[1]["DLR_ID"] });
             Assert.Equal("  二网店", dt.Rows[1]["DLR_SHORT_NAME"]);
+        }
+
+        [Fact]
+        public void AppMenuIsSavedOnceAndListedWithItsIdAndControlId()
+        {
+            DSystemManage system = new DSystemManage();
+            Dictionary<string, string> menu = new Dictionary<string, string> { { "MENU_ID", "" }, { "MENU_CODE", "T01" }, { "MENU_NAME", "库存查询" }, { "PARENT_CODE", "0" },
+                { "ORDER_NO", "1" }, { "MENU_TYPE", "2" }, { "MENU_USER", "2" }, { "REMARK", "手机" } };
+            Assert.Equal("1", system.SaveMenuInfo(menu, null)[MessageType.消息返回标记]);
+            Assert.Equal("该编号已经存在，请重新填写！", system.SaveMenuInfo(menu, null)[MessageType.用户提醒信息]);
+            DataRow row = Assert.Single(((DataTable)system.QueryMenuList(new Dictionary<string, string> { { "MENU_CODE", "T01" } })[StaticConstant.DT_RESULT]).Rows.Cast<DataRow>());
+            DBVairable.UpdateDataByVairable("delete from t_app_db_menu where menu_code = 'T01'", new Dictionary<string, string>(), "");
+            Assert.Equal("1", row["IS_ENABLE"]);
+            Assert.NotEqual("", row["MENU_ID"].ToString());
+            Assert.NotEqual("", row["UPDATE_CONTROL_ID"].ToString());
         }
 
         [Fact]
