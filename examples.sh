@@ -1,6 +1,6 @@
 #!/usr/bin/env bash
 # Builds the examples (EVRILIO.Examples) and runs the one named, against the stand-ins start.sh uses:
-# bash examples.sh socket|app|tools
+# bash examples.sh socket|vehicle|app|tools
 set -euo pipefail
 cd "$(dirname "$0")"
 export MONO_IOMAP=all

@@ -12,6 +12,7 @@ namespace EVRILIO.Examples
         static readonly Dictionary<string, Action> Examples = new Dictionary<string, Action>
         {
             { "socket", SocketServerExample.Run },
+            { "vehicle", VehicleDataExample.Run },
             { "app", AppCommonExample.Run },
             { "tools", ToolsExample.Run },
         };
