@@ -18,7 +18,7 @@ using Xunit;
 
 namespace EVRILIO.Tests
 {
-    /// <summary>One job of each data-access group of 005 (and 004's dealer list), through its own classes, against the database test.sh starts.</summary>
+    /// <summary>One job of each data-access group of 005 (and 004's dealer list and menu), through its own classes, against the database test.sh starts.</summary>
     public class CommonDataTests
     {
         private static Dictionary<string, object> Request(params string[] pairs)
