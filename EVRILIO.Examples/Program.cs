@@ -14,6 +14,7 @@ namespace EVRILIO.Examples
             { "socket", SocketServerExample.Run },
             { "app", AppCommonExample.Run },
             { "tools", ToolsExample.Run },
+            { "bank", BankExample.Run },
         };
 
         static int Main(string[] args)
