@@ -15,6 +15,7 @@ namespace EVRILIO.Examples
             { "vehicle", VehicleDataExample.Run },
             { "app", AppCommonExample.Run },
             { "tools", ToolsExample.Run },
+            { "bank", BankExample.Run },
         };
 
         static int Main(string[] args)
