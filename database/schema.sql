@@ -954,8 +954,6 @@ CREATE TABLE v_pa_query_dlr_part_extend (store_qty numeric, distribute_qty numer
   part_no varchar);
 CREATE TABLE v_pa_query_part_list (part_id varchar, part_name varchar, unit varchar, part_brand_code varchar, dlr_price numeric, part_no varchar);
 -- 006
-CREATE TABLE t_cash (type_id varchar);
-CREATE TABLE t_emp (emp_name varchar, login_id varchar);
 CREATE TABLE t_ve_db_answer_kpi (answer_date timestamp, assgin_num numeric, effective_order_num numeric, spro_w_num numeric,
   first_spro_w_num numeric, spro_all_num numeric, sj_houser_w_num numeric, first_sj_houser_w_num numeric, sj_house_num numeric,
   ch_order_w_num numeric, ch_order_num numeric, ch_date_num numeric, car_brand_code varchar);
@@ -1763,7 +1761,6 @@ CREATE TABLE t_fi_receipt (bill_info_id varchar, is_enable varchar, send_flag va
   total_date timestamp, certificate_no varchar, certificate_year varchar);
 CREATE TABLE t_fi_trusteeship (trusteeship_date timestamp, commission_date timestamp, bill_id varchar, is_enable varchar, trusteeship_id varchar,
   update_control_id varchar, bill_hold_bank varchar, bill_hold_account varchar, modifier varchar, last_updated_date timestamp, creator varchar);
-CREATE TABLE t_sta (val_name varchar, val_type varchar, val_code varchar);
 CREATE TABLE t_ve_bu_credit_contract (contract_code varchar, credit_contract_id varchar, is_enable varchar);
 CREATE TABLE t_ve_bu_discount_order_tmp (discount_amount numeric, is_enable varchar, update_control_id varchar, discount_order_id varchar,
   car_brand_code varchar, dlr_id varchar, discount_order_code varchar, sdp_org_id varchar, creator varchar, created_date timestamp,
