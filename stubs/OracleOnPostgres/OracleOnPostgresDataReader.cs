@@ -33,8 +33,11 @@ namespace OracleOnPostgres
             return schema;
         }
 
-        public override object this[int ordinal] { get { return inner[ordinal]; } }
-        public override object this[string name] { get { return inner[GetOrdinal(name)]; } }
+        /// <summary>A NUMBER comes as Oracle's provider gives it: the value alone, without the trailing zeros of PostgreSQL's scale.</summary>
+        internal static object Number(object value) { return value is decimal ? (decimal)value / 1.000000000000000000000000000000000m : value; }
+
+        public override object this[int ordinal] { get { return Number(inner[ordinal]); } }
+        public override object this[string name] { get { return Number(inner[GetOrdinal(name)]); } }
         public override int Depth { get { return inner.Depth; } }
         public override int FieldCount { get { return inner.FieldCount; } }
         public override bool HasRows { get { return inner.HasRows; } }
@@ -47,7 +50,7 @@ namespace OracleOnPostgres
         public override long GetChars(int ordinal, long dataOffset, char[] buffer, int bufferOffset, int length) { return inner.GetChars(ordinal, dataOffset, buffer, bufferOffset, length); }
         public override string GetDataTypeName(int ordinal) { return inner.GetDataTypeName(ordinal); }
         public override DateTime GetDateTime(int ordinal) { return inner.GetDateTime(ordinal); }
-        public override decimal GetDecimal(int ordinal) { return inner.GetDecimal(ordinal); }
+        public override decimal GetDecimal(int ordinal) { return (decimal)Number(inner.GetDecimal(ordinal)); }
         public override double GetDouble(int ordinal) { return inner.GetDouble(ordinal); }
         public override IEnumerator GetEnumerator() { return new DbEnumerator(this); }
         public override Type GetFieldType(int ordinal) { return inner.GetFieldType(ordinal); }
@@ -57,8 +60,13 @@ namespace OracleOnPostgres
         public override int GetInt32(int ordinal) { return inner.GetInt32(ordinal); }
         public override long GetInt64(int ordinal) { return inner.GetInt64(ordinal); }
         public override string GetString(int ordinal) { return inner.GetString(ordinal); }
-        public override object GetValue(int ordinal) { return inner.GetValue(ordinal); }
-        public override int GetValues(object[] values) { return inner.GetValues(values); }
+        public override object GetValue(int ordinal) { return Number(inner.GetValue(ordinal)); }
+        public override int GetValues(object[] values)
+        {
+            int n = inner.GetValues(values);
+            for (int i = 0; i < n; i++) values[i] = Number(values[i]);
+            return n;
+        }
         public override bool IsDBNull(int ordinal) { return inner.IsDBNull(ordinal); }
         public override bool NextResult() { return inner.NextResult(); }
         public override bool Read() { return inner.Read(); }

@@ -105,11 +105,11 @@ namespace OracleOnPostgres
                     for (int i = 0; i < reader.FieldCount; i++)
                         foreach (NpgsqlParameter p in inner.Parameters)
                             if (p.Direction != ParameterDirection.Input && string.Equals(p.ParameterName.TrimStart(':', '@'), reader.GetName(i), StringComparison.OrdinalIgnoreCase))
-                                p.Value = reader.GetValue(i);
+                                p.Value = OracleOnPostgresDataReader.Number(reader.GetValue(i));
             }
             return -1;
         }
-        public override object ExecuteScalar() { Ready(); return inner.ExecuteScalar(); }
+        public override object ExecuteScalar() { Ready(); return OracleOnPostgresDataReader.Number(inner.ExecuteScalar()); }
         protected override DbDataReader ExecuteDbDataReader(CommandBehavior behavior)
         {
             Ready();

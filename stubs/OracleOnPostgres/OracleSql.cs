@@ -3,11 +3,12 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 
 namespace OracleOnPostgres
 {
     /// <summary>
-    /// Bare SYSDATE and SYSTIMESTAMP, DECODE, TO_DATE and SUBSTR (to orafce's, which keep the time and take negative positions and lengths), [OWNER.]SEQ.NEXTVAL, (+) outer joins,
+    /// Bare SYSDATE and SYSTIMESTAMP, DECODE, FF (fractional seconds, six digits) of a TO_CHAR or TO_TIMESTAMP format, TO_DATE and SUBSTR (to orafce's, which keep the time and take negative positions and lengths), [OWNER.]SEQ.NEXTVAL, (+) outer joins,
     /// ORDER BY in a one-row aggregate query, full-width commas and brackets, nested comments, DAY/MONTH/YEAR... as bare aliases, START WITH/CONNECT BY PRIOR, aliased columns in UPDATE SET and INSERT lists, MINUS, @NAME markers right after an operator (PostgreSQL reads "=@" as one), TABLE(f(x)), DELETE without FROM, ROWNUM (in the select list and in
     /// "WHERE/AND ROWNUM &lt;= N" filters, which become LIMIT N), sub-queries in FROM without an alias, FOR UPDATE WAIT N (a plain FOR UPDATE)
     /// and anonymous blocks BEGIN s1; s2; ... END; of plain statements (their statements, run one after another);
@@ -381,6 +382,12 @@ namespace OracleOnPostgres
                     items[i] = s.Substring(s.Length - 7) + "('" + Unqualified(s.Substring(0, s.Length - 8)) + "')";
                 else if ((s == "to_date" || s == "substr") && call != null)
                     items[i] = "oracle." + s;
+                else if ((s == "to_char" || s == "to_timestamp") && call != null)
+                {
+                    for (int k = call.Items.IndexOf(",") + 1; k > 0 && k < call.Items.Count; k++)
+                        if (call.Items[k] is string && ((string)call.Items[k]).StartsWith("'"))
+                            call.Items[k] = Regex.Replace((string)call.Items[k], "ff(?![1-9])", "FF6", RegexOptions.IgnoreCase);
+                }
                 else if (s == "string_agg" && call != null)
                     throw new ArgumentException("ORA-00904: \"STRING_AGG\": invalid identifier");
                 else if (s == "minus")

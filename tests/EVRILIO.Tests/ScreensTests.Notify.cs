@@ -281,10 +281,15 @@ namespace EVRILIO.Tests
         [Fact]
         public void CacheTestLoadsTheBaseDataFromTheCacheAndTheDatabase()
         {
+            EVRILIO.Caching.CacheClient cache = new EVRILIO.Caching.CacheClient();
+            cache.Remove("LookupType_PA0052");
             using (CYVATRA_CacheTest screen = Open(new CYVATRA_CacheTest()))
             {
                 Assert.Contains("(总共)加载用时", Field<Control>(screen, "lyTextBox21").Text);
+                Assert.NotNull(cache.Get("LookupType_PA0052"));
+                cache.Remove("LookupType_PA0052");
                 Field<RadioButton>(screen, "lyRadioButton2").Checked = true;
+                Assert.Null(cache.Get("LookupType_PA0052"));
                 Assert.Empty(messages);
                 Assert.NotEmpty(((DataTable)Field<LYCombox2>(screen, "lyCombox26").DataSource).Select("TYPE_VALUE = 'DB0022'"));
             }

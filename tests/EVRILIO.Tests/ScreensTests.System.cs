@@ -33,6 +33,7 @@ namespace EVRILIO.Tests
                 Assert.Equal(grid.Rows.Fixed + 1, grid.Rows.Count);
                 Assert.Equal("select 12", grid[grid.Rows.Fixed, "EXEC_INFO"]);
                 Assert.Equal("保存订单", grid[grid.Rows.Fixed, "OPER_INFO"]);
+                Assert.EndsWith(" 01:00:00.000000", (string)grid[grid.Rows.Fixed, "EXEC_START_TIME"]);
             }
             Execute("delete from t_cyvatra_running_log where running_id = 'RL12'; delete from t_cyvatra_running_log_d where running_no = 'RN12'");
         }
@@ -661,6 +662,8 @@ namespace EVRILIO.Tests
                 Assert.Equal(Enumerable.Range(grid.Rows.Fixed, grid.Rows.Count - grid.Rows.Fixed).Select(r => grid[r, "CONTENT"]),
                     Enumerable.Range(2, sheet.LastRowNum - 1).Select(r => sheet.GetRow(r).GetCell(content).StringCellValue));
                 Assert.Equal(new object[] { "导出一", "导出二" }, Enumerable.Range(grid.Rows.Fixed, 2).Select(r => grid[r, "CONTENT"]));
+                int seconds = sheet.GetRow(1).Cells.Single(c => c.StringCellValue.StartsWith("执行时")).ColumnIndex;
+                Assert.Equal(new[] { "0.1", "0.2" }, Enumerable.Range(2, 2).Select(r => sheet.GetRow(r).GetCell(seconds).ToString()));
             }
             Execute("delete from t_cyvatra_running_log where running_id in ('RLI12A', 'RLI12B')");
         }

@@ -588,8 +588,8 @@ namespace EVRILIO.UI.Common.SystemManage {
             // The mapping here matches the source handler: checked cache means "1" and otherwise
             // "2". Checking either mode button unchecks the other, so this runs on every mode
             // switch.
-            if (lyRadioButton1.Checked) flag = "2";
-            else flag = "1";
+            if (lyRadioButton1.Checked) flag = "1";
+            else flag = "2";
             // The request mode is the second argument: lyRadioButton3 means one combined request
             // ("1") and otherwise separate calls ("2").
             if (lyRadioButton3.Checked)

@@ -34,7 +34,7 @@ namespace VELTALIX.TEC.Data.Data2
         protected void AddParameter(string name, DbType type, object value, int size, ParameterDirection direction)
         {
             DbParameter p = gateway.Factory.CreateParameter();
-            p.ParameterName = name;
+            p.ParameterName = name.Trim();
             p.DbType = type;
             p.Direction = direction;
             if (size > 0)
