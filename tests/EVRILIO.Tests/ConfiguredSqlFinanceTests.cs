@@ -17,27 +17,6 @@ namespace EVRILIO.Tests
     /// <summary>The finance jobs whose SQL stands in the config (专营店收款, 专营店销售收款单), through their 005 classes, against the database test.sh starts.</summary>
     public class ConfiguredSqlFinanceTests
     {
-        private static T InTransaction<T>(Func<DbTransaction, T> work)
-        {
-            DbTransaction tran = Gateway.Default.BeginTransaction();
-            try
-            {
-                T result = work(tran);
-                tran.Commit();
-                return result;
-            }
-            catch
-            {
-                tran.Rollback();
-                throw;
-            }
-        }
-
-        private static void Sql(string sql)
-        {
-            DBVairable.UpdateDataByVairable(sql, new Dictionary<string, string>(), "");
-        }
-
         [Fact]
         public void GatheringItemIsAddedRefusedTwiceRenamedAndDisabled()
         {
@@ -66,7 +45,7 @@ namespace EVRILIO.Tests
             }
             finally
             {
-                Sql("delete from t_fi_db_gathering_item where dlr_id = 'D8811'");
+                Execute("delete from t_fi_db_gathering_item where dlr_id = 'D8811'");
             }
         }
 
@@ -106,8 +85,8 @@ namespace EVRILIO.Tests
             }
             finally
             {
-                Sql("delete from t_fi_db_pay_type where dlr_id = 'D8812'");
-                Sql("delete from t_fi_db_gathering_pay_rel where dlr_id = 'D8812'");
+                Execute("delete from t_fi_db_pay_type where dlr_id = 'D8812'");
+                Execute("delete from t_fi_db_gathering_pay_rel where dlr_id = 'D8812'");
             }
         }
 
@@ -116,7 +95,7 @@ namespace EVRILIO.Tests
         {
             DPointDetail points = new DPointDetail();
             Func<DataRow> read = () => Assert.Single(points.QueryPointDetail(null, Values("POINT_DETAIL_ID", "PD8813")).Rows.Cast<DataRow>());
-            Sql(@"insert into t_fi_bu_point_detail (point_detail_id, ic_card_no, amount, amount_money, send_status, is_dms_balance, balance_state, dlr_id, car_brand_code, creator, update_control_id)
+            Execute(@"insert into t_fi_bu_point_detail (point_detail_id, ic_card_no, amount, amount_money, send_status, is_dms_balance, balance_state, dlr_id, car_brand_code, creator, update_control_id)
                 values ('PD8813', 'M0000001', 100, 10, '0', '1', '0', 'D8813', '1', 'U001', 'C1')");
             try
             {
@@ -137,7 +116,7 @@ namespace EVRILIO.Tests
             }
             finally
             {
-                Sql("delete from t_fi_bu_point_detail where point_detail_id = 'PD8813'");
+                Execute("delete from t_fi_bu_point_detail where point_detail_id = 'PD8813'");
             }
         }
 
@@ -147,7 +126,7 @@ namespace EVRILIO.Tests
             DGatheringOrder orders = new DGatheringOrder();
             Func<DataRow> read = () => Assert.Single(orders.QueryGatheringOrderD(null, Values("GATHERING_ORDER_D_ID", "GD8814")).Rows.Cast<DataRow>());
             Func<Dictionary<string, string>> line = () => Values("GATHERING_ORDER_D_ID", "GD8814", "MODIFIER", "U001", "UPDATE_CONTROL_ID", read()["UPDATE_CONTROL_ID"].ToString());
-            Sql(@"insert into t_fi_bu_gathering_order_d (gathering_order_d_id, gathering_order_id, pay_type, fact_received_amount, check_state, voucher_state, voucher_check_state, dlr_id, car_brand_code, creator, update_control_id)
+            Execute(@"insert into t_fi_bu_gathering_order_d (gathering_order_d_id, gathering_order_id, pay_type, fact_received_amount, check_state, voucher_state, voucher_check_state, dlr_id, car_brand_code, creator, update_control_id)
                 values ('GD8814', 'G8814', '1', 5000, '0', '0', '0', 'D8814', '1', 'U001', 'C1')");
             try
             {
@@ -183,7 +162,7 @@ namespace EVRILIO.Tests
             }
             finally
             {
-                Sql("delete from t_fi_bu_gathering_order_d where gathering_order_d_id = 'GD8814'");
+                Execute("delete from t_fi_bu_gathering_order_d where gathering_order_d_id = 'GD8814'");
             }
         }
 
@@ -212,7 +191,7 @@ namespace EVRILIO.Tests
         [Fact]
         public void GatheringOrderIsListedWithTheCouponsItTook()
         {
-            Sql(@"insert into t_fi_bu_gathering_order (gathering_order_id, gathering_order_code, cust_name, gathering_amount, fact_received_amount, gatering_date, dlr_id, is_enable)
+            Execute(@"insert into t_fi_bu_gathering_order (gathering_order_id, gathering_order_code, cust_name, gathering_amount, fact_received_amount, gatering_date, dlr_id, is_enable)
                 values ('GO8817', 'SK8817', '张三', 5000, 4800, '2024-03-05', 'D8817', '1');
                 insert into t_ve_bu_coupon_use (gathering_order_code, coupon_amount, isenable) values ('SK8817', 150, '1'), ('SK8817', 50, '1'), ('SK8817', 100, '0')");
             try
@@ -222,14 +201,14 @@ namespace EVRILIO.Tests
             }
             finally
             {
-                Sql("delete from t_fi_bu_gathering_order where dlr_id = 'D8817'; delete from t_ve_bu_coupon_use where gathering_order_code = 'SK8817'");
+                Execute("delete from t_fi_bu_gathering_order where dlr_id = 'D8817'; delete from t_ve_bu_coupon_use where gathering_order_code = 'SK8817'");
             }
         }
 
         [Fact]
         public void DealerCashCreditIsSetAndLogged()
         {
-            Sql(@"insert into t_fi_nondlr (dlr_id, dlr_code) values ('D8815', 'D8815');
+            Execute(@"insert into t_fi_nondlr (dlr_id, dlr_code) values ('D8815', 'D8815');
                 insert into t_ve_db_dlr_oth_fund (dlr_fund_id, dlr_id, cash_type, car_brand_code, credit_quota, update_control_id) values ('F8815', 'D8815', '1', '1', 1000, 'C1'), ('F8816', 'D8815', '3', '1', 1000, 'C1')");
             try
             {
@@ -245,7 +224,7 @@ namespace EVRILIO.Tests
             }
             finally
             {
-                Sql(@"delete from t_fi_nondlr where dlr_id = 'D8815'; delete from t_ve_db_dlr_oth_fund where dlr_id = 'D8815';
+                Execute(@"delete from t_fi_nondlr where dlr_id = 'D8815'; delete from t_ve_db_dlr_oth_fund where dlr_id = 'D8815';
                     delete from t_ve_bu_dlr_account_r_log where dlr_id = 'D8815'");
             }
         }

@@ -1,14 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Data.Common;
 using System.Linq;
 using EVRILIO.DataAccess.Common.Finance;
 using EVRILIO.DataAccess.Vehicle.BaseData;
 using EVRILIO.DataAccess.Vehicle.BaseData.PurchaseValidateRule;
 using EVRILIO.DataAccess.Vehicle.Finance;
 using EVRILIO.Tools;
-using VELTALIX.TEC.Data.Data2;
 using Xunit;
 using static EVRILIO.Tests.ConfiguredSqlTests;
 
@@ -17,36 +15,10 @@ namespace EVRILIO.Tests
     /// <summary>The car config distribute modes, the purchase order confirm time ranges, adding to a dealer's credit and the business check of an other sales invoice, against the database test.sh starts.</summary>
     public class ConfiguredSqlRestTests
     {
-        private static T InTransaction<T>(Func<DbTransaction, T> work)
-        {
-            DbTransaction tran = Gateway.Default.BeginTransaction();
-            try
-            {
-                T result = work(tran);
-                tran.Commit();
-                return result;
-            }
-            catch
-            {
-                tran.Rollback();
-                throw;
-            }
-        }
-
-        private static void Sql(string sql)
-        {
-            DBVairable.UpdateDataByVairable(sql, new Dictionary<string, string>(), "");
-        }
-
-        private static DataTable Rows(string sql)
-        {
-            return DBVairable.QueryDataByVairable(sql, new Dictionary<string, string>(), "");
-        }
-
         [Fact]
         public void CarConfigDistributeModesAreSavedInOneBlockAndCompared()
         {
-            Sql(@"insert into v_ve_base_cartypeconfig (car_brand_code, car_series_id, car_config_id, car_config_code) values ('B901', 'S901', 'CC901', 'C901'), ('B901', 'S901', 'CC902', 'C902');
+            Execute(@"insert into v_ve_base_cartypeconfig (car_brand_code, car_series_id, car_config_id, car_config_code) values ('B901', 'S901', 'CC901', 'C901'), ('B901', 'S901', 'CC902', 'C902');
                 insert into t_ve_db_carconfig_dismode (carconfig_dismode_id, car_config_id, distribute_mode, update_control_id) values ('DM901', 'CC901', '0', 'C1'), ('DM902', 'CC902', '0', 'C1')");
             try
             {
@@ -55,17 +27,17 @@ namespace EVRILIO.Tests
                 foreach (string column in new[] { "CAR_CONFIG_ID", "DISTRIBUTE_MODE", "CAR_CONFIG_IDS", "DISTRIBUTE_MODES", "CAR_SERIES_ID", "USER_ID" })
                     modes.Columns.Add(column);
                 modes.Rows.Add("CC901", "1", "CC901,CC902", "1,0", "S901", "U001");
-                InTransaction(tran => { assign.SaveAssignMode(tran, new Dictionary<string, object> { { StaticConstant.UNIQUE_FLAG, "" }, { "#AssignModeConfigViaBaseSeries#", modes } }); return 0; });
+                InTransaction(tran => { assign.SaveAssignMode(tran, new Dictionary<string, object> { { StaticConstant.UNIQUE_FLAG, "" }, { "#AssignModeConfigViaBaseSeries#", modes } }); });
 
                 Assert.Equal("1", assign.QueryAssignModeToStr(null, Values("CAR_CONFIG_ID", "CC901")));
                 Assert.Equal("0", assign.QueryAssignModeToStr(null, Values("CAR_CONFIG_ID", "CC902")));
                 Assert.False(assign.CheckCarAssignModeGroupEqual(null, Values("CAR_BRAND_CODE", "B901", "CAR_CONFIG_IDS", "CC901,CC902")));
                 Assert.False(assign.CheckCarAssignModeEqual(null, Values("CAR_BRAND_CODE", "B901", "CAR_CONFIG_ID", "CC901", "RP_CAR_CONFIG_ID", "CC902")));
-                Assert.Equal("U001", Rows("select modifier from t_ve_db_carconfig_dismode where car_config_id = 'CC901'").Rows[0][0]);
+                Assert.Equal("U001", Query("select modifier from t_ve_db_carconfig_dismode where car_config_id = 'CC901'").Rows[0][0]);
             }
             finally
             {
-                Sql("delete from v_ve_base_cartypeconfig where car_brand_code = 'B901'; delete from t_ve_db_carconfig_dismode where carconfig_dismode_id in ('DM901', 'DM902')");
+                Execute("delete from v_ve_base_cartypeconfig where car_brand_code = 'B901'; delete from t_ve_db_carconfig_dismode where carconfig_dismode_id in ('DM901', 'DM902')");
             }
         }
 
@@ -79,38 +51,38 @@ namespace EVRILIO.Tests
                     "COMFIRM_BEGIN_DATE", "2024-05-01 08:00:00", "COMFIRM_END_DATE", "2024-05-20 18:00:00", "LIMIT_BEGIN_DATE", "2024-05-21 00:00:00",
                     "LIMIT_END_DATE", "2024-05-31 23:59:59", "IS_ENABLE", "1", "USER_ID", "U001");
                 Assert.Equal("1", InTransaction(tran => confirm.SavePurOrderDurationViaCarConfig(tran, range))[MessageType.消息返回标记]);
-                DataRow row = Assert.Single(Rows("select inordertime_set_id, set_mode, comfirm_end_date, update_control_id from t_ve_db_inordertime_set where dlr_id = 'D901'").Rows.Cast<DataRow>());
+                DataRow row = Assert.Single(Query("select inordertime_set_id, set_mode, comfirm_end_date, update_control_id from t_ve_db_inordertime_set where dlr_id = 'D901'").Rows.Cast<DataRow>());
                 Assert.Equal(new object[] { "1", new DateTime(2024, 5, 20, 18, 0, 0) }, new[] { row["SET_MODE"], row["COMFIRM_END_DATE"] });
 
                 Dictionary<string, string> edit = new Dictionary<string, string>(range) { ["COMFIRM_END_DATE"] = "2024-05-25 18:00:00",
                     ["INORDERTIME_SET_ID"] = row["INORDERTIME_SET_ID"].ToString(), ["UPDATE_CONTROL_ID"] = row["UPDATE_CONTROL_ID"].ToString() };
-                InTransaction(tran => { confirm.UpdatePurOrderDuration(tran, new Dictionary<string, string>(edit)); return 0; });
-                Assert.Equal(new DateTime(2024, 5, 25, 18, 0, 0), Assert.Single(Rows("select comfirm_end_date from t_ve_db_inordertime_set where dlr_id = 'D901'").Rows.Cast<DataRow>())[0]);
-                Assert.Equal(row["INORDERTIME_SET_ID"], Assert.Single(Rows("select inordertime_set_id from t_ve_db_inordertime_set_log where dlr_id = 'D901'").Rows.Cast<DataRow>())[0]);
-                Assert.Throws<ConcurrencyException>(() => InTransaction(tran => { confirm.UpdatePurOrderDuration(tran, new Dictionary<string, string>(edit)); return 0; }));
+                InTransaction(tran => { confirm.UpdatePurOrderDuration(tran, new Dictionary<string, string>(edit)); });
+                Assert.Equal(new DateTime(2024, 5, 25, 18, 0, 0), Assert.Single(Query("select comfirm_end_date from t_ve_db_inordertime_set where dlr_id = 'D901'").Rows.Cast<DataRow>())[0]);
+                Assert.Equal(row["INORDERTIME_SET_ID"], Assert.Single(Query("select inordertime_set_id from t_ve_db_inordertime_set_log where dlr_id = 'D901'").Rows.Cast<DataRow>())[0]);
+                Assert.Throws<ConcurrencyException>(() => InTransaction(tran => { confirm.UpdatePurOrderDuration(tran, new Dictionary<string, string>(edit)); }));
             }
             finally
             {
-                Sql("delete from t_ve_db_inordertime_set where dlr_id = 'D901'; delete from t_ve_db_inordertime_set_log where dlr_id = 'D901'");
+                Execute("delete from t_ve_db_inordertime_set where dlr_id = 'D901'; delete from t_ve_db_inordertime_set_log where dlr_id = 'D901'");
             }
         }
 
         [Fact]
         public void DealerCashCreditIsAddedUnderTheFundRowLock()
         {
-            Sql(@"insert into t_fi_nondlr (dlr_id, dlr_code) values ('D902', 'D902');
+            Execute(@"insert into t_fi_nondlr (dlr_id, dlr_code) values ('D902', 'D902');
                 insert into t_ve_db_dlr_oth_fund (dlr_fund_id, dlr_id, cash_type, car_brand_code, credit_quota, update_control_id) values ('F902', 'D902', '1', '1', 1000, 'C1')");
             try
             {
                 Assert.True(InTransaction(tran => new DFundHandle_Vnn().AddDlrCreditLimitAmount(tran, Values("DLR_ID", "D902", "DLR_ACCOUNT_CODE", "1", "CAR_BRAND_CODE", "1",
                     "CASH_TYPE", "1", "TRAN_AMOUNT", "500", "USER_ID", "U001"))));
-                Assert.Equal(1500m, Rows("select credit_quota from t_ve_db_dlr_oth_fund where dlr_id = 'D902'").Rows[0][0]);
-                DataTable log = Rows("select business_type, tran_amount from t_ve_bu_dlr_account_r_log where dlr_id = 'D902'");
+                Assert.Equal(1500m, Query("select credit_quota from t_ve_db_dlr_oth_fund where dlr_id = 'D902'").Rows[0][0]);
+                DataTable log = Query("select business_type, tran_amount from t_ve_bu_dlr_account_r_log where dlr_id = 'D902'");
                 Assert.Equal(new object[] { "TMP_ADD_CreditLimit", 500m }, Assert.Single(log.Rows.Cast<DataRow>()).ItemArray);
             }
             finally
             {
-                Sql(@"delete from t_fi_nondlr where dlr_id = 'D902'; delete from t_ve_db_dlr_oth_fund where dlr_id = 'D902';
+                Execute(@"delete from t_fi_nondlr where dlr_id = 'D902'; delete from t_ve_db_dlr_oth_fund where dlr_id = 'D902';
                     delete from t_ve_bu_dlr_account_r_log where dlr_id = 'D902'");
             }
         }
@@ -118,7 +90,7 @@ namespace EVRILIO.Tests
         [Fact]
         public void OtherInvoiceBusinessCheckDeductsItsSumFromTheDealerCash()
         {
-            Sql(@"insert into t_fi_nondlr (dlr_id, dlr_code) values ('D903', 'D903');
+            Execute(@"insert into t_fi_nondlr (dlr_id, dlr_code) values ('D903', 'D903');
                 insert into t_mdm_org_dlr (dlr_id, dlr_code, old_dlr_id) values ('D903', 'D903', '903');
                 insert into t_ve_db_purcash_type (purcash_type_id, purcash_type_name, fund_group, account_mark) values ('1', '现金', '1', '1');
                 insert into t_ve_db_dlr_oth_fund (dlr_fund_id, dlr_id, cash_type, car_brand_code, remain_amount, update_control_id) values ('F903', 'D903', '1', '1', 1000, 'C1');
@@ -128,13 +100,13 @@ namespace EVRILIO.Tests
                 IDictionary<string, object> result = InTransaction(tran => new DHostInvoice().BusinessCheckOtherInvoiceApply(tran,
                     Values("#INV_OTH_ID#", "OI903", "#UPDATE_CONTROL_ID#", "C1", "#USER_ID#", "U001", "#CAR_BRAND_CODE#", "1")));
                 Assert.Equal("1", result[MessageType.消息返回标记]);
-                Assert.Equal(14m, Rows("select inv_oth_status from t_ve_bu_oth_inv where inv_oth_id = 'OI903'").Rows[0][0]);
-                Assert.Equal(700m, Rows("select remain_amount from t_ve_db_dlr_oth_fund where dlr_id = 'D903'").Rows[0][0]);
-                Assert.Equal(300m, Rows("select tran_amount from t_ve_bu_dlr_account_r_log where dlr_id = 'D903' and business_type = 'OTHOUT' and link_order_id = 'OI903'").Rows[0][0]);
+                Assert.Equal(14m, Query("select inv_oth_status from t_ve_bu_oth_inv where inv_oth_id = 'OI903'").Rows[0][0]);
+                Assert.Equal(700m, Query("select remain_amount from t_ve_db_dlr_oth_fund where dlr_id = 'D903'").Rows[0][0]);
+                Assert.Equal(300m, Query("select tran_amount from t_ve_bu_dlr_account_r_log where dlr_id = 'D903' and business_type = 'OTHOUT' and link_order_id = 'OI903'").Rows[0][0]);
             }
             finally
             {
-                Sql(@"delete from t_fi_nondlr where dlr_id = 'D903'; delete from t_ve_db_dlr_oth_fund where dlr_id = 'D903';
+                Execute(@"delete from t_fi_nondlr where dlr_id = 'D903'; delete from t_ve_db_dlr_oth_fund where dlr_id = 'D903';
                     delete from t_ve_bu_dlr_account_r_log where dlr_id = 'D903'; delete from t_ve_bu_oth_inv where inv_oth_id = 'OI903';
                     delete from t_mdm_org_dlr where dlr_id = 'D903'; delete from t_ve_db_purcash_type where purcash_type_id = '1'; delete from ls_t_vorg_dealeraccount_r where sc_id = 'OI903'");
             }

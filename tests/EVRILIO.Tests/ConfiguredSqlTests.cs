@@ -30,11 +30,32 @@ namespace EVRILIO.Tests
             return DBVairable.QueryDataByVairable(sql, new Dictionary<string, string>(), "");
         }
 
-        private static void InTransaction(Func<DbTransaction, int> work)
+        /// <summary>Runs the work in a transaction, committed when it ends and rolled back when it throws (the configured-SQL tests share it).</summary>
+        internal static T InTransaction<T>(Func<DbTransaction, T> work)
         {
             DbTransaction tran = Gateway.Default.BeginTransaction();
-            Assert.Equal(1, work(tran));
-            tran.Commit();
+            try
+            {
+                T result = work(tran);
+                tran.Commit();
+                return result;
+            }
+            catch
+            {
+                tran.Rollback();
+                throw;
+            }
+        }
+
+        internal static void InTransaction(Action<DbTransaction> work)
+        {
+            InTransaction(tran => { work(tran); return 0; });
+        }
+
+        /// <summary>Runs a test's own SQL.</summary>
+        internal static void Execute(string sql)
+        {
+            DBVairable.UpdateDataByVairable(sql, new Dictionary<string, string>(), "");
         }
 
         [Fact]
@@ -74,8 +95,8 @@ namespace EVRILIO.Tests
             DataTable account = sms.GetMASM(Values("#ORG_CODE#", "D8801"));
             Assert.Equal("9001", Assert.Single(account.Rows.Cast<DataRow>())["SERVER_PORT"]);
 
-            InTransaction(tran => sms.InsertMessageLog(Values("#SEND_ACC_ID#", "A801", "#MOBILE#", "13800000000", "#SEND_CONTENT#", "您的车辆已到店", "#SEND_STATUS#", "1",
-                "#DLR_ID#", "D8801", "#USER_ID#", "U001"), tran));
+            Assert.Equal(1, InTransaction(tran => sms.InsertMessageLog(Values("#SEND_ACC_ID#", "A801", "#MOBILE#", "13800000000", "#SEND_CONTENT#", "您的车辆已到店", "#SEND_STATUS#", "1",
+                "#DLR_ID#", "D8801", "#USER_ID#", "U001"), tran)));
             DataTable log = DBVairable.QueryDataByVairable("select mobile, send_content from t_cyvatra_sys_sms_log where send_acc_id = 'A801'", new Dictionary<string, string>(), "");
             Assert.Equal(new object[] { "13800000000", "您的车辆已到店" }, Assert.Single(log.Rows.Cast<DataRow>()).ItemArray);
         }
@@ -85,15 +106,15 @@ namespace EVRILIO.Tests
         {
             DSendMessage sms = new DSendMessage();
             Dictionary<string, string> template = Values("#MODULE_CODE#", "SMS801", "#MODULE_NAME#", "交车提醒", "#BELONGTO_CODE#", "VE", "#CONTENT_MODULE#", "您的车辆已到店", "#USER_ID#", "U001");
-            InTransaction(tran => sms.InsertMessageModel(template, tran));
+            Assert.Equal(1, InTransaction(tran => sms.InsertMessageModel(template, tran)));
             string id = Assert.Single(sms.GetMessageModel(Values("#MODULE_CODE#", "SMS801")).Rows.Cast<DataRow>())["MODULE_ID"].ToString();
 
             template["#MODULE_ID#"] = id;
             template["#CONTENT_MODULE#"] = "您的车辆已到店，请来店交车";
-            InTransaction(tran => sms.UpdateMessageModel(template, tran));
+            Assert.Equal(1, InTransaction(tran => sms.UpdateMessageModel(template, tran)));
             Assert.Equal("您的车辆已到店，请来店交车", Assert.Single(sms.GetMessageModel(Values("#MODULE_ID#", id)).Rows.Cast<DataRow>())["CONTENT_MODULE"]);
 
-            InTransaction(tran => sms.DeleteMessageModel(Values("#MODULE_ID#", id), tran));
+            Assert.Equal(1, InTransaction(tran => sms.DeleteMessageModel(Values("#MODULE_ID#", id), tran)));
             Assert.Empty(sms.GetMessageModel(Values("#MODULE_CODE#", "SMS801")).Rows);
         }
     }

@@ -1,12 +1,10 @@
 using System.Collections.Generic;
 using System.Data;
-using System.Data.Common;
 using System.Linq;
 using EVRILIO.DataAccess.Vehicle.Bill;
 using EVRILIO.DataAccess.Vehicle.Car;
 using EVRILIO.DataAccess.Vehicle.Interface;
 using EVRILIO.Tools;
-using VELTALIX.TEC.Data.Data2;
 using Xunit;
 using static EVRILIO.Tests.ConfiguredSqlTests;
 
@@ -18,26 +16,6 @@ namespace EVRILIO.Tests
         private static Dictionary<string, string> Values(params string[] pairs)
         {
             return ConfiguredSqlTests.Values(new[] { "USER_ID", "U001" }.Concat(pairs).ToArray());
-        }
-
-        private static void Execute(string sql)
-        {
-            DBVairable.UpdateDataByVairable(sql, new Dictionary<string, string>(), "");
-        }
-
-        private static void InTransaction(System.Action<DbTransaction> work)
-        {
-            DbTransaction tran = Gateway.Default.BeginTransaction();
-            try
-            {
-                work(tran);
-                tran.Commit();
-            }
-            catch
-            {
-                tran.Rollback();
-                throw;
-            }
         }
 
         private static string Control(string table, string key, string id)
