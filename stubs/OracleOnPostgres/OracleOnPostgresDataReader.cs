@@ -36,8 +36,8 @@ namespace OracleOnPostgres
         /// <summary>A NUMBER comes as Oracle's provider gives it: the value alone, without the trailing zeros of PostgreSQL's scale.</summary>
         internal static object Number(object value) { return value is decimal ? (decimal)value / 1.000000000000000000000000000000000m : value; }
 
-        public override object this[int ordinal] { get { return Number(inner[ordinal]); } }
-        public override object this[string name] { get { return Number(inner[GetOrdinal(name)]); } }
+        public override object this[int ordinal] { get { return GetValue(ordinal); } }
+        public override object this[string name] { get { return GetValue(GetOrdinal(name)); } }
         public override int Depth { get { return inner.Depth; } }
         public override int FieldCount { get { return inner.FieldCount; } }
         public override bool HasRows { get { return inner.HasRows; } }
