@@ -116,11 +116,11 @@ namespace VELTALIX.APP.Common.Helper
         {
             StringBuilder sbJsonBody = new StringBuilder();
             sbJsonBody.Append("{");
-            sbJsonBody.AppendFormat("\"{0}\":{1}", "error", "\"" + error + "\"");
-            sbJsonBody.AppendFormat(",\"{0}\":{1}", "errormassage", "\"" + errormessage + "\"");
+            sbJsonBody.AppendFormat("\"{0}\":{1}", "error", "\"" + EscapeJsonString(error) + "\"");
+            sbJsonBody.AppendFormat(",\"{0}\":{1}", "errormassage", "\"" + EscapeJsonString(errormessage) + "\"");
             if (string.IsNullOrEmpty(result))
             {
-                sbJsonBody.AppendFormat(",\"{0}\":{1}", "isdefault", "\"" + isdefault + "\"");
+                sbJsonBody.AppendFormat(",\"{0}\":{1}", "isdefault", "\"" + EscapeJsonString(isdefault) + "\"");
                 sbJsonBody.AppendFormat(",\"{0}\":{1}", "body", "\"\"");
             }
             else if (!encryptType.Equals(Convert.ToInt32(EncryType.NULL).ToString()))
@@ -150,7 +150,7 @@ namespace VELTALIX.APP.Common.Helper
                 }
                 else
                 {
-                    sbJsonBody.AppendFormat(",\"{0}\":{1}", "isdefault", "\"" + isdefault + "\"");
+                    sbJsonBody.AppendFormat(",\"{0}\":{1}", "isdefault", "\"" + EscapeJsonString(isdefault) + "\"");
                 }
                 result = SecurityHelper.Encrypt(result, encryptType, encryKey);
                 sbJsonBody.AppendFormat(",\"{0}\":{1}", "body", "\"" + result + "\"");
@@ -163,8 +163,8 @@ namespace VELTALIX.APP.Common.Helper
 
             StringBuilder sbJsonData = new StringBuilder();
             sbJsonData.Append("{");
-            sbJsonData.AppendFormat("\"{0}\":{1}", "protocolversion", "\"" + protocolversion + "\"");
-            sbJsonData.AppendFormat(",\"{0}\":{1}", "encrytype", "\"" + encryptType + "\"");
+            sbJsonData.AppendFormat("\"{0}\":{1}", "protocolversion", "\"" + EscapeJsonString(protocolversion) + "\"");
+            sbJsonData.AppendFormat(",\"{0}\":{1}", "encrytype", "\"" + EscapeJsonString(encryptType) + "\"");
             if (!encryptType.Equals(Convert.ToInt32(EncryType.NULL).ToString()))
             {
                 string encryKey = SyInfoHelper.DeaultEncryKey;
@@ -183,6 +183,12 @@ namespace VELTALIX.APP.Common.Helper
             sbJsonData.Append("}");
             JsonData json = JsonMapper.ToObject(sbJsonData.ToString());
             return sbJsonData.ToString();
+        }
+
+        private static string EscapeJsonString(string value)
+        {
+            if (value == null) return "";
+            return value.Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("\r", "\\r").Replace("\n", "\\n").Replace("\t", "\\t");
         }
 
         public static string CreateRouterReponseJsonBak(string userId, string deviceToken, string protocolversion, string encryptType, string error, string errormessage, string result, string isdefault)
