@@ -68,7 +68,7 @@ namespace VELTALIX.APP.Common.Helper
                     break;
                 case EncryType.DES:
                     //DES的密钥
-                    secret.Password = encryKey.Substring(0, 8);
+                    secret.Password = encryKey.Substring(0, Math.Min(8, encryKey.Length));
                     text = secret.DecryptDES(input);
                     break;
                 default:
