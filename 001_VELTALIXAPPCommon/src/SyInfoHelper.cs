@@ -89,7 +89,8 @@ namespace VELTALIX.APP.Common
                     if (DeviceToken == entity["Devicies"][i][0].ToString())
                     {
                         //“DeviceToken”：“用户的DeviceToken”，“DeviceType”：“设备类型”，“DynamicKey”：“用户密钥”
-                        json = json.Replace("\"DeviceToken\":\"" + DeviceToken + "\",\"DeviceType\":\"1\",\"DynamicKey\":\"" + entity["Devicies"][i][1]["DynamicKey"] + "\"", "\"DeviceToken\":\"" + DeviceToken + "\",\"DeviceType\":\"1\",\"DynamicKey\":\"" + EncryKey + "\"");
+                        entity["Devicies"][i][1]["DynamicKey"] = EncryKey;
+                        json = entity.ToJson();
                         break;
                     }
                 }
