@@ -21,14 +21,12 @@ namespace VELTALIX.Framework.Controls
                                       BindingFlags.NonPublic | BindingFlags.Instance);
 
             EventHandlerList list = (EventHandlerList)properties.GetValue(control, null);
-            // Every non-public static field of the exact runtime type is tried as an event key;
-            // fields declared on base classes are not returned.
-            FieldInfo[] fields = control.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Static);
+            // Every non-public static field of the runtime type and its base classes is tried as an event key.
+            FieldInfo[] fields = GetStaticFields(control.GetType());
 
             for (int i = 0; i < fields.Length; ++i)
             {
-                FieldInfo info = control.GetType().GetField(fields[i].Name,
-                                 BindingFlags.NonPublic | BindingFlags.Static);
+                FieldInfo info = fields[i];
 
                 Delegate del = list[info.GetValue(null)];
 
@@ -53,12 +51,11 @@ namespace VELTALIX.Framework.Controls
                                       BindingFlags.NonPublic | BindingFlags.Instance);
 
             EventHandlerList list = (EventHandlerList)properties.GetValue(control, null);
-            FieldInfo[] fields = control.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Static);
+            FieldInfo[] fields = GetStaticFields(control.GetType());
 
             for (int i = 0; i < fields.Length; ++i)
             {
-                FieldInfo info = control.GetType().GetField(fields[i].Name,
-                                 BindingFlags.NonPublic | BindingFlags.Static);
+                FieldInfo info = fields[i];
 
                 if (deleGate.ContainsKey(info.GetValue(null)))
                 {
@@ -70,17 +67,30 @@ namespace VELTALIX.Framework.Controls
                 }
             }
         }
+        private static FieldInfo[] GetStaticFields(Type type)
+        {
+            List<FieldInfo> fields = new List<FieldInfo>();
+            for (; type != null; type = type.BaseType)
+                fields.AddRange(type.GetFields(BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.DeclaredOnly));
+            return fields.ToArray();
+        }
         #endregion
 
         /// <summary>
-        /// If bindingAction throws, the handlers are not re-attached.
+        /// The handlers are re-attached even if bindingAction throws.
         /// </summary>
         public static void Binding(this Control control, System.Action bindingAction)
         {
             var deleGate = new Dictionary<object, IList<Delegate>>();
             RemoveHandler(deleGate, control);
-            bindingAction.Invoke();
-            AddHandler(deleGate, control);
+            try
+            {
+                bindingAction.Invoke();
+            }
+            finally
+            {
+                AddHandler(deleGate, control);
+            }
         }
     }
 }
