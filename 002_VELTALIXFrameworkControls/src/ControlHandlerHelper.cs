@@ -21,15 +21,15 @@ namespace VELTALIX.Framework.Controls
         public static void RemoveHandler(IDictionary<object, IList<Delegate>> deleGate, Control control)
         {
             // Reads the private Events list of Component. Each static non-public field of the
-            // runtime type is treated as an event key, and matching handlers are moved into
-            // deleGate.
+            // runtime type and its base types is treated as an event key, and matching handlers
+            // are moved into deleGate.
             PropertyInfo propertyInfo = control.GetType().GetProperty("Events", BindingFlags.NonPublic | BindingFlags.Instance);
 
             var eventHandlerList = (EventHandlerList)propertyInfo.GetValue(control, null);
-            var invokerFields = control.GetType().GetFields(BindingFlags.Static | BindingFlags.NonPublic);
+            var invokerFields = GetInvokerFields(control.GetType());
             for (int i = 0; i < invokerFields.Length; i++)
             {
-                var invokerField = control.GetType().GetField(invokerFields[i].Name, BindingFlags.Static | BindingFlags.NonPublic);
+                var invokerField = invokerFields[i];
                 Delegate invoker = eventHandlerList[invokerField.GetValue(null)];
 
                 if (invoker != null)
@@ -58,10 +58,10 @@ namespace VELTALIX.Framework.Controls
             PropertyInfo propertyInfo = control.GetType().GetProperty("Events", BindingFlags.NonPublic | BindingFlags.Instance);
 
             var eventHandlerList = (EventHandlerList)propertyInfo.GetValue(control, null);
-            var invokerFields = control.GetType().GetFields(BindingFlags.Static | BindingFlags.NonPublic);
+            var invokerFields = GetInvokerFields(control.GetType());
             for (int i = 0; i < invokerFields.Length; i++)
             {
-                var invokerField = control.GetType().GetField(invokerFields[i].Name, BindingFlags.Static | BindingFlags.NonPublic);
+                var invokerField = invokerFields[i];
 
                 if (deleGate.ContainsKey(invokerField.GetValue(null)))
                 {
@@ -80,8 +80,22 @@ namespace VELTALIX.Framework.Controls
         {
             IDictionary<object, IList<Delegate>> deleGate = new Dictionary<object, IList<Delegate>>();
             ControlHandlerHelper.RemoveHandler(deleGate, control);
-            bindingAction.Invoke();
-            ControlHandlerHelper.AddHandler(deleGate, control);
+            try
+            {
+                bindingAction.Invoke();
+            }
+            finally
+            {
+                ControlHandlerHelper.AddHandler(deleGate, control);
+            }
+        }
+
+        private static FieldInfo[] GetInvokerFields(Type type)
+        {
+            var fields = new List<FieldInfo>();
+            for (; type != null; type = type.BaseType)
+                fields.AddRange(type.GetFields(BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.DeclaredOnly));
+            return fields.ToArray();
         }
     }
 }
