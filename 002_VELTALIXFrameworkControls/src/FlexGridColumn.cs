@@ -96,7 +96,7 @@ namespace VELTALIX.Framework.Controls
             lv_cols.Add(this.Visible.ToString());
             lv_cols.Add(this.CellFormat ?? string.Empty);
             // Field order must match the indexes read in FromString. An empty CellFormat leaves a
-            // trailing colon, e.g. "No:ROWNO:False:Center:40:True:". That reads back as six
+            // trailing colon, e.g. "No:ROWNO:False:Center:40:True:". That reads back as seven
             // fields, and the format stays empty.
             return string.Join(":", lv_cols);
         }
@@ -113,13 +113,18 @@ namespace VELTALIX.Framework.Controls
         public static FlexGridColumn FromString(string text)
         {
             FlexGridColumn lv_Result = new FlexGridColumn();
-            // Fields are read by position after splitting on colons and spaces, with empty entries
-            // dropped. At least five fields are needed; the visibility and format fields are
-            // optional.
-            string[] lv_cols = text.Split(new char[] { ':', ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            // Fields are read by position after splitting on colons, with empty entries kept; the
+            // format field takes the rest of the text. At least five fields are needed; the
+            // visibility and format fields are optional. Tags pad fields with spaces, e.g.
+            // "序号:ROWNUM   :false: left:80:true", so every field but the format is trimmed.
+            string[] lv_cols = text.Split(new char[] { ':' }, 7);
             if(lv_cols.Length < 5)
             {
                 throw new ArgumentException("不是有效的网格列字符串");
+            }
+            for (int i = 0; i < lv_cols.Length && i < 6; i++)
+            {
+                lv_cols[i] = lv_cols[i].Trim();
             }
             lv_Result.Caption = lv_cols[0];
             lv_Result.Name =lv_cols[1];
