@@ -10,17 +10,17 @@ namespace VELTALIX.Framework.Controls
         /// <summary>
         /// 左对齐
         /// </summary>
-        Left = TextAlignEnum.LeftCenter,
+        Left = (int)TextAlignEnum.LeftCenter,
 
         /// <summary>
         /// 居中对齐
         /// </summary>
-        Center = TextAlignEnum.CenterCenter,
+        Center = (int)TextAlignEnum.CenterCenter,
 
         /// <summary>
         /// 右对齐
         /// </summary>
-        Right = TextAlignEnum.RightCenter,
+        Right = (int)TextAlignEnum.RightCenter,
 
         // 调用处的其他写法：百位 1 居左、2 居中、3 居右（取值各不相同，Left/Center/Right 的名称才不变）
         LEFT = 100,
