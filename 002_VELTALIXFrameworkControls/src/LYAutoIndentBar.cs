@@ -76,6 +76,11 @@ namespace VELTALIX.Framework.Controls
                     _bt.FlatStyle = FlatStyle.Standard;
                     _bt.BackgroundImageLayout = ImageLayout.Stretch;
                     _bt.Click += new EventHandler(_bt_Click);
+                    _bt.MouseLeave += (s, ev) =>
+                    {
+                        if (!this.ClientRectangle.Contains(this.PointToClient(Control.MousePosition)))
+                            this.Visible = false;
+                    };
                     // Collapsed means the target is at full size. Hide means the target is shrunk
                     // to the strip.
                     _state = ButtonState.Collapsed;
@@ -539,6 +544,8 @@ namespace VELTALIX.Framework.Controls
         protected override void OnMouseLeave(EventArgs e)
         {
             base.OnMouseLeave(e);
+            if (this.ClientRectangle.Contains(this.PointToClient(Control.MousePosition)))
+                return;
             this.Visible = false;
         }
         #endregion
