@@ -659,10 +659,10 @@ namespace VELTALIX.Framework.Controls
         private void CheckToText()
         {
             string checkedStr = "";
-            // The cast to string in the foreach requires every checked item to be a string; bound
-            // values of other types make this loop throw.
-            foreach (string obj in checkedListBox1.CheckedItems)
+            // Each checked item is turned into its text, so bound values of any type are shown.
+            foreach (object item in checkedListBox1.CheckedItems)
             {
+                string obj = Convert.ToString(item);
                 // Once "全部" is met nothing after it is added, so the text box shows only "全部" when
                 // it is checked first in the list.
                 if (obj == "全部")
@@ -712,17 +712,17 @@ namespace VELTALIX.Framework.Controls
         }
 
         /// <summary>
-        /// Adds checks only and never clears the existing ones; matching compares ToString of
-        /// ValueMember in each table row with each given value.
+        /// Adds checks only and never clears the existing ones; matching compares the text of each
+        /// item's ValueMember, in table or list mode, with each given value.
         /// </summary>
         public void SetCheckeItems(List<object> valueList)
         {
-            if (this.checkedListBox1 == null || this.checkedListBox1.Items.Count < 1) return;
+            if (valueList == null || this.checkedListBox1 == null || this.checkedListBox1.Items.Count < 1) return;
             for (int i = 0; i < this.checkedListBox1.Items.Count; i++)
             {
                 for (int j = 0; j < valueList.Count; j++)
                 {
-                    if (_dt.Rows[i][this.ValueMember].ToString() == valueList[j].ToString())
+                    if (Convert.ToString(getKey(i)) == valueList[j].ToString())
                         checkedListBox1.SetItemChecked(i, true);
                 }
             }
