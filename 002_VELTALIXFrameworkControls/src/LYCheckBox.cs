@@ -225,12 +225,14 @@ namespace VELTALIX.Framework.Controls
                         Bitmap nImage = new Bitmap(ControlsComm.GetImage(ControlsComm.ControlType.LYCheckBox, ControlsStatus, 0, 0, 25, 25), new System.Drawing.Size(15, 15));
 
                         g.DrawImage(nImage, this.Padding.Left, (this.Height - 15) / 2, 15, 15);
+                        nImage.Dispose();
                         // The check mark is drawn over the box in the same rectangle, and only
                         // when Checked.
                         if (this.Checked)
                         {
                             nImage = new Bitmap(ControlsComm.GetImage(ControlsComm.ControlType.AllImag, ControlsStatus, 900 , 200 , 25, 25), new System.Drawing.Size(15, 15));
                             g.DrawImage(nImage, this.Padding.Left, (this.Height - 15) / 2, 15, 15);
+                            nImage.Dispose();
                         }
                     }
                     else
@@ -241,6 +243,7 @@ namespace VELTALIX.Framework.Controls
                             g.DrawImage(ControlsComm.GetImage(ControlsComm.ControlType.AllImag, ControlsStatus, 900 , 200 , 25, 25), this.Width - 15 - this.Padding.Right, (this.Height - 15) / 2, 15, 15);
                         }
                     }
+                    g.Dispose();
 
                 }
                 // Result is cleared and the DC released for every handled message, whether the
