@@ -62,7 +62,7 @@ namespace VELTALIX.Framework.Controls
             set { showColCount = value; }
         }
         /// <summary>
-        /// Zero-based index into DisplayColumns, used only when DisplayMember is empty and more
+        /// Zero-based index into the visible DisplayColumns, used only when DisplayMember is empty and more
         /// than ShowColIndex columns are visible.
         /// </summary>
         int showColIndex = 1;
@@ -114,9 +114,9 @@ namespace VELTALIX.Framework.Controls
                     }
                     else if (columns.Count > this.ShowColIndex)
                     {
-                        // Indexes all DisplayColumns, not the visible list, so hidden columns
-                        // still count toward the position.
-                        choicedColumn = this.Splits[0].DisplayColumns[this.ShowColIndex];
+                        // Indexes the visible list, so hidden columns do not count toward the
+                        // position.
+                        choicedColumn = columns[this.ShowColIndex];
                     }
                     foreach (C1.Win.C1List.C1DisplayColumn c1Col in columns)
                     {
@@ -172,12 +172,13 @@ namespace VELTALIX.Framework.Controls
             base.OnGotFocus(e);
         }
         /// <summary>
-        /// base.OnLostFocus is never called, so LostFocus handlers on this control do not fire.
+        /// Resets the border status, then calls base.OnLostFocus so LostFocus handlers fire.
         /// </summary>
         protected override void OnLostFocus(EventArgs e)
         {
             ControlsStatus = 1;
             this.CreateControl();
+            base.OnLostFocus(e);
         }
         #region
 
