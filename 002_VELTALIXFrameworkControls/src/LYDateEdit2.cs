@@ -505,9 +505,9 @@ namespace VELTALIX.Framework.Controls
                 {
                     lb_img.Image = _checkNoPutImage;
                 }
-                // Follows this control's own Visible, so a hidden wrapper does not show its
-                // indicator.
-                lb_img.Visible = Visible;
+                // A hidden wrapper still does not show its indicator, since a child is only
+                // shown together with its parent.
+                lb_img.Visible = true;
             }
             else
             {
