@@ -67,9 +67,16 @@ namespace VELTALIX.Framework.Controls
             }
             set
             {
-                // DateTime.Parse throws FormatException on text that is not a date and
-                // ArgumentNullException on null, so assigning Text cannot clear the box.
-                this.Value = DateTime.Parse(value);
+                // Null or empty text clears the box; DateTime.Parse throws FormatException on
+                // other text that is not a date.
+                if (string.IsNullOrEmpty(value))
+                {
+                    this.Value = DBNull.Value;
+                }
+                else
+                {
+                    this.Value = DateTime.Parse(value);
+                }
             }
         }
 
