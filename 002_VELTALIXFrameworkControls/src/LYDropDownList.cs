@@ -145,8 +145,8 @@ namespace VELTALIX.Framework.Controls
 
 		protected virtual void BindDropDownList(DataTable dt)
 		{
-			this.KeyField = this.keyField;
-			this.ValueField = this.valueField;
+			this.ValueMember = this.keyField;
+			this.DisplayMember = this.valueField;
 			// Setting DataSource makes the combo box rebuild its items from dt.
 			this.DataSource = dt; 
 		}
