@@ -48,12 +48,20 @@ namespace VELTALIX.Framework.Controls
             _dpCtrl.DropDownForm = _dpfrm;
             _dpCtrl.TextChanged += new EventHandler(_dpCtrl_TextChanged);
             _dpCtrl.DropDownClosed += new DropDownClosedEventHandler(_dpCtrl_DropDownClosed);
-            // While ReadOnly is set, typed characters are discarded. The ReadOnly setter itself
-            // changes only colours.
+            // While ReadOnly is set, typed characters and the Delete key are discarded. The ReadOnly
+            // setter itself changes only colours: the list still opens and its checks can change.
             _dpCtrl.KeyPress += (sender, e) =>
             {
                 if (ReadOnly)
                     e.Handled = true;
+            };
+            _dpCtrl.KeyDown += (sender, e) =>
+            {
+                if (ReadOnly && e.KeyCode == Keys.Delete)
+                {
+                    e.Handled = true;
+                    e.SuppressKeyPress = true;
+                }
             };
             // This must run after TextChanged is wired and before InitToolTip. The _init guard in
             // SetdefaultText is what makes this order work.
@@ -461,15 +469,15 @@ namespace VELTALIX.Framework.Controls
 
 
         /// <summary>
-        /// Only an empty text fails. The default prompt "--请选择--" is not empty, so a required list
-        /// still showing its prompt passes. With DisplayName "部门" the message is "部门不能为空".
+        /// An empty text or the default prompt text fails, so a required list still showing its
+        /// prompt does not pass. With DisplayName "部门" the message is "部门不能为空".
         /// </summary>
         public ValidationResult Verify()
         {
             if (Required)
             {
                 string dispname = string.IsNullOrEmpty(DisplayName) ? string.Empty : DisplayName;
-                if (string.IsNullOrEmpty(this._dpCtrl.Text))
+                if (string.IsNullOrEmpty(this._dpCtrl.Text) || this._dpCtrl.Text == _defaultText)
                 {
                     string msg = string.Format("{0}不能为空", dispname);
                     this._tip.Message = msg;
