@@ -432,7 +432,7 @@ namespace VELTALIX.Framework.Controls
                     // element shows its own ToString.
                     if (item.Contains(_displayMember))
                     {
-                        object obj = item.GetPropertyValue(_displayMember);
+                        object obj = item.GetPropertyValue(_displayMember) ?? string.Empty;
                         checkedListBox1.Items.Add(obj);
                         this.ItemList.Add(obj.ToString());
                     }
@@ -711,30 +711,32 @@ namespace VELTALIX.Framework.Controls
         {
             // All spaces are removed from the owner text, which is then wrapped in commas, so an
             // item matches only as a whole entry. For example, "A, B" becomes ",A,B,", which
-            // checks A and B but not AB. Item texts are compared as they are, so an item
-            // containing a space never matches.
+            // checks A and B but not AB. Item texts have their spaces removed too, so an item
+            // containing a space still matches.
             string strContorlText = ((Control)this.OwnerControl).Text;
 
             if (_updateTag)
             {
                 string strContorlText2 = "," + strContorlText.Replace(" ", "") + ",";
+                int lastIndex = -1;
                 for (int i = 0; i < checkedListBox1.Items.Count; i++)
                 {
-                    string strSItemText = checkedListBox1.Items[i].ToString();
+                    string strSItemText = checkedListBox1.Items[i].ToString().Replace(" ", "");
 
                     if (strContorlText2.Contains("," + strSItemText + ","))
                     {
                         checkedListBox1.SetItemChecked(i, true);
-                        // When the index changes, this raises SelectedIndexChanged. That rewrites
-                        // the owner text through CheckToText while this loop is still running. The
-                        // last matching item ends up highlighted.
-                        checkedListBox1.SelectedIndex = i;
+                        // The last matching item ends up highlighted once the loop is done.
+                        lastIndex = i;
                     }
                     else
                     {
                         checkedListBox1.SetItemChecked(i, false);
                     }
                 }
+                // When the index changes, this raises SelectedIndexChanged, which rewrites the
+                // owner text through CheckToText after all checks are set.
+                if (lastIndex >= 0) checkedListBox1.SelectedIndex = lastIndex;
             }
         }
 
@@ -758,7 +760,7 @@ namespace VELTALIX.Framework.Controls
             // example, A and B checked give "A, B, " and then "A, B". With nothing checked, the
             // owner gets an empty string.
             string strControlText = "";
-            foreach (string str in  checkedListBox1.CheckedItems)
+            foreach (object str in  checkedListBox1.CheckedItems)
             {
                 strControlText = strControlText + str + ", ";
             }
