@@ -108,8 +108,8 @@ namespace VELTALIX.Framework.Controls
 
         public bool CanExtend(object extendee)
         {
-            // The properties are offered on any Control, whatever TSrcCtrl is.
-            return extendee is Control;
+            // The properties are offered only on controls of type TSrcCtrl.
+            return extendee is TSrcCtrl;
         }
 
         public TItmCtrl GetControl(TSrcCtrl parentControl)
