@@ -58,6 +58,7 @@ namespace VELTALIX.Framework.Controls
         //边框颜色
         Color _lineColor = System.Drawing.Color.LightBlue;
         private System.ComponentModel.IContainer components = null;
+        private ToolTip aTT;
 
         /// <summary>
         /// 构造函数，设置顶端距离和背景色
@@ -126,7 +127,10 @@ namespace VELTALIX.Framework.Controls
             {
                 if (_isFold != value)
                 {
-                    _isFold = value;
+                    if (_first)
+                        _isFold = value;
+                    else
+                        HiddeClick();
                 }
             }
         }
@@ -499,8 +503,10 @@ namespace VELTALIX.Framework.Controls
         protected override void OnMouseEnter(EventArgs e)
         {
             //鼠标放上显示提示文字
-            ToolTip aTT = new ToolTip();
+            if (aTT == null)
+                aTT = new ToolTip();
             aTT.SetToolTip(this.hiddeButton, _title);
+            base.OnMouseEnter(e);
         }
 
         protected override void OnSizeChanged(EventArgs e)
@@ -523,6 +529,7 @@ namespace VELTALIX.Framework.Controls
                 _parentHeight = this.Parent.Height;
 
             this.Invalidate();
+            base.OnSizeChanged(e);
         }
 
         private GraphicsPath CreatePath(Rectangle rect, int radius)
@@ -565,6 +572,10 @@ namespace VELTALIX.Framework.Controls
             if (disposing && components != null)
             {
                 components.Dispose();
+            }
+            if (disposing && aTT != null)
+            {
+                aTT.Dispose();
             }
             base.Dispose(disposing);
         }
