@@ -271,6 +271,7 @@ namespace VELTALIX.Framework.Controls
             this.txtBodyNo.KeyDown += new KeyEventHandler(this.txtAreaNo_KeyDown);
             this.txtBodyNo.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.txtAreaNo_KeyPress);
             this.txtBodyNo.KeyUp += new System.Windows.Forms.KeyEventHandler(this.txtAreaNo_KeyUp);
+            this.txtBodyNo.Enter += (s, e) => ClearPlaceHolder();
             _state = LYPhoneNoBlock.EditState.None;
             UpdateState();
         }
@@ -419,12 +420,12 @@ namespace VELTALIX.Framework.Controls
             {
                 return;
             }
-            if (this.txtAreaNo.Focused)
+            if (this.txtBodyNo.Focused)
             {
-                if (!(string.IsNullOrEmpty(PlaceHolder) || this.txtAreaNo.Text != PlaceHolder))
+                if (!(string.IsNullOrEmpty(PlaceHolder) || this.txtBodyNo.Text != PlaceHolder))
                 {
-                    this.txtAreaNo.Text = string.Empty;
-                    this.txtAreaNo.ForeColor = originalForeColor;
+                    this.txtBodyNo.Text = string.Empty;
+                    this.txtBodyNo.ForeColor = originalForeColor;
                 }
             }
         }
@@ -609,12 +610,19 @@ namespace VELTALIX.Framework.Controls
             }
             set
             {
-                // An empty value is stored but matches no length branch, so the boxes are left
-                // unchanged.
+                // An empty value is stored and clears both boxes.
                 if (value != null)
                 {
                     this._value = value;
-                    setDesplay(this._value, false);
+                    if (value.Length == 0)
+                    {
+                        this.txtAreaNo.Text = string.Empty;
+                        this.txtBodyNo.Text = string.Empty;
+                    }
+                    else
+                    {
+                        setDesplay(this._value, false);
+                    }
                 }
             }
         }
@@ -1034,10 +1042,10 @@ namespace VELTALIX.Framework.Controls
                 LYTextBox t = sender as LYTextBox;
                 if (t == null) return;
 
-                // A valid area code moves focus to the body box with a Tab keystroke. This also
-                // happens when the area text is set from code, such as AreaNo, Text, Value or
-                // binding.
-                if (validateArea(t.Text))
+                // A valid area code moves focus to the body box with a Tab keystroke, but only
+                // while the area box has focus, so text set from code, such as AreaNo, Text,
+                // Value or binding, does not move focus.
+                if (validateArea(t.Text) && t.Focused)
                 {
                     this.moveNext();
                 }
