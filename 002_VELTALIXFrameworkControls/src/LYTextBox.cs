@@ -308,6 +308,7 @@ namespace VELTALIX.Framework.Controls
                         g.DrawImage(ControlsComm.GetImage(ControlsComm.ControlType.LYTextBox, ControlsStatus, 8, 23, 100, 2), 5, this.Height - 2, this.Width - 9, 2);
                         g.DrawImage(ControlsComm.GetImage(ControlsComm.ControlType.LYTextBox, ControlsStatus, 195, 20, 5, 5), this.Width - 5, this.Height - 5, 5, 5);
 
+                        sb.Dispose();
                         g.Dispose();
                         AlreadyReDrawing = true;
                     }
