@@ -309,8 +309,12 @@ namespace VELTALIX.Framework.Controls
             }
             set
             {
-                // Writes straight through. The placeholder is not reapplied here, only on Load or
-                // Leave.
+                // Writes through, restoring the normal colour if the placeholder is showing. The
+                // placeholder is not reapplied here, only on Load or Leave.
+                if (!String.IsNullOrEmpty(PlaceHolder) && textbox.Text == PlaceHolder)
+                {
+                    textbox.ForeColor = this.originalForeColor;
+                }
                 textbox.Text = value;
             }
         }
