@@ -38,6 +38,7 @@ namespace VELTALIX.Framework.Controls {
             this.Stick(ctrl);
             ImageVisibility = visible;
             Required = required;
+            SetImage();
         }
 
         private void InitImageLabel() {
@@ -167,11 +168,11 @@ namespace VELTALIX.Framework.Controls {
         }
 
         /// <summary>
-        /// Writes the fields directly, skipping the State setter, so the icon picture stays as it
-        /// was.
+        /// Sets State through its setter and writes the message directly, so the icon picture
+        /// follows the new state.
         /// </summary>
         public void ShowToolTip(ToolTipState state, string message) {
-            _state = state;
+            State = state;
             _message = message;
             ShowToolTip();
         }
