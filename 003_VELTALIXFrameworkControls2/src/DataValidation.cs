@@ -279,7 +279,9 @@ namespace VELTALIX.Framework.Controls
           case DataTypeEnum.Email:
             return DataValidation.IsEmail(vaule) ? true : false;
           case DataTypeEnum.IDCARD:
-            return !DataValidation.IsCid(vaule) || !DataValidation.IsIDNum15(vaule) ? false : true;
+            if (DataValidation.IsIDNum15(vaule)) return true;
+            try { return DataValidation.IsCid(vaule); }
+            catch { return false; }
           case DataTypeEnum.TEL:
             return DataValidation.IsPhone(vaule) ? true : false;
           case DataTypeEnum.URL:
