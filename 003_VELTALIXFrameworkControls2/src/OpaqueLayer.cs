@@ -14,6 +14,7 @@ namespace VELTALIX.Framework.Controls
     public AutoCircle m_autoCircle;
     private bool _transparentBG = true;
     private int _alpha = 125;
+    private bool _isShowLoadingImage = true;
     private Container components = new Container();
 
     public OpaqueLayer()
@@ -24,6 +25,7 @@ namespace VELTALIX.Framework.Controls
     public OpaqueLayer(int Alpha, bool IsShowLoadingImage)
     {
       this._alpha = Alpha;
+      this._isShowLoadingImage = IsShowLoadingImage;
       // Opaque skips background painting, so nothing behind the overlay is erased before OnPaint.
       this.SetStyle(ControlStyles.Opaque, true);
       // Forces the window handle to exist at construction.
@@ -39,8 +41,12 @@ namespace VELTALIX.Framework.Controls
 
     protected override void OnPaint(PaintEventArgs e)
     {
+      Color drawColor = this._transparentBG ? Color.FromArgb(this._alpha, this.BackColor) : this.BackColor;
+      using (SolidBrush backBrush = new SolidBrush(drawColor))
+        e.Graphics.FillRectangle((Brush) backBrush, this.ClientRectangle);
+      base.OnPaint(e);
       // The spinner is built once, on the first paint, and reused on every later paint.
-      if (this.m_autoCircle == null)
+      if (this.m_autoCircle == null && this._isShowLoadingImage)
       {
         this.m_autoCircle = new AutoCircle();
         this.m_autoCircle.Size = new Size(32, 32);
@@ -52,9 +58,12 @@ namespace VELTALIX.Framework.Controls
         this.m_autoCircle.RingColor = Color.BlueViolet;
         this.m_autoCircle.ForeColor = SystemColors.ControlText;
       }
-      Point point = new Point(this.Location.X + (this.Width - this.m_autoCircle.Width) / 2, this.Location.Y + (this.Height - this.m_autoCircle.Height) / 2);
-      this.m_autoCircle.Location = point;
-      this.Controls.Add((Control) this.m_autoCircle);
+      if (this.m_autoCircle != null)
+      {
+        Point point = new Point((this.Width - this.m_autoCircle.Width) / 2, (this.Height - this.m_autoCircle.Height) / 2);
+        this.m_autoCircle.Location = point;
+        this.Controls.Add((Control) this.m_autoCircle);
+      }
       this.MinimumSize = new Size(100, 30);
     }
 
