@@ -235,8 +235,11 @@ namespace EVRILIO.DataAccess.APP
         /// </summary>
         public IDictionary<string, object> DelRoleInfo(IDictionary<string, string> dicData, DbTransaction tran)
         {
-            // With an empty ROLE_ID no new SQL is built, and Update runs whatever the shared
-            // parser still holds from the last call.
+            // With an empty ROLE_ID no SQL is run, and the call fails as if no row matched.
+            if (dicData["ROLE_ID"] == "")
+            {
+                throw new ConcurrencyException();
+            }
             if (dicData["ROLE_ID"] != "")
             {
                 #region 删除
@@ -270,6 +273,10 @@ namespace EVRILIO.DataAccess.APP
         /// </summary>
         public IDictionary<string, object> DelRoleMenuInfo(IDictionary<string, string> dicData, DbTransaction tran)
         {
+            if (dicData["ROLE_ID"] == "")
+            {
+                return ExecutionResult.Success();
+            }
             if (dicData["ROLE_ID"] != "")
             {
                 #region 删除
@@ -295,6 +302,10 @@ namespace EVRILIO.DataAccess.APP
         }
         public IDictionary<string, object> DelRoleUserInfo(IDictionary<string, string> dicData, DbTransaction tran)
         {
+            if (dicData["ROLE_ID"] == "")
+            {
+                return ExecutionResult.Success();
+            }
             if (dicData["ROLE_ID"] != "")
             {
                 #region 删除
