@@ -456,7 +456,7 @@ namespace EVRILIO.DataAccess.APP.Public
             this.parser.Sql(@"SELECT NVL(C.DLR_SHORT_NAME, '-') AS DLR_SHORT_NAME,
                                NVL(B.EMP_NAME, '-') AS EMP_NAME,
                                NVL(D.OPTIONS_NAME,A.ANSWER_CONTENT) AS ANSWER_CONTENT,
-                               TO_CHAR(A.CREATED_DATE, 'YYYY/MM/DD HH24:mm') AS CREATED_DATE
+                               TO_CHAR(A.CREATED_DATE, 'YYYY/MM/DD HH24:MI') AS CREATED_DATE
                           FROM T_APP_BU_QUESTIONNAIRE_ANSWER A
                           LEFT  JOIN T_APP_BU_QUESTIONNAIRE_OPTIONS D ON INSTR(A.ANSWER_CONTENT,D.OPTIONS_ID) > 0 
                           LEFT JOIN T_MDM_ORG_EMPLOYEE B
