@@ -15,7 +15,7 @@ namespace EVRILIO.DataAccess.Common.BankService.CMBInterface
   /// </summary>
   public class CmbXml
   {
-    private  DbTransaction tran = Gateway.Default.BeginTransaction();
+    private  DbTransaction tran;
     /// <summary>
     /// 保存流水XML明细
     /// </summary>
@@ -156,7 +156,15 @@ namespace EVRILIO.DataAccess.Common.BankService.CMBInterface
                                         "'sys','sys' FROM T_FI_LOOKUP_VALUE WHERE IS_ENABLE='1' AND LOOKUP_TYPE_CODE='CMB' AND LOOKUP_VALUE_CODE LIKE 'ACCOUNT_NO%' AND LOOKUP_VALUE_NAME='" + SqlText(strAccNo) + "'");
         tran = Gateway.Default.BeginTransaction();
         string[] sqlArr ={ strSql.ToString(), strDetail.ToString()};
-        int retValue = exeSql(sqlArr, new int[] { 1, 1 },tran);
+        int retValue;
+        try
+        {
+          retValue = exeSql(sqlArr, new int[] { 1, 1 },tran);
+        }
+        catch (ConcurrencyException)
+        {
+          retValue = -1;
+        }
         if (retValue != 1)
         {
           strMsg = strMsg + (strMsg == string.Empty ? "\r\n" : "") + strAimAccName + " "
