@@ -20,7 +20,7 @@ namespace EVRILIO.DataAccess.Common.BankService.ICBCInterface
         /// <param name="AreaCode"></param> 核心分配地区代码
         public IcbcCommand(string TransCode, string CIS, string BankCode, string UserID, string Account, string AreaCode, string Next_Tag)
         {
-            initClass(TransCode, CIS, BankCode, AreaCode, Account, UserID, Next_Tag, System.DateTime.Now);
+            initClass(TransCode, CIS, BankCode, UserID, Account, AreaCode, Next_Tag, System.DateTime.Now);
         }
 
         /// <summary>
@@ -155,9 +155,11 @@ namespace EVRILIO.DataAccess.Common.BankService.ICBCInterface
             get { return endTime; }
         }
 
+        string accType = string.Empty;
+
         public string AccType
         {
-            get { return AccType; }
+            get { return accType; }
         }
 
         public string AccNo
