@@ -123,7 +123,7 @@ namespace EVRILIO.DataAccess.Common.BankService.ICBCInterfaceBill
         #region 
         public string AccType
         {
-            get { return AccType; }
+            get { return string.Empty; }
         }
         public string AccNo
         {
