@@ -140,7 +140,9 @@ namespace EVRILIO.DataAccess.Common.BankService.ICBCInterfaceBill
                     dt = sqlMCS.Sql(sql)
                     .Query(dicParam);
                 }
-                // If the fallback also finds no row, this indexing throws.
+                // If the fallback also finds no row, no request can be built for this bill.
+                if (dt == null || dt.Rows.Count <= 0)
+                    return "";
                 string acc = dt.Rows[0]["BILLHOLDACC"].ToString();
                 xmlCommand = "<?xml version=\"1.0\" encoding=\"GBK\"?><CMS><eb><pub><TransCode>" + this.GetTransCode() + "</TransCode><CIS>" +
                         this.GetCIS() + "</CIS><BankCode>" + this.bankCode + "</BankCode><ID>" + this.GetId() + "</ID><TranDate>" + this.tranDate +
