@@ -161,12 +161,12 @@ namespace EVRILIO.DataAccess.Common.BankService.ICBCInterfaceBill
                 sql.AppendFormat(",'{0}'", EscapeSql(opResult.SelectSingleNode("BillHoldBank").InnerText.Trim()));//持票人行名
                 sql.AppendFormat(",'{0}'", EscapeSql(opResult.SelectSingleNode("RecvBankName").InnerText.Trim()));//收款人开户行名称
                 sql.AppendFormat(",'{0}'", EscapeSql(opResult.SelectSingleNode("BankTranSerial").InnerText.Trim()));//银行交易流水号
-                sql.AppendFormat(",'{0}'", EscapeSql(opResult.SelectSingleNode("RecvBankName").InnerText.Trim()));//收款人开户行名称
                 sql.AppendFormat(",'{0}'", EscapeSql(billState));//票据状态
                 sql.AppendFormat(",'{0}'", EscapeSql(opResult.SelectSingleNode("ReciteFlag").InnerText.Trim()));//再贴现标志
                 sql.AppendFormat(",'{0}'", EscapeSql(opResult.SelectSingleNode("ContractFlag").InnerText.Trim()));//有无交易合同标志
                 sql.AppendFormat(",'{0}'", EscapeSql(opResult.SelectSingleNode("RecvAccNo").InnerText.Trim()));//收款人账号
                 sql.AppendFormat(",'{0}'", EscapeSql(opResult.SelectSingleNode("RecvAccName").InnerText.Trim()));//收款人名称
+                sql.AppendFormat(",'{0}'", EscapeSql(opResult.SelectSingleNode("BillHoldAcc").InnerText.Trim()));//票据持票人账号
                 sql.AppendFormat(",'{0}'", EscapeSql(opResult.SelectSingleNode("RecvAccNo").InnerText.Trim()));//收款人账号
                 sql.AppendFormat(",'{0}'", EscapeSql(opResult.SelectSingleNode("BillHoldAcc").InnerText.Trim()));//票据持票人账号
                 sql.AppendFormat(",'{0}'", EscapeSql(opResult.SelectSingleNode("ContractNo").InnerText.Trim()));//合同编号
