@@ -18,7 +18,7 @@ namespace EVRILIO.DataAccess.Common.BankService.IcbcBillClass
         {
             String message = string.Empty;
             StringBuilder sql = new StringBuilder("SELECT A.ELECTRO_MONEY_ID,A.RECIPIENT_NAME,A.AMOUNT ");
-            sql.Append(" FROM T_FI_BANK_MSG A ,T_FI_BILL_SEND B WHERE A.IS_ENABLE='1' AND A.ELECTRO_MONEY_ID=B.DEL_REP_ID");
+            sql.Append(" FROM T_FI_BANK_MSG A ,T_FI_MONEY_SEND B WHERE A.IS_ENABLE='1' AND A.ELECTRO_MONEY_ID=B.DEL_REP_ID");
             // Rows whose send flag is still null are the only ones picked up; rows already sent
             // are not picked up again.
             sql.Append(" AND B.SEND_FLAG IS NULL  ");
@@ -57,7 +57,7 @@ namespace EVRILIO.DataAccess.Common.BankService.IcbcBillClass
                 strSql.Append(" A.COMPANY_CODE,");
                 strSql.Append(" A.RELATION_NO,");
                 strSql.Append("'0','0','sys','sys'");
-                strSql.Append(" FROM T_FI_BANK_MSG A ,T_FI_BILL_SEND B WHERE A.IS_ENABLE='1' AND A.ELECTRO_MONEY_ID=B.DEL_REP_ID");
+                strSql.Append(" FROM T_FI_BANK_MSG A ,T_FI_MONEY_SEND B WHERE A.IS_ENABLE='1' AND A.ELECTRO_MONEY_ID=B.DEL_REP_ID");
                 strSql.Append(" AND B.SEND_FLAG IS NULL  ");
                 // The insert repeats the pending filter and is pinned to this id, so only this row
                 // is copied.
@@ -116,13 +116,13 @@ namespace EVRILIO.DataAccess.Common.BankService.IcbcBillClass
                 // The select list is positional and must keep the same order and count as the
                 // insert's column list.
                 strSql.Append(" SELECT A.DEL_REP_ID,D.BILL_DETAIL_ID,A.DEAL_DATE,D.BILL_OPEN_BANK AS REMARK,D.AMOUNT,");//REMARK
-                strSql.Append(" B.REC_LIST AS INVUNAME,D.BILL_OPEN_ACCOUNT AS INVACCOUNT,D.RECEIVE_BANK,D.SIGN_ACCOUNT,");//SIGN_ACCOUNT → PV_ACCOUNT
+                strSql.Append(" B.REC_LIST AS INVUNAME,D.BILL_OPEN_ACCOUNT AS INVACCOUNT,D.BILL_OPEN_BANK AS INVBANKNAME,D.RECEIVE_BANK,D.SIGN_ACCOUNT,");//SIGN_ACCOUNT → PV_ACCOUNT
                 strSql.Append(" D.BILL_NO,B.OPERATE_DATE,D.BILL_OPEN_DATE,D.BILL_DUE_DATE,'','',D.BILL_STATE,");//OPERATE_DATE → RECEIVE_TICKET_DATE
-                    strSql.Append(" CASE WHEN D.BILL_OPEN_NAME=B.REC_LIST WHEN '1' ELSE '0' END,D.BILL_OPEN_NAME,");
-                strSql.Append(" D.COMPANY_CODE,A.SYSTEM_CODE,'0','0','SYS','SYS',");
+                    strSql.Append(" CASE WHEN D.BILL_OPEN_NAME=B.REC_LIST THEN '1' ELSE '0' END,D.BILL_OPEN_NAME,");
+                strSql.Append(" D.COMPANY_CODE,A.SYSTEM_CODE,'0','0','SYS','SYS'");
                 strSql.Append(" FROM T_FI_BILL_SEND A,T_FI_BILL_OPERATION B,T_FI_BILL_Detail D");
                 strSql.Append(" WHERE A.DEL_REP_ID=B.BILL_SIGN_CODE AND B.BILL_NO=D.BILL_NO");
-                strSql.Append("AND A.DEL_REP_ID='" + repId + "'");
+                strSql.Append(" AND A.DEL_REP_ID='" + repId + "'");
                 //修改发送状态语句
                 string upSql = "UPDATE T_FI_BILL_SEND SET SEND_COUNT=NVL(SEND_COUNT,0)+1, SEND_FLAG='Y',LAST_UPDATED_DATE=SYSDATE,UPDATE_CONTROL_ID=SYS_GUID() WHERE DEL_REP_ID='" + repId + "'";
 
