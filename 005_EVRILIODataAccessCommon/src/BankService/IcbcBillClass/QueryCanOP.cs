@@ -51,6 +51,7 @@ namespace EVRILIO.DataAccess.Common.BankService.IcbcBillClass
               catch (Exception e)
               {
                 strMsg += "\r\n" + e.Message;
+                currentday = string.Empty;
               }
 
             } while (currentday != string.Empty);
@@ -150,6 +151,7 @@ namespace EVRILIO.DataAccess.Common.BankService.IcbcBillClass
               catch (Exception e)
               {
                 strMsg += "\r\n" + e.Message;
+                currentday = string.Empty;
               }
 
             } while (currentday != string.Empty);
@@ -207,6 +209,7 @@ namespace EVRILIO.DataAccess.Common.BankService.IcbcBillClass
               catch (Exception e)
               {
                 strMsg += "\r\n" + e.Message;
+                currentday = string.Empty;
               }
 
             } while (currentday != string.Empty);
