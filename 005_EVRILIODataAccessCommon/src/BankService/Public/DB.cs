@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Data;
 using System.Data.OleDb;
+using System.Runtime.CompilerServices;
 
 namespace EVRILIO.DataAccess.Common.BankService.Public
 {
@@ -70,6 +71,7 @@ namespace EVRILIO.DataAccess.Common.BankService.Public
     /// </summary>
     /// <param name="sql">Sql语句</param>
     /// <returns></returns>
+    [MethodImpl(MethodImplOptions.Synchronized)]
     public int exeSql(String sql)
     {
       string strMsg = "";
@@ -96,6 +98,7 @@ namespace EVRILIO.DataAccess.Common.BankService.Public
     /// </summary>
     /// <param name="sqlArr">Sql语句字符串数组</param>
     /// <returns></returns>
+    [MethodImpl(MethodImplOptions.Synchronized)]
     public int exeSql(String[] sqlArr)
     {
       string strMsg = "";
@@ -129,6 +132,7 @@ namespace EVRILIO.DataAccess.Common.BankService.Public
       catch (Exception e)
       {
         eTran.Rollback();
+        iRows = -1;
         strMsg = e.Message;
       }
       finally
@@ -145,6 +149,7 @@ namespace EVRILIO.DataAccess.Common.BankService.Public
     /// <param name="sqlArr">Sql语句字符串数组</param>
     /// <param name="effectArr">Sql语句影响记录数</param>
     /// <returns></returns>
+    [MethodImpl(MethodImplOptions.Synchronized)]
     public int exeSql(String[] sqlArr, int[] effectArr)
     {
       string strMsg = "";
@@ -178,6 +183,7 @@ namespace EVRILIO.DataAccess.Common.BankService.Public
       catch (Exception e)
       {
         eTran.Rollback();
+        iRows = -1;
         strMsg = e.Message;
       }
       finally
@@ -188,6 +194,7 @@ namespace EVRILIO.DataAccess.Common.BankService.Public
     }
     #endregion
 
+    [MethodImpl(MethodImplOptions.Synchronized)]
     public System.Data.DataTable getDataTableFromSql(string sql)
     {
       System.Data.OleDb.OleDbDataAdapter da = new OleDbDataAdapter(sql, Conn);
