@@ -215,14 +215,14 @@ namespace EVRILIO.DataAccess.Common.BankService.Public
                 Count = 0;
                 return sTemp;
             }
-            // Loop ends when the remainder becomes the "\0" sentinel set by the else branch. A
-            // separator at position 0 gives index 0, so the whole remainder becomes one final
-            // field, not an empty field.
-            while (cTemp.Substring(0, 1) != "\0")
+            // Loop ends when the remainder becomes the "\0" sentinel set by the else branch, or
+            // becomes empty after a trailing separator. A separator at position 0 gives an empty
+            // field.
+            while (cTemp.Length > 0 && cTemp.Substring(0, 1) != "\0")
             {
                 index = cTemp.IndexOf(sDivide);
 
-                if (index > 0)
+                if (index > 0 || (index == 0 && sDivide.Length > 0))
                 {
                     sTemp[i] = cTemp.Substring(0, index);
                     // Drops the field and the separator. For "a|b|c" with "|" the remainder
