@@ -420,7 +420,7 @@ namespace EVRILIO.DataAccess.Common
             {
                 // Any error undoes all inserts made so far in this batch.
                 trans.Rollback();
-                return rows;
+                return 0;
             }
             
         }
