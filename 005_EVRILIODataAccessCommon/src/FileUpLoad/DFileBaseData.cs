@@ -159,11 +159,11 @@ namespace EVRILIO.DataAccess.Common.FileUpLoad
             StringBuilder sql = new StringBuilder();
             // COUNT always returns one row, so the result is the number of rows with this code;
             // zero means the code is free.
-            sql.Append("SELECT COUNT(1) as NUM FROM T_CYVATRA_SYS_FILE_ADDR T WHERE T.SERVER_M_CODE=@SERVER_M_CODE");
+            sql.Append("SELECT COUNT(1) as NUM FROM T_CYVATRA_SYS_FILE_ADDR T WHERE UPPER(T.SERVER_M_CODE)=@SERVER_M_CODE");
 
             IDictionary<string, string> parameter = new Dictionary<string, string>();
-            // The code is upper-cased before comparing, so this check treats input
-            // case-insensitively only if stored codes are themselves upper case.
+            // Both the input and the stored code are upper-cased before comparing, so this check
+            // treats codes case-insensitively.
             parameter.Add("SERVER_M_CODE", dic["SERVER_M_CODE"].ToString().ToUpper());
 
             DataTable dtReturn = DBVairable.QueryDataByVairable(sql.ToString(), parameter, dic[StaticConstant.UNIQUE_FLAG].ToString());
