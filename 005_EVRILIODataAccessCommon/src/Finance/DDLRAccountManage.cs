@@ -204,10 +204,10 @@ namespace EVRILIO.DataAccess.Common.Finance
                 #endregion
             }
 
-            // The log is written only when SOURCE_TYPE is given. In that case ORDER_NUM, USER_ID,
+            // The log is written only when the account change succeeded and SOURCE_TYPE is given. In that case ORDER_NUM, USER_ID,
             // DLR_ACCOUNT_CODE and REMARK must all be present, or the indexer throws
             // KeyNotFoundException.
-            if (dicParam.ContainsKey("SOURCE_TYPE") && !string.IsNullOrEmpty(dicParam["SOURCE_TYPE"]))
+            if (isSuccess && dicParam.ContainsKey("SOURCE_TYPE") && !string.IsNullOrEmpty(dicParam["SOURCE_TYPE"]))
             {
                 //记录账户日志 获取传入参数，插入日志表
                 DFundLog dFundLog = new DFundLog();
