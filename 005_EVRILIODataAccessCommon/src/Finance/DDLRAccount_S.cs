@@ -218,9 +218,9 @@ namespace EVRILIO.DataAccess.Common.Finance
                     throw new Exception("其他销售类别" + dicData["OTHER_SALE_TYPE_CODE"] + "”不存在或无效！");
                 }
 
-                // The type's id is stored as INV_OTH_ITEM_ID, and this becomes the item id in the
-                // insert.
-                dicData["INV_OTH_ITEM_ID"] = dt.Rows[0]["OTHER_SALE_TYPE_ID"].ToString();
+                // The type's id is stored as OTHER_SALE_TYPE_ID, and this filters the item lookup
+                // below.
+                dicData["OTHER_SALE_TYPE_ID"] = dt.Rows[0]["OTHER_SALE_TYPE_ID"].ToString();
             }
 
             if (!dicData.ContainsKey("INV_OTH_ITEM_CODE") || string.IsNullOrEmpty(dicData["INV_OTH_ITEM_CODE"].ToString()))
@@ -233,18 +233,17 @@ namespace EVRILIO.DataAccess.Common.Finance
                 dao.Sql(@"SELECT IT.OTH_SALE_ITEM_ID,IT.OTH_SALE_ITEM_CODE FROM T_VE_DB_OTHER_SALE_ITEM IT 
                          WHERE IT.IS_ENABLE='1' ");
 
-                // These conditions read OTHER_SALE_TYPE_ID and OTH_SALE_ITEM_CODE. The emptiness
-                // check above was on INV_OTH_ITEM_CODE, so a condition whose key is absent adds no
-                // filter.
+                // These conditions read OTHER_SALE_TYPE_ID and INV_OTH_ITEM_CODE. A condition whose
+                // key is absent adds no filter.
                 dao.Condition("OTHER_SALE_TYPE_ID", " AND IT.OTHER_SALE_TYPE_ID =@OTHER_SALE_TYPE_ID ", DbDataType.CHAR);
-                dao.Condition("OTH_SALE_ITEM_CODE", " AND IT.OTH_SALE_ITEM_CODE =@OTH_SALE_ITEM_CODE ", DbDataType.CHAR);
+                dao.Condition("INV_OTH_ITEM_CODE", " AND IT.OTH_SALE_ITEM_CODE =@INV_OTH_ITEM_CODE ", DbDataType.CHAR);
 
                 dt = dao.Query(dicData);
                 if (dt == null || dt.Rows.Count != 1)
                 {
-                    throw new Exception("其他销售项目" + dicData["OTH_SALE_ITEM_CODE"] + "”不存在或无效！");
+                    throw new Exception("其他销售项目" + dicData["INV_OTH_ITEM_CODE"] + "”不存在或无效！");
                 }
-                dicData["OTH_SALE_ITEM_ID"] = dt.Rows[0]["OTH_SALE_ITEM_ID"].ToString();
+                dicData["INV_OTH_ITEM_ID"] = dt.Rows[0]["OTH_SALE_ITEM_ID"].ToString();
             }
             if (!dicData.ContainsKey("INV_OTH_ITEM_ID") || string.IsNullOrEmpty(dicData["INV_OTH_ITEM_ID"].ToString()))
             {
@@ -258,8 +257,8 @@ namespace EVRILIO.DataAccess.Common.Finance
             //自动生成
             if (!dicData.ContainsKey("INV_OTH_ID") || string.IsNullOrEmpty(dicData["INV_OTH_ID"].ToString()))
             {
-                // This generated id is returned to the caller, but the insert uses SYS_GUID() for
-                // the INV_OTH_ID column.
+                // This generated id is returned to the caller and is used for the INV_OTH_ID
+                // column.
                 dicData["INV_OTH_ID"] = StringHelper.GetGUID();//单据ID
             }
            
@@ -352,7 +351,7 @@ namespace EVRILIO.DataAccess.Common.Finance
 	                      )
 	                    VALUES
 	                    (
-		                    SYS_GUID(),	
+		                    @INV_OTH_ID,	
 		                    @INV_OTH_ITEM_ID,	
 		                    @INV_OTH_TYPE_ID,	
 		                    @INV_OTH_NO,	
@@ -376,7 +375,8 @@ namespace EVRILIO.DataAccess.Common.Finance
             // Only the keys listed here are bound as parameters. MODEL_NAME and the status are
             // literals in the SQL.
             string[] columns = new string[] {
-                "INV_OTH_ITEM_ID"
+                "INV_OTH_ID"
+                ,"INV_OTH_ITEM_ID"
                 ,"INV_OTH_TYPE_ID"
                 ,"INV_OTH_NO"
                 ,"DLR_ID"
