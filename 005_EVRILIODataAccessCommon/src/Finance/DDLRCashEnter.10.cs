@@ -483,11 +483,11 @@ namespace EVRILIO.DataAccess.Common.Finance
                         {
                             throw new ConcurrencyException("更新P的资金账户");
                         }
-                        // In the PA path RELATE_TYPE and LINK_ORDER_ID hold swapped values
-                        // compared with the defaults set earlier (RELATE_TYPE "1", LINK_ORDER_ID
+                        // In the PA path RELATE_TYPE and LINK_ORDER_ID hold the same values
+                        // as the defaults set earlier (RELATE_TYPE "1", LINK_ORDER_ID
                         // the record ID); the fund log written next reads these keys.
-                        dic["RELATE_TYPE"] = dic["DLR_ACCOUNT_R_ID"];
-                        dic["LINK_ORDER_ID"] = "1";
+                        dic["RELATE_TYPE"] = "1";
+                        dic["LINK_ORDER_ID"] = dic["DLR_ACCOUNT_R_ID"];
                         dic["PURCASH_TYPE_ID"] = "1";
                         dic["BUSINESS_TYPE"] = "IN";
                         dic["REMARK"] = "审核资金上账";
