@@ -546,7 +546,7 @@ namespace EVRILIO.DataAccess.Common.Finance
 
             }
             //开票返回
-            if (dicNew["TICKET_NO"].ToString().Trim() != string.Empty)
+            if (dicNew.ContainsKey("TICKET_NO") && dicNew["TICKET_NO"].ToString().Trim() != string.Empty)
             {
                 IDictionary<string, object> ht = dm.UpdateToBillInfo(tran, dicNew);
                 // Any return flag other than "1" aborts the posting with the callee's user
