@@ -340,7 +340,7 @@ public IDictionary<string, object> DlrAuditRecordHandle(DbTransaction tran, IDic
             }
             else
             {
-                IDictionary<string, string> dic = dicData.DicFilterToNew("USER_NAME,MAXNO,USER_ID,DLR_ACCOUNT_R_ID,UPDATE_CONTROL_ID");
+                IDictionary<string, string> dic = dicData.DicFilterToNew("MAXNO,USER_ID,DLR_ACCOUNT_R_ID,UPDATE_CONTROL_ID");
 
                 sbSql.Append(@"INSERT INTO  T_VE_FI_FINANCE_CASH_BILL	/*收款单汇总表*/
                 (
@@ -383,7 +383,7 @@ public IDictionary<string, object> DlrAuditRecordHandle(DbTransaction tran, IDic
             ELSE A.COMP_CODE END ELSE HC.TOPORGNO END),
            NVL(B.SAP_DLR_ID,'　'),A.BUSINESS_TYPE,'0',
            TO_CHAR(A.RECEIVE_TICKET_DATE, 'YYYY.MM.DD ') || A.TICKET_NO || '收票',
-          '1',A.BANK_NUMBER,@USER_ID,@USER_ID,A.CAR_BRAND_CODE,A.MODEL_NAME,@USER_NAME,SYSDATE
+          '1',A.BANK_NUMBER,@USER_ID,@USER_ID,A.CAR_BRAND_CODE,A.MODEL_NAME,@USER_ID,SYSDATE
           FROM T_VE_BU_DLR_ACCOUNT_R_DRAFT A,T_MDM_ORG_DLR B, VE.T_VE_BU_HOST_ACCOUNTNO HC
           WHERE A.DLR_ID=B.DLR_ID AND AUDIT_STATUS='2' AND HC.HOST_ACCOUNT=A.PV_ACCOUNT AND HC.IS_ENABLE='1'
           AND A.DLR_ACCOUNT_R_DRAFT_ID=@DLR_ACCOUNT_R_ID
