@@ -99,14 +99,14 @@ namespace EVRILIO.DataAccess.Common.Finance
             }
             //修改资金表的票据号码
             SqlQueryParser parser = new SqlQueryParser();
-            dicParam1 = ObjectExtentions.DicFilterToNew(dicParam, "BILL_NO");
+            dicParam1 = ObjectExtentions.DicFilterToNew(dicParam, "BILL_NO_OLD");
             parser.Sql(@"SELECT 
                         T.DLR_ACCOUNT_R_DRAFT_ID,   /*ID*/
                         T.TICKET_NO
                         FROM 
                         T_VE_BU_DLR_ACCOUNT_R_DRAFT T
                         ");
-            parser.Sql("BILL_NO", "WHERE T.TICKET_NO=@BILL_NO", DbDataType.VarChar);
+            parser.Sql("BILL_NO_OLD", "WHERE T.TICKET_NO=@BILL_NO_OLD", DbDataType.VarChar);
             DataTable dt = parser.Query(dicParam1);
             if (dt.Rows.Count > 0)
             {
@@ -156,6 +156,10 @@ namespace EVRILIO.DataAccess.Common.Finance
             parser.Sql(@"SELECT A.BILL_INFO_ID, A.UPDATE_CONTROL_ID
                           FROM T_FI_BILL_INFO A
                          WHERE A.IS_ENABLE = '1'");
+            if (!dicParam.ContainsKey("BILL_NO") || string.IsNullOrEmpty(dicParam["BILL_NO"]))
+            {
+                throw new Exception(string.Format("{0}票据号为空！", strRowNo));
+            }
             parser.Condition("BILL_NO", "AND A.BILL_NO = @BILL_NO", DbDataType.VarChar);
             DataTable dt = parser.Query(dicParam);
 
