@@ -21,8 +21,9 @@ namespace EVRILIO.DataAccess.Common.Finance
         public DataTable GetDlrFinanceInfo_infi(IDictionary<string, string> dicData)
         {
             SqlQueryParser dao = new SqlQueryParser();
-            // Available money adds the credit limit only for fund type '1' and always subtracts
-            // the deposit. Available credit counts the credit only for type '4'. The deposit is
+            // Available money adds the credit limit only for fund type '1' and subtracts the
+            // deposit except for type '4'. Available credit counts the credit less the deposit
+            // only for type '4'. The deposit is
             // reported under BAIL_CREDIT for type '4' and under BAIL_MONEY otherwise, so each row
             // fills one of the two.
             dao.Sql(@" SELECT O.COPNAME DLR_SHORT_NAME ,
@@ -33,8 +34,8 @@ namespace EVRILIO.DataAccess.Common.Finance
                 AND BT.STATUS = '1') AS PURCASH_TYPE_ID_NAME,
               CS.REMAIN,
               CS.DE_CREDIT,
-              NVL(CS.REMAIN,0)+DECODE(CS.CASHTYPEID,'1',NVL(CS.DE_CREDIT,0),0)-NVL(CS.BAIL,0) CAN_MONEY,
-              DECODE(CS.CASHTYPEID,'4',NVL(CS.DE_CREDIT,0),0)-NVL(CS.BAIL,0) CAN_CREDIT,
+              NVL(CS.REMAIN,0)+DECODE(CS.CASHTYPEID,'1',NVL(CS.DE_CREDIT,0),0)-DECODE(CS.CASHTYPEID,'4',0,NVL(CS.BAIL,0)) CAN_MONEY,
+              DECODE(CS.CASHTYPEID,'4',NVL(CS.DE_CREDIT,0)-NVL(CS.BAIL,0),0) CAN_CREDIT,
               DECODE(CS.CASHTYPEID,'4',0,NVL(CS.BAIL,0))  BAIL_MONEY,
                DECODE(CS.CASHTYPEID,'4',NVL(CS.BAIL,0),0)  BAIL_CREDIT
               FROM T_VORG_CASHORG CS,T_VORG_ORGANIZATION O
