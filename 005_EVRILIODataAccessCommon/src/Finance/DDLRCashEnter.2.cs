@@ -238,6 +238,13 @@ namespace EVRILIO.DataAccess.Common.Finance
                 sParser.Sql("  AND 1=2 ");/*正常的账户操作用不到到期日日期*/
             }
 
+            if ((dic.ContainsKey("TICKET_NO") && dic["TICKET_NO"].ToString() != "")
+                || (dic.ContainsKey("OUT_TICKET_BANK") && dic["OUT_TICKET_BANK"].ToString() != "")
+                || (dic.ContainsKey("RECEIVE_TICKET_DATE") && dic["RECEIVE_TICKET_DATE"].ToString() != ""))
+            {
+                sParser.Sql("  AND 1=2 "); /*正常的账户操作用不到汇票信息*/
+            }
+
             if (dic.ContainsKey("OFFSETSTATUS") && dic["OFFSETSTATUS"] != "")
             {
                 sParser.Sql("OFFSETSTATUS", "   AND  R.OFFSETSTATUS IN ('0',@OFFSETSTATUS)");
