@@ -58,6 +58,7 @@ namespace EVRILIO.DataAccess.Common.Finance
                    (SELECT COUNT(1)
                       FROM T_VE_BU_OTH_INV BI, T_VE_BU_OTH_INV_COLLECT Y
                      WHERE BI.OTH_INV_COLLECT_ID = Y.OTH_INV_COLLECT_ID
+                       AND Y.OTH_INV_COLLECT_ID = A.COLLECT_INVOICE_M_ID
                        AND BI.INV_OTH_STATUS = 1) AS ALL_SUM,
                    A.INVOICE_NO AS INVOICE_NO,
                    A.COLLECT_BILL_NO AS OTH_INV_COLLECT_NO,
