@@ -155,7 +155,7 @@ namespace EVRILIO.DataAccess.Common.Finance
                  WHERE 1=1 AND R.IS_ENABLE='1'");
             if (dicData.ContainsKey("DLR_ID") && dicData["DLR_ID"].ToString() != "")
             {
-                query.Sql(string.Format(" AND R.DLR_ID IN ('{0}')", dicData["DLR_ID"].Replace("'", "").Replace("','", ",")));
+                query.Sql(" AND R.DLR_ID IN (" + InStringCondition(dicData["DLR_ID"].ToString()) + ") ");
             }
          
             if (dicData.ContainsKey("DLR_ACCOUNT_CODE") && dicData["DLR_ACCOUNT_CODE"].ToString() != "")
