@@ -133,11 +133,10 @@ namespace EVRILIO.DataAccess.Common.Finance.DLRGathering
             sp.Sql("SALE_ORDER_DATE_START", @"                         AND A.SALE_ORDER_DATE >= TO_DATE(@SALE_ORDER_DATE_START, 'YYYY-MM-DD')");
             sp.Sql("SALE_ORDER_DATE_END", @"                         AND A.SALE_ORDER_DATE <= TO_DATE(@SALE_ORDER_DATE_END, 'YYYY-MM-DD')");
             sp.Sql("DLR_ID", @"                         AND B.DLR_ID = @DLR_ID");
-            // RECEIVE_STATE is tested only against the contract-price and loan-poundage pair.
-            // Orders without a contract code therefore filter on those columns (both usually null,
-            // so NVL gives 0 = 0 and they count as fully received) and not on the deposit columns
-            // the SELECT uses for them. Passing a value other than '0' or '1' matches no rows.
-            sp.Sql("RECEIVE_STATE", @"                         AND ((@RECEIVE_STATE='1' AND (NVL(B.RECE_CONTRACT_PRICE,0)= NVL(B.CONTRACT_PRICE,0) AND NVL(B.RECEIVED_LOAN_POUNDAGE,0)=NVL(B.LOAN_POUNDAGE,0)) OR (@RECEIVE_STATE='0' AND (NVL(B.RECE_CONTRACT_PRICE, 0) <> NVL(B.CONTRACT_PRICE, 0) OR NVL(B.RECEIVED_LOAN_POUNDAGE, 0) <> NVL(B.LOAN_POUNDAGE, 0)))))");
+            // RECEIVE_STATE is tested with the same expression the SELECT uses: the deposit
+            // columns for orders without a contract code, otherwise the contract-price and
+            // loan-poundage pair. Passing a value other than '0' or '1' matches no rows.
+            sp.Sql("RECEIVE_STATE", @"                         AND (CASE WHEN B.SALE_CONTRACT_CODE IS NULL THEN (CASE WHEN NVL(B.PRE_DESPOIST,0)=NVL(B.RECEIVED_DESPOIST,0) THEN '1' ELSE '0' END) ELSE (CASE WHEN (NVL(B.RECE_CONTRACT_PRICE,0)= NVL(B.CONTRACT_PRICE,0) AND NVL(B.RECEIVED_LOAN_POUNDAGE,0)=NVL(B.LOAN_POUNDAGE,0)) THEN '1' ELSE '0' END) END) = @RECEIVE_STATE");
             // The result is paged, so dicParam must carry whatever paging keys QueryPage expects.
             // The return is a dictionary of page data, not a DataTable.
             return sp.QueryPage(dicParam);
@@ -920,12 +919,12 @@ CREATOR   /*创建人*/
         /// <returns></returns>
         public int UpdateAdviceOfGatheringByRefund(DbTransaction tran, IDictionary<string, string> dicParam)
         {
-            // RECEIVED_AMOUNT is reduced by TOTAL_AMOUNT, not set. Repeating the call with the
-            // same control ID fails on the control check, but the control ID is not renewed here,
-            // so a second call with the same ID would subtract again.
+            // RECEIVED_AMOUNT is reduced by TOTAL_AMOUNT, not set. The control ID is renewed
+            // here, so repeating the call with the same control ID fails on the control check.
             int result = SqlQueryParser.Update(@"UPDATE T_VE_FI_II_CAR_SALE
                  SET RECEIVED_AMOUNT = NVL(RECEIVED_AMOUNT, 0) - NVL(@TOTAL_AMOUNT, 0) /*已收金额*/,
-                     NOTICE_STATUS   = '1' /*整车收款通知单状态*/
+                     NOTICE_STATUS   = '1' /*整车收款通知单状态*/,
+                     UPDATE_CONTROL_ID = SYS_GUID() /*并发控制字段*/
                WHERE CAR_SALE_ID = @CAR_SALE_ID AND UPDATE_CONTROL_ID=@UPDATE_CONTROL_ID",
                     dicParam, tran, new string[] { "TOTAL_AMOUNT", "CAR_SALE_ID", "UPDATE_CONTROL_ID" });
             if (result <= 0)
