@@ -39,7 +39,10 @@ namespace EVRILIO.DataAccess.Common.Finance
                 }
             } 
 
-            dicData["DLR_ID"] = dicData["DLR_ID"].ToString().Replace("'", "");
+            if (dicData.ContainsKey("DLR_ID") && dicData["DLR_ID"] != null)
+            {
+                dicData["DLR_ID"] = dicData["DLR_ID"].ToString().Replace("'", "");
+            }
             #endregion
              
             SqlQueryParser sqlQuery = new SqlQueryParser();
@@ -54,6 +57,10 @@ FROM T_VORG_ORGANIZATION O WHERE O.STATUS='1'
 UNION ALL SELECT N.DLR_ID,N.DLR_CODE, N.SAP_ORGID AS SAP_DLR_ID,N.DLR_SHORT_NAME,N.INV_NAME,'OTH' SYS_NAME,'D' AS COMP_TYPE FROM T_FI_NONDLR N WHERE N.IS_ENABLE='1') WHERE 1=1 ");
             }
             sqlQuery.Condition("DLR_ID", " AND DLR_ID=@DLR_ID ", DbDataType.Char);
+            if (!dicData.ContainsKey("DLR_ID") || string.IsNullOrEmpty(dicData["DLR_ID"]))
+            {
+                sqlQuery.Condition("DLR_CODE", " AND DLR_CODE=@DLR_CODE ", DbDataType.Char);
+            }
  
             DataTable dt = sqlQuery.Query(dicData);
 
@@ -99,7 +106,7 @@ UNION ALL SELECT N.DLR_ID,N.DLR_CODE, N.SAP_ORGID AS SAP_DLR_ID,N.DLR_SHORT_NAME
                 dicData["DLR_ACCOUNT_CODE"] = "　";
             } 
             string createBy = "SYS";
-            if (dicData.ContainsKey("USER_ID"))
+            if (dicData.ContainsKey("USER_ID") && !string.IsNullOrWhiteSpace(dicData["USER_ID"]))
             {
                 createBy = dicData["USER_ID"].Trim();
             } 
@@ -119,6 +126,7 @@ UNION ALL SELECT N.DLR_ID,N.DLR_CODE, N.SAP_ORGID AS SAP_DLR_ID,N.DLR_SHORT_NAME
                 {
                     //如果是币种下限以下的记录直接插入，
                     //如果是具体的资金类型。必须是厂家限制的资金。。如果查询不出来则说明不存在或者厂家没有统一编码
+                    dicData["USER_ID"] = createBy;
                     SqlQueryParser insertQuery = new SqlQueryParser();
                     //如果采购资金类型小于130（保证金，下限为101） 
                     if (dicData["CASH_TYPE"].Trim().CompareTo("101") >= 0 && dicData["CASH_TYPE"].Trim().CompareTo("130") < 0)
@@ -456,7 +464,7 @@ UNION ALL SELECT N.DLR_ID,N.DLR_CODE, N.SAP_ORGID AS SAP_DLR_ID,N.DLR_SHORT_NAME
                         #region 执行Update
                         sbSql = new StringBuilder();
                         var upDicInfo = reqDic.DicFilterToNew("TICKET_NO,UPDATE_CONTROL_ID");
-                        sbSql.Append(@"UPDATE T_FI_BILL_INFO SET IS_ENABLE='0'，AMOUNT=0 WHERE 1=1 
+                        sbSql.Append(@"UPDATE T_FI_BILL_INFO SET IS_ENABLE='0',AMOUNT=0 WHERE 1=1 
                                  AND BILL_NO=@TICKET_NO AND UPDATE_CONTROL_ID=@UPDATE_CONTROL_ID ");
                         iresult = DBVairable.UpdateDataByVairableWithTrans(sbSql.ToString(), upDicInfo, dicData[StaticConstant.UNIQUE_FLAG].ToString(), tran);
                         if (iresult != 1)
@@ -757,7 +765,7 @@ UNION ALL SELECT N.DLR_ID,N.DLR_CODE, N.SAP_ORGID AS SAP_DLR_ID,N.DLR_SHORT_NAME
                             #region 执行Update
                             sbSql = new StringBuilder();
                             var upDicInfo = reqDic.DicFilterToNew("TICKET_NO,UPDATE_CONTROL_ID");
-                            sbSql.Append(@"UPDATE T_FI_BILL_INFO SET IS_ENABLE='0'，AMOUNT=0 WHERE 1=1 
+                            sbSql.Append(@"UPDATE T_FI_BILL_INFO SET IS_ENABLE='0',AMOUNT=0 WHERE 1=1 
                                  AND BILL_NO=@TICKET_NO AND UPDATE_CONTROL_ID=@UPDATE_CONTROL_ID ");
                             iresult = DBVairable.UpdateDataByVairableWithTrans(sbSql.ToString(), upDicInfo, dicData[StaticConstant.UNIQUE_FLAG].ToString(), tran);
                             if (iresult != 1)
@@ -987,8 +995,8 @@ NVL(Q.CUSERID,'1'),'A000',NVL((SELECT CT.DLR_ACCOUNT_CODE FROM T_VE_DB_DLR_ACCOU
                     dicUpdate["ORGID"] = orgid;
                     dicUpdate["USER_ID"] = userid;
                     dicUpdate["TICKET_NO"] = TICKET_NO;
-                    sql = @"UPDATE  T_FI_BILL_INFO SET CASH=@CASH,BILL_STATE='030006',IS_ENABLE='0',DLR_ID=@ORGID,MUSERID=@USER_ID" +
-                   "  WHERE TICKET_NO=@TICKET_NO";
+                    sql = @"UPDATE  T_FI_BILL_INFO SET AMOUNT=@CASH,BILL_STATE='030006',IS_ENABLE='0',DLR_ID=@ORGID,MODIFIER=@USER_ID" +
+                   "  WHERE BILL_NO=@TICKET_NO";
 
                     if (DBVairable.UpdateDataByVairableWithTrans(sql, dicUpdate, StringHelper.GetGUID(), tran) >= 1)
                     {
@@ -1551,11 +1559,11 @@ NVL(Q.CUSERID,'1'),'A000',NVL((SELECT CT.DLR_ACCOUNT_CODE FROM T_VE_DB_DLR_ACCOU
                 if (dicData["INCLUSION_DNAF"] == "Y")
                 {
                     //如果包含厂家保证金
-                    query.Sql(@"+(SELECT MIN(B.REMAIN_AMOUNT)
+                    query.Sql(@"+NVL((SELECT MIN(B.REMAIN_AMOUNT)
                   FROM T_VE_DB_DLR_OTH_FUND B
                  WHERE B.IS_ENABLE = '1'
                    AND B.DLR_ID = A.DLR_ID
-                   AND B.CASH_TYPE = '4') ");//只能查询公用账户
+                   AND B.CASH_TYPE = '4'),0) ");//只能查询公用账户
                 }
                 query.Sql(@" AS CAN_USE_AMOUNT /*现金可用总额 */
 
