@@ -189,13 +189,12 @@ namespace EVRILIO.DataAccess.Common.NotifyManage
                 else
                 {
                     //删除收件人列表
-                    count = SqlQueryParser.Update(@"delete from T_CYVATRA_SYS_AUTOSEND_CONFIG_D
+                    int deleted = SqlQueryParser.Update(@"delete from T_CYVATRA_SYS_AUTOSEND_CONFIG_D
                 where CONFIG_ID=@CONFIG_ID",dictPara,trans,
                                     "CONFIG_ID");
-                    // The update path rolls back unless the delete removed at least one recipient
-                    // row. A rule saved with no recipients therefore cannot be updated through
-                    // this method.
-                    if (count <= 0)
+                    // The update path rolls back only when the delete reports a failure. A rule
+                    // saved with no recipients removes zero rows here and is still updated.
+                    if (deleted < 0)
                     {
                         trans.Rollback();
                         return count;
