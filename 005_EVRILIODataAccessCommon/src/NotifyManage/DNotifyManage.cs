@@ -416,7 +416,7 @@ namespace EVRILIO.DataAccess.Common.NotifyManage
             }
             try
             {
-                if (dic.ContainsKey("MSG_ID") && dic["MSG_ID"] != (object)string.Empty)
+                if (dic.ContainsKey("MSG_ID") && dic["MSG_ID"] != null && dic["MSG_ID"].ToString() != string.Empty)
                 {
                     num = 0;
                     sql = new StringBuilder();
@@ -655,8 +655,7 @@ namespace EVRILIO.DataAccess.Common.NotifyManage
                 // back.
                 sql.Append(@"select count(1) as count
                                 from t_cyvatra_msg_pc t left join t_cyvatra_sys_sending_msg t1 on t.msg_id=t1.msg_id
-                                where t.emp_id=:EMP_ID and t.is_readed='0'
-                                order by t.is_readed,t.created_date desc");
+                                where t.emp_id=:EMP_ID and t.is_readed='0'");
                 List<Parameter> para = new List<Parameter>();
                 Parameter p = new Parameter();
                 p.parameterName = "EMP_ID";
@@ -974,7 +973,9 @@ namespace EVRILIO.DataAccess.Common.NotifyManage
         public int SaveNoticeByModule(IDictionary<string, string> dic,DbTransaction tran=null)
         {
              
-            DbTransaction trans = Gateway.Default.BeginTransaction();
+            DbTransaction trans = tran == null ? Gateway.Default.BeginTransaction() : null;
+            try
+            {
             string[] dlrlist = dic["DLR_ID"].Split(new char[] { ',' });
             int n = 0;
             string orgID = string.Empty;
@@ -1033,6 +1034,13 @@ namespace EVRILIO.DataAccess.Common.NotifyManage
                 trans.Commit();
             // The value returned is the insert count for the last dealer only.
             return n;
+            }
+            catch (Exception)
+            {
+                if (tran == null)
+                    trans.Rollback();
+                throw;
+            }
         }
         /// <summary>
         /// Recipients are the custom list linked to the bill through t_cyvatra_sys_sendding_rel. Every
@@ -1042,7 +1050,8 @@ namespace EVRILIO.DataAccess.Common.NotifyManage
         public int SaveNoticeByBill(IDictionary<string, string> dic )
         {
             DbTransaction trans = Gateway.Default.BeginTransaction();
-             
+            try
+            {
             int n = 0;
             string orgID = string.Empty;
             StringBuilder sql = new StringBuilder();
@@ -1082,6 +1091,12 @@ namespace EVRILIO.DataAccess.Common.NotifyManage
             n = DBVairable.UpdateDataByVairableWithTrans(sql.ToString(), msg, null, trans);
             trans.Commit();
             return n;
+            }
+            catch (Exception)
+            {
+                trans.Rollback();
+                throw;
+            }
         }
 
         public int DeleteNotice(IDictionary<string, object> dicParam)
