@@ -119,8 +119,8 @@ VALUES (").Sql("SCENE_ID", "@SCENE_ID,", DbDataType.StringType)
             SqlQueryParser sqlQuery = new SqlQueryParser();
             // Each SET fragment ends in a comma and the fixed UPDATE_CONTROL_ID=sys_guid() closes
             // the list, so any subset of keys still produces valid SQL.
-            sqlQuery.Sql(@"UPDATE T_CYVATRA_SYS_SCENE_SETTING")
-                .Sql("SCENE_CODE", "SET SCENE_CODE=@SCENE_CODE,", DbDataType.StringType)
+            sqlQuery.Sql(@"UPDATE T_CYVATRA_SYS_SCENE_SETTING SET ")
+                .Sql("SCENE_CODE", "SCENE_CODE=@SCENE_CODE,", DbDataType.StringType)
                 .Sql("ATTRIBUTE1", "ATTRIBUTE1=@ATTRIBUTE1,", DbDataType.StringType)
                 .Sql("SEND_TYPE", "SEND_TYPE=@SEND_TYPE,", DbDataType.StringType)
                 .Sql("BELONGTO", "BELONGTO=@BELONGTO,", DbDataType.StringType)
@@ -273,8 +273,8 @@ FROM T_CYVATRA_SYS_SCENE_SETTING_D")
         public int UpdateSceneSettingsDetail(IDictionary<string, string> dictPara)
         {
             SqlQueryParser sqlQuery = new SqlQueryParser();
-            sqlQuery.Sql(@"UPDATE T_CYVATRA_SYS_SCENE_SETTING_D")
-                .Sql("RECEIVER", "SET RECEIVER=@RECEIVER,", DbDataType.StringType)
+            sqlQuery.Sql(@"UPDATE T_CYVATRA_SYS_SCENE_SETTING_D SET ")
+                .Sql("RECEIVER", "RECEIVER=@RECEIVER,", DbDataType.StringType)
                 .Sql("RECEIVER_TYPE", "RECEIVER_TYPE=@RECEIVER_TYPE,", DbDataType.StringType)
         .Sql("RECEIVE_OBJ", "RECEIVE_OBJ=@RECEIVE_OBJ,", DbDataType.StringType)
         .Sql("MODIFIER", "MODIFIER=@MODIFIER,", DbDataType.StringType)
