@@ -182,7 +182,8 @@ namespace EVRILIO.DataAccess.Common.NotifyManage
                     // in this file use @NAME.
                     sbSql.Append(@"update t_cyvatra_sys_scene_setting t set t.scene_code=:CODE,t.scene_desc=:DESC,t.send_type=:TYPE,t.belongto=:BELONG
                                     where t.scene_id=:SCENE_ID");
-                    IDictionary<string, string> dic2 = dic.DicFilterToNew("CODE,DESC,TYPE,BELONG,SCENE_ID", false);
+                    IDictionary<string, string> dic2 = dic.DicFilterToNew("CODE,DESC,TYPE,BELONG", false);
+                    dic2["SCENE_ID"] = Convert.ToString(dic["SCENEID"]);
                     int count = DBVairable.UpdateDataByVairable(sbSql.ToString(), dic2);
                     return count;
                 }
