@@ -322,7 +322,7 @@ namespace EVRILIO.DataAccess.Common.OrgManage
             strSql.Append(@" where (s2.org_belong_type ='1') ");
             if (dic.ContainsKey("ORG_TREE_ID") && dic["ORG_TREE_ID"].ToString() != "HOST" || (dic.ContainsKey("PV_ALSO_ONLY") && dic["PV_ALSO_ONLY"].ToString() == "1"))
                 strSql.Append(@" and (comp2.ORG_TREE_ID is not null or s2.ORG_TREE_ID = :ORG_TREE_ID)");
-            strSql.Append(@")t7 on t.dlr_id=t7.companyid 
+            strSql.Append(@")t7 on b1.org_id=t7.companyid 
                            where t.is_enable='1' and ((t.dept_id=t7.link_id and t7.org_belong_type !='1' and t7.link_id is not null) 
                            or (t7.org_belong_type ='1')) ");
             if (dic.ContainsKey("POSITION_ID") && dic["POSITION_ID"].ToString().Trim().Length > 0)
@@ -705,7 +705,7 @@ namespace EVRILIO.DataAccess.Common.OrgManage
                 strSql.Append(" and (comp2.ORG_TREE_ID is not null or s2.ORG_TREE_ID = :ORG_TREE_ID)");
             strSql.Append(@")t7 on s8.org_id=t7.companyid 
                            where t.is_enable='1' and ((t.dept_id=t7.link_id and t7.org_belong_type !='1' and t7.link_id is not null) 
-                           or (t7.org_belong_type ='1')) and upper(t8.user_name) != upper(t.dlr_code) ");
+                           or (t7.org_belong_type ='1')) and (t8.user_name is null or upper(t8.user_name) != upper(t.dlr_code)) ");
             if (dic.ContainsKey("DEPT_ID") && dic["DEPT_ID"] != string.Empty)
             {
                 strSql.Append("and  t.dept_id = :p1 ");
@@ -1104,7 +1104,7 @@ namespace EVRILIO.DataAccess.Common.OrgManage
         {
             int result = 0;
             StringBuilder strSql = new StringBuilder();
-            strSql.Append("SELECT COUNT(1) as NUM FROM T_MDM_ORG_DEPT T WHERE  T.DEPT_ID=@DEPT_ID");
+            strSql.Append("SELECT COUNT(1) as NUM FROM T_MDM_ORG_DEPT T WHERE  T.DEPT_ID=:DEPT_ID");
             IDictionary<string, string> para = new Dictionary<string, string>();
             para.Add("DEPT_ID", dic["DEPT_ID"].ToString());
             DataTable dt = DBVairable.QueryDataByVairable(strSql.ToString(), para, dic[StaticConstant.UNIQUE_FLAG].ToString());
