@@ -253,6 +253,7 @@ namespace EVRILIO.DataAccess.Common.OrgManage
                     if (demp.UserExisits(dic))
                     {
                         returnParams["Result"] = "管理员帐号名称已存在，请重新选择用户名";
+                        trans.Rollback();
                         return returnParams;
                     }
                     
@@ -425,6 +426,7 @@ namespace EVRILIO.DataAccess.Common.OrgManage
                         if (int.Parse(dtCheck.Rows[0]["NUM"].ToString())>0)
                         {
                             returnParams["Result"] = "集团编码已存在，请重新选择";
+                            trans.Rollback();
                             return returnParams;
                         }
                     }
@@ -444,6 +446,7 @@ namespace EVRILIO.DataAccess.Common.OrgManage
                         if (int.Parse(dtCheck1.Rows[0]["NUM"].ToString()) > 0)
                         {
                             returnParams["Result"] = "管理员帐号已存在，请重新选择用户名";
+                            trans.Rollback();
                             return returnParams;
                         }               
                     }
