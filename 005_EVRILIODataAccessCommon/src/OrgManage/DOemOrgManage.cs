@@ -47,12 +47,12 @@ namespace EVRILIO.DataAccess.Common.OrgManage
             }
             if (dic.ContainsKey("Q_ORG_NAME") && dic["Q_ORG_NAME"].ToString() != "")
             {
-                sbsql.Append("AND T.ORG_NAME like @Q_ORG_NAME");
+                sbsql.Append(" AND T.ORG_NAME like @Q_ORG_NAME ");
                 DBPara.Add("Q_ORG_NAME", dic["Q_ORG_NAME"].ToString());
             }
             if (dic.ContainsKey("COMPANY_ID") && dic["COMPANY_ID"].ToString() != "")
             {
-                sbsql.Append("AND R.COMPANYID =@COMPANY_ID ");
+                sbsql.Append(" AND R.COMPANYID =@COMPANY_ID ");
                 DBPara.Add("COMPANY_ID", dic["COMPANY_ID"].ToString());
             }
             DataTable dt = DBVairable.QueryDataByVairable(sbsql.ToString(), DBPara, dic[StaticConstant.UNIQUE_FLAG].ToString(), null);
@@ -615,6 +615,7 @@ namespace EVRILIO.DataAccess.Common.OrgManage
                     }
                 }
             }
+            trans.Commit();
             }
             catch (Exception ex)
             {
@@ -835,13 +836,15 @@ namespace EVRILIO.DataAccess.Common.OrgManage
                 {
                     MpFrameworkInfo frameworkInfo = new MpFrameworkInfo();
                     IDictionary<string, object> dic1 = new Dictionary<string, object>();
-                    dic1["ORG_ID"] = treeid;
+                    dic1["ORG_ID"] = dic["ORG_TREE_ID"].ToString();
                     frameworkInfo.UpdateSysOrgInfo(dic1, trans);
                 }
                 trans.Commit();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                trans.Rollback();
+                throw new DataAccessException(ex.Message);
             }
             return i;
         }
@@ -1017,7 +1020,7 @@ namespace EVRILIO.DataAccess.Common.OrgManage
             SqlQueryParser parser = new SqlQueryParser();
             parser.Sql(@"SELECT ORG_TREE_ID
                           FROM T_MDM_ORG_RELATION_REAL T where 1=1  ");
-            if (dicParam.ContainsKey("ORG_TREE_ID"))
+            if (dicParam.ContainsKey("PARENT_ORG_TREE_ID"))
             {
                 if (dicParam["PARENT_ORG_TREE_ID"].ToString().Trim().Length > 0)
                 {
@@ -1041,7 +1044,7 @@ namespace EVRILIO.DataAccess.Common.OrgManage
         {
             int checkinfo = 0;
             StringBuilder sbsql = new StringBuilder();
-            sbsql.Append("SELECT COUNT(1) as NUM FROM t_mdm_org_zone T WHERE T.AREA_CODE=@AREA_CODE");
+            sbsql.Append("SELECT COUNT(1) as NUM FROM t_mdm_org_zone T WHERE upper(T.AREA_CODE)=@AREA_CODE");
             IDictionary<string, string> DBPara = new Dictionary<string, string>();
             DBPara.Add("AREA_CODE", dic["AREA_CODE"].ToString().ToUpper());
             DataTable dt = DBVairable.QueryDataByVairable(sbsql.ToString(), DBPara, dic[StaticConstant.UNIQUE_FLAG].ToString(),null);
@@ -1057,7 +1060,7 @@ namespace EVRILIO.DataAccess.Common.OrgManage
         {
             int checkinfo = 0;
             StringBuilder sbsql = new StringBuilder();
-            sbsql.Append("SELECT COUNT(1) as NUM FROM t_mdm_org_zone T WHERE T.AREA_NAME=@AREA_NAME");
+            sbsql.Append("SELECT COUNT(1) as NUM FROM t_mdm_org_zone T WHERE upper(T.AREA_NAME)=@AREA_NAME");
             IDictionary<string, string> DBPara = new Dictionary<string, string>();
             DBPara.Add("AREA_NAME", dic["AREA_NAME"].ToString().ToUpper());
             DataTable dt = DBVairable.QueryDataByVairable(sbsql.ToString(), DBPara, dic[StaticConstant.UNIQUE_FLAG].ToString(), null);
@@ -1095,7 +1098,7 @@ namespace EVRILIO.DataAccess.Common.OrgManage
                 {
                     string selectsql = "select max(t.order_no) from t_mdm_org_zone t";
                     DataTable dt = DBVairable.QueryDataByVairableWithTrans(selectsql, new List<Parameter>(), null,trans);
-                    if (dt.Rows.Count > 0)
+                    if (dt.Rows.Count > 0 && dt.Rows[0][0] != DBNull.Value)
                         dicParam["ORDER_NO"] = (int.Parse(dt.Rows[0][0].ToString()) + 1).ToString();
                     else
                         dicParam["ORDER_NO"] = "1";
@@ -1120,7 +1123,7 @@ namespace EVRILIO.DataAccess.Common.OrgManage
         {
             int checkinfo = 0;
             StringBuilder sbsql = new StringBuilder();
-            sbsql.Append("SELECT COUNT(1) as NUM FROM T_MDM_ORG_BIG_AREA T WHERE T.BIG_AREA_CODE=@BIG_AREA_CODE");
+            sbsql.Append("SELECT COUNT(1) as NUM FROM T_MDM_ORG_BIG_AREA T WHERE upper(T.BIG_AREA_CODE)=@BIG_AREA_CODE");
             IDictionary<string, string> DBPara = new Dictionary<string, string>();
             DBPara.Add("BIG_AREA_CODE", dic["BIG_AREA_CODE"].ToString().ToUpper());
             DataTable dt = DBVairable.QueryDataByVairable(sbsql.ToString(), DBPara, dic[StaticConstant.UNIQUE_FLAG].ToString(),null);
@@ -1136,7 +1139,7 @@ namespace EVRILIO.DataAccess.Common.OrgManage
         {
             int checkinfo = 0;
             StringBuilder sbsql = new StringBuilder();
-            sbsql.Append("SELECT COUNT(1) as NUM FROM T_MDM_ORG_BIG_AREA T WHERE T.BIG_AREA_NAME=@BIG_AREA_NAME");
+            sbsql.Append("SELECT COUNT(1) as NUM FROM T_MDM_ORG_BIG_AREA T WHERE upper(T.BIG_AREA_NAME)=@BIG_AREA_NAME");
             IDictionary<string, string> DBPara = new Dictionary<string, string>();
             DBPara.Add("BIG_AREA_NAME", dic["BIG_AREA_NAME"].ToString().ToUpper());
             DataTable dt = DBVairable.QueryDataByVairable(sbsql.ToString(), DBPara, dic[StaticConstant.UNIQUE_FLAG].ToString(), null);
@@ -1174,7 +1177,7 @@ namespace EVRILIO.DataAccess.Common.OrgManage
                 {
                     string selectsql = "select max(t.order_no) from t_mdm_org_big_area t";
                     DataTable dt = DBVairable.QueryDataByVairableWithTrans(selectsql, new List<Parameter>(), null,trans);
-                    if (dt.Rows.Count > 0)
+                    if (dt.Rows.Count > 0 && dt.Rows[0][0] != DBNull.Value)
                         dicParam["ORDER_NO"] = (int.Parse(dt.Rows[0][0].ToString()) + 1).ToString();
                     else
                         dicParam["ORDER_NO"] = "1";
@@ -1198,7 +1201,7 @@ namespace EVRILIO.DataAccess.Common.OrgManage
         {
             int checkinfo = 0;
             StringBuilder sbsql = new StringBuilder();
-            sbsql.Append("SELECT COUNT(1) as NUM FROM T_MDM_ORG_SMALL_AREA T WHERE T.SMALL_AREA_CODE=@SMALL_AREA_CODE");
+            sbsql.Append("SELECT COUNT(1) as NUM FROM T_MDM_ORG_SMALL_AREA T WHERE upper(T.SMALL_AREA_CODE)=@SMALL_AREA_CODE");
             IDictionary<string, string> DBPara = new Dictionary<string, string>();
             DBPara.Add("SMALL_AREA_CODE", dic["SMALL_AREA_CODE"].ToString().ToUpper());
             DataTable dt = DBVairable.QueryDataByVairable(sbsql.ToString(), DBPara, dic[StaticConstant.UNIQUE_FLAG].ToString(),null);
@@ -1214,7 +1217,7 @@ namespace EVRILIO.DataAccess.Common.OrgManage
         {
             int checkinfo = 0;
             StringBuilder sbsql = new StringBuilder();
-            sbsql.Append("SELECT COUNT(1) as NUM FROM T_MDM_ORG_SMALL_AREA T WHERE T.SMALL_AREA_NAME=@SMALL_AREA_NAME");
+            sbsql.Append("SELECT COUNT(1) as NUM FROM T_MDM_ORG_SMALL_AREA T WHERE upper(T.SMALL_AREA_NAME)=@SMALL_AREA_NAME");
             IDictionary<string, string> DBPara = new Dictionary<string, string>();
             DBPara.Add("SMALL_AREA_NAME", dic["SMALL_AREA_NAME"].ToString().ToUpper());
             DataTable dt = DBVairable.QueryDataByVairable(sbsql.ToString(), DBPara, dic[StaticConstant.UNIQUE_FLAG].ToString(), null);
@@ -1252,7 +1255,7 @@ namespace EVRILIO.DataAccess.Common.OrgManage
                 {
                     string selectsql = "select max(t.order_no) from T_MDM_ORG_SMALL_AREA t";
                     DataTable dt = DBVairable.QueryDataByVairableWithTrans(selectsql, new List<Parameter>(), null,trans);
-                    if (dt.Rows.Count > 0)
+                    if (dt.Rows.Count > 0 && dt.Rows[0][0] != DBNull.Value)
                         dicParam["ORDER_NO"] = (int.Parse(dt.Rows[0][0].ToString()) + 1).ToString();
                     else
                         dicParam["ORDER_NO"] = "1";
