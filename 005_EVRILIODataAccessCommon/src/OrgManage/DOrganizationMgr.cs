@@ -133,7 +133,10 @@ namespace EVRILIO.DataAccess.Common.OrgManage
 
                     // A code already in use returns -1 before any insert runs.
                     if (dtpara.Rows.Count > 0)
+                    {
+                        strans.Rollback();
                         return succ = -1;
+                    }
                     // New department id, written as DEPT_ID and also as ATTRIBUTE1 on both
                     // organization tables. Queries rely on that link to find a node's department.
                     string uuid1 = StringHelper.GetGUID();
@@ -660,7 +663,7 @@ namespace EVRILIO.DataAccess.Common.OrgManage
             if (dic.ContainsKey("CITY_NAME"))
             {
                 // Bound as given. Wildcards must come from the caller.
-                strSql.Append(@"and t.city_name like :p2");
+                strSql.Append(@"and t.city_name like :p2 ");
                 Parameter para_2 = new Parameter();
                 para_2.parameterName = "p2";
                 para_2.parameterValue = dic["CITY_NAME"];
@@ -794,7 +797,7 @@ namespace EVRILIO.DataAccess.Common.OrgManage
             // filter to apply.
             if (dic.ContainsKey("COMMNUNITY_NAME"))
             {
-                strSql.Append(@"and t.county_name like :p1");
+                strSql.Append(@"and t.county_name like :p1 ");
                 Parameter para_1 = new Parameter();
                 para_1.parameterName = "p1";
                 para_1.parameterValue = dic["COMMNUNITY_NAME"];
