@@ -158,12 +158,15 @@ namespace EVRILIO.DataAccess.Common.OrgManage
 
                     DEmployeeMgr dEMgr2 = new DEmployeeMgr();
                     ret = dEMgr2.SaveUser(user, ref userID, myTran);
+                    // SaveUser hands back the employee id; an existing user keeps its own user id.
+                    if (dic["USER_ID"] != string.Empty)
+                        userID = dic["USER_ID"];
                     //更新供应商信息
                     IDictionary<string, string> supParam = dic.DicFilterToNew("SUPPLIER_NAME,SUPPLIER_DESC,ENABLED,MODIFIER,SUPPLIER_CODE,SUPPLIER_ID");
                     sb.Append(@"update t_mdm_org_supplier t set t.supplier_name=:SUPPLIER_NAME,t.supplier_desc=:SUPPLIER_DESC,
                                 t.is_enable=:ENABLED,t.modifier=:MODIFIER,t.supplier_code=:SUPPLIER_CODE,t.Admin_id=:ADMIN_ID
                                 where t.supplier_id=:SUPPLIER_ID");
-                    supParam["ADMIN_ID"] = empID;
+                    supParam["ADMIN_ID"] = userID;
                     ret = DBVairable.UpdateDataByVairableWithTrans(sb.ToString(), supParam, dic[StaticConstant.UNIQUE_FLAG].ToString(), myTran);
                     sb.Clear();
 
@@ -172,7 +175,7 @@ namespace EVRILIO.DataAccess.Common.OrgManage
                     sb.Append(@"update t_mdm_org_info t set t.org_code=:SUPPLIER_CODE,t.org_name=:SUPPLIER_NAME,t.modifier=:MODIFIER,t.is_enable=:ENABLED
                                     ,t.admin_id=:ADMIN_ID
                                     where t.org_id =:SUPPLIER_ID");
-                    orgParam["ADMIN_ID"] = empID;
+                    orgParam["ADMIN_ID"] = userID;
                     ret = DBVairable.UpdateDataByVairableWithTrans(sb.ToString(), orgParam, dic[StaticConstant.UNIQUE_FLAG].ToString(), myTran);
                     sb.Clear();
 
@@ -211,7 +214,7 @@ namespace EVRILIO.DataAccess.Common.OrgManage
 
                     orgParam.Clear();
                     orgParam["ROLE_ID"] = dic["ROLE_ID"];
-                    orgParam["USER_ID"] = empID;
+                    orgParam["USER_ID"] = userID;
                     sb.Append(@"Merge into t_eap_sys_role_user t
                                     using (select :ROLE_ID as role_id,:USER_ID as user_id from dual)t2
                                     on (t.user_id=t2.user_id)
