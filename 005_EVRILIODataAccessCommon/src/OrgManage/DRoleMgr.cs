@@ -181,7 +181,7 @@ namespace EVRILIO.DataAccess.Common.OrgManage
                 pList.Add(p);
             }
 
-            if (dic.ContainsKey("USER_NAME") && dic.ContainsKey("USER_NAME").ToString().Trim() != "")
+            if (dic.ContainsKey("USER_NAME") && dic["USER_NAME"].ToString().Trim() != "")
             {
                 strSql.Append(" and t1.user_name like :USER_NAME");
                 Parameter p = new Parameter();
@@ -190,7 +190,7 @@ namespace EVRILIO.DataAccess.Common.OrgManage
                 pList.Add(p);
             }
 
-            if (dic.ContainsKey("EMP_NAME") && dic.ContainsKey("EMP_NAME").ToString().Trim() != "")
+            if (dic.ContainsKey("EMP_NAME") && dic["EMP_NAME"].ToString().Trim() != "")
             {
                 strSql.Append(" and t2.emp_name like :EMP_NAME");
                 Parameter p = new Parameter();
@@ -199,7 +199,7 @@ namespace EVRILIO.DataAccess.Common.OrgManage
                 pList.Add(p);
             }
 
-            if (dic.ContainsKey("COMPANYID") && dic.ContainsKey("COMPANYID").ToString().Trim() != "")
+            if (dic.ContainsKey("COMPANYID") && dic["COMPANYID"].ToString().Trim() != "")
             {
                 strSql.Append(" and t4.companyid=:COMPANYID ");
                 Parameter p = new Parameter();
@@ -352,6 +352,7 @@ namespace EVRILIO.DataAccess.Common.OrgManage
                 threadStart = 0;
                 errFlag = false;
                 int threadID = 0;
+                int threadNum = (dictList.Count + 499) / 500;
                 foreach (KeyValuePair<string, string> menuList in dictList)
                 {
                     indexNum++;
@@ -385,7 +386,7 @@ namespace EVRILIO.DataAccess.Common.OrgManage
                 Thread.Sleep(500);
                 while (true)
                 {
-                    if (threadCount == threadStart)
+                    if (Thread.VolatileRead(ref threadCount) == threadNum)
                     {
                         break;
                     }
@@ -427,13 +428,17 @@ namespace EVRILIO.DataAccess.Common.OrgManage
                 customSqlSection.SetTransaction(transaction);
                 strSql.Append("delete from t_eap_sys_role_priv t where t.role_id=:ROLE_ID");
                 IDictionary<string, string> dicParameter = dic.DicFilterToNew("ROLE_ID", false);
-                iSucess = DBVairable.UpdateDataByVairableWithTrans(strSql.ToString(), dicParameter, dic[StaticConstant.UNIQUE_FLAG].ToString(), null);
+                iSucess = DBVairable.UpdateDataByVairableWithTrans(strSql.ToString(), dicParameter, dic[StaticConstant.UNIQUE_FLAG].ToString(), transaction);
                 strSql.Clear();
                 dicParameter.Clear();
                 strSql.Append("select * from t_eap_sys_role_priv where 1=0");
                 DataTable dTable = DBVairable.QueryDataByVairableWithTrans(strSql.ToString(), dicParameter, dic[StaticConstant.UNIQUE_FLAG].ToString(), transaction);
                 IDictionary<string, string> dictList = (IDictionary<string, string>)dic["MENU_LIST"];
                 int indexNum = 0;
+                threadCount = 0;
+                threadStart = 0;
+                errFlag = false;
+                int threadNum = (dictList.Count + 499) / 500;
                 foreach (KeyValuePair<string, string> menuList in dictList)
                 {
                     indexNum++;
@@ -464,9 +469,20 @@ namespace EVRILIO.DataAccess.Common.OrgManage
                         dTable.Clear();
                     }
                 }
-
-                transaction.Commit();
-                iSucess = 1;
+                while (Thread.VolatileRead(ref threadCount) != threadNum)
+                {
+                    Thread.Sleep(10);
+                }
+                if (!errFlag)
+                {
+                    transaction.Commit();
+                    iSucess = 1;
+                }
+                else
+                {
+                    transaction.Rollback();
+                    iSucess = 0;
+                }
             }
             catch
             {
