@@ -106,11 +106,11 @@ namespace EVRILIO.DataAccess.Common.OrgManage
         public int CheckDeptCode(IDictionary<string, object> dic)
         {
             // Returns how many departments already use DEPT_CODE, counted across all departments
-            // and not only dealer departments. The code is compared in upper case, so it matches
-            // stored codes only if they are also upper case.
+            // and not only dealer departments. Both the given and stored codes are compared in
+            // upper case, so the match ignores case.
             int intRow = 0;
             StringBuilder sbSql = new StringBuilder();
-            sbSql.Append(" SELECT COUNT(1) AS NUM FROM T_MDM_ORG_DEPT T WHERE T.DEPT_CODE=@DEPT_CODE");
+            sbSql.Append(" SELECT COUNT(1) AS NUM FROM T_MDM_ORG_DEPT T WHERE UPPER(T.DEPT_CODE)=@DEPT_CODE");
             IDictionary<string, string> IdicPara = new Dictionary<string, string>();
             IdicPara.Add("DEPT_CODE", dic["DEPT_CODE"].ToString().ToUpper());
             DataTable dtTemp = DBVairable.QueryDataByVairable(sbSql.ToString(), IdicPara, dic[StaticConstant.UNIQUE_FLAG].ToString(), null);
