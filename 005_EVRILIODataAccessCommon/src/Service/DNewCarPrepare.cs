@@ -242,11 +242,11 @@ namespace EVRILIO.DataAccess.Common.Service
                     }
                     else if (editType == "2")
                     {
-                        // Only the listed columns are passed on. With no IS_PRESENT key here,
-                        // UpdateRepairPart takes its non-gift branch (31301 / 30711 / customer
-                        // pays).
+                        // Only the listed columns are passed on. IS_PRESENT is carried over so
+                        // UpdateRepairPart keeps the line's gift or sale classification.
                         IDictionary<string, string> dicSonParam = new Dictionary<string, string>();
                         dicSonParam["PART_NO"] = dataRow["PART_NO"].ToString();
+                        dicSonParam["IS_PRESENT"] = dataRow.ToDict().SafeGet("IS_PRESENT");
                         dicSonParam["REPAIR_ORDER_CODE"] = dicParam["REPAIR_ORDER_CODE"].ToString();
                         dicSonParam["PART_QTY"] = dataRow["PART_QTY"].ToString();
                         dicSonParam["PART_PRICE"] = dataRow["PART_PRICE"].ToString();
@@ -304,8 +304,8 @@ namespace EVRILIO.DataAccess.Common.Service
                     }
                     else if (editType == "2")
                     {
-                        // UpdateRepairWI binds only SALE_WORK_QTY, REPAIR_ORDER_CODE and WI_CODE.
-                        // The price and amount set here do not reach the row.
+                        // UpdateRepairWI binds SALE_WORK_QTY, WI_PRICE, WI_AMOUNT,
+                        // REPAIR_ORDER_CODE and WI_CODE.
                         IDictionary<string, string> dicSonParam = new Dictionary<string, string>();
                         dicSonParam["REPAIR_ORDER_CODE"] = dicParam["REPAIR_ORDER_CODE"].ToString();
                         dicSonParam["WI_CODE"] = dataRow["WI_CODE"].ToString();
@@ -1097,11 +1097,13 @@ namespace EVRILIO.DataAccess.Common.Service
             return SqlQueryParser.Update(@"UPDATE T_SE_BU_REPAIR_WI A
                  SET A.SALE_WORK_QTY     = @SALE_WORK_QTY, /*销售工时数量*/
                      A.WI_WORK_QTY       = @SALE_WORK_QTY, /*销售工时数量*/
+                     A.WI_PRICE          = @WI_PRICE, /*工时单价*/
+                     A.WI_AMOUNT         = @WI_AMOUNT, /*工时费用*/
                      A.LAST_UPDATED_DATE = SYSDATE,
                      A.UPDATE_CONTROL_ID = SYS_GUID()
                WHERE 1 = 1
                  AND A.REPAIR_ORDER_CODE = @REPAIR_ORDER_CODE /*估价单号*/
-                 AND A.WI_CODE = @WI_CODE /*工时编码*/", dicParam, tran, "SALE_WORK_QTY", "REPAIR_ORDER_CODE", "WI_CODE");
+                 AND A.WI_CODE = @WI_CODE /*工时编码*/", dicParam, tran, "SALE_WORK_QTY", "WI_PRICE", "WI_AMOUNT", "REPAIR_ORDER_CODE", "WI_CODE");
         }
 
         /// <summary>
