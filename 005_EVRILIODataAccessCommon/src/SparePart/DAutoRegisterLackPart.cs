@@ -69,7 +69,7 @@ namespace EVRILIO.DataAccess.Common.SparePart
                                     0 HAS_ORDER_GOODS, /*是否订货*/
                                     0 AUDIT_STATUS, /*审核状态*/
                                     TO_CHAR(TRUNC(SYSDATE) + 7,'YYYY-MM-DD') AS EXPECT_ARRIVE_DATE, /*希望到货日期*/
-                                    A.DLR_ID，
+                                    A.DLR_ID,
                                     A.CAR_TYPE_CODE,
                                     A.SA_EMP_ID AS REG_EMP_ID,
                                     (SELECT T.EMP_NAME　FROM T_MDM_ORG_EMPLOYEE T WHERE T.EMP_ID = A.SA_EMP_ID AND ROWNUM=1) AS REG_EMP_NAME
@@ -639,7 +639,7 @@ namespace EVRILIO.DataAccess.Common.SparePart
                            A.UPDATE_CONTROL_ID  = SYS_GUID() /*并发控制ID*/
                      WHERE A.LACK_PART_ORDER_D_ID = @LACK_PART_ORDER_D_ID /*专营店缺件登记单_明细ID*/
                        AND A.UPDATE_CONTROL_ID = @UPDATE_CONTROL_ID /*并发控制ID*/";
-                    SqlQueryParser.Update(sql, strDict, tran, new string[]{
+                    int detailCount = SqlQueryParser.Update(sql, strDict, tran, new string[]{
                         "LACK_PART_ORDER_D_ID",
                         "HAS_ORDER_GOODS",
                         "AUDIT_STATUS",
@@ -648,6 +648,10 @@ namespace EVRILIO.DataAccess.Common.SparePart
                         "USER_ID",
                         "UPDATE_CONTROL_ID"
                     });
+                    if (detailCount <= 0)
+                    {
+                        throw new ConcurrencyException();
+                    }
                 }
             }
             // For edits this is the code passed in. For new registrations it is the newly drawn
