@@ -125,7 +125,7 @@ namespace EVRILIO.DataAccess.Common.TinyMsg
                 UPDATE_CONTROL_ID)
             VALUES
                 (SYS_GUID(), /*主键id*/
-                SYS_GUID(), /*微信支付产品id*/
+                @WEI_NO, /*微信支付产品id*/
                 @BUSI_NO, /*业务编码*/
                 @BUSI_TYPE, /*业务类型*/
                 @VIN, /*VIN码*/
@@ -145,11 +145,13 @@ namespace EVRILIO.DataAccess.Common.TinyMsg
                 ", dic, tran
                 ,
                 "WEI_NO",
+                "BUSI_NO",
                 "BUSI_TYPE",
                 "VIN",
                 "GATHERING_ORDER_CODE",
                 "DLR_ID",
                 "DLR_CUST_NO",
+                "DLR_WEI_ACCOUNT",
                 "CONTENT",
                 "AMOUNT",
                 "BEGIN_TIME",
