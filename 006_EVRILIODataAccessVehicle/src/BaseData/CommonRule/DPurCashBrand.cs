@@ -54,7 +54,7 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData.CommonRule
             {
                 sqlQuery.Sql(
                     "PURCASH_TYPE_ID", 
-                    @"   AND A.PURCASH_TYPE_ID IN (" + dicParam["PURCASH_TYPE_ID"] + " )")
+                    @"   AND A.PURCASH_TYPE_ID IN (" + ToSqlInList(dicParam["PURCASH_TYPE_ID"]) + " )")
                     ;
             }
 
@@ -117,6 +117,11 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData.CommonRule
                                                  AND A.UPDATE_CONTROL_ID = @UPDATE_CONTROL_ID"
                                 , dicParam, tran, "CAR_BRAND_CODE", "USER_ID", "PURCASH_TYPE_BRAND_ID", "PURCASH_TYPE_ID", "UPDATE_CONTROL_ID", "IS_ENABLE");
             }
+            else if (dicParam.ContainsKey("PURCASH_TYPE_BRAND_ID")
+                && !String.IsNullOrEmpty(dicParam["PURCASH_TYPE_BRAND_ID"]))
+            {
+                throw new ConcurrencyException("保存资金类型与品牌关系失败！");
+            }
             else
             {
                 iCnt = SqlQueryParser.Update(@"INSERT INTO T_VE_DB_PURCASH_TYPE_BRAND A
@@ -170,11 +175,11 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData.CommonRule
                     .Sql("CAR_BRAND_CODE", @"    AND A.CAR_BRAND_CODE = @CAR_BRAND_CODE /*品牌编码*/");
             if (dicIn.ContainsKey("CAR_BRAND_CODE_LIST") && !string.IsNullOrEmpty(dicIn["CAR_BRAND_CODE_LIST"]))
             {
-                sqlQuery.Sql(@"     AND A.CAR_BRAND_CODE  IN (" + dicIn["CAR_BRAND_CODE_LIST"] + " )  ");
+                sqlQuery.Sql(@"     AND A.CAR_BRAND_CODE  IN (" + ToSqlInList(dicIn["CAR_BRAND_CODE_LIST"]) + " )  ");
             }
             if (dicIn.ContainsKey("CAR_BRAND_CODE") && !StringHelper.IsNullOrEmpty(dicIn["CAR_BRAND_CODE"]))
             {
-                sqlQuery.Sql(@" AND A.CAR_BRAND_CODE IN ( " + dicIn["CAR_BRAND_CODE"] + " ) ");
+                sqlQuery.Sql(@" AND A.CAR_BRAND_CODE IN ( " + ToSqlInList(dicIn["CAR_BRAND_CODE"]) + " ) ");
             }
 
             return sqlQuery.Query(dicIn, tran);
@@ -314,14 +319,14 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData.CommonRule
 
             if (dicIn.ContainsKey("CAR_BRAND_CODE") && !string.IsNullOrEmpty(dicIn["CAR_BRAND_CODE"]))
             {
-                sqlQuery.Sql(@"   AND A.CAR_BRAND_CODE IN (" + dicIn["CAR_BRAND_CODE"] + ")");
+                sqlQuery.Sql(@"   AND A.CAR_BRAND_CODE IN (" + ToSqlInList(dicIn["CAR_BRAND_CODE"]) + ")");
             }
 
             sqlQuery.Sql("IS_ENABLE", @"    AND A.IS_ENABLE = @IS_ENABLE ");
 
             if (dicIn.ContainsKey("PURCASH_TYPE_ID") && !string.IsNullOrEmpty(dicIn["PURCASH_TYPE_ID"]))
             {
-                sqlQuery.Sql(@"    AND A.PURCASH_TYPE_ID IN(" + dicIn["PURCASH_TYPE_ID"] + ")");
+                sqlQuery.Sql(@"    AND A.PURCASH_TYPE_ID IN(" + ToSqlInList(dicIn["PURCASH_TYPE_ID"]) + ")");
             }
             return sqlQuery.Query(dicIn,tran);
         }
@@ -450,11 +455,11 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData.CommonRule
             .Sql("CAR_BRAND_CODE", @"   AND A.CAR_BRAND_CODE = @CAR_BRAND_CODE /*品牌编码*/");
             if (dicParam.ContainsKey("PURCASH_TYPE_IDS") && !string.IsNullOrEmpty(dicParam["PURCASH_TYPE_IDS"]))
             {
-                sqlQuery.Sql(@"    AND A.PURCASH_TYPE_ID IN (" + dicParam["PURCASH_TYPE_IDS"].ToString() + ") /*资金类型ID*/");
+                sqlQuery.Sql(@"    AND A.PURCASH_TYPE_ID IN (" + ToSqlInList(dicParam["PURCASH_TYPE_IDS"].ToString()) + ") /*资金类型ID*/");
             }
             if (dicParam.ContainsKey("CAR_BRAND_CODE_LIST") && !string.IsNullOrEmpty(dicParam["CAR_BRAND_CODE_LIST"]))
             {
-                sqlQuery.Sql(@"    AND A.CAR_BRAND_CODE IN (" + dicParam["CAR_BRAND_CODE_LIST"].ToString() + ") /*品牌*/");
+                sqlQuery.Sql(@"    AND A.CAR_BRAND_CODE IN (" + ToSqlInList(dicParam["CAR_BRAND_CODE_LIST"].ToString()) + ") /*品牌*/");
             }
             sqlQuery.Sql("IS_ENABLE", @"   AND B.IS_ENABLE = @IS_ENABLE /*是否可用*/");
 
@@ -487,7 +492,7 @@ FROM  T_VE_DB_PURCASH_TYPE A 	/*采购资金类型表*/
             if (dicParam.ContainsKey("PURCASH_TYPE_ID")
                 && !string.IsNullOrEmpty(dicParam["PURCASH_TYPE_ID"]))
             {
-                sqlQuery.Sql("AND A.PURCASH_TYPE_ID IN (" + dicParam["PURCASH_TYPE_ID"] + ") ");
+                sqlQuery.Sql("AND A.PURCASH_TYPE_ID IN (" + ToSqlInList(dicParam["PURCASH_TYPE_ID"]) + ") ");
             }
             sqlQuery.Sql("IS_ENABLE", " AND A.IS_ENABLE=@IS_ENABLE ");
             DataTable dt = sqlQuery.Query(dicParam);
@@ -641,12 +646,12 @@ FROM  T_VE_DB_PURCASH_TYPE A 	/*采购资金类型表*/
             if (dicParam.ContainsKey("PURCASH_TYPE_ID")
                 && !string.IsNullOrEmpty(dicParam["PURCASH_TYPE_ID"]))
             {
-                sqlQuery.Sql(@"    AND PURCASH_TYPE_ID IN (" + dicParam["PURCASH_TYPE_ID"] + ")");
+                sqlQuery.Sql(@"    AND PURCASH_TYPE_ID IN (" + ToSqlInList(dicParam["PURCASH_TYPE_ID"]) + ")");
             }
             if (dicParam.ContainsKey("CASH_TYPE_FLAG")
                 && !string.IsNullOrEmpty(dicParam["CASH_TYPE_FLAG"]))
             {
-                sqlQuery.Sql(@"  AND CASH_TYPE_FLAG IN (" + dicParam["CASH_TYPE_FLAG"] + ")");
+                sqlQuery.Sql(@"  AND CASH_TYPE_FLAG IN (" + ToSqlInList(dicParam["CASH_TYPE_FLAG"]) + ")");
             }
            
             return sqlQuery.Query(dicParam);
@@ -752,6 +757,26 @@ FROM  T_VE_DB_PURCASH_TYPE A 	/*采购资金类型表*/
             sqlQuery.Sql("ACCOUNT_MARK", @"                             AND PT.ACCOUNT_MARK = @ACCOUNT_MARK");
 
             return sqlQuery.Query(dicParam, tran);
+        }
+
+        /// <summary>
+        /// 将逗号分隔的值列表转换为带引号的IN列表
+        /// </summary>
+        /// <param name="strList">逗号分隔的值列表</param>
+        /// <returns></returns>
+        private static string ToSqlInList(string strList)
+        {
+            string[] arrItems = strList.Split(',');
+            for (int i = 0; i < arrItems.Length; i++)
+            {
+                string strItem = arrItems[i].Trim();
+                if (strItem.Length >= 2 && strItem.StartsWith("'") && strItem.EndsWith("'"))
+                {
+                    strItem = strItem.Substring(1, strItem.Length - 2);
+                }
+                arrItems[i] = "'" + strItem.Replace("'", "''") + "'";
+            }
+            return string.Join(",", arrItems);
         }
 
         private readonly string strInStockNotPay = "SYS_VE_PV_00087";
