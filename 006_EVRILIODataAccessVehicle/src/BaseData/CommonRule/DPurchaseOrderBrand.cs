@@ -116,6 +116,11 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData.CommonRule
                   dicParam, tran, "CAR_BRAND_CODE", "USER_ID", "ORDER_TYPE_BRAND_ID", "ORDER_TYPE_ID", "UPDATE_CONTROL_ID", "IS_ENABLE");
 
             }
+            else if (dicParam.ContainsKey("ORDER_TYPE_BRAND_ID") && !string.IsNullOrEmpty(dicParam["ORDER_TYPE_BRAND_ID"]))
+            {
+                // An existing link was named but no longer matches, so nothing is saved.
+                iResult = 0;
+            }
             else // 如果不存在,则新增
             {
                 // No link row matched, so a new one is inserted. Both ORDER_TYPE_BRAND_ID and
@@ -142,8 +147,9 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData.CommonRule
                      dicParam, tran, "CAR_BRAND_CODE", "USER_ID", "IS_ENABLE", "ORDER_TYPE_ID");
             }
 
-            // This covers both branches. Zero affected rows means either a stale UPDATE_CONTROL_ID
-            // on update or a failed insert, and the caller's transaction should be rolled back.
+            // This covers every branch. Zero affected rows means a stale UPDATE_CONTROL_ID on
+            // update, a named link that no longer matches, or a failed insert, and the caller's
+            // transaction should be rolled back.
             if (iResult <= 0)
             {
                 throw new EVRILIO.Tools.ConcurrencyException("保存采购单与品牌关系失败！");
