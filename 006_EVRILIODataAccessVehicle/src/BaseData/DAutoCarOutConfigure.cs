@@ -836,18 +836,19 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
                                 sbBatchSql.Append(strSql.Trim() + " ");
                             }
 
+                            int iRes = SqlQueryParser.Update(
+                                             strSql,
+                                             dicTmpParam,
+                                             tran,
+                                             new string[] { "USER_ID", "UPDATE_CONTROL_ID","CAROUT_CONFIG_ID" });
+                            if (iRes < 0)
+                            {
+                                throw new ConcurrencyException("记录自动出货确认业务日志失败！");
+                            }
+
                             if (iCounter == iBatchNum || iIndex == strCaroutConfigIdList.Length - 1)
                             {
                                 sbBatchSql.Append("END;");
-                                int iRes = SqlQueryParser.Update(
-                                                 strSql,
-                                                 dicTmpParam,
-                                                 tran,
-                                                 new string[] { "USER_ID", "UPDATE_CONTROL_ID","CAROUT_CONFIG_ID" });
-                                if (iRes < 0)
-                                {
-                                    throw new ConcurrencyException("记录自动出货确认业务日志失败！");
-                                }
 
                                 sbBatchSql.Clear();
                                 sbBatchSql.Append("BEGIN ");
@@ -867,9 +868,9 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
                 foreach (string dlr_id in dlrIdList)
                 {
                     iCounter++;
-                    dicAutoCarOutConfig["CAROUT_CONFIG_ID"] = StringHelper.GetGUID();
-                    dicAutoCarOutConfig["CREATED_DATE"] = DateTime.Now.ToString();
-                    dicAutoCarOutConfig["DLR_ID"] = dlr_id;
+                    dicInputParamBak["CAROUT_CONFIG_ID"] = StringHelper.GetGUID();
+                    dicInputParamBak["CREATED_DATE"] = DateTime.Now.ToString();
+                    dicInputParamBak["DLR_ID"] = dlr_id;
                     dicInputParamBak["CAR_CONFIG_ID"] = dr["CAR_CONFIG_ID"].ToString();
                     dicInputParamBak["CAR_CONFIG_CODE"] = dr["CAR_CONFIG_CODE"].ToString();
                     dicInputParamBak["SMALL_CAR_TYPE_CODE"] = dr["SMALL_CAR_TYPE_CODE"].ToString();
@@ -924,14 +925,7 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
                         sbBatchSql.Append(strSql.Trim() + " ");
                     }
 
-                    if (iCounter == iBatchNum || dlrIdList.Last() == dlr_id)
-                    {
-                        sbBatchSql.Append("END;");
-
-                        //开启新的循环，批量记录业务日志
-                        sbBatchSql.Append("BEGIN ");
-
-                        int iRes = SqlQueryParser.Update(
+                    int iRes = SqlQueryParser.Update(
                                                  strSql,
                                                  dicInputParamBak,
                                                  tran,
@@ -949,10 +943,17 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
                                                     "USER_ID",
                                                      "CREATED_DATE"
                                                  });
-                        if (iRes < 0)
-                        {
-                            throw new ConcurrencyException("保存自动出货确认设置失败！");
-                        }
+                    if (iRes < 0)
+                    {
+                        throw new ConcurrencyException("保存自动出货确认设置失败！");
+                    }
+
+                    if (iCounter == iBatchNum || dlrIdList.Last() == dlr_id)
+                    {
+                        sbBatchSql.Append("END;");
+
+                        //开启新的循环，批量记录业务日志
+                        sbBatchSql.Append("BEGIN ");
 
                         sbBatchSql.Clear();
                         iCounter = 0;
@@ -1601,7 +1602,7 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
                     sqlParser.Sql("CAR_BRAND_CODE", @"   AND B.CAR_BRAND_CODE = @CAR_BRAND_CODE");
                     sqlParser.Sql(@"/*根据车系和基准车系ID和品牌  组合确定一组数据，返回主键ID,创建人，创建时间 用于更新操作*/
                         ");
-                    DataTable dtQuery = sqlParser.Query(dicAutoCarOutConfig);
+                    DataTable dtQuery = sqlParser.Query(dicInputParamBak);
                     if (dtQuery != null && dtQuery.Rows.Count > 0 && dtQuery.Rows.Count == strCaroutConfigIdList.Length)
                     {
                         IDictionary<string, string> dicTmpParam = new Dictionary<string, string>();
@@ -1610,7 +1611,7 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
                             iCounter++;
 
                             dicTmpParam.Clear();
-                            dicTmpParam.Add("CAROUT_CONFIG_ID", strCaroutConfigIdList[iIndex].ToString());
+                            dicTmpParam.Add("CAROUT_BASE_SERIES_ID", strCaroutConfigIdList[iIndex].ToString());
                             dicTmpParam.Add("UPDATE_CONTROL_ID", strUpdateControlIdList[iIndex].ToString());
                             dicTmpParam.Add("USER_ID", dicInputParamBak["USER_ID"]);
 
@@ -1632,19 +1633,20 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
                                 sbBatchSql.Append(strSql.Trim() + " ");
                             }
 
+                            int iRes = SqlQueryParser.Update(
+                                             strSql,
+                                             dicTmpParam,
+                                             tran,
+                                             new string[] { "USER_ID", "CAROUT_BASE_SERIES_ID", "UPDATE_CONTROL_ID" });
+                            if (iRes < 0)
+                            {
+                                throw new ConcurrencyException("记录自动出货确认业务日志失败！");
+                            }
+
                             if (iCounter == iBatchNum || iIndex == strCaroutConfigIdList.Length - 1)
                             {
                                 sbBatchSql.Append("END;");
 
-                                int iRes = SqlQueryParser.Update(
-                                                 sbBatchSql.ToString(),
-                                                 dicAutoCarOutConfig,
-                                                 tran,
-                                                 new string[] { "USER_ID", "CAROUT_BASE_SERIES_ID", "UPDATE_CONTROL_ID" });
-                                if (iRes < 0)
-                                {
-                                    throw new ConcurrencyException("记录自动出货确认业务日志失败！");
-                                }
 
                                 sbBatchSql.Clear();
                                 sbBatchSql.Append("BEGIN ");
@@ -1711,13 +1713,9 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
                         sbBatchSql.Append(strSql.Trim() + " ");
                     }
 
-                    if (iCounter == iBatchNum || dlrIdList.Last() == dlr_id)
-                    {
-                        sbBatchSql.Append("END;");
-
-                        int iRes = SqlQueryParser.Update(
-                                                 sbBatchSql.ToString(),
-                                                 dicAutoCarOutConfig,
+                    int iRes = SqlQueryParser.Update(
+                                                 strSql,
+                                                 dicInputParamBak,
                                                  tran,
                                                  new string[] { 
                                                     "CAROUT_BASE_SERIES_ID",
@@ -1730,10 +1728,14 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
                                                     "CREATED_DATE",
                                                     "DLR_ID"
                                                  });
-                        if (iRes < 0)
-                        {
-                            throw new ConcurrencyException("保存自动出货确认设置失败！");
-                        }
+                    if (iRes < 0)
+                    {
+                        throw new ConcurrencyException("保存自动出货确认设置失败！");
+                    }
+
+                    if (iCounter == iBatchNum || dlrIdList.Last() == dlr_id)
+                    {
+                        sbBatchSql.Append("END;");
 
                         sbBatchSql.Clear();
                         sbBatchSql.Append("BEGIN ");
@@ -1973,12 +1975,24 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
             sqlParse.Sql(@" WHERE  1=1 
                         AND AA.IS_ENABLE = '1' ");
             ///车系过滤条件
-            sqlParse.Sql("BASE_SERIES_IDS", @" AND AA.BASE_SERIES_ID IN (@BASE_SERIES_IDS)");
-            sqlParse.Sql("CAR_SERIES_IDS", @"   AND AA.CAR_SERIES_ID IN (@CAR_SERIES_IDS)");
+            if (dicParam.ContainsKey("BASE_SERIES_IDS") && !string.IsNullOrEmpty(dicParam["BASE_SERIES_IDS"]))
+            {
+                AppendInCondition(sqlParse, dicParam, "AA.BASE_SERIES_ID", "BSID", dicParam["BASE_SERIES_IDS"]);
+            }
+            if (dicParam.ContainsKey("CAR_SERIES_IDS") && !string.IsNullOrEmpty(dicParam["CAR_SERIES_IDS"]))
+            {
+                AppendInCondition(sqlParse, dicParam, "AA.CAR_SERIES_ID", "CSID", dicParam["CAR_SERIES_IDS"]);
+            }
             sqlParse.Sql("PURCASH_TYPES", @"   AND BB.PURCASH_TYPES = @PURCASH_TYPES");
             sqlParse.Sql("ORDER_TYPES", @"   AND BB.ORDER_TYPES = @ORDER_TYPES");            
-            sqlParse.Sql("CAR_CONFIG_IDS", @"   AND BB.CAR_CONFIG_ID IN (@CAR_CONFIG_IDS)");
-            sqlParse.Sql("CAR_CONFIG_CODES", @"   AND BB.CAR_CONFIG_CODE IN (@CAR_CONFIG_CODES) ");
+            if (dicParam.ContainsKey("CAR_CONFIG_IDS") && !string.IsNullOrEmpty(dicParam["CAR_CONFIG_IDS"]))
+            {
+                AppendInCondition(sqlParse, dicParam, "BB.CAR_CONFIG_ID", "CCID", dicParam["CAR_CONFIG_IDS"]);
+            }
+            if (dicParam.ContainsKey("CAR_CONFIG_CODES") && !string.IsNullOrEmpty(dicParam["CAR_CONFIG_CODES"]))
+            {
+                AppendInCondition(sqlParse, dicParam, "BB.CAR_CONFIG_CODE", "CCCODE", dicParam["CAR_CONFIG_CODES"]);
+            }
       
             
             DataTable dtConfig  = sqlParse.Query(dicParam, tran);
@@ -2025,11 +2039,17 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
                          INNER JOIN V_VE_BASE_BASESERIES C ON A.BASE_SERIES_ID = C.BASE_SERIES_ID
                                                           AND C.IS_ENABLE = '1'
                          WHERE 1 = 1
-                           AND A.CAR_BRAND_CODE = '1'
                         ");
+            sqlParse.Sql("CAR_BRAND_CODE", @"   AND A.CAR_BRAND_CODE = @CAR_BRAND_CODE");
             //车系过滤条件
-            sqlParse.Sql("BASE_SERIES_IDS", @"   AND A.BASE_SERIES_ID IN (@BASE_SERIES_IDS)");
-            sqlParse.Sql("CAR_SERIES_IDS", @"   AND A.CAR_SERIES_ID IN (@CAR_SERIES_IDS)");
+            if (dicParam.ContainsKey("BASE_SERIES_IDS") && !string.IsNullOrEmpty(dicParam["BASE_SERIES_IDS"]))
+            {
+                AppendInCondition(sqlParse, dicParam, "A.BASE_SERIES_ID", "BSID", dicParam["BASE_SERIES_IDS"]);
+            }
+            if (dicParam.ContainsKey("CAR_SERIES_IDS") && !string.IsNullOrEmpty(dicParam["CAR_SERIES_IDS"]))
+            {
+                AppendInCondition(sqlParse, dicParam, "A.CAR_SERIES_ID", "CSID", dicParam["CAR_SERIES_IDS"]);
+            }
             
             sqlParse.Sql(@" ORDER BY A.DLR_ID
                         ");
