@@ -80,7 +80,7 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
          AND AA.CAR_SERIES_ID = BB.CAR_SERIES_ID
          WHERE 1=1  ");
             //品牌
-            query.Sql("  AND AA.CAR_BRAND_CODE IN (" + dicParam["CAR_BRAND_CODE_LIST"] + ")");
+            query.Sql("CAR_BRAND_CODE_LIST", "  AND INSTR(',' || REPLACE(REPLACE(@CAR_BRAND_CODE_LIST, '''', ''), ' ', '') || ',', ',' || AA.CAR_BRAND_CODE || ',') >= 1", DbDataType.NVarChar);
             //基准车系
             query.Sql("BASE_SERIES_ID", "  AND AA.BASE_SERIES_ID = @BASE_SERIES_ID", DbDataType.NVarChar);
             //资金类型
