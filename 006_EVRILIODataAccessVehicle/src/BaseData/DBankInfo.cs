@@ -640,7 +640,7 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
             }
             if (dicParam.ContainsKey("DLR_ID") && !string.IsNullOrEmpty(dicParam["DLR_ID"].ToString()))
             {
-                sqlB.Sql("DLR_ID", @"AND A.DLR_ID=@DLR_ID");
+                sqlB.Sql("DLR_ID", @"AND A.DLR_ID=@DLR_ID ");
                 dicPara.Add("DLR_ID", dicParam["DLR_ID"].ToString());
             }
             sqlB.Sql(@"ORDER BY A.ORDER_NO ASC");
