@@ -74,13 +74,13 @@ select '1'as AREA_ID ,'全部' as AREA_NAME ,CAR_BRAND_CODE,'HOST' COMPANYID FRO
 
             if (dicParam.ContainsKey("BASE_SERIES_ID") && !string.IsNullOrEmpty(dicParam["BASE_SERIES_ID"]))
             {
-                query.Sql("   AND AA.BASE_SERIES_ID IN (" + dicParam["BASE_SERIES_ID"] + ")");
+                query.Sql("   AND AA.BASE_SERIES_ID IN (" + ToInList(dicParam["BASE_SERIES_ID"]) + ")");
             }
             query.Sql("ASSIGN_SWITCH", "   AND NVL(S.ASSIGN_SWITCH, '0') = @ASSIGN_SWITCH", DbDataType.NVarChar);
 
             if (dicParam.ContainsKey("AREA_ID") && !string.IsNullOrEmpty(dicParam["AREA_ID"]))
             {
-                query.Sql("   AND AA.AREA_ID IN (" + dicParam["AREA_ID"] + ")");
+                query.Sql("   AND AA.AREA_ID IN (" + ToInList(dicParam["AREA_ID"]) + ")");
             }
 
             query.Sql("   ORDER BY AA.BASE_SERIES_ID,AA.AREA_ID");
@@ -123,13 +123,13 @@ select '1'as AREA_ID ,'全部' as AREA_NAME ,CAR_BRAND_CODE,'HOST' COMPANYID FRO
 
             if (dicParam.ContainsKey("BASE_SERIES_ID") && !string.IsNullOrEmpty(dicParam["BASE_SERIES_ID"]))
             {
-                query.Sql("   AND AA.BASE_SERIES_ID IN (" + dicParam["BASE_SERIES_ID"] + ")");
+                query.Sql("   AND AA.BASE_SERIES_ID IN (" + ToInList(dicParam["BASE_SERIES_ID"]) + ")");
             }
             query.Sql("ASSIGN_SWITCH", "   AND NVL(S.ASSIGN_SWITCH, '0') = @ASSIGN_SWITCH", DbDataType.NVarChar);
 
             if (dicParam.ContainsKey("AREA_ID") && !string.IsNullOrEmpty(dicParam["AREA_ID"]))
             {
-                query.Sql("   AND AA.AREA_ID IN (" + dicParam["AREA_ID"] + ")");
+                query.Sql("   AND AA.AREA_ID IN (" + ToInList(dicParam["AREA_ID"]) + ")");
             }
 
             query.Sql("   ORDER BY AA.BASE_SERIES_ID,AA.AREA_ID");
@@ -166,13 +166,13 @@ select '1'as AREA_ID ,'全部' as AREA_NAME ,CAR_BRAND_CODE,'HOST' COMPANYID FRO
 
             if (dicParam.ContainsKey("BASE_SERIES_ID") && !string.IsNullOrEmpty(dicParam["BASE_SERIES_ID"]))
             {
-                query.Sql("   AND AA.BASE_SERIES_ID IN (" + dicParam["BASE_SERIES_ID"] + ")");
+                query.Sql("   AND AA.BASE_SERIES_ID IN (" + ToInList(dicParam["BASE_SERIES_ID"]) + ")");
             }
             query.Sql("ASSIGN_SWITCH", "   AND NVL(S.ASSIGN_SWITCH, '0') = @ASSIGN_SWITCH", DbDataType.NVarChar);
 
             if (dicParam.ContainsKey("AREA_ID") && !string.IsNullOrEmpty(dicParam["AREA_ID"]))
             {
-                query.Sql("   AND AA.AREA_ID IN (" + dicParam["AREA_ID"] + ")");
+                query.Sql("   AND AA.AREA_ID IN (" + ToInList(dicParam["AREA_ID"]) + ")");
             }
 
             query.Sql(@"    ORDER BY AA.BASE_SERIES_ID, AA.AREA_ID");
@@ -231,6 +231,24 @@ select '1'as AREA_ID ,'全部' as AREA_NAME ,CAR_BRAND_CODE,'HOST' COMPANYID FRO
                        AND UPDATE_CONTROL_ID = @UPDATE_CONTROL_ID
                        AND AREA_ID = @AREA_ID", dicParam, tran, "ASSIGN_SWITCH", "USER_ID", "ZONE_SWITCH_ID", "BASE_SERIES_ID", "UPDATE_CONTROL_ID", "AREA_ID");
             return cnt;
+        }
+
+        /// <summary>
+        /// 将逗号分隔的值转换为带引号的列表
+        /// </summary>
+        private static string ToInList(string value)
+        {
+            List<string> items = new List<string>();
+            foreach (string part in value.Split(','))
+            {
+                string item = part.Trim();
+                if (item.Length >= 2 && item.StartsWith("'") && item.EndsWith("'"))
+                {
+                    item = item.Substring(1, item.Length - 2).Replace("''", "'");
+                }
+                items.Add("'" + item.Replace("'", "''") + "'");
+            }
+            return string.Join(",", items.ToArray());
         }
         #endregion
     }
