@@ -54,8 +54,8 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
             // keys is not shown here.
             sqlQuery.Like("COLUM_NAME", " AND A.COLUM_NAME LIKE @COLUM_NAME ");
             sqlQuery.Sql("IS_ENABLE", " AND A.IS_ENABLE=@IS_ENABLE ");
-            // Rows come back ordered by COLUM_VALUE, not by COLUM_ORDER_NO.
-            sqlQuery.Sql("  ORDER BY COLUM_VALUE ");
+            // Rows come back ordered by COLUM_ORDER_NO.
+            sqlQuery.Sql("  ORDER BY A.COLUM_ORDER_NO ");
             return sqlQuery.Query(dicParam);
         }
 
@@ -109,8 +109,8 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
             if (dicParam.ContainsKey("UPDATE_CONTROL_ID") && dicParam["UPDATE_CONTROL_ID"]!=null && dicParam["UPDATE_CONTROL_ID"].ToString() != "")
             {
                 // The update changes brand, name and status only; order number, value and code are
-                // kept as inserted. A stale UPDATE_CONTROL_ID matches no row, and cnt is not
-                // checked here.
+                // kept as inserted. A stale UPDATE_CONTROL_ID matches no row, and the user is
+                // told to refresh.
                 cnt = SqlQueryParser.Update(@"UPDATE T_VE_DB_VIP_COLUM A
                  SET A.CAR_BRAND_CODE    = @CAR_BRAND_CODE,
                      A.COLUM_NAME        = @COLUM_NAME,
@@ -121,6 +121,10 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
                  AND A.UPDATE_CONTROL_ID = @UPDATE_CONTROL_ID  "
                  , dicParam,
             tran, "CAR_BRAND_CODE", "COLUM_NAME", "USER_ID", "IS_ENABLE", "VIP_COLUM_ID","UPDATE_CONTROL_ID");
+                if (cnt == 0)
+                {
+                    throw new DataAccessException("可能数据已经被修改，请刷新后重试！");
+                }
             }
             else
             {
