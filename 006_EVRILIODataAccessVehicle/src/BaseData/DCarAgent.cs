@@ -224,6 +224,9 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
                 WHERE 1 = 1");
              tSqlQueryParser.Sql("AGENT_NAME",
                                     @"  AND T.AGENT_NAME = @AGENT_NAME ");
+             tSqlQueryParser.Sql("DLR_ID",
+                                    @"  AND T.DLR_ID = @DLR_ID ");
+             tSqlQueryParser.Sql(@"  AND T.IS_ENABLE = '1' ");
 
             DataTable dataTable = tSqlQueryParser.Query(dicParam);
             // COUNT(1) always returns exactly one row, so Rows[0][0] is safe to read even when
@@ -728,7 +731,7 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
             }
 
 
-            string lookupValueCode = StringHelper.GetGUID();
+            string lookupValueCode = dicParam["LOOKUP_VALUE_CODE"];
 
             // LOOKUP_TYPE_CODE is always 'VE0001', ORDER_NO is always '255' and IS_SYSTEM is
             // always 0. The five ATTRIBUTE columns are written as empty strings.
@@ -835,7 +838,8 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
                              SET  
                                  T.LOOKUP_VALUE_NAME = @LOOKUP_VALUE_NAME,
                                  T.IS_ENABLE          = @IS_ENABLE,
-                                 T.SDP_USER_ID          = @USER_ID
+                                 T.SDP_USER_ID          = @USER_ID,
+                                 T.UPDATE_CONTROL_ID    = SYS_GUID()
                              
                               WHERE T.LOOKUP_TYPE_CODE = 'VE0001'
                              AND T.LOOKUP_VALUE_CODE = @LOOKUP_VALUE_CODE
