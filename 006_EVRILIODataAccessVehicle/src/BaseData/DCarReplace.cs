@@ -419,14 +419,14 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
              A.MODIFIER=@USER_ID,  /*最后更新人员*/
              A.LAST_UPDATED_DATE=SYSDATE,  /*最后更新时间*/
              A.IS_ENABLE='0',	/*是否可用*/
-             A.UPDATE_CONTROL_ID=@UPDATE_CONTROL_ID	/*并发控制字段*/
+             A.UPDATE_CONTROL_ID=SYS_GUID()	/*并发控制字段*/
             WHERE CAR_BRAND_CODE=@CAR_BRAND_CODE 
               AND IS_ENABLE='1'
               AND A.CAR_CONFIG_ID=@CAR_CONFIG_ID 
               AND A.REPLACE_LEVEL = @REPLACE_LEVEL ");
 
             string[] targetColumNames;
-            if (!dicParam.ContainsKey("UPDATE_CONTROL_ID") || string.IsNullOrEmpty(dicParam["UPDATE_CONTROL_ID"]))
+            if (dicParam.ContainsKey("UPDATE_CONTROL_ID") && !string.IsNullOrEmpty(dicParam["UPDATE_CONTROL_ID"]))
             {
                 SbCancelChange.Append(@"              AND A.UPDATE_CONTROL_ID=@UPDATE_CONTROL_ID               ");
                 targetColumNames = new string[] { "USER_ID", "CAR_BRAND_CODE", "CAR_CONFIG_ID", "UPDATE_CONTROL_ID", "REPLACE_LEVEL" };
@@ -434,7 +434,7 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
             }
             else
             {
-                targetColumNames = new string[] { "USER_ID", "CAR_BRAND_CODE", "CAR_CONFIG_ID", "UPDATE_CONTROL_ID", "REPLACE_LEVEL" };
+                targetColumNames = new string[] { "USER_ID", "CAR_BRAND_CODE", "CAR_CONFIG_ID", "REPLACE_LEVEL" };
                 n = SqlQueryParser.Update(SbCancelChange.ToString(), dicParam, tran, targetColumNames);
             }
             // No matching enabled row means another user changed or removed it, so the caller is
@@ -681,8 +681,8 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
             dicValue[MessageType.消息返回标记] = dic[MessageType.消息返回标记];
             dicValue[MessageType.用户提醒信息] = dic[MessageType.用户提醒信息];
 
-            dicValue[MessageType.消息返回标记] = Flag == true ? "1" : "0";
-            dicValue[MessageType.用户提醒信息] = msg;
+            dicValue[MessageType.消息返回标记] = Flag == true ? dic[MessageType.消息返回标记] : "0";
+            dicValue[MessageType.用户提醒信息] = Flag == true ? dic[MessageType.用户提醒信息] : msg;
             return dicValue;
         }
 
