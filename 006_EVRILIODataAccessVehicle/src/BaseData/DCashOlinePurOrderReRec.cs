@@ -61,12 +61,12 @@ B.small_car_type_code,
             //车身颜色
             if (dic.ContainsKey("CAR_COLOR_ID") && !string.IsNullOrEmpty(dic["CAR_COLOR_ID"].ToString()))
             {
-                query.Sql("      AND B.CAR_COLOR_ID IN (" + dic["CAR_COLOR_ID"].ToString() + ")");
+                query.Sql("      AND B.CAR_COLOR_ID IN (" + ToSqlInList(dic["CAR_COLOR_ID"].ToString()) + ")");
             }
             //内饰颜色
             if (dic.ContainsKey("CAR_INCOLOR_ID") && !string.IsNullOrEmpty(dic["CAR_INCOLOR_ID"].ToString()))
             {
-                query.Sql("      AND B.CAR_INCOLOR_ID IN (" + dic["CAR_INCOLOR_ID"].ToString() + ") ");
+                query.Sql("      AND B.CAR_INCOLOR_ID IN (" + ToSqlInList(dic["CAR_INCOLOR_ID"].ToString()) + ") ");
             }
             //解除开始时间
             query.Sql("BEGIN_DATE", "                            AND C.ASSIGN_CANCEL_DATE >= TO_DATE(@BEGIN_DATE, 'YYYY-MM-DD')", DbDataType.NVarChar);
@@ -143,12 +143,12 @@ TO_CHAR(   C.PV_INSTORE_DATE ,'YYYY-MM-DD HH24:MI:SS')  as PV_INSTORE_DATE    /*
             //车身颜色
             if (dicParam.ContainsKey("CAR_COLOR_ID") && !string.IsNullOrEmpty(dicParam["CAR_COLOR_ID"].ToString()))
             {
-                query.Sql("      AND B.CAR_COLOR_ID IN (" + dicParam["CAR_COLOR_ID"].ToString() + ")");
+                query.Sql("      AND B.CAR_COLOR_ID IN (" + ToSqlInList(dicParam["CAR_COLOR_ID"].ToString()) + ")");
             }
             //内饰颜色
             if (dicParam.ContainsKey("CAR_INCOLOR_ID") && !string.IsNullOrEmpty(dicParam["CAR_INCOLOR_ID"].ToString()))
             {
-                query.Sql("      AND B.CAR_INCOLOR_ID IN (" + dicParam["CAR_INCOLOR_ID"].ToString() + ") ");
+                query.Sql("      AND B.CAR_INCOLOR_ID IN (" + ToSqlInList(dicParam["CAR_INCOLOR_ID"].ToString()) + ") ");
             }
             //解除开始时间
             query.Sql("BEGIN_DATE", "                            AND C.ASSIGN_CANCEL_DATE >= TO_DATE(@BEGIN_DATE, 'YYYY-MM-DD')", DbDataType.NVarChar);
@@ -156,6 +156,20 @@ TO_CHAR(   C.PV_INSTORE_DATE ,'YYYY-MM-DD HH24:MI:SS')  as PV_INSTORE_DATE    /*
             query.Sql("END_DATE", "                            AND C.ASSIGN_CANCEL_DATE < TO_DATE(@END_DATE, 'YYYY-MM-DD')+1", DbDataType.NVarChar);
 
             return query.QueryPage(dicParam);
+        }
+
+        /// <summary>
+        /// 将逗号分隔的ID转换为带引号的IN列表
+        /// </summary>
+        private static string ToSqlInList(string value)
+        {
+            List<string> items = new List<string>();
+            foreach (string part in value.Split(','))
+            {
+                string item = part.Trim().Trim('\'');
+                items.Add("'" + item.Replace("'", "''") + "'");
+            }
+            return string.Join(",", items.ToArray());
         }
         #endregion
     }
