@@ -77,8 +77,8 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
             sqlParser.Sql("DLRSHORT_ID", @"  AND A.DLR_ID = @DLRSHORT_ID");
             sqlParser.Sql("BEGIN_DATE", @"                            AND A.CONFIR_DATE >= TO_DATE(@BEGIN_DATE, 'YYYY-MM-DD')");
             sqlParser.Sql("END_DATE", @"                            AND A.CONFIR_DATE < TO_DATE(@END_DATE, 'YYYY-MM-DD')+1");
-            sqlParser.Sql("ALLOT_BEGIN_DATE", @"                            AND B.ASSIGN_DATE >= TO_DATE(@ALLOT_BEGIN_DATE, 'YYYY-MM-DD')");
-            sqlParser.Sql("ALLOT_END_DATE", @"                            AND B.ASSIGN_DATE < TO_DATE(@ALLOT_END_DATE, 'YYYY-MM-DD')+1");
+            sqlParser.Sql("ALLOT_BEGIN_DATE", @"                            AND nvl(B.ASSIGN_DATE,X.CREATED_DATE) >= TO_DATE(@ALLOT_BEGIN_DATE, 'YYYY-MM-DD')");
+            sqlParser.Sql("ALLOT_END_DATE", @"                            AND nvl(B.ASSIGN_DATE,X.CREATED_DATE) < TO_DATE(@ALLOT_END_DATE, 'YYYY-MM-DD')+1");
             sqlParser.Sql("SMALL_CAR_TYPE_CN", @"                            AND VC.SMALL_CAR_TYPE_CN = @SMALL_CAR_TYPE_CN");
             sqlParser.Sql("CAR_COLOR_ID", @"                            AND VC.CAR_COLOR_ID = @CAR_COLOR_ID");
             sqlParser.Sql("FAIL_ASSIGN_REASON", @"                            AND X.FAIL_ASSIGN_TYPE = @FAIL_ASSIGN_REASON");
