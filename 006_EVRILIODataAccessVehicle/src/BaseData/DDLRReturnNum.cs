@@ -155,10 +155,10 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
             //地区
             if (dicParam.SafeGet("USER_AREA") == "1")
             {
-                parser.Sql(string.Format(@" AND vd.area_id IN (select nvl(a.AREA_ID,'1') 
+                parser.Sql(string.Format(@" AND b.area_id IN (select nvl(a.AREA_ID,'1') 
 from t_ve_db_zone_user_set us 
 LEFT join v_cyvatra_ve_area_brand a on a.AREA_ID=us.area_id where 1=1
-AND us.USER_ID='{0}' and us.car_brand_code='{1}')", (dicParam["USER_ID"] ?? "").Replace("'", "''"), (dicParam["CAR_BRAND_CODE"] ?? "").Replace("'", "''")));
+AND us.USER_ID='{0}' and us.car_brand_code='{1}')", (dicParam["USER_ID"] ?? "").Replace("'", "''"), (dicParam.SafeGet("CAR_BRAND_CODE") ?? "").Replace("'", "''")));
             }
 
             parser.Sql("CAR_BRAND_CODE",@"   and t.car_brand_code = @CAR_BRAND_CODE");
