@@ -517,7 +517,8 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
                 string strSql = @" UPDATE T_VE_DB_CITY_HOUSE_D A SET
                          A.MX_DAY=@MX_DAY,	/*免息天数*/
                          A.MODIFIER=@USER_ID,	/*最后更新人员*/
-                         A.LAST_UPDATED_DATE=SYSDATE	/*最后更新时间*/
+                         A.LAST_UPDATED_DATE=SYSDATE,	/*最后更新时间*/
+                         A.UPDATE_CONTROL_ID=SYS_GUID()	/*并发控制字段*/
                
                         WHERE  A.CITY_HOUSE_D_ID=@CITY_HOUSE_D_ID AND  A.UPDATE_CONTROL_ID=@UPDATE_CONTROL_ID
                         AND A.IS_ENABLE IN  ('1','0')
