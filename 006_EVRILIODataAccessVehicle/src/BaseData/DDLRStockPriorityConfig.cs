@@ -237,7 +237,7 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
 
                     }
 
-                    if (counter == nPerSql || i == 6)
+                    if (counter > 0 && (counter == nPerSql || i == 6))
                     {
                         sbAddSql.Append("END;");
                         int nPriorityCnt = DBHelper.UpdateDataInfo(sbAddSql.ToString(), dicIn[StaticConstant.UNIQUE_FLAG].ToString(), tran);
