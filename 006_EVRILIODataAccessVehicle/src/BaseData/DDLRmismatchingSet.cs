@@ -18,7 +18,7 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
 
           IDictionary<string, object> dicResult = new Dictionary<string, object>(1);
           SqlQueryParser parser = new SqlQueryParser();
-          string sql = @" SELECT *FROM (  SELECT ROWNUM AS ROWNUMS, /*排名*/
+          string sql = @" SELECT *FROM (  SELECT ROW_NUMBER() OVER (ORDER BY B.CAR_BRAND_CODE, C.CAR_SERIES_CODE, C.BASE_SERIES_ID, A.NET_EXPONENT ASC) AS ROWNUMS, /*排名*/
                   B.CAR_BRAND_CN, /*品牌*/
                   B.CAR_BRAND_CODE,
                   B.AREA_NAME, /* 大区*/
@@ -76,6 +76,8 @@ and   b.ORG_TYPE  in ('1','3')
               string order = dicParam["ORDER"].ToString().Trim().ToUpper() == "DESC" ? "DESC" : "ASC";
               parser.Sql(" ORDER BY B.CAR_BRAND_CODE, C.CAR_SERIES_CODE, C.BASE_SERIES_ID, A.NET_EXPONENT ASC) AA ORDER BY  AA.ROWNUMS " + order);              
           }
+          else
+              parser.Sql(" ) AA ");
           if (dicParam.ContainsKey("ALLdt") && !StringHelper.IsNullOrEmpty(dicParam["ALLdt"]))
           {
               dicResult["DT_RESULT"] = parser.Query(dicParam, tran);
