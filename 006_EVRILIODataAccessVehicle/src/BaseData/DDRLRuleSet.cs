@@ -68,7 +68,7 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
        C.COMP_SHORT_NAME, /*公司简称*/
        C.GUNO, /*机构代码*/
        NVL(C.SERVICE_TYPE,1) SERVICE_TYPE,
-       DECODE(C.SERVICE_TYPE,'','是'，'1','是'，'0','否') SERVICE_TYPE_NAME,
+       DECODE(C.SERVICE_TYPE,'','是','1','是','0','否') SERVICE_TYPE_NAME,
        C.CAR_BRAND_CODE, /*品牌*/
        decode(c.car_brand_code,'1','日产单品牌','2','启辰单品牌','999','多品牌')  CAR_BRAND_CN,
        C.COMP_ADDR, /*地址*/
