@@ -541,6 +541,7 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
             {
                 IDictionary<string, string> dicCheck = ObjectExtentions.DicConstruct(dicParameter);
                 dicCheck["DLR_ID"] = dicParameter["DLR_ID"];
+                dicCheck["DLR_ID_LIST"] = dicParameter["DLR_ID"];
                 dicCheck["CAR_BRAND_CODE"] = dicParameter["CAR_BRAND_CODE"];
                 // With DLR_ID and CAR_BRAND_CODE set, at most one dealer/brand row is expected,
                 // and only Rows[0] is used.
