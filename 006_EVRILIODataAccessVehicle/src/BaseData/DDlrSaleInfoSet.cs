@@ -45,7 +45,7 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
        B.DLR_SHORT_NAME,
        B.DLR_ANSWER_CODE,
        C.SALE_GRADE,
-       DECODE(B.IS_ENABLE, '1', '启用', 0, '停用' ）AS IS_ENABLE_NAME,
+       DECODE(B.IS_ENABLE, '1', '启用', 0, '停用' ) AS IS_ENABLE_NAME,
         B.IS_ENABLE,
         B.SALE_TEL, /* 销售热线 */ 
         B.SALE_FAX, /*传真（售前）*/
@@ -328,7 +328,7 @@ A.LINK_MAN_TYPE
                      A.CLIMATE_STATUS=@CLIMATE_STATUS
                WHERE 1 = 1
                  AND A.DLR_ID = @DLR_ID";
-                int result2 = SqlQueryParser.Update(sqlStr2, dicParam, tran, "IS_ENABLE", "SALE_TEL", "SALE_FAX", "DLR_ANSWER_CODE", "SALE_EMAIL", "DLR_ID");
+                int result2 = SqlQueryParser.Update(sqlStr2, dicParam, tran, "IS_ENABLE", "SALE_TEL", "SALE_FAX", "DLR_ANSWER_CODE", "SALE_EMAIL", "DLR_ID", "EMISSION_STANDARD", "CLIMATE_STATUS");
 
 
                 string sqlCar = @"   UPDATE T_VE_DB_DLR_SALEINFO B
