@@ -466,10 +466,12 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
                 ddb.Sql("CAR_STOCK_HOUSE_ID",
                     @"   AND A.CAR_STOCK_HOUSE_ID=@CAR_STOCK_HOUSE_ID");
             }
+            ddb.Sql("DLR_ID",
+                @"   AND A.DLR_ID=@DLR_ID");
             DataTable dt = ddb.Query(dicParameter);
-            // Any returned row rejects the insert. The lookup filters on the given IS_ENABLE,
-            // CAR_HOUSE_NAME and, when present, CAR_STOCK_HOUSE_ID, so a same-named house in the
-            // other enable state does not block it.
+            // Any returned row rejects the insert. The lookup filters on the given DLR_ID,
+            // IS_ENABLE, CAR_HOUSE_NAME and, when present, CAR_STOCK_HOUSE_ID, so a same-named
+            // house in the other enable state does not block it.
             if (!(dt == null || dt.Rows == null || dt.Rows.Count == 0 || dt.Rows[0] == null))
             {
                 throw new DataAccessException("该仓库已存在");
@@ -628,6 +630,7 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
             var dicCheck = dicParameter.DicConstruct();
             dicCheck.Add("CAR_HOUSE_NAME", dicParameter["CAR_HOUSE_NAME"]);
             dicCheck.Add("DLR_ID", dicParameter["DLR_ID"]);
+            dicCheck.Add("IS_ENABLE", dicParameter["IS_ENABLE"]);
             SqlQueryParser ddb = new SqlQueryParser();
             ddb.Sql(@"SELECT 	 
                     A.CAR_STOCK_HOUSE_ID,	/*整车仓库ID*/
@@ -657,7 +660,9 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
 
             ddb.Sql("CAR_STOCK_HOUSE_ID",
                 @"   AND A.CAR_STOCK_HOUSE_ID=@CAR_STOCK_HOUSE_ID");
-            DataTable dt = ddb.Query(dicParameter);
+            ddb.Sql("DLR_ID",
+                @"   AND A.DLR_ID=@DLR_ID");
+            DataTable dt = ddb.Query(dicCheck);
             // The rename check passes only when the single match is this same house. Two or more
             // matches, or one match with another ID, throw.
             if (!(dt == null || dt.Rows == null || dt.Rows.Count == 0 || dt.Rows[0] == null))
@@ -720,6 +725,15 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
                                         WHERE A.IS_ENABLE='1'	/*必须是可用的*/
                                               AND A.CAR_STOCK_HOUSE_ID=@CAR_STOCK_HOUSE_ID	/*整车仓库ID*/", dicParameter, tran,
              "USER_ID", "CAR_STOCK_HOUSE_ID");
+                SqlQueryParser.Update(@"UPDATE  T_VE_DB_CAR_STOCK_PLACE A 	/*整车储位*/
+                                        SET   A.MODIFIER=@USER_ID,	/*最后更新人员*/
+                                              A.LAST_UPDATED_DATE=SYSDATE,	/*最后更新时间*/
+                                              A.IS_ENABLE='0',	/*是否可用*/
+                                              A.AUTO_RECOVER_TAG='1',/*自动恢复标识置为1*/
+                                              A.UPDATE_CONTROL_ID=SYS_GUID()	/*并发控制字段*/
+                                        WHERE A.IS_ENABLE='1'	/*必须是可用的*/
+                                              AND A.CAR_STOCK_HOUSE_ID=@CAR_STOCK_HOUSE_ID	/*整车仓库ID*/", dicParameter, tran,
+             "USER_ID", "CAR_STOCK_HOUSE_ID");
             }
             else if (dicParameter["PRE_IS_ENABLE"].Equals("0") && dicParameter["IS_ENABLE"].Equals("1"))
             {
@@ -735,6 +749,19 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
                                         WHERE A.IS_ENABLE='0'	/*必须是可用的*/
                                               AND A.AUTO_RECOVER_TAG='1' /*自动恢复标识置为1*/
                                               AND A.CAR_STOCK_HOUSE_ID=@CAR_STOCK_HOUSE_ID	/*整车仓库ID*/", dicParameter, tran,
+              "USER_ID", "CAR_STOCK_HOUSE_ID");
+                SqlQueryParser.Update(@"UPDATE  T_VE_DB_CAR_STOCK_PLACE A 	/*整车储位*/
+                                        SET   A.MODIFIER=@USER_ID,	/*最后更新人员*/
+                                              A.LAST_UPDATED_DATE=SYSDATE,	/*最后更新时间*/
+                                              A.IS_ENABLE='1',	/*是否可用*/
+                                              A.AUTO_RECOVER_TAG='0',/*自动恢复标识置为0*/
+                                              A.UPDATE_CONTROL_ID=SYS_GUID()	/*并发控制字段*/
+                                        WHERE A.IS_ENABLE='0'
+                                              AND A.AUTO_RECOVER_TAG='1' /*自动恢复标识置为1*/
+                                              AND A.CAR_STOCK_HOUSE_ID=@CAR_STOCK_HOUSE_ID	/*整车仓库ID*/
+                                              AND EXISTS (SELECT 1 FROM T_VE_DB_CAR_STOCK_AREA B
+                                                           WHERE B.CAR_STOCK_AREA_ID = A.CAR_STOCK_AREA_ID
+                                                             AND B.IS_ENABLE = '1')", dicParameter, tran,
               "USER_ID", "CAR_STOCK_HOUSE_ID");
 
             }
