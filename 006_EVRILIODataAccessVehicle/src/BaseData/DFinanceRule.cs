@@ -366,6 +366,8 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
                     LAST_UPDATED_DATE=systimestamp,
                     DLR_ID=@DLR_ID,    /*专营店ID*/
                     CAR_BRAND_CODE=@CAR_BRAND_CODE   /*品牌编码*/
+                    WHERE
+                    DLR_INVO_LIMIT_ID=@DLR_INVO_LIMIT_ID   /*发票面额与项目ID*/
             ");
 
                 string[] strColumn = {
@@ -373,7 +375,8 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
                     "INVOICE_ITEM",
                     "DLR_ID",
                     "CAR_BRAND_CODE",
-                    "USER_ID",};
+                    "USER_ID",
+                    "DLR_INVO_LIMIT_ID",};
                 int result = SqlQueryParser.Update(
                     sbSql.ToString(),
                     dicParam,
@@ -931,8 +934,9 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
                                       FROM T_VE_DB_DLR_ACCOUNT T
                                      WHERE T.DLR_ACCOUNT_CODE = A.CAR_BRAND_CODE
                         ");
-            sqlQueryParser.Sql("MODEL_NAME", "               AND T.MODEL_NAME = @MODEL_NAME) DLR_ACCOUNT_NAME, /*整车账户名*/", DbDataType.NVarChar);
-            sqlQueryParser.Sql(@"           INVUNAME, /*开户名*/
+            sqlQueryParser.Sql("MODEL_NAME", "               AND T.MODEL_NAME = @MODEL_NAME", DbDataType.NVarChar);
+            sqlQueryParser.Sql(@"           ) DLR_ACCOUNT_NAME, /*整车账户名*/
+                                   INVUNAME, /*开户名*/
                                    INV_ACCOUNT, /*开户帐号*/
                                    MODEL_NAME,
                                    DECODE(MODEL_NAME,'VE','整车','PA','备件','') MODEL_NAME_CN,
@@ -959,8 +963,9 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
                                    decode(IS_ENABLE,'1','启用','禁用') IS_ENABLE_CN,
                                    (SELECT C.DLR_ACCOUNT_NAME
                                       FROM T_VE_BU_DLR_ACCOUNTNO B, T_VE_DB_DLR_ACCOUNT C
+                                     WHERE 1 = 1
                         ");
-            sqlQueryParser.Sql("MODEL_NAME", "             WHERE B.MODEL_NAME <> @MODEL_NAME", DbDataType.NVarChar);
+            sqlQueryParser.Sql("MODEL_NAME", "             AND B.MODEL_NAME <> @MODEL_NAME", DbDataType.NVarChar);
             sqlQueryParser.Sql(@"               AND B.MODEL_NAME = C.MODEL_NAME
                                        AND B.CAR_BRAND_CODE = C.DLR_ACCOUNT_CODE
                                        AND B.INV_ACCOUNT = A.INV_ACCOUNT
@@ -973,8 +978,9 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
                                        AND B.IS_ENABLE = '1') OTH_CAR_BRAND_CODE_CN, /*备件帐户名*/
                                         (SELECT C.DLR_ACCOUNT_CODE
                                       FROM T_VE_BU_DLR_ACCOUNTNO B, T_VE_DB_DLR_ACCOUNT C
+                                     WHERE 1 = 1
                         ");
-            sqlQueryParser.Sql("MODEL_NAME", "             WHERE B.MODEL_NAME <> @MODEL_NAME", DbDataType.NVarChar);
+            sqlQueryParser.Sql("MODEL_NAME", "             AND B.MODEL_NAME <> @MODEL_NAME", DbDataType.NVarChar);
             sqlQueryParser.Sql(@"               AND B.MODEL_NAME = C.MODEL_NAME
                                        AND B.CAR_BRAND_CODE = C.DLR_ACCOUNT_CODE
                                        AND B.INV_ACCOUNT = A.INV_ACCOUNT
@@ -1002,7 +1008,8 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
                                            (SELECT B.ACCOUNT_TYPE
                                               FROM T_VE_BU_DLR_ACCOUNTNO B
                         ");
-            sqlQueryParser.Sql("MODEL_NAME", "                     WHERE B.MODEL_NAME <> @MODEL_NAME", DbDataType.NVarChar);
+            sqlQueryParser.Sql("                     WHERE 1 = 1");
+            sqlQueryParser.Sql("MODEL_NAME", "                     AND B.MODEL_NAME <> @MODEL_NAME", DbDataType.NVarChar);
             sqlQueryParser.Sql(@"                       AND B.INV_ACCOUNT = A.INV_ACCOUNT
                                               AND B.CREATED_DATE IN (SELECT MAX(C.CREATED_DATE) FROM T_VE_BU_DLR_ACCOUNTNO C
                                             WHERE C.MODEL_NAME=B.MODEL_NAME
@@ -1014,7 +1021,8 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
                                    (SELECT B.ACCOUNT_TYPE
                                       FROM T_VE_BU_DLR_ACCOUNTNO B
                         ");
-            sqlQueryParser.Sql("MODEL_NAME", "             WHERE B.MODEL_NAME <> @MODEL_NAME", DbDataType.NVarChar);
+            sqlQueryParser.Sql("             WHERE 1 = 1");
+            sqlQueryParser.Sql("MODEL_NAME", "             AND B.MODEL_NAME <> @MODEL_NAME", DbDataType.NVarChar);
             sqlQueryParser.Sql(@"               AND B.INV_ACCOUNT = A.INV_ACCOUNT
                                        AND B.CREATED_DATE IN (SELECT MAX(C.CREATED_DATE) FROM T_VE_BU_DLR_ACCOUNTNO C
                                             WHERE C.MODEL_NAME=B.MODEL_NAME
@@ -2540,8 +2548,8 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
             SqlQueryParser squery = new SqlQueryParser();
             squery.Sql(@"SELECT ROWNUM,
        TO_CHAR(TO_DATE(LOOKUP_VALUE_NAME,'YYYY-MM-DD'),'YYYY-MM-DD') AS SETDATE,
-       DECODE(@DATESTATE, 'ISHOLIDAY', '假期', '工作日') AS STATE_CN,
-       DECODE(@DATESTATE, 'ISHOLIDAY', 'ISHOLIDAY', 'ISWORKDAY') AS STATE,
+       CASE WHEN A.LOOKUP_VALUE_CODE LIKE '%ISHOLIDAY%' THEN '假期' ELSE '工作日' END AS STATE_CN,
+       CASE WHEN A.LOOKUP_VALUE_CODE LIKE '%ISHOLIDAY%' THEN 'ISHOLIDAY' ELSE 'ISWORKDAY' END AS STATE,
        UPDATE_CONTROL_ID
        FROM fi.T_FI_LOOKUP_VALUE A
  WHERE 1 = 1 AND A.IS_ENABLE='1' AND LOOKUP_TYPE_CODE = 'ICBCBILL' 
