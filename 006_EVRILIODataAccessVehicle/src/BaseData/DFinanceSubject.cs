@@ -124,13 +124,6 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
                 pa.Sql("DEPT_AIDE_CHECK ", "AND S.DEPT_AIDE_CHECK =@DEPT_AIDE_CHECK");
                 dicParamPara.Add("DEPT_AIDE_CHECK ", dicParam["DEPT_AIDE_CHECK "].ToString());
             }
-
-
-            if (dicParam.ContainsKey("DEPT_AIDE_CHECK ") && !string.IsNullOrEmpty(dicParam["DEPT_AIDE_CHECK "].ToString()))
-            {
-                pa.Sql("DEPT_AIDE_CHECK ", "AND S.DEPT_AIDE_CHECK =@DEPT_AIDE_CHECK ");
-                dicParamPara.Add("DEPT_AIDE_CHECK ", dicParam["DEPT_AIDE_CHECK "].ToString());
-            }
             if (dicParam.ContainsKey("EMP_AIDE_CHECK ") && !string.IsNullOrEmpty(dicParam["EMP_AIDE_CHECK "].ToString()))
             {
                 pa.Sql("EMP_AIDE_CHECK ", "AND S.EMP_AIDE_CHECK =@EMP_AIDE_CHECK  ");
