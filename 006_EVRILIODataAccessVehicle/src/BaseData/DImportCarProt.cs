@@ -395,7 +395,7 @@ CASE  WHEN M.SMALL_PLACE_CODE  IS NOT NULL  THEN '2'  ELSE '0'  END  PTYPE
         public void SaveDlrImportCarProt(DbTransaction tran, IDictionary<string, object> dicParam)
         {
             DataTable dtblDlrImportCarPro = (DataTable)dicParam["DlrImportCarPro"];
-            if (dtblDlrImportCarPro == null && dtblDlrImportCarPro.Rows.Count == 0)
+            if (dtblDlrImportCarPro == null || dtblDlrImportCarPro.Rows.Count == 0)
             {
                 throw new DataAccessException("没有传入专营店港口设置数据");
             }
