@@ -9,7 +9,7 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
 {
     /// <summary>
     /// Validates and saves the rolling demand error weights. Each check appends to one message, so
-    /// a single exception reports every failed rule at once.
+    /// a single exception reports every failed rule of a validation stage at once.
     /// </summary>
     public class DMonthCarRequirementSet
     {
@@ -85,6 +85,15 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
             {
                 strMessage.Append("N+1月的权重系数[N1_MONTH]不能为空;");
                 strMessage.Append("\n");
+            }
+            if (!dicParam.ContainsKey("#ADAPT_MONTH#") || string.IsNullOrEmpty(dicParam["#ADAPT_MONTH#"]))
+            {
+                strMessage.Append("应用月份[ADAPT_MONTH]不能为空;");
+                strMessage.Append("\n");
+            }
+            if (strMessage.Length > 0)
+            {
+                throw new DataAccessException(strMessage.ToString());
             }
 
             //月权重系数输入值有效性
