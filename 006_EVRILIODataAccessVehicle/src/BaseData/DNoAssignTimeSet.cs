@@ -325,7 +325,7 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
             // "'SYS_VE_PV_00047'", which is the text substituted into the IN list of the query.
             dtResult = DSysInfoConfigure.QuerySysInfoByCodeList(tran, dicParams);
             //根据参数值判断是否有扣款时限设置
-            if (dtResult.Rows[0]["PARAMETER_VALUE"].ToString().Equals("1"))
+            if (dtResult != null && dtResult.Rows.Count > 0 && dtResult.Rows[0]["PARAMETER_VALUE"].ToString().Equals("1"))
             {
                 return true;
             }
