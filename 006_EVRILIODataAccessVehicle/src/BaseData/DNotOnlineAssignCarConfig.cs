@@ -231,15 +231,19 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
             dicParameterLocal["#CAR_BRAND_CODE#"] = dicParameter["#CAR_BRAND_CODE#"];
             dicParameterLocal["#BASE_SERIES_ID#"] = dicParameter["#BASE_SERIES_ID#"];
             dicParameterLocal["#CAR_COLOR_ID#"] = dicParameter["#CAR_COLOR_ID#"];
+            dicParameterLocal["CAR_BRAND_CODE"] = dicParameter["#CAR_BRAND_CODE#"];
+            dicParameterLocal["CAR_COLOR_IDS"] = dicParameter["#CAR_COLOR_ID#"];
             // The check reuses the list query, so only rows whose supply status is 'SP' or 'TP'
             // are considered.
             DataTable dt = QueryNotOnlineAssignCarConfigConfig(tran, dicParameterLocal);
-            if (dt != null && dt.Rows.Count > 0)
+            DataRow[] rows = dt == null ? new DataRow[0] : dt.Rows.Cast<DataRow>()
+                .Where(r => r["BASE_SERIES_ID"].ToString() == dicParameter["#BASE_SERIES_ID#"]).ToArray();
+            if (rows.Length > 0)
             {
-                // Only the first row is read. The result is "1" only when the first joined row has
-                // IS_ENABLE = '1'. A pair that was never saved has a null IS_ENABLE, so it falls
-                // into the "not in" branch.
-                if (dt.Rows[0]["IS_ENABLE"].ToString() == "1")
+                // Only rows for the requested brand, series and colour are read. The result is "1"
+                // when any of them has IS_ENABLE = '1'. A pair that was never saved has a null
+                // IS_ENABLE, so it falls into the "not in" branch.
+                if (rows.Any(r => r["IS_ENABLE"].ToString() == "1"))
                 {
                     blnReturnFlag = true;
                     strMsg = "该采购单在不参与在线库存分配车型信息中";
