@@ -395,7 +395,7 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
                         String s = QuoteLiteral("," + orderTypeId + ",");
                         if (first)
                         {
-                            delInsertSql += " AND instr(T.ORDER_TYPES, " + s + " ) > 0 ";
+                            delInsertSql += " AND ( instr(T.ORDER_TYPES, " + s + " ) > 0 ";
                             first = false;
                         }
                         else
@@ -403,6 +403,7 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
                             delInsertSql += " OR instr(T.ORDER_TYPES, " + s + " ) > 0 ";
                         }
                     }
+                    delInsertSql += " ) ";
                 }
                 // Only CAR_BRAND_CODE is bound as a parameter. Everything else in this statement
                 // is already literal text.
@@ -448,7 +449,7 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
                         String s = QuoteLiteral("," + orderTypeId + ",");
                         if (first)
                         {
-                            delSql += " AND instr(T.ORDER_TYPES, " + s + " ) > 0 ";
+                            delSql += " AND ( instr(T.ORDER_TYPES, " + s + " ) > 0 ";
                             first = false;
                         }
                         else
@@ -456,6 +457,7 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
                             delSql += " OR instr(T.ORDER_TYPES, " + s + " ) > 0 ";
                         }
                     }
+                    delSql += " ) ";
                 }
                 // No affected-row check is made here, so deleting zero rows does not fail.
                 SqlQueryParser.Update(delSql, dicParameter, tran, "CAR_BRAND_CODE");
@@ -544,7 +546,7 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
                         String s = QuoteLiteral("," + orderTypeId + ",");
                         if (first)
                         {
-                            insertSql += " AND instr(B.ORDER_TYPES, " + s + " ) > 0 ";
+                            insertSql += " AND ( instr(B.ORDER_TYPES, " + s + " ) > 0 ";
                             first = false;
                         }
                         else
@@ -552,6 +554,7 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
                             insertSql += " OR instr(B.ORDER_TYPES, " + s + " ) > 0 ";
                         }
                     }
+                    insertSql += " ) ";
                 }
 
                 // The new values arrive as new_IS_ORDER_CAR_CONFIG and new_ORDER_TYPES so that
