@@ -205,7 +205,7 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
             // dicParam. LIMIT_ENABLE compares against the NVL'd value, so '0' also matches dealers
             // that have no row.
             db.Sql("CAR_BRAND_CODE", @"   AND DLR.CAR_SALE_BRAND_CODE = @CAR_BRAND_CODE",DbDataType.VarChar);
-            db.Sql("LIMIT_ENABLE", @"   AND SALE_RETURN_LIMIT_ENABLE = @LIMIT_ENABLE", DbDataType.VarChar);
+            db.Sql("LIMIT_ENABLE", @"   AND NVL(LM.SALE_RETURN_LIMIT_ENABLE,'0') = @LIMIT_ENABLE", DbDataType.VarChar);
             // The closing parenthesis ends the inner query that opens in FROM (SELECT. It must
             // stay at the end of the ORDER BY text.
             db.Sql(@"      ORDER BY AREA_NAME,
@@ -300,7 +300,7 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
                 AppendDlrIdCondition(db, dicParam);
             }
             db.Sql("CAR_BRAND_CODE", @"   AND DLR.CAR_SALE_BRAND_CODE = @CAR_BRAND_CODE", DbDataType.VarChar);
-            db.Sql("LIMIT_ENABLE", @"   AND SALE_RETURN_LIMIT_ENABLE = @LIMIT_ENABLE", DbDataType.VarChar);
+            db.Sql("LIMIT_ENABLE", @"   AND NVL(LM.SALE_RETURN_LIMIT_ENABLE,'0') = @LIMIT_ENABLE", DbDataType.VarChar);
             db.Sql(@"      ORDER BY AREA_NAME,
                               BIG_AREA_NAME,
                               SMALL_AREA_NAME,
