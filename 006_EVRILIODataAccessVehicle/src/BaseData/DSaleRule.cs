@@ -231,7 +231,7 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
             if (dicParam.ContainsKey("DLR_ID") && !string.IsNullOrEmpty(dicParam["DLR_ID"]))
             {
                 List<string> dlrNames = SplitToParameters(dicParam, "DLR_ID");
-                strUpdate = strUpdate + "AND T.DLR_ID IN (" + ToPlaceholders(dlrNames) + ")";
+                strUpdate = strUpdate + "AND " + ToChunkedInList("T.DLR_ID", dlrNames, 600);
                 updKeys.AddRange(dlrNames);
                 //通用处理方法，将多个ID处理为多个SQL语句加OR方式
                 strUpdate += StringHelper.GetQueryConditionUseOr(dicParam["DLR_ID"], "T.DLR_ID", 600);
@@ -343,7 +343,7 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
 
             if (dicParam.ContainsKey("DLR_ID") && !string.IsNullOrEmpty(dicParam["DLR_ID"]))
             {
-                AppendInList(sqlQueryParser, " AND DLR.DLR_ID in (", SplitToParameters(dicParam, "DLR_ID"));
+                sqlQueryParser.Sql(" AND " + ToChunkedInList("DLR.DLR_ID", SplitToParameters(dicParam, "DLR_ID"), 600));
             }
             //排序
             sqlQueryParser.Sql(" ORDER BY DLR.CAR_SALE_BRAND_CODE,AREA_NAME,BIG_AREA_NAME,SMALL_AREA_NAME,PROVINCE_NAME,CITY_NAME,DLR_SHORT_NAME");
@@ -403,7 +403,7 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
 
             if (dicParam.ContainsKey("DLR_ID") && !string.IsNullOrEmpty(dicParam["DLR_ID"]))
             {
-                AppendInList(sqlQueryParser, " AND DLR.DLR_ID in (", SplitToParameters(dicParam, "DLR_ID"));
+                sqlQueryParser.Sql(" AND " + ToChunkedInList("DLR.DLR_ID", SplitToParameters(dicParam, "DLR_ID"), 600));
             }
             //排序
             sqlQueryParser.Sql(" ORDER BY DLR.CAR_SALE_BRAND_CODE,AREA_NAME,BIG_AREA_NAME,SMALL_AREA_NAME,PROVINCE_NAME,CITY_NAME,DLR_SHORT_NAME) T");
@@ -834,6 +834,20 @@ WHERE 1=1 ");
         private static string ToPlaceholders(List<string> names)
         {
             return names.Count == 0 ? "NULL" : "@" + string.Join(",@", names);
+        }
+
+        private static string ToChunkedInList(string column, List<string> names, int size)
+        {
+            if (names.Count == 0)
+            {
+                return column + " IN (NULL)";
+            }
+            List<string> parts = new List<string>();
+            for (int i = 0; i < names.Count; i += size)
+            {
+                parts.Add(column + " IN (" + ToPlaceholders(names.GetRange(i, Math.Min(size, names.Count - i))) + ")");
+            }
+            return "(" + string.Join(" OR ", parts) + ")";
         }
 
         private static void AppendInList(SqlQueryParser parser, string prefix, List<string> names)
