@@ -520,7 +520,7 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
                     string split1 = tvtypename.Substring(0, tvtypename.IndexOf('-'));
                     dicUnion["TARGET_TYPE_NAME"] = split1;
                     SqlQueryParser parserVtypeId = new SqlQueryParser();
-                    parserVtypeId.Sql(@"SELECT TARGET_TYPE_ID
+                    parserVtypeId.Sql(@"SELECT TARGET_TYPE_ID, A.IS_NUM
                           FROM T_VE_DB_TARGET_TYPE A
                          WHERE 1 = 1
                            AND A.IS_ENABLE = '1'
@@ -531,6 +531,7 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
                     if (dtDivideId != null && dtDivideId.Rows.Count == 1)
                     {
                         dicUnion["TARGET_TYPE_ID"] = dtDivideId.Rows[0][0].ToString();
+                        dicUnion["IS_NUM"] = dtDivideId.Rows[0][1].ToString();
                     }
                     int halfY = (k + 1) % 2;
                     dicUnion["HALF_YEAR"] = halfY.ToString();
@@ -1394,7 +1395,7 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
                 //过滤月度
                 parser.Sql("YEARS", " AND to_char(to_date(A.TARGET_MONTH, 'yyyymm'), 'YYYY') = @YEARS ");
                 parser.Sql("MONTH", " AND to_char(to_date(A.TARGET_MONTH, 'yyyymm'), 'mm') = @MONTH ");
-                parser.Sql("CAR_BRAND_CODE", "   AND A.CAR_SALE_BRAND_CODE = @CAR_BRAND_CODE ");
+                parser.Sql("CAR_BRAND_CODE", "   AND A.CAR_BRAND_CODE = @CAR_BRAND_CODE ");
                 //按目标类型过滤
                 if (dicParam.ContainsKey("TARGET_TYPE_ID_LIST")
                     && !string.IsNullOrEmpty(dicParam["TARGET_TYPE_ID_LIST"]))
@@ -1444,16 +1445,13 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
                            AND B.IS_ENABLE = '1' ");
                 //过滤年度
                 parser.Sql("YEARS", "    AND to_char(to_date(A.Target_Year, 'yyyy'), 'YYYY') = @YEARS ");
-                parser.Sql("CAR_BRAND_CODE", "   AND A.CAR_SALE_BRAND_CODE = @CAR_BRAND_CODE ");
+                parser.Sql("CAR_BRAND_CODE", "   AND A.CAR_BRAND_CODE = @CAR_BRAND_CODE ");
             }
 
-            if (dicParam.ContainsKey("CAR_BRAND_CODE_LIST") && !string.IsNullOrEmpty(dicParam["CAR_BRAND_CODE_LIST"]))
-            {
-                parser.Sql(@"  ) t on c.DLR_ID =t.dlr_id
+            parser.Sql(@"  ) t on c.DLR_ID =t.dlr_id
                          where c.IS_ENABLE = '1'
                            AND c.CAR_BRAND_CN IS NOT NULL
                            ");
-            }
             //专营店
             //如果有专营店IDS，通过专营店ID过滤查询结果,讲专营店IDS构造成IN的条件查询方式放入
             if (dicParam.ContainsKey("DLR_ID_LIST") &&
@@ -1487,7 +1485,7 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
         {
             SqlQueryParser parser = new SqlQueryParser();
             parser.Sql(@"SELECT C.CAR_BRAND_CN, /*品牌*/
-                           C.AREA_NAME, /* 地区*  /
+                           C.AREA_NAME, /* 地区*/
                            C.BIG_AREA_NAME, /*大区*/
                           
                            C.SMALL_AREA_NAME, /*小区*/ C.PROVINCE_NAME, /*省份*/
