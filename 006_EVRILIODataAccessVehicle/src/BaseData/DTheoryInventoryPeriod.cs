@@ -116,9 +116,9 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
         /// <returns></returns>
         public int UpdateTheoryInventoryPeriod(DbTransaction tran, IDictionary<string, string> dicParam)
         {
-            // The WHERE matches only on the ID and UPDATE_CONTROL_ID is not compared, so zero rows
-            // means the ID no longer exists; every successful update gives the row a new
-            // UPDATE_CONTROL_ID via SYS_GUID().
+            // The WHERE matches on the ID and UPDATE_CONTROL_ID, so zero rows means the ID no
+            // longer exists or the row was changed since it was read; every successful update
+            // gives the row a new UPDATE_CONTROL_ID via SYS_GUID().
             int nResult = SqlQueryParser.Update(
                        @"UPDATE VE.T_VE_DB_DLR_STOCK_CYCLE
                                 SET 
@@ -130,8 +130,9 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
                                     
                                     
                                     UPDATE_CONTROL_ID = SYS_GUID()
-                              WHERE DLR_STOCK_CYCLE_ID = @DLR_STOCK_CYCLE_ID"
-                       , dicParam, tran, new string[] { "USER_ID", "DLR_STOCK_CYCLE_ID", "STOCK_CYCLE" });
+                              WHERE DLR_STOCK_CYCLE_ID = @DLR_STOCK_CYCLE_ID
+                                AND UPDATE_CONTROL_ID = @UPDATE_CONTROL_ID"
+                       , dicParam, tran, new string[] { "USER_ID", "DLR_STOCK_CYCLE_ID", "STOCK_CYCLE", "UPDATE_CONTROL_ID" });
             // Zero affected rows becomes a ConcurrencyException so the caller's transaction does
             // not carry on as if the save had succeeded.
             if (nResult <= 0)
