@@ -162,7 +162,7 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
 
             // This soft-disables the current record rather than deleting it. It matches on both
             // M_ID and the concurrency token, so a record someone else changed since it was read
-            // is left alone. The affected row count is not checked here.
+            // is left alone, and the save fails when the record passed in matched nothing.
             int result = SqlQueryParser.Update(@"UPDATE T_VE_DB_ALLOTMAXTAGETINFO A /*专营店月调拨量*/
                  SET A.MODIFIER          = @USER_ID, /*最后更新人员*/
                      A.LAST_UPDATED_DATE = SYSDATE, /*最后更新时间*/
@@ -170,6 +170,8 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
                      A.UPDATE_CONTROL_ID = SYS_GUID() /*并发控制字段*/
                WHERE A.UPDATE_CONTROL_ID = @UPDATE_CONTROL_ID
                  AND A.M_ID = @M_ID", dicParam, tran, "USER_ID", "UPDATE_CONTROL_ID","M_ID");
+            if (result <= 0 && !string.IsNullOrEmpty(dicParam["M_ID"].ToString()))
+                throw new ConcurrencyException("保存失败");
 
             // M_ID is overwritten only after the disable statement has used the old value. Moving
             // this line above the UPDATE would make the disable match nothing.
