@@ -48,7 +48,7 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
             }
             
             string T_ID = StringHelper.GetGUID();
-            dicParam["#T_ID#"] = T_ID;
+            dicParam["T_ID"] = T_ID;
             int result = SqlQueryParser.Update(
 
                 @"INSERT INTO T_VE_DB_AUTOOTHERINFO
