@@ -114,7 +114,6 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
             parser.Sql(@"SELECT * FROM T_VE_DB_AUTOOTHERINFO A 
  WHERE 1 = 1 ");
             parser.Sql("DLR_ID", " AND A.DLR_ID=@DLR_ID ");
-            parser.Sql("UPDATE_CONTROL_ID", " AND A.UPDATE_CONTROL_ID=@UPDATE_CONTROL_ID ");
             parser.Sql("CAR_BRAND_CODE", " AND A.CAR_BRAND_CODE=@CAR_BRAND_CODE ");
             // Existing rows are looked up first so the delete runs only when there is something to
             // remove. A delete that then removes zero rows is treated as a concurrency failure.
@@ -502,7 +501,7 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
                          WHERE 1 = 1
                         ");
                     dlrSql.Sql("PROVINCE_ID", "   AND A.PROVINCE_ID = @PROVINCE_ID");
-                    dlrSql.Sql("CAR_BRAND_CODE", "   AND A.CAR_BRAND_CODE = @CAR_BRAND_CODE;");
+                    dlrSql.Sql("CAR_BRAND_CODE", "   AND A.CAR_BRAND_CODE = @CAR_BRAND_CODE");
                     // Merge gathers the dealers of all provinces into one table, which drives the
                     // inserts below.
                     userDlrSetDt.Merge(dlrSql.Query(dicParam, tran));
