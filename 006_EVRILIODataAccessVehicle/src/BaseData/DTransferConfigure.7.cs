@@ -130,7 +130,7 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
                           SYSDATE,
                           IS_ENABLE,
                           SDP_USER_ID,
-                          SDP_ORG_ID，UPDATE_CONTROL_ID
+                          SDP_ORG_ID,UPDATE_CONTROL_ID
                      FROM T_VE_DB_USERDEALER_SET
                     WHERE 1 = 1
                       AND USER_ID = @USER_ID
@@ -410,7 +410,7 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
                                    F_DB_GETLOOKVALUE('VE0266', D.COMP_TYPE, '') AS USER_TYPE, /*用户类别*/
                                    WMSYS.WM_CONCAT(C.SMALLAREA_ID) AS SMALLAREA_ID, 
                                    WMSYS.WM_CONCAT(C.UPDATE_CONTROL_ID) AS UPDATE_CONTROL_ID, /*控制并发ID*/
-                                   WMSYS.WM_CONCAT(DISTINCT B.BIG_AREA_NAME) AS BIG_AREA_NAME, /*区域*/
+                                   WMSYS.WM_CONCAT(DISTINCT BA.BIG_AREA_NAME) AS BIG_AREA_NAME, /*区域*/
                                    WMSYS.WM_CONCAT(C.USERSAREA_SET_ID) AS USERSAREA_SET_ID, /*用户区域设置ID*/
                                    WMSYS.WM_CONCAT(F.SMALL_AREA_NAME) AS SMALL_AREA_NAME /*小区名*/
                               FROM T_MDM_ORG_ACCOUNT A
@@ -428,10 +428,10 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
                               LEFT JOIN T_MDM_ORG_SMALL_AREA F ON F.SMALL_AREA_ID = C.SMALLAREA_ID
                                                             AND F.IS_ENABLE = '1'
                                                             AND EBR.CAR_BRAND_CODE=F.CAR_BRAND_CODE
-                              LEFT JOIN T_MDM_ORG_BIG_AREA B /*大区*/
-                                    ON B.BIG_AREA_ID = F.BIG_AREA_ID
+                              LEFT JOIN T_MDM_ORG_BIG_AREA BA /*大区*/
+                                    ON BA.BIG_AREA_ID = F.BIG_AREA_ID
                               LEFT JOIN T_MDM_ORG_ZONE Z /*地区*/
-                                    ON Z.AREA_ID = B.AREA_ID
+                                    ON Z.AREA_ID = BA.AREA_ID
                               LEFT JOIN T_MDM_CAR_BRAND BR ON EBR.CAR_BRAND_CODE = BR.CAR_BRAND_CODE
                                                           AND BR.IS_ENABLE = '1'
                              WHERE 1 = 1");
