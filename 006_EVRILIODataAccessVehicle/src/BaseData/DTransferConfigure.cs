@@ -425,7 +425,10 @@ select  /*+  materialize   */b.*  ");
             parser.Sql(@" WHERE 1 = 1                         
                         ");
 
-            parser.Sql("CAR_BRAND_CODE", @"   AND D.CAR_BRAND_CODE = @CAR_BRAND_CODE", DbDataType.String);
+            if (dicParam.ContainsKey("CAR_BRAND_CODE") && dicParam["CAR_BRAND_CODE"] != null && dicParam["CAR_BRAND_CODE"].ToString() != "")
+            {
+                parser.Sql(StringHelper.GetQueryConditionUseOr(dicParam["CAR_BRAND_CODE"], "D.CAR_BRAND_CODE", 600));
+            }
             parser.Sql("M_ID", @"   AND A.M_ID = @M_ID", DbDataType.String);
             //经销商
             if (dicParam.ContainsKey("DLR_ID") && dicParam["DLR_ID"] != null && dicParam["DLR_ID"].ToString() != "")
