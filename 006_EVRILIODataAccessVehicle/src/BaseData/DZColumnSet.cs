@@ -349,46 +349,8 @@ and a.ORG_TYPE  in ('1','3')
                 spClient.Sql("DLR_ID", " AND A.DLR_ID=@DLR_ID ");
                 spClient.Sql("CAR_BRAND_CODE", "AND A.CAR_BRAND_CODE=@CAR_BRAND_CODE ");
                 // Confirms the dealer belongs to the requested brand. Its result is checked
-                // further down, after the totals comparison.
+                // further down.
                 DataTable dtdlr = spClient.Query(dicParam, tran);
-
-                #region
-                //查询指标总额
-                spClient.Clear();
-                spClient.Sql(@" SELECT SUM(A.IMPORT_NNUM), C.ZCOLUMN_NAME 
-                            FROM T_VE_BU_DISNUM_ZCOLUMN_D A, T_VE_BU_DISNUM_ZCOLUMN B,  T_VE_DB_ZCOLUMN C 
-                           WHERE B.DISNUM_ZCOLUMN_ID = A.DISNUM_ZCOLUMN_ID  AND A.COLUMN_ID = C.COLUMN_ID ");
-                spClient.Sql("ZCOLUMN_CODE", "  AND B.ZCOLUMN_CODE = @ZCOLUMN_CODE ");
-                spClient.Sql("COLUMN_ID", "  AND A.COLUMN_ID = @COLUMN_ID ");
-                spClient.Sql(" GROUP BY C.ZCOLUMN_NAME ");
-                // The totals are filtered by batch code and column. At this point COLUMN_ID still
-                // holds whatever the caller or the previous row left in the dictionary.
-                DataTable dtz = spClient.Query(dicParam, tran);
-
-                //查询调整项总额
-                spClient.Clear();
-                spClient.Sql(@" SELECT SUM(A.Change_Num), C.ZCOLUMN_NAME 
-                            FROM T_VE_BU_DISNUM_ZCOLUMN_D A, T_VE_BU_DISNUM_ZCOLUMN B,  T_VE_DB_ZCOLUMN C 
-                           WHERE B.DISNUM_ZCOLUMN_ID = A.DISNUM_ZCOLUMN_ID  AND A.COLUMN_ID = C.COLUMN_ID ");
-                spClient.Sql("ZCOLUMN_CODE", "  AND B.ZCOLUMN_CODE = @ZCOLUMN_CODE ");
-                spClient.Sql("COLUMN_ID", "  AND A.COLUMN_ID = @COLUMN_ID ");
-                spClient.Sql(" GROUP BY C.ZCOLUMN_NAME ");
-                DataTable dtt = spClient.Query(dicParam, tran);
-
-                #region 判断调整总额是否合理
-                // Rows[0] requires at least one matching detail row. With no match, the index
-                // throws before the comparison runs.
-                int z_column = Convert.ToInt32(dtz.Rows[0][0]);
-                int t_column = Convert.ToInt32(dtt.Rows[0][0]);
-                // Equality is allowed. For example, imported totals of 100 with adjustments
-                // summing to 100 pass, and 101 is rejected.
-                if (t_column > z_column)
-                {
-                    throw new DataAccessException("自定义列 " + dtt.Rows[0][1].ToString() + " 的调整不合理 调整总额必须小于导入总额！");
-
-                }
-                #endregion
-                #endregion
 
 
                 if (dtdlr.Rows.Count == 0)
@@ -438,11 +400,12 @@ and a.ORG_TYPE  in ('1','3')
                     WHERE  1 = 1     AND A.AUDIT_STATUS IN ('1','0')  ");
                     spClient.Sql("DLR_ID", " AND A.DLR_ID =@DLR_ID ");
                     spClient.Sql("ZCOLUMN_TYPE_ID", " AND A.ZCOLUMN_TYPE =@ZCOLUMN_TYPE_ID ");
+                    spClient.Sql("COLUMN_ID", " AND A.COLUMN_ID =@COLUMN_ID ");
                     // A detail matches only if its stored import value equals the sheet value. A
                     // changed import number therefore reports "不存在,请新增" instead of updating.
                     spClient.Sql("IMPORT_NNUM", " AND A.IMPORT_NNUM =@IMPORT_NNUM ");
 
-                    DataTable dtll = spClient.Query(dicParam);
+                    DataTable dtll = spClient.Query(dicParam, tran);
                     if (dtll.Rows.Count > 0)
                     {
                         // Setting AUDIT_STATUS to '1' marks the detail as adjusted and not yet
@@ -469,6 +432,55 @@ and a.ORG_TYPE  in ('1','3')
                 {
                     i = i + 1;
                 }
+            }
+
+            //<全部行写入后，逐列判断调整总额是否合理
+            // The totals are checked once every row is written, so an adjustment moved from one
+            // dealer to another in the same sheet is not rejected halfway.
+            for (int k = 8; k < dt.Columns.Count - 2; k = k + 2)
+            {
+                string ss = dt.Columns[k].ColumnName.ToString();
+                dicParam["ZCOLUMN_NAME"] = ss.Remove(ss.Length - 4, 4);
+                dicParam["COLUMN_ID"] = getColumID(dicParam);
+
+                #region
+                //查询指标总额
+                spClient.Clear();
+                spClient.Sql(@" SELECT SUM(A.IMPORT_NNUM), C.ZCOLUMN_NAME 
+                            FROM T_VE_BU_DISNUM_ZCOLUMN_D A, T_VE_BU_DISNUM_ZCOLUMN B,  T_VE_DB_ZCOLUMN C 
+                           WHERE B.DISNUM_ZCOLUMN_ID = A.DISNUM_ZCOLUMN_ID  AND A.COLUMN_ID = C.COLUMN_ID ");
+                spClient.Sql("ZCOLUMN_CODE", "  AND B.ZCOLUMN_CODE = @ZCOLUMN_CODE ");
+                spClient.Sql("COLUMN_ID", "  AND A.COLUMN_ID = @COLUMN_ID ");
+                spClient.Sql(" GROUP BY C.ZCOLUMN_NAME ");
+                // The totals are filtered by batch code and by the column of this sheet column.
+                DataTable dtz = spClient.Query(dicParam, tran);
+
+                //查询调整项总额
+                spClient.Clear();
+                spClient.Sql(@" SELECT SUM(A.Change_Num), C.ZCOLUMN_NAME 
+                            FROM T_VE_BU_DISNUM_ZCOLUMN_D A, T_VE_BU_DISNUM_ZCOLUMN B,  T_VE_DB_ZCOLUMN C 
+                           WHERE B.DISNUM_ZCOLUMN_ID = A.DISNUM_ZCOLUMN_ID  AND A.COLUMN_ID = C.COLUMN_ID ");
+                spClient.Sql("ZCOLUMN_CODE", "  AND B.ZCOLUMN_CODE = @ZCOLUMN_CODE ");
+                spClient.Sql("COLUMN_ID", "  AND A.COLUMN_ID = @COLUMN_ID ");
+                spClient.Sql(" GROUP BY C.ZCOLUMN_NAME ");
+                DataTable dtt = spClient.Query(dicParam, tran);
+
+                #region 判断调整总额是否合理
+                // The comparison runs only when both totals have a row.
+                if (dtz.Rows.Count > 0 && dtt.Rows.Count > 0)
+                {
+                    int z_column = Convert.ToInt32(dtz.Rows[0][0]);
+                    int t_column = Convert.ToInt32(dtt.Rows[0][0]);
+                    // Equality is allowed. For example, imported totals of 100 with adjustments
+                    // summing to 100 pass, and 101 is rejected.
+                    if (t_column > z_column)
+                    {
+                        throw new DataAccessException("自定义列 " + dtt.Rows[0][1].ToString() + " 的调整不合理 调整总额必须小于导入总额！");
+
+                    }
+                }
+                #endregion
+                #endregion
             }
 
             result["count"] = num- i;
@@ -520,8 +532,8 @@ and a.ORG_TYPE  in ('1','3')
                             AND M.MARK_END_DATE >=
                                 TO_DATE(TO_CHAR(SYSDATE, 'YYYY/MM/DD'), 'YYYY-MM-DD')
                         ");
-            // The key "ZCOLUMN_CODE " has a trailing space.
-            spClient.Sql("ZCOLUMN_CODE ", " AND M.ZCOLUMN_CODE=@ZCOLUMN_CODE ");
+            // The batch code filter applies when ZCOLUMN_CODE is supplied.
+            spClient.Sql("ZCOLUMN_CODE", " AND M.ZCOLUMN_CODE=@ZCOLUMN_CODE ");
             DataTable dt = spClient.Query(dicParam);
             if (dt.Rows.Count > 0)
                 b = true;
