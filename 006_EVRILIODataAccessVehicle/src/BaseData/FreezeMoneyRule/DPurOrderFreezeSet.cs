@@ -56,7 +56,6 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData.FreezeMoneyRule
             sqlParser.Sql("PURCASH_TYPE_ID", " AND A.PURCASH_TYPE_ID =@PURCASH_TYPE_ID ", DbDataType.Str);         
             sqlParser.Sql("ORDER_TYPE_ID", " AND A.ORDER_TYPE_ID =@ORDER_TYPE_ID ", DbDataType.Str);
             sqlParser.Sql("BASE_SERIES_ID", " AND A.BASE_SERIES_ID =@BASE_SERIES_ID ", DbDataType.Str);
-            sqlParser.Sql("FREEZE_WAY", " AND A.FREEZE_WAY =@FREEZE_WAY ", DbDataType.Str);
             sqlParser.Sql("STOCK_TYPE", " AND A.STOCK_TYPE =@STOCK_TYPE ", DbDataType.Str);
             sqlParser.Sql("FREEZE_NODE", " AND A.FREEZE_NODE =@FREEZE_NODE ", DbDataType.Str);
 
