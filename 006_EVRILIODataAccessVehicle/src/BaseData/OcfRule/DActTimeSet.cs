@@ -148,15 +148,15 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData.OcfRule
                 if (param.ContainsKey("RUNTIME") ||
                    string.IsNullOrEmpty(param["RUNTIME"].ToString()))
                 {
-                    // RUNTIME must be text in the form YYYY-MM-DD HH24:MI, and any seconds in the
-                    // string make TO_DATE fail. Both the id and UPDATE_CONTROL_ID get a new
+                    // RUNTIME must be text in the form YYYY-MM-DD HH24:MI:SS; the seconds may be
+                    // omitted. Both the id and UPDATE_CONTROL_ID get a new
                     // SYS_GUID.
                     int addResult = SqlQueryParser.Update(
 
                            "INSERT INTO T_VE_DB_ACT_DISTRIBUTE_TIME"
                         + "                        (ACT_DISTRIBUTE_TIME_ID,CAR_BRAND_CODE, RUNTIME, CREATOR,MODIFIER, CREATED_DATE, IS_ENABLE,UPDATE_CONTROL_ID)"
                         + "              VALUES"
-                        + "                (SYS_GUID(),@CAR_BRAND_CODE,TO_DATE(@RUNTIME, 'YYYY-MM-DD HH24:MI'),@USER_ID,@USER_ID,SYSDATE,'1',SYS_GUID())",
+                        + "                (SYS_GUID(),@CAR_BRAND_CODE,TO_DATE(@RUNTIME, 'YYYY-MM-DD HH24:MI:SS'),@USER_ID,@USER_ID,SYSDATE,'1',SYS_GUID())",
 
                            param,
                            tran,
