@@ -205,8 +205,9 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData.OcfRule
                     if (dicParam["Display_method"] == "0")
                     {
                        parser.Sql(@" 
-                           AND TRUNC(SYSDATE) > S.WARN_DAY + TRUNC(MM.CREATED_DATE)+(S.EXTEND_DAY-S.WARN_DAY)
-                           OR (S.WARN_DAY='0' AND S.EXTEND_DAY='0')
+                           AND ((TRUNC(SYSDATE) > S.WARN_DAY + TRUNC(MM.CREATED_DATE)
+                           AND TRUNC(SYSDATE) <= S.EXTEND_DAY + TRUNC(MM.CREATED_DATE))
+                           OR (S.WARN_DAY='0' AND S.EXTEND_DAY='0'))
                            ");
                     }
                     // Keeps cars whose stock-in day plus EXTEND_DAY is already behind today. For
@@ -237,8 +238,9 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData.OcfRule
             parser.Sql("START_DATE_IN", @"  AND D.FIRST_TRUN_IN_STOCK_TIME >= TO_DATE(@START_DATE_IN, 'YYYY-MM-DD') ", DbDataType.General);
             parser.Sql("END_DATE_IN", @" AND D.FIRST_TRUN_IN_STOCK_TIME < TO_DATE(@END_DATE_IN, 'YYYY-MM-DD') + 1", DbDataType.General);
             // Is_Frim 1 keeps the statuses 700, 800, 910 and 990. Any other non-empty value keeps
-            // 600. An empty value adds no status filter at all.
-            if (dicParam.ContainsKey("Is_Frim"))
+            // 600. An empty value adds no status filter at all. Mode 4 adds no status filter here.
+            bool closedMode = dicParam.ContainsKey("Display_method") && dicParam["Display_method"] == "4";
+            if (dicParam.ContainsKey("Is_Frim") && !closedMode)
             {
                 if (!string.IsNullOrEmpty(dicParam["Is_Frim"]))
                 {
@@ -256,7 +258,7 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData.OcfRule
                     }
                 }
             }
-            else
+            else if (!closedMode)
             {
                 // With no Is_Frim key, every status from both groups is accepted.
                 parser.Sql(@"AND D.PUR_STATUS IN ('600','700', '800', '910', '990')");
@@ -309,7 +311,7 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData.OcfRule
                                                          ELSE
                                                           0
                                                        END) AS LEFTDAY, 
-                                                        (CASE D.OUT_CONFIRIM_DATE WHEN   NULL THEN '否' else '是' end) IS_CONFIRM,            
+                                                        (CASE WHEN D.OUT_CONFIRIM_DATE IS NULL THEN '否' else '是' end) IS_CONFIRM,            
                                                        TO_CHAR(MM.CREATED_DATE, 'YYYY-MM-DD HH24:MI:SS') AS FIRST_TRUN_IN_STOCK_TIME,
                                                        TRUNC(MM.CREATED_DATE)+S.EXTEND_DAY as PStoreDate,
                                                        to_char(D.ASSIGN_DATE, 'YYYY-MM-DD HH24:MI:SS') as ASSIGN_DATE ,
@@ -341,12 +343,19 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData.OcfRule
                                                AND D.VIN = DD.VIN
                                                AND S.STOCK_HOUSE_ID = DD.CAR_STOCK_HOUSE_ID");
                         // This repeats the filters of the first branch because the WHERE of the
-                        // UNION ALL branch is separate. Without an explicit DLR_ID, no dealer
-                        // limit is applied here.
+                        // UNION ALL branch is separate. Without an explicit DLR_ID, the dealers
+                        // of the user are used, as in the first branch.
                         parser.Sql("CAR_BRAND_CODE", @"   AND S.CAR_BRAND_CODE = @CAR_BRAND_CODE", DbDataType.General);
                         if (dicParam.ContainsKey("DLR_ID") && !string.IsNullOrEmpty(dicParam["DLR_ID"]))
                         {
                             parser.Sql(@"   AND S.DLR_ID IN (" + ToSqlInList(dicParam["DLR_ID"]) + ")");
+                        }
+                        else
+                        {
+                            IDictionary<string, string> dicParam2 = new Dictionary<string, string>();
+                            dicParam2["USER_ID"] = dicParam["USER_ID"];
+                            DCommonRule dcomm2 = new DCommonRule();
+                            parser.Sql(StringHelper.GetQueryConditionUseOr(dcomm2.QueryUserDealer(dicParam2), "S.DLR_ID", 600));
                         }
                         // Parameter names that are already bound are reused here, so both branches
                         // see the same values.
@@ -452,8 +461,8 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData.OcfRule
                                      ELSE
                                       0
                                    END) AS LEFTDAY,
-                                   (CASE D.OUT_CONFIRIM_DATE
-                                     WHEN NULL THEN
+                                   (CASE
+                                     WHEN D.OUT_CONFIRIM_DATE IS NULL THEN
                                       '否'
                                      else
                                       '是'
@@ -482,7 +491,6 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData.OcfRule
                          WHERE M.PUR_ORDER_ID = D.PUR_ORDER_ID
                            AND M.PURCHASE_ORDER_TYPE_ID IN ('1', '2', '7', '8', '9')
                            AND M.CASH_TYPE_ID = '3'
-                           AND D.PUR_STATUS IN ('600', '700', '910')
                            AND MM.IN_STORE_ID = DD.IN_STORE_ID
                            AND DD.CAR_STOCK_HOUSE_ID = H.CAR_STOCK_HOUSE_ID
                            AND S.STOCK_HOUSE_ID = H.CAR_STOCK_HOUSE_ID
@@ -499,6 +507,11 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData.OcfRule
                            AND TRUNC(MM.CREATED_DATE) <= TRUNC(SYSDATE)
                            AND TRUNC(MM.CREATED_DATE) >= TRUNC(D.ASSIGN_DATE)
                            AND D.VIN = DD.VIN");
+            // Mode 4 lists closed lines, so the open statuses 600, 700 and 910 are kept only in the other modes.
+            if (!(dicParam.ContainsKey("Display_method") && dicParam["Display_method"] == "4"))
+            {
+                parser.Sql(@"   AND D.PUR_STATUS IN ('600', '700', '910')");
+            }
             // Unlike the paged query, this one applies no user dealer limit when DLR_ID is absent.
             parser.Sql("CAR_BRAND_CODE", @"   AND S.CAR_BRAND_CODE = @CAR_BRAND_CODE", DbDataType.General);
             if (dicParam.ContainsKey("DLR_ID") && !string.IsNullOrEmpty(dicParam["DLR_ID"]))
@@ -558,7 +571,8 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData.OcfRule
             parser.Sql("END_DATE_IN", @" AND D.FIRST_TRUN_IN_STOCK_TIME < TO_DATE(@END_DATE_IN, 'YYYY-MM-DD') + 1", DbDataType.General);
             // Is_Frim 1 keeps the statuses 700, 800, 910 and 990. Any other non-empty value
             // excludes them. A missing key adds no extra status filter beyond the base list.
-            if (dicParam.ContainsKey("Is_Frim"))
+            // Mode 4 adds no status filter here.
+            if (dicParam.ContainsKey("Is_Frim") && !(dicParam.ContainsKey("Display_method") && dicParam["Display_method"] == "4"))
             {
                 if (!string.IsNullOrEmpty(dicParam["Is_Frim"]))
                 {
@@ -623,7 +637,7 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData.OcfRule
                                                          ELSE
                                                           0
                                                        END) AS LEFTDAY, 
-                                                        (CASE D.OUT_CONFIRIM_DATE WHEN   NULL THEN '否' else '是' end) IS_CONFIRM,            
+                                                        (CASE WHEN D.OUT_CONFIRIM_DATE IS NULL THEN '否' else '是' end) IS_CONFIRM,            
                                                        MM.CREATED_DATE FIRST_TRUN_IN_STOCK_TIME,
                                                        TRUNC(MM.CREATED_DATE)+S.EXTEND_DAY as PStoreDate,
                                                        D.ASSIGN_DATE,
@@ -650,6 +664,8 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData.OcfRule
                                                AND M.CASH_TYPE_ID = '3'
                                                AND D.PUR_STATUS IN ('Z')
                                                AND D.END_CAUSE IN ('5')
+                                               AND G.DLR_ID = M.DLR_ID
+                                               AND MM.IN_STORE_ID = DD.IN_STORE_ID
                                                AND DD.CAR_STOCK_HOUSE_ID = H.CAR_STOCK_HOUSE_ID
                                                AND TRUNC(MM.CREATED_DATE) <= TRUNC(SYSDATE)
                                                AND TRUNC(MM.CREATED_DATE) >= TRUNC(D.ASSIGN_DATE)
