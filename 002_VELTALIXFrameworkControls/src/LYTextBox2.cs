@@ -1044,9 +1044,9 @@ namespace VELTALIX.Framework.Controls
                 {
                     this.lb_img.Image = this._checkNoPutImage;
                 }
-                // The icon follows this control's own Visible, so it is not shown while the
-                // control is hidden.
-                this.lb_img.Visible = this.Visible;
+                // A hidden control still does not show its icon, since a child is only shown
+                // together with its parent.
+                this.lb_img.Visible = true;
             }
             else
             {
