@@ -804,15 +804,15 @@ namespace VELTALIX.Framework.Controls
 
         public void SetCheckeItems(List<object> valueList)
         {
-            // This only adds checks, so items already checked stay checked. Rows are read from _dt
-            // by list position, so it relies on a DataTable source that has a ValueMember column.
-            // Values are compared by ToString, so an int 5 matches "5".
-            if (checkedListBox1 == null || checkedListBox1.Items.Count < 1) return;
+            // This only adds checks, so items already checked stay checked. Each item's key (its
+            // ValueMember) is read from the table or the list source. Values are compared by
+            // ToString, so an int 5 matches "5".
+            if (valueList == null || checkedListBox1 == null || checkedListBox1.Items.Count < 1) return;
             for (int i = 0; i < checkedListBox1.Items.Count; i++)
             {
                 for (int j = 0; j < valueList.Count; j++)
                 {
-                    if (_dt.Rows[i][this.ValueMember].ToString() == valueList[j].ToString()) checkedListBox1.SetItemChecked(i, true);
+                    if (Convert.ToString(getKey(i)) == valueList[j].ToString()) checkedListBox1.SetItemChecked(i, true);
                 }
             }
             CheckToText();
