@@ -449,6 +449,11 @@ namespace EVRILIO.Tests
         [Fact]
         public void ReminderTypeIsSavedWithItsCallback()
         {
+            // The posts offered are those of the employees' stations.
+            Execute("insert into t_mdm_org_employee (emp_id, emp_code, emp_name) values ('ER19', 'ER19', '审批人R19')");
+            Execute("insert into t_mdm_org_employee_station (emp_station_id, emp_id, station_id, station_type) values ('ESR19', 'ER19', 'STR19', '1')");
+            Execute("insert into t_cyvatra_sys_position (position_id, position_code, position_name) values ('POR19', 'R19POS', '审批岗R19')");
+            Execute("insert into t_cyvatra_sys_position_detail (position_detail_id, position_id, station_id) values ('PDR19', 'POR19', 'STR19')");
             // The program runs from its folder: the callback's assembly is opened by its file name.
             string folder = Environment.CurrentDirectory;
             Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
@@ -465,7 +470,9 @@ namespace EVRILIO.Tests
                     Assert.True(classes.Visible && methods.Visible);
                     classes.SelectedValue = "EVRILIO.Tools.StringHelper";
                     methods.SelectedValue = "GetGUID";
-                    Field<LYDropDownList2>(screen, "lyDropDownList21").CheckedItems = new System.Collections.Generic.List<object>();
+                    // The post is required: left at its prompt, nothing is saved.
+                    Click(screen, "lyButton1_Click");
+                    Field<LYDropDownList2>(screen, "lyDropDownList21").CheckedItems = new System.Collections.Generic.List<object> { "R19POS" };
                     Click(screen, "lyButton1_Click");
                 }
             }
@@ -473,9 +480,11 @@ namespace EVRILIO.Tests
             {
                 Environment.CurrentDirectory = folder;
             }
-            Assert.Equal(new[] { "保存成功" }, messages);
-            Assert.Equal(1, Count("select count(1) from t_cyvatra_sys_remind where remind_content = :U and record_class = 'EVRILIO.Tools.StringHelper' and record_method = 'GetGUID'", "待审批R19"));
-            Execute("delete from t_cyvatra_sys_remind where remind_content = '待审批R19'");
+            Assert.Equal(new[] { "岗位不能为空\n", "保存成功" }, messages);
+            Assert.Equal(1, Count("select count(1) from t_cyvatra_sys_remind where remind_content = :U and record_class = 'EVRILIO.Tools.StringHelper' and record_method = 'GetGUID' and link_id = 'R19POS'", "待审批R19"));
+            Execute("delete from t_cyvatra_sys_remind where remind_content = '待审批R19'; delete from t_mdm_org_employee where emp_id = 'ER19';"
+                + " delete from t_mdm_org_employee_station where emp_station_id = 'ESR19'; delete from t_cyvatra_sys_position where position_id = 'POR19';"
+                + " delete from t_cyvatra_sys_position_detail where position_detail_id = 'PDR19'");
         }
     }
 }
