@@ -212,6 +212,17 @@ namespace EVRILIO.Tests
         }
 
         [Fact]
+        public void AppRoleUnlinkWithoutRoleIdLeavesTheOtherRolesMenusLinked()
+        {
+            DBVairable.UpdateDataByVairable("insert into t_app_db_role_menu_r (is_enable, role_id, menu_code) values ('1', 'RL1', 'APP01'), ('1', 'RL2', 'APP01')", new Dictionary<string, string>(), "");
+            DSystemManage system = new DSystemManage();
+            system.DelRoleMenuInfo(new Dictionary<string, string> { { "ROLE_ID", "RL1" } }, null);
+            Assert.Equal("1", system.DelRoleUserInfo(new Dictionary<string, string> { { "ROLE_ID", "" } }, null)[MessageType.消息返回标记]);
+            Assert.Equal(new object[] { "0", "1" }, ConfiguredSqlTests.Query("select is_enable from t_app_db_role_menu_r where role_id in ('RL1', 'RL2') order by role_id")
+                .Rows.Cast<DataRow>().Select(r => r[0]).ToArray());
+        }
+
+        [Fact]
         public void ServiceRepairPartsGoOutOfStoreUnderTheOrdersControlId()
         {
             DBVairable.UpdateDataByVairable(@"insert into t_se_bu_repair_order (repair_order_id, repair_order_code, update_control_id) values ('RO2', 'RO2', 'C1');
