@@ -260,7 +260,7 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
 	                      )
 	                    VALUES
 	                    (
-		                    SYS_GUID(),	
+		                    @INV_OTH_ID,	
 		                    @INV_OTH_ITEM_ID,	
 		                    @INV_OTH_TYPE_ID,	
 		                    @INV_OTH_NO,	
@@ -281,7 +281,7 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
 	                    )");
             // Only these keys are bound as parameters. A placeholder in the SQL that is not in
             // this list is not supplied from dicData.
-            string[] fields = { "INV_OTH_ITEM_ID", "INV_OTH_TYPE_ID", "INV_OTH_NO", "DLR_ID", "LINK_ORDER_ID", "BEGIN_DATE", "END_DATE", "INV_OTH_NUM", "PRICE", "INV_OTH_SUM", 
+            string[] fields = { "INV_OTH_ID", "INV_OTH_ITEM_ID", "INV_OTH_TYPE_ID", "INV_OTH_NO", "DLR_ID", "LINK_ORDER_ID", "BEGIN_DATE", "END_DATE", "INV_OTH_NUM", "PRICE", "INV_OTH_SUM", 
                               "REMARK", "CAR_BRAND_CODE", "INPUT_TYPE", "USER_ID" };
 
             iRet = SqlQueryParser.Update(strSql.ToString(), dicData, tran, fields);
