@@ -23,6 +23,7 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                                (SELECT COUNT(1)
                                   FROM T_VE_BU_OTH_INV BI, T_VE_BU_OTH_INV_COLLECT Y
                                  WHERE BI.OTH_INV_COLLECT_ID = Y.OTH_INV_COLLECT_ID
+                                   AND Y.OTH_INV_COLLECT_ID = A.OTH_INV_COLLECT_ID
                                    AND BI.INV_OTH_STATUS = 1) AS 汇总子单数量/*汇总子单数量*/,
                                A.INVOICE_NO AS 发票号/*发票号*/,
                                A.OTH_INV_COLLECT_NO AS 远帆汇总编号/*远帆汇总编号*/,
