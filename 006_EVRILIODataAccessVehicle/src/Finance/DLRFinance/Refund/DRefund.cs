@@ -668,7 +668,8 @@ CREATOR   /*创建人*/
            // resets NOTICE_STATUS to '1'.
            int result = SqlQueryParser.Update(@"UPDATE T_VE_FI_II_CAR_SALE
                  SET RECEIVED_AMOUNT = NVL(RECEIVED_AMOUNT, 0) - NVL(@TOTAL_AMOUNT, 0) /*已收金额*/,
-                     NOTICE_STATUS   = '1' /*整车收款通知单状态*/
+                     NOTICE_STATUS   = '1' /*整车收款通知单状态*/,
+                     UPDATE_CONTROL_ID = SYS_GUID() /*并发控制字段*/
                WHERE CAR_SALE_ID = @CAR_SALE_ID AND UPDATE_CONTROL_ID=@UPDATE_CONTROL_ID", dicParam, tran,"TOTAL_AMOUNT","CAR_SALE_ID","UPDATE_CONTROL_ID");
            // Zero rows means either the CAR_SALE_ID is missing or UPDATE_CONTROL_ID no longer
            // matches; both raise ConcurrencyException.
