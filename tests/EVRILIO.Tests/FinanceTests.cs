@@ -48,6 +48,16 @@ namespace EVRILIO.Tests
             tran.Commit();
             Assert.Empty(cash.QueryBankRecord(null, query).Rows);
             Assert.Equal(100m, new DDLRAccountManage().QueryDlrAccountByDlrID(new Dictionary<string, string> { { "DLR_ID", "D904" } }).Rows[0]["CAN_USE_MONEY"]);
+
+            // A transfer posted without a ticket number key at all is posted the same way.
+            DBVairable.UpdateDataByVairable(@"insert into t_ifr_ve_fi_y2v_yq (y2v_yq_id, sendid, business_date, tran_amount, invuname, pv_account, bank_number, handle_flag, ifstatus, model_name, update_control_id)
+                  values ('Y902', 'S902', date '2024-01-05', 50, '示例汽车销售服务有限公司', '6222000000000001', 'ICBC0902', '1', '0', 'PA', 'C2')", new Dictionary<string, string>(), "");
+            tran = Gateway.Default.BeginTransaction();
+            Assert.Equal("1", cash.IncreaseAmountByBank(tran, new Dictionary<string, string> { { StaticConstant.UNIQUE_FLAG, "" }, { "CUST_TYPE", "A" }, { "DLR_ID", "D904" },
+                { "DLR_ACCOUNT_CODE", "NISSAN" }, { "PURCASH_TYPE_ID", "1" }, { "USER_ID", "U001" }, { "USER_NAME", "admin" }, { "Y2V_YQ_ID", "Y902" },
+                { "UPDATE_CONTROL_ID", "C2" }, { "TRAN_AMOUNT", "50" }, { "MODEL_NAME", "PA" } })[MessageType.消息返回标记]);
+            tran.Commit();
+            Assert.Equal(150m, new DDLRAccountManage().QueryDlrAccountByDlrID(new Dictionary<string, string> { { "DLR_ID", "D904" } }).Rows[0]["CAN_USE_MONEY"]);
         }
     }
 }
