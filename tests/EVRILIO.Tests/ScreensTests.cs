@@ -172,6 +172,20 @@ namespace EVRILIO.Tests
                 C1FlexGrid grid = Field<C1FlexGrid>(screen, "lyFlexGrid1");
                 Assert.Equal(grid.Rows.Fixed + 1, grid.Rows.Count);
                 Assert.Equal("启用", grid[grid.Rows.Fixed, "ENABLE_NAME"]);
+
+                // A code saved in lower case is not saved a second time.
+                for (int i = 0; i < 2; i++)
+                {
+                    Field<Control>(screen, "txt2_SERVER_M_CODE").Text = "fs2";
+                    Field<Control>(screen, "txt2_SERVER_M_NAME").Text = "备用服务器";
+                    Field<Control>(screen, "txt2_SERVER_M_IPADDR").Text = "127.0.0.1";
+                    Field<Control>(screen, "txt2_SERVER_M_PORT").Text = "21";
+                    Field<Control>(screen, "txt2_SERVER_M_USER").Text = "ftp";
+                    Field<Control>(screen, "txt2_SERVER_M_PAWD").Text = "ftp";
+                    Field<VELTALIX.Framework.Controls.LYCombox2>(screen, "comb2_IS_ENABLE").SelectedValue = "1";
+                    Click(screen, "btn_Save_Click");
+                }
+                Assert.Equal(1, Count("select count(1) from t_cyvatra_sys_file_addr where server_m_code = :U", "fs2"));
             }
         }
 
