@@ -54,6 +54,22 @@ namespace EVRILIO.Tests
                 Assert.Equal("13800000007", grid[grid.Rows.Fixed, "MOBILE"]);
                 Assert.Equal("未发送", grid[grid.Rows.Fixed, "STATUS_N"]);
             }
+            // With its receivers taken off, the rule is saved and then saved again.
+            messages.Clear();
+            using (FrmAutoSendConfig config = Open(new FrmAutoSendConfig()))
+            {
+                Field<Control>(config, "txtConfigCode").Text = code;
+                C1FlexGrid grid = Field<C1FlexGrid>(config, "lyFlexGrid1");
+                for (int i = 0; i < 2; i++)
+                {
+                    Click(config, "btnQuery_Click");
+                    grid.Select(grid.Rows.Fixed, 1);
+                    Click(config, "lyFlexGrid1_DoubleClick");
+                    Field<LYSelectWindow>(config, "swReceiver").Value = receivers.Clone();
+                    Click(config, "btnSave_Click");
+                }
+                Assert.Equal(new[] { "保存成功", "保存成功" }, messages);
+            }
         }
 
         [Fact]
