@@ -346,7 +346,7 @@ namespace VELTALIX.Framework.Controls
                     // elements lacking the display property are shown through their ToString.
                     if (item.Contains(_displayMember))
                     {
-                        object obj = item.GetPropertyValue(_displayMember);
+                        object obj = item.GetPropertyValue(_displayMember) ?? string.Empty;
                         checkedListBox1.Items.Add(obj);
                         ItemList.Add(obj.ToString());
                     }
