@@ -299,6 +299,7 @@ namespace VELTALIX.Framework.Controls
                         g.DrawImage((Image)ControlsComm.GetImage(ControlsComm.ControlType.LYDateTime, ControlsStatus, 0, 20, 5, 5), 0, this.Height - 5, 5, 5);
                         g.DrawImage((Image)ControlsComm.GetImage(ControlsComm.ControlType.LYDateTime, ControlsStatus, 8, 23, 100, 2), 5, this.Height - 2, this.Width - 9, 2);
                         g.DrawImage((Image)ControlsComm.GetImage(ControlsComm.ControlType.LYDateTime, ControlsStatus, 195, 20, 5, 5), this.Width - 5, this.Height - 5, 5, 5);
+                        sb.Dispose();
                         g.Dispose();
                         #endregion 皮肤整理
                     }
