@@ -34,6 +34,28 @@ namespace EVRILIO.Tests
         }
 
         [Fact]
+        public void DropDownListChecksAnItemWhoseTextIsANumber()
+        {
+            using (Form form = new Form())
+            {
+                LYDropDownList2 years = new LYDropDownList2();
+                form.Controls.Add(years);
+                DataTable dt = new DataTable();
+                dt.Columns.Add("CODE");
+                dt.Columns.Add("YEAR", typeof(int));
+                dt.Rows.Add("Y25", 2025);
+                dt.Rows.Add("Y26", 2026);
+                years.ValueMember = "CODE";
+                years.DisplayMember = "YEAR";
+                years.DataSource = dt;
+
+                years.SetCheckedItems(new List<object> { "Y26" });
+                Assert.Equal("2026", years.Text);
+                Assert.Equal("Y26", years.Values);
+            }
+        }
+
+        [Fact]
         public void FlexGridBinderBuildsColumnsFromTagAndNumbersRows()
         {
             LYFlexGrid grid = new LYFlexGrid();
