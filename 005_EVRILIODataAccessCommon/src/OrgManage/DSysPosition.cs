@@ -125,11 +125,11 @@ namespace EVRILIO.DataAccess.Common.OrgManage
         {
             int count = 0;
             StringBuilder stb = new StringBuilder();
-            stb.Append("SELECT COUNT(1) as NUM FROM T_MDM_ORG_STATION T WHERE T.STATION_CODE=@STATION_CODE");
+            stb.Append("SELECT COUNT(1) as NUM FROM T_MDM_ORG_STATION T WHERE UPPER(T.STATION_CODE)=@STATION_CODE");
             IDictionary<string, string> dicVariable = new Dictionary<string, string>();
-            // The code is upper-cased before comparing, but the column is compared as stored, so
-            // this finds duplicates only among codes that were saved in upper case. A count above
-            // 0 means the code is already taken; with no row returned the result stays 0.
+            // Both the given and stored codes are compared in upper case, so the match ignores
+            // case. A count above 0 means the code is already taken; with no row returned the
+            // result stays 0.
             dicVariable.Add("STATION_CODE", dic["STATION_CODE"].ToString().ToUpper());
             DataTable dt = DBVairable.QueryDataByVairable(stb.ToString(), dicVariable, dic[StaticConstant.UNIQUE_FLAG].ToString(), null);
             if (dt.Rows.Count > 0)
@@ -255,9 +255,9 @@ namespace EVRILIO.DataAccess.Common.OrgManage
         {
             int count = 0;
             StringBuilder stb = new StringBuilder();
-            stb.Append("SELECT COUNT(1) as NUM FROM T_CYVATRA_SYS_POSITION T WHERE T.POSITION_CODE=@POSITION_CODE");
+            stb.Append("SELECT COUNT(1) as NUM FROM T_CYVATRA_SYS_POSITION T WHERE UPPER(T.POSITION_CODE)=@POSITION_CODE");
             IDictionary<string, string> dicVariable = new Dictionary<string, string>();
-            // The code is upper-cased here in the same way, and the same rule applies: a count
+            // The codes are compared in upper case in the same way, and the same rule applies: a count
             // above 0 means the code already exists.
             dicVariable.Add("POSITION_CODE", dic["POSITION_CODE"].ToString().ToUpper());
             DataTable dt = DBVairable.QueryDataByVairable(stb.ToString(), dicVariable, dic[StaticConstant.UNIQUE_FLAG].ToString(), null);
