@@ -383,24 +383,7 @@ namespace EVRILIO.DataAccess.Common.OrgManage
                         dTable.Clear();
                     }
                 }
-                Thread.Sleep(500);
-                while (true)
-                {
-                    if (Thread.VolatileRead(ref threadCount) == threadNum)
-                    {
-                        break;
-                    }
-                }
-                if (!errFlag)
-                {
-                    transaction.Commit();
-                    iSucess = 1;
-                }
-                else
-                {
-                    transaction.Rollback();
-                    iSucess = 0;
-                }
+                iSucess = CommitWhenInserted(transaction, threadNum);
             }
             catch
             {
@@ -469,20 +452,7 @@ namespace EVRILIO.DataAccess.Common.OrgManage
                         dTable.Clear();
                     }
                 }
-                while (Thread.VolatileRead(ref threadCount) != threadNum)
-                {
-                    Thread.Sleep(10);
-                }
-                if (!errFlag)
-                {
-                    transaction.Commit();
-                    iSucess = 1;
-                }
-                else
-                {
-                    transaction.Rollback();
-                    iSucess = 0;
-                }
+                iSucess = CommitWhenInserted(transaction, threadNum);
             }
             catch
             {
@@ -490,6 +460,25 @@ namespace EVRILIO.DataAccess.Common.OrgManage
                 iSucess = 0;
             }
             return iSucess;
+        }
+
+        /// <summary>
+        /// Waits until all threadNum insert threads of a role-menu save have finished, then
+        /// commits the transaction and returns 1, or rolls it back and returns 0 when one failed.
+        /// </summary>
+        private int CommitWhenInserted(DbTransaction transaction, int threadNum)
+        {
+            while (Thread.VolatileRead(ref threadCount) != threadNum)
+            {
+                Thread.Sleep(10);
+            }
+            if (errFlag)
+            {
+                transaction.Rollback();
+                return 0;
+            }
+            transaction.Commit();
+            return 1;
         }
 
         /// <summary>
