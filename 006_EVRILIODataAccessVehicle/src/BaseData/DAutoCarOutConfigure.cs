@@ -763,9 +763,6 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
 
             #region 批量保存
             string strSql = string.Empty;
-            int iCounter = 0;
-            int iBatchNum = 200;
-            System.Text.StringBuilder sbBatchSql = new StringBuilder("BEGIN ");
             IDictionary<string, string> dicInputParamBak = ObjectExtentions.DicConstructWithChange(dicAutoCarOutConfig);
 
             //处理修改设置记录
@@ -811,8 +808,6 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
                         IDictionary<string, string> dicTmpParam = new Dictionary<string, string>();
                         for (int iIndex = 0; iIndex < strCaroutConfigIdList.Length; iIndex++)
                         {
-                            iCounter++;
-
                             dicTmpParam.Clear();
                             dicTmpParam.Add("CAROUT_CONFIG_ID", strCaroutConfigIdList[iIndex].ToString());
                             dicTmpParam.Add("UPDATE_CONTROL_ID", strUpdateControlIdList[iIndex].ToString());
@@ -827,15 +822,6 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
                  AND A.UPDATE_CONTROL_ID = @UPDATE_CONTROL_ID
                  AND A.CAROUT_CONFIG_ID = @CAROUT_CONFIG_ID";
 
-                            if (!strSql.Trim().EndsWith(";"))
-                            {
-                                sbBatchSql.Append(strSql.Trim() + "; ");
-                            }
-                            else
-                            {
-                                sbBatchSql.Append(strSql.Trim() + " ");
-                            }
-
                             int iRes = SqlQueryParser.Update(
                                              strSql,
                                              dicTmpParam,
@@ -846,15 +832,6 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
                                 throw new ConcurrencyException("记录自动出货确认业务日志失败！");
                             }
 
-                            if (iCounter == iBatchNum || iIndex == strCaroutConfigIdList.Length - 1)
-                            {
-                                sbBatchSql.Append("END;");
-
-                                sbBatchSql.Clear();
-                                sbBatchSql.Append("BEGIN ");
-                                iCounter = 0;
-                            }
-
                         }
                     }
                     else
@@ -863,11 +840,9 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
                     }
                 }
 
-                iCounter = 0; //专营店ID个数  和模板车型设置共享200个值
                 string[] dlrIdList = dr["DLR_IDS"].ToString().Split(',');
                 foreach (string dlr_id in dlrIdList)
                 {
-                    iCounter++;
                     dicInputParamBak["CAROUT_CONFIG_ID"] = StringHelper.GetGUID();
                     dicInputParamBak["CREATED_DATE"] = DateTime.Now.ToString();
                     dicInputParamBak["DLR_ID"] = dlr_id;
@@ -916,15 +891,6 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
                  1, /*IS_ENABLE:是否可用*/
                  SYS_GUID() /*UPDATE_CONTROL_ID:并发控制字段*/)";
 
-                    if (!strSql.Trim().EndsWith(";"))
-                    {
-                        sbBatchSql.Append(strSql.Trim() + "; ");
-                    }
-                    else
-                    {
-                        sbBatchSql.Append(strSql.Trim() + " ");
-                    }
-
                     int iRes = SqlQueryParser.Update(
                                                  strSql,
                                                  dicInputParamBak,
@@ -946,17 +912,6 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
                     if (iRes < 0)
                     {
                         throw new ConcurrencyException("保存自动出货确认设置失败！");
-                    }
-
-                    if (iCounter == iBatchNum || dlrIdList.Last() == dlr_id)
-                    {
-                        sbBatchSql.Append("END;");
-
-                        //开启新的循环，批量记录业务日志
-                        sbBatchSql.Append("BEGIN ");
-
-                        sbBatchSql.Clear();
-                        iCounter = 0;
                     }
                 }
             }
@@ -1549,9 +1504,6 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
 
             #region 批量保存
             string strSql = string.Empty;
-            int iCounter = 0;
-            int iBatchNum = 200;
-            System.Text.StringBuilder sbBatchSql = new StringBuilder("BEGIN ");
             IDictionary<string, string> dicInputParamBak = ObjectExtentions.DicConstructWithChange(dicAutoCarOutConfig);
 
             //处理修改设置记录
@@ -1608,8 +1560,6 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
                         IDictionary<string, string> dicTmpParam = new Dictionary<string, string>();
                         for (int iIndex = 0; iIndex < strCaroutConfigIdList.Length; iIndex++)
                         {
-                            iCounter++;
-
                             dicTmpParam.Clear();
                             dicTmpParam.Add("CAROUT_BASE_SERIES_ID", strCaroutConfigIdList[iIndex].ToString());
                             dicTmpParam.Add("UPDATE_CONTROL_ID", strUpdateControlIdList[iIndex].ToString());
@@ -1624,15 +1574,6 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
                  AND A.CAROUT_BASE_SERIES_ID = @CAROUT_BASE_SERIES_ID
                  AND A.UPDATE_CONTROL_ID = @UPDATE_CONTROL_ID";
 
-                            if (!strSql.Trim().EndsWith(";"))
-                            {
-                                sbBatchSql.Append(strSql.Trim() + "; ");
-                            }
-                            else
-                            {
-                                sbBatchSql.Append(strSql.Trim() + " ");
-                            }
-
                             int iRes = SqlQueryParser.Update(
                                              strSql,
                                              dicTmpParam,
@@ -1642,16 +1583,6 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
                             {
                                 throw new ConcurrencyException("记录自动出货确认业务日志失败！");
                             }
-
-                            if (iCounter == iBatchNum || iIndex == strCaroutConfigIdList.Length - 1)
-                            {
-                                sbBatchSql.Append("END;");
-
-
-                                sbBatchSql.Clear();
-                                sbBatchSql.Append("BEGIN ");
-                                iCounter = 0;
-                            }
                         }
                     }
                     else
@@ -1660,11 +1591,9 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
                     }
                 }
 
-                iCounter = 0; //专营店ID个数  和模板车型设置共享200个值
                 string[] dlrIdList = dr["DLR_IDS"].ToString().Split(',');
                 foreach (string dlr_id in dlrIdList)
                 {
-                    iCounter++;
                     dicInputParamBak["CAROUT_BASE_SERIES_ID"] = StringHelper.GetGUID();
                     dicInputParamBak["CREATED_DATE"] = DateTime.Now.ToString();
                     dicInputParamBak["DLR_ID"] = dlr_id;
@@ -1704,15 +1633,6 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
                  SYS_GUID(), /*UPDATE_CONTROL_ID:并发控制字段*/
                  @DLR_ID)";
 
-                    if (!strSql.Trim().EndsWith(";"))
-                    {
-                        sbBatchSql.Append(strSql.Trim() + "; ");
-                    }
-                    else
-                    {
-                        sbBatchSql.Append(strSql.Trim() + " ");
-                    }
-
                     int iRes = SqlQueryParser.Update(
                                                  strSql,
                                                  dicInputParamBak,
@@ -1731,15 +1651,6 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
                     if (iRes < 0)
                     {
                         throw new ConcurrencyException("保存自动出货确认设置失败！");
-                    }
-
-                    if (iCounter == iBatchNum || dlrIdList.Last() == dlr_id)
-                    {
-                        sbBatchSql.Append("END;");
-
-                        sbBatchSql.Clear();
-                        sbBatchSql.Append("BEGIN ");
-                        iCounter = 0;
                     }
                 }
             }
