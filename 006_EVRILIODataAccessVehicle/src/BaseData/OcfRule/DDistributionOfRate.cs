@@ -84,16 +84,16 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData.OcfRule
                                    AND N.ORG_TYPE IN ('1','3')");
             sql.Sql("CAR_BRAND_CODE", "AND N.DLR_ID <> F_CYVATRA_GET_BRAND_OEM(@CAR_BRAND_CODE)");
             sql.Sql("CDATE_START", @"           AND D.CREATED_DATE >= TO_DATE(@CDATE_START, 'YYYY-MM')");
-            sql.Sql("CDATE_END", @"           AND D.CREATED_DATE <  ADD_MONTH(TO_DATE(@CDATE_END, 'YYYY-MM'), 1)");
-            if (dicParam.ContainsKey("InCloudDisApplyCar"))
+            sql.Sql("CDATE_END", @"           AND D.CREATED_DATE <  ADD_MONTHS(TO_DATE(@CDATE_END, 'YYYY-MM'), 1)");
+            if (!dicParam.ContainsKey("InCloudDisApplyCar"))
             {
                 sql.Sql(@"   AND G.SUPPLY_STATUS IN ('SP', 'TP')");
             }
-            if (dicParam.ContainsKey("InCloudDisCar"))
+            if (!dicParam.ContainsKey("InCloudDisCar"))
             {
                 sql.Sql(@"                      AND G.IS_ENABLE = '1'");
             }
-            if (dicParam.ContainsKey("InCloudDisDlr"))
+            if (!dicParam.ContainsKey("InCloudDisDlr"))
             {
                 sql.Sql(@"                  AND N.IS_ENABLE = '1' ");
             }
@@ -178,6 +178,14 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData.OcfRule
             if (dicParam.ContainsKey("DLR_ID") && !string.IsNullOrEmpty(dicParam["DLR_ID"].ToString()))
             {
                 sql.Sql(StringHelper.GetQueryConditionUseOr(dicParam["DLR_ID"], "N.DLR_ID"));
+            }
+            else
+            {
+                IDictionary<string, string> dicQueryDealer = new Dictionary<string, string>();
+                dicQueryDealer["USER_ID"] = dicParam["USER_ID"];
+                DCommonRule commonRule = new DCommonRule();
+                string dealerCodeList = commonRule.QueryUserDealer(dicQueryDealer);
+                sql.Sql(StringHelper.GetQueryConditionUseOr(dealerCodeList, "N.DLR_ID"));
             }
             sql.Sql("MONTH_START", @"   AND CM.FIRST_PRE_INSTOCK_DATE >=TO_DATE(@MONTH_START, 'YYYY-MM')");
             sql.Sql("MONTH_END", @"   AND CM.FIRST_PRE_INSTOCK_DATE < add_months(TO_DATE(@MONTH_END, 'YYYY-MM'),1)");
@@ -269,16 +277,16 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData.OcfRule
                                    AND N.ORG_TYPE IN ('1','3')");
             sql.Sql("CAR_BRAND_CODE", "AND N.DLR_ID <> F_CYVATRA_GET_BRAND_OEM(@CAR_BRAND_CODE)");
             sql.Sql("CDATE_START", @"           AND D.CREATED_DATE >= TO_DATE(@CDATE_START, 'YYYY-MM')");
-            sql.Sql("CDATE_END", @"           AND D.CREATED_DATE <  ADD_MONTH(TO_DATE(@CDATE_END, 'YYYY-MM'), 1)");
-            if (dicParam.ContainsKey("InCloudDisApplyCar"))
+            sql.Sql("CDATE_END", @"           AND D.CREATED_DATE <  ADD_MONTHS(TO_DATE(@CDATE_END, 'YYYY-MM'), 1)");
+            if (!dicParam.ContainsKey("InCloudDisApplyCar"))
             {
                 sql.Sql(@"   AND G.SUPPLY_STATUS IN ('SP', 'TP')");
             }
-            if (dicParam.ContainsKey("InCloudDisCar"))
+            if (!dicParam.ContainsKey("InCloudDisCar"))
             {
                 sql.Sql(@"                      AND G.IS_ENABLE = '1'");
             }
-            if (dicParam.ContainsKey("InCloudDisDlr"))
+            if (!dicParam.ContainsKey("InCloudDisDlr"))
             {
                 sql.Sql(@"                  AND N.IS_ENABLE = '1' ");
             }
@@ -363,6 +371,14 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData.OcfRule
             if (dicParam.ContainsKey("DLR_ID") && !string.IsNullOrEmpty(dicParam["DLR_ID"].ToString()))
             {
                 sql.Sql(StringHelper.GetQueryConditionUseOr(dicParam["DLR_ID"], "N.DLR_ID"));
+            }
+            else
+            {
+                IDictionary<string, string> dicQueryDealer = new Dictionary<string, string>();
+                dicQueryDealer["USER_ID"] = dicParam["USER_ID"];
+                DCommonRule commonRule = new DCommonRule();
+                string dealerCodeList = commonRule.QueryUserDealer(dicQueryDealer);
+                sql.Sql(StringHelper.GetQueryConditionUseOr(dealerCodeList, "N.DLR_ID"));
             }
             sql.Sql("MONTH_START", @"   AND CM.FIRST_PRE_INSTOCK_DATE >=TO_DATE(@MONTH_START, 'YYYY-MM')");
             sql.Sql("MONTH_END", @"   AND CM.FIRST_PRE_INSTOCK_DATE < add_months(TO_DATE(@MONTH_END, 'YYYY-MM'),1)");
