@@ -94,12 +94,13 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData.OcfRule
                 @"  UPDATE T_VE_DB_OCF_CANCEL_TIME
                     SET OPERATION_BEGIN_TIME = to_date(@OPERATION_BEGIN_TIME,'yyyy-mm-dd hh24:mi:ss'),
                                                OPERATION_END_TIME = to_date(@OPERATION_END_TIME,'yyyy-mm-dd hh24:mi:ss'),
-                                               IS_ENABLE = @IS_ENABLE
+                                               IS_ENABLE = @IS_ENABLE,
+                                               UPDATE_CONTROL_ID = SYS_GUID()
                   WHERE 1 = 1
                     AND OCF_CANCEL_TIME_ID = @OCF_CANCEL_TIME_ID
                        AND UPDATE_CONTROL_ID=@UPDATE_CONTROL_ID", dicParam, tran, "OPERATION_BEGIN_TIME", "OPERATION_END_TIME", "IS_ENABLE", "OCF_CANCEL_TIME_ID", "UPDATE_CONTROL_ID");
-            // This UPDATE leaves UPDATE_CONTROL_ID unchanged, so a second edit made with the same
-            // token still matches.
+            // This UPDATE replaces UPDATE_CONTROL_ID with a new value, so a second edit made with
+            // the same token no longer matches.
             if (result < 1)
             {
                 throw new System.Exception("更新失败");
