@@ -92,7 +92,7 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData.OcfRule
                                                    M.BASE_SERIES_CODE,
                                                    M.BOX_CODE,
                                                    M.RECOGNITION_CODE,
-                                                   TO_CHAR(D.CREATED_DATE, 'YYYYMM') AS CREATED_DATE,
+                                                   TO_CHAR(D.CREATED_DATE, 'YYYYMMDD') AS CREATED_DATE,
                                                    SUM(D.OCF_TOTAL_NUMBER) AS TOTALNUM
                                               FROM T_VE_BU_OCF_NUM_M M,
                                                    T_VE_BU_OCF_NUM_D D,
