@@ -72,7 +72,7 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData.OcfRule
             {
                 throw new DataAccessException("事物为空");
             }
-            string[] DLRIDS = dicParam["DLR_IDS"].ToString().Split(',');
+            string[] DLRIDS = dicParam["DLR_IDS"].ToString().Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
             SqlQueryParser sqlQuery = new SqlQueryParser();
             sqlQuery.Sql("  DELETE T_VE_DB_BATCH_BASE_SERIES S ");
             sqlQuery.Sql("BASE_SERIES_ID", "   WHERE S.BASE_SERIES_ID=@BASE_SERIES_ID");
