@@ -811,10 +811,10 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData.PurchaseBatchAssignRule
 			query.Sql("BASE_SERIES_ID","           AND A.BASE_SERIES_ID = @BASE_SERIES_ID", DbDataType.Int);
 			query.Sql("ORDER_TYPE_ID","           AND F.ORDER_TYPE_ID = @ORDER_TYPE_ID", DbDataType.Int);
 			query.Sql("CAR_BRAND_CODE","           AND G.CAR_BRAND_CODE = @CAR_BRAND_CODE", DbDataType.Int);
-			// This fragment carries the closing parenthesis of the NOT IN subquery. It must remain
-			// the last condition inside the subquery, and the ORDER BY must follow it.
-			query.Sql("CAR_BRAND_CODE", "           AND F.CAR_BRAND_CODE = @CAR_BRAND_CODE)", DbDataType.Int);
-			query.Sql(@" ORDER BY ORDER_NO  ASC
+			// The closing parenthesis of the NOT IN subquery is written with the ORDER BY, so it
+			// is always present whichever conditions above are added.
+			query.Sql("CAR_BRAND_CODE", "           AND F.CAR_BRAND_CODE = @CAR_BRAND_CODE", DbDataType.Int);
+			query.Sql(@") ORDER BY ORDER_NO  ASC
                         "
 		  );
 			return query.Query(dicParam);
