@@ -199,8 +199,8 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData.PurchaseBatchAssignRule
             if (!dicParameter.ContainsKey("CAR_BRAND_CODE") || string.IsNullOrEmpty(dicParameter["CAR_BRAND_CODE"]))
                 throw new DataAccessException("参数CAR_BRAND_CODE不能为空");
 
-            // This transaction is opened here only for the read, and it is neither committed nor
-            // rolled back within this method.
+            // This transaction is opened here only for the read, and it is released together
+            // with its connection once the read is done.
             DbTransaction tran = Gateway.Default.BeginTransaction();
 
             // The switch is a system parameter stored under the main organization ID with code
@@ -209,7 +209,15 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData.PurchaseBatchAssignRule
             dicParameter["PARAMETER_CODE"] = "SYS_VE_PV_00056"; 
 
             ///查询参数表定义的值
-            DataTable dtResult = DSysInfoConfigure.QuerySysInfoByCode(tran, dicParameter);
+            DataTable dtResult;
+            try
+            {
+                dtResult = DSysInfoConfigure.QuerySysInfoByCode(tran, dicParameter);
+            }
+            finally
+            {
+                tran.Dispose();
+            }
 
             if (dtResult != null && dtResult.Rows != null && dtResult.Rows.Count > 0)
             {
