@@ -225,6 +225,10 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData.PurchaseBatchAssignRule
                 dictParaQuery.Add("CAR_BRAND_CODE", dicParam["CAR_BRAND_CODE"].ToString());
                 querySelect.Append(" AND   R.CAR_BRAND_CODE=@CAR_BRAND_CODE");
             }
+            if (dicParam.ContainsKey("CITY_IDS") && !string.IsNullOrEmpty(dicParam["CITY_IDS"].ToString()))
+            {
+                querySelect.Append(" AND R.DLR_ID IN (SELECT N.DLR_ID FROM V_CYVATRA_DLR_SALE_BRAND_INFO N WHERE 1=1 " + StringHelper.GetQueryConditionUseOr(dicParam["CITY_IDS"], "N.CITY_ID", 600) + ")");
+            }
             if (dicParam.ContainsKey("DLR_IDS") && !string.IsNullOrEmpty(dicParam["DLR_IDS"].ToString()))
             {
                 querySelect.Append(StringHelper.GetQueryConditionUseOr(dicParam["DLR_IDS"], "  R.DLR_ID", 600));
