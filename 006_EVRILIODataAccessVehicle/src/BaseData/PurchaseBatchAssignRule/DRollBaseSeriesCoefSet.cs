@@ -57,7 +57,7 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData.PurchaseBatchAssignRule
             }
 
             // The clause is added only when BASE_SERIES_ID is present in dicParam.
-            parser.Sql("BASE_SERIES_ID", "   AND VB.BASE_SERIES_ID IN (@BASE_SERIES_IDS) /*基准车系ID*/", DbDataType.VarChar);
+            parser.Sql("BASE_SERIES_ID", "   AND VB.BASE_SERIES_ID IN (@BASE_SERIES_ID) /*基准车系ID*/", DbDataType.VarChar);
             // The ordering groups rows by base series first, then by series and then brand.
             parser.Sql(
                 @"  ORDER BY VB.BASE_SERIES_CODE,VB.CAR_SERIES_CODE, VB.CAR_BRAND_CODE");
@@ -101,10 +101,9 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData.PurchaseBatchAssignRule
             #endregion
 
             #region 保存
-            // flg holds the last brand whose rows were disabled. The disable step runs once per
-            // run of consecutive rows with the same brand, so rows need to be grouped by brand. If
-            // a brand shows up again after another brand, its rows inserted earlier get disabled.
-            string flg = "";
+            // disabledBrands holds every brand whose rows were disabled so far. The disable step
+            // runs once per brand, so rows of one brand need not be grouped together.
+            HashSet<string> disabledBrands = new HashSet<string>();
             foreach (DataRow dr in dtData.Rows)
             {
                 dicParams["ROLL_BASE_SERIES_COEF_ID"] = dr["ROLL_BASE_SERIES_COEF_ID"].ToString();
@@ -117,7 +116,7 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData.PurchaseBatchAssignRule
                 {
                     dicParams["COEFFICIENT"] = "0";
                 }
-                if (flg != dicParams["CAR_BRAND_CODE"].ToString())
+                if (!disabledBrands.Contains(dicParams["CAR_BRAND_CODE"].ToString()))
                 {
                     #region 作废
 
@@ -128,7 +127,7 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData.PurchaseBatchAssignRule
                                                                      WHERE 1 = 1
                                                                       AND A.CAR_BRAND_CODE = @CAR_BRAND_CODE    ";
                      count = SqlQueryParser.Update(sql, dicParams, tran, "CAR_BRAND_CODE");
-                    flg = dicParams["CAR_BRAND_CODE"];
+                    disabledBrands.Add(dicParams["CAR_BRAND_CODE"]);
                     #endregion
                 }
                 // Each save creates a new ID and concurrency token. The incoming
@@ -254,7 +253,7 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData.PurchaseBatchAssignRule
             #endregion
 
             #region 保存
-            double sum;
+            decimal sum;
             foreach (DataRow dr in dtData.Rows)
             {
                 dicParam["ADAPT_MONTH"] = dr["ADAPT_MONTH"].ToString();
@@ -272,10 +271,9 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData.PurchaseBatchAssignRule
                 {
                     throw new DataAccessException("滚动需求误差月权重系数不能为空！");
                 }
-                sum = Convert.ToDouble(dicParam["N3_MONTH"]) + Convert.ToDouble(dicParam["N2_MONTH"]) + Convert.ToDouble(dicParam["N1_MONTH"]);
-                // The sum is compared exactly as a double, so weights like 0.1, 0.2 and 0.7 can
-                // add up to 0.9999999999999999 and be rejected. InsertMonthRoll rounds to two
-                // places before comparing.
+                sum = Convert.ToDecimal(dicParam["N3_MONTH"]) + Convert.ToDecimal(dicParam["N2_MONTH"]) + Convert.ToDecimal(dicParam["N1_MONTH"]);
+                // The sum is taken as a decimal, so weights like 0.6, 0.3 and 0.1 add up to
+                // exactly 1. InsertMonthRoll rounds to two places before comparing.
                 if (!(sum == 1))
                 {
                     throw new DataAccessException("滚动需求误差月权重系数之和应等于1！");
