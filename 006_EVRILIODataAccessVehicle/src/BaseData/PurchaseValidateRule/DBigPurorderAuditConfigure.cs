@@ -728,21 +728,27 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData.PurchaseValidateRule
 
             IDictionary<string, string> dicSwitch = ObjectExtentions.DicConstruct(dicParameter);
 
-            dicSwitch["#CAR_BRAND_CODE#"] = dicParameter["#CAR_BRAND_CODE#"];
+            dicSwitch["CAR_BRAND_CODE"] = dicParameter["#CAR_BRAND_CODE#"];
 
             IDictionary<string, string> dicResultSwitch = this.QueryBigPurorderAuditSwitch(tran, dicSwitch);
 
             //大宗采购单审核开关不存在
-            if (!dicResultSwitch.ContainsKey("#SwitchValue#"))
+            if (!dicResultSwitch.ContainsKey("SwitchValue"))
             {
                 bResult = false;
                 messages = "默认关闭大宗采购单审核设置开关";
             }
 
             //大宗采购单审核开关存在
-            else if (dicResultSwitch.ContainsKey("#SwitchValue#") && dicResultSwitch["#SwitchValue#"].Equals("1"))
+            else if (dicResultSwitch.ContainsKey("SwitchValue") && dicResultSwitch["SwitchValue"].Equals("1"))
             {
-                DataTable dtPurOrderAudit = this.QueryPurOrderAudit(tran, dicParameter);
+                IDictionary<string, string> dicAudit = ObjectExtentions.DicConstruct(dicParameter);
+                dicAudit["DLR_ID"] = dicParameter["#DLR_ID#"];
+                dicAudit["CAR_BRAND_CODE"] = dicParameter["#CAR_BRAND_CODE#"];
+                dicAudit["CAR_COLOR_ID"] = dicParameter["#CAR_COLOR_ID#"];
+                dicAudit["CAR_INCOLOR_ID"] = dicParameter["#CAR_INCOLOR_ID#"];
+                dicAudit["CAR_CONFIG_ID"] = dicParameter["#CAR_CONFIG_ID#"];
+                DataTable dtPurOrderAudit = this.QueryPurOrderAudit(tran, dicAudit);
                 //判断专营店大宗采购单审核设置是否有数据
                 if (dtPurOrderAudit == null || dtPurOrderAudit.Rows == null || dtPurOrderAudit.Rows.Count == 0)
                 {
@@ -755,7 +761,7 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData.PurchaseValidateRule
                     messages = "该车型配置的大宗采购单需要审核";
                 }
             }
-            else if (dicResultSwitch["#SwitchValue#"].Equals("0"))
+            else if (dicResultSwitch["SwitchValue"].Equals("0"))
             {
                 bResult = false;
                 messages = "大宗采购单审核设置开关关闭";
