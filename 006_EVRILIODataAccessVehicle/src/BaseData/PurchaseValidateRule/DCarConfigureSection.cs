@@ -1285,7 +1285,7 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData.PurchaseValidateRule
                     irow2 = SqlQueryParser.Update(sqlLog1, dicParam1, tran, new string[] { "USER_ID", "REMARK", "PUR_ORDER_D_ID", "DLR_ID", "CAR_CONFIG_ID", "SECTION" });
                     irow3 = SqlQueryParser.Update(sMod2, dicParam1, tran, new string[] { "USER_ID", "UPDATE_CONTROL_ID", "DLR_ID", "SECTION", "CAR_CONFIG_ID" });
                                   
-                    dicParam1["#SECTION#"] = dicParam["#SECTION#"];
+                    dicParam1["SECTION"] = dicParam["SECTION"];
                     dtbPam1 = QueryUpdateControlID(tran, dicParam1);
                     dicParam1["UPDATE_CONTROL_ID"] = dtbPam1.Rows[0][0].ToString();
 
@@ -1449,7 +1449,7 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData.PurchaseValidateRule
             sqlPam1.Sql("SECTION", "   AND A.SECTION = @SECTION");
             sqlPam1.Sql("CAR_CONFIG_ID", "   AND A.CAR_CONFIG_ID = @CAR_CONFIG_ID");
 
-            DataTable dtbPam1 = sqlPam1.Query(dicParam, null);
+            DataTable dtbPam1 = sqlPam1.Query(dicParam, tran);
 
             if (dtbPam1.Rows.Count > 0)
             {
@@ -2434,6 +2434,9 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData.PurchaseValidateRule
             string sql = @"       
                UPDATE T_VE_DB_ASSING_QUOTA A
                   SET A.ASSIGN_QUOTA      = 0,
+                      A.CAN_USE_SECTION   = 0 - NVL(A.WAIT_ASSIGN_QTY, 0) -
+                                            NVL(A.SOURCE_CARTYPE_ASSIGN_QTY, 0) -
+                                            NVL(A.REPLACE_CARTYPE_ASSIGN_QTY, 0),
                       A.UPDATE_CONTROL_ID = SYS_GUID(),
                       A.MODIFIER          = @USER_ID
                 WHERE A.DLR_ID = @DLR_ID
