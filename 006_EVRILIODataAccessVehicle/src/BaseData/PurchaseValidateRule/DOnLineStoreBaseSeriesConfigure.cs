@@ -227,10 +227,11 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData.PurchaseValidateRule
                     dicUpdate.Clear();
                     dicUpdate.Add("CAR_BRAND_CODE", dicCond["CAR_BRAND_CODE"]);
                     dicUpdate.Add("BASE_SERIES_ID", dicCond["BASE_SERIES_ID"]);
+                    dicUpdate.Add("CAR_SERIES_ID", dicCond["CAR_SERIES_ID"]);
                     var strSql =
-                        @"  DELETE  T_VE_DB_ASSIGN_ONLINE A where A.CAR_BRAND_CODE=@CAR_BRAND_CODE AND a.base_series_id=@BASE_SERIES_ID ";
+                        @"  DELETE  T_VE_DB_ASSIGN_ONLINE A where A.CAR_BRAND_CODE=@CAR_BRAND_CODE AND a.base_series_id=@BASE_SERIES_ID AND A.CAR_SERIES_ID=@CAR_SERIES_ID ";
 
-                    resultCount = SqlQueryParser.Update(strSql, dicUpdate, tran, "CAR_BRAND_CODE", "BASE_SERIES_ID");
+                    resultCount = SqlQueryParser.Update(strSql, dicUpdate, tran, "CAR_BRAND_CODE", "BASE_SERIES_ID", "CAR_SERIES_ID");
 
                 }
                 else
