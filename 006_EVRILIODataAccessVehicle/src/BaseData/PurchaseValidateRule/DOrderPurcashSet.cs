@@ -75,7 +75,7 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData.PurchaseValidateRule
             }
             if (dicData.ContainsKey("IS_ENABLE") && !string.IsNullOrEmpty(dicData["IS_ENABLE"]))
             {
-                paramSql.Sql("IS_ENABLE", "AND  A.IS_ENABLE =@IS_ENABLE ", DbDataType.Other);
+                paramSql.Sql("IS_ENABLE", "AND  NVL(A.IS_ENABLE,0) =@IS_ENABLE ", DbDataType.Other);
             }
             paramSql.Sql(@"  ORDER BY B.CAR_BRAND_CODE, B.ORDER_TYPE_ID, B.PURCASH_TYPE_ID ");
             return paramSql.Query(dicData, tran);
@@ -137,7 +137,7 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData.PurchaseValidateRule
             paramSql.Sql("ORDER_TYPE_ID", "   AND ORDER_TYPE_ID = @ORDER_TYPE_ID", DbDataType.Other);
             paramSql.Sql("PURCASH_TYPE_ID", "   AND PURCASH_TYPE_ID = @PURCASH_TYPE_ID", DbDataType.Other);
             paramSql.Sql("CAR_BRAND_CODE", "   AND    CAR_BRAND_CODE=@CAR_BRAND_CODE  ", DbDataType.Other);
-            return paramSql.Query(dicParam);
+            return paramSql.Query(dicParam, tran);
         }
         /// <summary>
         /// 判断“订单类型-资金类型”是否存在
@@ -155,7 +155,7 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData.PurchaseValidateRule
             paramSql.Sql("ORDER_TYPE_ID", "   AND ORDER_TYPE_ID = @ORDER_TYPE_ID", DbDataType.Other);
             paramSql.Sql("PURCASH_TYPE_ID", "   AND PURCASH_TYPE_ID = @PURCASH_TYPE_ID", DbDataType.Other);
             paramSql.Sql("CAR_BRAND_CODE", "   AND    CAR_BRAND_CODE=@CAR_BRAND_CODE  ", DbDataType.Other);
-            return paramSql.Query(dicParam);
+            return paramSql.Query(dicParam, tran);
         }
 
 
