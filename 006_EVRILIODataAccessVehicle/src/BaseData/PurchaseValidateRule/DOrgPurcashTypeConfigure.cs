@@ -311,7 +311,7 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData.PurchaseValidateRule
             sqlParser.Sql("CAR_BRAND_CODE", " AND T.CAR_BRAND_CODE = @CAR_BRAND_CODE");
             sqlParser.Sql("PURCASH_TYPE_ID", " AND T.PURCASH_TYPE_ID = @PURCASH_TYPE_ID");
             sqlParser.Sql("DLR_ID", " AND T.DLR_ID = @DLR_ID");
-            DataTable tableData = sqlParser.Query(dicParameter, null);
+            DataTable tableData = sqlParser.Query(dicParameter, tran);
             if (tableData != null && tableData.Rows.Count > 0)
             {
                 // 已存在数据时不处理
