@@ -1028,6 +1028,8 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData.PurchaseValidateRule
                                     }
                                 }
                                 pass_ids = pass_ids.TrimEnd(',');//去掉最后的逗号
+                                if (!string.IsNullOrEmpty(pass_ids))
+                                {
 
                                 string strSql1 = @"INSERT INTO T_VE_DB_STORE_CASH_DEALER A /*仓库资金专营店设置*/
                 (A.STORE_CASH_DEALER_ID,
@@ -1059,6 +1061,7 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData.PurchaseValidateRule
                                 {
 
                                     throw new Exception("更新仓库资金类型专营店设置失败!");
+                                }
                                 }
                             }
                         }
