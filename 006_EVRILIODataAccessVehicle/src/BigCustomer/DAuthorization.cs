@@ -182,10 +182,9 @@ AB.POLICY_BC_APPLY_STATUS,
             parser.Sql("POLICY_BC_APPLY_STATUS", " AND NVL(P.BC_APPLY_STATUS,'NA')=@POLICY_BC_APPLY_STATUS");
             parser.Sql("VIN_BC_APPLY_STATUS", " AND NVL(V.BC_APPLY_STATUS,'NA') = @VIN_BC_APPLY_STATUS");
             parser.Sql("SQUARE_BC_APPLY_STATUS", " AND NVL(S.BC_APPLY_STATUS,'NA')= @SQUARE_BC_APPLY_STATUS");
-            // The condition key is SQUARE_BC_SQUARE_STATUS, but the bound parameter is
-            // @BC_SQUARE_STATUS, so the value is taken from a different dictionary key than the
-            // one that switches the filter on.
-            parser.Sql("SQUARE_BC_SQUARE_STATUS", " AND NVL(S.BC_SQUARE_STATUS,'NA')=@BC_SQUARE_STATUS");
+            // The condition key is SQUARE_BC_SQUARE_STATUS, and the bound parameter takes its
+            // value from that same dictionary key.
+            parser.Sql("SQUARE_BC_SQUARE_STATUS", " AND NVL(S.BC_SQUARE_STATUS,'NA')=@SQUARE_BC_SQUARE_STATUS");
             // The ORDER BY sits inside the AB subquery, before the closing bracket. The outer
             // joins that follow are added after it.
             parser.Sql(" ORDER BY A.CREATED_DATE DESC");
