@@ -29,7 +29,7 @@ namespace EVRILIO.DataAccess.Vehicle.BigCustomer
             else
             {
                 string[] dlrs = dlr.Split(',');
-                long groups = dlrs.Count() / groupsize + 1;
+                long groups = (dlrs.Count() + groupsize - 1) / groupsize;
                 str.Append(" AND (");
 
                 for (int j = 0; j < groups; j++)
