@@ -65,13 +65,13 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
                            VO.UPDATE_CONTROL_ID UPDATE_CONTROL_ID_VIP_M, /*大客户主单并发控制ID*/
                            VOD.VIP_ORDER_D_ID, /*大客户子单ID*/
                            VOD.UPDATE_CONTROL_ID UPDATE_CONTROL_ID_VIP_D, /*大客户子单并发控制ID*/
-                           TO_CHAR(VO.EXPECT_DELIVERY_DATE,'YYYY/MM/DD HH:MM:SS') EXPECT_DELIVERY_DATE, /*希望交车日期*/
+                           TO_CHAR(VO.EXPECT_DELIVERY_DATE,'YYYY/MM/DD HH:MI:SS') EXPECT_DELIVERY_DATE, /*希望交车日期*/
                            VO.DELIVERY_DIVISION, /*发车区分编码*/
                            VO.CBANK_ID, /*按揭银行ID*/
                            F_DB_GETLOOKVALUE('VE0214', VO.DELIVERY_DIVISION, '') DELIVERY_DIVISIONName, /*发车区分*/
                            VO.MORTGAGE_FEE, /*按揭金额*/
-                           DECODE(NVL(VO.MORTGAGE_FEE, 0),
-                                  '',
+                           DECODE(NVL(VO.MORTGAGE_TIMES, 0),
+                                  0, NULL,
                                   NVL(VO.MORTGAGE_FEE, 0) / NVL(VO.MORTGAGE_TIMES, 0)) MONTFEE, /*每期金额*/
                            VO.PAY_TYPE, /*付款方式编码*/
                            VO.BUY_TYPE, /*购买类型编码*/
