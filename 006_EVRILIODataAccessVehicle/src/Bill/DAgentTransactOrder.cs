@@ -646,7 +646,7 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
         private void DeleteSaleOrderAgentDetail(DbTransaction tran, IDictionary<string, string> dicParameter)
         {
             //#SALE_ORDER_AGENT_ID#、#UPDATE_CONTROL_ID#、#AGENT_ITEM_CODE_NOTIN_LIST#、#USER_ID#
-            DBHelper.UpdateDataInfo(string.Format("{0}{1}", SQLPATH, "销售代办服务单/删除代办服务销售单细则"), dicParameter, tran);
+            DBHelper.UpdateDataInfo(string.Format("{0}{1}", SQLPATH, "删除代办服务销售单细则"), dicParameter, tran);
         }
         #endregion
 
