@@ -268,7 +268,7 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
                                       ADVICE_PRICE,
                                       PRE_DESPOIST,
                                       SALE_ORDER_STATE,
-                                      ABNORMAL_TYPE，
+                                      ABNORMAL_TYPE,
                                       PRE_DELIVER_DATE,
                                       SALE_DLR_ID,
                                       CAR_BRAND_CODE,
@@ -436,7 +436,7 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
                                       ADVICE_PRICE,
                                       PRE_DESPOIST,
                                       SALE_ORDER_STATE,
-                                      ABNORMAL_TYPE，
+                                      ABNORMAL_TYPE,
                                       PRE_DELIVER_DATE,
                                       SALE_DLR_ID,
                                       CONSIGN_FALG,
