@@ -120,7 +120,7 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
 
             if (dicParam.ContainsKey("SALE_DLR_ID_LIST") && !string.IsNullOrEmpty(dicParam["SALE_DLR_ID_LIST"]))
             {
-                parser.Sql(" AND SOD.SALE_DLR_ID IN (" + dicParam["SALE_DLR_ID_LIST"] + ")");
+                parser.Sql(" AND SOD.SALE_DLR_ID IN (" + ToSqlInList(dicParam["SALE_DLR_ID_LIST"]) + ")");
             }
             if (dicParam.ContainsKey("SALE_ORDER_CODE") && !string.IsNullOrEmpty(dicParam["SALE_ORDER_CODE"]))
             {
@@ -145,31 +145,31 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
             parser.Sql("PRE_DELIVER_DATE", "AND SOD.PRE_DELIVER_DATE=TO_DATE(@PRE_DELIVER_DATE,'YYYY-MM-DD')", DbDataType.NVarChar);
             if (dicParam.ContainsKey("DLR_ID_LIST") && !string.IsNullOrEmpty(dicParam["DLR_ID_LIST"]))
             {
-                parser.Sql(" AND OD.DLR_ID IN (" + dicParam["DLR_ID_LIST"] + ")");
+                parser.Sql(" AND OD.DLR_ID IN (" + ToSqlInList(dicParam["DLR_ID_LIST"]) + ")");
             }
             if (dicParam.ContainsKey("DELIVERY_DLR_ID_LIST") && !string.IsNullOrEmpty(dicParam["DELIVERY_DLR_ID_LIST"]))
             {
-                parser.Sql("AND SOD.DELIVERY_DLR_ID IN (" + dicParam["DELIVERY_DLR_ID_LIST"] + ")");
+                parser.Sql("AND SOD.DELIVERY_DLR_ID IN (" + ToSqlInList(dicParam["DELIVERY_DLR_ID_LIST"]) + ")");
             }
             if (dicParam.ContainsKey("CAR_BRAND_CODE_LIST") && !string.IsNullOrEmpty(dicParam["CAR_BRAND_CODE_LIST"]))
             {
-                parser.Sql("AND SOD.CAR_BRAND_CODE IN (" + dicParam["CAR_BRAND_CODE_LIST"] + ")");
+                parser.Sql("AND SOD.CAR_BRAND_CODE IN (" + ToSqlInList(dicParam["CAR_BRAND_CODE_LIST"]) + ")");
             }
             if (dicParam.ContainsKey("CA_EMP_ID") && !string.IsNullOrEmpty(dicParam["CA_EMP_ID"]))
             {
-                parser.Sql("AND SO.CA_EMP_ID IN (" + dicParam["CA_EMP_ID"] + ")");
+                parser.Sql("AND SO.CA_EMP_ID IN (" + ToSqlInList(dicParam["CA_EMP_ID"]) + ")");
             }
             if (dicParam.ContainsKey("CAR_CONFIG_ID_LIST") && !string.IsNullOrEmpty(dicParam["CAR_CONFIG_ID_LIST"]))
             {
-                parser.Sql(" AND SOD.CAR_CONFIG_ID IN (" + dicParam["CAR_CONFIG_ID_LIST"] + ")");
+                parser.Sql(" AND SOD.CAR_CONFIG_ID IN (" + ToSqlInList(dicParam["CAR_CONFIG_ID_LIST"]) + ")");
             }
             if (dicParam.ContainsKey("CAR_COLOR_ID_LIST") && !string.IsNullOrEmpty(dicParam["CAR_COLOR_ID_LIST"]))
             {
-                parser.Sql(" AND SOD.CAR_COLOR_ID IN (" + dicParam["CAR_COLOR_ID_LIST"] + ")");
+                parser.Sql(" AND SOD.CAR_COLOR_ID IN (" + ToSqlInList(dicParam["CAR_COLOR_ID_LIST"]) + ")");
             }
             if (dicParam.ContainsKey("CAR_INCOLOR_ID_LIST") && !string.IsNullOrEmpty(dicParam["CAR_INCOLOR_ID_LIST"]))
             {
-                parser.Sql(" AND SOD.CAR_INCOLOR_ID IN (" + dicParam["CAR_INCOLOR_ID_LIST"] + ")");
+                parser.Sql(" AND SOD.CAR_INCOLOR_ID IN (" + ToSqlInList(dicParam["CAR_INCOLOR_ID_LIST"]) + ")");
             }
             parser.Sql(@"        UNION
                                 SELECT 0 IS_SELECTED,
@@ -286,7 +286,7 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
 
             if (dicParam.ContainsKey("SALE_DLR_ID_LIST") && !string.IsNullOrEmpty(dicParam["SALE_DLR_ID_LIST"]))
             {
-                parser.Sql(" AND SOD.SALE_DLR_ID IN (" + dicParam["SALE_DLR_ID_LIST"] + ")");
+                parser.Sql(" AND SOD.SALE_DLR_ID IN (" + ToSqlInList(dicParam["SALE_DLR_ID_LIST"]) + ")");
             }
             if (dicParam.ContainsKey("SALE_ORDER_CODE") && !string.IsNullOrEmpty(dicParam["SALE_ORDER_CODE"]))
             {
@@ -311,31 +311,31 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
             parser.Sql("PRE_DELIVER_DATE", "AND SOD.PRE_DELIVER_DATE=TO_DATE(@PRE_DELIVER_DATE,'YYYY-MM-DD')", DbDataType.NVarChar);
             if (dicParam.ContainsKey("DLR_ID_LIST") && !string.IsNullOrEmpty(dicParam["DLR_ID_LIST"]))
             {
-                parser.Sql(" AND OD.DLR_ID IN (" + dicParam["DLR_ID_LIST"] + ")");
+                parser.Sql(" AND OD.DLR_ID IN (" + ToSqlInList(dicParam["DLR_ID_LIST"]) + ")");
             }
             if (dicParam.ContainsKey("DELIVERY_DLR_ID_LIST") && !string.IsNullOrEmpty(dicParam["DELIVERY_DLR_ID_LIST"]))
             {
-                parser.Sql("AND SOD.DELIVERY_DLR_ID IN (" + dicParam["DELIVERY_DLR_ID_LIST"] + ")");
+                parser.Sql("AND SOD.DELIVERY_DLR_ID IN (" + ToSqlInList(dicParam["DELIVERY_DLR_ID_LIST"]) + ")");
             }
             if (dicParam.ContainsKey("CAR_BRAND_CODE_LIST") && !string.IsNullOrEmpty(dicParam["CAR_BRAND_CODE_LIST"]))
             {
-                parser.Sql("AND SOD.CAR_BRAND_CODE IN (" + dicParam["CAR_BRAND_CODE_LIST"] + ")");
+                parser.Sql("AND SOD.CAR_BRAND_CODE IN (" + ToSqlInList(dicParam["CAR_BRAND_CODE_LIST"]) + ")");
             }
             if (dicParam.ContainsKey("CA_EMP_ID") && !string.IsNullOrEmpty(dicParam["CA_EMP_ID"]))
             {
-                parser.Sql("AND SO.CA_EMP_ID IN (" + dicParam["CA_EMP_ID"] + ")");
+                parser.Sql("AND SO.CA_EMP_ID IN (" + ToSqlInList(dicParam["CA_EMP_ID"]) + ")");
             }
             if (dicParam.ContainsKey("CAR_CONFIG_ID_LIST") && !string.IsNullOrEmpty(dicParam["CAR_CONFIG_ID_LIST"]))
             {
-                parser.Sql(" AND SOD.CAR_CONFIG_ID IN (" + dicParam["CAR_CONFIG_ID_LIST"] + ")");
+                parser.Sql(" AND SOD.CAR_CONFIG_ID IN (" + ToSqlInList(dicParam["CAR_CONFIG_ID_LIST"]) + ")");
             }
             if (dicParam.ContainsKey("CAR_COLOR_ID_LIST") && !string.IsNullOrEmpty(dicParam["CAR_COLOR_ID_LIST"]))
             {
-                parser.Sql(" AND SOD.CAR_COLOR_ID IN (" + dicParam["CAR_COLOR_ID_LIST"] + ")");
+                parser.Sql(" AND SOD.CAR_COLOR_ID IN (" + ToSqlInList(dicParam["CAR_COLOR_ID_LIST"]) + ")");
             }
             if (dicParam.ContainsKey("CAR_INCOLOR_ID_LIST") && !string.IsNullOrEmpty(dicParam["CAR_INCOLOR_ID_LIST"]))
             {
-                parser.Sql(" AND SOD.CAR_INCOLOR_ID IN (" + dicParam["CAR_INCOLOR_ID_LIST"] + ")");
+                parser.Sql(" AND SOD.CAR_INCOLOR_ID IN (" + ToSqlInList(dicParam["CAR_INCOLOR_ID_LIST"]) + ")");
             }
             parser.Sql(@" ) ORDER BY SALE_ORDER_CODE ASC
                         ");
