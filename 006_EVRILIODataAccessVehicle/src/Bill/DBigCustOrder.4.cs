@@ -69,8 +69,9 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
                                                    VO.CBANK_ID, /*按揭银行ID*/
                                                    F_DB_GETLOOKVALUE('VE0214', VO.DELIVERY_DIVISION, '') DELIVERY_DIVISIONNAME, /*发车区分*/
                                                    VO.MORTGAGE_FEE, /*按揭金额*/
-                                                   DECODE(NVL(VO.MORTGAGE_FEE, 0),
-                                                          '',
+                                                   DECODE(NVL(VO.MORTGAGE_TIMES, 0),
+                                                          0,
+                                                          NULL,
                                                           NVL(VO.MORTGAGE_FEE, 0) / NVL(VO.MORTGAGE_TIMES, 0)) MONTFEE, /*每期金额*/
                                                    VO.PAY_TYPE, /*付款方式编码*/
                                                    VO.BUY_TYPE, /*购买类型编码*/
@@ -134,7 +135,7 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
             }
             if (dicParam.ContainsKey("SALE_DLR_ID_LIST") && !string.IsNullOrEmpty(dicParam["SALE_DLR_ID_LIST"]))
             {
-                sqp.Sql(" AND SOD.SALE_DLR_ID IN (" + dicParam["SALE_DLR_ID_LIST"] + ")");
+                sqp.Sql(" AND SOD.SALE_DLR_ID IN (" + ToSqlInList(dicParam["SALE_DLR_ID_LIST"]) + ")");
             } 
             if (dicParam.ContainsKey("SALE_ORDER_CODE") && !string.IsNullOrEmpty(dicParam["SALE_ORDER_CODE"]))
             {
@@ -156,7 +157,7 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
             }
             if (dicParam.ContainsKey("VIP_ORDER_STATUS_LIST") && !string.IsNullOrEmpty(dicParam["VIP_ORDER_STATUS_LIST"]))
             {
-                sqp.Sql(" AND VOD.VIP_ORDER_STATUS IN (" + dicParam["VIP_ORDER_STATUS_LIST"] + ")");
+                sqp.Sql(" AND VOD.VIP_ORDER_STATUS IN (" + ToSqlInList(dicParam["VIP_ORDER_STATUS_LIST"]) + ")");
             }
             sqp.Sql("VIP_ORDER_STATUS", @"AND VOD.VIP_ORDER_STATUS=@VIP_ORDER_STATUS");
             sqp.Sql("SALE_ORDER_DATE_START", @" AND SO.SALE_ORDER_DATE >=TO_DATE(@SALE_ORDER_DATE_START,'YYYY-MM-DD')");
@@ -164,19 +165,19 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
             sqp.Sql("EXPECT_DELIVERY_DATE", @"AND VO.EXPECT_DELIVERY_DATE=TO_DATE(@EXPECT_DELIVERY_DATE,'YYYY-MM-DD')");
             if (dicParam.ContainsKey("ORDERDLES") && !string.IsNullOrEmpty(dicParam["ORDERDLES"]))
             {
-                sqp.Sql(" AND OD.DLR_ID IN (" + dicParam["ORDERDLES"] + ")");
+                sqp.Sql(" AND OD.DLR_ID IN (" + ToSqlInList(dicParam["ORDERDLES"]) + ")");
             } 
             if (dicParam.ContainsKey("CHANGEDLRS") && !string.IsNullOrEmpty(dicParam["CHANGEDLRS"]))
             {
-                sqp.Sql("AND SOD.DELIVERY_DLR_ID IN (" + dicParam["CHANGEDLRS"] + ")");
+                sqp.Sql("AND SOD.DELIVERY_DLR_ID IN (" + ToSqlInList(dicParam["CHANGEDLRS"]) + ")");
             } 
             if (dicParam.ContainsKey("CA_EMP_ID") && !string.IsNullOrEmpty(dicParam["CA_EMP_ID"]))
             {
-                sqp.Sql("AND SO.CA_EMP_ID IN (" + dicParam["CA_EMP_ID"] + ")");
+                sqp.Sql("AND SO.CA_EMP_ID IN (" + ToSqlInList(dicParam["CA_EMP_ID"]) + ")");
             }
             if (dicParam.ContainsKey("CAR_CONFIG_ID") && !string.IsNullOrEmpty(dicParam["CAR_CONFIG_ID"]))
             {
-                sqp.Sql(" AND SOD.CAR_CONFIG_ID IN (" + dicParam["CAR_CONFIG_ID"] + ")");
+                sqp.Sql(" AND SOD.CAR_CONFIG_ID IN (" + ToSqlInList(dicParam["CAR_CONFIG_ID"]) + ")");
             }
             if (dicParam.ContainsKey("ASSING_CODE") && !string.IsNullOrEmpty(dicParam["ASSING_CODE"]))
             {
@@ -255,7 +256,7 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
             sqp.Sql("CAR_BRAND_CODE", @"AND VOD.CAR_BRAND_CODE =@CAR_BRAND_CODE");
             if (dicParam.ContainsKey("CAR_BRAND_CODE_LIST") && !string.IsNullOrEmpty(dicParam["CAR_BRAND_CODE_LIST"]))
             {
-                sqp.Sql(" AND VOD.CAR_BRAND_CODE IN (" + dicParam["CAR_BRAND_CODE_LIST"] + ")");
+                sqp.Sql(" AND VOD.CAR_BRAND_CODE IN (" + ToSqlInList(dicParam["CAR_BRAND_CODE_LIST"]) + ")");
             }
             if (dicParam.ContainsKey("CUST_NAME") && !string.IsNullOrEmpty(dicParam["CUST_NAME"]))
             {
@@ -317,11 +318,11 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
             }
             if (dicParam.ContainsKey("CAR_COLOR_ID") && !string.IsNullOrEmpty(dicParam["CAR_COLOR_ID"]))
             {
-                sqp.Sql(" AND SOD.CAR_COLOR_ID IN (" + dicParam["CAR_COLOR_ID"] + ")");
+                sqp.Sql(" AND SOD.CAR_COLOR_ID IN (" + ToSqlInList(dicParam["CAR_COLOR_ID"]) + ")");
             }
             if (dicParam.ContainsKey("CAR_INCOLOR_ID") && !string.IsNullOrEmpty(dicParam["CAR_INCOLOR_ID"]))
             {
-                sqp.Sql(" AND SOD.CAR_INCOLOR_ID IN (" + dicParam["CAR_INCOLOR_ID"] + ")");
+                sqp.Sql(" AND SOD.CAR_INCOLOR_ID IN (" + ToSqlInList(dicParam["CAR_INCOLOR_ID"]) + ")");
             }
             if (dicParam.ContainsKey("VIN") && !string.IsNullOrEmpty(dicParam["VIN"]))
             {
@@ -331,7 +332,7 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
                 }
                 else
                 {
-                    sqp.Sql(" AND SOD.VIN IN (" + dicParam["VIN"] + ")");
+                    sqp.Sql(" AND SOD.VIN IN (" + ToSqlInList(dicParam["VIN"]) + ")");
                 }
                     
             }
