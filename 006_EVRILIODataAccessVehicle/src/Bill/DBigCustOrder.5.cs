@@ -510,6 +510,9 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
                  AND A.UPDATE_CONTROL_ID = @UPDATE_CONTROL_ID_SALE_D";
             int i1 = SqlQueryParser.Update(sql1, dicParam, tran, "USER_ID", "SALE_ORDER_ID", "UPDATE_CONTROL_ID_SALE_D");
 
+            if (i < 1 || i1 < 1)
+                throw new Exception("PV大客户订单驳回失败!");
+
 
 
 
