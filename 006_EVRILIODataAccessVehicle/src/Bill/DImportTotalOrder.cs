@@ -653,6 +653,9 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
 
                         BUYER = dtCCC.Rows[0]["BUYER"].ToString();
                         PRODUCT_BUYER = dtCCC.Rows[0]["PRODUCT_BUYER"].ToString();
+                        dicData["BASE_SERIES_CODE"] = CAR_CONFIG_CODE;
+                        dicData["MODEL_NAME"] = MODEL_NAME;
+                        dicData["PACK_CODE"] = PACK_CODE;
 
 
                         //查询是否存在进口车导入月份模板
@@ -685,6 +688,7 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
                     {
 
                         CCCCount = CCCCount + 1;
+                        status = "0";
                         dicRes[MessageType.用户提醒信息] = CCCCount.ToString() + ".专营店未设置对应的港口信息！";
                         remark = remark + CCCCount.ToString() + "专营店未设置对应的港口信息！";
                     }
@@ -980,6 +984,8 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
                                   "FROM T_VE_BU_IMPORT_OUT_LOG OL\r\n" +
                                  "WHERE 1 = 1\r\n" +
                         "");
+            query.Sql("TOTAL_ID", "         AND OL.TOTAL_ID = @TOTAL_ID", DbDataType.VarChar);
+            query.Sql("ORDER_MONTH", "         AND OL.ORDER_MONTH = @ORDER_MONTH", DbDataType.VarChar);
             query.Sql("         GROUP BY OL.TOTAL_ID,\r\n" +
                                           "OL.BUYER,\r\n" +
                                           "OL.ORDER_MONTH,\r\n" +
