@@ -493,7 +493,10 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
             {
                 dic["DT_RESULT"] = sp.Query(dicParam, tran);
             }
-            dic = sp.QueryPage(dicParam);
+            else
+            {
+                dic = sp.QueryPage(dicParam);
+            }
             return dic;
         }
 
@@ -548,13 +551,14 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
 
 
             SqlQueryParser q3 = new SqlQueryParser();
-            q3.Sql(@"    SELECT　TRUNC(D.BREAK_END_DATE) - TRUNC(D.BREAK_BEGIN_DATE) AS NUM, D.FREE_BREAK_ORDER_D_ID FROM T_VE_DB_FREE_BREAK_ORDER_D D 
+            q3.Sql(@"    SELECT　NVL(TRUNC(D.BREAK_END_DATE), TRUNC(SYSDATE)) - TRUNC(D.BREAK_BEGIN_DATE) AS NUM, D.FREE_BREAK_ORDER_D_ID FROM T_VE_DB_FREE_BREAK_ORDER_D D 
                             WHERE 1=1
                         ");
             q3.Sql("FREE_BREAK_ORDER_ID", @"    AND  D.FREE_BREAK_ORDER_ID=@FREE_BREAK_ORDER_ID", DbDataType.NVarChar);
             DataTable dt = q3.Query(dicParam);
             for (int i = 0; i < dt.Rows.Count; i++)
             {
+                String row_cfid = break_cfid;
                 if (Int32.Parse(dt.Rows[i][0].ToString()) > 10)
                 {
                     SqlQueryParser q2 = new SqlQueryParser();
@@ -568,10 +572,10 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
                                                     WHERE ROWNUM < 2)
                         ");
                     DataTable result2 = q2.Query(dicParam);
-                    break_cfid = result2.Rows[0][0].ToString();
+                    row_cfid = result2.Rows[0][0].ToString();
                 }
                 IDictionary<String, String> dbparam = new Dictionary<String, String>();
-                dbparam["BREAK_CFID"] = break_cfid;
+                dbparam["BREAK_CFID"] = row_cfid;
                 dbparam["FREE_BREAK_ORDER_D_ID"] = dt.Rows[i][1].ToString();
                 String sql2 = @"UPDATE T_VE_DB_FREE_BREAK_ORDER_D D
                  SET D.BREAK_CFSTATUS = '1', D.BREAK_CFID = @BREAK_CFID
@@ -836,7 +840,10 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
             {
                 dic["DT_RESULT"] = sp.Query(dicParam, tran);
             }
-            dic = sp.QueryPage(dicParam);
+            else
+            {
+                dic = sp.QueryPage(dicParam);
+            }
             return dic;
         }
         #endregion
@@ -882,7 +889,7 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
                          AND D.PUR_STATUS='600'
                         ");
             sqlQueryParser.Sql("DLR_ID", @" AND D.DLR_ID=@DLR_ID", DbDataType.NVarChar);
-            sqlQueryParser.Sql(@" UNION
+            sqlQueryParser.Sql(@" UNION ALL
                           SELECT COUNT(1)AS NUM
                          FROM T_VE_BU_PUR_ORDER M,T_VE_BU_PUR_ORDER_D D,T_MDM_ORG_DLR  O
                          WHERE M.PUR_ORDER_ID=D.PUR_ORDER_ID
