@@ -67,7 +67,7 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
                 // UPDATE_CONTROL_ID acts as a version stamp. The row is changed only if the
                 // caller's stamp still matches, and each save writes a new SYS_GUID(). A stale
                 // stamp, a changed brand, a changed year or a changed month matches zero rows and
-                // raises no error here.
+                // raises an exception below.
                 string strSql = @"UPDATE T_VE_DB_NO2_PLAN_PRODUCE_DATE
                  SET PLAN_BEGIN_DATE   = to_date(@PLAN_BEGIN_DATE,'yyyy/mm/dd'),
                      PLAN_END_DATE     = to_date(@PLAN_END_DATE,'yyyy/mm/dd'),
@@ -81,6 +81,10 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
                 // The named keys are the ones bound as parameters. Every @ placeholder in the SQL
                 // must appear in this list.
                 id = SqlQueryParser.Update(strSql, dicParam, tran, "PLAN_BEGIN_DATE", "PLAN_END_DATE", "USER_ID", "NO2_PLAN_PRODUCE_ID", "CAR_BRAND_CODE", "UPDATE_CONTROL_ID","PLAN_YEAR","PLAN_MONTH");
+                if (id == 0)
+                {
+                    throw new ConcurrencyException();
+                }
             }
 
             else
@@ -114,8 +118,8 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
                 id = SqlQueryParser.Update(strSql, dicParam, tran, "PLAN_YEAR", "PLAN_MONTH", "PLAN_BEGIN_DATE", "PLAN_END_DATE", "CAR_BRAND_CODE", "USER_ID");
             }
 
-            // The affected-row count in id is not put into dic, so callers cannot tell an update
-            // that matched zero rows from a successful save.
+            // The affected-row count in id is not put into dic. An update that matched zero rows
+            // raises an exception above.
             return dic;
 
         }
