@@ -124,7 +124,10 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
                       AND A.MAKE_EMP_ID IS NOT NULL
                       AND A.IS_ENABLE = '1'";
 
-                    num = SqlQueryParser.Update(updateSql, dicStrData, tran, "USER_ID", "DLR_IDS", "PLAN_MONTHS");
+                    if (j == 0)
+                    {
+                        num = SqlQueryParser.Update(updateSql, dicStrData, tran, "USER_ID", "DLR_IDS", "PLAN_MONTHS");
+                    }
 
 
                     SqlQueryParser sqlParam = null;
