@@ -30,7 +30,7 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
                                 B.SMALL_CAR_TYPE_CODE, /*车型*/
                                 B.CAR_CONFIG_CODE, /* 18位码*/
                                 A.PLAN_MONTH,
-                                WMSYS.WM_CONCAT( distinct B.CAR_COLOR_NAME || '/' || B.CAR_COLOR_CODE）AS CAR_COLOR_NAME, /*车身颜色*/ 
+                                WMSYS.WM_CONCAT( distinct B.CAR_COLOR_NAME || '/' || B.CAR_COLOR_CODE)AS CAR_COLOR_NAME, /*车身颜色*/ 
                                 WMSYS.WM_CONCAT( distinct B.CAR_INCOLOR_NAME || '/' || B.CAR_INCOLOR_CODE) AS CAR_INCOLOR_NAME /*内饰颜色*/ 
                             FROM T_VE_DB_MONTH_PLAN            A, 
                                 V_VE_BASE_CARTYPECONFIGCOLOR  B
@@ -40,7 +40,7 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
                             AND A.CAR_INCOLOR_ID = B.CAR_INCOLOR_ID  ");
             if (dicParam.ContainsKey("CAR_BRAND_CODE_LIST") && dicParam["CAR_BRAND_CODE_LIST"] != null && dicParam["CAR_BRAND_CODE_LIST"].ToString() != "")
             {
-                sqlParam.Sql(" AND A.CAR_BRAND_CODE IN ( " + dicParam["CAR_BRAND_CODE_LIST"] + " ) ");
+                sqlParam.Sql(" AND A.CAR_BRAND_CODE IN ( " + QuoteInList(dicParam["CAR_BRAND_CODE_LIST"]) + " ) ");
             }
             if (dicParam.ContainsKey("DLR_IDS") && dicParam["DLR_IDS"] != null && dicParam["DLR_IDS"].ToString() != "")
             {
@@ -78,7 +78,7 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
                             AND A.CAR_INCOLOR_ID = B.CAR_INCOLOR_ID  ");
             if (dicParam.ContainsKey("CAR_BRAND_CODE_LIST") && dicParam["CAR_BRAND_CODE_LIST"] != null && dicParam["CAR_BRAND_CODE_LIST"].ToString() != "")
             {
-                sqlParam.Sql(" AND A.CAR_BRAND_CODE IN ( " + dicParam["CAR_BRAND_CODE_LIST"] + " ) ");
+                sqlParam.Sql(" AND A.CAR_BRAND_CODE IN ( " + QuoteInList(dicParam["CAR_BRAND_CODE_LIST"]) + " ) ");
             }
             if (dicParam.ContainsKey("DLR_IDS") && dicParam["DLR_IDS"] != null && dicParam["DLR_IDS"].ToString() != "")
             {
@@ -112,7 +112,7 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
                             AND A.CAR_INCOLOR_ID = B.CAR_INCOLOR_ID  ");
             if (dicParam.ContainsKey("CAR_BRAND_CODE_LIST") && dicParam["CAR_BRAND_CODE_LIST"] != null && dicParam["CAR_BRAND_CODE_LIST"].ToString() != "")
             {
-                sqlParam.Sql(" AND A.CAR_BRAND_CODE IN ( " + dicParam["CAR_BRAND_CODE_LIST"] + " ) ");
+                sqlParam.Sql(" AND A.CAR_BRAND_CODE IN ( " + QuoteInList(dicParam["CAR_BRAND_CODE_LIST"]) + " ) ");
             }
             if (dicParam.ContainsKey("DLR_IDS") && dicParam["DLR_IDS"] != null && dicParam["DLR_IDS"].ToString() != "")
             {
@@ -147,7 +147,7 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
                             AND A.CAR_INCOLOR_ID = B.CAR_INCOLOR_ID  ");
             if (dicParam.ContainsKey("CAR_BRAND_CODE_LIST") && dicParam["CAR_BRAND_CODE_LIST"] != null && dicParam["CAR_BRAND_CODE_LIST"].ToString() != "")
             {
-                sqlParam.Sql(" AND A.CAR_BRAND_CODE IN ( " + dicParam["CAR_BRAND_CODE_LIST"] + " ) ");
+                sqlParam.Sql(" AND A.CAR_BRAND_CODE IN ( " + QuoteInList(dicParam["CAR_BRAND_CODE_LIST"]) + " ) ");
             }
             if (dicParam.ContainsKey("DLR_IDS") && dicParam["DLR_IDS"] != null && dicParam["DLR_IDS"].ToString() != "")
             {
@@ -178,7 +178,7 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
             }            
             if (dicParam.ContainsKey("PLAN_MONTH_LIST") && dicParam["PLAN_MONTH_LIST"] != null && dicParam["PLAN_MONTH_LIST"].ToString() != "")
             {
-                sqlParam.Sql(" AND to_char(to_date(PLAN_MONTH,'yyyymm'),'mm') IN (" + dicParam["PLAN_MONTH_LIST"] + ")");
+                sqlParam.Sql(" AND to_char(to_date(PLAN_MONTH,'yyyymm'),'mm') IN (" + QuoteInList(dicParam["PLAN_MONTH_LIST"]) + ")");
             }
             else 
             {
@@ -186,7 +186,7 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
             }
             if (dicParam.ContainsKey("DLR_IDS") && dicParam["DLR_IDS"] != null && dicParam["DLR_IDS"].ToString() != "")
             {
-                sqlParam.Sql(" AND DLR_ID IN (" + dicParam["DLR_IDS"] + ")");
+                sqlParam.Sql(" AND DLR_ID IN (" + QuoteInList(dicParam["DLR_IDS"]) + ")");
             }
             sqlParam.Update(dicParam, tran);
             sqlParam.Clear();
@@ -198,7 +198,7 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
             }
             if (dicParam.ContainsKey("PLAN_MONTH_LIST") && dicParam["PLAN_MONTH_LIST"] != null && dicParam["PLAN_MONTH_LIST"].ToString() != "")
             {
-                sqlParam.Sql(" AND to_char(to_date(PLAN_MONTH,'yyyymm'),'mm') IN (" + dicParam["PLAN_MONTH_LIST"] + ")");
+                sqlParam.Sql(" AND to_char(to_date(PLAN_MONTH,'yyyymm'),'mm') IN (" + QuoteInList(dicParam["PLAN_MONTH_LIST"]) + ")");
             }
             else
             {
@@ -206,7 +206,7 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
             }
             if (dicParam.ContainsKey("DLR_IDS") && dicParam["DLR_IDS"] != null && dicParam["DLR_IDS"].ToString() != "")
             {
-                sqlParam.Sql(" AND DLR_ID IN (" + dicParam["DLR_IDS"] + ")");
+                sqlParam.Sql(" AND DLR_ID IN (" + QuoteInList(dicParam["DLR_IDS"]) + ")");
             }
             sqlParam.Update(dicParam, tran);
           
@@ -251,7 +251,7 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
            AND A.INCOLOR_IS_ENABLE='1'
            AND C.IS_ENABLE='1'
            AND A.COLOR_IS_ENABLE='1'
-           AND B.IS_ENABLE = '1' " + StringHelper.GetQueryConditionUseOr(dicParam["CAR_CONFIG_ID_LIST"].ToString(), "A.CAR_CONFIG_ID", 600) + @" AND  C.CAR_SERIES_COLOR_ID IN ('" + dicParam["CAR_COLOR_ID_LIST"].ToString().Replace("'", "''").Replace(",", "','") + @"')   AND (A.CAR_SERIES_ID,A.CAR_INCOLOR_ID) IN ( " + dicParam["CAR_INCOLOR_ID_LIST"] + @" )
+           AND B.IS_ENABLE = '1' " + StringHelper.GetQueryConditionUseOr(dicParam["CAR_CONFIG_ID_LIST"].ToString(), "A.CAR_CONFIG_ID", 600) + @" AND  C.CAR_SERIES_COLOR_ID IN ('" + dicParam["CAR_COLOR_ID_LIST"].ToString().Replace("'", "''").Replace(",", "','") + @"')   AND (A.CAR_SERIES_ID,A.CAR_INCOLOR_ID) IN ( " + QuoteInList(dicParam["CAR_INCOLOR_ID_LIST"]) + @" )
                         AND A.CAR_BRAND_CODE = @CAR_BRAND_CODE
                         AND B.DLR_ID = @DLR_IDS )
           "
@@ -299,7 +299,7 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
            AND C.IS_ENABLE='1'
            AND A.INCOLOR_IS_ENABLE='1'
            AND A.COLOR_IS_ENABLE='1'
-           AND B.IS_ENABLE = '1' " + StringHelper.GetQueryConditionUseOr(dicParam["CAR_CONFIG_ID_LIST"].ToString(), "A.CAR_CONFIG_ID", 600) + @" AND  C.CAR_SERIES_COLOR_ID  IN ('" + dicParam["CAR_COLOR_ID_LIST"].ToString().Replace("'", "''").Replace(",", "','") + @"')    AND (A.CAR_SERIES_ID,A.CAR_INCOLOR_ID) IN (" + dicParam["CAR_INCOLOR_ID_LIST"] + @" )
+           AND B.IS_ENABLE = '1' " + StringHelper.GetQueryConditionUseOr(dicParam["CAR_CONFIG_ID_LIST"].ToString(), "A.CAR_CONFIG_ID", 600) + @" AND  C.CAR_SERIES_COLOR_ID  IN ('" + dicParam["CAR_COLOR_ID_LIST"].ToString().Replace("'", "''").Replace(",", "','") + @"')    AND (A.CAR_SERIES_ID,A.CAR_INCOLOR_ID) IN (" + QuoteInList(dicParam["CAR_INCOLOR_ID_LIST"]) + @" )
                         AND A.CAR_BRAND_CODE = @CAR_BRAND_CODE
                         AND B.DLR_ID = @DLR_IDS )  "
                     , dicParam, tran, "PLAN_MONTH", "CAR_BRAND_CODE", "BEGIN_DATE", "END_DATE", "DLR_IDS", "USER_ID", "PLAN_QTY", "MAKING_YEARS", "PLAN_STATUS");
@@ -669,9 +669,9 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
                 sqlparam2.Sql("CAR_BRAND_CODE", "AND A.CAR_BRAND_CODE=@CAR_BRAND_CODE", DbDataType.NVarChar);
                 sqlparam2.Sql("DLR_ID", "   AND A.DLR_ID = @DLR_ID", DbDataType.NVarChar);
                 DataTable dtTemp1 = sqlparam2.Query(param, tran);
-                if (dtTemp1 == null && dtTemp1.Rows.Count <= 0)
+                if (dtTemp1 == null || dtTemp1.Rows.Count <= 0 || Convert.ToInt32(dtTemp1.Rows[0][0]) <= 0)
                 {
-                    throw new DataAccessException("车型[" + param["CAR_CONFING_CODE"].ToString() + "]不存在主机厂制定的月需求模板中!");
+                    throw new DataAccessException("车型[" + param["CAR_CONFIG_CODE"].ToString() + "]不存在主机厂制定的月需求模板中!");
                 }
                 //根据车型获取指定的制定时间月份
                 DataTable dtT = QueryPlanMonthMakeTime(param);
@@ -736,6 +736,34 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
             {
             }
             return false;
+        }
+
+        /// <summary>
+        /// IN列表值处理
+        /// </summary>
+        /// <param name="list"></param>
+        /// <returns></returns>
+        private static string QuoteInList(object list)
+        {
+            string[] items = list.ToString().Split(',');
+            for (int i = 0; i < items.Length; i++)
+            {
+                string item = items[i].Trim();
+                string head = "", tail = "";
+                while (item.StartsWith("(")) { head += "("; item = item.Substring(1).Trim(); }
+                while (item.EndsWith(")")) { tail += ")"; item = item.Substring(0, item.Length - 1).Trim(); }
+                long n;
+                if (item.Length >= 2 && item.StartsWith("'") && item.EndsWith("'"))
+                {
+                    item = "'" + item.Substring(1, item.Length - 2).Replace("''", "'").Replace("'", "''") + "'";
+                }
+                else if (!long.TryParse(item, out n))
+                {
+                    item = "'" + item.Replace("'", "''") + "'";
+                }
+                items[i] = head + item + tail;
+            }
+            return string.Join(",", items);
         }
         /// <summary>
         /// 根据品牌查询平台、专营店审核状态
