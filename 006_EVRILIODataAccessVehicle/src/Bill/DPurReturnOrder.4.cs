@@ -171,9 +171,13 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
                   AND A.UPDATE_CONTROL_ID = @UPDATE_CONTROL_ID
                   AND A.CAR_ID = @CAR_ID /*车籍ID*/
                   ";
-            // The row count of this update is not checked, so a stale car token leaves the car
-            // unchanged without raising an error.
-            SqlQueryParser.Update(strSql, dicData1, tran, new string[] { "USER_ID", "UPDATE_CONTROL_ID", "CAR_ID", "REMARK" });
+            // A stale car token or a disabled car row matches no rows and is reported as a
+            // concurrency conflict.
+            iRecordCount = SqlQueryParser.Update(strSql, dicData1, tran, new string[] { "USER_ID", "UPDATE_CONTROL_ID", "CAR_ID", "REMARK" });
+            if (iRecordCount <= 0)
+            {
+                throw new ConcurrencyException();
+            }
 
 
 
@@ -273,9 +277,12 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
                         AND A.PUR_RETURN_ID = @PUR_RETURN_ID
                         AND A.RETURN_STATUS = '850'";
 
-                // In this branch the row count of the detail update is not tested.
+                // In this branch the row count of the detail update is tested as well.
                 iRecordCount = SqlQueryParser.Update(strSql, dicData, tran, new string[3] { "USER_ID", "D_UPDATE_CONTROL_ID", "PUR_RETURN_ID" });
-
+                if (iRecordCount <= 0)
+                {
+                    throw new ConcurrencyException();
+                }
                 #endregion
             }
             else
@@ -386,7 +393,7 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
               A.LAST_UPDATED_DATE=SYSDATE,
               A.UPDATE_CONTROL_ID=SYS_GUID()
               WHERE A.CAR_ID=@CAR_ID
-              AND A.UPDATE_CONTROL_ID=@UPDATE_CONTROL_ID;",
+              AND A.UPDATE_CONTROL_ID=@UPDATE_CONTROL_ID",
                    dicParam, tran, "USER_ID", "CAR_ID",
                             "UPDATE_CONTROL_ID");
             #endregion
