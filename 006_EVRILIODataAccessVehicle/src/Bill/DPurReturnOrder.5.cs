@@ -56,7 +56,7 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
                                    B.COLORPRICE, /*颜色价格*/
                                    B.CAR_INCOLOR_ID, /*内饰色ID*/
                                    B.CAR_INCOLOR_CODE, /*内饰色编码*/
-                                   VPM.CAR_PRICE AS CAR_INCOLOR_NAME, /*内饰色名称*/
+                                   B.CAR_INCOLOR_NAME, /*内饰色名称*/
                                    VPM.CAR_INCOLOR_PRICE AS INCOLORPRICE, /*内饰价格*/
                                    VPM.CAR_PRICE AS DLRPURPRICE, /*车辆单价*/
                                    B.CAR_CONFIG_ID /*车型ID*/,
@@ -424,7 +424,7 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
                                   A.VIN,
                                   A.IN_CASE_TYPE,
                                   A.IN_CAST_CODE,
-                                  F_DB_GETLOOKVALUE(A.IN_CAST_CODE,'VE0053','') AS IN_CAST_CODE_NAME,
+                                  F_DB_GETLOOKVALUE('VE0053',A.IN_CAST_CODE,'') AS IN_CAST_CODE_NAME,
                                   A.IN_CASE_DESC
                              FROM T_VE_BU_IN_STORE_CAST A, T_VE_BU_IN_STORE_ORDER_D D
                             WHERE A.IN_STORE_D_ID = D.IN_STORE_D_ID
