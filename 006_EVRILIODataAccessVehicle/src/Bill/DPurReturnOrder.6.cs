@@ -93,19 +93,20 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
             // present in dicParam, or the indexer throws.
             if (dtOutStoreDesc != null && dtOutStoreDesc.Rows.Count > 0)
             {
-                // The values written do not depend on the row, so every pass sends the same
-                // parameters with the same OUT_STORE_CAST_ID.
+                // Each row supplies its own reason type, code and description, and gets its own
+                // OUT_STORE_CAST_ID.
                 foreach (DataRow row in dtOutStoreDesc.Rows)
                 {
 
                     dicParamNew["OUT_STORE_CAST_ID"] = outcastId;
                     dicParamNew["OUT_STORE_D_ID"] = outStoreDId;
                     dicParamNew["VIN"] = dicParam["VIN"].ToString();
-                    dicParamNew["OUT_CASE_TYPE"] = outcastId;
-                    dicParamNew["OUT_CAST_CODE"] = outStoreDId;
-                    dicParamNew["OUT_CASE_DESC"] = dicParam["VIN"].ToString();
+                    dicParamNew["OUT_CASE_TYPE"] = row["OUT_CASE_TYPE"].ToString();
+                    dicParamNew["OUT_CAST_CODE"] = row["OUT_CAST_CODE"].ToString();
+                    dicParamNew["OUT_CASE_DESC"] = row["OUT_CASE_DESC"].ToString();
                     dicParamNew["USER_ID"] = dicParam["USER_ID"].ToString();
                     dDlrCar.AddOutStoreCast(tran, dicParamNew);
+                    outcastId = StringHelper.GetGUID();
                 }
             }
             #endregion
