@@ -120,10 +120,12 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
                                    (SELECT IND.INV_APPLY_D_ID
                                         FROM T_VE_BU_INV_APPLY_M INM, T_VE_BU_INV_APPLY_D IND
                                         WHERE INM.INV_APPLY_M_ID = IND.INV_APPLY_M_ID
+                                        AND IND.IS_ENABLE = '1'
                                         AND IND.LINK_ORDER_ID=B.PUR_ORDER_D_ID) AS INV_APPLY_D_ID,
                                     (SELECT IND.INVOICE_APPLY_STATUS
                                         FROM T_VE_BU_INV_APPLY_M INM, T_VE_BU_INV_APPLY_D IND
                                         WHERE INM.INV_APPLY_M_ID = IND.INV_APPLY_M_ID                                        
+                                        AND IND.IS_ENABLE = '1'
                                         AND IND.LINK_ORDER_ID=B.PUR_ORDER_D_ID) AS INV_APPLY_STATUS,       
                                    F_CYVATRA_GET_EMPNAME_BY_USERID(A.CREATOR) CREATOR_NAME
                               FROM T_VE_BU_PUR_RETURN_ORDER     A /*采购销退主单*/,
@@ -502,7 +504,7 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
                      MODIFIER          = @USER_ID,
                      UPDATE_CONTROL_ID = SYS_GUID()
                WHERE CS.VIN = @VIN
-                 AND CS.UPDATE_CONTROL_ID = (SELECT A.UPDATE_CONTROL_ID FROM T_MDM_DLR_CAR_SALE A WHERE A.VIN=@VIN)", dicParam, tran,
+                 AND CS.UPDATE_CONTROL_ID IN (SELECT A.UPDATE_CONTROL_ID FROM T_MDM_DLR_CAR_SALE A WHERE A.VIN=@VIN)", dicParam, tran,
                  new string[] { "USER_ID", "VIN" });
 
             // The row count is returned without throwing. A VIN with no sale record gives 0, and
@@ -520,7 +522,7 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
             SqlQueryParser sqlPaser = new SqlQueryParser();
             // The whole statement is added only when RFID is supplied. Without it no SQL is built,
             // and both RFID and DLR_ID are read from dicParam.
-            sqlPaser.Sql("RFID", "SELECT A.VIN FROM T_VE_BU_CAR_RFID A WHERE A.RFID=@RFID AND A.DLR_ID=@DLR_ID;", DbDataType.CHAR);
+            sqlPaser.Sql("RFID", "SELECT A.VIN FROM T_VE_BU_CAR_RFID A WHERE A.RFID=@RFID AND A.DLR_ID=@DLR_ID", DbDataType.CHAR);
             return sqlPaser.Query(dicParam);
         }
 
