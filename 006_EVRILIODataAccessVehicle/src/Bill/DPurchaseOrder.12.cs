@@ -319,11 +319,12 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
                     // The user ID and brand codes are spliced into the SQL text rather than bound,
                     // so quotes are doubled here and in QuoteCodeList. A NULL area_id is mapped to
                     // '1', so such cars pass only if the user holds area '1'. If
-                    // CAR_BRAND_CODE_LIST is missing from dicParam, the indexer throws
-                    // KeyNotFoundException. If it is empty, the subquery ends with "IN ()".
+                    // CAR_BRAND_CODE_LIST is missing or empty, the area subquery is not limited
+                    // by brand.
+                    string userBrandCodes = QuoteCodeList(dicParam.SafeGet("CAR_BRAND_CODE_LIST"));
                     parser.Sql(string.Format(@"   and nvl(dcs.area_id,'1') in (select area_id from 
-        t_ve_db_zone_user_set t where t.user_id='{0}' and t.car_brand_code IN ({1})) /*用户区域权限关联*/",
-        dicParam["USER_ID"].Replace("'", "''"), QuoteCodeList(dicParam["CAR_BRAND_CODE_LIST"])));
+        t_ve_db_zone_user_set t where t.user_id='{0}'{1}) /*用户区域权限关联*/",
+        dicParam["USER_ID"].Replace("'", "''"), userBrandCodes.Length > 0 ? " and t.car_brand_code IN (" + userBrandCodes + ")" : string.Empty));
                 }
                 else
                 {
