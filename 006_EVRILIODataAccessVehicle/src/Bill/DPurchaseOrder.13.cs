@@ -328,7 +328,7 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
                           "LEFT JOIN T_MDM_ORG_EMPLOYEE D ON B.CA_EMP_ID = D.EMP_ID /*员工信息*/\r\n" +
                           "LEFT JOIN T_MDM_DLR_CUST_INFO E ON A.CAR_CUST_ID = E.DLR_CUST_NO /*客户信息*/\r\n" +
                           "LEFT JOIN V_CYVATRA_DLR_ORG_VE DLR ON DLR.DLR_ID = B.DLR_ID /*专营店基本信息*/\r\n" +
-                          "LEFT JOIN V_VE_BASE_CARTYPECONFIG C ON A.CAR_CONFIG_ID = C.CAR_CONFIG_ID /*专营店基本信息*/\r\n" +
+                          "LEFT JOIN V_VE_BASE_CARTYPECONFIG CTC ON A.CAR_CONFIG_ID = CTC.CAR_CONFIG_ID /*专营店基本信息*/\r\n" +
                          "WHERE A.IS_ENABLE = '1'\r\n" +
                            "AND B.IS_ENABLE = '1'\r\n" +
                            "AND B.SALE_ORDER_DATE IS NOT NULL\r\n" +
