@@ -225,7 +225,7 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
             //资金类型ID
             if (dicData.ContainsKey("DEDUCT_CASH_TYPE_ID_LIST") && !string.IsNullOrEmpty(dicData["DEDUCT_CASH_TYPE_ID_LIST"]))
             {
-                sqlQuery.Sql("   AND A.DEDUCT_CASH_TYPE_ID IN (" + dicData["DEDUCT_CASH_TYPE_ID_LIST"].ToString() + ") /*资金类型ID*/");
+                sqlQuery.Sql("   AND A.DEDUCT_CASH_TYPE_ID IN (" + ToQuotedInList(dicData["DEDUCT_CASH_TYPE_ID_LIST"].ToString()) + ") /*资金类型ID*/");
             }
             //采购单类型ID
             if (dicData.ContainsKey("ORDER_TYPE_ID_LIST") && !string.IsNullOrEmpty(dicData["ORDER_TYPE_ID_LIST"]))
@@ -235,7 +235,7 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
             //专营店ID
             if (dicData.ContainsKey("DLR_ID_LIST") && !string.IsNullOrEmpty(dicData["DLR_ID_LIST"]))
             {
-                sqlQuery.Sql("   AND A.DLR_ID IN (" + dicData["DLR_ID_LIST"].ToString() + ") /*专营店ID*/");
+                sqlQuery.Sql("   AND A.DLR_ID IN (" + ToQuotedInList(dicData["DLR_ID_LIST"].ToString()) + ") /*专营店ID*/");
             }
             //采购单状态
             if (dicData.ContainsKey("PUR_STATUS_LIST") && !string.IsNullOrEmpty(dicData["PUR_STATUS_LIST"]))
@@ -270,12 +270,12 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
             //车品牌
             if (dicData.ContainsKey("CAR_BRAND_CODE_LIST") && !string.IsNullOrEmpty(dicData["CAR_BRAND_CODE_LIST"]))
             {
-                sqlQuery.Sql("   AND A.CAR_BRAND_CODE IN (" + dicData["CAR_BRAND_CODE_LIST"].ToString() + ") ");
+                sqlQuery.Sql("   AND A.CAR_BRAND_CODE IN (" + ToQuotedInList(dicData["CAR_BRAND_CODE_LIST"].ToString()) + ") ");
             }
             //整车仓库
             if (dicData.ContainsKey("CAR_STOCK_HOUSE_ID_LIST") && !string.IsNullOrEmpty(dicData["CAR_STOCK_HOUSE_ID_LIST"]))
             {
-                sqlQuery.Sql("   AND DCS.CAR_STOCK_HOUSE_ID IN (" + dicData["CAR_STOCK_HOUSE_ID_LIST"].ToString() + ") ");
+                sqlQuery.Sql("   AND DCS.CAR_STOCK_HOUSE_ID IN (" + ToQuotedInList(dicData["CAR_STOCK_HOUSE_ID_LIST"].ToString()) + ") ");
             }
             //VIN
             if (dicData.ContainsKey("VIN") && !string.IsNullOrEmpty(dicData["VIN"]))
@@ -337,7 +337,7 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
         {
             SqlQueryParser sqlQuery = new SqlQueryParser();           
             //SELECT产品基础表视图V_VE_PRODUCE获取基础产品信息           
-            sqlQuery.Sql(@"                SELECT VP.CARRPRICE,
+            sqlQuery.Sql(@"                SELECT * FROM (SELECT VP.CARRPRICE,
                                                VP.COLORPRICE,
                                                VP.INCOLORPRICE,
                                                VP.DLRPURPRICE,
@@ -374,8 +374,8 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
             sqlQuery.Sql("CAR_COLOR_ID", "                   AND VP.CAR_COLOR_ID = @CAR_COLOR_ID");
             //内饰ID          
             sqlQuery.Sql("CAR_INCOLOR_ID", "                   AND VP.CAR_INCOLOR_ID = @CAR_INCOLOR_ID");
-            sqlQuery.Sql(@"                   AND ROWNUM <= 1
-                                     ORDER BY  CARRPRICE,DLRPURPRICE,CAR_PRODUCT_PRICE  ASC
+            sqlQuery.Sql(@"                   ORDER BY  CARRPRICE,DLRPURPRICE,CAR_PRODUCT_PRICE  ASC
+                                     ) A WHERE ROWNUM <= 1
                         ");
 
             return sqlQuery.Query(dicParam, tran);
