@@ -277,11 +277,11 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
                                          AND D.LINK_ORDER_CODE =
                                              T_VE_BU_SALE_ORDER.SALE_ORDER_CODE
                                          AND O.PURCHASE_ORDER_TYPE_ID = '7'
+                                         AND D.PUR_ORDER_D_ID = @PUR_ORDER_D_ID
                                          AND D.PUR_ORDER_ID = O.PUR_ORDER_ID)";
-                // These two releases are keyed on the whole order, not the line, so cancelling one
-                // line also resets every sales order and demand plan linked to any line of the
-                // same order.
-                ret = SqlQueryParser.Update(Opera, parm, tran, new string[] { "DLR_ID", "PUR_ORDER_ID" });
+                // These two releases are keyed on the cancelled line, so only the sales order and
+                // demand plan linked to that line are reset.
+                ret = SqlQueryParser.Update(Opera, parm, tran, new string[] { "DLR_ID", "PUR_ORDER_ID", "PUR_ORDER_D_ID" });
 
                 sql = @"        UPDATE T_VE_BU_PUR_REQUIRE
                                              SET DEMAND_STATE = '1' /*需求单已制作*/
@@ -291,8 +291,9 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
                                                      AND D.LINK_ORDER_CODE =
                                                          T_VE_BU_PUR_REQUIRE.MONTH_PLAN_CODE
                                                      AND O.PURCHASE_ORDER_TYPE_ID IN ('1', '9')
+                                                     AND D.PUR_ORDER_D_ID = @PUR_ORDER_D_ID
                                                      AND D.PUR_ORDER_ID = O.PUR_ORDER_ID)";
-                ret = SqlQueryParser.Update(sql, parm, tran, new string[] { "PUR_ORDER_ID"});
+                ret = SqlQueryParser.Update(sql, parm, tran, new string[] { "PUR_ORDER_ID", "PUR_ORDER_D_ID"});
                // OrderConfigureType must return TYPE, SECTION and ORDER_SECTION, or the indexer
                // throws KeyNotFoundException.
                dicRet = dCarConfigureSection.OrderConfigureType(tran, parm);
