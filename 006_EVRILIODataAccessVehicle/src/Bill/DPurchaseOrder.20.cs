@@ -219,6 +219,8 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
             // The target status has to be in the dictionary before the check runs, because the
             // check compares every line of the order against this value.
             dicData["#PUR_STATUS#"] = "Z";
+            dicData["PUR_STATUS"] = "Z";
+            dicData["PUR_ORDER_ID"] = dicData["#PUR_ORDER_ID#"];
             if (CheckPurchaseOrderStatus(tran, dicData))
             {
                 // This runs only when no line of the order differs from "Z". A single open sibling
@@ -534,8 +536,8 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
                         ");
             sqlTool.Sql("PUR_STATUS", "            AND PD1.PUR_STATUS <> @PUR_STATUS)", DbDataType.VARCHAR2);
             DataTable dtResult = null;
-            // The count query is run with a null transaction argument.
-            dtResult = sqlTool.Query(dicData, null);
+            // The count query is run inside the caller's transaction.
+            dtResult = sqlTool.Query(dicData, tran);
             //没有数据将审核不通过的数据计数器将为0 反之则不为0
             int intNoPassCount = dtResult.Rows.Count > 0 ? Convert.ToInt32(dtResult.Rows[0][0]) : 0;
             if (intNoPassCount == 0)
@@ -559,10 +561,11 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
         {
             string strSql = @" SELECT DLR_ID
                            FROM T_MDM_ORG_DLR OD
+                          WHERE 1 = 1
                         ";
             SqlQueryParser sqlTool = new SqlQueryParser();
             sqlTool.Sql(strSql);
-            sqlTool.Sql("DLR_SHORT_NAME", "  WHERE OD.DLR_SHORT_NAME = @DLR_SHORT_NAME", DbDataType.VARCHAR2);
+            sqlTool.Sql("DLR_SHORT_NAME", "    AND OD.DLR_SHORT_NAME = @DLR_SHORT_NAME", DbDataType.VARCHAR2);
             sqlTool.Sql("DLR_CODE", "    AND OD.DLR_CODE = @DLR_CODE", DbDataType.VARCHAR2);
             //新增复诺代码
             sqlTool.Sql("DLR_ANSWER_CODE", "    AND OD.DLR_ANSWER_CODE = @DLR_ANSWER_CODE", DbDataType.VARCHAR2);
