@@ -114,7 +114,10 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
             // happens even when the header was also closed above.
             dicData["BILL_TYPE"] = "1";
             dicData["BILL_ID"] = dicData["PUR_ORDER_D_ID"];
-            dicData["BILL_CODE"] = dicData["PUR_ORDER_D_CODE"];
+            if (!dicData.ContainsKey("BILL_CODE") && dicData.ContainsKey("PUR_ORDER_D_CODE"))
+            {
+                dicData["BILL_CODE"] = dicData["PUR_ORDER_D_CODE"];
+            }
             dicData["BEFORE_STATUS"] = "310";
             dicData["AFTER_STATUS"] = "350";
             dicData["REMARK"] = "大宗采购单审核";
