@@ -292,9 +292,9 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
                 dicData["BILL_TYPE"] = "1";//单据类型（1表示采购单明细）
                 dicData["BILL_ID"] = dicData["PUR_ORDER_D_ID"];
                 dicData["BEFORE_STATUS"] = string.Empty;
-                // The change record logs "600" as the new status, while the header and detail rows
-                // are stored with PUR_STATUS '400'.
-                dicData["AFTER_STATUS"] = "600";
+                // The change record logs "400" as the new status, the same PUR_STATUS that the
+                // header and detail rows are stored with.
+                dicData["AFTER_STATUS"] = "400";
                 dicData["REMARK"] = "新建特殊采购单";
                 // The change record is stored in the same transaction. If it throws, the caller's
                 // rollback also discards the header and detail inserts.
