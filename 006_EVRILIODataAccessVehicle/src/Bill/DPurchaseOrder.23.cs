@@ -621,10 +621,14 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
                WHERE 1 = 1
                  AND P.PUR_ORDER_D_ID = @PUR_ORDER_D_ID
                  AND P.UPDATE_CONTROL_ID = @UPDATE_CONTROL_ID", dicFirstParam, tran, new string[] { "CAROUT_PRI_FLAG", "CAN_OUT_CONFIRM_DATE", "USER_ID", "PUR_ORDER_D_ID", "UPDATE_CONTROL_ID" });
+                if (!(intUpdateResultDetail > 0))
+                {
+                    throw new ConcurrencyException();
+                }
             }
 
-            // FLAG "1" and the success message are returned once the loop ends, whatever row count
-            // each update returned.
+            // FLAG "1" and the success message are returned once the loop ends, after every
+            // update has changed a row.
             dicResult["FLAG"] = "1";
             dicResult["USER_MSG"] = "保存自动出货优先标识设置成功";
             #endregion
