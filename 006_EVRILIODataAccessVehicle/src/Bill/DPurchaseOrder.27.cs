@@ -302,7 +302,7 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
                            AND MM.EMP_M_ID = DD.EMP_M_ID
                            AND W.OBJECT_WEEK = DD.PASS_COUNT_WEEK
                            AND W.OBJECT_YEAR = MM.JOB_YEAR
-                         ORDER BY DD.JOB_DATE
+                         ORDER BY MIN(DD.JOB_DATE)
                         "
             );
             DataTable dtObjdate = parserObj.Query(new Dictionary<string, string>(), null);
@@ -368,7 +368,7 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
             , DbDataType.VarChar);
 
             parser.Sql("DLR_ID", "   AND A.DLR_ID = @DLR_ID", DbDataType.VarChar);
-            parser.Like("PUR_ORDER_CODE", "   AND B.PUR_ORDER_CODE=@PUR_ORDER_CODE");
+            parser.Like("PUR_ORDER_CODE", "   AND B.PUR_ORDER_CODE LIKE @PUR_ORDER_CODE");
             parser.Sql("CAR_BRAND_CODE", "   AND A.CAR_BRAND_CODE=@CAR_BRAND_CODE");
             parser.Sql("CAR_CONFIG_ID", "   AND A.CAR_CONFIG_ID IN(@CAR_CONFIG_ID)");
             parser.Sql("CAR_COLOR_ID", "   AND A.CAR_COLOR_ID IN (@CAR_COLOR_ID)");
