@@ -535,7 +535,7 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
                 // counts as 'Z' only if this read sees the change made in tran.
                 sqlQueryParserD.Sql(@"   AND PUR_STATUS <> 'Z'
                         ");
-                DataTable dtD = sqlQueryParserD.Query(dicParam, null);
+                DataTable dtD = sqlQueryParserD.Query(dicParam, tran);
                 // The order header is closed only when no open line remains. An order with other
                 // live lines keeps its status.
                 if (dtD.Rows.Count <= 0)
