@@ -26,8 +26,8 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
 
                 # region 取得采购单对应的专营店、车系及采购日期比较值
 
-                // No key is placed in this SQL, so what dicParam adds decides which order line is
-                // read; only the first row is used for the dealer, series and date comparison.
+                // The order and order line keys in dicParam decide which order line is read; only
+                // the first row is used for the dealer, series and date comparison.
                 query.Sql(@"SELECT B.DLR_ID,
                                VP.BASE_SERIES_ID,
                                TRUNC((B.PUR_DATE - TRUNC(SYSDATE, 'MM')), 2) AS ISBIG
@@ -46,6 +46,8 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
                            AND A.IS_ENABLE = '1'
                            AND B.IS_ENABLE = '1'
                         ");
+                query.Sql("PUR_ORDER_ID", @"   AND B.PUR_ORDER_ID = @PUR_ORDER_ID", DbDataType.VarChar);
+                query.Sql("PUR_ORDER_D_ID", @"   AND A.PUR_ORDER_D_ID = @PUR_ORDER_D_ID", DbDataType.VarChar);
 
                 DataTable dbTable = query.Query(dicParam, null);
                 if (dbTable.Rows.Count == 0)
