@@ -90,6 +90,8 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
                                AND NVL(D.IS_CERT, 0) = '0'
                                AND D.PUR_STATUS <> 'Z'
                                AND M.DLR_ID = N.DLR_ID ");
+            oQueryParser.Sql("PUR_DATE_START", " AND M.PUR_DATE > TO_DATE(@PUR_DATE_START, 'YYYY-MM-DD') ", DbDataType.Auto);
+            oQueryParser.Sql("PUR_DATE_END", "  AND M.PUR_DATE < TO_DATE(@PUR_DATE_END, 'YYYY-MM-DD') + 1 ", DbDataType.Auto);
             oQueryParser.Sql(@"   ) AS FREE_DEDUCT_NO_REPAY,
                                (SELECT COUNT(1)
                               FROM T_VE_BU_PUR_ORDER M, T_VE_BU_PUR_ORDER_D D
