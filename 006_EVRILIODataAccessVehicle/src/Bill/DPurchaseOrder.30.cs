@@ -46,7 +46,7 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
                                    F_DB_GETLOOKVALUE('VE0074', B.PUR_STATUS, '') 采购单状态, /*采购单状态名*/
                                    VP.DLRPURPRICE 经销价,
                                    VP.CAR_PUSH 排量, /*排量*/
-                                   NVL(VP.DLRPURPRICE - VP.SUBSIDY, 0) * A.PUR_QTY 经销总价, /* 总价*/
+                                   NVL(VP.DLRPURPRICE - NVL(VP.SUBSIDY, 0), 0) * A.PUR_QTY 经销总价, /* 总价*/
                                    DECODE(A.IS_ONLINE_ASSIGN, '1', '是', '2', '是', '否') 是否可分配在线库存 /*是否参与在线分配名 */
                               FROM T_VE_BU_PUR_ORDER_D A,
                                    T_VE_BU_PUR_ORDER   B,
