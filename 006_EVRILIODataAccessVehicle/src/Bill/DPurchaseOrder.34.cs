@@ -159,8 +159,9 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
                                  D.IS_ENABLE,
                                  NVL(D.SEC_ADDR_SWITCH, 0) SEC_ADDR_SWITCH
                             FROM T_VE_DB_DLR_CASH_SWITCH D
+                           WHERE 1 = 1
                         "); 
-            sqlParser.Sql("DLR_ID", "   WHERE D.DLR_ID = @DLR_ID", DbDataType.VarChar);
+            sqlParser.Sql("DLR_ID", "     AND D.DLR_ID = @DLR_ID", DbDataType.VarChar);
             sqlParser.Sql("CAR_BRAND_CODE",
                         "     AND D.CAR_BRAND_CODE = @CAR_BRAND_CODE",
                          DbDataType.VarChar);
@@ -420,7 +421,7 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
                        SUBSTR(BC.CAR_COLOR_CODE, 1, 1),
                        SUBSTR(BC.CAR_COLOR_CODE, 2, 1),
                        SUBSTR(BC.CAR_COLOR_CODE, 3, 1),
-                       SUBSTR(BC.CAR_INCOLOR_CODE,1,1）,
+                       SUBSTR(BC.CAR_INCOLOR_CODE,1,1),
                        NVL(POD.SEND_SH_ID, 0),
                        '0',
                        @ORDER_NO,
