@@ -252,7 +252,7 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
       //资金类型
       if (dicData.ContainsKey("CASH_TYPE_ID") && !string.IsNullOrEmpty(dicData["CASH_TYPE_ID"].ToString()))
       {
-        sqlQueryParser.Sql(@" AND B.CASH_TYPE_ID IN (" + dicData["CASH_TYPE_ID"].ToString() + ")");
+        sqlQueryParser.Sql(@" AND B.CASH_TYPE_ID IN (" + ToQuotedInList(dicData["CASH_TYPE_ID"].ToString()) + ")");
       }
 
       // 采购单状态
@@ -270,19 +270,19 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
       // 车身颜色ID
       if (dicData.ContainsKey("CAR_COLOR_ID") && !string.IsNullOrEmpty(dicData["CAR_COLOR_ID"].ToString()))
       {
-        sqlQueryParser.Sql(@"  AND A.CAR_COLOR_ID IN (" + dicData["CAR_COLOR_ID"].ToString() + ")");
+        sqlQueryParser.Sql(@"  AND A.CAR_COLOR_ID IN (" + ToQuotedInList(dicData["CAR_COLOR_ID"].ToString()) + ")");
       }
       
       // 内饰ID
       if (dicData.ContainsKey("CAR_INCOLOR_ID") && !string.IsNullOrEmpty(dicData["CAR_INCOLOR_ID"].ToString()))
       {
-        sqlQueryParser.Sql(@"AND A.CAR_INCOLOR_ID IN " + @" (" + dicData["CAR_INCOLOR_ID"].ToString() + ")");
+        sqlQueryParser.Sql(@"AND A.CAR_INCOLOR_ID IN " + @" (" + ToQuotedInList(dicData["CAR_INCOLOR_ID"].ToString()) + ")");
       }
 
       // 专营店列表
       if (dicData.ContainsKey("DLR_ID_LIST") && !string.IsNullOrEmpty(dicData["DLR_ID_LIST"].ToString()))
       {
-        sqlQueryParser.Sql(@" AND A.DLR_ID IN " + @" (" + dicData["DLR_ID_LIST"].ToString() + ")");
+        sqlQueryParser.Sql(@" AND A.DLR_ID IN " + @" (" + ToQuotedInList(dicData["DLR_ID_LIST"].ToString()) + ")");
       }
 
       // 采购单编号
@@ -294,13 +294,13 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
       // 品牌编码
       if (dicData.ContainsKey("CAR_BRAND_CODE_LIST") && !string.IsNullOrEmpty(dicData["CAR_BRAND_CODE_LIST"].ToString()))
       {
-        sqlQueryParser.Sql(@" AND A.CAR_BRAND_CODE IN " + @" (" + dicData["CAR_BRAND_CODE_LIST"].ToString() + ")");
+        sqlQueryParser.Sql(@" AND A.CAR_BRAND_CODE IN " + @" (" + ToQuotedInList(dicData["CAR_BRAND_CODE_LIST"].ToString()) + ")");
       }
 
       //采购单明细ID
       if (dicData.ContainsKey("PUR_ORDER_D_ID_LIST") && !string.IsNullOrEmpty(dicData["PUR_ORDER_D_ID_LIST"].ToString()))
       {
-        sqlQueryParser.Sql(@" AND A.PUR_ORDER_D_ID IN " + @" (" + dicData["PUR_ORDER_D_ID_LIST"].ToString() + ")");
+        sqlQueryParser.Sql(@" AND A.PUR_ORDER_D_ID IN " + @" (" + ToQuotedInList(dicData["PUR_ORDER_D_ID_LIST"].ToString()) + ")");
       }
       // 创建日期
       sqlQueryParser.Sql("ORDER_DATE_START", "   AND A.CREATED_DATE > TO_DATE(@ORDER_DATE_START, 'YYYY-MM-DD HH24:MI:SS')",
@@ -341,7 +341,7 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
       // 扣款现金账户ID
       if (dicData.ContainsKey("DEDUCT_CASH_TYPE_ID") && !string.IsNullOrEmpty(dicData["DEDUCT_CASH_TYPE_ID"].ToString()))
       {
-        sqlQueryParser.Sql("AND A.DEDUCT_CASH_TYPE_ID IN (" + dicData["DEDUCT_CASH_TYPE_ID"].ToString() + ")");
+        sqlQueryParser.Sql("AND A.DEDUCT_CASH_TYPE_ID IN (" + ToQuotedInList(dicData["DEDUCT_CASH_TYPE_ID"].ToString()) + ")");
       }
       if (dicData.ContainsKey("DetailInfo") && !string.IsNullOrEmpty(dicData["DetailInfo"].ToString()))
       {
