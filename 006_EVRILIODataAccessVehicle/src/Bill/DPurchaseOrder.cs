@@ -261,7 +261,7 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
                                      SOURCE_CAR_COLOR_ID,
                                      SOURCE_CAR_INCOLOR_ID,
                                      PUR_STATUS,
-                                     FI_STATUS，
+                                     FI_STATUS,
                                      MAKE_CASH_TYPE_ID,
                                      CAR_BRAND_CODE,
                                      CREATOR,
