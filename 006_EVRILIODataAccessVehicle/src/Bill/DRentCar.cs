@@ -75,7 +75,7 @@ and od.sale_order_state='05'
             sp.Sql("DELIVERY_DATE_END", @"   AND d.DELIVERY_DATE< TO_DATE(@DELIVERY_DATE_END,'YYYY/MM/DD')+1/*结束交车日期*/");
             // Brand codes are concatenated into the SQL rather than bound as a parameter, so every
             // item goes through ToSqlInList to be quoted.
-            if (dicParam.ContainsKey("CAR_BRAND_CODE"))
+            if (dicParam.ContainsKey("CAR_BRAND_CODE") && !string.IsNullOrEmpty(dicParam["CAR_BRAND_CODE"]))
             {
                 sp.Sql(@" AND c.CAR_BRAND_CODE IN (" + ToSqlInList(dicParam["CAR_BRAND_CODE"]) + ")");
             }
