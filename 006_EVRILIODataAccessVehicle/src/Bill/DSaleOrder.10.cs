@@ -67,14 +67,14 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
         /// <returns></returns>
         public int UpdateAgentPrice(System.Data.Common.DbTransaction tran, IDictionary<string, string> dicParam)
         {
-            // Sets the header's due amount to the sum of its detail fees, with NVL giving 0 when
-            // no detail rows exist. For example, fees of 200 and 150 give 350. Call it after the
+            // Sets the header's due amount to the sum of its enabled detail fees, with NVL giving 0 when
+            // no such detail rows exist. For example, fees of 200 and 150 give 350. Call it after the
             // detail inserts, updates or deletes in the same transaction, or the header total will
             // lag behind its details. A zero row count is returned without raising an error.
             int param = SqlQueryParser.Update(@"UPDATE T_VE_BU_SALE_ORDER_AGENT
                             SET AGENT_DUE_AMOUNT =
                             (select NVL(sum(AGENT_ITEM_PRICE),0) from T_VE_BU_SALE_ORDER_AGENT_D t
- WHERE t.sale_order_agent_id=@SALE_ORDER_AGENT_ID
+ WHERE t.sale_order_agent_id=@SALE_ORDER_AGENT_ID AND t.IS_ENABLE='1'
                               ) 
                             WHERE 1=1
                             AND SALE_ORDER_D_ID=@SALE_ORDER_D_ID"
