@@ -166,7 +166,7 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
         {
             DataTable dtResult = null;
             SqlQueryParser parser = new SqlQueryParser();
-            // VAT is calculated as tax-inclusive cost / 1.17 × tax rate, rounded to 2 places; for
+            // VAT is calculated as tax-inclusive cost / (1 + tax rate) × tax rate, rounded to 2 places; for
             // example, a cost of 117000 with a rate of 0.17 gives 17000.00. Amounts are formatted
             // as text with two decimals and shown as 0.00 when null.
             parser.Sql(@"SELECT A.SALE_ORDER_D_ID,
@@ -185,7 +185,7 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
                        '-' PHONE2,
                        CUS.CUST_FULL_NAME, /*姓名*/
                        TO_CHAR(A.PRE_DELIVER_DATE,'YYYY-MM-DD') PRE_DELIVER_DATE,/*预交车日期*/
-                      ROUND (NVL(CAR_STORE.WITH_TAX_COST,0.0) / 1.17 * NVL( CAR_STORE.TAX_RATE,0.0),2) ADD_TAX,/*增值税*/
+                      ROUND (NVL(CAR_STORE.WITH_TAX_COST,0.0) / (1 + NVL( CAR_STORE.TAX_RATE,0.0)) * NVL( CAR_STORE.TAX_RATE,0.0),2) ADD_TAX,/*增值税*/
                        B.CA_EMP_ID,
                        B.CUST_INTENT_ID,
                        --AC.ACCE_ORDER_STATE,
