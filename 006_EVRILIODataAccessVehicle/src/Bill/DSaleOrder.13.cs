@@ -354,6 +354,8 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
                     }
                     sbDeleteNotIn.AppendFormat(" '{0}',", row["DELIVERY_ITEM_CODE"].ToString());
                 }
+                dicOrderD["DELIVERY_ITEM_CODE_NOTIN_LIST"] = sbDeleteNotIn.ToString().TrimEnd(',');
+                DeleteDeliveryOrderDetail(tran, dicOrderD);
 
             }
 
@@ -570,24 +572,23 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
         public int DeleteDeliveryOrderDetail(DbTransaction tran, IDictionary<string, string> dicParam)
         {
             // Deletion is soft: IS_ENABLE is set to '0' and the token is renewed, so the rows stay
-            // in the table. Items whose code is in DELIVERY_ITEM_CODE_NOTIN_LIST are left enabled.
+            // in the table. Items whose code is in DELIVERY_ITEM_CODE_NOTIN_LIST are left enabled;
+            // without a list every enabled item of the order is disabled.
+            string notInList = dicParam.SafeGet("DELIVERY_ITEM_CODE_NOTIN_LIST");
             int intResult = SqlQueryParser.Update(@"UPDATE T_VE_BU_DELIVERY_ORDER_D A /*交车单明细*/
                  SET A.MODIFIER          = @USER_ID, /*最后更新人员*/
                      A.LAST_UPDATED_DATE = SYSDATE, /*最后更新时间*/
                      A.IS_ENABLE         = '0', /*是否可用*/
                      A.UPDATE_CONTROL_ID = SYS_GUID() /*并发控制字段*/
                WHERE A.IS_ENABLE = '1'
-                 AND A.DELIVERY_ORDER_ID = @DELIVERY_ORDER_ID
-                 AND A.DELIVERY_ITEM_CODE NOT IN (@DELIVERY_ITEM_CODE_NOTIN_LIST)"
+                 AND A.DELIVERY_ORDER_ID = @DELIVERY_ORDER_ID"
+                 + (string.IsNullOrEmpty(notInList) ? "" : " AND A.DELIVERY_ITEM_CODE NOT IN (" + ToSqlInList(notInList) + ")")
                                                 , dicParam, tran
                                                 , "USER_ID"
-                                                , "DELIVERY_ORDER_ID"
-                                                , "DELIVERY_ITEM_CODE_NOTIN_LIST");
+                                                , "DELIVERY_ORDER_ID");
 
             // When no enabled item matches, for example on an order that has no items left, this
-            // throws rather than returning 0.
-            if (!(intResult > 0))
-                throw new ConcurrencyException();
+            // returns 0.
             return intResult;
         }
         #endregion
@@ -610,10 +611,10 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
         {
             // Rows match on VIN, CAR_ID and the vehicle's concurrency token together.
             int intResult = SqlQueryParser.Update(@"UPDATE T_MDM_DLR_CAR_SALE
-                 SET PRE_DELIVER_DATE = SYSDATE /*预交车时间*/
-                                        MODIFIER = @USER_ID /*最后更新人员*/
-                                        LAST_UPDATED_DATE = SYSDATE /*最后更新时间*/
-                                        UPDATE_CONTROL_ID = SYS_GUID() /*并发控制字段*/
+                 SET PRE_DELIVER_DATE = SYSDATE, /*预交车时间*/
+                                        MODIFIER = @USER_ID, /*最后更新人员*/
+                                        LAST_UPDATED_DATE = SYSDATE, /*最后更新时间*/
+                                        UPDATE_CONTROL_ID = SYS_GUID(), /*并发控制字段*/
                                         DELIVERY_DLR_ID = @DELIVERY_DLR_ID /*交车专营店ID*/
                WHERE 1=1
                AND VIN = @VIN /*VIN码*/
