@@ -542,7 +542,7 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
                 CAR_USER_NO,
                 CAR_ID
                 )VALUES(
-                SYS_GUID(),
+                @CAR_OWNER_ID,
                 @DLR_CUST_NO,
                 @VIN,
                 @MODIFY_SCENCE_FLAG,
@@ -554,7 +554,7 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
                 @CAR_ID
                 )",
             dicParam, tran,
-             "DLR_CUST_NO", "VIN", "MODIFY_SCENCE_FLAG",
+             "CAR_OWNER_ID", "DLR_CUST_NO", "VIN", "MODIFY_SCENCE_FLAG",
                 "CAR_BRAND_CODE", "INTENT_CUST_NO", "USER_ID", "CAR_USER_NO", "CAR_ID");
             if (intRecord <= 0)
             {
