@@ -423,8 +423,8 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
             SqlQueryParser spUse = new SqlQueryParser();
             // The id is concatenated into the SQL rather than bound. Single quotes are doubled so
             // that a quote in the id stays inside the literal. A null id is treated as an empty
-            // string, and the braces around it are part of the compared value.
-            spUse.Sql("select dlr_id from t_mdm_org_dlr where online_flag='2' and dlr_id='{" + (dlr_id ?? string.Empty).Replace("'", "''") + "}'");
+            // string.
+            spUse.Sql("select dlr_id from t_mdm_org_dlr where online_flag='2' and dlr_id='" + (dlr_id ?? string.Empty).Replace("'", "''") + "'");
             // The empty dictionary reflects that the statement takes no bound parameters. The null
             // argument passes no transaction, so the query runs outside any caller's transaction.
             DataTable dtUse = spUse.Query(new Dictionary<string, string>(), null);
