@@ -158,7 +158,7 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
                 @"SELECT 
                        AGEM.SALE_ORDER_AGENT_ID,
                        AGEM.SALE_ORDER_D_ID,
-                       AGEM.AGENT_TYPE，AGENT_ITEM_NAME,AGENT_ITEM_CODE,  
+                       AGEM.AGENT_TYPE,AGENT_ITEM_NAME,AGENT_ITEM_CODE,  
                        NVL(AGED.AGENT_ITEM_PRICE,'0') AGENT_ITEM_PRICE/*车船税、购置税*/
                   FROM T_VE_BU_SALE_ORDER_AGENT AGEM, T_VE_BU_SALE_ORDER_AGENT_D AGED
                  WHERE 1 = 1
