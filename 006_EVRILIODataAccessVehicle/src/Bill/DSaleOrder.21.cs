@@ -23,7 +23,7 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
             SqlQueryParser parser = new SqlQueryParser();
             IDictionary<string, object> dicResult = new Dictionary<string, object>();
             parser.Sql(@"SELECT A.*,
-                    (CASE WHEN RECE_CONTRACT_PRICE=CONTRACT_PRICE THEN '收完款' ELSE '收款中' END) RECEIVED_STATE_CN,
+                    (CASE WHEN RECE_CONTRACT_PRICE=CONTRACT_PRICE+RECEIVED_LOAN_POUNDAGE THEN '收完款' ELSE '收款中' END) RECEIVED_STATE_CN,
                     F_DB_GETLOOKVALUE('VE0034',A.FAVO_APPLY_STATE,  '') FAVO_APPLY_STATE_CN,
                      DECODE(A.INCLUDE_ACCE, '1', '包含', '不包含') INCLUDE_ACCE_CN,
                       DECODE(A.INCLUDE_INSURE, '1', '包含', '不包含') INCLUDE_INSURE_CN,
@@ -285,7 +285,7 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
 
 
             //收款状态
-            parser.Sql("RECEIVED_STATE", @" AND @RECEIVED_STATE = (CASE WHEN RECE_CONTRACT_PRICE=CONTRACT_PRICE THEN '1' ELSE '0' END)", DbDataType.STRING);
+            parser.Sql("RECEIVED_STATE", @" AND @RECEIVED_STATE = (CASE WHEN RECE_CONTRACT_PRICE=CONTRACT_PRICE+RECEIVED_LOAN_POUNDAGE THEN '1' ELSE '0' END)", DbDataType.STRING);
 
             //APP销售管理查询
             if (dicParam.ContainsKey(StaticConstant.PARA_APP_FLAG) && dicParam[StaticConstant.PARA_APP_FLAG] == "1")
