@@ -277,6 +277,7 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
                                               , "CAR_ID"
                                               , "VIN"
                                               , "FACT_PRICE"
+                                              , "ADVICE_PRICE"
                                               , "LOAN_BANK_CODE"
                                               , "LOAN_POUNDAGE"
                                               , "LOAN_BANK_PAY"
@@ -462,9 +463,9 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
             objParser.Sql(@"SELECT D.*,M.SALE_TYPE_ID FROM  T_VE_BU_SALE_ORDER_D D
 INNER JOIN T_VE_BU_SALE_ORDER M ON M.SALE_ORDER_ID=D.SALE_ORDER_ID
                         WHERE 1=1 ");
-            objParser.Sql("SALE_ORDER_D_ID", "   AND D.SUB_SALE_ORDER_CODE=@SUB_SALE_ORDER_CODE", DbDataType.String);
+            objParser.Sql("SALE_ORDER_D_ID", "   AND D.SALE_ORDER_D_ID=@SALE_ORDER_D_ID", DbDataType.String);
             objParser.Sql("VIN", "   AND D.VIN=@VIN", DbDataType.String);
-            objParser.Sql("SALE_ORDER_STATE", "  AND D.SUB_SALE_ORDER_CODE=@SUB_SALE_ORDER_CODE", DbDataType.String);
+            objParser.Sql("SALE_ORDER_STATE", "  AND D.SALE_ORDER_STATE=@SALE_ORDER_STATE", DbDataType.String);
             objParser.Sql("ABNORMAL_TYPE", "   AND D.ABNORMAL_TYPE=@ABNORMAL_TYPE", DbDataType.String);
 
             // With no filter keys supplied, the statement is only the join with WHERE 1=1 and
