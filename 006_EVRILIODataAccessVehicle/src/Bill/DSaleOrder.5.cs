@@ -100,13 +100,13 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
                         DH.RECOMMEND_MEMBER_CODE   /*推荐人车主卡号*/,
                         DH.BUY_MEMBER_CODE   /*购车人车主卡号*/,
                         DH.BUY_MODLE_ID   /*购买形态ID*/,
-                         CYVATRA.F_DB_GETLOOKVALUE('VE0215',DH.BUY_MODLE_ID, '') AS BUY_MODLE /*购买形态*/，
+                         CYVATRA.F_DB_GETLOOKVALUE('VE0215',DH.BUY_MODLE_ID, '') AS BUY_MODLE /*购买形态*/,
                         DH.BUY_TYPE_ID   /*购买方式ID*/,
-                         CYVATRA.F_DB_GETLOOKVALUE('VE0117',DH.BUY_TYPE_ID, '') AS BUY_TYPE /*购买方式*/，
+                         CYVATRA.F_DB_GETLOOKVALUE('VE0117',DH.BUY_TYPE_ID, '') AS BUY_TYPE /*购买方式*/,
                         DH.SALE_MODE_ID   /*销售方式ID*/,
-                         CYVATRA.F_DB_GETLOOKVALUE('VE0186',DH.SALE_MODE_ID, '') AS SALE_MODE /*销售方式*/，
+                         CYVATRA.F_DB_GETLOOKVALUE('VE0186',DH.SALE_MODE_ID, '') AS SALE_MODE /*销售方式*/,
                         DH.BUY_USER_ID   /*购买用途ID*/,
-                         CYVATRA.F_DB_GETLOOKVALUE('VE0216',DH.BUY_USER_ID, '') AS BUY_USER /*购买用途*/，
+                         CYVATRA.F_DB_GETLOOKVALUE('VE0216',DH.BUY_USER_ID, '') AS BUY_USER /*购买用途*/,
                         DH.DLR_VIP_STATE   /*专营店大客户异店状态*/,
                         DH.DLR_VIP_DATE   /*专营店大客户异店时间*/,
                         DH.IS_TO_PURCHASE   /*是否转采购单*/,
