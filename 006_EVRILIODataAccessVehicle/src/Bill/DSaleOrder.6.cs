@@ -204,9 +204,8 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
             query.Like("CUST_NAME", @"               AND CUST_NAME LIKE @CUST_NAME", PercentSignStyle.Both);
             query.Sql("CAR_CUST_ID", @"               AND CAR_CUST_ID = @CAR_CUST_ID", DbDataType.VarChar);
             query.Sql("SALE_CONTRACT_CODE", @"               AND SALE_CONTRACT_CODE = @SALE_CONTRACT_CODE", DbDataType.VarChar);
-            // SALE_TYPE_ID is applied whenever the key exists, even when its value is empty. An
-            // empty value adds an empty IN list.
-            if (dicParam.ContainsKey("SALE_TYPE_ID"))
+            // SALE_TYPE_ID is applied only when the key exists and its value is not empty.
+            if (dicParam.ContainsKey("SALE_TYPE_ID") && !string.IsNullOrEmpty(dicParam["SALE_TYPE_ID"]))
             {
                 query.Sql(" AND SALE_TYPE_ID IN (" + BuildInListLiterals(dicParam["SALE_TYPE_ID"]) + ")");
             }
@@ -235,9 +234,8 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
                 query.Sql(StringHelper.GetQueryConditionUseOr(dicParam["CAR_CONFIG_ID"], "CAR_CONFIG_ID", 600));
             }
             // This compares the outer RECE_CONTRACT_PRICE, which already includes the received
-            // loan fee, with CONTRACT_PRICE alone. It does not use the poundage-adjusted rule
-            // behind RECEIVED_STATE_CN, so the two can disagree.
-            query.Sql("RECEIVED_STATE", @" AND @RECEIVED_STATE = (CASE WHEN RECE_CONTRACT_PRICE=CONTRACT_PRICE THEN '1' ELSE '0' END)", DbDataType.VarChar);
+            // loan fee, with CONTRACT_PRICE plus that fee, the same rule behind RECEIVED_STATE_CN.
+            query.Sql("RECEIVED_STATE", @" AND @RECEIVED_STATE = (CASE WHEN RECE_CONTRACT_PRICE=CONTRACT_PRICE+RECEIVED_LOAN_POUNDAGE THEN '1' ELSE '0' END)", DbDataType.VarChar);
             // The app paging mode is used only when the flag is "1". The last-date cursor keeps
             // only rows created strictly before the previous page's timestamp, and the keyword
             // search matches either the contract code or the customer name.
@@ -252,8 +250,9 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
                     query.Like(StaticConstant.PARA_APP_KEYWORDS, @"               AND (SALE_CONTRACT_CODE LIKE @" + StaticConstant.PARA_APP_KEYWORDS + @" OR CUST_NAME LIKE @" + StaticConstant.PARA_APP_KEYWORDS + @")", PercentSignStyle.Both);
                 }
             }
-            // The paging done by QueryPage follows this order, newest contract date first.
-            query.Sql(" ORDER BY A.SALE_CONTRACT_DATE DESC");
+            // The paging done by QueryPage follows this order, newest contract date first, or
+            // newest creation time first in app paging mode to match the last-date cursor.
+            query.Sql(dicParam.ContainsKey(StaticConstant.PARA_APP_FLAG) && dicParam[StaticConstant.PARA_APP_FLAG] == "1" ? " ORDER BY A.CREATED_DATE DESC" : " ORDER BY A.SALE_CONTRACT_DATE DESC");
             return query.QueryPage(dicParam);
         }
 
