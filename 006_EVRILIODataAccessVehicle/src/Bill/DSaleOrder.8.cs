@@ -118,10 +118,9 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
                 parser.Sql("CAR_CONFIG_ID", "AND B.CAR_CONFIG_ID = @CAR_CONFIG_ID", DbDataType.NVarChar);
                 parser.Sql("CAR_COLOR_ID", "AND B.CAR_COLOR_ID = @CAR_COLOR_ID", DbDataType.NVarChar);
                 parser.Sql("CAR_INCOLOR_ID", "AND B.CAR_INCOLOR_ID =@CAR_INCOLOR_ID", DbDataType.NVarChar);
-                // The inner OR makes this condition true for every car with assign state '0' or
-                // '1'. A car with either state is kept whatever order code is passed, and the
-                // order code only matters for other states.
-                parser.Sql("ASSIGN_ORDER_CODE","AND (A.ASSIGN_STATE='0' OR (A.ASSIGN_STATE='1' OR A.ASSIGN_ORDER_CODE=@ASSIGN_ORDER_CODE))",DbDataType.NVarChar);
+                // A car with assign state '0' is kept. A car with assign state '1' is kept only
+                // when it is assigned to the given order code.
+                parser.Sql("ASSIGN_ORDER_CODE","AND (A.ASSIGN_STATE='0' OR (A.ASSIGN_STATE='1' AND A.ASSIGN_ORDER_CODE=@ASSIGN_ORDER_CODE))",DbDataType.NVarChar);
                 // ASSIGN_STATE is added only when it has a value. An empty string would otherwise
                 // compare the column with an empty parameter.
                 if (dicParam.ContainsKey("ASSIGN_STATE") && !string.IsNullOrEmpty(dicParam["ASSIGN_STATE"]))
