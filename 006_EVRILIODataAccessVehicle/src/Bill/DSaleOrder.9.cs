@@ -181,7 +181,7 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
                ad.accessory_price,
                ad.accessory_qty,
                ad.amount_total,
-               d.parent_dlr_id dlr_id,
+               ad.dlr_id dlr_id,
                ad.sale_discount,
                ad.is_present
           from T_VE_BU_SALE_ORDER_ACCE_D AD
@@ -193,7 +193,7 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
                   ad.accessory_price,
                   ad.accessory_qty,
                   ad.amount_total,
-                  d.parent_dlr_id,
+                  ad.dlr_id,
                   ad.sale_discount,
                   ad.is_present) t 
   join t_mdm_org_dlr d on d.dlr_id=t.dlr_id
