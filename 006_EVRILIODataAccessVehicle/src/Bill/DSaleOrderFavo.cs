@@ -580,10 +580,10 @@ US1.EMP_NAME,
   JOIN V_VE_BASE_CARTYPECONFIG CI ON CI.CAR_CONFIG_ID = OD.CAR_CONFIG_ID
   LEFT JOIN T_MDM_VE_CAR_CONFIG_PRICE CP ON CP.CAR_CONFIG_ID =
                                             OD.CAR_CONFIG_ID
-                                        AND CP.IS_ENABLE = '1'
-  JOIN V_VE_BASE_CARTYPECONFIGCOLOR CC ON CC.CAR_CONFIG_ID=OD.CAR_CONFIG_ID and cc.CAR_COLOR_ID=od.car_color_id
+                                        AND CP.IS_ENABLE = '1' AND cp.dlr_id='HOST'
+  JOIN V_VE_BASE_CARTYPECONFIGCOLOR CC ON CC.CAR_CONFIG_ID=OD.CAR_CONFIG_ID and cc.CAR_COLOR_ID=od.car_color_id and cc.CAR_INCOLOR_ID=od.car_incolor_id
   LEFT JOIN T_VE_DB_CAR_SALE_PRICE P ON OD.CAR_CONFIG_ID = P.CAR_CONFIG_ID
-                               AND OD.CAR_COLOR_ID = P.CAR_COLOR_ID
+                               AND OD.CAR_COLOR_ID = P.CAR_COLOR_ID and od.car_incolor_id=p.car_incolor_id
                                AND P.DLR_ID = O.DLR_ID
                                AND P.Is_Enable='1'
   JOIN T_MDM_ORG_EMPLOYEE EM ON EM.EMP_ID = O.CA_EMP_ID
