@@ -653,9 +653,9 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
             {
                 query.Like("EMP_NAME", "   AND EMP.EMP_NAME LIKE @EMP_NAME /*销售顾问*/");
             }
-            // RECEIVED_STATE is bound as a value, not as SQL, so the caller's value stands in for
-            // a condition after AND.
-            query.Sql("RECEIVED_STATE", "   AND (1 = 1 AND @RECEIVED_STATE) /*收款情况*/", DbDataType.VarChar);
+            // RECEIVED_STATE is bound as a value and compared with the same receipt-state
+            // expression as the selected RECEIVED_STATE column ('0', '1' or '2').
+            query.Sql("RECEIVED_STATE", "   AND (CASE WHEN NVL(OD.RECE_CONTRACT_PRICE, 0) = 0 THEN '0' WHEN (NVL(OD.RECE_CONTRACT_PRICE, 0) > 0 AND NVL(OD.RECE_CONTRACT_PRICE, 0) < OD.CONTRACT_PRICE) THEN '1' WHEN NVL(OD.RECE_CONTRACT_PRICE, 0) = OD.CONTRACT_PRICE THEN '2' END) = @RECEIVED_STATE /*收款情况*/", DbDataType.VarChar);
             query.Sql("CA_EMP_ID", "   AND O.CA_EMP_ID = @CA_EMP_ID /*销售顾问ID*/", DbDataType.VarChar);
             if (dicParam.ContainsKey("SMALL_CAR_TYPE_CODE") && !string.IsNullOrEmpty(dicParam["SMALL_CAR_TYPE_CODE"].ToString()))
             {
