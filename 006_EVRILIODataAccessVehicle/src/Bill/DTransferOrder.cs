@@ -937,6 +937,10 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
             // The advice price is fixed at 0. The deposit and received-amount columns are written
             // as literals in the insert.
             dic["ADVICE_PRICE"] = "0";
+            if (dicData.ContainsKey("VIN")) { dic["VIN"] = dicData["VIN"]; }
+            dic["DLR_ID"] = dic["SALE_DLR_ID"];
+            dic["IS_ENABLE"] = "1";
+            dic["SALE_TYPE_ID"] = "3";
 
             if (tran == null) throw new DataAccessException("数据库事务不能为空！");
             if (dic == null) throw new DataAccessException("参数dicParam不能为空！");
@@ -1059,7 +1063,7 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
                '0',
                '01' ,/*SALE_ORDER_STATE:子订单状态*/
                @SALE_DLR_ID, /*SALE_DLR_ID:销售专营店ID*/
-               @SALE_DLR_ID,
+               @DELIVERY_DLR_ID,
                @CAR_BRAND_CODE, /*CAR_BRAND_CODE:品牌编码*/
                @USER_ID, /*CREATOR:创建人*/
                SYSDATE, /*CREATED_DATE:创建时间*/
@@ -1078,6 +1082,7 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
                    "FACT_PRICE",
                    "ADVICE_PRICE",
                    "SALE_DLR_ID",
+                   "DELIVERY_DLR_ID",
                    "CAR_BRAND_CODE",
                    "USER_ID",
                    "LINK_ORDER_ID"
@@ -2005,6 +2010,10 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
               LEFT JOIN T_MDM_VE_CAR_CONFIG_PRICE T ON T.CAR_CONFIG_ID =
                                                        B.CAR_CONFIG_ID
                                                    AND T.IS_ENABLE = '1'
+                        ");
+            //经销商要等于选择的经销范围的经销商
+            sql.Sql("HOST_DLR_ID", @"   AND T.DLR_ID=@HOST_DLR_ID  ");
+            sql.Sql(@"
             LEFT JOIN T_MDM_CAR_TYPE_INCOLOR BB ON BB.CAR_CONFIG_ID=G.CAR_CONFIG_ID
             AND I.CAR_INCOLOR_ID=BB.CAR_INCOLOR_ID
             AND BB.IS_ENABLE='1'
@@ -2013,8 +2022,6 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
             AND DD.CAR_INCOLOR_ID=I.CAR_INCOLOR_ID
               AND DD.IS_ENABLE='1' 
                         ");
-            //经销商要等于选择的经销范围的经销商
-            sql.Sql("HOST_DLR_ID", @"   AND T.DLR_ID=@HOST_DLR_ID  ");
             // Only orders whose header and lines are both still at 10 are listed for the
             // in-dealer.
             sql.Sql(@" WHERE 1 = 1
