@@ -28,7 +28,7 @@ sc.small_car_type_cn  as 车型,
          WHERE BB.DLR_ID = A.TRANSFER_OUT_DLR_ID) AS 调出专营店,
        (SELECT CC.DLR_SHORT_NAME
           FROM T_MDM_ORG_DLR CC
-        WHERE CC.DLR_ID = A.TRANSFER_IN_DLR_ID) AS 调入专营店，
+        WHERE CC.DLR_ID = A.TRANSFER_IN_DLR_ID) AS 调入专营店,
           
     A.APPLY_DATE  AS  调出确认时间
        
