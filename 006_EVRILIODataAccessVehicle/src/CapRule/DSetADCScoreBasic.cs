@@ -76,14 +76,13 @@ namespace EVRILIO.DataAccess.Vehicle.CapRule
             }
             if (dicParam.ContainsKey("UPDATE_CONTROL_ID") && !string.IsNullOrEmpty(dicParam["UPDATE_CONTROL_ID"].ToString()))
             {
-                // These use Like for equality clauses. Whether wildcards are added here depends on
-                // the parser, since the SQL uses = rather than LIKE.
-                parser = parser.Like("UPDATE_CONTROL_ID", " AND UPDATE_CONTROL_ID=@UPDATE_CONTROL_ID", PercentSignStyle.PreAndSub);
+                // These are equality clauses, so the value is bound as given, without wildcards.
+                parser = parser.Sql("UPDATE_CONTROL_ID", " AND UPDATE_CONTROL_ID=@UPDATE_CONTROL_ID", DbDataType.VarChar);
                 dic.Add("UPDATE_CONTROL_ID", dicParam["UPDATE_CONTROL_ID"].ToString());
             }
             if (dicParam.ContainsKey("TRANS_STATUS") && !string.IsNullOrEmpty(dicParam["TRANS_STATUS"].ToString()))
             {
-                parser = parser.Like("TRANS_STATUS", " AND TRANS_STATUS=@TRANS_STATUS", PercentSignStyle.PreAndSub);
+                parser = parser.Sql("TRANS_STATUS", " AND TRANS_STATUS=@TRANS_STATUS", DbDataType.VarChar);
                 dic.Add("TRANS_STATUS", dicParam["TRANS_STATUS"].ToString());
             }
             var dt = parser.Query(dic);
