@@ -176,11 +176,12 @@ namespace EVRILIO.DataAccess.Vehicle.CapRule
         public IDictionary<string, object> SaveSetSmallAreaReference(DbTransaction tran, IDictionary<string, object> dicParam)
         {
             #region 验证数据是否已存在
-            // This check runs before either branch, so an update (ADDFLAG "2") is checked the same
-            // way as an add. Only the unique flag, name and major area id are passed on. ISEXACT
-            // and IS_ENABLE are not passed, so the name is matched with LIKE against sub-areas of
-            // every status in the listed major areas.
+            // This check runs before either branch, so an update (ADDFLAG "2") is checked like an
+            // add, except that the row being updated is not counted. Only the unique flag, name,
+            // major area id and ISEXACT="1" are passed on. IS_ENABLE is not passed, so the name is
+            // matched exactly against sub-areas of every status in the listed major areas.
             IDictionary<string, object> dicReturn = new Dictionary<string, object>();
+            dicReturn.Add("ISEXACT", "1");
             if (dicParam.ContainsKey(StaticConstant.UNIQUE_FLAG))
             {
                 dicReturn.Add(StaticConstant.UNIQUE_FLAG, dicParam[StaticConstant.UNIQUE_FLAG]);
@@ -193,10 +194,11 @@ namespace EVRILIO.DataAccess.Vehicle.CapRule
             {
                 dicReturn.Add("BIG_AREA_ID", dicParam["BIG_AREA_ID"]);
             }
-            // The tran argument is passed through to the query. Any row found rejects the save
-            // before any write is attempted.
+            // The tran argument is passed through to the query. Any row found, other than the row
+            // being updated, rejects the save before any write is attempted.
             DataTable dtbQuery = QuerySetSmallAreaReference(tran, dicReturn)["DT_RESULT"] as DataTable;
-            if (dtbQuery != null && dtbQuery.Rows.Count > 0)
+            string strSelfId = (dicParam.ContainsKey("ADDFLAG") && dicParam["ADDFLAG"].ToString() == "2" && dicParam.ContainsKey("REFERENCE_ID")) ? dicParam["REFERENCE_ID"].ToString() : null;
+            if (dtbQuery != null && dtbQuery.Rows.Cast<DataRow>().Any(r => r["REFERENCE_ID"].ToString() != strSelfId))
             {
                 throw new Exception("在同一大区下面，存在相同的小区！");
             }
