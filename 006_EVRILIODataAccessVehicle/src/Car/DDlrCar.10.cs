@@ -217,7 +217,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
                                          WHERE CS.VIN = A.VIN
                                            ");
             sql.Sql(StringHelper.GetQueryConditionUseOr(dicParam["DLR_ID_LIST"].ToString().Trim(), " CS.DLR_ID", 600));
-            sql.Sql(")) ");
+            sql.Sql(") ");
 
             if (dicParam.ContainsKey("CAR_BRAND_CODE")
                 && (!string.IsNullOrEmpty(dicParam["CAR_BRAND_CODE"])))
