@@ -294,7 +294,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
         {
             SqlQueryParser parser = new SqlQueryParser();
             // Only enabled headers and enabled lines are returned; the filter on
-            // DLR_OUT_STOCK_CODE uses the literal '7'.
+            // OUT_STORE_TYPE uses the literal '7'.
             parser.Sql(@"SELECT
                         A.OUT_STORE_ID   /*出库单ID*/,
                         A.HANDOVER_EMP_NO   /*交接人员*/,
@@ -327,7 +327,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
                         FROM
                         T_VE_BU_OUT_STORE_ORDER A
                         INNER JOIN T_VE_BU_OUT_STORE_ORDER_D B ON A.OUT_STORE_ID=B.OUT_STORE_ID
-                        WHERE A.DLR_OUT_STOCK_CODE='7' AND A.IS_ENABLE=1 AND B.IS_ENABLE=1
+                        WHERE B.OUT_STORE_TYPE='7' AND A.IS_ENABLE=1 AND B.IS_ENABLE=1
                         ");
 
 
