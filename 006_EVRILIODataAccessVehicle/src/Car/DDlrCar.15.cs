@@ -716,7 +716,7 @@ WHERE R.CHANGE_TYPE_ID = 'DSURE'
             //[车系、车型、颜色
             if (dicParam.ContainsKey("CAR_CONFIG_ID_LIST") && !string.IsNullOrEmpty(dicParam["CAR_CONFIG_ID_LIST"]))
             {
-                sqlHandle.Sql(StringHelper.GetQueryConditionUseOr(dicParam["CAR_CONFIG_ID_LIST"].ToString(), "CAR.CAR_CONFIG_ID ", 600));
+                AppendInCondition(sqlHandle, queryParam, "CAR.CAR_CONFIG_ID", "CAR_CONFIG_ID_IN_", dicParam["CAR_CONFIG_ID_LIST"].ToString());
             }
 
             if (dicParam.ContainsKey("CAR_COLOR_ID_LIST") && !string.IsNullOrEmpty(dicParam["CAR_COLOR_ID_LIST"]))
@@ -734,7 +734,7 @@ WHERE R.CHANGE_TYPE_ID = 'DSURE'
 
             if (dicParam.ContainsKey("DLR_ID_LIST") && !string.IsNullOrEmpty(dicParam["DLR_ID_LIST"]))
             {
-                sqlHandle.Sql(StringHelper.GetQueryConditionUseOr(dicParam["DLR_ID_LIST"].ToString(), "OUTSTOREINFO.DLR_ID", 600));
+                AppendInCondition(sqlHandle, queryParam, "OUTSTOREINFO.DLR_ID", "DLR_ID_LIST_IN_", dicParam["DLR_ID_LIST"].ToString());
             }
 
             sqlHandle.Like("VIN", @"   AND OUTSTOREINFO.VIN LIKE @VIN", Tools.PercentSignStyle.Both);//VIN
