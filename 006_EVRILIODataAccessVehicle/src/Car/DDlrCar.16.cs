@@ -118,7 +118,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
                                INSTOREINFO.DLR_ID,
                                F_DB_GETLOOKVALUE('VE0052', INSTOREINFO.INSTOCK_TYPE,'') INSTOCK_TYPE,
                                CASE WHEN INSTOREINFO.IN_CAST_TYPE = '1' THEN ''
-                               ELSE F_DB_GETLOOKVALUE('VE0055', INSTOREINFO.INSTOCK_TYPE,'') END IN_CAST_CODE,
+                               ELSE F_DB_GETLOOKVALUE('VE0055', INSTOREINFO.IN_CAST_CODE,'') END IN_CAST_CODE,
                                 IN_CASE_DESC REMARK,
                                to_char(INSTOREINFO.CHECKED_DATE,'yyyy/mm/dd hh24:mi:ss') as CHECKED_DATE,
                                decode(INSTOREINFO.CHECK_STATE, '0', '合格', '1' , '事故车','2','不合格') CHECK_STATE,
@@ -223,7 +223,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
                                INSTOREINFO.DLR_ID,
                                F_DB_GETLOOKVALUE('VE0052', INSTOREINFO.INSTOCK_TYPE,'') INSTOCK_TYPE,
                                CASE WHEN INSTOREINFO.IN_CAST_TYPE = '1' THEN ''
-                               ELSE F_DB_GETLOOKVALUE('VE0055', INSTOREINFO.INSTOCK_TYPE,'') END IN_CAST_CODE,
+                               ELSE F_DB_GETLOOKVALUE('VE0055', INSTOREINFO.IN_CAST_CODE,'') END IN_CAST_CODE,
                                 IN_CASE_DESC REMARK,
                                to_char(INSTOREINFO.CHECKED_DATE,'yyyy/mm/dd hh24:mi:ss') as CHECKED_DATE,
                                decode(INSTOREINFO.CHECK_STATE, '0', '合格', '1' , '事故车','2','不合格') CHECK_STATE,
