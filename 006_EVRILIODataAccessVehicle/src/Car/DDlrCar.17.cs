@@ -49,7 +49,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
                                INSTOREINFO.DLR_ID,
                                F_DB_GETLOOKVALUE('VE0052', INSTOREINFO.INSTOCK_TYPE,'') INSTOCK_TYPE,
                                CASE WHEN INSTOREINFO.IN_CAST_TYPE = '1' THEN ''
-                               ELSE F_DB_GETLOOKVALUE('VE0055', INSTOREINFO.INSTOCK_TYPE,'') END IN_CAST_CODE,
+                               ELSE INSTOREINFO.IN_CAST_CODE END IN_CAST_CODE,
                                 IN_CASE_DESC REMARK,
                                to_char(INSTOREINFO.CHECKED_DATE,'yyyy/mm/dd hh24:mi:ss') as CHECKED_DATE,
                                decode(INSTOREINFO.CHECK_STATE, '0', '合格', '1' , '事故车','2','不合格') CHECK_STATE,
@@ -285,7 +285,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
                                INSTOREINFO.DLR_ID,
                                F_DB_GETLOOKVALUE('VE0052', INSTOREINFO.INSTOCK_TYPE,'') INSTOCK_TYPE,
                                CASE WHEN INSTOREINFO.IN_CAST_TYPE = '1' THEN ''
-                               ELSE F_DB_GETLOOKVALUE('VE0055', INSTOREINFO.INSTOCK_TYPE,'') END IN_CAST_CODE,
+                               ELSE INSTOREINFO.IN_CAST_CODE END IN_CAST_CODE,
                                 IN_CASE_DESC REMARK,
                                to_char(INSTOREINFO.CHECKED_DATE,'yyyy/mm/dd hh24:mi:ss') as CHECKED_DATE,
                               decode(INSTOREINFO.CHECK_STATE,
@@ -518,11 +518,15 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             // then spliced into the SQL.
             sqlQuery.Sql(StringHelper.GetQueryConditionUseOr(
                 FilterCondition(dicParam["DLR_ID_CONDITION"].ToString()), " DD.DLR_ID", 600));
-            // These two parentheses close the IN subquery and the derived table TT. They must come
-            // after the inner filters and before the outer WHERE clause, or the SQL will not
-            // parse.
+            // These parentheses close the IN subquery and, after the VIN filter on D1, the derived
+            // table TT. They must come after the inner filters and before the outer WHERE clause,
+            // or the SQL will not parse.
             sqlQuery.Sql(
-                @")) TT ON TT.IN_STORE_D_ID =");
+                @")");
+            sqlQuery.Sql(
+                "VIN", "                                AND D1.VIN = @VIN");
+            sqlQuery.Sql(
+                @") TT ON TT.IN_STORE_D_ID =");
             sqlQuery.Sql(
                 @"                                                                      IND.IN_STORE_D_ID
                                  WHERE 1 = 1
