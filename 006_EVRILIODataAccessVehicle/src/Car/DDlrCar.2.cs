@@ -80,10 +80,12 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             DataTable dt = DBHelper.QueryDataFromConfig(SQLPATH + "销售车表/单独查询销售车数据", tmpDic, tran);
             if (dt != null && dt.Rows != null && dt.Rows.Count != 0)
             {
-                if (dt.Rows[0] == null)
+                if (dt.Rows[0] != null)
                 {
                     tmpDic.Add("UPDATE_CONTROL_ID", dicParameter["UPDATE_CONTROL_ID_SALE"]);
                     tmpDic.Add("USER_ID", dicParameter["USER_ID"]);
+                    foreach (string key in new[] { "LICENSE_ADDR", "LICENSE_DATE", "CAR_LICENSE", "CAR_LICENSE_NO", "CAR_LICENSE_FIRSTSECT" })
+                        tmpDic.Add(key, dicParameter[key]);
                     //更新客户车辆的上牌信息
                     if (!(1 == DBHelper.UpdateDataInfo(SQLPATH + "销售车表/更新销售车上牌信息", tmpDic, tran)))
                         throw new ConcurrencyException("该车辆数据已经被修改");
@@ -334,17 +336,17 @@ namespace EVRILIO.DataAccess.Vehicle.Car
                 throw new DataAccessException("参数dicParameter不能为空");
 
             //取消配车操作
-            if (!dicParameter.ContainsKey("OLD_CAR_ID") || string.IsNullOrEmpty(dicParameter["OLD_CAR_ID"]))
+            if (dicParameter.ContainsKey("OLD_CAR_ID") && !string.IsNullOrEmpty(dicParameter["OLD_CAR_ID"]))
             {
                 IDictionary<string, string> tmpDic = ObjectExtentions.DicConstruct(dicParameter);
                 tmpDic.Add("CAR_ID", dicParameter["OLD_CAR_ID"]);
                 tmpDic.Add("USER_ID", dicParameter["USER_ID"]);
                 tmpDic.Add("UPDATE_CONTROL_ID", dicParameter["UPDATE_CONTROL_ID"]);
-                dicParameter["UPDATE_CONTROL_ID"] = FreeAssign(tran, dicParameter);
+                dicParameter["UPDATE_CONTROL_ID"] = FreeAssign(tran, tmpDic);
 
             }
             //配车操作
-            if (dicParameter.ContainsKey("CAR_ID") && !string.IsNullOrEmpty(dicParameter["OLD_CAR_ID"]))
+            if (dicParameter.ContainsKey("CAR_ID") && !string.IsNullOrEmpty(dicParameter["CAR_ID"]))
             {
                 dicParameter.Remove("OLD_CAR_ID");
                 DoAssign(tran, dicParameter);
@@ -673,7 +675,8 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             else
                 throw new DataAccessException("参数#IS_SPECITAL_PRICE#出现异常值");
 
-            DBHelper.UpdateDataInfo(this.SQLPATH + "更新库存表/更新专营店车辆的特价信息", dicParameter, tran);
+            if (!(1 == DBHelper.UpdateDataInfo(this.SQLPATH + "更新库存表/更新专营店车辆的特价信息", dicParameter, tran)))
+                throw new ConcurrencyException("该车辆数据已经被修改");
         }
 
         /// <summary>
