@@ -366,12 +366,11 @@ namespace EVRILIO.DataAccess.Vehicle.Car
        (DI.IN_STORE_D_ID IS NOT NULL ");
             //入库时间
             //日期是datetime 类型，判断时间区间需要转换为YYYY-MM-DD HH24:MI:SS.SSSSSS格式的字符串，否则默认为YYYY-MM-DD格式，时分秒取值为 00:00:00
-            sqlText.Sql(@"AND (di.in_stock_date >= ");
-            sqlText.Sql("LAST_IN_DLRSTOCK_DATE_BEGIN", @"       TO_TIMESTAMP(@LAST_IN_DLRSTOCK_DATE_BEGIN,");
-            sqlText.Sql(@"                      'YYYY-MM-DD HH24:MI:SS.FF6') AND
-                               di.in_stock_date < ");
-            sqlText.Sql("LAST_IN_DLRSTOCK_DATE_END", @"       TO_TIMESTAMP(@LAST_IN_DLRSTOCK_DATE_END,");
-            sqlText.Sql(@"                      'YYYY-MM-DD HH24:MI:SS.FF6') + 1)
+            sqlText.Sql("LAST_IN_DLRSTOCK_DATE_BEGIN", @"AND di.in_stock_date >= TO_TIMESTAMP(@LAST_IN_DLRSTOCK_DATE_BEGIN,
+                      'YYYY-MM-DD HH24:MI:SS.FF6') ");
+            sqlText.Sql("LAST_IN_DLRSTOCK_DATE_END", @"AND di.in_stock_date < TO_TIMESTAMP(@LAST_IN_DLRSTOCK_DATE_END,
+                      'YYYY-MM-DD HH24:MI:SS.FF6') + 1 ");
+            sqlText.Sql(@"
                         ))");
             // 基本信息  ***车型
             if (dicParam.ContainsKey("CAR_CONFIG_ID_LIST") && dicParam["CAR_CONFIG_ID_LIST"].ToString().Length > 0)
