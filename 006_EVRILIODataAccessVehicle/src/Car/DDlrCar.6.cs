@@ -385,14 +385,12 @@ LEFT JOIN TMP ON TMP.VIN=A.VIN
    AND (DI.IN_STORE_D_ID IS NULL OR
        (DI.IN_STORE_D_ID IS NOT NULL ");
 
-            parser.Sql("AND (di.in_stock_date >= ");
-            parser.Sql("LAST_IN_DLRSTOCK_DATE_BEGIN", @"       TO_TIMESTAMP(@LAST_IN_DLRSTOCK_DATE_BEGIN,");
+            parser.Sql("LAST_IN_DLRSTOCK_DATE_BEGIN", @" AND di.in_stock_date >=       TO_TIMESTAMP(@LAST_IN_DLRSTOCK_DATE_BEGIN,
+                                      'YYYY-MM-DD HH24:MI:SS.FF6') ");
 
-            parser.Sql(@"                      'YYYY-MM-DD HH24:MI:SS.FF6') AND
-                               di.in_stock_date < ");
-
-            parser.Sql("LAST_IN_DLRSTOCK_DATE_END", @"       TO_TIMESTAMP(@LAST_IN_DLRSTOCK_DATE_END,");
-            parser.Sql(@"                      'YYYY-MM-DD HH24:MI:SS.FF6') + 1)
+            parser.Sql("LAST_IN_DLRSTOCK_DATE_END", @" AND di.in_stock_date <       TO_TIMESTAMP(@LAST_IN_DLRSTOCK_DATE_END,
+                                      'YYYY-MM-DD HH24:MI:SS.FF6') + 1 ");
+            parser.Sql(@"
                         ))");
             if (dicParam.ContainsKey("CAR_CONFIG_ID_LIST") && dicParam["CAR_CONFIG_ID_LIST"].ToString().Length > 0)
             {
