@@ -192,7 +192,8 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             }
             sqlParser.Sql(" AND (A.LAST_IN_DLRSTOCK_DATE IS NULL OR (1=1 ");
             sqlParser.Sql("LAST_IN_DLRSTOCK_DATE_BEGIN", "   AND A.LAST_IN_DLRSTOCK_DATE >=TO_TIMESTAMP( @LAST_IN_DLRSTOCK_DATE_BEGIN , 'yyyy-mm-dd hh24:mi:ss.ff6')", DbDataType.VarChar);
-            sqlParser.Sql("LAST_IN_DLRSTOCK_DATE_END", "   AND A.LAST_IN_DLRSTOCK_DATE <=TO_TIMESTAMP( @LAST_IN_DLRSTOCK_DATE_END , 'yyyy-mm-dd hh24:mi:ss.ff6')+1 ))", DbDataType.VarChar);
+            sqlParser.Sql("LAST_IN_DLRSTOCK_DATE_END", "   AND A.LAST_IN_DLRSTOCK_DATE <=TO_TIMESTAMP( @LAST_IN_DLRSTOCK_DATE_END , 'yyyy-mm-dd hh24:mi:ss.ff6')+1 ", DbDataType.VarChar);
+            sqlParser.Sql("))");
             sqlParser.Sql(" AND (1=2");//1=2代表没有勾选条件，则查不到任何数据;开发提取配车时需要用到整车展示
             sqlParser.Sql("M", @"   OR   (@M= 'M' AND A.MOVE_STATE IN('PM910', 'PM700', 'PL040', 'PL041', 'PM800', 'PR100', 'DS012', 'PL042', 'SM003', 'DS063', 'DS065') 
                                                         OR  PR.RETURN_STATUS IN ('300', '601', 'R'))     ", DbDataType.VarChar);//M
