@@ -140,7 +140,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             //------内饰颜色列表----------
             tmpSqlParser.Sql("CAR_INCOLOR_ID_LIST", @"            AND B.CAR_INCOLOR_ID IN (@CAR_INCOLOR_ID_LIST)");
             //------内饰颜色----------
-            tmpSqlParser.Sql("CAR_INCOLOR_ID", @"            AND B.CAR_INCOLOR_ID IN @CAR_INCOLOR_ID");
+            tmpSqlParser.Sql("CAR_INCOLOR_ID", @"            AND B.CAR_INCOLOR_ID IN (@CAR_INCOLOR_ID)");
             //------专营店ID----------
             tmpSqlParser.Sql("DLR_ID", @"            AND A.DLR_ID IN (SELECT A.DLR_ID FROM T_MDM_ORG_DLR A WHERE A.PARENT_DLR_ID=@DLR_ID )");
             //------流转状态列表----------
@@ -150,7 +150,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             //------整车仓库ID列表----------
             tmpSqlParser.Sql("CAR_STOCK_HOUSE_ID_LIST", @"            AND A.CAR_STOCK_HOUSE_ID IN (@CAR_STOCK_HOUSE_ID_LIST)");
             //------整车仓库ID----------
-            tmpSqlParser.Sql("CAR_STOCK_HOUSE_ID", @"            AND A.CAR_STOCK_HOUSE_ID IN @CAR_STOCK_HOUSE_ID");
+            tmpSqlParser.Sql("CAR_STOCK_HOUSE_ID", @"            AND A.CAR_STOCK_HOUSE_ID IN (@CAR_STOCK_HOUSE_ID)");
             //------VIN列表----------
             tmpSqlParser.Sql("VIN_LIST", @"            AND A.VIN IN (@VIN_LIST)");
             //------VIN----------
