@@ -73,7 +73,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
         （   
       SELECT TT.CAR_HOUSE_NAME FROM  t_Ve_Bu_Out_Store_Order_d
       YY INNER  JOIN T_VE_DB_CAR_STOCK_HOUSE  TT
-      ON YY.CAR_STOCK_HOUSE_ID=YY.CAR_STOCK_HOUSE_ID      
+      ON YY.CAR_STOCK_HOUSE_ID=TT.CAR_STOCK_HOUSE_ID      
        where  1=1 and out_store_type='H11'  AND  ROWNUM =1 and  m.vin = YY.vin    
    )OUTCAR_HOUSE_NAME /*转出仓库*/,
    (C.CAR_HOUSE_NAME) as  LCAR_HOUSE_NAME /*当前仓库 */,
@@ -294,10 +294,10 @@ TO_CHAR( A.LAST_IN_HOSTSTOCK_DATE,'YYYY-MM-DD HH24:MI:SS') LAST_IN_HOSTSTOCK_DAT
             // 根据当前登录的用户ID  获取对应的 区域ID 进行查询
             if (dicParam.ContainsKey("USER_ID") && !string.IsNullOrEmpty(dicParam["USER_ID"].ToString()))
             {
-                string userBrandList = brandInList ?? BuildInList(dicParam["CAR_BRAND_CODE"].ToString(), "BRAND_CODE_", dicValue);
+                string userBrandList = string.IsNullOrEmpty(brandInList) ? string.Empty : " and us.car_brand_code IN (" + brandInList + ")";
                 PubSql_Brand = PubSql_Brand + string.Format(@" AND NVL(A.AREA_ID,'1') IN (select nvl(us.AREA_ID,'1') 
 from t_ve_db_zone_user_set us  where 1=1
-AND us.USER_ID=@USER_ID and us.car_brand_code IN ({0}))", userBrandList);
+AND us.USER_ID=@USER_ID{0})", userBrandList);
                 dicValue.Add("USER_ID", dicParam["USER_ID"].ToString());
             }
 
@@ -407,7 +407,7 @@ AND us.USER_ID=@USER_ID and us.car_brand_code IN ({0}))", userBrandList);
         （   
       SELECT TT.CAR_HOUSE_NAME FROM  t_Ve_Bu_Out_Store_Order_d
       YY INNER  JOIN T_VE_DB_CAR_STOCK_HOUSE  TT
-      ON YY.CAR_STOCK_HOUSE_ID=YY.CAR_STOCK_HOUSE_ID      
+      ON YY.CAR_STOCK_HOUSE_ID=TT.CAR_STOCK_HOUSE_ID      
        where  1=1 and out_store_type='H11'  AND  ROWNUM =1 and  m.vin = YY.vin    
    )OUTCAR_HOUSE_NAME /*转出仓库*/,
    (C.CAR_HOUSE_NAME) as  LCAR_HOUSE_NAME /*当前仓库 */,
@@ -630,7 +630,7 @@ TO_CHAR( A.LAST_IN_HOSTSTOCK_DATE,'YYYY-MM-DD HH24:MI:SS') LAST_IN_HOSTSTOCK_DAT
         （   
       SELECT TT.CAR_HOUSE_NAME FROM  t_Ve_Bu_Out_Store_Order_d
       YY INNER  JOIN T_VE_DB_CAR_STOCK_HOUSE  TT
-      ON YY.CAR_STOCK_HOUSE_ID=YY.CAR_STOCK_HOUSE_ID      
+      ON YY.CAR_STOCK_HOUSE_ID=TT.CAR_STOCK_HOUSE_ID      
        where  1=1 and out_store_type='H11'  AND  ROWNUM =1 and  m.vin = YY.vin    
    )OUTCAR_HOUSE_NAME /*转出仓库*/,
    (C.CAR_HOUSE_NAME) as  LCAR_HOUSE_NAME /*当前仓库 */,
@@ -823,7 +823,7 @@ TO_CHAR( A.LAST_IN_HOSTSTOCK_DATE,'YYYY-MM-DD HH24:MI:SS') LAST_IN_HOSTSTOCK_DAT
         （   
       SELECT TT.CAR_HOUSE_NAME FROM  t_Ve_Bu_Out_Store_Order_d
       YY INNER  JOIN T_VE_DB_CAR_STOCK_HOUSE  TT
-      ON YY.CAR_STOCK_HOUSE_ID=YY.CAR_STOCK_HOUSE_ID      
+      ON YY.CAR_STOCK_HOUSE_ID=TT.CAR_STOCK_HOUSE_ID      
        where  1=1 and out_store_type='H11'  AND  ROWNUM =1 and  m.vin = YY.vin    
    )OUTCAR_HOUSE_NAME /*转出仓库*/,
    (C.CAR_HOUSE_NAME) as  LCAR_HOUSE_NAME /*当前仓库 */,
@@ -1091,7 +1091,7 @@ TO_CHAR( A.LAST_IN_HOSTSTOCK_DATE,'YYYY-MM-DD HH24:MI:SS') LAST_IN_HOSTSTOCK_DAT
                             ExeSql1 = PubSql + NPSTOCK + PubSql_T + PubSql_Brand;
                             break;
                         case "5":
-                            ExeSql1 = PubSql + PRSTOCK + PubSql_T + PubSql_Brand;
+                            ExeSql1 = PubSql.Replace("AND A.CAR_STOCK_HOUSE_ID = C.CAR_STOCK_HOUSE_ID", "AND A.CAR_STOCK_HOUSE_ID = C.CAR_STOCK_HOUSE_ID(+)") + PRSTOCK + PubSql_T + PubSql_Brand;
                             break;
                         case "6":
                             ExeSql1 = PubSql + DKPSTOCK + PubSql_T + PubSql_Brand;
