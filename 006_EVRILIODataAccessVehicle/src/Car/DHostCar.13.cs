@@ -21,17 +21,17 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             // check below can assume a non-null dictionary.
             if (dicParam != null)
             {
-                if (!dicParam.ContainsKey("MOVE_STATE") && string.IsNullOrEmpty(dicParam["MOVE_STATE"].ToString()))
+                if (!dicParam.ContainsKey("MOVE_STATE") || string.IsNullOrEmpty(dicParam["MOVE_STATE"].ToString()))
                     throw new DataAccessException("方法:DataAccess.Vehicle.Car.DHostCar.CarScrapConfirm,获取流转状态失败！");
-                if (!dicParam.ContainsKey("CAR_STORE_ID") && string.IsNullOrEmpty(dicParam["CAR_STORE_ID"].ToString()))
+                if (!dicParam.ContainsKey("CAR_STORE_ID") || string.IsNullOrEmpty(dicParam["CAR_STORE_ID"].ToString()))
                     throw new DataAccessException("方法:DataAccess.Vehicle.Car.DHostCar.CarScrapConfirm,获取库存车ID失败！");
-                if (!dicParam.ContainsKey("UPDATE_CONTROL_ID") && string.IsNullOrEmpty(dicParam["UPDATE_CONTROL_ID"].ToString()))
+                if (!dicParam.ContainsKey("UPDATE_CONTROL_ID") || string.IsNullOrEmpty(dicParam["UPDATE_CONTROL_ID"].ToString()))
                     throw new DataAccessException("方法:DataAccess.Vehicle.Car.DHostCar.CarScrapConfirm,获取并发控制ID失败！");
-                if (!dicParam.ContainsKey("USER_ID") && string.IsNullOrEmpty(dicParam["USER_ID"].ToString()))
+                if (!dicParam.ContainsKey("USER_ID") || string.IsNullOrEmpty(dicParam["USER_ID"].ToString()))
                     throw new DataAccessException("方法:DataAccess.Vehicle.Car.DHostCar.CarScrapConfirm,获取用户ID失败！");
-                if (!dicParam.ContainsKey("CAR_ID") && string.IsNullOrEmpty(dicParam["CAR_ID"].ToString()))
+                if (!dicParam.ContainsKey("CAR_ID") || string.IsNullOrEmpty(dicParam["CAR_ID"].ToString()))
                     throw new DataAccessException("方法:DataAccess.Vehicle.Car.DHostCar.CarScrapConfirm,获取车籍ID失败！");
-                if (!dicParam.ContainsKey("CAR_BRAND_CODE") && string.IsNullOrEmpty(dicParam["CAR_BRAND_CODE"].ToString()))
+                if (!dicParam.ContainsKey("CAR_BRAND_CODE") || string.IsNullOrEmpty(dicParam["CAR_BRAND_CODE"].ToString()))
                     throw new DataAccessException("方法:DataAccess.Vehicle.Car.DHostCar.CarScrapConfirm,获取品牌CODE失败！");
 
             }
@@ -77,7 +77,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
                 affected = SqlQueryParser.Update(
                          @"UPDATE T_MDM_DLR_CAR_STORE A
                           SET A.MOVE_STATE='HS001',A.HOST_QUALITY_STATE='A',A.HOST_LIMIT_STATE='1',A.DISCARD_SET='0',
-                          A.DISCARD_DATE=NULL,A.DISCARD_TYPE=NULL
+                          A.DISCARD_DATE=NULL,A.DISCARD_TYPE=NULL,A.UPDATE_CONTROL_ID=SYS_GUID()
                           WHERE A.CAR_STORE_ID=@CAR_STORE_ID
                           /*AND A.DISCARD_SET='1'*/
                           AND A.UPDATE_CONTROL_ID=@UPDATE_CONTROL_ID",
@@ -107,7 +107,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
                 //T_MDM_DLR_CAR_STORE 库存车
                 affected = SqlQueryParser.Update(
                         @"UPDATE T_MDM_DLR_CAR_STORE A
-                      SET A.MOVE_STATE='HS018',A.HOST_QUALITY_STATE='C',A.DISCARD_DATE=SYSDATE,A.DISCARD_SET='1'
+                      SET A.MOVE_STATE='HS018',A.HOST_QUALITY_STATE='C',A.DISCARD_DATE=SYSDATE,A.DISCARD_SET='1',A.UPDATE_CONTROL_ID=SYS_GUID()
                       WHERE A.CAR_STORE_ID=@CAR_STORE_ID
                       AND A.DISCARD_SET='1'
                       AND A.UPDATE_CONTROL_ID=@UPDATE_CONTROL_ID",
