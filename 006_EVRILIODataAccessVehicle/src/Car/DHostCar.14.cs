@@ -656,11 +656,13 @@ namespace EVRILIO.DataAccess.Vehicle.Car
                                            B.SERIES_ORDER_NO,
                                            B.BASE_SERIES_ORDER_NO,
                                            B.SMALL_CAR_TYPE_ORDER_NO,
-                                           B.CAR_CONFIG_ORDER_NO
+                                           B.CAR_CONFIG_ORDER_NO,
+                                           B.SUPPLY_STATUS
                                       FROM T_MDM_DLR_CAR           M,
                                            T_MDM_DLR_CAR_STORE     A,
                                            V_VE_BASE_CARTYPECONFIG B,
                                            T_VE_DB_CAR_STOCK_HOUSE C,
+                                           T_VE_DB_CAR_STOCK_PRIORITY cs,
                                            T_VE_BU_PUR_ORDER_D     D,
                                            T_VE_BU_PUR_ORDER       E,
                                            T_MDM_CAR_COLOR         F,
@@ -669,6 +671,8 @@ namespace EVRILIO.DataAccess.Vehicle.Car
                                        AND M.CAR_ID = A.CAR_ID
                                        AND B.CAR_CONFIG_ID = M.CAR_CONFIG_ID
                                        AND A.CAR_STOCK_HOUSE_ID = C.CAR_STOCK_HOUSE_ID
+                                       and c.car_stock_house_id=cs.car_stock_house_id
+                                       and cs.car_brand_code=m.car_brand_code
                                        AND F.CAR_COLOR_ID = M.CAR_COLOR_ID
                                        AND G.CAR_INCOLOR_ID = M.CAR_INCOLOR_ID
                                        AND D.CAR_ID = M.CAR_ID
@@ -849,11 +853,13 @@ namespace EVRILIO.DataAccess.Vehicle.Car
                                        B.SERIES_ORDER_NO,
                                        B.BASE_SERIES_ORDER_NO,
                                        B.SMALL_CAR_TYPE_ORDER_NO,
-                                       B.CAR_CONFIG_ORDER_NO
+                                       B.CAR_CONFIG_ORDER_NO,
+                                       B.SUPPLY_STATUS
                                   FROM T_MDM_DLR_CAR           M,
                                        T_MDM_DLR_CAR_STORE     A,
                                        V_VE_BASE_CARTYPECONFIG B,
                                        T_VE_DB_CAR_STOCK_HOUSE C,
+                                       T_VE_DB_CAR_STOCK_PRIORITY cs,
                                        T_VE_BU_PUR_ORDER_D     D,
                                        T_VE_BU_PUR_ORDER       E,
                                        T_MDM_CAR_COLOR         F,
@@ -862,6 +868,8 @@ namespace EVRILIO.DataAccess.Vehicle.Car
                         AND M.CAR_ID = A.CAR_ID
                         AND B.CAR_CONFIG_ID = M.CAR_CONFIG_ID
                         AND A.CAR_STOCK_HOUSE_ID = C.CAR_STOCK_HOUSE_ID
+                        and c.car_stock_house_id=cs.car_stock_house_id
+                        and cs.car_brand_code=m.car_brand_code
                         AND F.CAR_COLOR_ID=M.CAR_COLOR_ID
                         AND G.CAR_INCOLOR_ID=M.CAR_INCOLOR_ID  
                         AND D.PUR_ORDER_ID = E.PUR_ORDER_ID
@@ -1029,11 +1037,13 @@ namespace EVRILIO.DataAccess.Vehicle.Car
                                        B.SERIES_ORDER_NO,
                                        B.BASE_SERIES_ORDER_NO,
                                        B.SMALL_CAR_TYPE_ORDER_NO,
-                                       B.CAR_CONFIG_ORDER_NO
+                                       B.CAR_CONFIG_ORDER_NO,
+                                       B.SUPPLY_STATUS
                           FROM T_MDM_DLR_CAR           M,
                                T_MDM_DLR_CAR_STORE     A,
                                V_VE_BASE_CARTYPECONFIG B,
                                T_VE_DB_CAR_STOCK_HOUSE C,
+                               T_VE_DB_CAR_STOCK_PRIORITY cs,
                                T_VE_BU_PUR_ORDER_D     D,
                                T_VE_BU_PUR_ORDER       E,
                                T_MDM_CAR_COLOR         F,
@@ -1042,6 +1052,8 @@ namespace EVRILIO.DataAccess.Vehicle.Car
                            AND M.CAR_ID = A.CAR_ID
                            AND B.CAR_CONFIG_ID = M.CAR_CONFIG_ID
                            AND A.CAR_STOCK_HOUSE_ID = C.CAR_STOCK_HOUSE_ID
+                           and c.car_stock_house_id=cs.car_stock_house_id
+                           and cs.car_brand_code=m.car_brand_code
                            AND F.CAR_COLOR_ID=M.CAR_COLOR_ID
                            AND G.CAR_INCOLOR_ID=M.CAR_INCOLOR_ID
                            AND D.PUR_ORDER_ID = E.PUR_ORDER_ID
@@ -1115,7 +1127,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
                                 AND A.MOVE_STATE IN ('HS001')
                                 AND NVL(A.OVER_STORE_LIMIT,0)='1'
                                 AND M.ETPT_CAR IS NULL
-                                AND (A.HOST_QUALITY_STATE='A' AND A.HOST_QUALITY_STATE IS NULL)";
+                                AND (A.HOST_QUALITY_STATE='A' OR A.HOST_QUALITY_STATE IS NULL)";
 
             // HS001 cars with the lease limit set, excluding ETPT cars.
             string strbasesql23 = @"AND A.DLR_ID=@HOST /*=主机厂*/
