@@ -264,7 +264,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
 
             if (dicParam.ContainsKey("LIMIT_EASON_REMARK") && dicParam["LIMIT_EASON_REMARK"].ToString() != "")
             {
-                Query.Sql("LIMIT_EASON_REMARK", @" AND DCS.REMARK LIKE @LIMIT_EASON_REMARK");
+                Query.Sql("LIMIT_EASON_REMARK", @" AND DCS.LIMIT_EASON_REMARK LIKE @LIMIT_EASON_REMARK");
             }
             /*如果选择是，只查询ETPT车辆，如果选择否，查询除ETPT车辆以外的车辆*/
             if (dicParam.ContainsKey("ETPT_CAR") && !string.IsNullOrEmpty(dicParam["ETPT_CAR"]))
