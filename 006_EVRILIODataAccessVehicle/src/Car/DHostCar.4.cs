@@ -118,11 +118,11 @@ namespace EVRILIO.DataAccess.Vehicle.Car
                     // The fallback is used only when no area list is given. It limits rows to the
                     // areas configured for this user and brand. Quotes are doubled because the
                     // values are formatted straight into the SQL. A missing CAR_BRAND_CODE key
-                    // throws here, because the indexer is read directly. A null value falls back
+                    // or a null value falls back
                     // to an empty brand.
                     queryParser.Sql(string.Format(@" AND NVL(DCS.AREA_ID,'1') IN (select nvl(us.AREA_ID,'1') 
                             from t_ve_db_zone_user_set us  where 1=1
-                            AND us.USER_ID='{0}' and us.car_brand_code='{1}')", dicParam["USER_ID"].Replace("'", "''"), (dicParam["CAR_BRAND_CODE"] ?? String.Empty).Replace("'", "''")));
+                            AND us.USER_ID='{0}' and us.car_brand_code='{1}')", dicParam["USER_ID"].Replace("'", "''"), ((dicParam.ContainsKey("CAR_BRAND_CODE") ? dicParam["CAR_BRAND_CODE"] : null) ?? String.Empty).Replace("'", "''")));
                 }
             }
 
