@@ -165,6 +165,12 @@ namespace EVRILIO.Tools
             return CallStoredProcedure(procedure, System.Array.ConvertAll(values, v => v == null ? null : v.ToString()), guid, tran);
         }
 
+        /// <summary>The statement of the pieces added without a key, for the callers that run it through the static Update.</summary>
+        public override string ToString()
+        {
+            return Build(new Dictionary<string, string>());
+        }
+
         private IDictionary<string, string> Values(IDictionary<string, string> dic)
         {
             IDictionary<string, string> values = new Dictionary<string, string>(dic);
