@@ -296,25 +296,25 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
             }
             if (dicParam.ContainsKey("VIP_ORDER_STATUS_LIST") && !string.IsNullOrEmpty(dicParam["VIP_ORDER_STATUS_LIST"]))
             {
-                sqp.Sql(" AND VOD.VIP_ORDER_STATUS IN (" + dicParam["VIP_ORDER_STATUS_LIST"] + ")");
+                sqp.Sql(" AND VOD.VIP_ORDER_STATUS IN (" + ToSqlInList(dicParam["VIP_ORDER_STATUS_LIST"]) + ")");
             }
             sqp.Sql("SALE_ORDER_DATE_START", @" AND SO.SALE_ORDER_DATE >=TO_DATE(@SALE_ORDER_DATE_START,'YYYY-MM-DD')");
             sqp.Sql("SALE_ORDER_DATE_END", @"AND SO.SALE_ORDER_DATE< TO_DATE(@SALE_ORDER_DATE_END,'YYYY-MM-DD')+1");
             if (dicParam.ContainsKey("ORDERDLES") && !string.IsNullOrEmpty(dicParam["ORDERDLES"]))
             {
-                sqp.Sql(" AND OD.DLR_ID IN (" + dicParam["ORDERDLES"] + ")");
+                sqp.Sql(" AND OD.DLR_ID IN (" + ToSqlInList(dicParam["ORDERDLES"]) + ")");
             }
             if (dicParam.ContainsKey("CHANGEDLRS") && !string.IsNullOrEmpty(dicParam["CHANGEDLRS"]))
             {
-                sqp.Sql("AND SOD.DELIVERY_DLR_ID IN (" + dicParam["CHANGEDLRS"] + ")");
+                sqp.Sql("AND SOD.DELIVERY_DLR_ID IN (" + ToSqlInList(dicParam["CHANGEDLRS"]) + ")");
             }
             if (dicParam.ContainsKey("CA_EMP_ID") && !string.IsNullOrEmpty(dicParam["CA_EMP_ID"]))
             {
-                sqp.Sql("AND SO.CA_EMP_ID IN (" + dicParam["CA_EMP_ID"] + ")");
+                sqp.Sql("AND SO.CA_EMP_ID IN (" + ToSqlInList(dicParam["CA_EMP_ID"]) + ")");
             }
             if (dicParam.ContainsKey("CAR_CONFIG_ID") && !string.IsNullOrEmpty(dicParam["CAR_CONFIG_ID"]))
             {
-                sqp.Sql(" AND SOD.CAR_CONFIG_ID IN (" + dicParam["CAR_CONFIG_ID"] + ")");
+                sqp.Sql(" AND SOD.CAR_CONFIG_ID IN (" + ToSqlInList(dicParam["CAR_CONFIG_ID"]) + ")");
             }
             if (dicParam.ContainsKey("CAR_COLOR_ID") && !string.IsNullOrEmpty(dicParam["CAR_COLOR_ID"]))
             {
