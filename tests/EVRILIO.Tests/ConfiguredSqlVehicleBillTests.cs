@@ -111,8 +111,8 @@ namespace EVRILIO.Tests
                 orders.AddBigCustOrderD(Values("VIP_ORDER_D_ID", "VOD807", "VIP_ORDER_ID", "VO807", "SALE_ORDER_D_ID", "SOD807", "DELIVERY_QTY", "1", "CAR_BRAND_CODE", "NISSAN",
                     "VIP_ORDER_D_CODE", "VC807", "USER_ID", "U001"), tran);
                 DataRow row = Assert.Single(orders.QueryBigCustOrderInfo(tran, Values("VIP_ORDER_D_ID", "VOD807")).Rows.Cast<DataRow>());
-                Assert.Equal(new object[] { "XS807", "某集团", "乘用车公司", "系统管理员", "A", 24m, 500m },
-                    new[] { row["SALE_ORDER_CODE"], row["CUST_NAME"], row["DLR_SHORT_NAME"], row["ORDER_EMP_NAME"], row["VIP_ORDER_STATUS"], row["MORTGAGE_TIMES"], row["OTHER_SUM_1"] });
+                Assert.Equal(new object[] { "XS807", "某集团", "乘用车公司", "系统管理员", "A", 24m, 500m, 5000m },
+                    new[] { row["SALE_ORDER_CODE"], row["CUST_NAME"], row["DLR_SHORT_NAME"], row["ORDER_EMP_NAME"], row["VIP_ORDER_STATUS"], row["MORTGAGE_TIMES"], row["OTHER_SUM_1"], row["MONTFEE"] });
             }
             finally
             {
