@@ -1,7 +1,9 @@
+using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
 using System.Linq;
+using EVRILIO.DataAccess.Vehicle.BigCustomer;
 using EVRILIO.DataAccess.Vehicle.Bill;
 using EVRILIO.Tools;
 using VELTALIX.TEC.Data.Data2;
@@ -117,6 +119,56 @@ namespace EVRILIO.Tests
             finally
             {
                 tran.Rollback();
+            }
+        }
+
+        [Fact]
+        public void BigCustomerOrderRejectWithAStaleStampIsRefused()
+        {
+            DbTransaction tran = Gateway.Default.BeginTransaction();
+            try
+            {
+                Gateway.Default.FromCustomSql(@"insert into t_ve_bu_sale_order (sale_order_id, sale_order_code, sale_type_id, update_control_id) values ('SO808', 'XS808', '4', 'KM');
+                    insert into t_ve_bu_sale_order_d (sale_order_d_id, sale_order_id, sale_order_state, update_control_id) values ('SOD808', 'SO808', '01', 'KD')").SetTransaction(tran).ExecuteNonQuery();
+                Assert.Throws<Exception>(() => new DBigCustOrder().PVBigCustOrderReject(Values("SALE_ORDER_ID", "SO808", "USER_ID", "U001",
+                    "UPDATE_CONTROL_ID_SALE_M", "KM", "UPDATE_CONTROL_ID_SALE_D", "OLD"), tran));
+            }
+            finally
+            {
+                tran.Rollback();
+            }
+        }
+
+        [Fact]
+        public void BigCustomerAuthorizationsAreFilteredBySquareStatus()
+        {
+            DBVairable.UpdateDataByVairable(@"insert into t_ve_bu_bc_authorization (authorization_id, authorization_code, dlr_id, is_enable, created_date) values ('AU808', 'AC808', 'HOST', '1', SYSDATE), ('AU809', 'AC809', 'HOST', '1', SYSDATE);
+                insert into t_ve_bu_bc_data_square (data_square_id, authorization_code, bc_square_status) values ('DS808', 'AC808', '1'), ('DS809', 'AC809', '0')", new Dictionary<string, string>(), "");
+            try
+            {
+                DataTable page = (DataTable)new DAuthorization().QueryAuthorizationAPPLY(Values("DLR_ID", "HOST", "SQUARE_BC_SQUARE_STATUS", "1"))[StaticConstant.DT_RESULT];
+                Assert.Equal("AC808", Assert.Single(page.Rows.Cast<DataRow>())["AUTHORIZATION_CODE"]);
+            }
+            finally
+            {
+                DBVairable.UpdateDataByVairable("delete from t_ve_bu_bc_authorization where authorization_id in ('AU808', 'AU809'); delete from t_ve_bu_bc_data_square where data_square_id in ('DS808', 'DS809')", new Dictionary<string, string>(), "");
+            }
+        }
+
+        [Fact]
+        public void BigCustomerPolicyReportTakesAThousandDealers()
+        {
+            DBVairable.UpdateDataByVairable(@"insert into t_ve_bu_bc_dlr_policy (dlr_policy_id, authorization_code, dlr_id, bc_apply_status, is_enable) values ('DP808', 'AC808', 'D0999', '6', '1');
+                insert into t_ve_bu_bc_dlr_policy_d (dlr_policy_d_id, dlr_policy_id, basic_policy_id, is_enable) values ('DPD808', 'DP808', 'BP808', '1')", new Dictionary<string, string>(), "");
+            try
+            {
+                string dealers = string.Join(",", Enumerable.Range(0, 1000).Select(i => "'D" + i.ToString("0000") + "'"));
+                DataTable report = new DBCPolicy().QueryDLRPolicyReport(Values("DLR_ID", dealers, "AUTHORIZATION_CODE_LIST", "AC808"));
+                Assert.Equal("BP808", Assert.Single(report.Rows.Cast<DataRow>())["BASIC_POLICY_ID"]);
+            }
+            finally
+            {
+                DBVairable.UpdateDataByVairable("delete from t_ve_bu_bc_dlr_policy where dlr_policy_id = 'DP808'; delete from t_ve_bu_bc_dlr_policy_d where dlr_policy_d_id = 'DPD808'", new Dictionary<string, string>(), "");
             }
         }
 
