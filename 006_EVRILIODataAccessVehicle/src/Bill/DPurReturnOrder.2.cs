@@ -128,7 +128,8 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
                                   FROM T_VE_BU_INV_APPLY_M INM, T_VE_BU_INV_APPLY_D IND
                                  WHERE 1=1
                                    AND INM.INVOICE_APPLY_TYPE = '2'
-                                   AND INM.INV_APPLY_M_ID = IND.INV_APPLY_M_ID   ) tab1
+                                   AND INM.INV_APPLY_M_ID = IND.INV_APPLY_M_ID
+                                   AND IND.IS_ENABLE = '1'   ) tab1
                                     on tab1.LINK_ORDER_ID=   B.PUR_ORDER_D_ID
                                 LEFT JOIN T_MDM_CAR_BRAND  CB
                                  ON CB.CAR_BRAND_CODE = B.CAR_BRAND_CODE
