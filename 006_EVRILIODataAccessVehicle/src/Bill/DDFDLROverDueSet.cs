@@ -462,7 +462,8 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
                              EXTEND_DAY= @EXTEND_DAY /*超期天数*/,
                              MODIFIER= @USER_ID /*最后更新人员*/,
                              LAST_UPDATED_DATE= SYSDATE /*最后更新时间*/,
-                             IS_ENABLE= @IS_ENABLE /*是否可用*/
+                             IS_ENABLE= @IS_ENABLE /*是否可用*/,
+                             UPDATE_CONTROL_ID= SYS_GUID() /*并发控制字段*/
                          WHERE 1=1 
                              AND CAR_BRAND_CODE=@CAR_BRAND_CODE 
                              AND STOCK_HOUSE_ID=@CAR_STOCK_HOUSE_ID 
