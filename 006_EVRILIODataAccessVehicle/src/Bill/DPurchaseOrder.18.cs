@@ -230,7 +230,7 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
             //采购单类型ID
             if (dicData.ContainsKey("ORDER_TYPE_ID_LIST") && !string.IsNullOrEmpty(dicData["ORDER_TYPE_ID_LIST"]))
             {
-                sqlQuery.Sql("   AND B.PURCHASE_ORDER_TYPE_ID IN (" + dicData["ORDER_TYPE_ID_LIST"].ToString() + ") /*采购单类型ID*/");
+                sqlQuery.Sql("   AND B.PURCHASE_ORDER_TYPE_ID IN (" + ToQuotedInList(dicData["ORDER_TYPE_ID_LIST"].ToString()) + ") /*采购单类型ID*/");
             }
             //专营店ID
             if (dicData.ContainsKey("DLR_ID_LIST") && !string.IsNullOrEmpty(dicData["DLR_ID_LIST"]))
@@ -240,17 +240,17 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
             //采购单状态
             if (dicData.ContainsKey("PUR_STATUS_LIST") && !string.IsNullOrEmpty(dicData["PUR_STATUS_LIST"]))
             {
-                sqlQuery.Sql("   AND A.PUR_STATUS IN (" + dicData["PUR_STATUS_LIST"].ToString() + ") /*资金类型ID*/");
+                sqlQuery.Sql("   AND A.PUR_STATUS IN (" + ToQuotedInList(dicData["PUR_STATUS_LIST"].ToString()) + ") /*资金类型ID*/");
             }
             //物流状态
             if (dicData.ContainsKey("WL_STATUS_LIST") && !string.IsNullOrEmpty(dicData["WL_STATUS_LIST"]))
             {
-                sqlQuery.Sql("   AND A.WL_STATUS IN (" + dicData["WL_STATUS_LIST"].ToString() + ") /*物流状态ID*/");
+                sqlQuery.Sql("   AND A.WL_STATUS IN (" + ToQuotedInList(dicData["WL_STATUS_LIST"].ToString()) + ") /*物流状态ID*/");
             }
             //财务状态
             if (dicData.ContainsKey("FI_STATUS_LIST") && !string.IsNullOrEmpty(dicData["FI_STATUS_LIST"]))
             {
-                sqlQuery.Sql("   AND A.FI_STATUS IN (" + dicData["FI_STATUS_LIST"].ToString() + ") /*财务状态ID*/");
+                sqlQuery.Sql("   AND A.FI_STATUS IN (" + ToQuotedInList(dicData["FI_STATUS_LIST"].ToString()) + ") /*财务状态ID*/");
             }
             //车型
             if (dicData.ContainsKey("CAR_CONFIG_ID_LIST") && !string.IsNullOrEmpty(dicData["CAR_CONFIG_ID_LIST"]))
@@ -260,12 +260,12 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
             //颜色
             if (dicData.ContainsKey("CAR_COLOR_ID_LIST") && !string.IsNullOrEmpty(dicData["CAR_COLOR_ID_LIST"]))
             {
-                sqlQuery.Sql("   AND A.CAR_COLOR_ID IN (" + dicData["CAR_COLOR_ID_LIST"].ToString() + ") /*颜色ID*/");
+                sqlQuery.Sql("   AND A.CAR_COLOR_ID IN (" + ToQuotedInList(dicData["CAR_COLOR_ID_LIST"].ToString()) + ") /*颜色ID*/");
             }
             //内饰
             if (dicData.ContainsKey("CAR_INCOLOR_ID_LIST") && !string.IsNullOrEmpty(dicData["CAR_INCOLOR_ID_LIST"]))
             {
-                sqlQuery.Sql("   AND A.CAR_INCOLOR_ID IN (" + dicData["CAR_INCOLOR_ID_LIST"].ToString() + ") /*内饰ID*/");
+                sqlQuery.Sql("   AND A.CAR_INCOLOR_ID IN (" + ToQuotedInList(dicData["CAR_INCOLOR_ID_LIST"].ToString()) + ") /*内饰ID*/");
             }
             //车品牌
             if (dicData.ContainsKey("CAR_BRAND_CODE_LIST") && !string.IsNullOrEmpty(dicData["CAR_BRAND_CODE_LIST"]))
