@@ -179,9 +179,10 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
             {
                 if (!string.IsNullOrEmpty(dicParam.SafeGet("USER_ID")))
                 {
+                    string userBrandCodes = dicParam.SafeGet("CAR_BRAND_CODE_LIST");
                     query.Sql("USER_ID", string.Format(
-                        "   and nvl(dcs.area_id,'1') in (select area_id from \r\n        t_ve_db_zone_user_set t where t.user_id=@USER_ID and t.car_brand_code IN ({0})) /*用户区域权限关联*/",
-                        dicParam["CAR_BRAND_CODE_LIST"]));
+                        "   and nvl(dcs.area_id,'1') in (select area_id from \r\n        t_ve_db_zone_user_set t where t.user_id=@USER_ID{0}) /*用户区域权限关联*/",
+                        string.IsNullOrEmpty(userBrandCodes) ? string.Empty : " and t.car_brand_code IN (" + userBrandCodes + ")"));
                 }
                 else
                 {
