@@ -174,6 +174,53 @@ namespace EVRILIO.Tests
         }
 
         [Fact]
+        public void PurchaseOrderFindsADealerByItsCodeAlone()
+        {
+            InTransaction(tran => Assert.Equal("HOST", Assert.Single(new DPurchaseOrder().QueryDlrValuable(tran, Values("DLR_CODE", "PV")).Rows.Cast<DataRow>())["DLR_ID"]));
+        }
+
+        [Fact]
+        public void SaleOrdersWithADepositAndNoCarAreOfferedForPurchase()
+        {
+            Execute(@"insert into t_ve_bu_sale_order (sale_order_id, sale_order_code, sale_type_id, dlr_id, sale_order_date, is_enable) values ('SO907', 'SOC907', '1', 'HOST', '2024-03-05', '1');
+                insert into t_ve_bu_sale_order_d (sale_order_id, first_gathering_date, is_enable) values ('SO907', '2024-03-05', '1');
+                insert into t_cyvatra_lookup_value (lookup_type_code, lookup_value_code, lookup_value_name) values ('VE0092', '1', '普通订单')");
+            try
+            {
+                InTransaction(tran => Assert.Equal("SOC907", Assert.Single(new DPurchaseOrder().QueryDlrSaleOrderRemain(tran, Values("DLR_ID", "HOST")).Rows.Cast<DataRow>())["SALE_ORDER_CODE"]));
+            }
+            finally
+            {
+                Execute("delete from t_ve_bu_sale_order where sale_order_id = 'SO907'; delete from t_ve_bu_sale_order_d where sale_order_id = 'SO907'; delete from t_cyvatra_lookup_value where lookup_type_code = 'VE0092'");
+            }
+        }
+
+        [Fact]
+        public void PurchaseImportsWaitingToBeBuiltAreQueriedByUserAreaWithoutABrandList()
+        {
+            DPurchaseOrder orders = new DPurchaseOrder();
+            Assert.Equal("0", orders.QueryWaitBuildPurOrder(Values("USER_AREA", "1"))["TOTAL_COUNT"].ToString());
+            Assert.Empty(orders.QueryWaitBuildPurOrderAll(Values("USER_AREA", "1")).Rows);
+        }
+
+        [Fact]
+        public void FreeInterestPurchaseCountsKeepToThePurchaseDates()
+        {
+            Execute(@"insert into t_mdm_org_info (link_id, org_type) values ('HOST', '2');
+                insert into t_ve_bu_pur_order (pur_order_id, dlr_id, cash_type_id, pur_date) values ('PO908', 'HOST', '8', '2024-01-10');
+                insert into t_ve_bu_pur_order_d (pur_order_d_id, pur_order_id, pur_status) values ('PD908', 'PO908', '700')");
+            try
+            {
+                DataRow dealer = Assert.Single(new DPurchaseOrder().QueryFreePurOrder(Values("DLR_IDS", "HOST", "PUR_DATE_START", "2024-03-01", "PUR_DATE_END", "2024-03-31")).Rows.Cast<DataRow>());
+                Assert.Equal(new[] { 0m, 0m }, new[] { System.Convert.ToDecimal(dealer["FREE_DEDUCT_NO_REPAY"]), System.Convert.ToDecimal(dealer["FREE_ORDER_NUM"]) });
+            }
+            finally
+            {
+                Execute("delete from t_mdm_org_info where link_id = 'HOST' and org_type = '2'; delete from t_ve_bu_pur_order where pur_order_id = 'PO908'; delete from t_ve_bu_pur_order_d where pur_order_id = 'PO908'");
+            }
+        }
+
+        [Fact]
         public void CarsWaitingForStockInAreListedForTheDealer()
         {
             Execute(@"insert into t_mdm_org_dlr (dlr_id, dlr_code, parent_dlr_id) values ('D905', 'S905', 'HOST');
