@@ -136,7 +136,7 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
             if (dicData["#PURCHASE_ORDER_TYPE_ID#"].ToString() == "9")
             {
                 dicResult = dBigPurorderAuditConfigure.CheckBigPurorderAudit(tran, dicData);
-                if (dicResult["#FLAG#"].ToString() == "1")
+                if (dicResult[MessageType.消息返回标记].ToString() == "1")
                 {
                 }
             }
