@@ -185,14 +185,13 @@ namespace EVRILIO.DataAccess.Vehicle.Car
 
 
             parser.Sql(@"   AND (di.in_store_d_id IS NULL OR
-                               (di.in_store_d_id is not null and di.in_stock_date >=
+                               (di.in_store_d_id is not null
                         ");
-            parser.Sql("LAST_IN_DLRSTOCK_DATE_BEGIN", "       TO_TIMESTAMP(@LAST_IN_DLRSTOCK_DATE_BEGIN,");
-            parser.Sql(@"                      'YYYY-MM-DD HH24:MI:SS.FF6') AND
-                               di.in_stock_date <
-                        ");
-            parser.Sql("LAST_IN_DLRSTOCK_DATE_END", "       TO_TIMESTAMP(@LAST_IN_DLRSTOCK_DATE_END,");
-            parser.Sql(@"                      'YYYY-MM-DD HH24:MI:SS.FF6') + 1))
+            parser.Sql("LAST_IN_DLRSTOCK_DATE_BEGIN", @"       AND di.in_stock_date >= TO_TIMESTAMP(@LAST_IN_DLRSTOCK_DATE_BEGIN,
+                      'YYYY-MM-DD HH24:MI:SS.FF6')");
+            parser.Sql("LAST_IN_DLRSTOCK_DATE_END", @"       AND di.in_stock_date < TO_TIMESTAMP(@LAST_IN_DLRSTOCK_DATE_END,
+                      'YYYY-MM-DD HH24:MI:SS.FF6') + 1");
+            parser.Sql(@"                      ))
                         ");
 
             //库存类型
