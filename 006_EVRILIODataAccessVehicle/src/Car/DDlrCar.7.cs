@@ -471,14 +471,13 @@ CASE
       }
 
       pa.Sql(@"   AND (di.in_store_d_id IS NULL OR
-                               (di.in_store_d_id is not null and di.in_stock_date >=
+                               (di.in_store_d_id is not null
                         ");
-      pa.Sql("LAST_IN_DLRSTOCK_DATE_BEGIN", @"       TO_TIMESTAMP(@LAST_IN_DLRSTOCK_DATE_BEGIN,");
-      pa.Sql(@"                      'YYYY-MM-DD HH24:MI:SS.FF6') AND
-                               di.in_stock_date <
-                        ");
-      pa.Sql("LAST_IN_DLRSTOCK_DATE_END", @"       TO_TIMESTAMP(@LAST_IN_DLRSTOCK_DATE_END,");
-      pa.Sql(@"                      'YYYY-MM-DD HH24:MI:SS.FF6') + 1))
+      pa.Sql("LAST_IN_DLRSTOCK_DATE_BEGIN", @"       AND di.in_stock_date >= TO_TIMESTAMP(@LAST_IN_DLRSTOCK_DATE_BEGIN,
+                      'YYYY-MM-DD HH24:MI:SS.FF6')");
+      pa.Sql("LAST_IN_DLRSTOCK_DATE_END", @"       AND di.in_stock_date < TO_TIMESTAMP(@LAST_IN_DLRSTOCK_DATE_END,
+                      'YYYY-MM-DD HH24:MI:SS.FF6') + 1");
+      pa.Sql(@"                      ))
                         ");
 
       string CARLIMITCONDITION = @"
