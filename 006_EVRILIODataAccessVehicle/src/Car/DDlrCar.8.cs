@@ -403,14 +403,13 @@ END GETPRICEOVER
                 sqlParser.Sql(StringHelper.GetQueryConditionUseOr(dicParam["CAR_STOCK_HOUSE_ID"].ToString(), " A.CAR_STOCK_HOUSE_ID", 600));
             }
             sqlParser.Sql(@"   AND (di.in_store_d_id IS NULL OR
-                               (di.in_store_d_id is not null and di.in_stock_date >=
+                               (di.in_store_d_id is not null
                         ");
-            sqlParser.Sql("LAST_IN_DLRSTOCK_DATE_BEGIN", @"       TO_TIMESTAMP(@LAST_IN_DLRSTOCK_DATE_BEGIN,", DbDataType.String);
-            sqlParser.Sql(@"                      'YYYY-MM-DD HH24:MI:SS.FF6') AND
-                               di.in_stock_date <
-                        ");
-            sqlParser.Sql("LAST_IN_DLRSTOCK_DATE_END", @"       TO_TIMESTAMP(@LAST_IN_DLRSTOCK_DATE_END,", DbDataType.String);
-            sqlParser.Sql(@"                      'YYYY-MM-DD HH24:MI:SS.FF6') + 1))
+            sqlParser.Sql("LAST_IN_DLRSTOCK_DATE_BEGIN", @"       AND di.in_stock_date >= TO_TIMESTAMP(@LAST_IN_DLRSTOCK_DATE_BEGIN,
+                      'YYYY-MM-DD HH24:MI:SS.FF6')", DbDataType.String);
+            sqlParser.Sql("LAST_IN_DLRSTOCK_DATE_END", @"       AND di.in_stock_date < TO_TIMESTAMP(@LAST_IN_DLRSTOCK_DATE_END,
+                      'YYYY-MM-DD HH24:MI:SS.FF6') + 1", DbDataType.String);
+            sqlParser.Sql(@"                      ))
                         ");
             sqlParser.Sql(@"
                AND (('A' = 'A' AND
