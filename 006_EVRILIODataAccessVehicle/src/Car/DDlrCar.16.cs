@@ -13,6 +13,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             {
                 throw new DataAccessException("专营店id为空");
             }
+            IDictionary<string, string> queryParam = new Dictionary<string, string>(dicParam);
             var parser = new SqlQueryParser();
             parser.Sql(@"SELECT ROWNUM,
                                 OUTSTOREINFO.OUT_STORE_DATE, 
@@ -80,7 +81,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
                         ");
             if (dicParam.ContainsKey("CAR_CONFIG_ID_LIST") && !string.IsNullOrEmpty(dicParam["CAR_CONFIG_ID_LIST"]))
             {
-                parser.Sql(StringHelper.GetQueryConditionUseOr(dicParam["CAR_CONFIG_ID_LIST"].ToString(), "CAR.CAR_CONFIG_ID ", 600));
+                AppendInCondition(parser, queryParam, "CAR.CAR_CONFIG_ID", "CAR_CONFIG_ID_IN_", dicParam["CAR_CONFIG_ID_LIST"].ToString());
             }
             if (dicParam.ContainsKey("CAR_COLOR_ID_LIST") && !string.IsNullOrEmpty(dicParam["CAR_COLOR_ID_LIST"]))
             {
@@ -94,12 +95,12 @@ namespace EVRILIO.DataAccess.Vehicle.Car
 
             if (dicParam.ContainsKey("DLR_ID_LIST") && !string.IsNullOrEmpty(dicParam["DLR_ID_LIST"]))
             {
-                parser.Sql(StringHelper.GetQueryConditionUseOr(dicParam["DLR_ID_LIST"].ToString(), "OUTSTOREINFO.DLR_ID", 600));
+                AppendInCondition(parser, queryParam, "OUTSTOREINFO.DLR_ID", "DLR_ID_LIST_IN_", dicParam["DLR_ID_LIST"].ToString());
             }
             parser.Like("VIN", "   AND OUTSTOREINFO.VIN LIKE @VIN", PercentSignStyle.Forward);
             parser.Sql("OUTSTORE_BEGIN_DATE", "   AND OUTSTOREINFO.OUT_STORE_DATE >= TO_DATE(@OUTSTORE_BEGIN_DATE, 'yyyyMMdd')", DbDataType.NVarChar);
             parser.Sql("OUTSTORE_END_DATE", "   AND OUTSTOREINFO.OUT_STORE_DATE < TO_DATE(@OUTSTORE_END_DATE, 'yyyyMMdd') + 1", DbDataType.NVarChar);
-            return parser.Query(dicParam, null);
+            return parser.Query(queryParam, null);
         }
         /// <summary>
         /// 查询DLR整车入库信息
