@@ -46,8 +46,8 @@ namespace EVRILIO.Tests
 
                 InTransaction(tran =>
                 {
-                    // without an old car the sales assign frees the given one and hands back the stamp it set
-                    Dictionary<string, string> assign = Values("OLD_CAR_ID", "", "CAR_ID", "CAR901", "UPDATE_CONTROL_ID", stored["UPDATE_CONTROL_ID"].ToString());
+                    // given only the old car the sales assign frees it and hands back the stamp it set
+                    Dictionary<string, string> assign = Values("OLD_CAR_ID", "CAR901", "UPDATE_CONTROL_ID", stored["UPDATE_CONTROL_ID"].ToString());
                     car.UpdateDlrCarForSalesAssign(tran, assign);
                     car.UpdateDlrCarForDelivery(tran, Values("OWNER_CODE", "OW901", "CAR_ID", "CAR901", "UPDATE_CONTROL_ID_STORE", assign["UPDATE_CONTROL_ID"], "HANDOVER_PERSON", "E001", "HANDOVER_DATE", "2024-03-05", "VEH_HI_TYPE", "1", "VEH_CON_ID", "SVR901"));
                 });
