@@ -259,5 +259,87 @@ namespace EVRILIO.Tests
                 Execute("delete from t_ve_bu_dnaf_allot where vin = 'VIN8841'");
             }
         }
+
+        [Fact]
+        public void SalesAssignWithoutAnOldCarAssignsTheGivenOne()
+        {
+            Execute("insert into t_mdm_dlr_car_store (car_store_id, car_id, vin, dlr_id, move_state, assign_state, update_control_id) values ('CS907', 'CAR907', 'VIN907', 'D901', 'DS001', '0', 'K7')");
+            try
+            {
+                InTransaction(tran => new DDlrCar().UpdateDlrCarForSalesAssign(tran, Values("CAR_ID", "CAR907", "ASSIGN_STATE", "1", "ASSIGN_ORDER_CODE", "AS907", "UPDATE_CONTROL_ID", "K7")));
+                Assert.Equal(new object[] { "1", "AS907" }, Query("select assign_state, assign_order_code from t_mdm_dlr_car_store where car_id = 'CAR907'").Rows[0].ItemArray);
+            }
+            finally
+            {
+                Execute("delete from t_mdm_dlr_car_store where car_id = 'CAR907'");
+            }
+        }
+
+        [Fact]
+        public void LicenceBackFillAlsoReachesTheSoldCar()
+        {
+            Execute(@"insert into t_mdm_dlr_car (vin, car_id, dlr_id, update_control_id) values ('VIN908', 'CAR908', 'D901', 'C8');
+                insert into t_mdm_dlr_car_sale (car_sale_id, car_id, vin, update_control_id) values ('SL908', 'CAR908', 'VIN908', 'S8')");
+            try
+            {
+                InTransaction(tran => new DDlrCar().UpdateDlrCarLicenseByBusiness(tran, Values("LICENSE_ADDR", "广州", "LICENSE_DATE", "2024-03-05", "CAR_LICENSE", "1",
+                    "CAR_LICENSE_NO", "A12345", "CAR_LICENSE_FIRSTSECT", "粤", "CAR_ID", "CAR908", "UPDATE_CONTROL_ID", "C8", "UPDATE_CONTROL_ID_SALE", "S8")));
+                Assert.Equal(new object[] { "A12345", "A12345" }, Query("select c.car_license_no, s.car_license_no from t_mdm_dlr_car c, t_mdm_dlr_car_sale s where c.car_id = 'CAR908' and s.car_id = c.car_id").Rows[0].ItemArray);
+            }
+            finally
+            {
+                Execute("delete from t_mdm_dlr_car where car_id = 'CAR908'; delete from t_mdm_dlr_car_sale where car_id = 'CAR908'");
+            }
+        }
+
+        [Fact]
+        public void DealerStockIsCountedByConfigurationAndEachCarFindsItsStockInLine()
+        {
+            Execute(@"insert into t_mdm_dlr_car_store (car_store_id, car_id, vin, dlr_id, move_state, assign_state) values ('CS909', 'CAR909', 'VIN909', 'D909', 'PM910', '0');
+                insert into t_mdm_dlr_car (vin, car_id, dlr_id, car_color_id, car_incolor_id) values ('VIN909', 'CAR909', 'D909', 'COL909', 'INC909');
+                insert into t_mdm_car_color (car_color_id, car_color_name) values ('COL909', '珍珠白');
+                insert into t_mdm_car_incolor (car_incolor_id, car_incolor_name) values ('INC909', '米色');
+                insert into t_ve_bu_in_store_order (in_store_id, dlr_id) values ('IS909', 'D909');
+                insert into t_ve_bu_in_store_order_d (in_store_d_id, in_store_id, vin, dlr_id, instock_type, in_stock_date, check_state) values
+                  ('ISD909A', 'IS909', 'VIN909', 'D909', '1', '2024-03-05 10:00:00', '0'), ('ISD909B', 'IS909', 'VIN910', 'D909', '1', '2024-03-05 10:00:00', '0')");
+            try
+            {
+                DDlrCar car = new DDlrCar();
+                DataRow store = Assert.Single(car.QueryDlrCarConfigStore(Values("DLR_ID_LIST", "'D909'", "F", "F")).Rows.Cast<DataRow>());
+                Assert.Equal(new object[] { "珍珠白", "米色" }, new[] { store["CAR_COLOR_NAME"], store["CAR_INCOLOR_NAME"] });
+                // the other car of the same stock-in order has the higher line id
+                Assert.Equal("ISD909A", Assert.Single(car.QueryInstoreDetailInfo(Values("VIN", "VIN909", "DLR_ID_CONDITION", "'D909'")).Rows.Cast<DataRow>())["IN_STORE_D_ID"]);
+            }
+            finally
+            {
+                Execute(@"delete from t_mdm_dlr_car_store where car_id = 'CAR909'; delete from t_mdm_dlr_car where car_id = 'CAR909'; delete from t_mdm_car_color where car_color_id = 'COL909';
+                    delete from t_mdm_car_incolor where car_incolor_id = 'INC909'; delete from t_ve_bu_in_store_order where in_store_id = 'IS909'; delete from t_ve_bu_in_store_order_d where in_store_id = 'IS909'");
+            }
+        }
+
+        [Fact]
+        public void HostStockListsShowCarsInTransitAndRunForHostStock()
+        {
+            Execute(@"insert into t_mdm_dlr_car_store (car_store_id, car_id, vin, dlr_id, move_state) values ('CS911', 'CAR911', 'VIN911', 'HOST', 'PR800');
+                insert into t_mdm_dlr_car (vin, car_id, dlr_id, car_brand_code, car_config_id, car_color_id, car_incolor_id) values ('VIN911', 'CAR911', 'HOST', 'NISSAN', 'CFG911', 'COL911', 'INC911');
+                insert into v_ve_base_cartypeconfig_mv (car_config_id, car_config_code) values ('CFG911', 'C911');
+                insert into t_mdm_car_color (car_color_id, car_color_name) values ('COL911', '珍珠白');
+                insert into t_mdm_car_incolor (car_incolor_id, car_incolor_name) values ('INC911', '米色');
+                insert into t_ve_db_zone_user_set (zone_user_set_id, user_id, car_brand_code) values ('ZU911', 'U911', 'NISSAN')");
+            try
+            {
+                DHostCar host = new DHostCar();
+                // in-transit cars have no warehouse yet; a user without a chosen brand sees the areas of all his brands
+                Dictionary<string, object> transit = new Dictionary<string, object> { { "STOCK_TYPE", "5" }, { "SHOW_TYPE", "1" }, { "TOTAL_TYPE", "1" }, { "HOST", "HOST" }, { "IS_ALL", "1" }, { "USER_ID", "U911" } };
+                Assert.Equal("VIN911", Assert.Single(((DataTable)host.InitStockCarDetailInfoPage(transit)[StaticConstant.DT_RESULT]).Rows.Cast<DataRow>())["VIN"]);
+                Dictionary<string, object> stock = new Dictionary<string, object> { { "STOCK_TYPE", "1" }, { "SHOW_TYPE", "1" }, { "TOTAL_TYPE", "1" }, { "HOST", "HOST" }, { "IS_ALL", "1" }, { "ORG_TYPE", "2" }, { "DLR_ID", "D911" } };
+                Assert.Empty(((DataTable)host.InitStockCarDetailInfoPageByCopy(stock)[StaticConstant.DT_RESULT]).Rows);
+            }
+            finally
+            {
+                Execute(@"delete from t_mdm_dlr_car_store where car_id = 'CAR911'; delete from t_mdm_dlr_car where car_id = 'CAR911'; delete from v_ve_base_cartypeconfig_mv where car_config_id = 'CFG911';
+                    delete from t_mdm_car_color where car_color_id = 'COL911'; delete from t_mdm_car_incolor where car_incolor_id = 'INC911'; delete from t_ve_db_zone_user_set where zone_user_set_id = 'ZU911'");
+            }
+        }
     }
 }
