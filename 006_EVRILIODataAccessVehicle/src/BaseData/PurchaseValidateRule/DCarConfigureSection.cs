@@ -1499,7 +1499,7 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData.PurchaseValidateRule
             sqlPam.Sql("SECTION", "   AND A.SECTION = @SECTION");
             sqlPam.Sql("CAR_CONFIG_ID", "   AND A.CAR_CONFIG_ID = @CAR_CONFIG_ID");
 
-            DataTable dtbPam = sqlPam.Query(dicParam, null);
+            DataTable dtbPam = sqlPam.Query(dicParam, tran);
 
             if (dtbPam.Rows.Count > 0)
             {
