@@ -4,7 +4,9 @@ using System.Data;
 using System.Data.Common;
 using System.Linq;
 using EVRILIO.DataAccess.Vehicle.BaseData;
+using EVRILIO.DataAccess.Vehicle.BaseData.OcfRule;
 using EVRILIO.DataAccess.Vehicle.BaseData.PurchaseBatchAssignRule;
+using EVRILIO.DataAccess.Vehicle.BaseData.PurchaseValidateRule;
 using EVRILIO.Tools;
 using VELTALIX.TEC.Data.Data2;
 using Xunit;
@@ -277,6 +279,161 @@ namespace EVRILIO.Tests
             Assert.False(limits.DlrDistributeCarNumSetExists(Values("#DLR_ID#", "DLR804"), null));
             DBVairable.UpdateDataByVairable(@"delete from t_ve_db_order_car_config where car_brand_code = 'B806'; delete from t_ve_db_batch_assign_auto_run where car_brand_code = 'B806';
                 delete from t_ve_db_assign_num_by_org where dlr_id = 'DLR803'", new Dictionary<string, string>(), "");
+        }
+
+        [Fact]
+        public void DistributionRateDetailRunsWithAnEndMonthAndKeepsToTheUsersDealers()
+        {
+            DBVairable.UpdateDataByVairable(@"insert into t_mdm_org_dlr (dlr_id, dlr_code, dlr_short_name, org_type) values ('DLR811', 'S811', '天河店', '1');
+                insert into v_ve_base_cartypeconfigcolor (car_config_id, car_color_id, car_incolor_id, supply_status, is_enable, base_series_id) values ('CC811', 'CO1', 'IN1', 'SP', '1', 'BS811');
+                insert into t_ve_bu_pur_order (pur_order_id, pur_order_code) values ('PO811', 'P811');
+                insert into t_ve_bu_pur_order_d (pur_order_d_id, pur_order_id, vin, dlr_id, pur_status, car_config_id, car_color_id, car_incolor_id) values ('PD811', 'PO811', 'V811', 'DLR811', '600', 'CC811', 'CO1', 'IN1');
+                insert into t_mdm_dlr_car_store (car_id, vin, first_pre_instock_date) values ('CAR811', 'V811', '2024-03-05')", new Dictionary<string, string>(), "");
+            DDistributionOfRate rates = new DDistributionOfRate();
+            Assert.Equal(new[] { "V811" }, Column(rates.QueryDistributionOfRateDetailForExcel(ConfiguredSqlTests.Values("USER_ID", "U001", "DLR_ID", "DLR811", "CDATE_END", "2024-03")), "VIN"));
+            Assert.Empty(rates.QueryDistributionOfRateDetailForExcel(ConfiguredSqlTests.Values("USER_ID", "U001")).Rows);
+            DBVairable.UpdateDataByVairable(@"delete from t_mdm_org_dlr where dlr_id = 'DLR811'; delete from v_ve_base_cartypeconfigcolor where car_config_id = 'CC811';
+                delete from t_ve_bu_pur_order where pur_order_id = 'PO811'; delete from t_ve_bu_pur_order_d where pur_order_id = 'PO811'; delete from t_mdm_dlr_car_store where car_id = 'CAR811'",
+                new Dictionary<string, string>(), "");
+        }
+
+        [Fact]
+        public void OcfCancelTimeEditWithAnOldControlIdFails()
+        {
+            DBVairable.UpdateDataByVairable("insert into t_ve_db_ocf_cancel_time (ocf_cancel_time_id, week_days, car_brand_code, update_control_id) values ('OT812', 1, 'B812', 'UC812')",
+                new Dictionary<string, string>(), "");
+            DOcfCancelTimeSet times = new DOcfCancelTimeSet();
+            Dictionary<string, string> edit = ConfiguredSqlTests.Values("OCF_CANCEL_TIME_ID", "OT812", "UPDATE_CONTROL_ID", "UC812", "IS_ENABLE", "1",
+                "OPERATION_BEGIN_TIME", "2024-03-04 08:00:00", "OPERATION_END_TIME", "2024-03-04 18:00:00");
+            InTransaction(tran => times.UpdateOcfCancelTimeSet(tran, edit));
+            edit["OPERATION_END_TIME"] = "2024-03-04 12:00:00";
+            Assert.Throws<Exception>(() => times.UpdateOcfCancelTimeSet(null, edit));
+            Assert.Equal(new DateTime(2024, 3, 4, 18, 0, 0), ConfiguredSqlTests.Query("select operation_end_time from t_ve_db_ocf_cancel_time where ocf_cancel_time_id = 'OT812'").Rows[0][0]);
+            DBVairable.UpdateDataByVairable("delete from t_ve_db_ocf_cancel_time where ocf_cancel_time_id = 'OT812'", new Dictionary<string, string>(), "");
+        }
+
+        [Fact]
+        public void BaseSeriesDealersAreAllRemovedWithAnEmptyList()
+        {
+            DBVairable.UpdateDataByVairable("insert into t_ve_db_batch_base_series (batch_base_series_id, base_series_id, dlr_id) values ('BB813', 'BS813', 'DLR813')", new Dictionary<string, string>(), "");
+            InTransaction(tran => new DSET_BYBASECARSERIES().UpdateByBaseCarSeriesData(tran, ConfiguredSqlTests.Values("BASE_SERIES_ID", "BS813", "DLR_IDS", "", "USER_ID", "U001")));
+            Assert.Empty(ConfiguredSqlTests.Query("select dlr_id from t_ve_db_batch_base_series where base_series_id = 'BS813'").Rows);
+        }
+
+        [Fact]
+        public void NotSetAssignFactorsAreListedWithoutABrand()
+        {
+            DBVairable.UpdateDataByVairable(@"insert into t_cyvatra_lookup_value (lookup_type_code, lookup_value_code, lookup_value_name, order_no) values ('VE0166', 'F814', '订单日期', 1), ('VE0166', 'F815', '资金类型', 2)",
+                new Dictionary<string, string>(), "");
+            Assert.Equal(new[] { "F814", "F815" }, Column(new DBatchAssginPrinciple().QueryBatchAssginPrinciplePriorityNotSet(ConfiguredSqlTests.Values()), "BATCH_ASSIGN_PRINCIPLE_ID"));
+            DBVairable.UpdateDataByVairable("delete from t_cyvatra_lookup_value where lookup_type_code = 'VE0166'", new Dictionary<string, string>(), "");
+        }
+
+        [Fact]
+        public void DealerAssignNumbersOfOneCityAreSavedWithoutTouchingTheOtherCities()
+        {
+            DBVairable.UpdateDataByVairable(@"insert into v_cyvatra_dlr_sale_brand_info (car_sale_brand_code, dlr_id, city_id, is_enable) values ('B815', 'DLR815', 'C1', '1'), ('B815', 'DLR816', 'C2', '1');
+                insert into t_mdm_ve_base_series (base_series_id, car_brand_code, is_enable) values ('BS815', 'B815', '1');
+                insert into t_ve_db_assign_num_by_org (assign_num_by_org_id, dlr_id, car_config_id, each_num, car_brand_code) values ('AN815', 'DLR815', 'BS815', 1, 'B815'), ('AN816', 'DLR816', 'BS815', 1, 'B815')",
+                new Dictionary<string, string>(), "");
+            InTransaction(tran => new DDlrDistributeCarNumSet().SaveQuanBu(tran, ConfiguredSqlTests.Values("CAR_BRAND_CODE", "B815", "CITY_IDS", "C1", "EACH_NUM", "3", "USER_ID", "U001")));
+            DataTable dt = ConfiguredSqlTests.Query("select dlr_id, each_num from t_ve_db_assign_num_by_org where car_brand_code = 'B815' order by dlr_id");
+            Assert.Equal(new object[] { "DLR815", 3m, "DLR816", 1m }, dt.Rows.Cast<DataRow>().SelectMany(r => new[] { r["DLR_ID"], r["EACH_NUM"] }).ToArray());
+            DBVairable.UpdateDataByVairable(@"delete from v_cyvatra_dlr_sale_brand_info where car_sale_brand_code = 'B815'; delete from t_mdm_ve_base_series where base_series_id = 'BS815';
+                delete from t_ve_db_assign_num_by_org where car_brand_code = 'B815'", new Dictionary<string, string>(), "");
+        }
+
+        [Fact]
+        public void RollingBaseSeriesWeightsKeepEveryBrandsRowsAndMonthWeightsSumAsDecimals()
+        {
+            DBVairable.UpdateDataByVairable(@"insert into v_ve_base_baseseries (base_series_id, base_series_code, car_brand_code, is_enable) values ('BS817', 'S817', 'B817', '1'), ('BS818', 'S818', 'B817', '1');
+                insert into t_ve_db_roll_need_err_month (roll_need_err_month_id, adapt_month, car_brand_code, n3_month, n2_month, n1_month) values ('RM817', '2099-02', 'B817', 0.2, 0.3, 0.5)",
+                new Dictionary<string, string>(), "");
+            DRollBaseSeriesCoefSet weights = new DRollBaseSeriesCoefSet();
+            Assert.Equal(new[] { "BS818" }, Column(weights.QueryRollBaseSeriesInfo(ConfiguredSqlTests.Values("BASE_SERIES_ID", "BS818")), "BASE_SERIES_ID"));
+
+            DataTable series = new DataTable();
+            foreach (string column in new[] { "ROLL_BASE_SERIES_COEF_ID", "CAR_BRAND_CODE", "COEFFICIENT", "BASE_SERIES_ID" })
+                series.Columns.Add(column);
+            series.Rows.Add("", "B817", "0.6", "BS817");
+            series.Rows.Add("", "B819", "1", "BS819");
+            series.Rows.Add("", "B817", "0.4", "BS818");
+            InTransaction(tran => weights.SaveRollBaseSeries(tran, new Dictionary<string, object> { { StaticConstant.UNIQUE_FLAG, "" }, { "USER_ID", "U001" }, { "RollBaseSeries", series } }));
+            Assert.Equal(new[] { "BS817", "BS818" }, Column(ConfiguredSqlTests.Query("select base_series_id from t_ve_db_roll_base_series_coef where car_brand_code = 'B817' and is_enable = '1' order by 1"), "BASE_SERIES_ID"));
+
+            DataTable month = new DataTable();
+            foreach (string column in new[] { "ROLL_NEED_ERR_MONTH_ID", "ADAPT_MONTH", "CAR_BRAND_CODE", "N3_MONTH", "N2_MONTH", "N1_MONTH" })
+                month.Columns.Add(column);
+            month.Rows.Add("RM817", "2099-02", "B817", "0.6", "0.3", "0.1");
+            InTransaction(tran => weights.SaveMonthRoll(tran, new Dictionary<string, object> { { StaticConstant.UNIQUE_FLAG, "" }, { "USER_ID", "U001" }, { "RollBaseSeries", month } }));
+            Assert.Equal(0.1m, ConfiguredSqlTests.Query("select n1_month from t_ve_db_roll_need_err_month where car_brand_code = 'B817'").Rows[0][0]);
+            DBVairable.UpdateDataByVairable(@"delete from v_ve_base_baseseries where car_brand_code = 'B817'; delete from t_ve_db_roll_need_err_month where car_brand_code = 'B817';
+                delete from t_ve_db_roll_base_series_coef where car_brand_code in ('B817', 'B819')", new Dictionary<string, string>(), "");
+        }
+
+        [Fact]
+        public void BigPurchaseOrderAuditIsNeededOnlyForTheConfiguredCar()
+        {
+            DBVairable.UpdateDataByVairable(@"insert into t_cyvatra_sys_info (parameter_code, parameter_value, dlr_id, car_brand_code) values ('SYS_VE_PV_00001', '1', 'HOST', 'B820');
+                insert into t_ve_db_big_purorder_audit (big_purorder_audit_id, dlr_id, car_config_id, car_color_id, car_incolor_id, car_brand_code, is_enable) values ('BA820', 'DLR820', 'CC820', 'CO1', 'IN1', 'B820', '1')",
+                new Dictionary<string, string>(), "");
+            DBigPurorderAuditConfigure audits = new DBigPurorderAuditConfigure();
+            Dictionary<string, string> order = ConfiguredSqlTests.Values("#DLR_ID#", "DLR820", "#CAR_BRAND_CODE#", "B820", "#CAR_CONFIG_ID#", "CC820", "#CAR_COLOR_ID#", "CO1", "#CAR_INCOLOR_ID#", "IN1");
+            InTransaction(tran =>
+            {
+                Assert.Equal("1", audits.CheckBigPurorderAudit(tran, order)[MessageType.消息返回标记]);
+                order["#CAR_CONFIG_ID#"] = "CC821";
+                Assert.Equal("0", audits.CheckBigPurorderAudit(tran, order)[MessageType.消息返回标记]);
+            });
+            DBVairable.UpdateDataByVairable("delete from t_cyvatra_sys_info where car_brand_code = 'B820'; delete from t_ve_db_big_purorder_audit where car_brand_code = 'B820'", new Dictionary<string, string>(), "");
+        }
+
+        [Fact]
+        public void SectionQuotaIsTakenTwiceInOneTransactionAndAClearedSectionHasNoneLeft()
+        {
+            DBVairable.UpdateDataByVairable(@"insert into t_ve_db_assing_quota (assing_quota_id, dlr_id, car_config_id, section, assign_quota, can_use_section, wait_assign_qty, car_brand_code, update_control_id, is_enable)
+                values ('AQ822', 'DLR822', 'CC822', '1', 5, '5', 0, 'B822', 'UC822', '1');
+                insert into v_ve_base_cartypeconfig (car_brand_code, car_config_id) values ('B822', 'CC822')", new Dictionary<string, string>(), "");
+            DCarConfigureSection sections = new DCarConfigureSection();
+            Dictionary<string, string> order = ConfiguredSqlTests.Values("DLR_ID", "DLR822", "CAR_CONFIG_ID", "CC822", "SECTION", "1", "USER_ID", "U001", "PUR_ORDER_D_ID", "PD822");
+            InTransaction(tran =>
+            {
+                sections.UpdateConfigureOrderAudit(tran, order);
+                sections.UpdateConfigureOrderAudit(tran, order);
+            });
+            Assert.Equal("3", ConfiguredSqlTests.Query("select can_use_section from t_ve_db_assing_quota where assing_quota_id = 'AQ822'").Rows[0][0]);
+            InTransaction(tran => sections.ClearDlrConfigureSection(tran, ConfiguredSqlTests.Values("DLR_ID", "DLR822", "CAR_CONFIG_ID", "CC822", "SECTION", "1", "ASSIGN_QUOTA", "1", "ASSIGN_MODE", "",
+                "USER_ID", "U001", "CAR_BRAND_CODE", "B822")));
+            Assert.Equal("-2", ConfiguredSqlTests.Query("select can_use_section from t_ve_db_assing_quota where assing_quota_id = 'AQ822'").Rows[0][0]);
+            DBVairable.UpdateDataByVairable("delete from t_ve_db_assing_quota where dlr_id = 'DLR822'; delete from t_ve_db_assing_quota_log where dlr_id = 'DLR822'; delete from v_ve_base_cartypeconfig where car_brand_code = 'B822'",
+                new Dictionary<string, string>(), "");
+        }
+
+        [Fact]
+        public void OnlineAssignDealersOfOneCarSeriesAreSavedWithoutTouchingTheOtherSeries()
+        {
+            DBVairable.UpdateDataByVairable(@"insert into t_ve_db_assign_online (assign_online_id, base_series_id, car_series_id, car_brand_code, dlr_id, is_enable, update_control_id) values
+                ('AO823', 'BS823', 'CS1', 'B823', 'DLR823', '1', 'UC1'), ('AO824', 'BS823', 'CS2', 'B823', 'DLR824', '1', 'UC2')", new Dictionary<string, string>(), "");
+            InTransaction(tran => new DOnLineStoreBaseSeriesConfigure().SaveOnLineAssignBaseSeriesConfig(tran, new Dictionary<string, object> { { StaticConstant.UNIQUE_FLAG, "" },
+                { "BASE_SERIES_ID", "BS823" }, { "CAR_SERIES_ID", "CS1" }, { "CAR_BRAND_CODE", "B823" }, { "USER_ID", "U001" }, { "ASSIGN_ONLINE_IDS", "AO823" },
+                { "UPDATE_CONTROL_IDS", "UC1" }, { "DLR_IDS", "DLR825" }, { "PURCASH_TYPES", "PT1" } }));
+            DataTable dt = ConfiguredSqlTests.Query("select car_series_id, dlr_id from t_ve_db_assign_online where car_brand_code = 'B823' order by car_series_id");
+            Assert.Equal(new object[] { "CS1", "DLR825", "CS2", "DLR824" }, dt.Rows.Cast<DataRow>().SelectMany(r => new[] { r["CAR_SERIES_ID"], r["DLR_ID"] }).ToArray());
+            DBVairable.UpdateDataByVairable("delete from t_ve_db_assign_online where car_brand_code = 'B823'", new Dictionary<string, string>(), "");
+        }
+
+        [Fact]
+        public void DealerFundTypeIsAddedOnceWhenSavedTwiceInOneTransaction()
+        {
+            DOrgPurcashTypeConfigure types = new DOrgPurcashTypeConfigure();
+            Dictionary<string, string> type = ConfiguredSqlTests.Values("PURCASH_TYPE_ID", "PT826", "CAR_BRAND_CODE", "B826", "DLR_ID", "DLR826", "MODIFIER", "U001");
+            InTransaction(tran =>
+            {
+                types.SaveOrgPurcashTypeSingle(tran, type);
+                types.SaveOrgPurcashTypeSingle(tran, type);
+            });
+            Assert.Single(ConfiguredSqlTests.Query("select org_purcash_type_id from t_ve_db_org_purcash_type where car_brand_code = 'B826'").Rows.Cast<DataRow>());
+            DBVairable.UpdateDataByVairable("delete from t_ve_db_org_purcash_type where car_brand_code = 'B826'", new Dictionary<string, string>(), "");
         }
     }
 }
