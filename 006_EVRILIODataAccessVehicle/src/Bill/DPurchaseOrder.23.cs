@@ -371,8 +371,6 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
             dicData["BILL_TYPE"] = "1";
             //单据ID
             dicData["BILL_ID"] = dicData["PUR_ORDER_D_ID"];
-            //单据CODE
-            dicData["BILL_CODE"] = dicData["PUR_ORDER_D_CODE"];
             //变更前状态
             dicData["BEFORE_STATUS"] = "350";
             //变更后状态
