@@ -193,8 +193,9 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
                                L.DISPLAY_BEFORE_STORE,
                                L.DISPLAY_BEFORE_PAY
                           FROM T_VE_DB_VIN_DISPLAY_SWITCH L
+                         WHERE 1 = 1
                         ");
-            sqlParser.Sql("DLR_ID", " WHERE L.DLR_ID = @DLR_ID", DbDataType.VarChar);
+            sqlParser.Sql("DLR_ID", "   AND L.DLR_ID = @DLR_ID", DbDataType.VarChar);
             sqlParser.Sql("CAR_BRAND_CODE", "   AND L.CAR_BRAND_CODE = @CAR_BRAND_CODE", DbDataType.VarChar);
             sqlParser.Sql("DISPLAY_BEFORE_STORE", "   AND L.DISPLAY_BEFORE_STORE = @DISPLAY_BEFORE_STORE", DbDataType.VarChar);
             sqlParser.Sql("DISPLAY_BEFORE_PAY", "   AND L.DISPLAY_BEFORE_PAY = @DISPLAY_BEFORE_PAY", DbDataType.VarChar);
