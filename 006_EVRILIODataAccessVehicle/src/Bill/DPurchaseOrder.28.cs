@@ -221,7 +221,7 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
                     SQLparam1.Sql("CAR_CONFIG_ID", "          AND CAR_CONFIG_ID = @CAR_CONFIG_ID");
                     SQLparam1.Sql("SECTION", "          AND SECTION = @SECTION");
 
-                    DataTable dt2 = SQLparam1.Query(dicParam, null);
+                    DataTable dt2 = SQLparam1.Query(dicParam, tran);
 
                     string logSql = @"INSERT INTO T_VE_DB_ASSING_QUOTA_LOG
                 (ASSING_QUOTA_LOG_ID,
@@ -342,7 +342,7 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
                     SQLparam1.Sql("CAR_CONFIG_ID", "   AND CAR_CONFIG_ID = @CAR_CONFIG_ID");
                     SQLparam1.Sql("SECTION", "   AND SECTION = @SECTION");
 
-                    DataTable dt2 = SQLparam1.Query(dicParam, null);
+                    DataTable dt2 = SQLparam1.Query(dicParam, tran);
 
                     string logSql = @"INSERT INTO T_VE_DB_ASSING_QUOTA_LOG
                 (ASSING_QUOTA_LOG_ID,
