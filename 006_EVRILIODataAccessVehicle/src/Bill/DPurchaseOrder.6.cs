@@ -58,9 +58,9 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
          DECODE(A.IS_TWO_ASSING, '1', '是', '否') 是否参与NO2分配, /*是否参与NO2分配名*/
         VP.DLRPURPRICE 车型产品价格,
         VP.SUBSIDY  补贴价,
-        NVL(VP.DLRPURPRICE - VP.SUBSIDY, 0) 车辆单价, 
+        NVL(VP.DLRPURPRICE - NVL(VP.SUBSIDY, 0), 0) 车辆单价, 
        A.PUR_QTY 采购数量, /*采购数量*/
-        NVL(VP.DLRPURPRICE - VP.SUBSIDY, 0)* A.PUR_QTY  采购金额,
+        NVL(VP.DLRPURPRICE - NVL(VP.SUBSIDY, 0), 0)* A.PUR_QTY  采购金额,
        F_DB_GETLOOKVALUE('VE0079', B.DELIVER_MODE_ID, '') 送货方式, /*送货方式*/
           DECODE(A.SEND_SH_ID, '0','可发车仓库',(SELECT SH.CAR_HOUSE_NAME
                                   FROM T_VE_DB_CAR_STOCK_HOUSE SH
