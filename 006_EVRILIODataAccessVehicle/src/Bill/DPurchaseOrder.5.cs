@@ -196,8 +196,8 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
                            VP.SUBSIDY,                              
                            B.OCF_FLAG,/*OCF标示*/
                            DECODE(B.OCF_FLAG,'1','是','') OCF_FLAG_NAME,/*OCF标示名称*/ 
-                           NVL(VP.DLRPURPRICE - VP.SUBSIDY, 0) CAR_PRODUCT_PRICE,  /* 车辆单价*/
-                           NVL(VP.DLRPURPRICE - VP.SUBSIDY, 0)* A.PUR_QTY TOTAL_PRICE /* 总价*/
+                           NVL(VP.DLRPURPRICE - NVL(VP.SUBSIDY, 0), 0) CAR_PRODUCT_PRICE,  /* 车辆单价*/
+                           NVL(VP.DLRPURPRICE - NVL(VP.SUBSIDY, 0), 0)* A.PUR_QTY TOTAL_PRICE /* 总价*/
                       FROM T_VE_BU_PUR_ORDER_D A,
                            T_VE_BU_PUR_ORDER   B,
                            V_VE_PRODUCE        VP,
