@@ -1473,7 +1473,7 @@ CREATE TABLE t_fi_bu_car_sale_invoice (invoice_date timestamp, invoice_no varcha
   update_control_id varchar, invoice_emp_name varchar, extend_filed_one varchar, contract_no varchar, remark varchar, creator varchar,
   modifier varchar, last_updated_date timestamp);
 CREATE TABLE t_ifr_ve_vls_221_his (transport_type_code varchar, assign_no varchar, logistics_exec_code varchar, vin varchar, insert_date timestamp);
-CREATE TABLE t_ifr_ve_vls_b12_his (vin varchar, logistics_exec_code varchar, pl3_arrive_prep_date timestamp);
+CREATE TABLE t_ifr_ve_vls_b12_his (vin varchar, logistics_exec_code varchar, pl3_arrive_prep_date varchar);
 CREATE TABLE t_ifs_ve_new_vehicle (vin varchar, customer_code varchar, dlr_code varchar, v_carseries_code varchar, v_carseries_desc varchar,
   v_cartype_code varchar, v_cartype_desc varchar, car_color_code varchar, caroutdate varchar, caruse varchar, last_check_date timestamp,
   accdate varchar, fist_maintain_day numeric, car_no varchar, cust_class_code varchar, cust_name varchar, short_name varchar,
