@@ -235,10 +235,8 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
             parser.Sql("SALE_CONTRACT_CODE", @"               AND SALE_CONTRACT_CODE = @SALE_CONTRACT_CODE", DbDataType.STRING);
 
             /* 销售类型ID  1.普通订单2.大客户订单3.调出单 */
-            if (dicParam.ContainsKey("SALE_TYPE_ID"))
+            if (dicParam.ContainsKey("SALE_TYPE_ID") && !string.IsNullOrEmpty(dicParam["SALE_TYPE_ID"]))
             {
-                // ContainsKey alone is checked here. An empty SALE_TYPE_ID gives IN (''), which
-                // Oracle compares as NULL, so no rows match rather than the filter being skipped.
                 parser.Sql(" AND SALE_TYPE_ID IN (" + ToSqlInList(dicParam["SALE_TYPE_ID"]) + ")");
             }
 
@@ -309,9 +307,10 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
             #endregion
 
             #region 分页过滤
-            // QueryPage pages over this ordering. Rows sharing a contract date have no
-            // tie-breaker, so their order between pages is not fixed.
-            parser.Sql(" ORDER BY A.SALE_CONTRACT_DATE DESC");
+            // QueryPage pages over this ordering, or over the creation time in app mode to match
+            // the last-date cursor. Rows sharing a date have no tie-breaker, so their order
+            // between pages is not fixed.
+            parser.Sql(dicParam.ContainsKey(StaticConstant.PARA_APP_FLAG) && dicParam[StaticConstant.PARA_APP_FLAG] == "1" ? " ORDER BY A.CREATED_DATE DESC" : " ORDER BY A.SALE_CONTRACT_DATE DESC");
 
             dicResult = parser.QueryPage(dicParam);
             #endregion
