@@ -219,5 +219,115 @@ namespace EVRILIO.Tests
             Assert.Equal(new object[] { "POD801", "POD802" }, saved.Rows.Cast<DataRow>().Select(r => r["PUR_ORDER_D_ID"]).ToArray());
             Assert.Equal(new object[] { result["#TOTAL_NO#"], 2m }, new[] { saved.Rows[0]["TOTAL_NO"], saved.Rows[0]["TOTAL_QTY"] });
         }
+
+        [Fact]
+        public void SaleOrderLineIsSavedFromTheAppAndReadByItsIdOrState()
+        {
+            DBVairable.UpdateDataByVairable(@"insert into t_ve_bu_sale_order (sale_order_id, sale_type_id, is_enable) values ('SO811', '1', '1');
+                insert into t_ve_bu_sale_order_d (sale_order_d_id, sale_order_id, sub_sale_order_code, sale_order_state, update_control_id)
+                values ('SOD811', 'SO811', 'XS811-1', '01', 'K811'), ('SOD812', 'SO811', 'XS811-2', '02', 'K812')", new Dictionary<string, string>(), "");
+            try
+            {
+                DSaleOrder order = new DSaleOrder();
+                DbTransaction tran = Gateway.Default.BeginTransaction();
+                order.UpdateSaleOrderDetail(tran, Values(StaticConstant.PARA_APP_FLAG, "1", "SALE_ORDER_ID", "SO811", "SALE_ORDER_D_ID", "SOD811", "SUB_SALE_ORDER_CODE", "XS811-1",
+                    "UPDATE_CONTROL_ID_DETAIL", "K811", "FACT_PRICE", "150000", "ADVICE_PRICE", "160000", "SALE_ORDER_STATE", "01", "USER_ID", "U001"));
+                tran.Commit();
+                Assert.Equal(160000m, Assert.Single(order.QuerySaleOrderD(Values("SALE_ORDER_D_ID", "SOD811")).Rows.Cast<DataRow>())["ADVICE_PRICE"]);
+                Assert.Equal(new object[] { "XS811-2" }, order.QuerySaleOrderD(Values("SALE_ORDER_STATE", "02")).Rows.Cast<DataRow>()
+                    .Where(r => "SO811".Equals(r["SALE_ORDER_ID"])).Select(r => r["SUB_SALE_ORDER_CODE"]).ToArray());
+            }
+            finally
+            {
+                DBVairable.UpdateDataByVairable("delete from t_ve_bu_sale_order where sale_order_id = 'SO811'; delete from t_ve_bu_sale_order_d where sale_order_id = 'SO811'", new Dictionary<string, string>(), "");
+            }
+        }
+
+        [Fact]
+        public void DeliveryOrderSaveDisablesOnlyTheItemsTheUserRemoved()
+        {
+            DBVairable.UpdateDataByVairable(@"insert into t_ve_bu_delivery_order (delivery_order_id, sale_order_d_id, is_enable, update_control_id) values ('DO813', 'SOD813', '1', 'K813');
+                insert into t_ve_bu_delivery_order_d (delivery_order_d_id, delivery_order_id, delivery_item_code, is_choose, is_enable, update_control_id)
+                values ('DOD813', 'DO813', 'A', '1', '1', 'KA'), ('DOD814', 'DO813', 'B', '1', '1', 'KB')", new Dictionary<string, string>(), "");
+            try
+            {
+                DataTable items = new DataTable { Columns = { "DELIVERY_ORDER_D_ID", "UPDATE_CONTROL_ID", "DELIVERY_ITEM_CODE", "IS_CHOOSE" }, Rows = { new object[] { "DOD813", "KA", "A", "1" } } };
+                DbTransaction tran = Gateway.Default.BeginTransaction();
+                new DSaleOrder().UpdateDeliveryOrder(tran, new Dictionary<string, object> { { "DELIVERY_ORDER_ID", "DO813" }, { "UPDATE_CONTROL_ID", "K813" }, { "SALE_ORDER_D_ID", "SOD813" },
+                    { "DLR_ID", "D813" }, { "CAR_BRAND_CODE", "1" }, { "USER_ID", "U001" }, { "DT_ORDER_D", items } });
+                tran.Commit();
+                DataTable saved = Query("select delivery_item_code, is_enable from t_ve_bu_delivery_order_d where delivery_order_id = 'DO813' order by delivery_item_code");
+                Assert.Equal(new object[] { "1", "0" }, saved.Rows.Cast<DataRow>().Select(r => r["IS_ENABLE"]).ToArray());
+            }
+            finally
+            {
+                DBVairable.UpdateDataByVairable("delete from t_ve_bu_delivery_order where delivery_order_id = 'DO813'; delete from t_ve_bu_delivery_order_d where delivery_order_id = 'DO813'", new Dictionary<string, string>(), "");
+            }
+        }
+
+        [Fact]
+        public void AgentDueAmountSumsOnlyTheEnabledItems()
+        {
+            DBVairable.UpdateDataByVairable(@"insert into t_ve_bu_sale_order_agent (sale_order_agent_id, sale_order_d_id, agent_due_amount, is_enable) values ('AG815', 'SOD815', 500, '1');
+                insert into t_ve_bu_sale_order_agent_d (sale_order_agent_d_id, sale_order_agent_id, agent_item_code, agent_item_price, is_enable)
+                values ('AGD815', 'AG815', 'SP', 300, '1'), ('AGD816', 'AG815', 'JC', 200, '0')", new Dictionary<string, string>(), "");
+            try
+            {
+                DbTransaction tran = Gateway.Default.BeginTransaction();
+                new DSaleOrder().UpdateAgentPrice(tran, Values("SALE_ORDER_D_ID", "SOD815", "SALE_ORDER_AGENT_ID", "AG815"));
+                tran.Commit();
+                Assert.Equal(300m, Query("select agent_due_amount from t_ve_bu_sale_order_agent where sale_order_agent_id = 'AG815'").Rows[0][0]);
+            }
+            finally
+            {
+                DBVairable.UpdateDataByVairable("delete from t_ve_bu_sale_order_agent where sale_order_agent_id = 'AG815'; delete from t_ve_bu_sale_order_agent_d where sale_order_agent_id = 'AG815'", new Dictionary<string, string>(), "");
+            }
+        }
+
+        [Fact]
+        public void DealerOnlineInTheNewSystemIsRecognised()
+        {
+            DBVairable.UpdateDataByVairable("insert into t_mdm_org_dlr (dlr_id, online_flag) values ('D818', '2')", new Dictionary<string, string>(), "");
+            try
+            {
+                Assert.True(new DSaleOrder().IsDLRUseNewSys("D818"));
+            }
+            finally
+            {
+                DBVairable.UpdateDataByVairable("delete from t_mdm_org_dlr where dlr_id = 'D818'", new Dictionary<string, string>(), "");
+            }
+        }
+
+        [Fact]
+        public void CarOwnerIsStoredUnderTheIdLeftToTheCaller()
+        {
+            Dictionary<string, string> owner = Values("DLR_CUST_NO", "C819", "VIN", "VIN819", "CAR_ID", "CAR819", "CAR_BRAND_CODE", "1", "USER_ID", "U001");
+            DbTransaction tran = Gateway.Default.BeginTransaction();
+            new DSaleOrder().AddCarOwnerForDelivey(tran, owner);
+            tran.Commit();
+            DataTable saved = Query("select vin from t_mdm_dlr_carowner_cust where car_owner_id = '" + owner["CAR_OWNER_ID"] + "'");
+            DBVairable.UpdateDataByVairable("delete from t_mdm_dlr_carowner_cust where vin = 'VIN819'", new Dictionary<string, string>(), "");
+            Assert.Equal("VIN819", Assert.Single(saved.Rows.Cast<DataRow>())[0]);
+        }
+
+        [Fact]
+        public void ContractPaidInFullWithItsLoanFeeIsListedAndPrintedAsPaid()
+        {
+            DBVairable.UpdateDataByVairable(@"insert into t_ve_bu_sale_order (sale_order_id, sale_order_code, sale_type_id, is_enable) values ('SO820', 'XS820', '1', '1');
+                insert into t_ve_bu_sale_order_d (sale_order_d_id, sale_order_id, sale_order_state, contract_price, rece_contract_price, loan_poundage, received_loan_poundage, is_enable)
+                values ('SOD820', 'SO820', '02', 100000, 100000, 1000, 1000, '1')", new Dictionary<string, string>(), "");
+            try
+            {
+                DSaleOrder order = new DSaleOrder();
+                DataTable listed = (DataTable)order.QuerySaleContractDetail(Values("SALE_ORDER_ID", "SO820", "RECEIVED_STATE", "1", "SALE_TYPE_ID", ""))[StaticConstant.DT_RESULT];
+                Assert.Equal("收完款", Assert.Single(listed.Rows.Cast<DataRow>())["RECEIVED_STATE_CN"]);
+                DataTable printed = (DataTable)order.QuerySaleContractDetailByPrint(Values("SALE_ORDER_D_ID", "SOD820", "RECEIVED_STATE", "1", "SALE_TYPE_ID", ""))[StaticConstant.DT_RESULT];
+                Assert.Equal("收完款", Assert.Single(printed.Rows.Cast<DataRow>())["RECEIVED_STATE_CN"]);
+            }
+            finally
+            {
+                DBVairable.UpdateDataByVairable("delete from t_ve_bu_sale_order where sale_order_id = 'SO820'; delete from t_ve_bu_sale_order_d where sale_order_id = 'SO820'", new Dictionary<string, string>(), "");
+            }
+        }
     }
 }
