@@ -353,7 +353,7 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
       sqlQueryParser.Sql("PUR_DATE_START", @" AND B.PUR_DATE > TO_DATE(@PUR_DATE_START, 'YYYY-MM-DD') ", DbDataType.StringValue); //单据日期起
       sqlQueryParser.Sql("PUR_DATE_END", @"  AND B.PUR_DATE < TO_DATE(@PUR_DATE_END, 'YYYY-MM-DD') + 1 ", DbDataType.StringValue);//单据日期止
       // 返回查询结果
-      return sqlQueryParser.Query(dicData, (DbTransaction)null);
+      return sqlQueryParser.Query(dicData, tran);
     }
 
   }
