@@ -341,5 +341,47 @@ namespace EVRILIO.Tests
                     delete from t_mdm_car_color where car_color_id = 'COL911'; delete from t_mdm_car_incolor where car_incolor_id = 'INC911'; delete from t_ve_db_zone_user_set where zone_user_set_id = 'ZU911'");
             }
         }
+
+        [Fact]
+        public void AssigningACarToAPurchaseLineLogsTheLineFoundByItsColourAndInterior()
+        {
+            Execute(@"insert into t_mdm_org_dlr (dlr_id) values ('D931');
+                insert into v_ve_base_cartypeconfigcolor (car_config_id, car_color_id, car_incolor_id) values ('CC931', 'CO931', 'IN931');
+                insert into t_ve_bu_pur_order (pur_order_id, dlr_id) values ('PO931', 'D931');
+                insert into t_ve_bu_pur_order_d (pur_order_d_id, pur_order_id, pur_order_d_code, dlr_id, car_brand_code, car_config_id, car_color_id, car_incolor_id, pur_status, update_control_id)
+                  values ('PD931', 'PO931', 'PDC931', 'D931', 'NISSAN', 'CC931', 'CO931', 'IN931', '400', 'U931'), ('PD932', 'PO931', 'PDC932', 'D931', 'NISSAN', 'CC931', 'CO931', 'IN931', '400', 'U932')");
+            try
+            {
+                // the assigned car's configuration, colour and interior come as single bare ids
+                InTransaction(tran => new DPurchaseOrder().AssignPurchaseOrder(tran, Values("PUR_ORDER_ID", "PO931", "PUR_ORDER_D_ID", "PD931", "UPDATE_CONTROL_ID", "U931", "DLR_ACCOUNT_ID", "A931",
+                    "CAR_ID", "CAR931", "VIN", "VIN931", "CAR_CONFIG_ID", "CC931", "CAR_COLOR_ID", "CO931", "CAR_INCOLOR_ID", "IN931")));
+                Assert.Equal(new object[] { "PDC931", "NISSAN", "D931", "600" }, Query("select bill_code, car_brand_code, dlr_id, after_status from t_ve_bu_bill_change where bill_id = 'PD931'").Rows[0].ItemArray);
+            }
+            finally
+            {
+                Execute(@"delete from t_mdm_org_dlr where dlr_id = 'D931'; delete from v_ve_base_cartypeconfigcolor where car_config_id = 'CC931'; delete from t_ve_bu_pur_order where pur_order_id = 'PO931';
+                    delete from t_ve_bu_pur_order_d where pur_order_id = 'PO931'; delete from t_ve_bu_bill_change where bill_id = 'PD931'");
+            }
+        }
+
+        [Fact]
+        public void BigPurchaseLineAuditLogsTheCodeOfTheLineItFinds()
+        {
+            Execute(@"insert into t_mdm_org_dlr (dlr_id) values ('D933');
+                insert into v_ve_base_cartypeconfigcolor (car_config_id, car_color_id, car_incolor_id) values ('CC933', 'CO933', 'IN933');
+                insert into t_ve_bu_pur_order (pur_order_id, dlr_id) values ('PO933', 'D933');
+                insert into t_ve_bu_pur_order_d (pur_order_d_id, pur_order_id, pur_order_d_code, dlr_id, car_brand_code, car_config_id, car_color_id, car_incolor_id, pur_status, update_control_id)
+                  values ('PD933', 'PO933', 'PDC933', 'D933', 'NISSAN', 'CC933', 'CO933', 'IN933', '310', 'U933'), ('PD934', 'PO933', 'PDC934', 'D933', 'NISSAN', 'CC933', 'CO933', 'IN933', '310', 'U934')");
+            try
+            {
+                InTransaction(tran => new DPurchaseOrder().AuditBigPurchaseOrder(tran, Values("PUR_ORDER_ID", "PO933", "PUR_ORDER_D_ID", "PD933", "UPDATE_CONTROL_ID", "U933", "DLR_ID", "D933")));
+                Assert.Equal(new object[] { "PDC933", "NISSAN", "350" }, Query("select bill_code, car_brand_code, after_status from t_ve_bu_bill_change where bill_id = 'PD933'").Rows[0].ItemArray);
+            }
+            finally
+            {
+                Execute(@"delete from t_mdm_org_dlr where dlr_id = 'D933'; delete from v_ve_base_cartypeconfigcolor where car_config_id = 'CC933'; delete from t_ve_bu_pur_order where pur_order_id = 'PO933';
+                    delete from t_ve_bu_pur_order_d where pur_order_id = 'PO933'; delete from t_ve_bu_bill_change where bill_id = 'PD933'");
+            }
+        }
     }
 }
