@@ -332,7 +332,9 @@ namespace EVRILIO.Tests
                 // in-transit cars have no warehouse yet; a user without a chosen brand sees the areas of all his brands
                 Dictionary<string, object> transit = new Dictionary<string, object> { { "STOCK_TYPE", "5" }, { "SHOW_TYPE", "1" }, { "TOTAL_TYPE", "1" }, { "HOST", "HOST" }, { "IS_ALL", "1" }, { "USER_ID", "U911" } };
                 Assert.Equal("VIN911", Assert.Single(((DataTable)host.InitStockCarDetailInfoPage(transit)[StaticConstant.DT_RESULT]).Rows.Cast<DataRow>())["VIN"]);
-                Dictionary<string, object> stock = new Dictionary<string, object> { { "STOCK_TYPE", "1" }, { "SHOW_TYPE", "1" }, { "TOTAL_TYPE", "1" }, { "HOST", "HOST" }, { "IS_ALL", "1" }, { "ORG_TYPE", "2" }, { "DLR_ID", "D911" } };
+                Dictionary<string, object> stock = new Dictionary<string, object> { { "STOCK_TYPE", "1" }, { "SHOW_TYPE", "1" }, { "TOTAL_TYPE", "1" }, { "HOST", "HOST" }, { "IS_ALL", "1" }, { "ORG_TYPE", "2" }, { "DLR_ID", "D911" }, { "DLR_TYPE", "1" } };
+                Assert.Empty(((DataTable)host.InitStockCarDetailInfoPageByCopy(stock)[StaticConstant.DT_RESULT]).Rows);
+                stock["ORG_TYPE"] = "1";
                 Assert.Empty(((DataTable)host.InitStockCarDetailInfoPageByCopy(stock)[StaticConstant.DT_RESULT]).Rows);
             }
             finally

@@ -222,7 +222,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
                     // dealer bound to @DLR_ID.
                     strBaseSql += @"AND F.CAR_CONFIG_ID=B.CAR_CONFIG_ID
                                        AND F.IS_ENABLE='1'
-                                       and F.DLR_ID=@DLR_ID";
+                                       and F.DLR_ID=@DLR_ID ";
                 }
             }
             else
@@ -358,7 +358,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
                                        AND D.CAR_COLOR_ID = M.CAR_COLOR_ID
                                        AND E.CAR_INCOLOR_ID = M.CAR_INCOLOR_ID                                       
                                        and c.car_stock_house_id=cs.car_stock_house_id
-                                       and cs.car_brand_code=m.car_brand_code";
+                                       and cs.car_brand_code=m.car_brand_code ";
 
             }
 
