@@ -22,7 +22,7 @@ namespace VELTALIX.Framework.Controls
 
             EventHandlerList list = (EventHandlerList)properties.GetValue(control, null);
             // Every non-public static field of the runtime type and its base classes is tried as an event key.
-            FieldInfo[] fields = GetStaticFields(control.GetType());
+            FieldInfo[] fields = ControlHandlerHelper.GetInvokerFields(control.GetType());
 
             for (int i = 0; i < fields.Length; ++i)
             {
@@ -51,7 +51,7 @@ namespace VELTALIX.Framework.Controls
                                       BindingFlags.NonPublic | BindingFlags.Instance);
 
             EventHandlerList list = (EventHandlerList)properties.GetValue(control, null);
-            FieldInfo[] fields = GetStaticFields(control.GetType());
+            FieldInfo[] fields = ControlHandlerHelper.GetInvokerFields(control.GetType());
 
             for (int i = 0; i < fields.Length; ++i)
             {
@@ -66,13 +66,6 @@ namespace VELTALIX.Framework.Controls
                     }
                 }
             }
-        }
-        private static FieldInfo[] GetStaticFields(Type type)
-        {
-            List<FieldInfo> fields = new List<FieldInfo>();
-            for (; type != null; type = type.BaseType)
-                fields.AddRange(type.GetFields(BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.DeclaredOnly));
-            return fields.ToArray();
         }
         #endregion
 

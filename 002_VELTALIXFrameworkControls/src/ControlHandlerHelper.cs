@@ -90,7 +90,7 @@ namespace VELTALIX.Framework.Controls
             }
         }
 
-        private static FieldInfo[] GetInvokerFields(Type type)
+        internal static FieldInfo[] GetInvokerFields(Type type)
         {
             var fields = new List<FieldInfo>();
             for (; type != null; type = type.BaseType)
