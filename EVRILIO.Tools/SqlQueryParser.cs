@@ -165,10 +165,13 @@ namespace EVRILIO.Tools
             return CallStoredProcedure(procedure, System.Array.ConvertAll(values, v => v == null ? null : v.ToString()), guid, tran);
         }
 
-        /// <summary>The statement of the pieces added without a key, for the callers that run it through the static Update.</summary>
+        /// <summary>
+        /// The text of every piece, in order. The callers add a keyed piece only when its value is given, and run the
+        /// text with the same values: through the static Update, or as a copy added to the statement again.
+        /// </summary>
         public override string ToString()
         {
-            return Build(new Dictionary<string, string>());
+            return string.Join(" ", pieces.ConvertAll(piece => piece.Text));
         }
 
         private IDictionary<string, string> Values(IDictionary<string, string> dic)
