@@ -13,7 +13,7 @@ namespace VELTALIX.Framework.Controls
     public static class BindingExtension
     {
         #region 取消CheckBoxColumn中checkBox的check事件=》因为action执行Reset操作会触发check事件，而check和text之间有依赖关系
-        private static void RemoveHandler(IDictionary<object, IList<Delegate>> deleGate, Control control)
+        internal static void RemoveHandler(IDictionary<object, IList<Delegate>> deleGate, Control control)
         {
             // Reads the non-public Events list through reflection; handlers kept elsewhere than
             // this list are not detached.
@@ -22,7 +22,7 @@ namespace VELTALIX.Framework.Controls
 
             EventHandlerList list = (EventHandlerList)properties.GetValue(control, null);
             // Every non-public static field of the runtime type and its base classes is tried as an event key.
-            FieldInfo[] fields = ControlHandlerHelper.GetInvokerFields(control.GetType());
+            FieldInfo[] fields = GetStaticFields(control.GetType());
 
             for (int i = 0; i < fields.Length; ++i)
             {
@@ -45,13 +45,13 @@ namespace VELTALIX.Framework.Controls
                 }
             }
         }
-        private static void AddHandler(IDictionary<object, IList<Delegate>> deleGate, Control control)
+        internal static void AddHandler(IDictionary<object, IList<Delegate>> deleGate, Control control)
         {
             PropertyInfo properties = control.GetType().GetProperty("Events",
                                       BindingFlags.NonPublic | BindingFlags.Instance);
 
             EventHandlerList list = (EventHandlerList)properties.GetValue(control, null);
-            FieldInfo[] fields = ControlHandlerHelper.GetInvokerFields(control.GetType());
+            FieldInfo[] fields = GetStaticFields(control.GetType());
 
             for (int i = 0; i < fields.Length; ++i)
             {
@@ -66,6 +66,13 @@ namespace VELTALIX.Framework.Controls
                     }
                 }
             }
+        }
+        private static FieldInfo[] GetStaticFields(Type type)
+        {
+            List<FieldInfo> fields = new List<FieldInfo>();
+            for (; type != null; type = type.BaseType)
+                fields.AddRange(type.GetFields(BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.DeclaredOnly));
+            return fields.ToArray();
         }
         #endregion
 
