@@ -349,7 +349,6 @@ namespace EVRILIO.DataAccess.Common.OrgManage
                 IDictionary<string, string> dictList = (IDictionary<string, string>)dic["MENU_LIST"];
                 int indexNum = 0;
                 threadCount = 0;
-                threadStart = 0;
                 errFlag = false;
                 int threadID = 0;
                 int threadNum = (dictList.Count + 499) / 500;
@@ -419,7 +418,6 @@ namespace EVRILIO.DataAccess.Common.OrgManage
                 IDictionary<string, string> dictList = (IDictionary<string, string>)dic["MENU_LIST"];
                 int indexNum = 0;
                 threadCount = 0;
-                threadStart = 0;
                 errFlag = false;
                 int threadNum = (dictList.Count + 499) / 500;
                 foreach (KeyValuePair<string, string> menuList in dictList)
@@ -592,7 +590,6 @@ namespace EVRILIO.DataAccess.Common.OrgManage
         {
             try
             {
-                Interlocked.Increment(ref threadStart);
                 var dicParaObj = (IDictionary<string, object>)ParObject;
                 DBPatchOperator aD = new DBPatchOperator();
                 aD.InsertPatchDataEx((System.Data.DataTable)dicParaObj["table"], (string)dicParaObj["tableName"]);
@@ -606,7 +603,6 @@ namespace EVRILIO.DataAccess.Common.OrgManage
         }
 
         public int threadCount = 0;
-        public int threadStart = 0;
         public bool errFlag = false;
     }
 }
