@@ -240,18 +240,15 @@ namespace EVRILIO.DataAccess.APP
             {
                 throw new ConcurrencyException();
             }
-            if (dicData["ROLE_ID"] != "")
-            {
-                #region 删除
-                parser.Clear();
-                // Disabling is a soft delete. The row stays, and QueryRoleList hides it by
-                // filtering on IS_ENABLE = '1'.
-                parser.Sql(@"UPDATE T_APP_DB_ROLE SET IS_ENABLE = '0'")
-                            .Sql(" WHERE 1=1 ")
-                            .Sql("ROLE_ID", "AND ROLE_ID =@ROLE_ID")
-                            .Sql("UPDATE_CONTROL_ID", " AND UPDATE_CONTROL_ID=@UPDATE_CONTROL_ID");
-                #endregion
-            }
+            #region 删除
+            parser.Clear();
+            // Disabling is a soft delete. The row stays, and QueryRoleList hides it by
+            // filtering on IS_ENABLE = '1'.
+            parser.Sql(@"UPDATE T_APP_DB_ROLE SET IS_ENABLE = '0'")
+                        .Sql(" WHERE 1=1 ")
+                        .Sql("ROLE_ID", "AND ROLE_ID =@ROLE_ID")
+                        .Sql("UPDATE_CONTROL_ID", " AND UPDATE_CONTROL_ID=@UPDATE_CONTROL_ID");
+            #endregion
 
             int refRows = 0;
             if (tran == null)
@@ -277,15 +274,12 @@ namespace EVRILIO.DataAccess.APP
             {
                 return ExecutionResult.Success();
             }
-            if (dicData["ROLE_ID"] != "")
-            {
-                #region 删除
-                parser.Clear();
-                parser.Sql(@"UPDATE T_APP_DB_ROLE_MENU_R SET IS_ENABLE = '0'")
-                            .Sql(" WHERE 1=1 ")
-                            .Sql("ROLE_ID", "AND ROLE_ID =@ROLE_ID");
-                #endregion
-            }
+            #region 删除
+            parser.Clear();
+            parser.Sql(@"UPDATE T_APP_DB_ROLE_MENU_R SET IS_ENABLE = '0'")
+                        .Sql(" WHERE 1=1 ")
+                        .Sql("ROLE_ID", "AND ROLE_ID =@ROLE_ID");
+            #endregion
 
             // Unlike the role delete, the row count is not checked, so a role with no menu links
             // still counts as a success.
@@ -306,15 +300,12 @@ namespace EVRILIO.DataAccess.APP
             {
                 return ExecutionResult.Success();
             }
-            if (dicData["ROLE_ID"] != "")
-            {
-                #region 删除
-                parser.Clear();
-                parser.Sql(@"UPDATE T_APP_DB_USER_ROLE_R SET IS_ENABLE = '0'")
-                            .Sql(" WHERE 1=1 ")
-                            .Sql("ROLE_ID", "AND ROLE_ID =@ROLE_ID");
-                #endregion
-            }
+            #region 删除
+            parser.Clear();
+            parser.Sql(@"UPDATE T_APP_DB_USER_ROLE_R SET IS_ENABLE = '0'")
+                        .Sql(" WHERE 1=1 ")
+                        .Sql("ROLE_ID", "AND ROLE_ID =@ROLE_ID");
+            #endregion
 
             // The row count is not checked, so a role with no member links still counts as a
             // success.
