@@ -973,7 +973,7 @@ namespace EVRILIO.DataAccess.Common.NotifyManage
         public int SaveNoticeByModule(IDictionary<string, string> dic,DbTransaction tran=null)
         {
              
-            DbTransaction trans = tran == null ? Gateway.Default.BeginTransaction() : null;
+            DbTransaction trans = tran ?? Gateway.Default.BeginTransaction();
             try
             {
             string[] dlrlist = dic["DLR_ID"].Split(new char[] { ',' });
@@ -997,10 +997,7 @@ namespace EVRILIO.DataAccess.Common.NotifyManage
             IDictionary<string, string> msg = dic.DicFilterToNew(@"CONTENT,TITLE,SOURCE_ID,
                                                                                                    FLAG,EMP_ID");
             msg["GUID"] = guid;
-            if(tran==null)
-               DBVairable.UpdateDataByVairableWithTrans(sql.ToString(), msg, null, trans);
-            else
-               DBVairable.UpdateDataByVairableWithTrans(sql.ToString(), msg, null, tran);
+            DBVairable.UpdateDataByVairableWithTrans(sql.ToString(), msg, null, trans);
             sql.Clear();
             msg.Clear();
 
@@ -1024,10 +1021,7 @@ namespace EVRILIO.DataAccess.Common.NotifyManage
                 msg["GUID"] = guid;
                 msg["DLR_ID"] = s;
                 msg["ORG_ID"] = orgID;
-                if (tran == null)
-                    n = DBVairable.UpdateDataByVairableWithTrans(sql.ToString(), msg, null, trans);
-                else
-                    n = DBVairable.UpdateDataByVairableWithTrans(sql.ToString(), msg, null, tran);
+                n = DBVairable.UpdateDataByVairableWithTrans(sql.ToString(), msg, null, trans);
 
             }
             if(tran==null)
