@@ -746,7 +746,6 @@ namespace EVRILIO.DataAccess.Common.OrgManage
         {
             int i = 0;
             StringBuilder sbsql = new StringBuilder();
-            string treeid = string.Empty;
             string[] keyCodes = new string[] { };
             DbTransaction trans = Gateway.Default.BeginTransaction();
             try
