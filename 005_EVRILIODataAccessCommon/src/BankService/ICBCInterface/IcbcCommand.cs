@@ -155,11 +155,9 @@ namespace EVRILIO.DataAccess.Common.BankService.ICBCInterface
             get { return endTime; }
         }
 
-        string accType = string.Empty;
-
         public string AccType
         {
-            get { return accType; }
+            get { return string.Empty; }
         }
 
         public string AccNo
