@@ -144,13 +144,6 @@ namespace EVRILIO.DataAccess.Common.Finance
             string sGatherBillNo_P1 = string.Empty;//电汇收款单编码前缀
             string sGatherBillNo_P2 = string.Empty;//票据收款单编码前缀
             string sGatherBillNo_PA = string.Empty;//保金收款单编码前缀
-            if (dicData.ContainsKey("GATHER_BILL_NO") && !string.IsNullOrEmpty(dicData["GATHER_BILL_NO"]))
-            {
-                sGatherBillNo_P1 = "ZCDH" + dicData["GATHER_BILL_NO"].Substring(2, 12);
-                sGatherBillNo_P2 = "ZCYC" + dicData["GATHER_BILL_NO"].Substring(2, 12);
-                sGatherBillNo_PA = "BJDH" + dicData["GATHER_BILL_NO"].Substring(2, 12);
-            }
-
             if (!dicData.ContainsKey("GATHER_BILL_NO") || string.IsNullOrEmpty(dicData["GATHER_BILL_NO"]))
             {
                 //生成收款编码
@@ -182,6 +175,12 @@ namespace EVRILIO.DataAccess.Common.Finance
                     else
                         bCashEnterExit = false;
                 }
+            }
+            else
+            {
+                sGatherBillNo_P1 = "ZCDH" + dicData["GATHER_BILL_NO"].Substring(2, 12);
+                sGatherBillNo_P2 = "ZCYC" + dicData["GATHER_BILL_NO"].Substring(2, 12);
+                sGatherBillNo_PA = "BJDH" + dicData["GATHER_BILL_NO"].Substring(2, 12);
             }
 
 
@@ -291,13 +290,6 @@ namespace EVRILIO.DataAccess.Common.Finance
             string sGatherBillNo_P1 = string.Empty;//电汇收款单编码前缀
             string sGatherBillNo_P2 = string.Empty;//票据收款单编码前缀
             string sGatherBillNo_PA = string.Empty;//PA收款单编码
-            if (dicData.ContainsKey("GATHER_BILL_NO") && !string.IsNullOrEmpty(dicData["GATHER_BILL_NO"]))
-            {
-                sGatherBillNo_P1 = "ZCDH" + dicData["GATHER_BILL_NO"].Substring(2, 12);
-                sGatherBillNo_P2 = "ZCYC" + dicData["GATHER_BILL_NO"].Substring(2, 12);
-                sGatherBillNo_PA = dicData["NEW_GATHER_BILL_NO"].ToString();
-            }
-
             if (!dicData.ContainsKey("GATHER_BILL_NO") || string.IsNullOrEmpty(dicData["GATHER_BILL_NO"]))
             {
                 //生成收款编码
@@ -329,6 +321,12 @@ namespace EVRILIO.DataAccess.Common.Finance
                     else
                         bCashEnterExit = false;
                 }
+            }
+            else
+            {
+                sGatherBillNo_P1 = "ZCDH" + dicData["GATHER_BILL_NO"].Substring(2, 12);
+                sGatherBillNo_P2 = "ZCYC" + dicData["GATHER_BILL_NO"].Substring(2, 12);
+                sGatherBillNo_PA = dicData["NEW_GATHER_BILL_NO"].ToString();
             }
 
 
