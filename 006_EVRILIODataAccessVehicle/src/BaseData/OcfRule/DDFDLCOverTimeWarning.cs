@@ -158,9 +158,10 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData.OcfRule
             parser.Sql("CAR_BRAND_CODE", @"   AND S.CAR_BRAND_CODE = @CAR_BRAND_CODE", DbDataType.General);
             // An explicit dealer list takes priority. Otherwise the rows are limited to the
             // dealers linked to USER_ID.
+            string dlrFilter;
             if (dicParam.ContainsKey("DLR_ID") && !string.IsNullOrEmpty(dicParam["DLR_ID"]))
             {
-                parser.Sql(@"   AND S.DLR_ID IN (" + ToSqlInList(dicParam["DLR_ID"]) + ")");
+                dlrFilter = @"   AND S.DLR_ID IN (" + ToSqlInList(dicParam["DLR_ID"]) + ")";
             }
             else
             {
@@ -173,8 +174,9 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData.OcfRule
                 string _DLR_ID = dcomm.QueryUserDealer(dicParam1);
                 // The dealer ids of the user are written in batches of 600 per IN list, joined
                 // with OR.
-                parser.Sql(StringHelper.GetQueryConditionUseOr(_DLR_ID, "S.DLR_ID", 600));
+                dlrFilter = StringHelper.GetQueryConditionUseOr(_DLR_ID, "S.DLR_ID", 600);
             }
+            parser.Sql(dlrFilter);
             // VIN is matched with LIKE, using the wildcard placement that PercentSignStyle.At
             // selects.
             parser.Like("VIN", @"   AND D.VIN LIKE @VIN", PercentSignStyle.At);
@@ -343,20 +345,10 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData.OcfRule
                                                AND D.VIN = DD.VIN
                                                AND S.STOCK_HOUSE_ID = DD.CAR_STOCK_HOUSE_ID");
                         // This repeats the filters of the first branch because the WHERE of the
-                        // UNION ALL branch is separate. Without an explicit DLR_ID, the dealers
-                        // of the user are used, as in the first branch.
+                        // UNION ALL branch is separate. The dealer filter is the one built for the
+                        // first branch: the explicit DLR_ID, or else the dealers of the user.
                         parser.Sql("CAR_BRAND_CODE", @"   AND S.CAR_BRAND_CODE = @CAR_BRAND_CODE", DbDataType.General);
-                        if (dicParam.ContainsKey("DLR_ID") && !string.IsNullOrEmpty(dicParam["DLR_ID"]))
-                        {
-                            parser.Sql(@"   AND S.DLR_ID IN (" + ToSqlInList(dicParam["DLR_ID"]) + ")");
-                        }
-                        else
-                        {
-                            IDictionary<string, string> dicParam2 = new Dictionary<string, string>();
-                            dicParam2["USER_ID"] = dicParam["USER_ID"];
-                            DCommonRule dcomm2 = new DCommonRule();
-                            parser.Sql(StringHelper.GetQueryConditionUseOr(dcomm2.QueryUserDealer(dicParam2), "S.DLR_ID", 600));
-                        }
+                        parser.Sql(dlrFilter);
                         // Parameter names that are already bound are reused here, so both branches
                         // see the same values.
                         parser.Like("VIN", @"   AND D.VIN LIKE @VIN", PercentSignStyle.At);

@@ -97,9 +97,10 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData.OcfRule
             {
                 sql.Sql(@"                  AND N.IS_ENABLE = '1' ");
             }
+            string dlrFilter;
             if (dicParam.ContainsKey("DLR_ID") && !string.IsNullOrEmpty(dicParam["DLR_ID"].ToString()))
             {
-                sql.Sql(StringHelper.GetQueryConditionUseOr(dicParam["DLR_ID"], "N.DLR_ID"));
+                dlrFilter = StringHelper.GetQueryConditionUseOr(dicParam["DLR_ID"], "N.DLR_ID");
             }
             else
             {
@@ -107,8 +108,9 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData.OcfRule
                 dicQueryDealer["USER_ID"] = dicParam["USER_ID"];
                 DCommonRule commonRule = new DCommonRule();
                 string dealerCodeList = commonRule.QueryUserDealer(dicQueryDealer);
-                sql.Sql(StringHelper.GetQueryConditionUseOr(dealerCodeList, "N.DLR_ID"));
+                dlrFilter = StringHelper.GetQueryConditionUseOr(dealerCodeList, "N.DLR_ID");
             }
+            sql.Sql(dlrFilter);
             if (dicParam.ContainsKey("CAR_CONFIG_ID") && !string.IsNullOrEmpty(dicParam["CAR_CONFIG_ID"].ToString()))
             {
                 sql.Sql(StringHelper.GetQueryConditionUseOr(dicParam["CAR_CONFIG_ID"], "G.CAR_CONFIG_ID"));
@@ -175,18 +177,7 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData.OcfRule
             {
                 sql.Sql(@"                  AND N.IS_ENABLE = '1' ");
             }
-            if (dicParam.ContainsKey("DLR_ID") && !string.IsNullOrEmpty(dicParam["DLR_ID"].ToString()))
-            {
-                sql.Sql(StringHelper.GetQueryConditionUseOr(dicParam["DLR_ID"], "N.DLR_ID"));
-            }
-            else
-            {
-                IDictionary<string, string> dicQueryDealer = new Dictionary<string, string>();
-                dicQueryDealer["USER_ID"] = dicParam["USER_ID"];
-                DCommonRule commonRule = new DCommonRule();
-                string dealerCodeList = commonRule.QueryUserDealer(dicQueryDealer);
-                sql.Sql(StringHelper.GetQueryConditionUseOr(dealerCodeList, "N.DLR_ID"));
-            }
+            sql.Sql(dlrFilter);
             sql.Sql("MONTH_START", @"   AND CM.FIRST_PRE_INSTOCK_DATE >=TO_DATE(@MONTH_START, 'YYYY-MM')");
             sql.Sql("MONTH_END", @"   AND CM.FIRST_PRE_INSTOCK_DATE < add_months(TO_DATE(@MONTH_END, 'YYYY-MM'),1)");
             if (dicParam.ContainsKey("CAR_CONFIG_ID") && !string.IsNullOrEmpty(dicParam["CAR_CONFIG_ID"].ToString()))
@@ -290,9 +281,10 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData.OcfRule
             {
                 sql.Sql(@"                  AND N.IS_ENABLE = '1' ");
             }
+            string dlrFilter;
             if (dicParam.ContainsKey("DLR_ID") && !string.IsNullOrEmpty(dicParam["DLR_ID"].ToString()))
             {
-                sql.Sql(StringHelper.GetQueryConditionUseOr(dicParam["DLR_ID"], "N.DLR_ID"));
+                dlrFilter = StringHelper.GetQueryConditionUseOr(dicParam["DLR_ID"], "N.DLR_ID");
             }
             else
             {
@@ -300,8 +292,9 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData.OcfRule
                 dicQueryDealer["USER_ID"] = dicParam["USER_ID"];
                 DCommonRule commonRule = new DCommonRule();
                 string dealerCodeList = commonRule.QueryUserDealer(dicQueryDealer);
-                sql.Sql(StringHelper.GetQueryConditionUseOr(dealerCodeList, "N.DLR_ID"));
+                dlrFilter = StringHelper.GetQueryConditionUseOr(dealerCodeList, "N.DLR_ID");
             }
+            sql.Sql(dlrFilter);
             if (dicParam.ContainsKey("CAR_CONFIG_ID") && !string.IsNullOrEmpty(dicParam["CAR_CONFIG_ID"].ToString()))
             {
                 sql.Sql(StringHelper.GetQueryConditionUseOr(dicParam["CAR_CONFIG_ID"], "G.CAR_CONFIG_ID"));
@@ -368,18 +361,7 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData.OcfRule
             {
                 sql.Sql(@"                  AND N.IS_ENABLE = '1' ");
             }
-            if (dicParam.ContainsKey("DLR_ID") && !string.IsNullOrEmpty(dicParam["DLR_ID"].ToString()))
-            {
-                sql.Sql(StringHelper.GetQueryConditionUseOr(dicParam["DLR_ID"], "N.DLR_ID"));
-            }
-            else
-            {
-                IDictionary<string, string> dicQueryDealer = new Dictionary<string, string>();
-                dicQueryDealer["USER_ID"] = dicParam["USER_ID"];
-                DCommonRule commonRule = new DCommonRule();
-                string dealerCodeList = commonRule.QueryUserDealer(dicQueryDealer);
-                sql.Sql(StringHelper.GetQueryConditionUseOr(dealerCodeList, "N.DLR_ID"));
-            }
+            sql.Sql(dlrFilter);
             sql.Sql("MONTH_START", @"   AND CM.FIRST_PRE_INSTOCK_DATE >=TO_DATE(@MONTH_START, 'YYYY-MM')");
             sql.Sql("MONTH_END", @"   AND CM.FIRST_PRE_INSTOCK_DATE < add_months(TO_DATE(@MONTH_END, 'YYYY-MM'),1)");
             if (dicParam.ContainsKey("CAR_CONFIG_ID") && !string.IsNullOrEmpty(dicParam["CAR_CONFIG_ID"].ToString()))
