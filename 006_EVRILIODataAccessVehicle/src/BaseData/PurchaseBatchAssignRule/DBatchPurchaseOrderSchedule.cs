@@ -199,25 +199,13 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData.PurchaseBatchAssignRule
             if (!dicParameter.ContainsKey("CAR_BRAND_CODE") || string.IsNullOrEmpty(dicParameter["CAR_BRAND_CODE"]))
                 throw new DataAccessException("参数CAR_BRAND_CODE不能为空");
 
-            // This transaction is opened here only for the read, and it is released together
-            // with its connection once the read is done.
-            DbTransaction tran = Gateway.Default.BeginTransaction();
-
             // The switch is a system parameter stored under the main organization ID with code
             // SYS_VE_PV_00056. This changes the caller's dictionary.
             dicParameter["DLR_ID"] = StaticConstant.MAIN_ID; 
             dicParameter["PARAMETER_CODE"] = "SYS_VE_PV_00056"; 
 
             ///查询参数表定义的值
-            DataTable dtResult;
-            try
-            {
-                dtResult = DSysInfoConfigure.QuerySysInfoByCode(tran, dicParameter);
-            }
-            finally
-            {
-                tran.Dispose();
-            }
+            DataTable dtResult = DSysInfoConfigure.QuerySysInfoByCode(dicParameter);
 
             if (dtResult != null && dtResult.Rows != null && dtResult.Rows.Count > 0)
             {
