@@ -658,8 +658,6 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
             ddb.Sql("CAR_HOUSE_NAME"
                 , @"   AND A.CAR_HOUSE_NAME=@CAR_HOUSE_NAME");
 
-            ddb.Sql("CAR_STOCK_HOUSE_ID",
-                @"   AND A.CAR_STOCK_HOUSE_ID=@CAR_STOCK_HOUSE_ID");
             ddb.Sql("DLR_ID",
                 @"   AND A.DLR_ID=@DLR_ID");
             DataTable dt = ddb.Query(dicCheck);
