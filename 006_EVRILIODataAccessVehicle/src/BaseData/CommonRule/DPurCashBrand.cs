@@ -117,12 +117,8 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData.CommonRule
                                                  AND A.UPDATE_CONTROL_ID = @UPDATE_CONTROL_ID"
                                 , dicParam, tran, "CAR_BRAND_CODE", "USER_ID", "PURCASH_TYPE_BRAND_ID", "PURCASH_TYPE_ID", "UPDATE_CONTROL_ID", "IS_ENABLE");
             }
-            else if (dicParam.ContainsKey("PURCASH_TYPE_BRAND_ID")
-                && !String.IsNullOrEmpty(dicParam["PURCASH_TYPE_BRAND_ID"]))
-            {
-                throw new ConcurrencyException("保存资金类型与品牌关系失败！");
-            }
-            else
+            else if (!dicParam.ContainsKey("PURCASH_TYPE_BRAND_ID")
+                || String.IsNullOrEmpty(dicParam["PURCASH_TYPE_BRAND_ID"]))
             {
                 iCnt = SqlQueryParser.Update(@"INSERT INTO T_VE_DB_PURCASH_TYPE_BRAND A
                                                 (A.CAR_BRAND_CODE, /*品牌*/

@@ -116,16 +116,12 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData.CommonRule
                   dicParam, tran, "CAR_BRAND_CODE", "USER_ID", "ORDER_TYPE_BRAND_ID", "ORDER_TYPE_ID", "UPDATE_CONTROL_ID", "IS_ENABLE");
 
             }
-            else if (dicParam.ContainsKey("ORDER_TYPE_BRAND_ID") && !string.IsNullOrEmpty(dicParam["ORDER_TYPE_BRAND_ID"]))
+            else if (!dicParam.ContainsKey("ORDER_TYPE_BRAND_ID") || string.IsNullOrEmpty(dicParam["ORDER_TYPE_BRAND_ID"])) // 如果不存在,则新增
             {
-                // An existing link was named but no longer matches, so nothing is saved.
-                iResult = 0;
-            }
-            else // 如果不存在,则新增
-            {
-                // No link row matched, so a new one is inserted. Both ORDER_TYPE_BRAND_ID and
-                // UPDATE_CONTROL_ID come from SYS_GUID(), and USER_ID is written as both creator
-                // and modifier.
+                // No link row matched and none was named, so a new one is inserted (a named link
+                // that no longer matches saves nothing: iResult stays 0). Both ORDER_TYPE_BRAND_ID
+                // and UPDATE_CONTROL_ID come from SYS_GUID(), and USER_ID is written as both
+                // creator and modifier.
                 iResult = SqlQueryParser.Update(@"INSERT INTO T_VE_DB_ORDER_TYPE_BRAND A
                                                 (A.CAR_BRAND_CODE, /*品牌*/
                                                 A.MODIFIER, /*最后更新人员*/
