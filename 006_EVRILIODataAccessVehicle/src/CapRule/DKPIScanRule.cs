@@ -95,7 +95,7 @@ namespace EVRILIO.DataAccess.Vehicle.CapRule
             int count = 0;
 
             // 主键为空则生成主键
-            if (!dicParam.ContainsKey("SCAN_ID") || string.IsNullOrEmpty(dicParam["SCAN_ID"] as string))
+            if (string.IsNullOrEmpty(dicParam.SafeGet("SCAN_ID") as string))
             {
                 string scanID = StringHelper.GetGUID();
                 dicParam["SCAN_ID"] = scanID;

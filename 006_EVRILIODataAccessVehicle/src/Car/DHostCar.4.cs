@@ -122,7 +122,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
                     // to an empty brand.
                     queryParser.Sql(string.Format(@" AND NVL(DCS.AREA_ID,'1') IN (select nvl(us.AREA_ID,'1') 
                             from t_ve_db_zone_user_set us  where 1=1
-                            AND us.USER_ID='{0}' and us.car_brand_code='{1}')", dicParam["USER_ID"].Replace("'", "''"), ((dicParam.ContainsKey("CAR_BRAND_CODE") ? dicParam["CAR_BRAND_CODE"] : null) ?? String.Empty).Replace("'", "''")));
+                            AND us.USER_ID='{0}' and us.car_brand_code='{1}')", dicParam["USER_ID"].Replace("'", "''"), (dicParam.SafeGet("CAR_BRAND_CODE") ?? String.Empty).Replace("'", "''")));
                 }
             }
 
