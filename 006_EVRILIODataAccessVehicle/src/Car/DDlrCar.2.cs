@@ -70,8 +70,8 @@ namespace EVRILIO.DataAccess.Vehicle.Car
                 throw new DataAccessException("参数#UPDATE_CONTROL_ID#不能为空");
             }
             // The stock update below uses the caller's UPDATE_CONTROL_ID. The customer-car stamp
-            // UPDATE_CONTROL_ID_SALE is not checked up front and is read only inside the nested
-            // branch.
+            // UPDATE_CONTROL_ID_SALE is not checked up front and is read only inside the branch
+            // taken when the customer car is found.
             IDictionary<string, string> tmpDic = ObjectExtentions.DicConstruct(dicParameter);
             //查询客户车辆数据，更新客户车辆的上牌信息
             tmpDic.Add("CAR_ID", dicParameter["CAR_ID"]);
@@ -80,16 +80,13 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             DataTable dt = DBHelper.QueryDataFromConfig(SQLPATH + "销售车表/单独查询销售车数据", tmpDic, tran);
             if (dt != null && dt.Rows != null && dt.Rows.Count != 0)
             {
-                if (dt.Rows[0] != null)
-                {
-                    tmpDic.Add("UPDATE_CONTROL_ID", dicParameter["UPDATE_CONTROL_ID_SALE"]);
-                    tmpDic.Add("USER_ID", dicParameter["USER_ID"]);
-                    foreach (string key in new[] { "LICENSE_ADDR", "LICENSE_DATE", "CAR_LICENSE", "CAR_LICENSE_NO", "CAR_LICENSE_FIRSTSECT" })
-                        tmpDic.Add(key, dicParameter[key]);
-                    //更新客户车辆的上牌信息
-                    if (!(1 == DBHelper.UpdateDataInfo(SQLPATH + "销售车表/更新销售车上牌信息", tmpDic, tran)))
-                        throw new ConcurrencyException("该车辆数据已经被修改");
-                }
+                tmpDic.Add("UPDATE_CONTROL_ID", dicParameter["UPDATE_CONTROL_ID_SALE"]);
+                tmpDic.Add("USER_ID", dicParameter["USER_ID"]);
+                foreach (string key in new[] { "LICENSE_ADDR", "LICENSE_DATE", "CAR_LICENSE", "CAR_LICENSE_NO", "CAR_LICENSE_FIRSTSECT" })
+                    tmpDic.Add(key, dicParameter[key]);
+                //更新客户车辆的上牌信息
+                if (!(1 == DBHelper.UpdateDataInfo(SQLPATH + "销售车表/更新销售车上牌信息", tmpDic, tran)))
+                    throw new ConcurrencyException("该车辆数据已经被修改");
             }
             //更新库存上牌信息
             if (!(1 == DBHelper.UpdateDataInfo(SQLPATH + "车务回填更新车籍", dicParameter, tran)))
