@@ -940,7 +940,6 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
             if (dicData.ContainsKey("VIN")) { dic["VIN"] = dicData["VIN"]; }
             dic["DLR_ID"] = dic["SALE_DLR_ID"];
             dic["IS_ENABLE"] = "1";
-            dic["SALE_TYPE_ID"] = "3";
 
             if (tran == null) throw new DataAccessException("数据库事务不能为空！");
             if (dic == null) throw new DataAccessException("参数dicParam不能为空！");
@@ -983,7 +982,7 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
                 throw new DataAccessException("参数CAR_BRAND_CODE不能为空！");
             }
 
-            //验证车辆价格是否低于成本价和最低销售价
+            //验证车辆价格是否低于成本价
             if (dic.ContainsKey("VIN") && !string.IsNullOrEmpty(dic["VIN"]))
             {
                 DDlrCar dlrCar = new DDlrCar();
@@ -995,33 +994,11 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
                 if (dtCost.Rows.Count > 0)
                 {
                     //销售渠道为调拨单的情况只要验证是否低于成本价
-                    if (dic["SALE_TYPE_ID"] == "3")
+                    decimal withTaxCost = decimal.Parse(dtCost.Rows[0]["WITH_TAX_COST"].ToString());
+                    if (decimal.Parse(dic["FACT_PRICE"].ToString()) < withTaxCost)
                     {
-                        decimal withTaxCost = decimal.Parse(dtCost.Rows[0]["WITH_TAX_COST"].ToString());
-                        if (decimal.Parse(dic["FACT_PRICE"].ToString()) < withTaxCost)
-                        {
-                            throw new DataAccessException("车辆销售价格不能低于成本价！");
-                        }
+                        throw new DataAccessException("车辆销售价格不能低于成本价！");
                     }
-                    else
-                    {
-                        DProduct dProduct = new DProduct();
-                        IDictionary<string, string> dicProduct = new Dictionary<string, string>();
-                        dicProduct["DLR_ID"] = dic["DLR_ID"];
-                        dicProduct["CAR_CONFIG_ID"] = dic["CAR_CONFIG_ID"];
-                        dicProduct["CAR_COLOR_ID"] = dic["CAR_COLOR_ID"];
-                        dicProduct["CAR_INCOLOR_ID"] = dic["CAR_INCOLOR_ID"];
-                        dicProduct["IS_ENABLE"] = dic["IS_ENABLE"];
-                        //此处数据来源需要专营店自己的数据
-                        DataTable dtTtransFerFromDlr = dlrCar.QueryDlrCarStore(dicVin);
-                        decimal withTaxCost = decimal.Parse(dtCost.Rows[0]["WITH_TAX_COST"].ToString());
-                        if (decimal.Parse(dic["FACT_PRICE"].ToString()) < withTaxCost)
-                        {
-                            throw new DataAccessException("车辆销售价格不能低于最低销售价！");
-                        }
-
-                    }
-
                 }
             }
             //（调出专营店）销售订单明细新增
