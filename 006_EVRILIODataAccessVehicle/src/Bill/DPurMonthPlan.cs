@@ -95,6 +95,22 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
 
             if (dtMonthPlanDetail != null)
             {
+                //把之前年月计划状态更新为不可用
+                if (dtMonthPlanDetail.Rows.Count > 0)
+                {
+                    string updateSql = @"UPDATE T_VE_BU_MONTH_PLAN A /*月需求计划*/
+                      SET A.MODIFIER          = @USER_ID, /*最后更新人员*/
+                      A.LAST_UPDATED_DATE = SYSDATE, /*最后更新时间*/
+                      A.IS_ENABLE         = '2', /*是否可用*/
+                      A.UPDATE_CONTROL_ID = SYS_GUID() /*并发控制字段*/
+                      WHERE A.DLR_ID IN (@DLR_IDS)
+                      AND A.PLAN_MONTH IN (@PLAN_MONTHS)
+                      AND A.MAKE_EMP_ID IS NOT NULL
+                      AND A.IS_ENABLE = '1'";
+
+                    num = SqlQueryParser.Update(updateSql, dicStrData, tran, "USER_ID", "DLR_IDS", "PLAN_MONTHS");
+                }
+
                 //共通信息进行循环赋值
 
 
@@ -111,23 +127,6 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
                     dicStrData["CAR_COLOR_ID"] = dtMonthPlanDetail.Rows[j]["CAR_COLOR_ID"].ToString();
 
                     dicStrData["CAR_INCOLOR_ID"] = dtMonthPlanDetail.Rows[j]["CAR_INCOLOR_ID"].ToString();
-
-                    //把之前年月计划状态更新为不可用
-
-                    string updateSql = @"UPDATE T_VE_BU_MONTH_PLAN A /*月需求计划*/
-                      SET A.MODIFIER          = @USER_ID, /*最后更新人员*/
-                      A.LAST_UPDATED_DATE = SYSDATE, /*最后更新时间*/
-                      A.IS_ENABLE         = '2', /*是否可用*/
-                      A.UPDATE_CONTROL_ID = SYS_GUID() /*并发控制字段*/
-                      WHERE A.DLR_ID IN (@DLR_IDS)
-                      AND A.PLAN_MONTH IN (@PLAN_MONTHS)
-                      AND A.MAKE_EMP_ID IS NOT NULL
-                      AND A.IS_ENABLE = '1'";
-
-                    if (j == 0)
-                    {
-                        num = SqlQueryParser.Update(updateSql, dicStrData, tran, "USER_ID", "DLR_IDS", "PLAN_MONTHS");
-                    }
 
 
                     SqlQueryParser sqlParam = null;
