@@ -645,6 +645,9 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
 
                     String BUYER = string.Empty;
                     String PRODUCT_BUYER = string.Empty;
+                    dicData["BASE_SERIES_CODE"] = CAR_CONFIG_CODE;
+                    dicData["MODEL_NAME"] = MODEL_NAME;
+                    dicData["PACK_CODE"] = PACK_CODE;
 
                     if (dtCCC.Rows.Count > 0)
                     {
@@ -653,9 +656,6 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
 
                         BUYER = dtCCC.Rows[0]["BUYER"].ToString();
                         PRODUCT_BUYER = dtCCC.Rows[0]["PRODUCT_BUYER"].ToString();
-                        dicData["BASE_SERIES_CODE"] = CAR_CONFIG_CODE;
-                        dicData["MODEL_NAME"] = MODEL_NAME;
-                        dicData["PACK_CODE"] = PACK_CODE;
 
 
                         //查询是否存在进口车导入月份模板
@@ -703,9 +703,6 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
                     dicData["IS_ENABLE"] = status;
                     dicData["BUYER"] = BUYER;
                     dicData["PRODUCT_BUYER"] = PRODUCT_BUYER;
-                    dicData["BASE_SERIES_CODE"] = CAR_CONFIG_CODE;
-                    dicData["MODEL_NAME"] = MODEL_NAME;
-                    dicData["PACK_CODE"] = PACK_CODE;
                     string TOTAL_ID = dicData["TOTAL_ID"].ToString();
 
                     dicData["CCC"] = strCCC;
