@@ -147,10 +147,10 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             }
             if (dicParam.ContainsKey("BEGIN_DATE") && !string.IsNullOrEmpty(dicParam["BEGIN_DATE"]))
                 sqlParser.Sql("BEGIN_DATE", @"           AND TO_CHAR(CR.LAST_UPDATED_DATE, 'YYYYMMDD') >= @BEGIN_DATE", DbDataType.VarChar);
-            // In the stats page the end date is exclusive (<). The detail page uses <= for the
-            // same YYYYMMDD string, so the same inputs count one more day there.
+            // In the stats page the end date is inclusive (<=), as in the detail page for the
+            // same YYYYMMDD string.
             if (dicParam.ContainsKey("END_DATE") && !string.IsNullOrEmpty(dicParam["END_DATE"]))
-                sqlParser.Sql("END_DATE", @"           AND TO_CHAR(CR.LAST_UPDATED_DATE, 'YYYYMMDD') < @END_DATE", DbDataType.VarChar);
+                sqlParser.Sql("END_DATE", @"           AND TO_CHAR(CR.LAST_UPDATED_DATE, 'YYYYMMDD') <= @END_DATE", DbDataType.VarChar);
             // The grouping must match the NVL expression in the select, so dealer-less rows gather
             // under "PV".
             sqlParser.Sql(
