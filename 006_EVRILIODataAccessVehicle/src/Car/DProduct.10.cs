@@ -199,7 +199,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
                FROM T_MDM_VE_CAR_CONFIG_PRICE A");
 
             sqlParser_his.Sql("CAR_CONFIG_PRICE_ID", "   WHERE A.CAR_CONFIG_PRICE_ID=@CAR_CONFIG_PRICE_ID", DbDataType.VarChar);
-            int count1 = sqlParser_his.Update(dicParam, null);
+            int count1 = sqlParser_his.Update(dicParam, tran);
 
             if (count1 < 0)
             {
@@ -218,7 +218,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
 
             sqlParser.Sql("CAR_CONFIG_PRICE_ID", "    WHERE CAR_CONFIG_PRICE_ID=@CAR_CONFIG_PRICE_ID", DbDataType.VarChar);
             sqlParser.Sql("UPDATE_CONTROL_ID", "    AND UPDATE_CONTROL_ID=@UPDATE_CONTROL_ID", DbDataType.VarChar);
-            int count = sqlParser.Update(dicParam, null);
+            int count = sqlParser.Update(dicParam, tran);
             if (count <= 0)
             {
                 throw new ConcurrencyException("更新主机厂车辆销售价格失败！");
