@@ -28,6 +28,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             }
             if (dicParam.ContainsKey("OTHER_SUBSIDY") && double.Parse(dicParam["OTHER_SUBSIDY"].ToString().Trim()) < 0)
             {
+                throw new DataAccessException("传入的OTHER_SUBSIDY参数必须为正整数！");
             }
             if (dicParam.ContainsKey("CAR_CONFIG_AMOUNT") && double.Parse(dicParam["CAR_CONFIG_AMOUNT"].ToString().Trim()) < 0)
             {
@@ -247,7 +248,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             }
             if (dicData.ContainsKey("CAR_CONFIG_CODE") && !string.IsNullOrEmpty(dicData["CAR_CONFIG_CODE"]))
             {
-                sql.Sql("CAR_CONFIG_CODE", @"  AND A.CAR_CONFIG_CODE=@CAR_CONFIG_CODE", DbDataType.String);
+                sql.Sql("CAR_CONFIG_CODE", @"  AND E.CAR_CONFIG_CODE=@CAR_CONFIG_CODE", DbDataType.String);
             }
             if (dicData.ContainsKey("CAR_BRAND_CODE") && !string.IsNullOrEmpty(dicData["CAR_BRAND_CODE"]))
             {
