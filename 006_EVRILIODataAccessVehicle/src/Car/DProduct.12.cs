@@ -56,9 +56,9 @@ namespace EVRILIO.DataAccess.Vehicle.Car
                 throw new DataAccessException("传入参数ACCE_PRICE不能小于0！");
             }
             int _result;
-            // The existence check uses the dealer, config and both colours. The disabling update,
-            // however, matches CAR_SALE_PRICE_ID and DLR_ID, so dicData needs those values here
-            // too.
+            // The existence check uses the dealer, config and both colours. The disabling update
+            // matches the same values but skips links of the current CAR_SALE_PRICE_ID, so dicData
+            // needs that value here too.
             if (CheckProductPersenetAcceExists(tran, dicData))
             {
 
@@ -68,10 +68,14 @@ namespace EVRILIO.DataAccess.Vehicle.Car
                                                T.UPDATE_CONTROL_ID = SYS_GUID(),
                                                T.MODIFIER          = @USER_ID
                                          WHERE 1 = 1
-                                           AND T.CAR_SALE_PRICE_ID = @CAR_SALE_PRICE_ID
-                                           AND T.DLR_ID = @DLR_ID";
+                                           AND T.CAR_SALE_PRICE_ID <> @CAR_SALE_PRICE_ID
+                                           AND T.DLR_ID = @DLR_ID
+                                           AND T.CAR_CONFIG_ID = @CAR_CONFIG_ID
+                                           AND T.CAR_INCOLOR_ID = @CAR_INCOLOR_ID
+                                           AND T.CAR_COLOR_ID = @CAR_COLOR_ID";
 
-                _result = SqlQueryParser.Update(_strSql, dicData, tran, "USER_ID", "CAR_SALE_PRICE_ID", "DLR_ID");
+                _result = SqlQueryParser.Update(_strSql, dicData, tran, "USER_ID", "CAR_SALE_PRICE_ID", "DLR_ID",
+                    "CAR_CONFIG_ID", "CAR_INCOLOR_ID", "CAR_COLOR_ID");
             }
             // The generated ID is stored in dicData so the insert can bind it, and it is returned
             // to the caller.
@@ -527,15 +531,15 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             _sqlQueryParser3.Sql("INVOICE_LIMIT_PRICE", "  @INVOICE_LIMIT_PRICE,");
             _sqlQueryParser3.Sql("IS_PERSENT_ACCE", "  @IS_PERSENT_ACCE,");
             _sqlQueryParser3.Sql("ACCE_PERSENT", "  @ACCE_PERSENT,");
-            _sqlQueryParser3.Sql("IS_PERSENT_INSURE", "  @IS_PERSENT_INSURE,");
-            _sqlQueryParser3.Sql("INSURE_PERSENT", "  @INSURE_PERSENT,");
+            AddValueOrNull(_sqlQueryParser3, dicData, "IS_PERSENT_INSURE", "  @IS_PERSENT_INSURE,");
+            AddValueOrNull(_sqlQueryParser3, dicData, "INSURE_PERSENT", "  @INSURE_PERSENT,");
             _sqlQueryParser3.Sql("CARNO_PRICE", "  @CARNO_PRICE,");
             _sqlQueryParser3.Sql("IMPUTED_PRICE", "  @IMPUTED_PRICE,");
             _sqlQueryParser3.Sql(@"   '0',");
             // Both BEGIN_DATE and END_DATE are filled from @BEGIN_DATE with the format yyyy-MM-dd
             // hh24:mi:ss, for example 2000-01-01 08:30:00.
-            _sqlQueryParser3.Sql("BEGIN_DATE", "   TO_DATE(@BEGIN_DATE,'yyyy-MM-dd hh24:mi:ss'),");
-            _sqlQueryParser3.Sql("BEGIN_DATE", "   TO_DATE(@BEGIN_DATE,'yyyy-MM-dd hh24:mi:ss'),");
+            AddValueOrNull(_sqlQueryParser3, dicData, "BEGIN_DATE", "   TO_DATE(@BEGIN_DATE,'yyyy-MM-dd hh24:mi:ss'),");
+            AddValueOrNull(_sqlQueryParser3, dicData, "BEGIN_DATE", "   TO_DATE(@BEGIN_DATE,'yyyy-MM-dd hh24:mi:ss'),");
             _sqlQueryParser3.Sql("DLR_ID", "  @DLR_ID,");
             _sqlQueryParser3.Sql("CAR_BRAND_CODE", "  @CAR_BRAND_CODE,");
             _sqlQueryParser3.Sql("USER_ID", "  @USER_ID,");
@@ -555,6 +559,21 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             return newId;
         }
 
+
+        /// <summary>
+        /// 参数存在时加入参数值，否则加入NULL，保持VALUES数量与列数一致
+        /// </summary>
+        private static void AddValueOrNull(SqlQueryParser parser, IDictionary<string, string> dicData, string key, string text)
+        {
+            if (dicData.ContainsKey(key) && !String.IsNullOrEmpty(dicData[key]))
+            {
+                parser.Sql(key, text);
+            }
+            else
+            {
+                parser.Sql(@"   NULL,");
+            }
+        }
 
         /// <summary>
         /// 检查T_VE_DB_CAR_SALE_PRICE中是否存在有效记录
