@@ -213,9 +213,9 @@ namespace EVRILIO.DataAccess.Vehicle.Car
                 sp.Sql("IS_SET", "  OR @IS_SET='3')", DbDataType.VarChar);
             }
 
-            // The ORDER BY has no effect on a single COUNT row. It is kept only so the text
-            // matches the other query.
-            sp.Sql(@"  ORDER BY T2.CAR_BRAND_CODE,T2.CAR_SERIES_CODE,T2.BASE_SERIES_CODE,T2.CAR_CONFIG_CODE");
+            // The ORDER BY has no effect on a single COUNT row. It names only the aggregate,
+            // because an ungrouped COUNT cannot be ordered by plain columns.
+            sp.Sql(@"  ORDER BY QTY");
 
             dt = sp.Query(dicParam);
             if (dt != null && dt.Rows.Count > 0)
