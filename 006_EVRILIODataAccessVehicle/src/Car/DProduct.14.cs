@@ -235,7 +235,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             //取供应状态列表
             if (!string.IsNullOrEmpty(dicParam.SafeGet("SUPPLY_STATUS_LIST")))
             {
-                sqlParser.Sql(StringHelper.GetQueryConditionUseOr(dicParam["SUPPLY_STATUS_LIST"], "T.SUPPLY_STATUS", 600));
+                AppendInCondition(sqlParser, dicQuery, "SUPPLY_STATUS_LIST", "T.SUPPLY_STATUS");
             }
 
             
