@@ -74,7 +74,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
                     queryExist.Sql(@"SELECT ORG_CAR_CONFIG_ID FROM T_VE_DB_VE_ORG_CAR_CONFIG WHERE 1=1    
                                          AND IS_ENABLE IN ('1','0') AND DLR_ID='HOST' ");
                     queryExist.Sql("CAR_BRAND_CODE", " AND CAR_BRAND_CODE=@CAR_BRAND_CODE");
-                    queryExist.Sql("AND CAR_CONFIG_ID=" + CarID);
+                    queryExist.Sql("AND CAR_CONFIG_ID=" + QuoteInList(CarID));
                     DataTable dtExist = queryExist.Query(dicParam, tran);
                     if (dtExist.Rows.Count == 0)
                     {
@@ -89,7 +89,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
 values
 (");
                         queryExist.Sql("'" + StringHelper.GetGUID() + "',");
-                        queryExist.Sql(CarID + ",");
+                        queryExist.Sql(QuoteInList(CarID) + ",");
                         queryExist.Sql("'HOST',");
                         queryExist.Sql("CAR_BRAND_CODE", "@CAR_BRAND_CODE ,");
                         queryExist.Sql("'system', 'system'");
@@ -298,12 +298,12 @@ values
                             UNION ALL
                             SELECT 0 as SN, COUNT(0) as PN
                               FROM VE.T_VE_BU_PUR_ORDER_D POD, T_VE_BU_PUR_ORDER PO
-                             WHERE PO.PUR_ORDER_ID = POD.PUR_ORDER_D_ID
+                             WHERE PO.PUR_ORDER_ID = POD.PUR_ORDER_ID
                                AND PO.IS_ENABLE = '1'
                                AND PO.PUR_STATUS NOT IN ('C', 'Z')
-                               AND POD.CAR_COLOR_ID = '{0}'
+                               AND POD.CAR_CONFIG_ID = '{0}'
                                AND POD.DLR_ID = '{1}') T
-                    ", dicParam["CAR_CONFIG_ID"].Trim(new char[] { '\'', ' ' }), dicParam["DLR_ID"]));
+                    ", dicParam["CAR_CONFIG_ID"].Trim(new char[] { '\'', ' ' }).Replace("'", "''"), dicParam["DLR_ID"]));
                     DataTable table = query.Query(new Dictionary<string, string>());
                     if (table != null && table.Rows.Count > 0 && table.Rows[0]["N"].ToString() != "0")
                     {
@@ -341,11 +341,11 @@ values
                         '1' /*是否在销状态*/
                         FROM T_VE_DB_VE_ORG_CAR_CONFIG A
                         WHERE 1=1");
-                    query.Sql("    AND A.CAR_CONFIG_ID IN (" + dicParam["CAR_CONFIG_ID"] + ")");
+                    query.Sql("    AND A.CAR_CONFIG_ID IN (" + QuoteInList(dicParam["CAR_CONFIG_ID"]) + ")");
                     query.Sql("DLR_ID", "    AND A.DLR_ID IN (@DLR_ID)");
                     query.Sql("HOSTDLR_ID", "    AND A.DLR_ID <> @HOSTDLR_ID");
                     query.Sql("CAR_BRAND_CODE", "    AND A.CAR_BRAND_CODE=@CAR_BRAND_CODE");
-                    query.Update(dicParam);
+                    query.Update(dicParam, tran);
 
 
                     SqlQueryParser query2 = new SqlQueryParser();
@@ -355,11 +355,11 @@ values
                             A.LAST_UPDATED_DATE=SYSDATE,");
                     query2.Sql("USER_ID", "   A.MODIFIER =@USER_ID");
                     query2.Sql(" WHERE 1=1");
-                    query2.Sql("    AND A.CAR_CONFIG_ID IN (" + dicParam["CAR_CONFIG_ID"] + ")");
+                    query2.Sql("    AND A.CAR_CONFIG_ID IN (" + QuoteInList(dicParam["CAR_CONFIG_ID"]) + ")");
                     query2.Sql("    AND A.DLR_ID IN ('" + dicParam["DLR_ID"] + "')");
                     query2.Sql("HOSTDLR_ID", "    AND A.DLR_ID <> @HOSTDLR_ID");
                     query2.Sql("CAR_BRAND_CODE", "    AND A.CAR_BRAND_CODE=@CAR_BRAND_CODE");
-                    int Successdat = query2.Update(dicParam);
+                    int Successdat = query2.Update(dicParam, tran);
                     if (!(Successdat > 0))
                     {
                         value[MessageType.消息返回标记] = "0";
