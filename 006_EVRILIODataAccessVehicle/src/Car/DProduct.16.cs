@@ -277,14 +277,14 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             sqlQuery.Sql("CAR_CONFIG_ID", @"  @CAR_CONFIG_ID,");
             sqlQuery.Sql("CAR_CONFIG_PARA_CODE", @"  @CAR_CONFIG_PARA_CODE,");
             sqlQuery.Sql("CAR_CONFIG_PARA_TYPE", @"  @CAR_CONFIG_PARA_TYPE,");
-            sqlQuery.Sql("CAR_CONFIG_PARA_CN", @"  @CAR_CONFIG_PARA_CN,");
-            sqlQuery.Sql("CAR_CONFIG_PARA_EN", @"  @CAR_CONFIG_PARA_EN,");
+            AddValueOrNull(sqlQuery, dicParam, "CAR_CONFIG_PARA_CN", @"  @CAR_CONFIG_PARA_CN,");
+            AddValueOrNull(sqlQuery, dicParam, "CAR_CONFIG_PARA_EN", @"  @CAR_CONFIG_PARA_EN,");
             sqlQuery.Sql("CAR_CONFIG_PARA_VALUE", @"  @CAR_CONFIG_PARA_VALUE,");
             sqlQuery.Sql("USER_ID", @"  @USER_ID,");
             sqlQuery.Sql(@"  SYSDATE,");
             sqlQuery.Sql("USER_ID", @"  @USER_ID,");
             sqlQuery.Sql(@"  SYSDATE,");
-            sqlQuery.Sql("IS_ENABLE", @"  @IS_ENABLE,");
+            AddValueOrNull(sqlQuery, dicParam, "IS_ENABLE", @"  @IS_ENABLE,");
             sqlQuery.Sql(@"  SYS_GUID()");
             sqlQuery.Sql(@"  )");
 
