@@ -31,7 +31,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             }
             sqlParam.Sql(@"  AND SALE_CARTYPE_ID IN ('" + string.Join("','", idList) + "')");
             
-            int rtnCount = sqlParam.Update(dicData, null);
+            int rtnCount = sqlParam.Update(dicData, tran);
 
             if (1 > rtnCount)
             {
@@ -62,6 +62,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
                       CAR_CONFIG_ID,/*车型配置ID*/
                       CAR_INCOLOR_ID,/*内饰颜色ID*/
                       CAR_COLOR_ID,/*车身颜色ID*/
+                      CAR_BRAND_CODE,
                       CREATOR /*创建人*/,
                       CREATED_DATE /*创建时间*/,
                       MODIFIER /*最后更新人员*/,
@@ -76,7 +77,8 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             sqlParam2.Sql("SALE_CARTYPE_CLASS", @"    @SALE_CARTYPE_CLASS,", DbDataType.NVarChar);
              sqlParam2.Sql(@"    CAR_CONFIG_ID,
                                     CAR_INCOLOR_ID,
-                                    CAR_COLOR_ID,");
+                                    CAR_COLOR_ID,
+                                    CAR_BRAND_CODE,");
               sqlParam2.Sql("USER_ID", @"    @USER_ID,", DbDataType.NVarChar);
               sqlParam2.Sql(@"     SYSDATE,");
               sqlParam2.Sql("USER_ID", @"     @USER_ID,", DbDataType.NVarChar);
@@ -101,11 +103,11 @@ namespace EVRILIO.DataAccess.Vehicle.Car
                     dicData2["SALE_YEAR"] = str.Split(new char[] { '-' })[0];
                     dicData2["SALE_MONTH"] = str.Split(new char[] { '-' })[1];
                     dicData2["SALE_CARTYPE_CLASS"] = "1";
-                    result1 = sqlParam1.Update(dicData2, null);
+                    result1 = sqlParam1.Update(dicData2, tran);
                     dicData2["USER_ID"] = dicData["USER_ID"];
                     dicData2["REF_SALE_YEAR"] = dicData["REF_YEAR_MONTH_A"].Split(new char[] { '-' })[0];
                     dicData2["REF_SALE_MONTH"] = dicData["REF_YEAR_MONTH_A"].Split(new char[] { '-' })[1];
-                    result1 = sqlParam2.Update(dicData2, null);
+                    result1 = sqlParam2.Update(dicData2, tran);
                 }
             }
 
@@ -118,11 +120,11 @@ namespace EVRILIO.DataAccess.Vehicle.Car
                     dicData2["SALE_MONTH"] = str.Split(new char[] { '-' })[1];
                     dicData2["SALE_CARTYPE_CLASS"] = "2";
                     dicData2["CAR_BRAND_CODE"] = dicData["CAR_BRAND_CODE"];
-                    result1 = sqlParam1.Update(dicData2, null);
+                    result1 = sqlParam1.Update(dicData2, tran);
                     dicData2["USER_ID"] = dicData["USER_ID"];
                     dicData2["REF_SALE_YEAR"] = dicData["REF_YEAR_MONTH_B"].Split(new char[] { '-' })[0];
                     dicData2["REF_SALE_MONTH"] = dicData["REF_YEAR_MONTH_B"].Split(new char[] { '-' })[1];
-                    result1 = sqlParam2.Update(dicData2, null);
+                    result1 = sqlParam2.Update(dicData2, tran);
                 }
             }
             if ((dicData.ContainsKey("REF_YEAR_MONTH_C")) && (!string.IsNullOrEmpty(dicData["REF_YEAR_MONTH_C"])))
@@ -134,11 +136,11 @@ namespace EVRILIO.DataAccess.Vehicle.Car
                     dicData2["SALE_MONTH"] = str.Split(new char[] { '-' })[1];
                     dicData2["SALE_CARTYPE_CLASS"] = "3";
                     dicData2["CAR_BRAND_CODE"] = dicData["CAR_BRAND_CODE"];
-                    result1 = sqlParam1.Update(dicData2, null);
+                    result1 = sqlParam1.Update(dicData2, tran);
                     dicData2["USER_ID"] = dicData["USER_ID"];
                     dicData2["REF_SALE_YEAR"] = dicData["REF_YEAR_MONTH_C"].Split(new char[] { '-' })[0];
                     dicData2["REF_SALE_MONTH"] = dicData["REF_YEAR_MONTH_C"].Split(new char[] { '-' })[1];
-                    result1 = sqlParam2.Update(dicData2, null);
+                    result1 = sqlParam2.Update(dicData2, tran);
                 }
             }
 
