@@ -73,12 +73,12 @@ namespace EVRILIO.DataAccess.Vehicle.Car
                 if (dicParam["CUST_TYPE"].Trim().Length == 1)
                 {
                     sp.Sql("CUST_TYPE", @" AND EXISTS(SELECT PV_COMP_CODE,DLR_RELEATION FROM T_MDM_ORG_DLR O 
-                    WHERE O.DLR_ID=VD.DLR_ID AND O.DLR_RELEATION=@CUST_TYPE)");
+                    WHERE O.DLR_ID=T.DLR_ID AND O.DLR_RELEATION=@CUST_TYPE)");
                 }
                 else
                 {
                     sp.Sql("CUST_TYPE", @" AND EXISTS(SELECT PV_COMP_CODE,DLR_RELEATION FROM T_MDM_ORG_DLR O 
-                    WHERE O.DLR_ID=VD.DLR_ID AND O.PV_COMP_CODE=@CUST_TYPE)");
+                    WHERE O.DLR_ID=T.DLR_ID AND O.PV_COMP_CODE=@CUST_TYPE)");
                 }
             }
             sp.Sql(@" ORDER BY BIG_AREA_ORDER_NO   DESC,
@@ -150,12 +150,12 @@ namespace EVRILIO.DataAccess.Vehicle.Car
                 if (dicParam["CUST_TYPE"].Trim().Length == 1)
                 {
                     sp.Sql("CUST_TYPE", @" AND EXISTS(SELECT PV_COMP_CODE,DLR_RELEATION FROM T_MDM_ORG_DLR O 
-                    WHERE O.DLR_ID=VD.DLR_ID AND O.DLR_RELEATION=@CUST_TYPE)");
+                    WHERE O.DLR_ID=T.DLR_ID AND O.DLR_RELEATION=@CUST_TYPE)");
                 }
                 else
                 {
                     sp.Sql("CUST_TYPE", @" AND EXISTS(SELECT PV_COMP_CODE,DLR_RELEATION FROM T_MDM_ORG_DLR O 
-                    WHERE O.DLR_ID=VD.DLR_ID AND O.PV_COMP_CODE=@CUST_TYPE)");
+                    WHERE O.DLR_ID=T.DLR_ID AND O.PV_COMP_CODE=@CUST_TYPE)");
                 }
             }
 
