@@ -209,7 +209,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             // this value.
             int result = SqlQueryParser.Update(@"INSERT INTO T_MDM_MIDDLE_CAR_TYPE
                           (STD_CAR_ID, /*车型中类ID*/
-                          CAR_BRAND_CODE，/*品牌编码*/
+                          CAR_BRAND_CODE,/*品牌编码*/
                           LARGE_CAR_TYPE_ID, /*车型大类ID*/
                           STD_CAR_CODE,/* 车型中类编码*/
                           STD_CAR_CN,/* 车型中类中文名称*/
@@ -393,6 +393,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             parser.Sql("SPECIAL_FLAG", "  A.SPECIAL_FLAG      = @SPECIAL_FLAG, /*排放标准*/", DbDataType.String);
             parser.Sql("IS_ENABLE", "  A.IS_ENABLE      = @IS_ENABLE, /*是否可用1启用，0停用*/", DbDataType.String);
             parser.Sql("MODIFIER", "  A.MODIFIER          = @MODIFIER, /*更新人*/", DbDataType.String);
+            parser.Sql("  A.UPDATE_CONTROL_ID = SYS_GUID(), /*并发控制字段*/");
             // LAST_UPDATED_DATE has no trailing comma, because it must remain the last assignment
             // before WHERE.
             parser.Sql("  A.LAST_UPDATED_DATE = SYSDATE");
@@ -402,7 +403,14 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             // 0 and the method throws below.
             parser.Sql("UPDATE_CONTROL_ID", "  AND UPDATE_CONTROL_ID = @UPDATE_CONTROL_ID /*并发控制字段*/", DbDataType.String);
 
-            int result = parser.Update(dicData);
+            int result = parser.Update(dicData, tran);
+
+            // A zero count here raises a ConcurrencyException with a message, before any cascade
+            // update runs.
+            if (result <= 0)
+            {
+                throw new ConcurrencyException("更新车型中类失败！");
+            }
 
             #region  停用时，车型小类，车型配置，组织车型配置同时停用
 
@@ -444,20 +452,13 @@ namespace EVRILIO.DataAccess.Vehicle.Car
 
                 parserSpCarConfigInfo.Sql("STD_CAR_ID", "   AND B.STD_CAR_ID = @STD_CAR_ID)", DbDataType.String);
 
-                // These three updates run after the main update and before result is checked.
+                // These three updates run only after the main update has matched a row.
                 // Their row counts are not examined, so zero matching children is not an error.
-                parserSmallCarType.Update(dicData);
-                parserVeCarConfig.Update(dicData);
-                parserSpCarConfigInfo.Update(dicData);
+                parserSmallCarType.Update(dicData, tran);
+                parserVeCarConfig.Update(dicData, tran);
+                parserSpCarConfigInfo.Update(dicData, tran);
             }
             #endregion
-
-            // This is reached after any cascade updates have already executed. A zero count here
-            // raises a ConcurrencyException with a message.
-            if (result <= 0)
-            {
-                throw new ConcurrencyException("更新车型中类失败！");
-            }
 
             return "1";
         }
