@@ -3,6 +3,7 @@ using System.Data.Common;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data;
+using System.Text.RegularExpressions;
 using VELTALIX.TEC.Data;
 using EVRILIO.Tools;
 using EVRILIO.DataAccess.Common;
@@ -97,7 +98,7 @@ F_DB_GETLOOKVALUE('VE0185',CCC_ATTEST,'') CCC_ATTEST_CN,
             }
             if (dicData.ContainsKey("CAR_BRAND_CODE_LIST") && !string.IsNullOrEmpty(dicData["CAR_BRAND_CODE_LIST"]))//S20160621002 @ 过滤建议库存报表品牌查询条件功能需求
             {
-                sqlQueryParser.Sql("  AND CAR_BRAND_CODE IN (" + dicData["CAR_BRAND_CODE_LIST"] + ")");//品牌编码
+                sqlQueryParser.Sql("  AND CAR_BRAND_CODE IN (" + QuoteInList(dicData["CAR_BRAND_CODE_LIST"]) + ")");//品牌编码
             }
             if (dicData.ContainsKey("BASE_SERIES_ID") && !string.IsNullOrEmpty(dicData["BASE_SERIES_ID"]))
             {
@@ -113,7 +114,7 @@ F_DB_GETLOOKVALUE('VE0185',CCC_ATTEST,'') CCC_ATTEST_CN,
             }
             if (dicData.ContainsKey("CAR_SERIES_ID_LIST") && !string.IsNullOrEmpty(dicData["CAR_SERIES_ID_LIST"]))
             {
-                sqlQueryParser.Sql("  AND CAR_SERIES_ID IN (" + dicData["CAR_SERIES_ID_LIST"] + ")");//车系ID
+                sqlQueryParser.Sql("  AND CAR_SERIES_ID IN (" + QuoteInList(dicData["CAR_SERIES_ID_LIST"]) + ")");//车系ID
             }
             if (dicData.ContainsKey("STD_CAR_ID") && !string.IsNullOrEmpty(dicData["STD_CAR_ID"]))
             {
@@ -121,7 +122,7 @@ F_DB_GETLOOKVALUE('VE0185',CCC_ATTEST,'') CCC_ATTEST_CN,
             }
             if (dicData.ContainsKey("STD_CAR_ID_LIST") && !string.IsNullOrEmpty(dicData["STD_CAR_ID_LIST"]))
             {
-                sqlQueryParser.Sql("  AND STD_CAR_ID IN (" + dicData["STD_CAR_ID_LIST"] + ")"); //车型中类ID
+                sqlQueryParser.Sql("  AND STD_CAR_ID IN (" + QuoteInList(dicData["STD_CAR_ID_LIST"]) + ")"); //车型中类ID
             }
             if (dicData.ContainsKey("LARGE_CAR_TYPE_ID") && !string.IsNullOrEmpty(dicData["LARGE_CAR_TYPE_ID"]))
             {
@@ -129,7 +130,7 @@ F_DB_GETLOOKVALUE('VE0185',CCC_ATTEST,'') CCC_ATTEST_CN,
             }
             if (dicData.ContainsKey("LARGE_CAR_TYPE_ID_LIST") && !string.IsNullOrEmpty(dicData["LARGE_CAR_TYPE_ID_LIST"]))
             {
-                sqlQueryParser.Sql("  AND LARGE_CAR_TYPE_ID IN (" + dicData["LARGE_CAR_TYPE_ID_LIST"] + ")");//车型大类ID
+                sqlQueryParser.Sql("  AND LARGE_CAR_TYPE_ID IN (" + QuoteInList(dicData["LARGE_CAR_TYPE_ID_LIST"]) + ")");//车型大类ID
             }
             if (dicData.ContainsKey("CAR_CONFIG_ID") && !string.IsNullOrEmpty(dicData["CAR_CONFIG_ID"]))
             {
@@ -145,7 +146,7 @@ F_DB_GETLOOKVALUE('VE0185',CCC_ATTEST,'') CCC_ATTEST_CN,
             }
             if (dicData.ContainsKey("SMALL_CAR_TYPE_ID_LIST") && !string.IsNullOrEmpty(dicData["SMALL_CAR_TYPE_ID_LIST"]))
             {
-                sqlQueryParser.Sql("  AND SMALL_CAR_TYPE_ID IN (" + dicData["SMALL_CAR_TYPE_ID_LIST"] + ")");//车型小类ID
+                sqlQueryParser.Sql("  AND SMALL_CAR_TYPE_ID IN (" + QuoteInList(dicData["SMALL_CAR_TYPE_ID_LIST"]) + ")");//车型小类ID
             }
             if (dicData.ContainsKey("SMALL_CAR_TYPE_CODE") && !string.IsNullOrEmpty(dicData["SMALL_CAR_TYPE_CODE"]))
             {
@@ -173,7 +174,7 @@ F_DB_GETLOOKVALUE('VE0185',CCC_ATTEST,'') CCC_ATTEST_CN,
             }
             if (dicData.ContainsKey("SOLVERIA_PRODUCT_CODE_LIST") && !string.IsNullOrEmpty(dicData["SOLVERIA_PRODUCT_CODE_LIST"]))
             {
-                sqlQueryParser.Sql("  AND SOLVERIA_PRODUCT_CODE IN (" + dicData["SOLVERIA_PRODUCT_CODE_LIST"] + ")");//DFL产品明细代码
+                sqlQueryParser.Sql("  AND SOLVERIA_PRODUCT_CODE IN (" + QuoteInList(dicData["SOLVERIA_PRODUCT_CODE_LIST"]) + ")");//DFL产品明细代码
             }
             if (dicData.ContainsKey("SUPPLY_STATUS") && !string.IsNullOrEmpty(dicData["SUPPLY_STATUS"]))
             {
@@ -181,11 +182,11 @@ F_DB_GETLOOKVALUE('VE0185',CCC_ATTEST,'') CCC_ATTEST_CN,
             }
             if (dicData.ContainsKey("SUPPLY_STATUS_LIST") && !string.IsNullOrEmpty(dicData["SUPPLY_STATUS_LIST"]))
             {
-                sqlQueryParser.Sql("  AND SUPPLY_STATUS IN (" + dicData["SUPPLY_STATUS_LIST"] + ")");//供应状态
+                sqlQueryParser.Sql("  AND SUPPLY_STATUS IN (" + QuoteInList(dicData["SUPPLY_STATUS_LIST"]) + ")");//供应状态
             }
             if (dicData.ContainsKey("SUPPLY_STATUS_LISTS") && !string.IsNullOrEmpty(dicData["SUPPLY_STATUS_LISTS"]))
             {
-                sqlQueryParser.Sql("  AND SUPPLY_STATUS IN (" + dicData["SUPPLY_STATUS_LISTS"] + ")");//供应状态
+                sqlQueryParser.Sql("  AND SUPPLY_STATUS IN (" + QuoteInList(dicData["SUPPLY_STATUS_LISTS"]) + ")");//供应状态
             }
             if (dicData.ContainsKey("CONFIG_CODE") && !string.IsNullOrEmpty(dicData["CONFIG_CODE"]))
             {
@@ -193,7 +194,7 @@ F_DB_GETLOOKVALUE('VE0185',CCC_ATTEST,'') CCC_ATTEST_CN,
             }
             if (dicData.ContainsKey("CONFIG_CODE_LIST") && !string.IsNullOrEmpty(dicData["CONFIG_CODE_LIST"]))
             {
-                sqlQueryParser.Sql("  AND CONFIG_CODE IN (" + dicData["CONFIG_CODE_LIST"] + ")");//配置代码
+                sqlQueryParser.Sql("  AND CONFIG_CODE IN (" + QuoteInList(dicData["CONFIG_CODE_LIST"]) + ")");//配置代码
             }
             if (dicData.ContainsKey("ADAPT_CLIMATE") && !string.IsNullOrEmpty(dicData["ADAPT_CLIMATE"]))
             {
@@ -209,11 +210,11 @@ F_DB_GETLOOKVALUE('VE0185',CCC_ATTEST,'') CCC_ATTEST_CN,
             }
             if (dicData.ContainsKey("BARCODE_LIST") && !string.IsNullOrEmpty(dicData["BARCODE_LIST"]))
             {
-                sqlQueryParser.Sql("  AND BARCODE IN (" + dicData["BARCODE_LIST"] + @")");//条形码
+                sqlQueryParser.Sql("  AND BARCODE IN (" + QuoteInList(dicData["BARCODE_LIST"]) + @")");//条形码
             }
             if (dicData.ContainsKey("FACTORY_CODE_LIST") && !string.IsNullOrEmpty(dicData["FACTORY_CODE_LIST"]))//制造工厂支持多条件23546
             {
-                sqlQueryParser.Sql("FACTORY_CODE_LIST", "  AND FACTORY_CODE = @FACTORY_CODE_LIST", DbDataType.VARCHAR);//制造工厂支持多条件23546
+                sqlQueryParser.Sql("  AND FACTORY_CODE IN (" + QuoteInList(dicData["FACTORY_CODE_LIST"]) + ")");//制造工厂支持多条件23546
             }
             if (dicData.ContainsKey("FACTORY_CODE") && !string.IsNullOrEmpty(dicData["FACTORY_CODE"]))
             {
@@ -229,7 +230,7 @@ F_DB_GETLOOKVALUE('VE0185',CCC_ATTEST,'') CCC_ATTEST_CN,
             }
             if (dicData.ContainsKey("POWER_TYPE_LIST") && !string.IsNullOrEmpty(dicData["POWER_TYPE_LIST"]))
             {
-                sqlQueryParser.Sql("  AND POWER_TYPE IN (" + dicData["POWER_TYPE_LIST"] + ")");//动力类型
+                sqlQueryParser.Sql("  AND POWER_TYPE IN (" + QuoteInList(dicData["POWER_TYPE_LIST"]) + ")");//动力类型
             }
             if (dicData.ContainsKey("LET_STANDARD") && !string.IsNullOrEmpty(dicData["LET_STANDARD"]))
             {
@@ -237,7 +238,7 @@ F_DB_GETLOOKVALUE('VE0185',CCC_ATTEST,'') CCC_ATTEST_CN,
             }
             if (dicData.ContainsKey("LET_STANDARD_LIST") && !string.IsNullOrEmpty(dicData["LET_STANDARD_LIST"]))
             {
-                sqlQueryParser.Sql("  AND LET_STANDARD IN (" + dicData["LET_STANDARD_LIST"] + ")");//排放标准
+                sqlQueryParser.Sql("  AND LET_STANDARD IN (" + QuoteInList(dicData["LET_STANDARD_LIST"]) + ")");//排放标准
             }
             if (dicData.ContainsKey("SPEED_TYPE") && !string.IsNullOrEmpty(dicData["SPEED_TYPE"]))
             {
@@ -245,7 +246,7 @@ F_DB_GETLOOKVALUE('VE0185',CCC_ATTEST,'') CCC_ATTEST_CN,
             }
             if (dicData.ContainsKey("SPEED_TYPE_LIST") && !string.IsNullOrEmpty(dicData["SPEED_TYPE_LIST"]))
             {
-                sqlQueryParser.Sql("  AND SPEED_TYPE IN (" + dicData["SPEED_TYPE_LIST"] + ")");//变速箱类型
+                sqlQueryParser.Sql("  AND SPEED_TYPE IN (" + QuoteInList(dicData["SPEED_TYPE_LIST"]) + ")");//变速箱类型
             }
             if (dicData.ContainsKey("CAR_PUSH") && !string.IsNullOrEmpty(dicData["CAR_PUSH"]))
             {
@@ -266,7 +267,7 @@ F_DB_GETLOOKVALUE('VE0185',CCC_ATTEST,'') CCC_ATTEST_CN,
               and is_order_car_config='1') ");
                 }
             }
-            if (!string.IsNullOrEmpty(dicData.SafeGet("ORDER_COLUMNS")))
+            if (!string.IsNullOrEmpty(dicData.SafeGet("ORDER_COLUMNS")) && Regex.IsMatch(dicData.SafeGet("ORDER_COLUMNS"), @"^[A-Za-z0-9_.,\s]+$"))
             {
                 sqlQueryParser.Sql("  ORDER BY " + dicData.SafeGet("ORDER_COLUMNS"));//字段排序
             }
@@ -276,7 +277,7 @@ F_DB_GETLOOKVALUE('VE0185',CCC_ATTEST,'') CCC_ATTEST_CN,
             }
             #endregion
 
-            DataTable dt = sqlQueryParser.Query(dicData, null);
+            DataTable dt = sqlQueryParser.Query(dicData, tran);
             return dt;
         }
     }
