@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Data.Common;
 using System.Collections.Generic;
+using System.Text.RegularExpressions;
 using EVRILIO.Tools;
 
 namespace EVRILIO.DataAccess.Vehicle.Car
@@ -44,7 +45,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
        ORDER_NO /*排列顺序*/
   FROM V_VE_BASE_CARTYPECONFIG V ");
           parse.Sql("LIMIT", @" JOIN (SELECT T.DLR_ID, T.CAR_CONFIG_ID CONFIG, T.CAR_BRAND_CODE BRAND FROM T_VE_DB_VE_ORG_CAR_CONFIG T
-                    WHERE 1=1 and '1'=@LIMIT and T.IS_ENABLE='1' AND T.DLR_ID='" + (dicData["DLR_ID"] ?? string.Empty).Replace("'", "''") + "') T ON T.BRAND=V.CAR_BRAND_CODE AND T.CONFIG=V.CAR_CONFIG_ID  ");
+                    WHERE 1=1 and '1'=@LIMIT and T.IS_ENABLE='1' AND T.DLR_ID='" + (dicData.SafeGet("DLR_ID") ?? string.Empty).Replace("'", "''") + "') T ON T.BRAND=V.CAR_BRAND_CODE AND T.CONFIG=V.CAR_CONFIG_ID  ");
           
             parse.Sql(@" WHERE 1 = 1 ");
             if (dicData.ContainsKey("CAR_BRAND_CODE") && !string.IsNullOrEmpty(dicData["CAR_BRAND_CODE"]))
@@ -53,7 +54,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             }
             if (dicData.ContainsKey("CAR_BRAND_CODE_LIST") && !string.IsNullOrEmpty(dicData["CAR_BRAND_CODE_LIST"]))
             {
-                parse.Sql(@"  AND CAR_BRAND_CODE IN (" + dicData["CAR_BRAND_CODE_LIST"] + ")");
+                parse.Sql(@"  AND CAR_BRAND_CODE IN (" + QuoteInList(dicData["CAR_BRAND_CODE_LIST"]) + ")");
             }
             if (dicData.ContainsKey("BASE_SERIES_ID") && !string.IsNullOrEmpty(dicData["BASE_SERIES_ID"]))
             {
@@ -61,7 +62,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             }
             if (dicData.ContainsKey("BASE_SERIES_ID_LIST") && !string.IsNullOrEmpty(dicData["BASE_SERIES_ID_LIST"]))
             {
-                parse.Sql(@"  AND BASE_SERIES_ID IN (" + dicData["BASE_SERIES_ID_LIST"] + ")");
+                parse.Sql(@"  AND BASE_SERIES_ID IN (" + QuoteInList(dicData["BASE_SERIES_ID_LIST"]) + ")");
             }
             if (dicData.ContainsKey("CAR_SERIES_ID") && !string.IsNullOrEmpty(dicData["CAR_SERIES_ID"]))
             {
@@ -69,7 +70,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             }
             if (dicData.ContainsKey("CAR_SERIES_ID_LIST") && !string.IsNullOrEmpty(dicData["CAR_SERIES_ID_LIST"]))
             {
-                parse.Sql(@"  AND CAR_SERIES_ID IN (" + dicData["CAR_SERIES_ID_LIST"] + ")");
+                parse.Sql(@"  AND CAR_SERIES_ID IN (" + QuoteInList(dicData["CAR_SERIES_ID_LIST"]) + ")");
             }
             if (dicData.ContainsKey("STD_CAR_ID") && !string.IsNullOrEmpty(dicData["STD_CAR_ID"]))
             {
@@ -77,7 +78,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             }
             if (dicData.ContainsKey("STD_CAR_ID_LIST") && !string.IsNullOrEmpty(dicData["STD_CAR_ID_LIST"]))
             {
-                parse.Sql(@"  AND STD_CAR_ID IN (" + dicData["STD_CAR_ID_LIST"] + ")");
+                parse.Sql(@"  AND STD_CAR_ID IN (" + QuoteInList(dicData["STD_CAR_ID_LIST"]) + ")");
             }
             if (dicData.ContainsKey("LARGE_CAR_TYPE_ID") && !string.IsNullOrEmpty(dicData["LARGE_CAR_TYPE_ID"]))
             {
@@ -85,7 +86,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             }
             if (dicData.ContainsKey("LARGE_CAR_TYPE_ID_LIST") && !string.IsNullOrEmpty(dicData["LARGE_CAR_TYPE_ID_LIST"]))
             {
-                parse.Sql(@"  AND LARGE_CAR_TYPE_ID IN (" + dicData["LARGE_CAR_TYPE_ID_LIST"] + ")");
+                parse.Sql(@"  AND LARGE_CAR_TYPE_ID IN (" + QuoteInList(dicData["LARGE_CAR_TYPE_ID_LIST"]) + ")");
             }
             if (dicData.ContainsKey("CAR_CONFIG_ID") && !string.IsNullOrEmpty(dicData["CAR_CONFIG_ID"]))
             {
@@ -101,7 +102,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             }
             if (dicData.ContainsKey("SMALL_CAR_TYPE_ID_LIST") && !string.IsNullOrEmpty(dicData["SMALL_CAR_TYPE_ID_LIST"]))
             {
-                parse.Sql(@"  AND SMALL_CAR_TYPE_ID IN (" + dicData["SMALL_CAR_TYPE_ID_LIST"] + ")");
+                parse.Sql(@"  AND SMALL_CAR_TYPE_ID IN (" + QuoteInList(dicData["SMALL_CAR_TYPE_ID_LIST"]) + ")");
             }
             if (dicData.ContainsKey("SMALL_CAR_TYPE_CODE") && !string.IsNullOrEmpty(dicData["SMALL_CAR_TYPE_CODE"]))
             {
@@ -131,7 +132,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             }
             if (dicData.ContainsKey("SOLVERIA_PRODUCT_CODE_LIST") && !string.IsNullOrEmpty(dicData["SOLVERIA_PRODUCT_CODE_LIST"]))
             {
-                parse.Sql(@"  AND SOLVERIA_PRODUCT_CODE IN (" + dicData["SOLVERIA_PRODUCT_CODE_LIST"] + ")");
+                parse.Sql(@"  AND SOLVERIA_PRODUCT_CODE IN (" + QuoteInList(dicData["SOLVERIA_PRODUCT_CODE_LIST"]) + ")");
             }
             if (dicData.ContainsKey("SUPPLY_STATUS") && !string.IsNullOrEmpty(dicData["SUPPLY_STATUS"]))
             {
@@ -139,7 +140,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             }
             if (dicData.ContainsKey("SUPPLY_STATUS_LIST") && !string.IsNullOrEmpty(dicData["SUPPLY_STATUS_LIST"]))
             {
-                parse.Sql(@"  AND SUPPLY_STATUS IN (" + dicData["SUPPLY_STATUS_LIST"] + ")");
+                parse.Sql(@"  AND SUPPLY_STATUS IN (" + QuoteInList(dicData["SUPPLY_STATUS_LIST"]) + ")");
             }
             if (dicData.ContainsKey("CONFIG_CODE") && !string.IsNullOrEmpty(dicData["CONFIG_CODE"]))
             {
@@ -147,7 +148,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             }
             if (dicData.ContainsKey("CONFIG_CODE_LIST") && !string.IsNullOrEmpty(dicData["CONFIG_CODE_LIST"]))
             {
-                parse.Sql(@"  AND CONFIG_CODE IN (" + dicData["CONFIG_CODE_LIST"] + ")");
+                parse.Sql(@"  AND CONFIG_CODE IN (" + QuoteInList(dicData["CONFIG_CODE_LIST"]) + ")");
             }
             if (dicData.ContainsKey("ADAPT_CLIMATE") && !string.IsNullOrEmpty(dicData["ADAPT_CLIMATE"]))
             {
@@ -155,7 +156,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             }
             if (dicData.ContainsKey("ADAPT_CLIMATE_LIST") && !string.IsNullOrEmpty(dicData["ADAPT_CLIMATE_LIST"]))
             {
-                parse.Sql(@"  AND ADAPT_CLIMATE IN (" + dicData["ADAPT_CLIMATE_LIST"] + ")");
+                parse.Sql(@"  AND ADAPT_CLIMATE IN (" + QuoteInList(dicData["ADAPT_CLIMATE_LIST"]) + ")");
             }
             if (dicData.ContainsKey("BARCODE") && !string.IsNullOrEmpty(dicData["BARCODE"]))
             {
@@ -163,15 +164,15 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             }
             if (dicData.ContainsKey("BARCODE_LIST") && !string.IsNullOrEmpty(dicData["BARCODE_LIST"]))
             {
-                parse.Sql(@"  AND BARCODE IN (" + dicData["BARCODE_LIST"] + ")");
+                parse.Sql(@"  AND BARCODE IN (" + QuoteInList(dicData["BARCODE_LIST"]) + ")");
             }
             if (dicData.ContainsKey("FACTORY_CODE_LIST") && !string.IsNullOrEmpty(dicData["FACTORY_CODE_LIST"]))
             {
-                parse.Sql("FACTORY_CODE_LIST", @"  AND FACTORY_CODE = @FACTORY_CODE_LIST");
+                parse.Sql(@"  AND FACTORY_CODE IN (" + QuoteInList(dicData["FACTORY_CODE_LIST"]) + ")");
             }
             if (dicData.ContainsKey("FACTORY_CODE") && !string.IsNullOrEmpty(dicData["FACTORY_CODE"]))
             {
-                parse.Sql(@"  AND FACTORY_CODE IN (" + dicData["FACTORY_CODE"] + ")");
+                parse.Sql("FACTORY_CODE", @"  AND FACTORY_CODE = @FACTORY_CODE");
             }
             if (dicData.ContainsKey("IS_ENABLE") && !string.IsNullOrEmpty(dicData["IS_ENABLE"]))
             {
@@ -229,7 +230,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
                AND A.CAR_CONFIG_ID = V.CAR_CONFIG_ID)");
 
             }
-            if (!string.IsNullOrEmpty(dicData.SafeGet("ORDER_COLUMNS")))
+            if (!string.IsNullOrEmpty(dicData.SafeGet("ORDER_COLUMNS")) && Regex.IsMatch(dicData.SafeGet("ORDER_COLUMNS"), @"^[A-Za-z0-9_.,\s]+$"))
             {
                 parse.Sql("  ORDER BY " + dicData.SafeGet("ORDER_COLUMNS"));
             }
