@@ -116,7 +116,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             parser.Sql("CAR_CONFIG_ID", "       AND CAR_CONFIG_ID=@CAR_CONFIG_ID ");
             parser.Sql("UPDATE_CONTROL_ID", "       AND UPDATE_CONTROL_ID=@UPDATE_CONTROL_ID");
 
-            int num = parser.Update(dicParam, null);
+            int num = parser.Update(dicParam, tran);
             if (num <= 0)
             {
                 throw new ConcurrencyException("更新车型配置失败！");
@@ -227,7 +227,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             {
                 if (dicData.SafeGet("IS_PV") == "1")
                 {
-                    parser.Sql("CAR_BRAND_CODE", " and b.dlr_id='HOST'");
+                    parser.Sql(" and b.dlr_id='HOST'");
                 }
             }
             if (!string.IsNullOrEmpty(dicData.SafeGet("IS_USER_LIMIT")))
