@@ -500,7 +500,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
                     throw new DataAccessException("内饰颜色名称为空，不合法！");
                 }
             }
-            if (!dicParam.ContainsKey("IS_ENABLE"))
+            if (dicParam.ContainsKey("IS_ENABLE"))
             {
                 if (string.IsNullOrEmpty(dicParam["IS_ENABLE"]))
                 {
