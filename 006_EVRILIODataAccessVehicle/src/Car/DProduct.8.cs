@@ -392,9 +392,11 @@ namespace EVRILIO.DataAccess.Vehicle.Car
                 FROM T_MDM_LARGE_CAR_TYPE T
                 WHERE 1 = 1")
                 .Sql("LARGE_CAR_TYPE_ID", "    AND T.LARGE_CAR_TYPE_ID<>@LARGE_CAR_TYPE_ID")
-                .Sql("LARGE_CAR_TYPE_CN", "    AND (  T.LARGE_CAR_TYPE_CN = @LARGE_CAR_TYPE_CN")
+                .Sql("    AND (  1 = 0")
+                .Sql("LARGE_CAR_TYPE_CN", "    OR T.LARGE_CAR_TYPE_CN = @LARGE_CAR_TYPE_CN")
                 .Sql("LARGE_CAR_TYPE_EN", "    OR T.LARGE_CAR_TYPE_EN=@LARGE_CAR_TYPE_EN")
-                .Sql("LARGE_CAR_TYPE_CODE", "    OR T.LARGE_CAR_TYPE_CODE = @LARGE_CAR_TYPE_CODE)");
+                .Sql("LARGE_CAR_TYPE_CODE", "    OR T.LARGE_CAR_TYPE_CODE = @LARGE_CAR_TYPE_CODE")
+                .Sql("    )");
 
             DataTable dt = builder.Query(dicData);
             return (int.Parse(dt.Rows[0][0].ToString()) > 0);
@@ -553,8 +555,10 @@ namespace EVRILIO.DataAccess.Vehicle.Car
               WHERE 1 = 1
                 AND T.IS_ENABLE='1'")
                .Sql("CAR_SERIES_ID", "  AND T.CAR_SERIES_ID = @CAR_SERIES_ID")
-               .Sql("CAR_COLOR_CODE", "  AND (T.CAR_COLOR_CODE = @CAR_COLOR_CODE")
-               .Sql("CAR_COLOR_ID", " OR T.CAR_COLOR_ID = @CAR_COLOR_ID)");
+               .Sql("  AND (1 = 0")
+               .Sql("CAR_COLOR_CODE", " OR T.CAR_COLOR_CODE = @CAR_COLOR_CODE")
+               .Sql("CAR_COLOR_ID", " OR T.CAR_COLOR_ID = @CAR_COLOR_ID")
+               .Sql(")");
 
             DataTable dt = builder.Query(dicData);
             return (int.Parse(dt.Rows[0][0].ToString()) > 0);
