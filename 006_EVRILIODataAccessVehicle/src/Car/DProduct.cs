@@ -324,10 +324,10 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             }
 
             SqlQueryParser param = new SqlQueryParser();
-            // The SET list is built clause by clause. CAR_SERIES_CN opens SET, so it must come
-            // first, and ORDER_NO closes the list without a comma.
-            param.Sql("UPDATE T_MDM_VE_CAR_SERIES t");
-            param.Sql("CAR_SERIES_CN", @"   SET T.CAR_SERIES_CN      = @CAR_SERIES_CN,");
+            // The SET list is built clause by clause. The table line opens SET, and ORDER_NO
+            // brings its own leading comma.
+            param.Sql("UPDATE T_MDM_VE_CAR_SERIES t SET");
+            param.Sql("CAR_SERIES_CN", @"   T.CAR_SERIES_CN      = @CAR_SERIES_CN,");
             param.Sql("CAR_SERIES_EN", @"   T.CAR_SERIES_EN      = @CAR_SERIES_EN,");                
 
             // These columns are set only when their key is present. A present but empty value is
@@ -352,8 +352,8 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             param.Sql(@"   T.UPDATE_CONTROL_ID = SYS_GUID(),");
             param.Sql(@"   T.LAST_UPDATED_DATE = SYSTIMESTAMP,");
             
-            param.Sql("IS_ENABLE", @"   T.IS_ENABLE          = @IS_ENABLE,");
-            param.Sql("ORDER_NO", @"   T.ORDER_NO          = @ORDER_NO");
+            param.Sql("IS_ENABLE", @"   T.IS_ENABLE          = @IS_ENABLE");
+            param.Sql("ORDER_NO", @"   , T.ORDER_NO          = @ORDER_NO");
             
             // Matching both the ID and the stamp the caller read makes a stale write change zero
             // rows, which then raises ConcurrencyException.
@@ -653,7 +653,8 @@ namespace EVRILIO.DataAccess.Vehicle.Car
                          WHERE 1 = 1");
             // A base series is a duplicate when its Chinese name, English name or code matches any
             // row in the table, with no brand or series filter.
-            param.Sql("BASE_CAR_SERIES_CN", @"  AND ( T.BASE_CAR_SERIES_CN = @BASE_CAR_SERIES_CN OR");
+            param.Sql(@"  AND (");
+            param.Sql("BASE_CAR_SERIES_CN", @"  T.BASE_CAR_SERIES_CN = @BASE_CAR_SERIES_CN OR");
             param.Sql("BASE_CAR_SERIES_EN", @"  T.BASE_CAR_SERIES_EN= @BASE_CAR_SERIES_EN OR");
             param.Sql("BASE_SERIES_CODE", @"  T.BASE_SERIES_CODE = @BASE_SERIES_CODE)");
             DataTable dt = param.Query(dicParam);
