@@ -16,7 +16,7 @@ namespace EVRILIO.DataAccess.Vehicle.Customer
         {
             #region 检查入参
             StringBuilder sbException = new StringBuilder();
-            if (!dicParam.ContainsKey("tran") || string.IsNullOrEmpty(dicParam["tran"]))
+            if (tran == null)
             {
                 sbException.Append("数据库事务[tran]不能为空;");
                 sbException.Append("$");
