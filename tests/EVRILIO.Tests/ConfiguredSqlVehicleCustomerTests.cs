@@ -136,7 +136,7 @@ namespace EVRILIO.Tests
 
                 activity.AddActivityEmp(tran, Values("#SALE_ACTION_ID#", id, "#CA_EMP_ID#", "E8904", "#CREATOR#", "U001"));
                 Assert.Equal("1", activity.DeleteActivityEmps(tran, Values("#SALE_ACTION_ID#", id, "#MODIFIER#", "U001")));
-                Assert.Throws<ConcurrencyException>(() => activity.DeleteActivityEmps(tran, Values("#SALE_ACTION_ID#", id, "#MODIFIER#", "U001")));
+                Assert.Equal("1", activity.DeleteActivityEmps(tran, Values("#SALE_ACTION_ID#", id, "#MODIFIER#", "U001")));
 
                 activity.DeleteActivity(tran, Values("#SALE_ACTION_ID#", id, "#MODIFIER#", "U001", "#UPDATE_CONTROL_ID_OLD#", row["UPDATE_CONTROL_ID"].ToString()));
                 Assert.Empty(activity.QueryActivity(tran, Values("#SALE_ACTION_ID#", id)).Rows);

@@ -502,7 +502,7 @@ namespace EVRILIO.DataAccess.Vehicle.Customer
                throw new EVRILIO.Tools.DataAccessException(sb.ToString());
            }
            int num = EVRILIO.Tools.DBHelper.UpdateDataInfo(dicParam, "CYVATRA/整车管理/基础操作/客户/营销活动/删除营销活动全部销售顾问", tran);
-           if (num <= 0)
+           if (num < 0)
            {
                throw new EVRILIO.Tools.ConcurrencyException("DeleteActivityEmps:num=0;");
            }
