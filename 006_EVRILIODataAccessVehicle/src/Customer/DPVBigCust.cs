@@ -56,9 +56,9 @@ namespace EVRILIO.DataAccess.Vehicle.Customer
 
             parser.Like("CUST_NAME", "   AND CI.CUST_NAME LIKE @CUST_NAME");
 
-            // Unlike the other optional filters, ID is registered through Like even though its SQL
+            // ID is registered through Sql because its SQL
             // fragment is an equality test on P.PERSON_ID.
-            parser.Like("ID", "   AND P.PERSON_ID = @ID");
+            parser.Sql("ID", "   AND P.PERSON_ID = @ID", DbDataType.String);
 
             // The page result is returned as a dictionary built by SqlQueryParser from the same
             // dicParam that supplies the filter values.
