@@ -16,8 +16,8 @@ namespace EVRILIO.DataAccess.Vehicle.Customer
             parser.Sql(@"select dlr_code from t_mdm_org_dlr where 1=1");
             parser.Sql("DLR_ID", " and dlr_id = @DLR_ID", DbDataType.NumberType);
             DataTable dt = parser.Query(dicParam);
-            string s = dt.Rows[0][0].ToString();
-            string s1 = s.Substring(0, 1);
+            string s = (string.IsNullOrEmpty(dicParam.SafeGet("DLR_ID")) || dt.Rows.Count == 0) ? "" : dt.Rows[0][0].ToString();
+            string s1 = s.Length > 0 ? s.Substring(0, 1) : "";
 
             parser.Clear();
 
