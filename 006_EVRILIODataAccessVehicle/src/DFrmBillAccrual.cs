@@ -414,7 +414,7 @@ namespace EVRILIO.DataAccess.Vehicle
 LAST_MONTH AS
  (SELECT *
     FROM (SELECT A.*,
-                 ROW_NUMBER() OVER(PARTITION BY DLR_ID, CASH_TYPE, CAR_BRAND_CODE, MODEL_NAME ORDER BY ARCHIVES_DATE, ROWID DESC) AS RN
+                 ROW_NUMBER() OVER(PARTITION BY DLR_ID, CASH_TYPE, CAR_BRAND_CODE, MODEL_NAME ORDER BY ARCHIVES_DATE DESC, ROWID DESC) AS RN
             FROM T_VE_DB_DLR_OTH_FUND_HIS A
            WHERE ARCHIVES_DATE < TO_DATE('" + DateTime.Now.ToString("yyyy-MM-dd") + @"', 'YYYY-MM-DD') + 1)
    WHERE RN = 1), /*月末*/");
@@ -1175,7 +1175,7 @@ SELECT O.DLR_ID,
                     sqlParser.Sql("CREATED_DATE_MIN", " AND T.CREATED_DATE >= TO_DATE(@CREATED_DATE_MIN, 'YYYY-MM-DD')");
 
                     //创建时间(结束)
-                    sqlParser.Sql("CREATED_DATE_MAX", " AND T.CREATED_DATE <=TO_DATE(@CREATED_DATE_MAX, 'YYYY-MM-DD')");
+                    sqlParser.Sql("CREATED_DATE_MAX", " AND T.CREATED_DATE < TO_DATE(@CREATED_DATE_MAX, 'YYYY-MM-DD') + 1");
 
                     break;
             }
@@ -1243,7 +1243,7 @@ SELECT O.DLR_ID,
                      0 当前信用额度,
                      0 期初账户余额,
                      C.ATM + C.TM + A.ATM + A.TM + C.HANDADJUST + A.HANDADJUST + C.BP + A.BP + C.CP + A.CP +
-                     C.HANDIN + C.INCANCEL + C.ADJUST + C.OTHER + A.DFDLCMONEY + A.HANDIN +
+                     C.HANDIN + C.INCANCEL + C.ADJUST + C.OTHER + C.DFDLCMONEY + A.DFDLCMONEY + A.HANDIN +
                      A.INCANCEL + A.ADJUST + A.OTHER + A.SHJSMONEY + C.SHJSMONEY +
                      C.HANDOUT + C.SMARTMONEY + A.HANDOUT + A.SMARTMONEY -
                      (D.OUTALL - C.DISCOUNT - C.FORBACKMONEY) -
@@ -1345,7 +1345,7 @@ SELECT O.DLR_ID,
                          and a.deduct_date < to_date('{2}', 'YYYY-MM-DD')+1)  as 未开票金额1,
                       
                      C.ATM + C.TM + A.ATM + A.TM + C.HANDADJUST + A.HANDADJUST + C.BP + A.BP + C.CP + A.CP +
-                     C.HANDIN + C.INCANCEL + C.ADJUST + C.OTHER + A.DFDLCMONEY + A.HANDIN +
+                     C.HANDIN + C.INCANCEL + C.ADJUST + C.OTHER + C.DFDLCMONEY + A.DFDLCMONEY + A.HANDIN +
                      A.INCANCEL + A.ADJUST + A.OTHER + A.SHJSMONEY + C.SHJSMONEY +
                      C.HANDOUT + C.SMARTMONEY + A.HANDOUT + A.SMARTMONEY -
                      (D.OUTALL - C.DISCOUNT - C.FORBACKMONEY) -
