@@ -245,11 +245,11 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                                WHERE A.IS_ENABLE='1' AND D.BILL_INFO_ID IS NOT NULL 
                                
                         ");
-            // The export chain has no BILL_HOLD_ACCOUNT or BILL_HOLD_BANK filters. A search
-            // narrowed by those keys will export more rows than it showed on screen.
+            // The export chain carries the same filters as the search, including BILL_HOLD_ACCOUNT
+            // and BILL_HOLD_BANK, so it exports the rows the search showed on screen.
             query.Sql("PV_COMP_CODE", @"      AND A.PV_COMP_CODE = @PV_COMP_CODE/*公司代码*/").Sql("BILL_STATE", @"      AND A.IS_ELECTRO = @BILL_STATE").Sql("DLR_ID", @"      AND A.DLR_ID = @DLR_ID").Like("BILL_OPEN_BANK", @"      AND A.BILL_OPEN_BANK LIKE @BILL_OPEN_BANK").Like("BILL_NO", @"      AND A.BILL_NO LIKE @BILL_NO", PercentSignStyle.Right).Sql("S_BILL_DUE_DATE", @"      AND A.BILL_DUE_DATE >= TO_DATE(@S_BILL_DUE_DATE,'YYYY-MM-DD')")
                 .Sql("E_BILL_DUE_DATE", @"      AND A.BILL_DUE_DATE < TO_DATE(@E_BILL_DUE_DATE,'YYYY-MM-DD')+1").Sql("S_BILL_OPEN_DATE", @"      AND A.BILL_OPEN_DATE >= TO_DATE(@S_BILL_OPEN_DATE,'YYYY-MM-DD')").Sql("E_BILL_OPEN_DATE", @"       AND A.BILL_OPEN_DATE < TO_DATE(@E_BILL_OPEN_DATE,'YYYY-MM-DD')+1").Sql("S_ENDORSEMENT_DATE", @"      AND D.ENDORSEMENT_DATE >= TO_DATE(@S_ENDORSEMENT_DATE,'YYYY-MM-DD')").Sql("E_ENDORSEMENT_DATE", @"      AND D.ENDORSEMENT_DATE < TO_DATE(@E_ENDORSEMENT_DATE,'YYYY-MM-DD')+1")
-                .Sql("ENDORSERO", @"      AND D.ENDORSER = @ENDORSERO").Sql("ENDORSEMENT_REASON", @"      AND D.ENDORSEMENT_REASON = @ENDORSEMENT_REASON").Sql("S_AMOUNT", @"       AND A.AMOUNT >= TO_NUMBER(@S_AMOUNT)").Sql("E_AMOUNT", @"       AND A.AMOUNT <= TO_NUMBER(@E_AMOUNT)")
+                .Sql("ENDORSERO", @"      AND D.ENDORSER = @ENDORSERO").Sql("ENDORSEMENT_REASON", @"      AND D.ENDORSEMENT_REASON = @ENDORSEMENT_REASON").Sql("S_AMOUNT", @"       AND A.AMOUNT >= TO_NUMBER(@S_AMOUNT)").Sql("E_AMOUNT", @"       AND A.AMOUNT <= TO_NUMBER(@E_AMOUNT)").Sql("BILL_HOLD_ACCOUNT", @" AND A.BILL_HOLD_ACCOUNT LIKE '%' || @BILL_HOLD_ACCOUNT ||'%'").Sql("BILL_HOLD_BANK", @" AND A.BILL_HOLD_BANK LIKE '%' || @BILL_HOLD_BANK ||'%'")
                 .Sql(@"UNION ALL
                         SELECT H.DLR_ACCOUNT_NAME AS 账户,
                            F_DB_GETLOOKVALUE('VE0158',A.BILL_STATE,'') AS 票据状态,
@@ -288,7 +288,7 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
             // both halves of the UNION ALL are filtered alike.
             query.Sql("PV_COMP_CODE", @"      AND A.PV_COMP_CODE = @PV_COMP_CODE/*公司代码*/").Sql("BILL_STATE", @"      AND A.IS_ELECTRO = @BILL_STATE").Sql("DLR_ID", @"      AND A.DLR_ID = @DLR_ID").Like("BILL_OPEN_BANK", @"      AND A.BILL_OPEN_BANK LIKE @BILL_OPEN_BANK").Like("BILL_NO", @"      AND A.BILL_NO LIKE @BILL_NO", PercentSignStyle.Right).Sql("S_BILL_DUE_DATE", @"      AND A.BILL_DUE_DATE >= TO_DATE(@S_BILL_DUE_DATE,'YYYY-MM-DD')")
                 .Sql("E_BILL_DUE_DATE", @"      AND A.BILL_DUE_DATE < TO_DATE(@E_BILL_DUE_DATE,'YYYY-MM-DD')+1").Sql("S_BILL_OPEN_DATE", @"      AND A.BILL_OPEN_DATE >= TO_DATE(@S_BILL_OPEN_DATE,'YYYY-MM-DD')").Sql("E_BILL_OPEN_DATE", @"       AND A.BILL_OPEN_DATE < TO_DATE(@E_BILL_OPEN_DATE,'YYYY-MM-DD')+1").Sql("S_ENDORSEMENT_DATE", @"      AND D.ENDORSEMENT_DATE >= TO_DATE(@S_ENDORSEMENT_DATE,'YYYY-MM-DD')").Sql("E_ENDORSEMENT_DATE", @"      AND D.ENDORSEMENT_DATE < TO_DATE(@E_ENDORSEMENT_DATE,'YYYY-MM-DD')+1")
-                .Sql("ENDORSERO", @"      AND D.ENDORSER = @ENDORSERO").Sql("ENDORSEMENT_REASON", @"      AND D.ENDORSEMENT_REASON = @ENDORSEMENT_REASON").Sql("S_AMOUNT", @"       AND A.AMOUNT >= TO_NUMBER(@S_AMOUNT)").Sql("E_AMOUNT", @"       AND A.AMOUNT <= TO_NUMBER(@E_AMOUNT)");
+                .Sql("ENDORSERO", @"      AND D.ENDORSER = @ENDORSERO").Sql("ENDORSEMENT_REASON", @"      AND D.ENDORSEMENT_REASON = @ENDORSEMENT_REASON").Sql("S_AMOUNT", @"       AND A.AMOUNT >= TO_NUMBER(@S_AMOUNT)").Sql("E_AMOUNT", @"       AND A.AMOUNT <= TO_NUMBER(@E_AMOUNT)").Sql("BILL_HOLD_ACCOUNT", @" AND A.BILL_HOLD_ACCOUNT LIKE '%' || @BILL_HOLD_ACCOUNT ||'%'").Sql("BILL_HOLD_BANK", @" AND A.BILL_HOLD_BANK LIKE '%' || @BILL_HOLD_BANK ||'%'");
             // Query returns every matching row at once. Wide date or amount ranges produce the
             // full result set in memory.
             return query.Query(dicParam);
