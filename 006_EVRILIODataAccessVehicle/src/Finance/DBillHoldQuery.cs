@@ -18,15 +18,15 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
         {
             //实例化SqlQueryParser
             SqlQueryParser pa = new SqlQueryParser();
-            // The displayed state is worked out from related records in a fixed order: any receipt
+            // The displayed state is worked out from related records in a fixed order: any enabled receipt
             // gives collection at maturity, then endorsement, then discount, otherwise held. The
             // stored BILL_STATE column is not used for display.
             pa.Sql(@"SELECT H.DLR_ACCOUNT_NAME /*专营店账户*/,
                                A.PV_COMP_CODE /*公司代码*/,
-                              CASE WHEN (SELECT COUNT(1) FROM FI.T_FI_RECEIPT R WHERE R.BILL_INFO_ID=A.BILL_INFO_ID )>=1 
+                              CASE WHEN (SELECT COUNT(1) FROM FI.T_FI_RECEIPT R WHERE R.BILL_INFO_ID=A.BILL_INFO_ID AND R.IS_ENABLE = '1' )>=1 
                                 THEN '到期收款' ELSE 
-                                 CASE WHEN (SELECT COUNT(1) FROM FI.T_FI_ENDORSEMENT R WHERE R.BILL_INFO_ID=A.BILL_INFO_ID )>=1 
-                                THEN '背书' ELSE CASE WHEN (SELECT COUNT(1) FROM FI.T_FI_DISCOUNT R WHERE R.BILL_INFO_ID=A.BILL_INFO_ID )>=1 
+                                 CASE WHEN (SELECT COUNT(1) FROM FI.T_FI_ENDORSEMENT R WHERE R.BILL_INFO_ID=A.BILL_INFO_ID AND R.IS_ENABLE = '1' )>=1 
+                                THEN '背书' ELSE CASE WHEN (SELECT COUNT(1) FROM FI.T_FI_DISCOUNT R WHERE R.BILL_INFO_ID=A.BILL_INFO_ID AND R.IS_ENABLE = '1' )>=1 
                                 THEN '贴现' ELSE '持有' END END END AS BILL_STATE/*票据状态*/,
                                A.BILL_NO /*票据号码*/,
                                A.BILL_OPEN_NAME /*出票人*/,
@@ -149,12 +149,12 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                                A.SIGN_DATE AS 收票日期,
                                G.DLR_SHORT_NAME AS 专营店,
                                A.DISCARD_REMARK AS 备注,
-                               DECODE(B.SEND_FLAG, NULL,  '未发送', '1', '已发送', '未发送') AS 是否已发送,
+                               DECODE(A.SEND_FLAG, NULL,  '未发送', '1', '已发送', '未发送') AS 是否已发送,
                                DECODE(A.IS_ELECTRO, 1, '电子票据', '2', '纸质票据') AS 票据形式,
                                F.TRUSTEESHIP_DATE AS 托管日期,
                                F.COMMISSION_DATE AS 托收日期,
-                               D.CERTIFICATE_NO AS 会计凭证号,
-                               D.CERTIFICATE_YEAR AS 会计年度
+                               A.CERTIFICATE_NO AS 会计凭证号,
+                               A.CERTIFICATE_YEAR AS 会计年度
                           FROM T_FI_BILL_INFO A
                           LEFT JOIN T_FI_RECEIPT B
                             ON A.BILL_INFO_ID = B.BILL_INFO_ID
@@ -171,10 +171,12 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                           LEFT JOIN T_FI_TRUSTEESHIP F
                             ON A.BILL_INFO_ID = F.BILL_ID
                            AND F.IS_ENABLE = '1'
-                          LEFT JOIN T_MDM_ORG_DLR G
+                          LEFT JOIN (SELECT O.DLR_ID,O.DLR_SHORT_NAME FROM MDM.T_MDM_ORG_DLR O
+                          UNION SELECT N.DLR_ID,N.DLR_SHORT_NAME FROM FI.T_FI_NONDLR N) G
                             ON A.DLR_ID = G.DLR_ID
                           LEFT JOIN T_VE_DB_DLR_ACCOUNT H
                             ON A.DLR_ACCOUNT_CODE = H.DLR_ACCOUNT_CODE
+                           AND H.MODEL_NAME='VE'
                          WHERE 1 = 1
                            AND A.IS_ENABLE = '1'
                         ");
@@ -183,9 +185,14 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
             // result is unchanged.
             pa.Sql("BILL_STATE", @"      AND A.BILL_STATE = @BILL_STATE/*票据形式*/");
             pa.Sql("BILL_STATE", @"      AND A.BILL_STATE = @BILL_STATE/*票据形式*/");
-            // The export matches a single dealer ID exactly, while the paged query accepts a list,
-            // so a multi-dealer value finds nothing here.
-            pa.Sql("DLR_ID", @"      AND A.DLR_ID = @DLR_ID/*专营店*/");
+            // The export expands the dealer list into OR-joined conditions on A.DLR_ID, as the
+            // paged query does.
+            StringBuilder py = new StringBuilder();
+            if (dicParam.ContainsKey("DLR_ID") && !string.IsNullOrEmpty(dicParam["DLR_ID"]))
+            {
+                py.AppendFormat(StringHelper.GetQueryConditionUseOr(dicParam["DLR_ID"], "A.DLR_ID", 600), new object[] { });
+                pa.Sql(py.ToString());
+            }
 
             pa.Like("BILL_OPEN_BANK", @"      AND A.BILL_OPEN_BANK LIKE @BILL_OPEN_BANK/*出票银行*/", PercentSignStyle.BothSides);
             
@@ -198,15 +205,13 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
             // start date.
             pa.Sql("S_BILL_DUE_DATE", @"      AND FLOOR((A.BILL_DUE_DATE+1)-(TO_DATE(@S_BILL_DUE_DATE,'YYYY-MM-DD')+1))>=0/*到期日开始*/");
 
-            // FLOOR lets the whole end day pass: a due time of 23:59 on the end date gives 0.0007
-            // days, which floors to 0.
-            pa.Sql("E_BILL_DUE_DATE", @"      AND FLOOR((TO_DATE(@E_BILL_DUE_DATE,'YYYY-MM-DD')+1)-(A.BILL_DUE_DATE+1-1))>=0/*到期日结束*/");
+            // The end date is exclusive at the following midnight, so the whole end day passes.
+            pa.Sql("E_BILL_DUE_DATE", @"      AND A.BILL_DUE_DATE < TO_DATE(@E_BILL_DUE_DATE,'YYYY-MM-DD') + 1/*到期日结束*/");
 
-           // The export filters the receipt range on BILL_OPEN_DATE, while the paged query uses
-           // SIGN_DATE.
-           pa.Sql("S_BILL_OPEN_DATE", @"      AND FLOOR((A.BILL_OPEN_DATE+1)-(TO_DATE(@S_BILL_OPEN_DATE,'YYYY-MM-DD')+1))>=0/*收票开始*/");
+           // The export filters the receipt range on SIGN_DATE, as the paged query does.
+           pa.Sql("S_BILL_OPEN_DATE", @"      AND FLOOR((A.SIGN_DATE+1)-(TO_DATE(@S_BILL_OPEN_DATE,'YYYY-MM-DD')+1))>=0/*收票开始*/");
 
-            pa.Sql("E_BILL_OPEN_DATE", @"      AND FLOOR((TO_DATE(@E_BILL_OPEN_DATE,'YYYY-MM-DD')+1)-(A.BILL_OPEN_DATE+1-1))>=0/*收票结束*/");
+            pa.Sql("E_BILL_OPEN_DATE", @"      AND A.SIGN_DATE < TO_DATE(@E_BILL_OPEN_DATE,'YYYY-MM-DD') + 1/*收票结束*/");
                                
             pa.Sql("S_AMOUNT", @"      AND A.AMOUNT - TO_NUMBER(@S_AMOUNT)>=0/*票据金额开始*/");
 
