@@ -37,7 +37,7 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                                A.BILL_HOLD_NAME AS 持票人,/*持票人*/
                                DECODE(A.BILL_TYPE, 'AC01', '银承', '商承') AS 票据类别,/*票据类别*/
                                B.LOOKUP_VALUE_NAME AS 票据状态,/*票据状态*/
-                               DECODE('A.RECITE_FLAG', 'EM00', '可再转让', '不得转让') AS 禁止背书标识/*禁止背书标识*/
+                               DECODE(A.RECITE_FLAG, 'EM00', '可再转让', '不得转让') AS 禁止背书标识/*禁止背书标识*/
                           FROM CYVATRA.T_FI_BILL_DETAIL A,
                                (SELECT T.LOOKUP_TYPE_CODE, T.LOOKUP_VALUE_CODE, T.LOOKUP_VALUE_NAME
                                   FROM T_CYVATRA_LOOKUP_VALUE T
