@@ -43,7 +43,7 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
             
             string sql = "";
 
-            if (dicParam["ENDORSER"] == "背书退票")
+            if (dicParam["ENDORSEMENT_REASON"] == "背书退票")
             {
                 sql = @"SELECT B.SAP_DLR_ID as SAP_ID,A.BILL_INFO_ID
                                    FROM T_FI_BILL_INFO A, T_MDM_ORG_DLR B
