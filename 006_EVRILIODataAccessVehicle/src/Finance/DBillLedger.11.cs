@@ -148,7 +148,7 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                 dicData.Remove("BILL_STATE");
             }
             dicData["BILL_STATE"] = GetBillState("背书", "历史");
-            if (!HistoryOfBill(tran, helpParam))
+            if (!HistoryOfBill(tran, dicData))
             {
                 throw new DataAccessException("票据归档失败");
             }
