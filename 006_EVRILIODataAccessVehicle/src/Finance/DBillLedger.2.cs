@@ -92,12 +92,6 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                     sbSql.Append(" AND b.IS_ELECTRO = @IS_ELECTRO");
                 }
 
-                //到期日
-                if (dicData.ContainsKey("BILL_DUE_DATE_END") && !string.IsNullOrEmpty(dicData["BILL_DUE_DATE_END"]))
-                {
-                    dics.Add("BILL_DUE_DATE_END", dicData["BILL_DUE_DATE_END"]);
-                    sbSql.Append(" AND BILL_DUE_DATE = to_date(@BILL_DUE_DATE_END,'YYYY-MM-DD')");
-                }
                 if (dicData.ContainsKey("AMOUNT_MIN") && !string.IsNullOrEmpty(dicData["AMOUNT_MIN"]))
                 {
                     dics.Add("AMOUNT_MIN", dicData["AMOUNT_MIN"]);
