@@ -173,10 +173,13 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                                    A.UPDATE_CONTROL_ID = SYS_GUID() /*并发控制字段*/
                              WHERE 1 = 1
                                AND A.BILL_INFO_ID = @BILL_INFO_ID
-                               AND A.UPDATE_CONTROL_ID = @UPDATE_CONTROL_ID";
+                               AND A.UPDATE_CONTROL_ID = @UPDATE_CONTROL_ID
+                               AND A.TOTAL_NO IS NULL
+                               AND A.SEND_FLAG = '0'";
                 // The WHERE clause matches the token read above, and SET issues a new SYS_GUID().
-                // If another writer changed the row in between, zero rows match, and anything
-                // other than exactly one row raises ConcurrencyException.
+                // If another writer changed the row in between, or the receipt is already totalled
+                // or sent, zero rows match, and anything other than exactly one row raises
+                // ConcurrencyException.
                 n = SqlQueryParser.Update(sql, dicData, tran, "GATHERING_DATE", "BANK_SERIAL_NO", "USER_ID", "BILL_INFO_ID", "UPDATE_CONTROL_ID");
 
                 if (n != 1)
