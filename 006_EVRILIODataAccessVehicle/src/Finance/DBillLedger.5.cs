@@ -95,11 +95,10 @@ VALUES(SYS_GUID(),@DLR_CODE,@DLR_SHORT_NAME,@DEALER_RELEATION,@DEALER_TYPE,@SAP_
             {
                 IDictionary<string, string> dicParameter = new Dictionary<string, string>();
                 dicParameter["LOOKUP_TYPE_CODE"] = lookup_type_code;
-                // This builds a raw SQL fragment from the two column indexes and values. The
-                // second condition is added only when columnIdx2 is greater than zero.
-                dicParameter["ATTRIBUTE"] = " AND ATTRIBUTE" + columnIdx.ToString()
-                                          + " ='" + attributeValue + "'"
-                                          + (columnIdx2 <= 0?"":(" AND ATTRIBUTE" + columnIdx2.ToString() + " ='" + attributeValue2 + "'"));
+                // The attribute values are bound as parameters. The second condition is added only
+                // when columnIdx2 is greater than zero.
+                dicParameter["ATTRIBUTE_VALUE"] = attributeValue;
+                dicParameter["ATTRIBUTE_VALUE2"] = attributeValue2;
 
                 var parser = new SqlQueryParser();
                 parser.Sql(@" SELECT LOOKUP_VALUE_NAME,ATTRIBUTE1,ATTRIBUTE2,ATTRIBUTE3,ATTRIBUTE4,ATTRIBUTE5 
@@ -107,6 +106,9 @@ VALUES(SYS_GUID(),@DLR_CODE,@DLR_SHORT_NAME,@DEALER_RELEATION,@DEALER_TYPE,@SAP_
                         ");
                 parser.Sql("LOOKUP_TYPE_CODE", @"                      AND LOOKUP_TYPE_CODE = @LOOKUP_TYPE_CODE", DbDataType.Str);
                 parser.Sql("LOOKUP_VALUE_CODE", @"                      AND LOOKUP_VALUE_CODE=@LOOKUP_VALUE_CODE", DbDataType.Str);
+                parser.Sql("ATTRIBUTE_VALUE", " AND ATTRIBUTE" + columnIdx.ToString() + " = @ATTRIBUTE_VALUE", DbDataType.Str);
+                if (columnIdx2 > 0)
+                    parser.Sql("ATTRIBUTE_VALUE2", " AND ATTRIBUTE" + columnIdx2.ToString() + " = @ATTRIBUTE_VALUE2", DbDataType.Str);
                 parser.Sql(@"   AND 1=1  ");
 
                 DataTable dtResult = parser.Query(dicParameter);
