@@ -32,7 +32,7 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                         F.BILL_OPEN_BANK,  /*出票银行*/
                         TO_CHAR(T.DEAL_DATE,'YYYY-MM-DD') DEAL_DATE,  /*交票日期*/
                         T.ACCRUAL_BANK,  /*贴现行*/
-                        (SELECT DISTINCT HOST_BANK_NAME FROM T_VE_BU_HOST_ACCOUNTNO T WHERE T.HOST_ACCOUNTNO_ID=T.ACCRUAL_BANK) AS ACCRUAL_BANK_CN,
+                        (SELECT DISTINCT HOST_BANK_NAME FROM T_VE_BU_HOST_ACCOUNTNO H WHERE H.HOST_ACCOUNTNO_ID=T.ACCRUAL_BANK) AS ACCRUAL_BANK_CN,
                         T.TOTAL_NO,    /*汇总单号*/
                         F.RECEIVE_BANK, /*到款银行*/
                         F.RECEIVE_ACCOUNT, /*到款帐号*/
