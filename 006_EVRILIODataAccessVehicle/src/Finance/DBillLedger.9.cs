@@ -77,10 +77,11 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                                     A.BILL_INFO_ID,/*票据ID*/
                                     A.UPDATE_CONTROL_ID,/*并发控制字段*/
                                     A.TOTAL_NO /*汇总单号*/
+                            FROM T_FI_DISCOUNT A WHERE 1=1 
                         ");
-            // Here the FROM clause sits in the fragment keyed by BILL_INFO_ID, while the receipt
-            // query keeps it in the fixed part. Both fragments are bound as CHAR.
-            sqlParser.Sql("BILL_INFO_ID", @"             FROM T_FI_DISCOUNT A WHERE A.BILL_INFO_ID=@BILL_INFO_ID", DbDataType.CHAR);
+            // Here, as in the receipt query, the FROM clause sits in the fixed part. Both
+            // fragments are bound as CHAR.
+            sqlParser.Sql("BILL_INFO_ID", @"             AND A.BILL_INFO_ID=@BILL_INFO_ID", DbDataType.CHAR);
             sqlParser.Sql("BILL_DISCOUNT_ID", @"              AND A.BILL_DISCOUNT_ID=@BILL_DISCOUNT_ID", DbDataType.CHAR);
             DataTable dt = sqlParser.Query(dicData, tran);
             if (dt == null)
@@ -155,8 +156,9 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                                     A.BILL_INFO_ID,/*票据ID*/
                                     A.UPDATE_CONTROL_ID,/*并发控制字段*/
                                     A.TOTAL_NO /*汇总单号*/
+                            FROM T_FI_DISCOUNT A WHERE 1=1 
                         ");
-            sqlParser.Sql("BILL_INFO_ID", @"             FROM T_FI_DISCOUNT A WHERE A.BILL_INFO_ID=@BILL_INFO_ID", DbDataType.CHAR);
+            sqlParser.Sql("BILL_INFO_ID", @"             AND A.BILL_INFO_ID=@BILL_INFO_ID", DbDataType.CHAR);
             sqlParser.Sql("BILL_DISCOUNT_ID", @"              AND A.BILL_DISCOUNT_ID=@BILL_DISCOUNT_ID", DbDataType.CHAR);
             DataTable dt = sqlParser.Query(dicData, tran);
             if (dt == null)
