@@ -272,7 +272,7 @@ BILL_HOLD_ACCOUNT
             }
             if (dicData.ContainsKey("BILL_INPUT") && dicData["BILL_INPUT"] == "1")
             {
-                accuralParser.Sql(" AND (T.BILL_DISCOUNT_ID IS  NULL OR (T.BILL_DISCOUNT_ID IS NOT NULL AND T.TOTAL_NO IS NULL))");
+                accuralParser.Sql(" AND (B.DLR_ACCRUAL_ID IS  NULL OR (B.DLR_ACCRUAL_ID IS NOT NULL AND B.TOTAL_NO IS NULL))");
             }
 
             // ORGID is converted to text so it can be compared with the character DLR_ID. "0"
