@@ -119,7 +119,7 @@ where 1=1) PUR ON PUR.IN_STORE_D_ID=SD.IN_STORE_D_ID
 
                         ");
 
-            sqlHelper.Sql("SUPPLIER_CODE", "   AND sd.supply_id=@SUPPLIER_CODE", DbDataType.NVarChar);
+            sqlHelper.Sql("SUPPLIER_CODE", "   AND CC.SUPPLIER_CODE=@SUPPLIER_CODE", DbDataType.NVarChar);
             if (dicParam.ContainsKey("DLR_ID_LIST"))
             {
                 sqlHelper.Sql(" AND CC.DLR_ID IN (" + dicParam["DLR_ID_LIST"] + ")");
@@ -179,7 +179,7 @@ where 1=1) PUR ON PUR.IN_STORE_D_ID=SD.IN_STORE_D_ID
 
                         ");
 
-            sqlHelper.Sql("SUPPLIER_CODE", "   AND sd.supply_id=@SUPPLIER_CODE", DbDataType.NVarChar);
+            sqlHelper.Sql("SUPPLIER_CODE", "   AND CC.SUPPLIER_CODE=@SUPPLIER_CODE", DbDataType.NVarChar);
             if (dicParam.ContainsKey("DLR_ID_LIST"))
             {
                 sqlHelper.Sql(" AND CC.DLR_ID IN (" + dicParam["DLR_ID_LIST"] + ")");
@@ -189,7 +189,7 @@ where 1=1) PUR ON PUR.IN_STORE_D_ID=SD.IN_STORE_D_ID
             sqlHelper.Sql("DATE_BEG", "   AND CC.FI_AUDIT_TIME>= TO_DATE(@DATE_BEG, 'YYYY/MM/DD')");
             sqlHelper.Sql("DATE_END", "   AND CC.FI_AUDIT_TIME < TO_DATE(@DATE_END,'YYYY/MM/DD')+1");
             sqlHelper.Sql("INVOICE_AUDIT_STATUS", "   AND NVL(CC.INVOICE_AUDIT_STATUE,'0')=@INVOICE_AUDIT_STATUS");
-            sqlHelper.Sql(" ORDER BY S.CREATED_DATE DESC");
+            sqlHelper.Sql(" ORDER BY MAX(S.CREATED_DATE) DESC");
 
             return sqlHelper.Query(dicParam);
         }
@@ -239,7 +239,7 @@ where 1=1) PUR ON PUR.IN_STORE_D_ID=SD.IN_STORE_D_ID
 
                         ");
 
-            sqlHelper.Sql("SUPPLIER_CODE", "   AND sd.supply_id=@SUPPLIER_CODE", DbDataType.NVarChar);
+            sqlHelper.Sql("SUPPLIER_CODE", "   AND CC.SUPPLIER_CODE=@SUPPLIER_CODE", DbDataType.NVarChar);
             if (dicParam.ContainsKey("DLR_ID_LIST"))
             {
                 sqlHelper.Sql(" AND CC.DLR_ID IN (" + dicParam["DLR_ID_LIST"] + ")");
@@ -249,7 +249,7 @@ where 1=1) PUR ON PUR.IN_STORE_D_ID=SD.IN_STORE_D_ID
             sqlHelper.Sql("DATE_BEG", "   AND CC.FI_AUDIT_TIME>= TO_DATE(@DATE_BEG, 'YYYY/MM/DD')");
             sqlHelper.Sql("DATE_END", "   AND CC.FI_AUDIT_TIME < TO_DATE(@DATE_END,'YYYY/MM/DD')+1");
             sqlHelper.Sql("INVOICE_AUDIT_STATUS", "   AND NVL(CC.INVOICE_AUDIT_STATUE,'0')=@INVOICE_AUDIT_STATUS");
-            sqlHelper.Sql(" group   by INVOICE_AMOUNT  ) BB");
+            sqlHelper.Sql(" group   by CC.CAR_IN_CHECK_ID, CC.INVOICE_AMOUNT  ) BB");
 
             return sqlHelper.Query(dicParam);
         }
@@ -292,7 +292,8 @@ where 1=1) PUR ON PUR.IN_STORE_D_ID=SD.IN_STORE_D_ID
                      INVOICE_CODE         = @INVOICE_CODE /*发票单号  发票号*/,
                      INVOICE_AMOUNT       = @INVOICE_AMOUNT /*发票金额*/,
                      LAST_UPDATED_DATE    = SYSTIMESTAMP /*最后更新时间*/,
-                     MODIFIER             = @MODIFIER /*最后更新人员*/
+                     MODIFIER             = @MODIFIER /*最后更新人员*/,
+                     UPDATE_CONTROL_ID    = SYS_GUID() /*并发控制字段*/
                WHERE 1 = 1
                  AND CAR_IN_CHECK_ID = @CAR_IN_CHECK_ID /*入库核对ID*/
                  AND UPDATE_CONTROL_ID = @UPDATE_CONTROL_ID /*并发控制字段*/",
