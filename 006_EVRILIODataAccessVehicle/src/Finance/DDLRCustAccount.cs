@@ -583,7 +583,8 @@ A.FREEZE_BAIL,
             //账户ID
             dic["ACCOUNT_ID"] = dicParam["ACCOUNT_ID"];
             //账户状态
-            dic["IS_ENABLE"] = dicParam["IS_ENABLE"]; 
+            if (dicParam.ContainsKey("IS_ENABLE"))
+                dic["IS_ENABLE"] = dicParam["IS_ENABLE"]; 
             DataTable dt = this.QueryCollectBalance(tran, dic);
    
             return dt;
@@ -1756,11 +1757,19 @@ SELECT A.ACCOUNT_ID,
             IDictionary<string, string> dic = new Dictionary<string, string>();
             dic = ObjectExtentions.DicConstruct(dicParam);
             dic["CUST_ACCOUNT_ID"] = dicParam["CUST_ACCOUNT_ID"];
-            // QueryCollectCust always adds IS_ENABLE = 1 on both the link and the account, so only
-            // enabled links are found. A link that is disabled, or whose account is disabled, is
-            // reported as missing. That makes the status-2 branch below unreachable through this
-            // lookup.
-            DataTable dt = QueryCollectCust(tran, dic);
+            // The lookup reads the link in any state, but requires its account to be enabled. A
+            // link whose account is disabled is reported as missing.
+            SqlQueryParser dq = new SqlQueryParser();
+            dq.Sql
+            (
+                @"SELECT CC.IS_ENABLE /*是否可用*/
+  FROM T_FI_BU_COLLECT_CUST CC
+  JOIN T_FI_BU_COLLECT_ACCOUNT CA ON CC.ACCOUNT_ID=CA.ACCOUNT_ID
+ WHERE 1 = 1
+ AND CA.IS_ENABLE='1'"
+            );
+            dq.Sql("CUST_ACCOUNT_ID", "   AND CC.CUST_ACCOUNT_ID = @CUST_ACCOUNT_ID");
+            DataTable dt = dq.Query(dic, tran);
             if (dt.Rows.Count == 0)
             {
                 throw new DataAccessException("关联信息不存在.");
@@ -2444,12 +2453,11 @@ SELECT A.ACCOUNT_ID,
             dic["BUSINESS_TYPE"] = dicParam.ContainsKey("BUSINESS_TYPE_OUT") ? dicParam["BUSINESS_TYPE_OUT"] : "2";  // 业务类别
             dic["CHANGE_AMOUNT"] = (-amount).ToString();  // 发生金额
             dic["BALNACE_AMOUNT"] = (balance_out - amount).ToString();  // 余额
-            // BILL_CODE, COLLECT_TYPE and COLLECT_USE are read with the indexer. If a key is
-            // missing, a KeyNotFoundException is thrown after the sub-account balance has already
-            // been changed inside this transaction.
-            dic["BILL_CODE"] = dicParam["BILL_CODE"];  // 业务单据编号
-            dic["COLLECT_TYPE"] = dicParam["COLLECT_TYPE"];  // 类型
-            dic["COLLECT_USE"] = dicParam["COLLECT_USE"];  // 用途
+            // BILL_CODE, COLLECT_TYPE and COLLECT_USE are optional and are left empty when a key
+            // is missing.
+            dic["BILL_CODE"] = dicParam.ContainsKey("BILL_CODE") ? dicParam["BILL_CODE"] : "";  // 业务单据编号
+            dic["COLLECT_TYPE"] = dicParam.ContainsKey("COLLECT_TYPE") ? dicParam["COLLECT_TYPE"] : "";  // 类型
+            dic["COLLECT_USE"] = dicParam.ContainsKey("COLLECT_USE") ? dicParam["COLLECT_USE"] : "";  // 用途
             dic["CHANGE_DATE"] = DateTime.Now.ToString();  // 发生日期
             dic["CREATOR"] = dicParam["MODIFIER"];  // 创建人
             // The value returned here is the new ledger line ID, not a sub-account ID. It is sent
@@ -2480,10 +2488,10 @@ SELECT A.ACCOUNT_ID,
 
                 paras[StaticConstant.UNIQUE_FLAG] = StringHelper.GetGUID();
                 paras["V_IF_CODE"] = "DS0036";
-                // DLR_ID is taken from the caller's dictionary with the indexer, not from dlr_id.
-                // It must be supplied whenever the log is sent.
-                paras["DLR_ID"] = dicParam["DLR_ID"];
-                paras["V_BIZ_KEY1"] = dicParam["BILL_CODE"];
+                // DLR_ID is taken from the caller's dictionary, or from the sub-account's dealer
+                // when the caller gives none; BILL_CODE is left empty when missing.
+                paras["DLR_ID"] = dicParam.ContainsKey("DLR_ID") ? dicParam["DLR_ID"] : dlr_id;
+                paras["V_BIZ_KEY1"] = dicParam.ContainsKey("BILL_CODE") ? dicParam["BILL_CODE"] : "";
                 paras["V_BIZ_KEY2"] = balanceID;
                 paras["V_BIZ_KEY3"] = 15;
                 paras["V_BIZ_KEY4"] = "";
