@@ -126,8 +126,7 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
             }
            
             // Both numbers must parse as long before they are compared. Leading zeros are dropped
-            // by the parse and later by temp.ToString(), so "00123" is stored on each single
-            // invoice as "123".
+            // by the parse, so each single invoice number is padded back to the width of BEGIN_NO.
             long beginNo = 0L;
             long endNo = 0L;
             if (!long.TryParse(dicParam["BEGIN_NO"], out beginNo))
@@ -205,7 +204,7 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                 newParam = ObjectExtentions.DicConstruct(dicParam);
                 newParam["INVOICE_ID"] = newBatchID;
                 newParam["BATCH_NO"] = dicParam["BATCH_NO"];
-                newParam["INVOICE_NO"] = temp.ToString();
+                newParam["INVOICE_NO"] = temp.ToString().PadLeft(dicParam["BEGIN_NO"].Length, '0');
                 newParam["CREATOR"] = dicParam["CREATOR"];
                 newParam["DLR_ID"] = dicParam["DLR_ID"];
 
@@ -374,10 +373,9 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
             {
                 if (dicParam.ContainsKey("END_NO"))
                 {
-                    // Finds an existing batch when either of its endpoints falls inside the new
-                    // range. With a new range of 100 to 199, an existing 150 to 160 matches by
-                    // BEGIN_NO and an existing 50 to 120 matches by END_NO.
-                    sqlParser.Sql(string.Format(" AND ((BEGIN_NO BETWEEN to_number('{0}') AND to_number('{1}')) OR (END_NO BETWEEN to_number('{0}') AND to_number('{1}'))) "
+                    // Finds an existing batch whose range overlaps the new range. With a new range
+                    // of 100 to 199, existing 150 to 160, 50 to 120 and 50 to 300 all match.
+                    sqlParser.Sql(string.Format(" AND (BEGIN_NO <= to_number('{1}') AND END_NO >= to_number('{0}')) "
                         , EscapeSql(dicParam["BEGIN_NO"]), EscapeSql(dicParam["END_NO"])));
                 }
                 else 
@@ -988,8 +986,7 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
             #endregion
 
 
-            // Unlike the other updates, the affected row count is not checked. A stale
-            // UPDATE_CONTROL_ID silently updates nothing and still returns "1".
+            // A stale UPDATE_CONTROL_ID updates no row and throws ConcurrencyException.
             int retVal = SqlQueryParser.Update(@"UPDATE T_FI_BU_INVOICE_D
                  SET INVOICE_STATE     = @INVOICE_STATE /*发票状态*/,
                      LAST_UPDATED_DATE = SYSDATE /*最后更新时间*/,
@@ -1006,6 +1003,10 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
               "INVOICE_D_ID",
               "UPDATE_CONTROL_ID" });
 
+            if (!(retVal > 0))
+            {
+                throw new ConcurrencyException();
+            }
             return "1";
         }
 
