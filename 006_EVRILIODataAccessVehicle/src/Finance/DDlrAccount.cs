@@ -1340,7 +1340,7 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
             dicData["TRAN_AMOUNT"] = (-1 * decDeductPrice).ToString();
             dFundHand.AddDlrAmount(tran, dicData);
             //转移至资金日志
-            dic["TRAN_AMOUNT"] = dicData["TRANSPORT_COSTS"].Trim();
+            dic["TRAN_AMOUNT"] = decDeductPrice.ToString();
             dFundLog.AddFundLog(tran, dic);
 
             outData[MessageType.消息返回标记] = "1";
