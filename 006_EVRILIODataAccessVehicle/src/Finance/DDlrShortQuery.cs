@@ -465,10 +465,9 @@ A.BILL_HOLD_BANK,
                                LEFT JOIN T_CYVATRA_BU_DISCOUNT_ORDER I ON I.DISCOUNT_ORDER_ID=E.DISCOUNT_ORDER_ID
                                WHERE 1=1 AND A.IS_ENABLE='1' 
                         ");
-            // In this branch the first filter is keyed on DLR_ACCOUNT_CODE instead of
-            // PV_COMP_CODE. A PV_COMP_CODE value narrows only the current branch here, and a
-            // DLR_ACCOUNT_CODE value narrows only the history branch.
-            sql.Sql("DLR_ACCOUNT_CODE", "      AND A.DLR_ACCOUNT_CODE = @DLR_ACCOUNT_CODE/*品牌*/");
+            // Repeats the first branch's filters for the history table, so a PV_COMP_CODE value
+            // narrows both branches.
+            sql.Sql("PV_COMP_CODE", "      AND A.PV_COMP_CODE = @PV_COMP_CODE/*公司代码*/");
             sql.Sql("BILL_STATE", "      AND A.IS_ELECTRO = @BILL_STATE/*票据形式*/");
             sql.Sql("DLR_ID", "      AND A.DLR_ID = @DLR_ID/*专营店*/");
             sql.Like("BILL_OPEN_BANK", "      AND A.BILL_OPEN_BANK LIKE @BILL_OPEN_BANK/*出票银行*/");
