@@ -100,7 +100,7 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
             //根据ID查询银企接口表的数据
             IDictionary<string, string> dicparam = dic.DicFilterToNew("Y2V_YQ_ID");
             parser.Sql(@"SELECT * FROM T_IFR_VE_FI_Y2V_YQ_HIS S 
-                               WHERE 1=1 ")
+                               WHERE 1=1 AND S.IS_ENABLE='1' ")
                 .Sql("Y2V_YQ_ID", "  AND S.Y2V_YQ_ID=@Y2V_YQ_ID");
             DataTable dt = parser.Query(dicparam, tran);
             if (dt.Rows.Count < 1)
@@ -427,8 +427,8 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                                        (SELECT T.DLR_ACCOUNT_NAME
                                           FROM T_VE_DB_DLR_ACCOUNT T
                                          WHERE T.DLR_ACCOUNT_CODE = A.CAR_BRAND_CODE
-                        ").Sql("MODEL_NAME", "                   AND T.MODEL_NAME = @MODEL_NAME) DLR_ACCOUNT_NAME, /*账户*/")
-            .Sql(@"               A.CAR_BRAND_CODE
+                        ").Sql("MODEL_NAME", "                   AND T.MODEL_NAME = @MODEL_NAME")
+            .Sql(@") DLR_ACCOUNT_NAME, /*账户*/               A.CAR_BRAND_CODE
                                   FROM T_VE_BU_DLR_ACCOUNT_R_INFO A
                                   LEFT JOIN T_VE_DB_DLR_SALEINFO B
                                     ON A.DLR_ID = B.DLR_ID
@@ -449,8 +449,8 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                                        (SELECT T.DLR_ACCOUNT_NAME
                                           FROM T_VE_DB_DLR_ACCOUNT T
                                          WHERE T.DLR_ACCOUNT_CODE = D.CAR_BRAND_CODE
-                        ").Sql("MODEL_NAME", "                   AND T.MODEL_NAME = @MODEL_NAME) DLR_ACCOUNT_NAME, /*账户*/")
-            .Sql(@"               D.CAR_BRAND_CODE
+                        ").Sql("MODEL_NAME", "                   AND T.MODEL_NAME = @MODEL_NAME")
+            .Sql(@") DLR_ACCOUNT_NAME, /*账户*/               D.CAR_BRAND_CODE
                                   FROM T_VE_BU_DLR_ACCOUNT_R_DRAFT D
                                   LEFT JOIN T_VE_DB_DLR_SALEINFO E
                                     ON D.DLR_ID = E.DLR_ID
@@ -548,9 +548,12 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                where 1=1
        ) C
     
- where 1=1")
-            .Sql("account_no", "AND C.account_no IN (@account_no)")
-            .Like("recipient_name", "AND C.recipient_name LIKE @recipient_name")
+ where 1=1");
+            if (dicParam.ContainsKey("account_no") && dicParam["account_no"].ToString() != "")
+            {
+                parser.Sql(StringHelper.GetQueryConditionUseOr(dicParam["account_no"], "C.account_no", 600));
+            }
+            parser.Like("recipient_name", "AND C.recipient_name LIKE @recipient_name")
            .Sql("S_AMOUNT", "AND C.amount>=@S_AMOUNT")
            .Sql("E_AMOUNT", "AND C.amount<=@E_AMOUNT")
            .Like("system_code", "AND C.system_code LIKE @system_code")
