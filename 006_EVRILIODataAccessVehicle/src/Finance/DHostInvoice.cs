@@ -1050,13 +1050,15 @@ FROM 	T_VE_BU_OTH_INV_COLLECT A 	/*其他销售发票汇总表*/
           FROM T_VE_DB_DLR_SALEINFO A 
          WHERE  A.IS_ENABLE='1' 
          AND A.DLR_ID=@DLR_ID";
+            string[] paraArray = { "INV_APPLY_M_ID", "INVOICE_APPLY_NO", "INVOICE_APPLY_TYPE", "CUST_TYPE", "TRANSPORT_COST", "TRANSPORT_ARRIVE_PLACE", "TRANSPORT_START_PLACE", "INV_APPLY_AMOUNT", "PV_SEND_CAR_NO", "CREDIT_CONTRACT_ID", "DFDLC_INV_STATE", "RED_INV_APPLY_TYPE", "CAR_BRAND_CODE", "USER_ID", "DLR_ID" };
+            resultValue = SqlQueryParser.Update(strSql, dicData, tran, paraArray);
             if (resultValue != StaticConstant.DBEXEC_OK)
             {
                 throw new ConcurrencyException("新增主机厂发票的主单失败");
             }
             dicResult[MessageType.消息返回标记] = "1";
             dicResult[MessageType.用户提醒信息] = "新增主机厂发票的主单成功！";
-            dicResult["#INV_APPLY_M_ID#"] = dicData["#INV_APPLY_M_ID#"];
+            dicResult["#INV_APPLY_M_ID#"] = dicData["INV_APPLY_M_ID"];
             return dicResult;
         }
 
@@ -1373,13 +1375,15 @@ FROM 	T_VE_BU_OTH_INV_COLLECT A 	/*其他销售发票汇总表*/
 	      1,	/*IS_ENABLE:是否可用*/
 	      SYS_GUID()	/*UPDATE_CONTROL_ID:并发控制字段*/
             )";
+            string[] paraArray = { "INV_APPLY_D_ID", "INV_APPLY_M_ID", "DLR_ID", "CAR_CONFIG_ID", "CAR_COLOR_ID", "CAR_INCOLOR_ID", "INVOICE_APPLY_DATE", "CAR_PRICE", "VIN", "INVOICE_AMOUNT", "USER_ID", "SEND_CAR_DATE", "CAR_ID", "LINK_ORDER_ID" };
+            resultValue = SqlQueryParser.Update(strSql, dicData, tran, paraArray);
             if (resultValue != StaticConstant.DBEXEC_OK)
             {
                 throw new ConcurrencyException("新增主机厂发票明细单失败");
             }
             dicResult[MessageType.消息返回标记] = "1";
             dicResult[MessageType.用户提醒信息] = "新增主机厂发票明细单成功！";
-            dicResult["#INV_APPLY_M_ID#"] = dicData["#INV_APPLY_M_ID#"];
+            dicResult["#INV_APPLY_M_ID#"] = dicData["INV_APPLY_M_ID"];
             return dicResult;
         }
 
@@ -1976,9 +1980,8 @@ FROM 	T_VE_BU_OTH_INV_COLLECT A 	/*其他销售发票汇总表*/
             dicParam["COLLECT_BILL_NO"] = dicData["COLLECT_BILL_NO"];
             dicParam["INVOICE_DATE"] = dicData["INVOICE_DATE"];
 
-            // INVOICE_DATE is set in dicParam but not listed here, although the summary update
-            // uses @INVOICE_DATE.
-            string[] paraArrayCommon = { "MODIFIER", "INVOICE_NO", "COLLECT_BILL_NO" };
+            // INVOICE_DATE is listed here because the summary update uses @INVOICE_DATE.
+            string[] paraArrayCommon = { "MODIFIER", "INVOICE_NO", "COLLECT_BILL_NO", "INVOICE_DATE" };
             strSql.Clear();
             // Three updates are sent as one command separated by semicolons: summary header, then
             // applications, then details, all keyed by COLLECT_BILL_NO.
@@ -3265,8 +3268,8 @@ FROM 	T_VE_BU_OTH_INV_COLLECT A 	/*其他销售发票汇总表*/
             dicParam["#OTH_INV_COLLECT_ID#"] = dtResult.Rows[0]["OTH_INV_COLLECT_ID"].ToString();
             dicParam["#CAR_BRAND_CODE#"] = dtResult.Rows[0]["CAR_BRAND_CODE"].ToString();
             dicParam["#MODEL_NAME#"] = dtResult.Rows[0]["MODEL_NAME"].ToString();
-            // Issuing an invoice sets "40" for the registration node. The final helper call takes
-            // dicData, which has no ASTATUS set here.
+            // Issuing an invoice sets "40" for the registration node and for the final helper
+            // call, which takes dicParam.
             dicParam["#ASTATUS#"] = "40";
             int resultValue = EVRILIO.Tools.DBHelper.UpdateDataInfo(dicParam, strPath + "登记其他销售单的发票号码", tran);
             if (resultValue != StaticConstant.DBEXEC_OK)
@@ -3274,7 +3277,7 @@ FROM 	T_VE_BU_OTH_INV_COLLECT A 	/*其他销售发票汇总表*/
                 throw new ConcurrencyException("登记其他销售单的发票号码失败");
             }
 
-            return UpdateStatusOfCollectOtherInvoice(tran, dicData);
+            return UpdateStatusOfCollectOtherInvoice(tran, dicParam);
 
         }
         public IDictionary<string, object> CheckCollectOtherInvoice(DbTransaction tran, IDictionary<string, string> dicData)
