@@ -78,6 +78,7 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                 dicDataTemp["CUST_TYPE"] = custType;
                 dicDataTemp["DK"] = dk;
                 dicDataTemp["REDINVTYPE"] = redInvType;
+                dicDataTemp["CAR_BRAND_CODE"] = carBrandCode;
                 dicDataTemp["UPDATE_CONTROL_ID"] = updateControlID;
 
                 SqlQueryParser sqlCommand = new SqlQueryParser();
