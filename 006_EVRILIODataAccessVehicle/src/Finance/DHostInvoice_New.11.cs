@@ -64,6 +64,7 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                 dicData2["CUST_TYPE"] = custTypeFlag;
                 dicData2["DK"] = dkFlag;
                 dicData2["REDINVTYPE"] = redInvType;
+                dicData2["CAR_BRAND_CODE"] = carBrandCode;
 
                 // 红票申请汇总开票
                 if (redInvType != "1")
@@ -153,7 +154,7 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
 	                @USER_ID	/*MODIFIER:最后更新人员*/
                     ,(SELECT O.PV_COMP_CODE FROM T_MDM_ORG_DLR O WHERE O.DLR_ID=A.DLR_ID)    
                FROM T_VE_DB_DLR_SALEINFO A 
-               WHERE A.IS_ENABLE='1' AND A.DLR_ID=@DLR_ID ");
+               WHERE A.IS_ENABLE='1' AND A.DLR_ID=@CUST_ID ");
                     #endregion
                     totalcount = parser.Update(dicData2, tran);
                     if (totalcount != 1)
@@ -211,7 +212,7 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                     #endregion
 
                     totalcount = parser2.Update(dicData2, tran);
-                    if (totalcount != 1)
+                    if (totalcount < 1)
                     {
                         throw new DataAccessException("生成红票明细单失败");
                     }
