@@ -50,11 +50,14 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
 
             //保存临时表
             string sqlTemp = SaveTempData(inv_apply_ids, dks, reds, out dicTempAll);
+            dicData["UPDATE_CONTROL_ID"] = sqlTemp;
 
 
             //临时表的Sql 
             string sql = @"SELECT T.INV_APPLY_M_ID     AS INV_APPLY_M_ID,
                                     T.RED_INV_APPLY_TYPE AS RED_INV_APPLY_TYPE /*红票申请单开票类型*/,
+                                    T.RED_INV_APPLY_TYPE AS REDINVTYPE,
+                                    T.CREATOR            AS DK,
                                     T.CUST_ID            AS CUST_ID /*客户ID*/,
                                     T.CUST_TYPE          AS CUST_TYPE /*客户类型  客户类别*/,
                                     T.CAR_BRAND_CODE     AS CAR_BRAND_CODE /*车辆品牌编码*/,
@@ -62,7 +65,7 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                                     T.TRANSPORT_COST     AS TRANSPORT_COST/*运费*/,
                                     T.INV_APPLY_AMOUNT   AS INV_APPLY_AMOUNT/*发票申请单总金额*/
                                FROM T_VE_BU_INV_APPLY_M_TMP T
-                              WHERE 1 = 1";//主机厂发票主单
+                              WHERE T.UPDATE_CONTROL_ID = @UPDATE_CONTROL_ID";//主机厂发票主单
 
             
             // This parser is reused, so it is cleared before its SQL is set. Condition clauses
@@ -84,21 +87,23 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
 
 
             //获得处理临时表的总数据按客户，品牌，开红票处理类型分类
+            HashSet<string> processedGroups = new HashSet<string>();
             for (int i = 0; i < dtTempMain.Rows.Count; i++)
             {
                 string INV_APPLY_M_ID = dtTempMain.Rows[i]["INV_APPLY_M_ID"].ToString();
                 string CUST_ID = dtTempMain.Rows[i]["CUST_ID"].ToString();
                 string CUST_TYPE = dtTempMain.Rows[i]["CUST_TYPE"].ToString();
-                string DK = dicTempAll["INV_APPLY_M_ID"];
+                string DK = dicTempAll[INV_APPLY_M_ID];
                 string REDINVTYPE = dtTempMain.Rows[i]["REDINVTYPE"].ToString();
                 string CAR_BRAND_CODE = dtTempMain.Rows[i]["CAR_BRAND_CODE"].ToString();
                 //获取统计处理信息清单
-                IDictionary<string, string> diReturnSave = dicData.DicFilterToNew("USER_ID");
+                IDictionary<string, string> diReturnSave = dicData.DicFilterToNew("USER_ID,UPDATE_CONTROL_ID");
                 diReturnSave["CUST_ID"] = CUST_ID;
                 diReturnSave["CUST_TYPE"] = CUST_TYPE;
                 diReturnSave["DK"] = DK;
                 diReturnSave["REDINVTYPE"] = REDINVTYPE;
                 //根据处理方式 获取处理数据
+                if (processedGroups.Add(CUST_ID + "|" + CUST_TYPE + "|" + DK + "|" + REDINVTYPE + "|" + CAR_BRAND_CODE))
                 if (REDINVTYPE != "1")
                 {
                     //表头
@@ -109,7 +114,8 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                                                          FROM ({0}) AA
                                                         WHERE 1 = 1", sql));
                     // Each condition's parameter name matches a key in diReturnSave, so the sums
-                    // cover only temporary rows that share this row's customer, type and brand.
+                    // cover only this call's temporary rows that share this row's customer, type
+                    // and brand.
                     sqlParser.Condition("CUST_ID", " AND AA.CUST_ID=@CUST_ID ");
                     sqlParser.Condition("CUST_TYPE", " AND AA.CUST_TYPE=@CUST_TYPE ");
                     sqlParser.Condition("DK", " AND AA.DK=@DK ");
@@ -203,7 +209,7 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
 	                @USER_ID	/*MODIFIER:最后更新人员*/
                     ,(SELECT O.PV_COMP_CODE FROM T_MDM_ORG_DLR O WHERE O.DLR_ID=A.DLR_ID)    
                FROM T_VE_DB_DLR_SALEINFO A 
-               WHERE A.IS_ENABLE='1' AND A.DLR_ID=@DLR_ID ");
+               WHERE A.IS_ENABLE='1' AND A.DLR_ID=@CUST_ID ");
                     // The header INSERT selects from dealer sale info filtered by DLR_ID and
                     // IS_ENABLE='1'. Anything other than exactly one inserted row aborts the
                     // transaction with an error.
@@ -261,12 +267,12 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                     // The closing parenthesis of the EXISTS subquery is part of this condition
                     // text. It must therefore stay the last condition added.
                     sqlInsertDetailParSer.Condition("CAR_BRAND_CODE", " AND AA.CAR_BRAND_CODE=@CAR_BRAND_CODE) ");
-                    // The detail copy has to report exactly one affected row, or it throws.
+                    // The detail copy has to report at least one affected row, or it throws.
                     // Details are negated like the header: CAR_PRICE is written as -1 times the
                     // source price, while INVOICE_AMOUNT keeps the source value. LINK_ORDER_ID
                     // points back to the source detail row.
                     r = sqlInsertDetailParSer.Update(diReturnSave, tran);
-                    if (r != 1) { throw new DataAccessException("生成红票明细单失败"); }
+                    if (r < 1) { throw new DataAccessException("生成红票明细单失败"); }
 
                 }
                 else
@@ -424,7 +430,7 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                     'VE',
 	                @USER_ID,	/*CREATOR:创建人*/
 	                @USER_ID	/*MODIFIER:最后更新人员*/
-                    ,(SELECT O.PV_COMP_CODE FROM T_MDM_ORG_DLR O WHERE O.DLR_ID=A.DLR_ID)    
+                    ,M.PV_COMP_CODE    
                  FROM T_VE_BU_INV_APPLY_M M
                  WHERE M.IS_ENABLE='1' AND M.INV_APPLY_M_ID=@SOURCE_INV_APPLY_M_ID ");
                         }
@@ -477,10 +483,10 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                      FROM T_VE_BU_INV_APPLY_D D
                      WHERE  D.IS_ENABLE='1' 
                       AND D.INV_APPLY_M_ID=@SOURCE_INV_APPLY_M_ID ");
-                        // The detail copy must report exactly one affected row, or the whole
+                        // The detail copy must report at least one affected row, or the whole
                         // transaction is abandoned by the exception.
                         r = sqlInsertDetailParSer.Update(diReturnSave, tran);
-                        if (r != 1) { throw new DataAccessException("生成红票明细单失败"); }
+                        if (r < 1) { throw new DataAccessException("生成红票明细单失败"); }
 
                     }
 
