@@ -65,7 +65,7 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                                                      M.CAR_BRAND_CODE,
                                                      @RED_INV_APPLY_TYPE,
                                                      @UPDATE_CONTROL_ID,
-                                                     '1',
+                                                     @CREATOR,
                                                      '1',
                                                      SYSDATE
                                                 FROM T_VE_BU_INV_APPLY_M M
@@ -75,13 +75,14 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                     // "0".
                     dicData["RED_INV_APPLY_TYPE"] = RED_TYPE_LIST.Length>i?RED_TYPE_LIST[i]:"0";
                     dicData["UPDATE_CONTROL_ID"] = guid;
+                    // CREATOR holds the row's DK flag, as in GetSqlByInvApp_red.
+                    dicData["CREATOR"] = DK_LIST.Length > i ? DK_LIST[i] : "0";
                     num = num + SqlQueryParser.Update(appSql, dicData, tran, new string[]
                     {
-                        "INV_APPLY_M_ID","UPDATE_CONTROL_ID","RED_INV_APPLY_TYPE"
+                        "INV_APPLY_M_ID","UPDATE_CONTROL_ID","RED_INV_APPLY_TYPE","CREATOR"
                     });
-                    // Every row writes the same key, so after the loop the dictionary holds at
-                    // most one entry, carrying the last row's flag.
-                    isDKList["INV_APPLY_M_ID"] = DK_LIST.Length > i ? DK_LIST[i] : "0";
+                    // Each row writes its flag under its own application ID.
+                    isDKList[id] = DK_LIST.Length > i ? DK_LIST[i] : "0";
                     i++;
                 }
                 // A commit happens only after every application has been copied under the same
@@ -388,11 +389,11 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                             parser.Sql("UPDATE_CONTROL_ID", " AND TM.UPDATE_CONTROL_ID=@UPDATE_CONTROL_ID");
                             parser.Sql("CAR_BRAND_CODE", " AND TM.CAR_BRAND_CODE=@CAR_BRAND_CODE");
                             parser.Sql("PNAME", " AND TM.MODIFIER=@PNAME");
-                            // The re-check counts by RED_INV_APPLY_TYPE ('1' is -1), not by the
-                            // sign of the amount used in the first query. It reads the group again
-                            // with no TM.IS_ENABLE filter.
+                            // The re-check counts by the sign of the amount, as the first query
+                            // does, and reads only the enabled applications of the group.
+                            parser.Sql(" AND TM.IS_ENABLE = '1'");
                             parser.Sql(@"  GROUP BY TM.MODIFIER,TM.CAR_BRAND_CODE 
-                     HAVING SUM(DECODE(TM.RED_INV_APPLY_TYPE,'1',-1,1))<=0 OR  SUM(INVOICE_AMOUNT)<=0 ");
+                     HAVING SUM(CASE WHEN INVOICE_AMOUNT<0 THEN -1 ELSE 1 END)<=0 OR  SUM(INVOICE_AMOUNT)<=0 ");
                             dtTemp2 = parser.Query(dicData_sole, null);
                             // When the group no longer qualifies, this stops working on it and
                             // moves to the next group from the first query.
@@ -409,7 +410,7 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                 }
             }
             parser.Clear();
-            // This is the final gate. It only looks at rows with a DLR_ID. If any PNAME/brand
+            // This is the final gate. It only looks at enabled rows with a DLR_ID. If any PNAME/brand
             // group still has a count or total of zero or below, nothing is saved and the caller
             // is told to handle it manually.
             parser.Sql(@"SELECT TM.MODIFIER AS PNAME,TM.CAR_BRAND_CODE,
@@ -418,6 +419,7 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                 FROM T_VE_BU_INV_APPLY_D CD, T_VE_BU_INV_APPLY_M_TMP TM
                WHERE CD.IS_ENABLE = '1'
                  AND CD.INV_APPLY_M_ID = TM.INV_APPLY_M_ID
+                 AND TM.IS_ENABLE = '1'
                  AND TM.DLR_ID IS NOT NULL ");
             parser.Sql("UPDATE_CONTROL_ID", " AND TM.UPDATE_CONTROL_ID=@UPDATE_CONTROL_ID");
             parser.Sql(@"  GROUP BY TM.MODIFIER,TM.CAR_BRAND_CODE 
