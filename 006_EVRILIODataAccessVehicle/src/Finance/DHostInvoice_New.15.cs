@@ -243,7 +243,7 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
             // ROWNUM<=1 makes one staged application supply the customer, address, bank, brand and
             // account fields for the header. Fields that differ between applications in the batch
             // are taken from whichever row comes first.
-            sql_.Append(@"  FROM  T_VE_BU_INV_APPLY_M A LEFT JOIN T_VE_DB_DLR_SALEINFO S ON A.CUST_ID=A.DLR_ID WHERE 1=1 AND ROWNUM<=1 AND EXISTS(SELECT INV_APPLY_M_ID FROM T_VE_BU_INV_APPLY_M_TMP AAA WHERE AAA.INV_APPLY_M_ID=A.INV_APPLY_M_ID 
+            sql_.Append(@"  FROM  T_VE_BU_INV_APPLY_M A LEFT JOIN T_VE_DB_DLR_SALEINFO S ON S.DLR_ID=A.CUST_ID WHERE 1=1 AND ROWNUM<=1 AND EXISTS(SELECT INV_APPLY_M_ID FROM T_VE_BU_INV_APPLY_M_TMP AAA WHERE AAA.INV_APPLY_M_ID=A.INV_APPLY_M_ID 
   AND AAA.IS_ENABLE='1' AND AAA.UPDATE_CONTROL_ID=@UPDATE_CONTROL_ID ) ");
 
             IDictionary<string, string> dicNew = dicData.DicFilterToNew(@"COLLECT_INVOICE_M_ID,COLLECT_BILL_NO,COLLECT_TYPE,
