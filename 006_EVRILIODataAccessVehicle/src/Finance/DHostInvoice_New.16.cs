@@ -301,6 +301,8 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                                 }
                                 else
                                 {
+                                    dbTran.Rollback();
+                                    dbTran = null;
                                     strError += dicretrun[MessageType.用户提醒信息];
                                 }
 
