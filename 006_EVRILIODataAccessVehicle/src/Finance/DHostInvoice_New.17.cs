@@ -251,6 +251,8 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                                 ExeCollectInvoice_NEW(tran, dicParam2);
 
                                 tran.Commit();
+                                tran.Dispose();
+                                tran = null;
                             }
                         }
                     }
@@ -365,8 +367,8 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                 }
 
                 dicParam.Clear();
-                // returnValue is never changed, so the flag on success is always the integer 0.
-                result.Add(MessageType.消息返回标记, returnValue);
+                // The flag on success is "1", as in the method above.
+                result.Add(MessageType.消息返回标记, "1");
                 result.Add(MessageType.用户提醒信息, "汇总成功！");
                 return result;
             }
