@@ -426,34 +426,6 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
 
             DataTable dtDet = DBVairable.QueryDataByVairable(sbSql.ToString(), dicParam, dicData[StaticConstant.UNIQUE_FLAG].ToString());
 
-            //======================修改状态=========================
-            sbSql.Clear();
-
-            sbSql.Append(@"
-            UPDATE T_VE_BU_INV_COLLECT_M A
-               SET A.MODIFIER          = @USER_ID /*最后更新人员*/,
-                   A.EXPORTE_DATE      = NVL(A.EXPORTE_DATE, SYSDATE) /*导出日期*/,
-                   A.LAST_UPDATED_DATE = SYSDATE /*最后更新时间*/,
-                   A.UPDATE_CONTROL_ID = SYS_GUID() /*并发控制字段*/,
-                   A.ASTATUS           = '35' /*汇总开票单状态 */
-             WHERE A.IS_ENABLE = '1'
-               AND A.COLLECT_INVOICE_M_ID IN
-                   (select COLLECT_INVOICE_M_ID
-                      FROM T_VE_BU_INV_COLLECT_M A
-                     WHERE A.IS_ENABLE = '1'
-            ");
-
-            sbSql.Append(sbWhere).Append(")");
-
-            dicParam["USER_ID"] = "";
-            int iResult = SqlQueryParser.Update(sbSql.ToString(), dicData, tran, dicParam.Keys.ToArray<String>());
-
-            if (iResult < dt.Rows.Count)
-            {
-                throw new ConcurrencyException();
-            }
-
-
             //同时更新原来的单据的状态
             //现在的状态就不是审批通过了，而是写死状态为待开票
             sbSql.Clear();
@@ -473,7 +445,35 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
 
             sbSql.Append(sbWhere).Append(")");
 
+            dicParam["USER_ID"] = "";
+            int iResult = SqlQueryParser.Update(sbSql.ToString(), dicData, tran, dicParam.Keys.ToArray<String>());
+
+            //======================修改状态=========================
+            sbSql.Clear();
+
+            sbSql.Append(@"
+            UPDATE T_VE_BU_INV_COLLECT_M A
+               SET A.MODIFIER          = @USER_ID /*最后更新人员*/,
+                   A.EXPORTE_DATE      = NVL(A.EXPORTE_DATE, SYSDATE) /*导出日期*/,
+                   A.LAST_UPDATED_DATE = SYSDATE /*最后更新时间*/,
+                   A.UPDATE_CONTROL_ID = SYS_GUID() /*并发控制字段*/,
+                   A.ASTATUS           = '35' /*汇总开票单状态 */
+             WHERE A.IS_ENABLE = '1'
+               AND A.COLLECT_INVOICE_M_ID IN
+                   (select COLLECT_INVOICE_M_ID
+                      FROM T_VE_BU_INV_COLLECT_M A
+                     WHERE A.IS_ENABLE = '1'
+            ");
+
+            sbSql.Append(sbWhere).Append(")");
+
             iResult = SqlQueryParser.Update(sbSql.ToString(), dicData, tran, dicParam.Keys.ToArray<String>());
+
+            if (iResult < dt.Rows.Count)
+            {
+                throw new ConcurrencyException();
+            }
+
 
             IDictionary<string, object> result = new Dictionary<string, object>();
 
