@@ -165,9 +165,9 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                           FROM T_VE_DB_INVOICE_IMPORT_BAK IB WHERE  IB.STATUS = '0' AND IB.BID = '{0}'
                          GROUP BY IB.INVOICE_NO, IB.COLLECT_BILL_NO) A
                  GROUP BY A.COLLECT_BILL_NO) T WHERE T.N>1", strBid));
-                dtReturn = parser.Query(new Dictionary<string, string>(), tran);
+                DataTable dtDup = parser.Query(new Dictionary<string, string>(), tran);
                 string str = "";
-                foreach (DataRow item in dtReturn.Rows)
+                foreach (DataRow item in dtDup.Rows)
                 {
                     str += item["COLLECT_BILL_NO"] + ",";
                 }
@@ -489,16 +489,16 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
             // Any failure is rethrown with the row number added in front of the original message.
             try
             {
-                if (!para.ContainsKey("COLLECT_BILL_NO") && string.IsNullOrEmpty(para["COLLECT_BILL_NO"]))
+                if (!para.ContainsKey("COLLECT_BILL_NO") || string.IsNullOrEmpty(para["COLLECT_BILL_NO"]))
                 {
                     throw new Exception("汇总开票编号不能为空！");
                 }
 
-                if (!para.ContainsKey("INVOICE_NO") && string.IsNullOrEmpty(para["INVOICE_NO"]))
+                if (!para.ContainsKey("INVOICE_NO") || string.IsNullOrEmpty(para["INVOICE_NO"]))
                 {
                     throw new Exception("发票号码不能为空！");
                 }
-                if (!para.ContainsKey("INVOICE_DATE") && string.IsNullOrEmpty(para["INVOICE_DATE"]))
+                if (!para.ContainsKey("INVOICE_DATE") || string.IsNullOrEmpty(para["INVOICE_DATE"]))
                 {
                     throw new Exception("开票日期不能为空！");
                 }
