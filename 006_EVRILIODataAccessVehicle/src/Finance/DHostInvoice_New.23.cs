@@ -96,7 +96,7 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                 sqlparser.Condition("PV_COMP_CODE", " AND A.PV_COMP_CODE = @PV_COMP_CODE", DbDataType.NVarchar);
                 paramDic.Clear();
                 paramDic["PV_COMP_CODE"] = dicData["PV_COMP_CODE"];
-                dtTableDataInfo = sqlparser.Query(new Dictionary<string, string>(), null);
+                dtTableDataInfo = sqlparser.Query(paramDic, null);
                 if (dtTableDataInfo != null && dtTableDataInfo.Rows.Count > 0)
                 {
                     int.TryParse(dtTableDataInfo.Rows[0]["DATACOUNT"].ToString(), out selectCount);
@@ -507,6 +507,10 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
             string[] paramKeys = { "INV_APPLY_M_ID", "UPDATE_CONTROL_ID", "MODIFIER", "INVOICE_APPLY_STATUS" };
 
             int result = SqlQueryParser.Update(sbSql.ToString(), dicParas, tran, paramKeys);
+            if (result == 0)
+            {
+                throw new ConcurrencyException();
+            }
 
 
             sbSql.Clear();
@@ -654,6 +658,10 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
             string[] paramKeys = { "INV_APPLY_M_ID", "UPDATE_CONTROL_ID", "MODIFIER" };
 
             int result = SqlQueryParser.Update(sbSql.ToString(), dicParas, tran, paramKeys);
+            if (result == 0)
+            {
+                throw new ConcurrencyException();
+            }
 
 
             sbSql.Clear();
