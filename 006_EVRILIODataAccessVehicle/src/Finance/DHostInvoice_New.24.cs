@@ -105,10 +105,14 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                                AND COLLECT_INVOICE_M_ID = @COLLECT_INVOICE_M_ID");//汇总单ID
 
             string[] modifyVals ={"COLLECT_INVOICE_M_ID", "UPDATE_CONTROL_ID", "MODIFIER"};
-            // This result is overwritten below. If the header matched nothing because its
-            // concurrency id was stale, the detail update still runs and its count is the one
-            // returned.
+            // If the header matched nothing because its concurrency id was stale, zero is
+            // returned at once and the detail lines are left untouched. Otherwise this result is
+            // overwritten below by the detail count.
             int result = SqlQueryParser.Update(strSql.ToString(), dicParas, tran, modifyVals);
+            if (result == 0)
+            {
+                return result;
+            }
 
             #region 删除销售发票汇总单明细
             // The detail step filters by header id only, with no concurrency check, so every
