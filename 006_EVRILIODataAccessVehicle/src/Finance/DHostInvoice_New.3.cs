@@ -456,7 +456,7 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
             if (dicData.ContainsKey("CASH_TYPE_ID") && !string.IsNullOrEmpty(dicData["CASH_TYPE_ID"]))
             {
                 parasters.Add("CASH_TYPE_ID", dicData["CASH_TYPE_ID"]);
-                sbSql.Append(@" AND EXISTS(SELECT 1 FROM T_VE_BU_PUR_ORDER_D OD WHERE OD.PUR_ORDER_D_ID= B.LINK_ORDER_ID
+                sbSql.Append(@" AND EXISTS(SELECT 1 FROM T_VE_BU_PUR_ORDER_D OD, T_VE_BU_INV_APPLY_D AD WHERE AD.INV_APPLY_M_ID = A.INV_APPLY_M_ID AND OD.PUR_ORDER_D_ID= AD.LINK_ORDER_ID
                                  AND NVL(OD.DEDUCT_CASH_TYPE_ID,OD.MAKE_CASH_TYPE_ID)=@CASH_TYPE_ID) ");
 
             }
@@ -476,7 +476,9 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
 
             // Wraps the filtered query so every row gets a ROWNO, which the page window below
             // selects on. From here on, filters must refer to the outer alias OT, not to A.
-            string subsql = string.Format(@"SELECT ROW_NUMBER() OVER(ORDER BY 0) AS ROWNO , OT.* FROM({0}) OT WHERE  1=1 ", sbSql);
+            string rowOrder = (dicData.ContainsKey("ORDERBYFIELD") && !string.IsNullOrEmpty(dicData["ORDERBYFIELD"])
+                && Regex.IsMatch(dicData["ORDERBYFIELD"], @"^[A-Za-z0-9_]+$")) ? "OT." + dicData["ORDERBYFIELD"] + ", OT.INV_APPLY_M_ID" : "0";
+            string subsql = string.Format(@"SELECT ROW_NUMBER() OVER(ORDER BY {1}) AS ROWNO , OT.* FROM({0}) OT WHERE  1=1 ", sbSql, rowOrder);
             sbSql.Clear();
             sbSql.Append(subsql);
 
@@ -578,6 +580,7 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                 decimal totalMoney = 0;
                 dicResult[StaticConstant.TOTAL_COUNT] = dt.Rows.Count;
                 dicResult[StaticConstant.DT_RESULT] = dt;
+                if (dt.Columns.Contains("INV_APPLY_AMOUNT"))
                 foreach (DataRow dr in dt.Rows)
                 {
                     // INV_APPLY_AMOUNT already includes freight and is NVL'd to 0 in SQL, so each
