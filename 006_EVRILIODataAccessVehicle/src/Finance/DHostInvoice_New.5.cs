@@ -279,9 +279,9 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                 // just the current page.
                 string sqlCount = string.Format("SELECT COUNT(1) TOTALCOUNT {0} FROM ({1})", sumField, sbSql);
 
-                // RN is the ROWNUM column from the inner query, so a page keeps the rows where
-                // intStart < RN <= intEnd. With PageNo 3 and PageNum 20, that is RN 41 through 60.
-                string sqlResult = string.Format("SELECT TT.*  FROM ({0}) TT WHERE TT.RN > {1} AND RN <={2}",
+                // PAGE_RN is numbered after the inner query is sorted, so a page keeps the rows where
+                // intStart < PAGE_RN <= intEnd. With PageNo 3 and PageNum 20, that is PAGE_RN 41 through 60.
+                string sqlResult = string.Format("SELECT TT.*  FROM (SELECT T0.*, ROWNUM AS PAGE_RN FROM ({0}) T0) TT WHERE TT.PAGE_RN > {1} AND TT.PAGE_RN <={2}",
                       sbSql.ToString(), intStart, intEnd);
                 // UNIQUE_FLAG must be present in dicData. The indexer throws KeyNotFoundException
                 // when it is missing, in both the paged and the unpaged branch.
@@ -501,6 +501,7 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                   FROM VE.T_VE_BU_INV_APPLY_M A
                   JOIN VE.T_VE_BU_INV_APPLY_D B
                     ON A.INV_APPLY_M_ID = B.INV_APPLY_M_ID
+                   AND B.IS_ENABLE = '1'
                   LEFT JOIN CYVATRA.V_CYVATRA_DLR_ORG_VE C
                     ON A.CUST_ID = C.DLR_ID
                   LEFT JOIN VE.V_VE_BASE_CARTYPECONFIG D
@@ -509,6 +510,7 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                     ON F.INV_APPLY_D_ID=B.INV_APPLY_D_ID
                    AND F.IS_ENABLE = '1'
                  WHERE 1 = 1
+                   AND A.IS_ENABLE = '1'
                    AND C.IS_ENABLE = '1'
                 ";
             SqlQueryParser queryParser = new SqlQueryParser();
