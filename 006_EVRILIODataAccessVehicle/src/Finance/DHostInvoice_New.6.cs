@@ -119,7 +119,7 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                        R.CAR_CONFIG_ID,
                        R.SMALL_CAR_TYPE_ID,
                        WM_CONCAT(R.INVOICE_APPLY_NO) INVOICE_APPLY_NO,
-                       COUNT(R.INVOICE_APPLY_NO) INVOICE_APPLY_NO_NUM,
+                       COUNT(DISTINCT R.INVOICE_APPLY_NO) INVOICE_APPLY_NO_NUM,
                        SUM(NVL(R.TOTAL_MONEY_ALL,0)) TOTAL_MONEY_ALL,
                        COUNT(R.VIN) AS CAR_NUM
                   FROM ({0}) R
@@ -437,13 +437,13 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                                A.PRE_CAR_PRICE = NVL(A.PRE_CAR_PRICE,A.CAR_PRICE),
                                A.PRE_TOTAL_MONEY_ALL=NVL(A.PRE_TOTAL_MONEY_ALL,TOTAL_MONEY_ALL),
                                A.MODIFIER          = @USER_ID /*最后更新人员*/,
-                               A.UPDATE_CONTROL_ID = @UPDATE_CONTROL_ID,
+                               A.UPDATE_CONTROL_ID = SYS_GUID(),
                                A.LAST_UPDATED_DATE = SYSDATE /*最后更新时间*/
                          WHERE A.COLLECT_INVOICE_D_ID = @COLLECT_INVOICE_D_ID
                            AND A.UPDATE_CONTROL_ID = @UPDATE_CONTROL_ID";
                 // Each detail row must still carry the version the client read, and a mismatch
-                // throws ConcurrencyException. The row's UPDATE_CONTROL_ID is written back
-                // unchanged.
+                // throws ConcurrencyException. The row's UPDATE_CONTROL_ID is then replaced with
+                // a new value.
                 iRecord = SqlQueryParser.Update(strSql, dicParmsSql, tran, "USER_ID", "CAR_PRICE", "TOTAL_MONEY_ALL", "TOTAL_MONEY_NOTAX", "TAX_MONEY", "COLLECT_INVOICE_D_ID", "UPDATE_CONTROL_ID");
                 if (iRecord <= 0)
                 {
