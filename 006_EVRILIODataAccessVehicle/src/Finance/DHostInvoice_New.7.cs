@@ -113,7 +113,8 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                     ExecDic["NEW_UPDATE_CONTROL_ID"] = strUpdateId;
                     ExecDic["CAR_PRICE"] = ROW["CAR_PRICE"].ToString();
                     string sql = $@"UPDATE T_VE_BU_INV_COLLECT_D A
-                           SET A.CAR_PRICE         = @CAR_PRICE /*单价（车价）*/,
+                           SET A.PRE_CAR_PRICE     = NVL(A.PRE_CAR_PRICE, A.CAR_PRICE),
+                               A.CAR_PRICE         = @CAR_PRICE /*单价（车价）*/,
                                A.MODIFIER          = @USER_ID /*最后更新人员*/,
                                A.UPDATE_CONTROL_ID = @NEW_UPDATE_CONTROL_ID,
                                A.LAST_UPDATED_DATE = SYSDATE /*最后更新时间*/
