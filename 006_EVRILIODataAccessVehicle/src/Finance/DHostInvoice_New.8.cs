@@ -120,8 +120,8 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                 }
                 // INVOICE_DATE falls back to the summary bill date when staging holds none, so a
                 // missing invoice date always passes both checks with a gap of zero days.
-                DateTime invoiceDate = Convert.ToDateTime(dr["INVOICE_DATE"]);
-                DateTime collectDate = Convert.ToDateTime(dr["COLLECT_INVOICE_DATE"]);
+                DateTime invoiceDate = Convert.ToDateTime(dr["INVOICE_DATE"]).Date;
+                DateTime collectDate = Convert.ToDateTime(dr["COLLECT_INVOICE_DATE"]).Date;
                 if (invoiceDate < collectDate)
                 {
                     throw new Exception("@发票号“" + dr["INVOICE_NO"] + "”的发票日期早于汇总日期！");
