@@ -15,7 +15,7 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
 
 
         /// <summary>
-        /// Validates the '#'-wrapped keys, defaults the status, and hands the same dictionary to
+        /// Validates the '#'-wrapped keys, defaults the status, and hands a copy with plain keys added to
         /// UpdateStatusOfHostInvoiceMain. Any default set here is written back into the caller's
         /// dictionary.
         /// </summary>
@@ -52,7 +52,10 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
             }
             // The result of the status update is not used here. A failure surfaces only through
             // its exceptions, which abort the call before the success flag is set.
-            UpdateStatusOfHostInvoiceMain(tran, dicData);
+            IDictionary<string, string> plainData = new Dictionary<string, string>(dicData);
+            foreach (string key in dicData.Keys)
+                plainData[key.Trim('#')] = dicData[key];
+            UpdateStatusOfHostInvoiceMain(tran, plainData);
             dic[MessageType.消息返回标记] = "1";
             dic[MessageType.用户提醒信息] = "修改主机厂发票主单状态成功！";
             dic["#INV_APPLY_M_ID#"] = dicData["#INV_APPLY_M_ID#"];
