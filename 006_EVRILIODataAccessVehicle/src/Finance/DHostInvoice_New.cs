@@ -34,8 +34,8 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
             StringBuilder sqlSearch = new StringBuilder();//查询SQL
             IDictionary<string, string> parma = new Dictionary<string, string>();//参数
             DataTable dtResult = null;
-            // RN is the column the paging query filters on. The CHECKBOX, IS_SELECTED and CHECKED
-            // columns are fixed at 0.
+            // RN numbers the rows before sorting; the paging query numbers the sorted rows anew. The
+            // CHECKBOX, IS_SELECTED and CHECKED columns are fixed at 0.
             sqlSearch.Append(@"SELECT ROWNUM AS RN,
                        0 AS CHECKBOX,
                        0 AS IS_SELECTED,
@@ -54,7 +54,7 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                        A.APPLICANT_BANK BANK_CN /*开户行*/,
                        A.APPLICANT_BANK_ACCOUNT BANK_NO /*帐号*/,
                        '' CHUKU_DATE /*出库日期*/,
-                       (A.TRANSPORT_ARRIVE_PLACE || '->' || A.TRANSPORT_START_PLACE) GENGIN_END_ADDR /*运输地址起讫*/,
+                       (A.TRANSPORT_START_PLACE || '->' || A.TRANSPORT_ARRIVE_PLACE) GENGIN_END_ADDR /*运输地址起讫*/,
                        '' DISCOUNT_ITEM /*折扣项目*/,
                        '' DISCOUNT_MONEY /*折扣金额*/,
                        A.TRANSPORT_COST FREIGHT /*运费*/,
@@ -442,8 +442,8 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                     pagecount = 20;
                 if (pageNow == 0)
                     pageNow = 1;
-                // Rows are taken by RN as a half-open range: page 3 of size 20 gives minRow 40 and
-                // maxRow 60, so RN 41 to 60 is returned.
+                // Rows are taken by RN_PAGE, numbered after sorting, as a half-open range: page 3 of
+                // size 20 gives minRow 40 and maxRow 60, so RN_PAGE 41 to 60 is returned.
                 int m_int_minRow = (pageNow - 1) * pagecount;
                 int m_int_maxRow = m_int_minRow + pagecount;
 
@@ -451,7 +451,7 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                 // detail lines, it counts one row per enabled detail line, not one row per
                 // application.
                 string sqlCount = string.Format("SELECT COUNT(1) TOTALCOUNT {0} FROM ({1})", sqlsum, sqlSearch.ToString());
-                string sqldata = string.Format("SELECT TT.*  FROM ({0}) TT WHERE TT.RN > {1} AND RN <={2}", sqlSearch.ToString(), m_int_minRow, m_int_maxRow);
+                string sqldata = string.Format("SELECT TT.*  FROM (SELECT T0.*, ROWNUM AS RN_PAGE FROM ({0}) T0) TT WHERE TT.RN_PAGE > {1} AND TT.RN_PAGE <={2}", sqlSearch.ToString(), m_int_minRow, m_int_maxRow);
                 // Both branches read UNIQUE_FLAG without checking for it, so a missing key throws
                 // instead of returning a result.
                 DataTable dtCount = DBVairable.QueryDataByVairable(sqlCount, parma, dicData[StaticConstant.UNIQUE_FLAG].ToString(), null);
