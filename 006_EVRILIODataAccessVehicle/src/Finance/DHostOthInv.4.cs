@@ -196,7 +196,7 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
 
             rtn[MessageType.消息返回标记] = "1";
             rtn[MessageType.用户提醒信息] = "业务审核其他销售单成功，" + oStr;
-            rtn["INV_OTH_ID"] = dicData["INV_OTH_ID"];
+            rtn["INV_OTH_ID"] = dicParam["INV_OTH_ID"];
             // IS_DEDUCT is 1 only when the deduction, the status-14 update, the log entry and the
             // courtesy-car sync all completed.
             rtn["IS_DEDUCT"] = iRuln;
@@ -568,7 +568,7 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                             #region 自动审核申请单“9#其它销售”
 
                             var dicGetCollect = new Dictionary<string, string>();
-                            dicGetCollect["AI_SRC_NO"] = dtApply.Rows[0]["LINK_ORDER_ID"].ToString();
+                            dicGetCollect["AI_SRC_NO"] = dtApply.Rows[j]["LINK_ORDER_ID"].ToString();
                             dicGetCollect["STATUS"] = "2";
                             dicGetCollect["OPERATE_DATE"] = DateTime.Now.ToString("yyyy-MM-dd");
                             dicGetCollect["COLLECT_NO"] = strOthCollectNo;
