@@ -248,7 +248,7 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                                AND OTH_INV_COLLECT_ID = @OTH_INV_COLLECT_ID";
             int last = SqlQueryParser.Update(sqlLast, dicData, tran, "OTH_INV_COLLECT_ID", "UPDATE_CONTROL_ID", "USER_ID", "ASTATUS");
 
-            if (last < 0)
+            if (last <= 0)
             {
                 throw new ConcurrencyException();
             }
