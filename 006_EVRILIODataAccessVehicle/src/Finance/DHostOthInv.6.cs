@@ -178,6 +178,19 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
             // Invoice-side action. 1 updates one invoice's status with a concurrency check. 2
             // detaches every invoice in the batch. 3 deletes the invoice. 5 resets the status and
             // refunds. The batch-side switch runs afterwards using the same dicParas values.
+            // For canDelCollect 2 the batch number is read here, while the invoices are still linked.
+            if (canDelCollect == 2)
+            {
+                dicValue.Clear();
+                _spHelper.Clear();
+                dicValue["INV_OTH_ID"] = invOthId;  //其他销售发票ID
+                dicValue["OTH_INV_COLLECT_ID"] = othInvCollectId;
+                _spHelper.Sql("SELECT A.LINK_ORDER_ID,A.INV_OTH_TYPE_ID, B.OTH_INV_COLLECT_NO"
+                + " FROM T_VE_BU_OTH_INV A, T_VE_BU_OTH_INV_COLLECT B"
+                + " WHERE A.OTH_INV_COLLECT_ID = B.OTH_INV_COLLECT_ID");
+                _spHelper.Sql("OTH_INV_COLLECT_ID", "AND A.OTH_INV_COLLECT_ID = @OTH_INV_COLLECT_ID");
+                dt = _spHelper.Query(dicValue);
+            }
             switch (canDelInv)
             {
                 case 1:
@@ -357,21 +370,10 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                     dicValue["UPDATE_CONTROL_ID"] = dicParas["UPDATE_CONTROL_ID"];
                     dicValue["OTH_INV_COLLECT_ID"] = othInvCollectId;
                     dicValue["USER_ID"] = dicParas["USER_ID"];
-                    // The batch is deleted before the join below reads it. By then the
-                    // invoice-side step has also blanked OTH_INV_COLLECT_ID on its invoices, so an
-                    // empty join result throws "汇总单关联错误" and rolls back the transaction.
+                    // dt holds the join read before the invoice-side step blanked
+                    // OTH_INV_COLLECT_ID, so an empty result throws "汇总单关联错误" and rolls back
+                    // the transaction.
                     DeleteOtherCollectInvoice(tran, dicValue);
-                    dicValue.Clear();
-                    _spHelper.Clear();
-                    dicValue["INV_OTH_ID"] = invOthId;  //其他销售发票ID
-                    _spHelper.Sql("SELECT A.LINK_ORDER_ID,A.INV_OTH_TYPE_ID, B.OTH_INV_COLLECT_NO"
-                + " FROM T_VE_BU_OTH_INV A, T_VE_BU_OTH_INV_COLLECT B"
-                + " WHERE A.OTH_INV_COLLECT_ID = B.OTH_INV_COLLECT_ID");
-                    // The filter is attached by OTH_INV_COLLECT_ID, but dicValue holds only
-                    // INV_OTH_ID, so whether the filter applies depends on how SqlQueryParser
-                    // treats a missing key.
-                    _spHelper.Sql("OTH_INV_COLLECT_ID", "AND A.OTH_INV_COLLECT_ID = @OTH_INV_COLLECT_ID");
-                    dt = _spHelper.Query(dicValue);
                     if (dt != null && dt.Rows.Count > 0)
                     {
                         dicValue.Clear();
