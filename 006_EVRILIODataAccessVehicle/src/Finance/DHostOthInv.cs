@@ -392,10 +392,9 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
             }
             if (dicData.ContainsKey("INV_OTH_ITEM_ID") && dicData["INV_OTH_ITEM_ID"].ToString() != "")
             {
-                // Unlike the request query, the whole INV_OTH_ITEM_ID string is bound as one
-                // parameter inside the IN list.
-                sb.Append(" AND A.INV_OTH_ITEM_ID IN (@INV_OTH_ITEM_ID) ");
-                dic.Add("INV_OTH_ITEM_ID", dicData["INV_OTH_ITEM_ID"].ToString());
+                // As in the request query, each comma-separated INV_OTH_ITEM_ID is bound as its
+                // own parameter inside the IN list.
+                sb.Append(BuildInListCondition("A.INV_OTH_ITEM_ID", "INV_OTH_ITEM_ID", dicData["INV_OTH_ITEM_ID"].ToString(), dic));
             }
             if (dicData.ContainsKey("INV_OTH_TYPE_ID") && dicData["INV_OTH_TYPE_ID"].ToString() != "")
             {
