@@ -117,10 +117,10 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
 
             //检查日期格式是否正确，如果格式不对，则提示错误
             try {
-                // Any parseable date is rewritten with the current culture's default ToString,
-                // which the SQL reads with 'YYYY-MM-DD HH24:MI:SS', so the two formats have to
-                // agree for the insert or update to succeed.
-                dicParam["EXPRESS_DATE"] = Convert.ToDateTime(dicParam["EXPRESS_DATE"]).ToString();
+                // Any parseable date is rewritten as yyyy-MM-dd HH:mm:ss, which the SQL reads
+                // with 'YYYY-MM-DD HH24:MI:SS', so the two formats agree for the insert or
+                // update to succeed.
+                dicParam["EXPRESS_DATE"] = Convert.ToDateTime(dicParam["EXPRESS_DATE"]).ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
             }catch{
                 throw new Exception(string.Format("@{0}快递日期时间格式不对，操作已终止！", sRowNo));
             }
@@ -161,6 +161,7 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
             // Dealer and brand are taken from the collect bill row, overriding any CAR_BRAND_CODE
             // the caller supplied.
             dicParam["APPLY_DLR_ID"] = dt.Rows[0]["APPLY_DLR_ID"].ToString();
+            dicParam["COLLECT_BILL_NO"] = dt.Rows[0]["COLLECT_BILL_NO"].ToString();
             dicParam["CAR_BRAND_CODE"] = dt.Rows[0]["CAR_BRAND_CODE"].ToString();            
             
 
