@@ -308,14 +308,14 @@ AND (A.SALE_TYPE_ID NOT IN ('7') OR (A.SALE_TYPE_ID='7' AND B.CONTRACT_PRICE>0))
             db.Sql("SALE_TYPE_ID", @"                         AND A.SALE_TYPE_ID =@SALE_TYPE_ID");
             if (dicParam.ContainsKey("DATE_TYPE") && !string.IsNullOrEmpty(dicParam["DATE_TYPE"]) && dicParam["DATE_TYPE"] == "1")
             {
-                // The end bound here compares against the end date itself rather than end + 1.
+                // The end bound here is "< end date + 1", as in the list query.
                 db.Sql("SALE_ORDER_DATE_START", @"                         AND A.SALE_CONTRACT_DATE >= TO_DATE(@SALE_ORDER_DATE_START, 'YYYY-MM-DD')");
-                db.Sql("SALE_ORDER_DATE_END", @"                         AND A.SALE_CONTRACT_DATE <= TO_DATE(@SALE_ORDER_DATE_END, 'YYYY-MM-DD')");
+                db.Sql("SALE_ORDER_DATE_END", @"                         AND A.SALE_CONTRACT_DATE < TO_DATE(@SALE_ORDER_DATE_END, 'YYYY-MM-DD')+1");
             }
             else
             {
                 db.Sql("SALE_ORDER_DATE_START", @"                         AND A.SALE_ORDER_DATE >= TO_DATE(@SALE_ORDER_DATE_START, 'YYYY-MM-DD')");
-                db.Sql("SALE_ORDER_DATE_END", @"                         AND A.SALE_ORDER_DATE <= TO_DATE(@SALE_ORDER_DATE_END, 'YYYY-MM-DD')");
+                db.Sql("SALE_ORDER_DATE_END", @"                         AND A.SALE_ORDER_DATE < TO_DATE(@SALE_ORDER_DATE_END, 'YYYY-MM-DD')+1");
             }
             db.Sql("DLR_ID", @"                         AND A.DLR_ID = @DLR_ID");
             // RECEIVE_STATE here compares only the contract and loan-fee amounts; it does not use
