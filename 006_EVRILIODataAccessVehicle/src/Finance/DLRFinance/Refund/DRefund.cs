@@ -287,6 +287,7 @@ namespace EVRILIO.DataAccess.Vehicle.Finance.DLRFinance.Refund
            sqlHelper.Sql("              JOIN T_MDM_ORG_EMPLOYEE EMP ON EMP.EMP_ID = RO.SALE_EMP_ID");
            sqlHelper.Sql("              JOIN T_MDM_DLR_CUST_INTENT INTE /*带出会员卡号*/");
            sqlHelper.Sql("                ON INTE.DLR_CUST_NO=CUST.DLR_CUST_NO");
+           sqlHelper.Sql("                AND INTE.INTENT_CUST_NO=O.CUST_INTENT_ID");
            sqlHelper.Sql("              LEFT JOIN T_FI_BU_GATHERING_ORDER G ON /*G.LINK_BILL_CODE=RO.SALE_ORDER_RETRUN_ID*/ G.LINK_BILL_CODE=RO.SALE_ORDER_RETURN_CODE");
            sqlHelper.Sql("              LEFT JOIN T_FI_BU_CAR_SALE_INVOICE I ON I.SUB_SALE_ORDER_CODE=OD.SUB_SALE_ORDER_CODE and i.is_enable='1'");
            sqlHelper.Sql("             WHERE  (RO.RETURN_STATE in ('5','7') or");//退订信息审核通过
