@@ -88,7 +88,7 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                 if (name != "") return "ERROR:项目名称已存在，请重新输入！";
 
                 string code = dt.Rows[0]["CODE"].ToString();
-                dicParam["LOOKUP_TYPE_CODE"] = (Convert.ToInt32(code) + 1).ToString();
+                dicParam["LOOKUP_TYPE_CODE"] = ((string.IsNullOrEmpty(code) ? 0 : Convert.ToInt32(code)) + 1).ToString();
 
 
             }
