@@ -58,6 +58,7 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                                    AND B.SEND_FLAG = 'Y') C
                           LEFT JOIN T_IFR_VE_FI_Y2V_YQ_HIS H
                             ON H.SENDID = C.ELECTRO_MONEY_ID
+                         WHERE 1 = 1
                         ");
             // Each filter is registered under the dicParam key of the same name as its bind
             // variable.
@@ -108,6 +109,7 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                                    AND B.SEND_FLAG = 'Y') C
                           LEFT JOIN T_IFR_VE_FI_Y2V_YQ_HIS H
                             ON H.SENDID = C.ELECTRO_MONEY_ID
+                         WHERE 1 = 1
                         ");
             oSqlQueryParser.Sql("CAR_BRAND_CODE", "      AND H.CAR_BRAND_CODE = @CAR_BRAND_CODE/*品牌*/", DbDataType.String);
             oSqlQueryParser.Sql("RECIPIENT_NAME", "      AND C.RECIPIENT_NAME = @RECIPIENT_NAME/*客户名称*/", DbDataType.String);
