@@ -65,7 +65,7 @@ namespace EVRILIO.DataAccess.Vehicle.Inventory
        DCS.UPDATE_CONTROL_ID SHOUHOUUPDATE, /*售后车控制并发字段*/
        /*FSALE.INVOICE_TYPE, 发票类型*/
        SO.UPDATE_CONTROL_ID UPDATE_CONTROL_ID_ORDER_D, /*订单更新标示*/
-       round(CSTORE.WITH_TAX_COST / 1.17 * CSTORE.TAX_RATE, 2) ADD_TAX /*增值税*/
+       round(CSTORE.WITH_TAX_COST / (1 + CSTORE.TAX_RATE) * CSTORE.TAX_RATE, 2) ADD_TAX /*增值税*/
   FROM t_ve_bu_sale_return_order RO
  inner join T_VE_BU_SALE_ORDER_D OD ON OD.SALE_ORDER_D_ID =
                                        RO.Sale_Order_d_Id /*销售单明细*/
