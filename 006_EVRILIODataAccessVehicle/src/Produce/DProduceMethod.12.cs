@@ -237,7 +237,8 @@ namespace EVRILIO.DataAccess.Vehicle.Produce
                                "                               D.JOB_WEEK\r\n" +
                                "                          FROM T_VE_BU_SCWEEKHOS_M M, T_VE_BU_SCWEEKHOS_D D\r\n" +
                                "                         WHERE M.SCWEEKHOS_M_ID = D.SCWEEKHOS_M_ID\r\n" +
-                               "                           AND M.IS_ENABLE = '1' ");
+                               "                           AND M.IS_ENABLE = '1'\r\n" +
+                               "                           AND D.IS_ENABLE = '1' ");
             // A filter key that is missing or blank after trimming adds no condition, so that
             // column is not restricted at all.
             if (dicData.ContainsKey("CAR_BRAND") && dicData["CAR_BRAND"].ToString().Trim() != "")
