@@ -381,7 +381,8 @@ namespace EVRILIO.DataAccess.Vehicle.Produce
                                D.JOB_WEEK
                           FROM T_VE_BU_WEEKHOS_M M, T_VE_BU_WEEKHOS_D D
                          WHERE M.WEEKHOS_M_ID = D.WEEKHOS_M_ID
-                           AND M.IS_ENABLE = '1' ");
+                           AND M.IS_ENABLE = '1'
+                           AND D.IS_ENABLE = '1' ");
 
             if (dicData.ContainsKey("CAR_BRAND") && dicData["CAR_BRAND"].ToString().Trim() != "")
             {
