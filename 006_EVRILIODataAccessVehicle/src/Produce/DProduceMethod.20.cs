@@ -344,9 +344,9 @@ namespace EVRILIO.DataAccess.Vehicle.Produce
             IDictionary<string, string> dicIn = new Dictionary<string, string>();
 
             SqlQueryParser sqlParser = new SqlQueryParser();
-            // The earliest job date is taken among weeks that come after the current object week
-            // and fall less than 10 on the concatenated year-and-week number, anchored on the week
-            // containing today.
+            // The earliest job date is taken among days of the object week that come after today
+            // and lie less than ten weeks ahead of it, in this year or the next, anchored on the
+            // week containing today.
             sqlParser.Sql(@"SELECT TO_CHAR(MIN(DD.JOB_DATE), 'YYYYMM') PLAN_PRODUCE_DATE
                             FROM T_VE_BU_EMP_W W,
                                 T_VE_BU_EMP_D D,
@@ -359,8 +359,8 @@ namespace EVRILIO.DataAccess.Vehicle.Produce
                             AND W.EMP_M_ID = M.EMP_M_ID
                             AND MM.EMP_M_ID = DD.EMP_M_ID
                             AND DD.PASS_COUNT_WEEK = W.OBJECT_WEEK
-                            AND MM.JOB_YEAR || DD.PASS_COUNT_WEEK > W.OBJECT_YEAR || W.PASS_COUNT_WEEK
-                            AND TO_NUMBER(MM.JOB_YEAR || DD.PASS_COUNT_WEEK) - TO_NUMBER(W.OBJECT_YEAR || W.PASS_COUNT_WEEK) < 10
+                            AND DD.JOB_DATE > D.JOB_DATE
+                            AND DD.JOB_DATE < D.JOB_DATE + 10 * 7
                             AND W.IS_ENABLE = '1'
                             AND M.IS_ENABLE = '1'
                             AND D.IS_ENABLE = '1'
