@@ -429,8 +429,8 @@ namespace EVRILIO.DataAccess.Vehicle.Produce
                         NVL(M.DISTRIBUTE_ORDER_NUM,0) DISTRIBUTE_ORDER_NUM, --已分配未扣款
                         NVL(M.OVER_ORDER_NUM,0) OVER_ORDER_NUM, --填框订单(对象周)
                         NVL(M.OVER_ORDER_L_NUM,0) OVER_ORDER_L_NUM, --填框订单(对象周后)
-                        M.WAIT_DISTRIBUTE_NUM + M.DISTRIBUTE_ORDER_NUM +
-                        M.OVER_ORDER_NUM + M.OVER_ORDER_L_NUM AS ORDERNUM, --采购单总数
+                        NVL(M.WAIT_DISTRIBUTE_NUM,0) + NVL(M.DISTRIBUTE_ORDER_NUM,0) +
+                        NVL(M.OVER_ORDER_NUM,0) + NVL(M.OVER_ORDER_L_NUM,0) AS ORDERNUM, --采购单总数
                         NVL(M.PV_STOCK_NUM,0) PV_STOCK_NUM, --DFL在库库存天数
                         NVL(M.PV_DAY_NUM,0) PV_DAY_NUM, --补填后DFL库存天数
                         NVL(M.OVER_HOUSE_NOLIMIT_NUM,0) OVER_HOUSE_NOLIMIT_NUM, --DFL在库可供销货
