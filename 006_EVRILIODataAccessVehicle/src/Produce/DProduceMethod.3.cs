@@ -426,15 +426,18 @@ namespace EVRILIO.DataAccess.Vehicle.Produce
             //附表人员标识
             string strEMPRIDType = string.Empty;
 
+            //每个车系班组占用的行数
+            int rowsPerGroup = 2 + dtEMPLookUp.Rows.Count;
+
             //双循环为新建的表进行值匹配
             for (int i = 0; i < dtEMPM.Rows.Count; i++)
             {
-                dt.Rows[i * 7][0] = "通算周";
-                dt.Rows[i * 7 + 1][0] = dtEMPM.Rows[i]["JOB_YEAR"].ToString().Trim()
+                dt.Rows[i * rowsPerGroup][0] = "通算周";
+                dt.Rows[i * rowsPerGroup + 1][0] = dtEMPM.Rows[i]["JOB_YEAR"].ToString().Trim()
                     + dtEMPM.Rows[i]["JOB_MONTH"].ToString().Trim();
                 for (int j = 1; j <= dtEMPLookUp.Rows.Count; j++)
                 {
-                    dt.Rows[i * 7 + 1 + j][0] = dtEMPLookUp.Rows[j - 1]["LOOKUP_VALUE_NAME"].ToString().Trim();
+                    dt.Rows[i * rowsPerGroup + 1 + j][0] = dtEMPLookUp.Rows[j - 1]["LOOKUP_VALUE_NAME"].ToString().Trim();
                 }
 
                 strEMPMID = dtEMPM.Rows[i][0].ToString().Trim();
@@ -444,8 +447,8 @@ namespace EVRILIO.DataAccess.Vehicle.Produce
                 {
                     if (drEMPDs[j]["OBJECT_WEEK_STATUS"].ToString().Trim() == "1")
                     {
-                        dt.Rows[i * 7][j + 1] = "★★W" + drEMPDs[j]["PASS_COUNT_WEEK"].ToString().Trim();
-                        dt.Rows[i * 7 + 1][j + 1] = "★★" + Convert.ToDateTime(drEMPDs[j]["JOB_DATE"]).Date.ToString("yyyyMMdd").Substring(6, 2);
+                        dt.Rows[i * rowsPerGroup][j + 1] = "★★W" + drEMPDs[j]["PASS_COUNT_WEEK"].ToString().Trim();
+                        dt.Rows[i * rowsPerGroup + 1][j + 1] = "★★" + Convert.ToDateTime(drEMPDs[j]["JOB_DATE"]).Date.ToString("yyyyMMdd").Substring(6, 2);
 
                         strEMPDID = drEMPDs[j]["EMP_D_ID"].ToString().Trim();
                         DataRow[] dr = dtEMPR.Select(" EMP_D_ID='" + strEMPDID+"' ");
@@ -453,20 +456,20 @@ namespace EVRILIO.DataAccess.Vehicle.Produce
                         {
                             strEMPRIDType = row["JOB_TYPE"].ToString().Trim();
                             int type = Convert.ToInt32(strEMPRIDType);
-                            dt.Rows[i * 7 + 1 + type][j + 1] = "★★★";
+                            dt.Rows[i * rowsPerGroup + 1 + type][j + 1] = "★★★";
                         }
                     }
                     else
                     {
-                        if (dt.Rows[i * 7][j].ToString().Contains("W" + drEMPDs[j]["PASS_COUNT_WEEK"].ToString().Trim()))
+                        if (dt.Rows[i * rowsPerGroup][j].ToString().Contains("W" + drEMPDs[j]["PASS_COUNT_WEEK"].ToString().Trim()))
                         {
-                            dt.Rows[i * 7][j + 1] = dt.Rows[i * 7][j];
+                            dt.Rows[i * rowsPerGroup][j + 1] = dt.Rows[i * rowsPerGroup][j];
                         }
                         else
                         {
-                            dt.Rows[i * 7][j + 1] = "W" + drEMPDs[j]["PASS_COUNT_WEEK"].ToString().Trim();
+                            dt.Rows[i * rowsPerGroup][j + 1] = "W" + drEMPDs[j]["PASS_COUNT_WEEK"].ToString().Trim();
                         }
-                        dt.Rows[i * 7 + 1][j + 1] = Convert.ToDateTime(drEMPDs[j]["JOB_DATE"]).Date.ToString("yyyyMMdd").Substring(6, 2);
+                        dt.Rows[i * rowsPerGroup + 1][j + 1] = Convert.ToDateTime(drEMPDs[j]["JOB_DATE"]).Date.ToString("yyyyMMdd").Substring(6, 2);
 
                         strEMPDID = drEMPDs[j]["EMP_D_ID"].ToString().Trim();
                         DataRow[] dr = dtEMPR.Select(" EMP_D_ID='" + strEMPDID+"' ");
@@ -474,7 +477,7 @@ namespace EVRILIO.DataAccess.Vehicle.Produce
                         {
                             strEMPRIDType = row["JOB_TYPE"].ToString().Trim();
                             int type = Convert.ToInt32(strEMPRIDType);
-                            dt.Rows[i * 7 + 1 + type][j + 1] = "★";
+                            dt.Rows[i * rowsPerGroup + 1 + type][j + 1] = "★";
                         }
                     }
                 }
