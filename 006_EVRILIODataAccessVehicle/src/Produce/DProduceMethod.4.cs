@@ -642,14 +642,14 @@ namespace EVRILIO.DataAccess.Vehicle.Produce
             //月份循环（JOB_MONTH----------月份）
             for (int i = 0; i < dTableWEEK.Rows.Count; i++)
             {
-                // This relies on QueryEMPWeek returning rows sorted by month, so all rows of a
-                // month are adjacent.
+                // This relies on QueryEMPWeek returning rows sorted by year and month, so all rows
+                // of a month are adjacent.
                 DataRow dr = dTableVirtual.NewRow();
                 dr["JOB_YEAR"] = dTableWEEK.Rows[i]["OBJECT_YEAR"];
                 dr["JOB_MONTH"] = Convert.ToInt32(dTableWEEK.Rows[i]["JOB_MONTH"]);
 
                 //通算周循环（PASS_COUNT_WEEK---7，8，9，10）
-                DataRow[] drArray = dTableWEEK.Select(" JOB_MONTH='" + dTableWEEK.Rows[i]["JOB_MONTH"].ToString() + "'");
+                DataRow[] drArray = dTableWEEK.Select(" OBJECT_YEAR='" + dTableWEEK.Rows[i]["OBJECT_YEAR"].ToString() + "' AND JOB_MONTH='" + dTableWEEK.Rows[i]["JOB_MONTH"].ToString() + "'");
 
                 string sooth = string.Empty;
 
@@ -744,8 +744,8 @@ namespace EVRILIO.DataAccess.Vehicle.Produce
             //验证参数
             if (tran == null)
             {
-                // A transaction is required because this method deletes the year's weeks before
-                // inserting, and a failure must be able to roll back both steps.
+                // A transaction is required because this method deletes the uploaded months' weeks
+                // before inserting, and a failure must be able to roll back both steps.
                 throw new ConcurrencyException("参数tran为空！");
             }
             if (dicParam == null)
@@ -813,14 +813,19 @@ namespace EVRILIO.DataAccess.Vehicle.Produce
 
             //根据年份 删除周计划数据
             IDictionary<string, string> dicParam3 = new Dictionary<string, string>();
-            // strYear holds the year of the last data row only. Every week plan of that year is
-            // deleted, even months that are not in this upload, and weeks of other years in the
-            // upload are not deleted.
-            dicParam3.Add("OBJECT_YEAR", strYear);
-
-            // The delete runs before the header row is removed and before any insert, so the
-            // upload replaces that year's weeks as a whole.
-            DeleteWeekUnable(tran, dicParam3);
+            // The week plans of every uploaded month that has a calendar master are deleted;
+            // months that are not in this upload keep their weeks.
+            for (int i = 1; i < dt.Rows.Count; i++)
+            {
+                DataRow[] drDel = dataTableOne.Select(" JOB_YEAR  = '" + dt.Rows[i][0].ToString().Trim() + "' AND  JOB_MONTH = '" + dt.Rows[i][1].ToString().Trim().PadLeft(2, '0') + "'");
+                if (drDel.Length > 0)
+                {
+                    dicParam3["EMP_M_ID"] = drDel[0]["EMP_M_ID"].ToString();
+                    // The delete runs before the header row is removed and before any insert, so
+                    // the upload replaces each uploaded month's weeks as a whole.
+                    DeleteWeekByMaster(tran, dicParam3);
+                }
+            }
 
             //除去第一行
             dt.Rows.RemoveAt(0);
@@ -863,9 +868,8 @@ namespace EVRILIO.DataAccess.Vehicle.Produce
                         dicParam4["EMP_M_ID"] = empMID;
                         dicParam4["OBJECT_YEAR"] = row[0].ToString();
                         dicParam4["PASS_COUNT_WEEK"] = row[2 + i * 4].ToString().Trim().PadLeft(2, '0');
-                        // PadLeft turns an empty cell into "00", never an empty string, so
-                        // IS_OBJECT below is always "1".
-                        dicParam4["OBJECT_WEEK"] = row[3 + i * 4].ToString().Trim().PadLeft(2, '0');
+                        // An empty cell stays an empty string, so IS_OBJECT below is "0" for it.
+                        dicParam4["OBJECT_WEEK"] = row[3 + i * 4].ToString().Trim() == "" ? "" : row[3 + i * 4].ToString().Trim().PadLeft(2, '0');
 
                         // IS_END is taken from the 4th column of the block, while the extra-week
                         // check below uses the 3rd.
@@ -938,6 +942,11 @@ namespace EVRILIO.DataAccess.Vehicle.Produce
             // Every week row of the year is deleted regardless of its month or enabled state.
             int itemp = SqlQueryParser.Update(@" DELETE FROM T_VE_BU_EMP_W WHERE 1 = 1 AND OBJECT_YEAR = @OBJECT_YEAR", dicParam, tran);
             return itemp;
+        }
+
+        private int DeleteWeekByMaster(DbTransaction tran, IDictionary<string, string> dicParam)
+        {
+            return SqlQueryParser.Update(@" DELETE FROM T_VE_BU_EMP_W WHERE EMP_M_ID = @EMP_M_ID", dicParam, tran);
         }
 
         /// <summary>
