@@ -254,9 +254,9 @@ namespace EVRILIO.DataAccess.Vehicle.Produce
                                                       + " and INCOLOR='" + dt.Rows[i][9].ToString().Trim().ToUpper() + "'"
                                                       + " and PRODUCT_LINE_DIFF='" + dt.Rows[i][10].ToString().Trim().ToUpper() + "'");
 
-                // Only a row matching more than one saved plan row goes to the update list; zero
-                // or one match sends it to the insert list.
-                if (pDataRow.Length > 1)
+                // Only a row matching at least one saved plan row goes to the update list; no
+                // match sends it to the insert list.
+                if (pDataRow.Length > 0)
                 {
                     upDateList.Add(dt.Rows[i]);     //导入数据中排产信息表中存在的数据
                     // baseList holds each base series code once, so each series is cleared only
@@ -587,6 +587,8 @@ namespace EVRILIO.DataAccess.Vehicle.Produce
         /// <returns></returns>
         public DataTable QueryDataJoinEmp(IDictionary<string, string> dicParam)
         {
+            // The IN lists bind their items into a copy, leaving the caller's dictionary as it was.
+            dicParam = new Dictionary<string, string>(dicParam);
             SqlQueryParser sqlQuery = new SqlQueryParser();
             // N_NUM numbers the working days inside each year and month in date order, so it gives
             // the day's position in the month.
@@ -646,14 +648,14 @@ namespace EVRILIO.DataAccess.Vehicle.Produce
                          DbDataType.VarChar);
 
             if (dicParam.ContainsKey("FACTORY_CODE")
-                && string.IsNullOrEmpty(dicParam["FACTORY_CODE"]))
+                && !string.IsNullOrEmpty(dicParam["FACTORY_CODE"]))
             {
-                sqlQuery.Sql("                AND MS.FACTORY_CODE IN( " + dicParam["FACTORY_CODE"] + ")");
+                sqlQuery.Sql("                AND MS.FACTORY_CODE IN( " + BuildInParameters(dicParam["FACTORY_CODE"], "FACTORY_CODE", dicParam) + ")");
             }
             if (dicParam.ContainsKey("BASE_SERIES_CODE")
-                && string.IsNullOrEmpty(dicParam["BASE_SERIES_CODE"]))
+                && !string.IsNullOrEmpty(dicParam["BASE_SERIES_CODE"]))
             {
-                sqlQuery.Sql("                AND MS.BASE_SERIES_CODE IN( " + dicParam["BASE_SERIES_CODE"] + ")");
+                sqlQuery.Sql("                AND MS.BASE_SERIES_CODE IN( " + BuildInParameters(dicParam["BASE_SERIES_CODE"], "BASE_SERIES_CODE", dicParam) + ")");
             }
             sqlQuery.Sql("PRODUCE_CONFIG_CODE",
                          "                AND PRODUCE_CONFIG_CODE = @PRODUCE_CONFIG_CODE",
@@ -665,14 +667,14 @@ namespace EVRILIO.DataAccess.Vehicle.Produce
                          "                AND EIGTEEN_CODE = @EIGTEEN_CODE",
                          DbDataType.VarChar);
             if (dicParam.ContainsKey("CAR_COLOR")
-                && string.IsNullOrEmpty(dicParam["CAR_COLOR"]))
+                && !string.IsNullOrEmpty(dicParam["CAR_COLOR"]))
             {
-                sqlQuery.Sql("                AND CAR_COLOR IN( " + dicParam["CAR_COLOR"] + ")");
+                sqlQuery.Sql("                AND CAR_COLOR IN( " + BuildInParameters(dicParam["CAR_COLOR"], "CAR_COLOR", dicParam) + ")");
             }
             if (dicParam.ContainsKey("INCOLOR")
-                && string.IsNullOrEmpty(dicParam["INCOLOR"]))
+                && !string.IsNullOrEmpty(dicParam["INCOLOR"]))
             {
-                sqlQuery.Sql("                AND INCOLOR IN( " + dicParam["INCOLOR"] + ")");
+                sqlQuery.Sql("                AND INCOLOR IN( " + BuildInParameters(dicParam["INCOLOR"], "INCOLOR", dicParam) + ")");
             }
 
             sqlQuery.Sql("PRODUCT_LINE_DIFF",
