@@ -529,7 +529,8 @@ namespace EVRILIO.DataAccess.Vehicle.Produce
             // optionally limited to one brand.
             sqlQuery.Sql(@"SELECT M.EIGTEEN_CODE, D.CAR_COLOR, D.INCOLOR
                           FROM T_VE_BU_CAR_MASTER_M M, T_VE_BU_CAR_MASTER_D D
-                         WHERE M.IS_ENABLE = '1'
+                         WHERE M.CAR_MASTER_M_ID = D.CAR_MASTER_M_ID
+                           AND M.IS_ENABLE = '1'
                            AND D.IS_ENABLE = '1'
                         ");
             sqlQuery.Sql("CAR_BRAND", "   AND M.CAR_BRAND = @CAR_BRAND");
