@@ -5,6 +5,7 @@ using System.Text;
 using System.Collections;
 using EVRILIO.Tools;
 using System.Data;
+using System.Globalization;
 
 namespace EVRILIO.DataAccess.Vehicle.Produce
 {
@@ -125,9 +126,10 @@ namespace EVRILIO.DataAccess.Vehicle.Produce
                 dt1.Columns.Add("XZM");
                 dt1.Columns.Add("COUNTMONTH");
                 // Appending "-01" makes the input a full date, so "2024-03" becomes 1 March 2024.
-                // An absent key throws, and a value in another format makes Convert fail.
-                DateTime iDateBegin = Convert.ToDateTime(iDic["BEGIN_MONTH"].ToString().Trim() + "-01");
-                DateTime iDateEnd = Convert.ToDateTime(iDic["END_MONTH"].ToString().Trim() + "-01");
+                // An absent or blank month falls back to the earliest or latest month in the data,
+                // and a value in another format makes Convert fail.
+                DateTime iDateBegin = ResolveMonth(iDic, "BEGIN_MONTH", dt, 4, true);
+                DateTime iDateEnd = ResolveMonth(iDic, "END_MONTH", dt, 4, false);
                 DateTime iDate = iDateBegin;
                 // Every month in the range gets six columns, named like "W12024-03" through
                 // "W52024-03" plus "合计2024-03". A range of three months adds 18 columns after the
@@ -226,8 +228,8 @@ namespace EVRILIO.DataAccess.Vehicle.Produce
                 dt1.Columns.Add("BASE_SERIES_CODE");
                 dt1.Columns.Add("XZM");
                 dt1.Columns.Add("COUNTMONTH");
-                DateTime iDateBegin = Convert.ToDateTime(iDic["BEGIN_MONTH"].ToString().Trim() + "-01");
-                DateTime iDateEnd = Convert.ToDateTime(iDic["END_MONTH"].ToString().Trim() + "-01");
+                DateTime iDateBegin = ResolveMonth(iDic, "BEGIN_MONTH", dt, 4, true);
+                DateTime iDateEnd = ResolveMonth(iDic, "END_MONTH", dt, 4, false);
                 DateTime iDate = iDateBegin;
                 while (iDate <= iDateEnd)
                 {
@@ -282,7 +284,8 @@ namespace EVRILIO.DataAccess.Vehicle.Produce
                        AND MM.BASE_SERIES_CODE = M.BASE_SERIES_CODE
                        AND MM.EIGTEEN_CODE = M.EIGTEEN_CODE
                        AND M.CAR_COLOR = DD.CAR_COLOR
-                       AND M.INCOLOR = DD.INCOLOR ");
+                       AND M.INCOLOR = DD.INCOLOR
+                       AND MM.CAR_MASTER_M_ID = DD.CAR_MASTER_M_ID ");
             IDictionary<string, string> IDic1 = new Dictionary<string, string>();
             if (iDic.ContainsKey("CAR_BRAND") && iDic["CAR_BRAND"].ToString().Trim() != "")
             {
@@ -351,8 +354,8 @@ namespace EVRILIO.DataAccess.Vehicle.Produce
                 dt1.Columns.Add("INCOLOR");
                 dt1.Columns.Add("COUNTMONTH");
                 dt1.Columns.Add("CAR_WEEKNO_M_ID");
-                DateTime iDateBegin = Convert.ToDateTime(iDic["BEGIN_MONTH"].ToString().Trim() + "-01");
-                DateTime iDateEnd = Convert.ToDateTime(iDic["END_MONTH"].ToString().Trim() + "-01");
+                DateTime iDateBegin = ResolveMonth(iDic, "BEGIN_MONTH", dt, 7, true);
+                DateTime iDateEnd = ResolveMonth(iDic, "END_MONTH", dt, 7, false);
                 DateTime iDate = iDateBegin;
                 while (iDate <= iDateEnd)
                 {
@@ -443,8 +446,8 @@ namespace EVRILIO.DataAccess.Vehicle.Produce
                 dt1.Columns.Add("INCOLOR");
                 dt1.Columns.Add("COUNTMONTH");
                 dt1.Columns.Add("CAR_WEEKNO_M_ID");
-                DateTime iDateBegin = Convert.ToDateTime(iDic["BEGIN_MONTH"].ToString().Trim() + "-01");
-                DateTime iDateEnd = Convert.ToDateTime(iDic["END_MONTH"].ToString().Trim() + "-01");
+                DateTime iDateBegin = ResolveMonth(iDic, "BEGIN_MONTH", dt, 7, true);
+                DateTime iDateEnd = ResolveMonth(iDic, "END_MONTH", dt, 7, false);
                 DateTime iDate = iDateBegin;
                 while (iDate <= iDateEnd)
                 {
@@ -488,6 +491,32 @@ namespace EVRILIO.DataAccess.Vehicle.Produce
                 parameters[key] = item;
             }
             return names.ToString();
+        }
+
+        /// <summary>
+        /// Returns the first day of the "yyyy-MM" month held under key. When the key is absent or
+        /// blank, the earliest (first) or latest "yyyyMM" month in column col of dt is used.
+        /// </summary>
+        private static DateTime ResolveMonth(IDictionary<string, string> iDic, string key, DataTable dt, int col, bool first)
+        {
+            if (iDic.ContainsKey(key) && iDic[key].ToString().Trim() != "")
+            {
+                return Convert.ToDateTime(iDic[key].ToString().Trim() + "-01");
+            }
+            DateTime result = first ? DateTime.MaxValue : DateTime.MinValue;
+            if (dt != null)
+            {
+                foreach (DataRow dr in dt.Rows)
+                {
+                    DateTime month;
+                    if (DateTime.TryParseExact(dr[col].ToString().Trim(), "yyyyMM", CultureInfo.InvariantCulture, DateTimeStyles.None, out month)
+                        && (first ? month < result : month > result))
+                    {
+                        result = month;
+                    }
+                }
+            }
+            return result;
         }
     }
 }
