@@ -205,21 +205,21 @@ namespace EVRILIO.DataAccess.Vehicle.Produce
                     select  'x'  from  T_VE_BU_CAR_WEEKNO_M M
                         where m.CAR_WEEKNO_M_ID=d.CAR_WEEKNO_M_ID 
                         and d.plan_year||d.plan_month='" + monData +
-                        "'  and m.BASE_SERIES_CODE='" + drMrow[1].ToString() +
-                        "' AND M.FACTORY_CODE='" + drMrow[0].ToString() + "')";
+                        "'  and m.BASE_SERIES_CODE='" + drMrow[1].ToString().Replace("'", "''") +
+                        "' AND M.FACTORY_CODE='" + drMrow[0].ToString().Replace("'", "''") + "')";
                 //删除月度计划
                 SqlQueryParser.Update(sql, new Dictionary<string, string>(), tran);
 
                 sql = @"delete  T_VE_BU_CAR_WEEKNO_d d  where exists (  select  'x'  from  T_VE_BU_CAR_WEEKNO_M M where m.CAR_WEEKNO_M_ID=d.CAR_WEEKNO_M_ID " +
                      " and d.plan_year||d.plan_month='" + monData1 +
-                     "'  and m.BASE_SERIES_CODE='" + drMrow[1].ToString() +
-                     "' AND M.FACTORY_CODE='" + drMrow[0].ToString() + "')";
+                     "'  and m.BASE_SERIES_CODE='" + drMrow[1].ToString().Replace("'", "''") +
+                     "' AND M.FACTORY_CODE='" + drMrow[0].ToString().Replace("'", "''") + "')";
                 SqlQueryParser.Update(sql, new Dictionary<string, string>(), tran);
 
                 sql = @"delete  T_VE_BU_CAR_WEEKNO_d d  where exists (  select  'x'  from  T_VE_BU_CAR_WEEKNO_M M where m.CAR_WEEKNO_M_ID=d.CAR_WEEKNO_M_ID " +
                      " and d.plan_year||d.plan_month='" + monData2 +
-                     "'  and m.BASE_SERIES_CODE='" + drMrow[1].ToString() +
-                     "' AND M.FACTORY_CODE='" + drMrow[0].ToString() + "')";
+                     "'  and m.BASE_SERIES_CODE='" + drMrow[1].ToString().Replace("'", "''") +
+                     "' AND M.FACTORY_CODE='" + drMrow[0].ToString().Replace("'", "''") + "')";
                 SqlQueryParser.Update(sql, new Dictionary<string, string>(), tran);
             }
             
@@ -230,9 +230,9 @@ namespace EVRILIO.DataAccess.Vehicle.Produce
                 drMrow = row;
                 dtCarBrand = new DataTable();
                 sql = "select CAR_WEEKNO_M_ID from T_VE_BU_CAR_WEEKNO_M M\twhere CAR_BRAND='{0}' AND M.FACTORY_CODE = '{1}' AND BASE_SERIES_CODE='{2}' AND EIGTEEN_CODE = '{3}' AND\tM.CAR_COLOR = '{4}' AND M.INCOLOR = '{5}'";
-                sql = string.Format(sql, drMrow[0].ToString().ToUpper(), drMrow[1].ToString().ToUpper(),
-                                      drMrow[2].ToString().ToUpper(), drMrow[5].ToString().ToUpper(),
-                                      drMrow[6].ToString().ToUpper(), drMrow[7].ToString().ToUpper());
+                sql = string.Format(sql, drMrow[0].ToString().ToUpper().Replace("'", "''"), drMrow[1].ToString().ToUpper().Replace("'", "''"),
+                                      drMrow[2].ToString().ToUpper().Replace("'", "''"), drMrow[5].ToString().ToUpper().Replace("'", "''"),
+                                      drMrow[6].ToString().ToUpper().Replace("'", "''"), drMrow[7].ToString().ToUpper().Replace("'", "''"));
                 p.Clear();
                 p.Sql(sql);
                 dtCarBrand = p.Query(dicParam);
@@ -248,10 +248,10 @@ namespace EVRILIO.DataAccess.Vehicle.Produce
                         (CAR_WEEKNO_M_ID, CAR_BRAND, FACTORY_CODE,  BASE_SERIES_CODE, PRODUCE_CONFIG_CODE, 
                         PRODUCE_TYPE, EIGTEEN_CODE, CAR_COLOR, INCOLOR, CREATOR, MODIFIER)
                     VALUES('{0}','{1}','{2}','{3}','{4}','{5}','{6}','{7}','{8}','{9}','{10}')";
-                    sql = string.Format(sql, dataCode, drMrow[0].ToString().ToUpper(), drMrow[1].ToString().ToUpper(),
-                                      drMrow[2].ToString().ToUpper(), drMrow[3].ToString().ToUpper(),
-                                      drMrow[4].ToString().ToUpper(), drMrow[5].ToString().ToUpper(),
-                                      drMrow[6].ToString().ToUpper(), drMrow[7].ToString().ToUpper(),
+                    sql = string.Format(sql, dataCode, drMrow[0].ToString().ToUpper().Replace("'", "''"), drMrow[1].ToString().ToUpper().Replace("'", "''"),
+                                      drMrow[2].ToString().ToUpper().Replace("'", "''"), drMrow[3].ToString().ToUpper().Replace("'", "''"),
+                                      drMrow[4].ToString().ToUpper().Replace("'", "''"), drMrow[5].ToString().ToUpper().Replace("'", "''"),
+                                      drMrow[6].ToString().ToUpper().Replace("'", "''"), drMrow[7].ToString().ToUpper().Replace("'", "''"),
                                       dicParam["USER_ID"], dicParam["USER_ID"]);
                     SqlQueryParser.Update(sql, new Dictionary<string, string>(), tran);
                 }
