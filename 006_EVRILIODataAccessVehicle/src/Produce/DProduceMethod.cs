@@ -104,8 +104,18 @@ namespace EVRILIO.DataAccess.Vehicle.Produce
                     dt.Columns.Add("EIGTEEN_CODE");
                     dt.Columns.Add("CAR_COLOR");
                     dt.Columns.Add("INCOLOR");
-                    DateTime iStartTime = Convert.ToDateTime(iDic["BEGIN_MONTH"].ToString().Trim() + "-01");
-                    DateTime iEndTime = Convert.ToDateTime(iDic["END_MONTH"].ToString().Trim() + "-01");
+                    DateTime iStartTime = DateTime.MaxValue;
+                    DateTime iEndTime = DateTime.MinValue;
+                    foreach (DataRow planRow in pDataTable.Rows)
+                    {
+                        DateTime iPlan = new DateTime(Convert.ToInt32(planRow[7].ToString().Trim()), Convert.ToInt32(planRow[8].ToString().Trim()), 1);
+                        if (iPlan < iStartTime) iStartTime = iPlan;
+                        if (iPlan > iEndTime) iEndTime = iPlan;
+                    }
+                    if (iDic.ContainsKey("BEGIN_MONTH") && iDic["BEGIN_MONTH"].ToString().Trim() != "")
+                        iStartTime = Convert.ToDateTime(iDic["BEGIN_MONTH"].ToString().Trim() + "-01");
+                    if (iDic.ContainsKey("END_MONTH") && iDic["END_MONTH"].ToString().Trim() != "")
+                        iEndTime = Convert.ToDateTime(iDic["END_MONTH"].ToString().Trim() + "-01");
                     DateTime iMonth = iStartTime;
                     for (; iMonth <= iEndTime; iMonth = iMonth.AddMonths(1))
                     {
@@ -171,8 +181,8 @@ namespace EVRILIO.DataAccess.Vehicle.Produce
                     dt.Columns.Add("EIGTEEN_CODE");
                     dt.Columns.Add("CAR_COLOR");
                     dt.Columns.Add("INCOLOR");
-                    DateTime iStartTime = Convert.ToDateTime(iDic["BEGIN_MONTH"].ToString().Trim() + "-01");
-                    DateTime iEndTime = Convert.ToDateTime(iDic["END_MONTH"].ToString().Trim() + "-01");
+                    DateTime iStartTime = iDic.ContainsKey("BEGIN_MONTH") && iDic["BEGIN_MONTH"].ToString().Trim() != "" ? Convert.ToDateTime(iDic["BEGIN_MONTH"].ToString().Trim() + "-01") : DateTime.MaxValue;
+                    DateTime iEndTime = iDic.ContainsKey("END_MONTH") && iDic["END_MONTH"].ToString().Trim() != "" ? Convert.ToDateTime(iDic["END_MONTH"].ToString().Trim() + "-01") : DateTime.MinValue;
                     for (; iStartTime <= iEndTime; iStartTime = iStartTime.AddMonths(1))
                     {
                         dt.Columns.Add(iStartTime.ToString("yyyy-MM"));
