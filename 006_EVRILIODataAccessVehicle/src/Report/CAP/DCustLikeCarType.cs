@@ -62,14 +62,14 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
 					TO_CHAR(CUST_INTENT.CREATED_DATE,'YYYY-MM') SUMMARY_MONTH, /*月份*/
 					CUST_CFG.SMALL_CAR_TYPE_ID,/*意向车型ID*/
 					S_TYPE.SMALL_CAR_TYPE_CN,/*意向车型*/
-					NVL(AA.HOLD_CUST_AMOUNT,0) PRE_HOLD_CUST,/*展厅留存客户数*/
-					NVL(BB.HOLD_CUST_ORDER,0) PRE_HOLD_ORDER,/*留存客户产生订单*/
-					NVL(CC.NEW_CUST_AMOUNT,0) CURRENT_NEW_CUST,/*本月新增客户数*/
-					NVL(DD.ROOM_CUST_AMOUNT,0) ROOM_NEW_CUST,/*展厅新增意向客户数*/
-					NVL(EE.ROOM_CUST_ORDER,0) ROOM_NEW_ORDER,/*展厅新增意向客户订单*/
-					NVL(FF.MONTH_NEW_ORDER,0) CURRENT_M_ORDER,/*本月新增订单*/
-					NVL(GG.PRE_MONTH_ORDER,0) PRE_M_ORDER,/*上月留存订单*/
-					NVL(HH.DELIVERY_STATUS/(FF.MONTH_NEW_ORDER+GG.PRE_MONTH_ORDER),0) DELIVERY_RATE /*交车转换率*/
+					" + SumColumns("AA", "HOLD_CUST_AMOUNT", startMonth.Length) + @" PRE_HOLD_CUST,/*展厅留存客户数*/
+					" + SumColumns("BB", "HOLD_CUST_ORDER", startMonth.Length) + @" PRE_HOLD_ORDER,/*留存客户产生订单*/
+					" + SumColumns("CC", "NEW_CUST_AMOUNT", startMonth.Length) + @" CURRENT_NEW_CUST,/*本月新增客户数*/
+					" + SumColumns("DD", "ROOM_CUST_AMOUNT", startMonth.Length) + @" ROOM_NEW_CUST,/*展厅新增意向客户数*/
+					" + SumColumns("EE", "ROOM_CUST_ORDER", startMonth.Length) + @" ROOM_NEW_ORDER,/*展厅新增意向客户订单*/
+					" + SumColumns("FF", "MONTH_NEW_ORDER", startMonth.Length) + @" CURRENT_M_ORDER,/*本月新增订单*/
+					" + SumColumns("GG", "PRE_MONTH_ORDER", startMonth.Length) + @" PRE_M_ORDER,/*上月留存订单*/
+					NVL(" + SumColumns("HH", "DELIVERY_STATUS", startMonth.Length) + "/(NULLIF(" + SumColumns("FF", "MONTH_NEW_ORDER", startMonth.Length) + ",0)+NULLIF(" + SumColumns("GG", "PRE_MONTH_ORDER", startMonth.Length) + @",0)),0) DELIVERY_RATE /*交车转换率*/
 					FROM T_MDM_DLR_CUST_INTENT CUST_INTENT
 					INNER JOIN T_MDM_VE_CAR_CONFIG CUST_CFG ----车型配置
 								ON CUST_CFG.CAR_CONFIG_CODE=CUST_INTENT.INTENT_CAR_TYPE
@@ -99,7 +99,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
                     sqlParser.Sql(" AND S_ORDER.SALE_ORDER_DATE<TO_DATE('" + EscapeSqlText(endMonth[y]) + "','YYYY-MM-DD') ");
                     sqlParser.Sql(@" )
 			            GROUP BY CFG.SMALL_CAR_TYPE_ID,TO_CHAR(INTENT.CREATED_DATE,'YYYY-MM')
-			            ) AA ON AA.SMALL_CAR_TYPE_ID=CUST_CFG.SMALL_CAR_TYPE_ID AND AA.SUMMARY_MONTH =TO_CHAR(CUST_INTENT.CREATED_DATE,'YYYY-MM') 
+			            ) AA" + y + " ON AA" + y + ".SMALL_CAR_TYPE_ID=CUST_CFG.SMALL_CAR_TYPE_ID AND AA" + y + @".SUMMARY_MONTH =TO_CHAR(CUST_INTENT.CREATED_DATE,'YYYY-MM') 
 			            LEFT JOIN
 			            (
 			            SELECT 
@@ -122,7 +122,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
                     sqlParser.Sql(" AND INTENT.CREATED_DATE>TO_DATE('" + EscapeSqlText(preStartMonth[y]) + "','YYYY-MM-DD')  ");
                     sqlParser.Sql(" AND INTENT.CREATED_DATE<TO_DATE('" + EscapeSqlText(preEndMonth[y]) + "','YYYY-MM-DD')  ");
                     sqlParser.Sql(@" GROUP BY CFG.SMALL_CAR_TYPE_ID,TO_CHAR(INTENT.CREATED_DATE,'YYYY-MM')
-			            ) BB ON BB.SMALL_CAR_TYPE_ID=CUST_CFG.SMALL_CAR_TYPE_ID AND BB.SUMMARY_MONTH =TO_CHAR(CUST_INTENT.CREATED_DATE,'YYYY-MM') 
+			            ) BB" + y + " ON BB" + y + ".SMALL_CAR_TYPE_ID=CUST_CFG.SMALL_CAR_TYPE_ID AND BB" + y + @".SUMMARY_MONTH =TO_CHAR(CUST_INTENT.CREATED_DATE,'YYYY-MM') 
 			            LEFT JOIN 
 			            (
 			            SELECT 
@@ -136,7 +136,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
                     sqlParser.Sql(" AND INTENT.CREATED_DATE>TO_DATE('" + EscapeSqlText(preStartMonth[y]) + "','YYYY-MM-DD') ");
                     sqlParser.Sql(" AND INTENT.CREATED_DATE<TO_DATE('" + EscapeSqlText(preEndMonth[y]) + "','YYYY-MM-DD') ");
                     sqlParser.Sql(@" GROUP BY CFG.SMALL_CAR_TYPE_ID,TO_CHAR(INTENT.CREATED_DATE,'YYYY-MM')
-			            ) CC ON CC.SMALL_CAR_TYPE_ID=CUST_CFG.SMALL_CAR_TYPE_ID AND CC.SUMMARY_MONTH =TO_CHAR(CUST_INTENT.CREATED_DATE,'YYYY-MM') 
+			            ) CC" + y + " ON CC" + y + ".SMALL_CAR_TYPE_ID=CUST_CFG.SMALL_CAR_TYPE_ID AND CC" + y + @".SUMMARY_MONTH =TO_CHAR(CUST_INTENT.CREATED_DATE,'YYYY-MM') 
 			            LEFT JOIN 
 			            (
 			            SELECT 
@@ -152,7 +152,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
                     sqlParser.Sql(" AND INTENT.CREATED_DATE>=TO_DATE('" + EscapeSqlText(startMonth[y]) + "','YYYY-MM-DD') ");
                     sqlParser.Sql(" AND INTENT.CREATED_DATE<=TO_DATE('" + EscapeSqlText(endMonth[y]) + "','YYYY-MM-DD') ");
                     sqlParser.Sql(@" GROUP BY CFG.SMALL_CAR_TYPE_ID,TO_CHAR(INTENT.CREATED_DATE,'YYYY-MM')
-			            )  DD ON DD.SMALL_CAR_TYPE_ID=CUST_CFG.SMALL_CAR_TYPE_ID AND DD.SUMMARY_MONTH =TO_CHAR(CUST_INTENT.CREATED_DATE,'YYYY-MM') 
+			            )  DD" + y + " ON DD" + y + ".SMALL_CAR_TYPE_ID=CUST_CFG.SMALL_CAR_TYPE_ID AND DD" + y + @".SUMMARY_MONTH =TO_CHAR(CUST_INTENT.CREATED_DATE,'YYYY-MM') 
 			            LEFT JOIN 
 			            (
 			            SELECT 
@@ -175,7 +175,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
                     sqlParser.Sql(" AND INTENT.CREATED_DATE>TO_DATE('" + EscapeSqlText(startMonth[y]) + "','YYYY-MM-DD') ");
                     sqlParser.Sql(" AND INTENT.CREATED_DATE<TO_DATE('" + EscapeSqlText(endMonth[y]) + "','YYYY-MM-DD')  ");
                     sqlParser.Sql(@" GROUP BY CFG.SMALL_CAR_TYPE_ID,TO_CHAR(INTENT.CREATED_DATE,'YYYY-MM')
-			            ) EE ON EE.SMALL_CAR_TYPE_ID=CUST_CFG.SMALL_CAR_TYPE_ID AND EE.SUMMARY_MONTH =TO_CHAR(CUST_INTENT.CREATED_DATE,'YYYY-MM') 
+			            ) EE" + y + " ON EE" + y + ".SMALL_CAR_TYPE_ID=CUST_CFG.SMALL_CAR_TYPE_ID AND EE" + y + @".SUMMARY_MONTH =TO_CHAR(CUST_INTENT.CREATED_DATE,'YYYY-MM') 
 			            LEFT JOIN 
 			            (
 			            SELECT 
@@ -196,7 +196,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
                     sqlParser.Sql(" AND INTENT.CREATED_DATE>=TO_DATE('" + EscapeSqlText(startMonth[y]) + "','YYYY-MM-DD') ");
                     sqlParser.Sql(" AND INTENT.CREATED_DATE<=TO_DATE('" + EscapeSqlText(endMonth[y]) + "','YYYY-MM-DD') ");
                     sqlParser.Sql(@" GROUP BY CFG.SMALL_CAR_TYPE_ID,TO_CHAR(INTENT.CREATED_DATE,'YYYY-MM')
-			            ) FF ON FF.SMALL_CAR_TYPE_ID=CUST_CFG.SMALL_CAR_TYPE_ID AND FF.SUMMARY_MONTH =TO_CHAR(CUST_INTENT.CREATED_DATE,'YYYY-MM') 
+			            ) FF" + y + " ON FF" + y + ".SMALL_CAR_TYPE_ID=CUST_CFG.SMALL_CAR_TYPE_ID AND FF" + y + @".SUMMARY_MONTH =TO_CHAR(CUST_INTENT.CREATED_DATE,'YYYY-MM') 
 			            LEFT JOIN 
 			            (
 			            SELECT 
@@ -218,7 +218,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
 						            AND TO_NUMBER(D_ORDER.SALE_ORDER_STATE) NOT IN ('4','5')
 			            WHERE 1=1
 			            GROUP BY CFG.SMALL_CAR_TYPE_ID,TO_CHAR(INTENT.CREATED_DATE,'YYYY-MM')
-			            ) GG ON GG.SMALL_CAR_TYPE_ID=CUST_CFG.SMALL_CAR_TYPE_ID AND GG.SUMMARY_MONTH =TO_CHAR(CUST_INTENT.CREATED_DATE,'YYYY-MM') 
+			            ) GG" + y + " ON GG" + y + ".SMALL_CAR_TYPE_ID=CUST_CFG.SMALL_CAR_TYPE_ID AND GG" + y + @".SUMMARY_MONTH =TO_CHAR(CUST_INTENT.CREATED_DATE,'YYYY-MM') 
 			            LEFT JOIN 
 			            (
 			            SELECT 
@@ -242,7 +242,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
                     sqlParser.Sql(" AND DELIVERY.DELIVERY_DATE<=TO_DATE('" + EscapeSqlText(endMonth[y]) + "','YYYY-MM-DD') ");
                     sqlParser.Sql(@" WHERE 1=1 
 			            GROUP BY CFG.SMALL_CAR_TYPE_ID,TO_CHAR(INTENT.CREATED_DATE,'YYYY-MM')
-			            ) HH ON HH.SMALL_CAR_TYPE_ID=CUST_CFG.SMALL_CAR_TYPE_ID AND HH.SUMMARY_MONTH =TO_CHAR(CUST_INTENT.CREATED_DATE,'YYYY-MM')
+			            ) HH" + y + " ON HH" + y + ".SMALL_CAR_TYPE_ID=CUST_CFG.SMALL_CAR_TYPE_ID AND HH" + y + @".SUMMARY_MONTH =TO_CHAR(CUST_INTENT.CREATED_DATE,'YYYY-MM')
 			            ");
                 }
                 sqlParser.Sql(@" INNER JOIN T_MDM_DLR_CUST_INFO INFO
@@ -301,6 +301,23 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
         private static string EscapeSqlText(string value)
         {
             return value == null ? null : value.Replace("'", "''");
+        }
+
+        /// <summary>
+        /// 生成各月份同名列的合计表达式
+        /// </summary>
+        /// <param name="alias">别名前缀</param>
+        /// <param name="column">列名</param>
+        /// <param name="count">月份数</param>
+        /// <returns>合计表达式</returns>
+        private static string SumColumns(string alias, string column, int count)
+        {
+            string[] parts = new string[count];
+            for (int i = 0; i < count; i++)
+            {
+                parts[i] = "NVL(" + alias + i + "." + column + ",0)";
+            }
+            return "(" + string.Join("+", parts) + ")";
         }
     }
     
