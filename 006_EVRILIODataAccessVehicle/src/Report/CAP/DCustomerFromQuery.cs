@@ -107,7 +107,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
             ON DLR.BIG_AREA_ID=BIG.BIG_AREA_ID");
                 sb.Append(@")BB
     ON AA.DLR_ID = BB.DLR_ID 
-    and aa.TREE_TYPE='1'"
+    WHERE aa.TREE_TYPE='1'"
 );
                 // Both dates are bound even when their filter was skipped, so START_DATE and
                 // END_DATE must exist as keys.
