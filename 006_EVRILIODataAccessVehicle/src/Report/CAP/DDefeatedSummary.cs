@@ -184,7 +184,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
             }
             if (dicParam.ContainsKey("END_DATE") && !string.IsNullOrEmpty(dicParam["END_DATE"].ToString()))
             {
-                sqlQuery.Sql("END_DATE", "  AND VISIT.CREATED_DATE<=TO_DATE(@END_DATE, 'YYYY-MM-DD')", DbDataType.DbType_String);
+                sqlQuery.Sql("END_DATE", "  AND VISIT.CREATED_DATE<TO_DATE(@END_DATE, 'YYYY-MM-DD')+1", DbDataType.DbType_String);
                 param.Add("END_DATE", dicParam["END_DATE"].ToString());
             }
             if (dicParam.ContainsKey("CAR_SERIES_ID") && !string.IsNullOrEmpty(dicParam["CAR_SERIES_ID"].ToString()))
