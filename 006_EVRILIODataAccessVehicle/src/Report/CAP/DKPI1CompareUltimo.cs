@@ -70,7 +70,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
             // merge identical rows. Each branch is wrapped in its own parenthesised SELECT so that
             // it can carry its ORDER BY.
             sql.Sql(@"  
-                         ORDER BY P.ORDER_NO)
+                         ORDER BY MIN(P.ORDER_NO))
                          UNION ALL
                          SELECT * FROM (SELECT '全国'BIG_AREA_NAME,'订单数量1' TYPE1,NVL(SUM(S.KPIS_VALUE), 0) KPIS_VALUE
                           FROM T_MDM_ORG_DLR D
@@ -94,7 +94,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
             {
                 sql.Sql(" AND BASE_CAR_SERIES_CODE IN ( " + ToSqlInList(dicParam["BASE_SERIES_CODE_LIST"]) + " )");
             }
-            sql.Sql(@" ORDER BY P.ORDER_NO)
+            sql.Sql(@" ORDER BY MIN(P.ORDER_NO))
                         UNION ALL
                         SELECT * FROM (SELECT '全国'BIG_AREA_NAME,'交车数量' TYPE1,NVL(SUM(KPIS_VALUE), 0) KPIS_VALUE
                           FROM V_VE_CAP_NEWKPIS_CONSIGNMENT A
@@ -119,7 +119,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
             {
                 sql.Sql(" AND BASE_CAR_SERIES_CODE IN ( " + ToSqlInList(dicParam["BASE_SERIES_CODE_LIST"]) + " )");
             }
-            sql.Sql(@"     ORDER BY A.ORDER_NO)
+            sql.Sql(@"     ORDER BY MIN(A.ORDER_NO))
                         UNION ALL
                         SELECT * FROM (SELECT '全国'BIG_AREA_NAME,'交车数量1' TYPE1,NVL(SUM(KPIS_VALUE), 0) KPIS_VALUE
                           FROM V_VE_CAP_NEWKPIS_CONSIGNMENT A
@@ -137,7 +137,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
                 sql.Sql(" AND BASE_CAR_SERIES_CODE IN ( " + ToSqlInList(dicParam["BASE_SERIES_CODE_LIST"]) + " )");
             }
             sql.Sql(@"   
-                         ORDER BY A.ORDER_NO)
+                         ORDER BY MIN(A.ORDER_NO))
                          UNION ALL
                          SELECT * FROM (SELECT '全国'BIG_AREA_NAME,'提车数量'TYPE1,NVL(SUM(KPIS_VALUE), 0) KPIS_VALUE
                           FROM V_VE_CAP_NEWKPIS_LADING A
@@ -155,7 +155,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
                 sql.Sql(" AND BASE_CAR_SERIES_CODE IN ( " + ToSqlInList(dicParam["BASE_SERIES_CODE_LIST"]) + " )");
             }
             sql.Sql(@"    
-                         ORDER BY A.ORDER_NO)
+                         ORDER BY MIN(A.ORDER_NO))
                         UNION ALL
                         SELECT * FROM (SELECT '全国'BIG_AREA_NAME,'提车数量1'TYPE1,NVL(SUM(KPIS_VALUE), 0) KPIS_VALUE
                           FROM V_VE_CAP_NEWKPIS_LADING A
@@ -173,7 +173,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
                 sql.Sql(" AND BASE_CAR_SERIES_CODE IN ( " + ToSqlInList(dicParam["BASE_SERIES_CODE_LIST"]) + " )");
             }
             sql.Sql(@"   
-                         ORDER BY A.ORDER_NO)
+                         ORDER BY MIN(A.ORDER_NO))
                         UNION ALL
                         SELECT * FROM (SELECT '全国'BIG_AREA_NAME,'库存数量'TYPE1,NVL(SUM(KPIS_VALUE), 0) KPIS_VALUE
                           FROM V_VE_CAP_NEWKPIS_STORAGE A
@@ -193,7 +193,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
                 sql.Sql(" AND BASE_CAR_SERIES_CODE IN ( " + ToSqlInList(dicParam["BASE_SERIES_CODE_LIST"]) + " )");
             }
             sql.Sql(@"    
-                         ORDER BY A.ORDER_NO)
+                         ORDER BY MIN(A.ORDER_NO))
                         UNION ALL
                         SELECT * FROM (SELECT '全国'BIG_AREA_NAME,'库存数量1'TYPE1,NVL(SUM(KPIS_VALUE), 0) KPIS_VALUE
                           FROM V_VE_CAP_NEWKPIS_STORAGE A
@@ -212,7 +212,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
             }
             // The final text closes both the last branch and the outer FROM (...). Added branches
             // must keep this parenthesis balance.
-            sql.Sql(@"    ORDER BY A.ORDER_NO))  ");
+            sql.Sql(@"    ORDER BY MIN(A.ORDER_NO)))  ");
             // The statement is run with the same dictionary that decided which fragments were
             // appended, so every @ name written above has a matching key.
             return sql.Query(dicParam);
