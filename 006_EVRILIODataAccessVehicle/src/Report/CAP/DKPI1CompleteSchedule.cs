@@ -141,7 +141,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
             o.Sql("     group by ORDER_NO, BIG_AREA_NAME, reference_name, DLR_SHORT_NAME\r\n                         order by ORDER_NO) b\r\n                         on a.DLR_SHORT_NAME=b.DLR_SHORT_NAME\r\n                        )\r\n                        union all\r\n                        select * from (select a.BIG_AREA_NAME,a.reference_name,a.DLR_SHORT_NAME,a.dlr_id,'前两月平均交车' type1, 8 order1,b.SORDER,a.ORDER_NO from \r\n                        (SELECT P.BIG_AREA_NAME           BIG_AREA_NAME,\r\n                               r.reference_name reference_name,\r\n                               D.DLR_SHORT_NAME      DLR_SHORT_NAME,\r\n                               D.dlr_id       dlr_id,p.ORDER_NO\r\n                          FROM T_MDM_ORG_DLR D\r\n                         INNER JOIN T_MDM_ORG_BIG_AREA P ON D.BIG_AREA_ID = P.Big_Area_Id\r\n                         inner join t_Ve_Cap_Base_Referdlr_Info I on I.Dlr_Id = D.DLR_ID\r\n                         inner join T_VE_CAP_BASE_REFERENCE_SYS R ON i.reference_id =r.reference_id ");
             if (dicParam.ContainsKey("DLR_ID_LIST") && !string.IsNullOrEmpty(dicParam["DLR_ID_LIST"]))
             {
-                o.Sql(" AND D.dlr_id IN ( " + dicParam["DLR_ID_LIST"] + " )");
+                o.Sql(StringHelper.GetQueryConditionUseOr(dicParam["DLR_ID_LIST"], "D.DLR_ID", 600));
             }
             o.Sql("EMP_ID", "  inner join T_VE_CAP_SUPERVISOR_FOR_DLR S on s.dlr_id=d.dlr_id and s.emp_id=@EMP_ID  ", DbDataType.NChar);
             o.Sql("CAR_BRAND_CODE", "  WHERE d.car_brand_code=@CAR_BRAND_CODE  ", DbDataType.NChar);
@@ -217,7 +217,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
                 o.Sql(" AND BASE_CAR_SERIES_CODE IN ( " + dicParam["BASE_SERIES_CODE_LIST"] + " )");
             }
             o.Sql("      UNION ALL\r\n                        SELECT '全国' BIG_AREA_NAME, '实际库存' TYPE1, SUM(KPIS_VALUE)\r\n                          FROM V_VE_CAP_NEWKPIS_STORAGE ");
-            o.Sql("KPIS_DATE", "  WHERE TRUNC(KPIS_DATE, 'DD') =\r\n                               TRUNC(to_date(last_day((to_date(@KPIS_DATE, 'YYYY-MM-DD'))), 'DD'))   ", DbDataType.NChar);
+            o.Sql("KPIS_DATE", "  WHERE TRUNC(KPIS_DATE, 'DD') =\r\n                               TRUNC(last_day((to_date(@KPIS_DATE, 'YYYY-MM-DD'))), 'DD')   ", DbDataType.NChar);
             o.Sql("CAR_BRAND_CODE", " AND CAR_BRAND_CODE=@CAR_BRAND_CODE  ", DbDataType.NChar);
             o.Sql("  AND BASE_CAR_SERIES_CODE IN (SELECT DISTINCT BASE_SERIES_CODE\r\n                                                     FROM T_MDM_VE_BASE_SERIES\r\n                                                    WHERE IS_ENABLE = '1' ");
             o.Sql("CAR_BRAND_CODE", " AND CAR_BRAND_CODE=@CAR_BRAND_CODE ) ", DbDataType.NChar);
@@ -309,7 +309,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
             o.Sql("  GROUP BY BIG_AREA_NAME, ORDER_NO\r\n                         ORDER BY ORDER_NO\r\n                        ) B ON A.BIG_AREA_NAME=B.BIG_AREA_NAME\r\n                        ORDER BY A.ORDER_NO)\r\n                        UNION ALL\r\n                        SELECT * FROM(SELECT A.BIG_AREA_NAME, TYPE1,SORDER,A.ORDER_NO,ORDER1 FROM \r\n                       (SELECT DISTINCT (P.BIG_AREA_NAME) BIG_AREA_NAME,  '实际库存' TYPE1,P.ORDER_NO,7 ORDER1\r\n                          FROM T_MDM_ORG_DLR D\r\n                         INNER JOIN T_MDM_ORG_BIG_AREA P ON D.BIG_AREA_ID = P.BIG_AREA_ID\r\n                         INNER JOIN T_VE_CAP_BASE_REFERDLR_INFO I ON I.DLR_ID = D.DLR_ID\r\n                         INNER JOIN T_VE_CAP_BASE_REFERENCE_SYS R ON I.REFERENCE_ID =R.REFERENCE_ID ");
             o.Sql("CAR_BRAND_CODE", " AND D.CAR_BRAND_CODE=@CAR_BRAND_CODE  ", DbDataType.NChar);
             o.Sql("  ORDER BY P.ORDER_NO) A\r\n                         LEFT JOIN\r\n                         (SELECT BIG_AREA_NAME BIG_AREA_NAME,SUM(KPIS_VALUE)SORDER, ORDER_NO\r\n                          FROM V_VE_CAP_NEWKPIS_STORAGE ");
-            o.Sql("KPIS_DATE", "  WHERE TRUNC(KPIS_DATE, 'DD') =\r\n                               TRUNC(to_date(last_day((to_date(@KPIS_DATE, 'YYYY-MM-DD'))), 'DD'))   ", DbDataType.NChar);
+            o.Sql("KPIS_DATE", "  WHERE TRUNC(KPIS_DATE, 'DD') =\r\n                               TRUNC(last_day((to_date(@KPIS_DATE, 'YYYY-MM-DD'))), 'DD')   ", DbDataType.NChar);
             o.Sql("CAR_BRAND_CODE", " AND CAR_BRAND_CODE=@CAR_BRAND_CODE  ", DbDataType.NChar);
             o.Sql("  AND BASE_CAR_SERIES_CODE IN (SELECT DISTINCT BASE_SERIES_CODE\r\n                                                     FROM T_MDM_VE_BASE_SERIES\r\n                                                    WHERE IS_ENABLE = '1' ");
             o.Sql("CAR_BRAND_CODE", " AND CAR_BRAND_CODE=@CAR_BRAND_CODE ) ", DbDataType.NChar);
