@@ -40,7 +40,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
             SqlQueryParser parser = new SqlQueryParser();
             parser.Sql(@"with TT as
  (SELECT a.*, b.ORDER_NO orderno1
-    FROM V_VE_CAP_NEWKPIS_COMEROUND a, T_MDM_VE_BASE_SERIES b
+    FROM " + ObjectName(type) + @" a, T_MDM_VE_BASE_SERIES b
      --（V_VE_CAP_NEWKPIS_COMEROUND 展厅来店批次实际；V_VE_CAP_NEWKPIS_TESTDRIVE 展厅试乘试驾数；V_VE_CAP_NEWKPIS_NEWCUSTOMER 展厅留有资料数；V_VE_CAP_NEWKPIS_NEWCUSTDER 展厅新增意向客户订单数；V_VE_CAP_NEWKPIS_LEAVECUSTDER 展厅留存意向客户订单数；V_VE_CAP_NEWKPIS_RETAINCMT 保有客户交车数；V_VE_CAP_NEWKPIS_LEAVECUSTOMER 留存意向客户数）
    WHERE 1 = 1
      AND a.BASE_CAR_SERIES_CODE = b.BASE_SERIES_CODE
