@@ -1,3 +1,4 @@
+using System;
 using System.Data;
 using System.Data.Common;
 using System.Collections.Generic;
@@ -14,6 +15,12 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
             IDictionary<string, object> dicparams = new Dictionary<string, object>();
             DataTable dt_Result = null;
             SqlQueryParser sqlQueryParser = new SqlQueryParser();
+            IDictionary<string, object> dicQuery = dicparam;
+            dicparam = new Dictionary<string, object>(dicparam);
+            foreach (string key in new[] { "CAN_START_DATE", "CAN_END_DATE", "CHA_START_DATE", "CHA_END_DATE", "EMP_ID" })
+                dicparam[key] = dicparam[key].ToString().Replace("'", "''");
+            dicparam["CAR_BRAND_CODE"] = "'" + dicparam["CAR_BRAND_CODE"].ToString().Trim('\'').Replace("'", "''") + "'";
+            dicparam["CAR_SERIES_CODE"] = string.Join("','", dicparam["CAR_SERIES_CODE"].ToString().Split(new[] { "','" }, StringSplitOptions.None).Select(s => s.Replace("'", "''")).ToArray());
 
             sqlQueryParser.Sql(
             @"--全国
@@ -1351,7 +1358,7 @@ order by ORDER_NO,orderno2,orderno1)
  order by ORDER_NO,orderno2,order1,orderno1))
  order by ORDER_NO,orderno2,order2, order1,orderno1)) 
  order by ORDER_NO,orderno2,DLR_CODE,order2,order2, order1,orderno1)");
-            dt_Result = sqlQueryParser.Query(dicparam);
+            dt_Result = sqlQueryParser.Query(dicQuery);
             dicparams["DT"] = dt_Result;
             return dicparams;
         }
