@@ -130,9 +130,10 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
             // reach the totals.
             sbSQL.Append(@" AND  KPIS.KPIS_DATE >= TO_DATE(@START_DATE,'YYYY-MM-DD') 
                          AND KPIS.KPIS_DATE <TO_DATE(@END_DATE,'YYYY-MM-DD') + 1
-                         AND KPIS.KPIS_ID='" + EscapeSql(strKpiID) + @"' AND KPIS.KPIS_VALUE > 0  
-                         AND KPIS.BASE_CAR_SERIES_CODE IN
-                            ('" + EscapeSql(dicParam["CAR_SERIES_CODE"].ToString()).Replace(",", "','") + @"')
+                         AND KPIS.KPIS_ID='" + EscapeSql(strKpiID) + @"' AND KPIS.KPIS_VALUE > 0  ");
+            if (dicParam.ContainsKey("CAR_SERIES_CODE") && !string.IsNullOrEmpty(dicParam["CAR_SERIES_CODE"].ToString()))
+                sbSQL.Append(" AND KPIS.BASE_CAR_SERIES_CODE IN('" + EscapeSql(dicParam["CAR_SERIES_CODE"].ToString()).Replace(",", "','") + "')");
+            sbSQL.Append(@"
                             GROUP BY DLR.BIG_AREA_ID,KPIS.BASE_CAR_SERIES_CODE
                             ) CAR_SERIES_TMP  ON   CAR_SERIES_TMP.BIG_AREA_ID = B_AREA.BIG_AREA_ID
                             GROUP BY B_AREA.BIG_AREA_ID
