@@ -43,6 +43,7 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                          WHERE 1 = 1
                            AND A.DLR_ID = Z.DLR_ID
                            AND A.OTH_INV_COLLECT_NO = B.COLLECTNO(+)
+                           AND A.OTH_INV_COLLECT_ID = X.OTH_INV_COLLECT_ID(+)
                            AND A.ASTATUS IN ('40', '35', '25')
                         ");
             sqlpSel.Sql("SAPCREDENCEID", "    AND B.SAPCREDENCEID = @SAPCREDENCEID/*会计凭证号*/", DbDataType.String);
