@@ -324,7 +324,7 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
             string xIdt = "";
             SQL.Clear();
             SQL.Sql("SELECT  T.OTH_SALE_ITEM_CODE FROM T_VE_DB_OTHER_SALE_ITEM T WHERE IS_ENABLE='1'  ");
-            SQL.Condition("DISCOUNT_ITEM_ID", "AND T.OTH_SALE_ITEM_ID = @DISCOUNT_ITEM_ID");
+            SQL.Condition("INV_OTH_ITEM_ID", "AND T.OTH_SALE_ITEM_ID = @INV_OTH_ITEM_ID");
             dt = SQL.Query(dicData);
             if (dt != null && dt.Rows.Count >= 1)
             {
@@ -335,7 +335,7 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
             string xSaleType = "";
             SQL.Clear();
             SQL.Sql("SELECT T.OTHER_SALE_TYPE_CODE FROM T_VE_DB_OTHER_SALE_TYPE T WHERE IS_ENABLE='1' ");
-            SQL.Condition("DISCOUNT_TYPE_ID", "AND T.OTHER_SALE_TYPE_ID = @DISCOUNT_TYPE_ID");
+            SQL.Condition("INV_OTH_TYPE_ID", "AND T.OTHER_SALE_TYPE_ID = @INV_OTH_TYPE_ID");
             dt = SQL.Query(dicData);
             if (dt != null && dt.Rows.Count >= 1)
             {
@@ -457,6 +457,7 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                         BEGIN_DATE=TO_DATE(@BEGIN_DATE,'YYYY-MM-DD'),
                         END_DATE=TO_DATE(@END_DATE,'YYYY-MM-DD'),
                         INV_OTH_NUM=@INV_OTH_NUM,
+                        PRICE=@PRICE,
                         INV_OTH_SUM=@INV_OTH_SUM,
                         REMARK=@REMARK,
                         CAR_BRAND_CODE=@CAR_BRAND_CODE,	
@@ -468,7 +469,7 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                         UPDATE_CONTROL_ID=SYS_GUID()
                         WHERE UPDATE_CONTROL_ID=@UPDATE_CONTROL_ID	
                         AND INV_OTH_ID=@INV_OTH_ID");
-            string[] fields = { "INV_OTH_ITEM_ID", "INV_OTH_TYPE_ID", "INV_OTH_NO", "DLR_ID", "LINK_ORDER_ID", "BEGIN_DATE", "END_DATE", "INV_OTH_NUM", "INV_OTH_SUM", "REMARK", "CAR_BRAND_CODE", "INPUT_TYPE", "USER_ID", "IS_ENABLE", "UPDATE_CONTROL_ID", "INV_OTH_ID" };
+            string[] fields = { "INV_OTH_ITEM_ID", "INV_OTH_TYPE_ID", "INV_OTH_NO", "DLR_ID", "LINK_ORDER_ID", "BEGIN_DATE", "END_DATE", "INV_OTH_NUM", "PRICE", "INV_OTH_SUM", "REMARK", "CAR_BRAND_CODE", "INPUT_TYPE", "USER_ID", "IS_ENABLE", "UPDATE_CONTROL_ID", "INV_OTH_ID" };
 
             iRet = SqlQueryParser.Update(strSql.ToString(), dicData, tran, fields);
             // Zero rows means the row was changed by someone else since it was read, or the ID
