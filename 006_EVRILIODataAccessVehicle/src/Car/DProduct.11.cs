@@ -77,7 +77,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
                    SYS_GUID() /*并发控制字段*/
                FROM T_VE_BU_DLR_SUBSIDY A");
             sqlSaveHis.Sql("DLR_SUBSIDY_ID", "   WHERE A.DLR_SUBSIDY_ID=@DLR_SUBSIDY_ID", DbDataType.String);
-            int saveCount = sqlSaveHis.Update(dicParam, null);
+            int saveCount = sqlSaveHis.Update(dicParam, tran);
             if (saveCount < 0) { throw new DataAccessException("保存历史专营店车型补贴失败！"); }
 
             //更新专营店车型补贴
@@ -95,7 +95,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             sql.Sql(@"      UPDATE_CONTROL_ID=SYS_GUID() /*并发控制字段*/");
             sql.Sql("DLR_SUBSIDY_ID", @"    WHERE DLR_SUBSIDY_ID=@DLR_SUBSIDY_ID", DbDataType.String);
             sql.Sql("UPDATE_CONTROL_ID", @"    AND UPDATE_CONTROL_ID=@UPDATE_CONTROL_ID", DbDataType.String);
-            int num = sql.Update(dicParam, null);
+            int num = sql.Update(dicParam, tran);
             // Zero rows means the id was not found or another user changed the row first. Both are
             // reported as a ConcurrencyException so the caller reloads instead of overwriting.
             if (num <= 0)
