@@ -300,7 +300,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             // the two fragments must stay together and in this order.
             sql.Sql("BASE_SERIES_ID", "   AND A.BASE_SERIES_ID = @BASE_SERIES_ID)", DbDataType.String);
             sql.Sql("DLR_ID", "   AND T.DLR_ID = @DLR_ID", DbDataType.String);
-            int count = sql.Update(dicData, null);
+            int count = sql.Update(dicData, tran);
             // Zero rows means the dealer has no configuration under that base series. This is
             // reported as a ConcurrencyException like a lost update.
             if (count <= 0)
