@@ -436,6 +436,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             {
                 if (double.Parse(dicParam["OTHER_SUBSIDY"].ToString().Trim()) < 0)
                 {
+                    throw new DataAccessException("传入的OTHER_SUBSIDY参数必须大于0！");
                 }
             }
             if (dicParam.ContainsKey("CAR_CONFIG_AMOUNT")) //车型价格
