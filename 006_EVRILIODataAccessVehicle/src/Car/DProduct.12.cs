@@ -186,7 +186,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             sqlQueryParser.Sql(@"   Where 1 = 1");
             sqlQueryParser.Sql("CAR_SALE_PRICE_ID", "     AND T.CAR_SALE_PRICE_ID = @CAR_SALE_PRICE_ID");
             sqlQueryParser.Sql("DLR_ID", "     and T.DLR_ID = @DLR_ID");
-            int result = sqlQueryParser.Update(dicData);
+            int result = sqlQueryParser.Update(dicData, tran);
             // No rows disabled returns "0" rather than throwing, because a price may have no
             // accessory links.
             if (result > 0)
@@ -292,7 +292,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             sqlQueryParser.Sql("DLR_ID", "     and T.DLR_ID = @DLR_ID");
             // Accessory links for this price are disabled before the price is rewritten. The
             // result count is ignored, because a price with no accessories is allowed.
-            sqlQueryParser.Update(dicData);
+            sqlQueryParser.Update(dicData, tran);
             sqlQueryParser = new SqlQueryParser();
             sqlQueryParser.Sql(
 @" UPDATE T_VE_DB_CAR_SALE_PRICE A");
@@ -323,7 +323,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             // SYS_GUID(). A caller holding a stale control ID matches no row, so the update count
             // is 0 and the method throws.
             sqlQueryParser.Sql("UPDATE_CONTROL_ID", "    AND UPDATE_CONTROL_ID=@UPDATE_CONTROL_ID");
-            int result = sqlQueryParser.Update(dicData);
+            int result = sqlQueryParser.Update(dicData, tran);
             if (result <= 0)
             {
                 throw new ConcurrencyException("修改产品价格设置失败！");
@@ -376,7 +376,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             // control ID still matches is disabled. Zero rows, whether stale or already disabled,
             // raise ConcurrencyException.
             sqlQueryParser.Sql("UPDATE_CONTROL_ID", "    AND A.UPDATE_CONTROL_ID=@UPDATE_CONTROL_ID");
-            int result = sqlQueryParser.Update(dicData);
+            int result = sqlQueryParser.Update(dicData, tran);
             if (result <= 0)
             {
                 throw new ConcurrencyException("禁用产品价格设置！");
@@ -481,7 +481,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
                 sqlQueryParser.Sql("CAR_INCOLOR_ID", "  AND A.CAR_INCOLOR_ID=@CAR_INCOLOR_ID");
                 // The count is not checked here; the preceding existence check already showed at
                 // least one enabled row.
-                int result = sqlQueryParser.Update(dicData);
+                int result = sqlQueryParser.Update(dicData, tran);
             }
 
             //增加新的
@@ -550,7 +550,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
                     '1',
                     SYS_GUID()
                     )");
-            int result2 = _sqlQueryParser3.Update(dicData);
+            int result2 = _sqlQueryParser3.Update(dicData, tran);
             // An insert that affects no row is reported as ConcurrencyException.
             if (result2 <= 0)
             {
