@@ -196,7 +196,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             sqlQuery.Sql(@"       WHERE 1=1 ");
             sqlQuery.Sql("CAR_CONFIG_PARA_ID", @"       AND CAR_CONFIG_PARA_ID=@CAR_CONFIG_PARA_ID ");
             sqlQuery.Sql("UPDATE_CONTROL_ID", @"       AND UPDATE_CONTROL_ID=@UPDATE_CONTROL_ID ");
-            int iUpdated = sqlQuery.Update(dicParam);
+            int iUpdated = sqlQuery.Update(dicParam, tran);
             // Zero rows means either the ID does not exist or the row was changed since it was
             // read. Both cases are reported as a concurrency failure.
             if (iUpdated == 0)
@@ -288,7 +288,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             sqlQuery.Sql(@"  SYS_GUID()");
             sqlQuery.Sql(@"  )");
 
-            int iUpdated = sqlQuery.Update(dicParam);
+            int iUpdated = sqlQuery.Update(dicParam, tran);
             if (iUpdated == 0)
             {
                 throw new ConcurrencyException("新增车型配置参数失败！");
