@@ -277,7 +277,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             query.Sql("  WHERE 1 = 1");
             query.Sql("SMALL_CAR_TYPE_ID", "  AND SMALL_CAR_TYPE_ID = @SMALL_CAR_TYPE_ID");
             query.Sql("UPDATE_CONTROL_ID", "  AND UPDATE_CONTROL_ID = @UPDATE_CONTROL_ID");
-            int count = query.Update(dicData, null);
+            int count = query.Update(dicData, tran);
             // Indexing IS_ENABLE throws when the key is absent, so callers must always supply it.
             if (dicData["IS_ENABLE"] == "0")
             {
