@@ -65,7 +65,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             p.Sql("     WHERE 1=1 ");
             p.Sql("UPDATE_CONTROL_ID", "     AND UPDATE_CONTROL_ID=@UPDATE_CONTROL_ID", DbDataType.Str);
             p.Sql("CAR_SERIES_COLOR_ID", "     AND CAR_SERIES_COLOR_ID=@CAR_SERIES_COLOR_ID", DbDataType.Str);
-            int rst = p.Update(dicData);
+            int rst = p.Update(dicData, tran);
             // Zero rows means the ID is unknown or the token is stale. Both cases are reported as
             // a concurrency failure.
             if (rst <= 0)
@@ -314,7 +314,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             p.Sql("   WHERE 1=1 ");
             p.Sql("UPDATE_CONTROL_ID", "   AND UPDATE_CONTROL_ID=@UPDATE_CONTROL_ID", DbDataType.Str);
             p.Sql("CAR_TYPE_COLOR_ID", "   AND CAR_TYPE_COLOR_ID=@CAR_TYPE_COLOR_ID", DbDataType.Str);
-            int rst = p.Update(dicData);
+            int rst = p.Update(dicData, tran);
             if (rst <= 0)
             {
                 throw new ConcurrencyException("更新车型配置车身颜色失败！");
@@ -365,7 +365,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             {
                 p.Sql("CAR_CONFIG_ID", " AND CAR_CONFIG_ID=@CAR_CONFIG_ID", DbDataType.Str);
             }
-            int rst = p.Update(dicData);
+            int rst = p.Update(dicData, tran);
             // Zero rows means the configuration, or that configuration and interior colour pair,
             // has no colour rows.
             if (rst <= 0)
@@ -572,7 +572,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             p.Sql("  WHERE 1 = 1");
             p.Sql("UPDATE_CONTROL_ID", "   AND UPDATE_CONTROL_ID = @UPDATE_CONTROL_ID", DbDataType.Str);
             p.Sql("CAR_TYPE_INCOLOR_ID", "   AND CAR_TYPE_INCOLOR_ID = @CAR_TYPE_INCOLOR_ID", DbDataType.Str);
-            int rst = p.Update(dicData);
+            int rst = p.Update(dicData, tran);
             if (rst <= 0)
             {
                 throw new ConcurrencyException("更新车型配置内饰色失败！");
