@@ -262,7 +262,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
                 }
                 if (dicParam.ContainsKey("END_DATE") && !string.IsNullOrEmpty(dicParam["END_DATE"].ToString()))
                 {
-                    sqlParser.Sql(" AND  CUST_INTENT.CREATED_DATE<=TO_DATE('" + EscapeSqlText(dicParam["END_DATE"].ToString()) + "','YYYY-MM-DD') ");
+                    sqlParser.Sql(" AND  CUST_INTENT.CREATED_DATE<TO_DATE('" + EscapeSqlText(dicParam["END_DATE"].ToString()) + "','YYYY-MM-DD')+1 ");
                 }
                 if (dicParam.ContainsKey("CAR_SERIES_ID") && !string.IsNullOrEmpty(dicParam["CAR_SERIES_ID"].ToString()))
                 {
