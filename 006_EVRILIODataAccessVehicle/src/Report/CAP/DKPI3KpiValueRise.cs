@@ -16,6 +16,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
         {
             DataTable QueryKPI3KpiValueRiseALL = null;
             SqlQueryParser queryUtility = new SqlQueryParser();
+            dicparam = SqlValues(dicparam);
                 queryUtility.Sql(@"with TT as
  (SELECT a.*, b.ORDER_NO orderno1
     FROM " + type + @" a, T_MDM_VE_BASE_SERIES b
@@ -96,6 +97,7 @@ select *
         {
             DataTable QueryKPI3KpiValueRiseBIG = null;
             SqlQueryParser queryUtility = new SqlQueryParser();
+            dicparam = SqlValues(dicparam);
                 queryUtility.Sql(@"with TT as
  (SELECT a.*, b.ORDER_NO ORDER_NO1
     FROM "+type+@" a, T_MDM_VE_BASE_SERIES b
@@ -174,6 +176,7 @@ select * from
         {
             DataTable QueryKPI3KpiValueRiseSMALL = null;
             SqlQueryParser queryUtility = new SqlQueryParser();
+            dicparam = SqlValues(dicparam);
                 queryUtility.Sql(@"with TT as
  (SELECT a.*, b.ORDER_NO ORDER_NO1
     FROM " + type + @" a, T_MDM_VE_BASE_SERIES b
@@ -251,6 +254,7 @@ select * from
         {
             DataTable QueryKPI3KpiValueRiseDLR = null;
             SqlQueryParser queryUtility = new SqlQueryParser();
+            dicparam = SqlValues(dicparam);
             queryUtility.Sql(@"with TT as
  (SELECT a.*, b.ORDER_NO ORDER_NO1
     FROM " + type + @" a, T_MDM_VE_BASE_SERIES b
@@ -325,5 +329,18 @@ select * from
             return QueryKPI3KpiValueRiseDLR;
         }
         #endregion
+
+        /// <summary>
+        /// 拼入SQL的日期、员工、品牌和基准车系参数转义后的副本
+        /// </summary>
+        private static System.Collections.Generic.IDictionary<string, object> SqlValues(System.Collections.Generic.IDictionary<string, object> dicparam)
+        {
+            dicparam = new Dictionary<string, object>(dicparam);
+            foreach (string key in new[] { "CAN_START_DATE", "CAN_END_DATE", "CHA_START_DATE", "CHA_END_DATE", "EMP_ID" })
+                if (dicparam.ContainsKey(key)) dicparam[key] = dicparam[key].ToString().Replace("'", "''");
+            dicparam["CAR_BRAND_CODE"] = "'" + dicparam["CAR_BRAND_CODE"].ToString().Trim('\'').Replace("'", "''") + "'";
+            dicparam["BASE_SERIES_CODE"] = string.Join("','", dicparam["BASE_SERIES_CODE"].ToString().Split(new[] { "','" }, System.StringSplitOptions.None).Select(s => s.Replace("'", "''")).ToArray());
+            return dicparam;
+        }
     }
 }
