@@ -159,6 +159,7 @@ namespace EVRILIO.Tests
 
                 Gateway.Default.FromCustomSql("INSERT INTO T_MDM_DLR_CUST_INFO (DLR_CUST_NO, CUST_NAME) VALUES ('DC8905', '王五')").SetTransaction(tran).ExecuteNonQuery();
                 Assert.Equal("王五", Assert.Single(new DCustomerInfor().QuerySingleCustInfo(tran, Values("tran", "1", "#DLR_CUST_NO#", "DC8905")).Rows.Cast<DataRow>())["CUST_NAME"]);
+                Assert.Single(new DCustomerInfor().QuerySingleCustInfo(tran, Values("#DLR_CUST_NO#", "DC8905")).Rows);
             });
         }
 
