@@ -206,6 +206,7 @@ namespace EVRILIO.Tests
                 INSERT INTO T_MDM_ORG_ACCOUNT (EMP_ID, LOGIN_ID) VALUES ('E001', 'admin')", new Dictionary<string, string>(), "");
             try
             {
+                Assert.Equal(0, new DQueryDLRCustInfo().QueryDLRCustInfo(Values("DLR_ID", "D8912"))["TOTAL_COUNT"]);
                 DataRow row = Assert.Single(new DQueryDLRCustInfo().QueryDLRInfo(Values("CAR_BRAND_CODE", "NISSAN", "USER_ID", "admin", "IF_CONTAINS_PV", "0")).Rows.Cast<DataRow>());
                 Assert.Equal(new object[] { "D8911", "广东大区", "广州小区", "D", "1", 2m, 3m, 5m },
                     new[] { row["DLR_ID"], row["BIG_AREA_NAME"], row["SMALL_AREA_NAME"], row["COMP_TYPE"], row["DLR_SORT"], row["BIG_AREA_ORDER_NO"], row["SMALL_AREA_ORDER_NO"], row["DLR_ORDER_NO"] });
