@@ -333,5 +333,26 @@ namespace EVRILIO.Tests
                 Assert.Equal("H8908", Assert.Single(ledger.QueryBill(tran, Values("#DLR_ID#", "D8908", "#BILLSTATUS#", "HIS")).Rows.Cast<DataRow>())["BILL_INFO_ID"]);
             });
         }
+
+        [Fact]
+        public void BigCustomersUserIsFoundByItsPersonId()
+        {
+            DBVairable.UpdateDataByVairable(@"INSERT INTO T_MDM_DLR_CUST_INFO (DLR_CUST_NO, CUST_NAME, IS_VIP) VALUES ('C8912', '大客户', '1'), ('U8912', '用车人', '0');
+                INSERT INTO T_MDM_DLR_CUST_RELATION (RELATION_NO, RELATION_TYPE_CODE, DLR_CUST_NO) VALUES ('C8912', '01', 'U8912');
+                INSERT INTO T_MDM_DLR_CUST_INTENT (INTENT_CUST_NO, DLR_CUST_NO, CAR_BRAND_CODE) VALUES ('I8912', 'C8912', 'B8912');
+                INSERT INTO T_MDM_CAR_BRAND (CAR_BRAND_CODE, CAR_BRAND_CN) VALUES ('B8912', '品牌8912');
+                INSERT INTO T_MDM_DLR_CUST_PERSON (PERSON_ID, DLR_CUST_NO) VALUES ('P8912', 'C8912')", new Dictionary<string, string>(), "");
+            try
+            {
+                IDictionary<string, object> page = new DPVBigCust().QueryPersonPVBigCustInfoPage(Values("ID", "P8912"));
+                Assert.Equal("P8912", Assert.Single(((DataTable)page[StaticConstant.DT_RESULT]).Rows.Cast<DataRow>())["PERSON_ID"]);
+            }
+            finally
+            {
+                DBVairable.UpdateDataByVairable(@"DELETE FROM T_MDM_DLR_CUST_INFO WHERE DLR_CUST_NO IN ('C8912', 'U8912'); DELETE FROM T_MDM_DLR_CUST_RELATION WHERE RELATION_NO = 'C8912';
+                    DELETE FROM T_MDM_DLR_CUST_INTENT WHERE INTENT_CUST_NO = 'I8912'; DELETE FROM T_MDM_CAR_BRAND WHERE CAR_BRAND_CODE = 'B8912'; DELETE FROM T_MDM_DLR_CUST_PERSON WHERE PERSON_ID = 'P8912'",
+                    new Dictionary<string, string>(), "");
+            }
+        }
     }
 }
