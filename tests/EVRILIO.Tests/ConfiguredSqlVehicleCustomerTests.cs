@@ -6,6 +6,7 @@ using System.Linq;
 using EVRILIO.DataAccess.Vehicle.BigCustomer;
 using EVRILIO.DataAccess.Vehicle.Customer;
 using EVRILIO.DataAccess.Vehicle.Finance;
+using CAP = EVRILIO.DataAccess.Vehicle.Report.CAP;
 using EVRILIO.DataAccess.Vehicle.Sale.ExtBiz;
 using EVRILIO.Tools;
 using VELTALIX.TEC.Data.Data2;
@@ -352,6 +353,28 @@ namespace EVRILIO.Tests
                 DBVairable.UpdateDataByVairable(@"DELETE FROM T_MDM_DLR_CUST_INFO WHERE DLR_CUST_NO IN ('C8912', 'U8912'); DELETE FROM T_MDM_DLR_CUST_RELATION WHERE RELATION_NO = 'C8912';
                     DELETE FROM T_MDM_DLR_CUST_INTENT WHERE INTENT_CUST_NO = 'I8912'; DELETE FROM T_MDM_CAR_BRAND WHERE CAR_BRAND_CODE = 'B8912'; DELETE FROM T_MDM_DLR_CUST_PERSON WHERE PERSON_ID = 'P8912'",
                     new Dictionary<string, string>(), "");
+            }
+        }
+
+        [Fact]
+        public void CustomerLevelReportListsADealerOnceForItsSalesTree()
+        {
+            DBVairable.UpdateDataByVairable(@"INSERT INTO T_MDM_ORG_DLR (DLR_ID, DLR_CODE, DLR_SHORT_NAME) VALUES ('D8913', 'D8913', '东莞店');
+                INSERT INTO T_MDM_ORG_RELATION_REAL (ORG_TREE_ID, LINK_ID, TREE_TYPE, ORG_BELONG_TYPE) VALUES ('T8913', 'D8913', '1', '1'), ('U8913', 'D8913', '2', '1')",
+                new Dictionary<string, string>(), "");
+            try
+            {
+                DataTable levels = new DataTable();
+                levels.Columns.Add("LOOKUP_VALUE_CODE");
+                foreach (string level in new[] { "A", "B", "F", "H", "L", "O" })
+                    levels.Rows.Add(level);
+                DataTable report = (DataTable)new CAP.DCustomerFromQuery().QueryCustomerFromQuery(new Dictionary<string, object> { { "LevelSource", levels }, { "DLR_ID", "D8913" },
+                    { "CAR_TYPE", "-1" }, { "START_DATE", "" }, { "END_DATE", "" } })["DT_RESULT"];
+                Assert.Single(report.Rows.Cast<DataRow>().Where(r => r["DLR_ID"].ToString() == "D8913"));
+            }
+            finally
+            {
+                DBVairable.UpdateDataByVairable("DELETE FROM T_MDM_ORG_DLR WHERE DLR_ID = 'D8913'; DELETE FROM T_MDM_ORG_RELATION_REAL WHERE LINK_ID = 'D8913'", new Dictionary<string, string>(), "");
             }
         }
     }
