@@ -377,5 +377,24 @@ namespace EVRILIO.Tests
                 DBVairable.UpdateDataByVairable("DELETE FROM T_MDM_ORG_DLR WHERE DLR_ID = 'D8913'; DELETE FROM T_MDM_ORG_RELATION_REAL WHERE LINK_ID = 'D8913'", new Dictionary<string, string>(), "");
             }
         }
+
+        [Fact]
+        public void NationalKpi1ScheduleReadsTheStockOfTheMonthsLastDay()
+        {
+            string lastDay = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1).AddMonths(1).AddDays(-1).ToString("yyyy-MM-dd");
+            DBVairable.UpdateDataByVairable(@"INSERT INTO T_MDM_VE_BASE_SERIES (BASE_SERIES_ID, BASE_SERIES_CODE, CAR_BRAND_CODE) VALUES ('BS8914', 'S8914', 'B8914');
+                INSERT INTO V_VE_CAP_NEWKPIS_STORAGE (CAR_BRAND_CODE, BASE_CAR_SERIES_CODE, KPIS_DATE, KPIS_VALUE) VALUES ('B8914', 'S8914', TO_DATE('" + lastDay + "', 'YYYY-MM-DD'), 5)",
+                new Dictionary<string, string>(), "");
+            try
+            {
+                DataTable report = new CAP.DKPI1CompleteSchedule().QueryAllQG(Values("CAR_BRAND_CODE", "B8914", "KPIS_DATE", Today(), "KPIS_DATE_BEFOR", Today()));
+                Assert.Equal(5m, report.Rows.Cast<DataRow>().Single(r => r["TYPE1"].ToString() == "实际库存")["SORDER"]);
+            }
+            finally
+            {
+                DBVairable.UpdateDataByVairable("DELETE FROM T_MDM_VE_BASE_SERIES WHERE BASE_SERIES_ID = 'BS8914'; DELETE FROM V_VE_CAP_NEWKPIS_STORAGE WHERE CAR_BRAND_CODE = 'B8914'",
+                    new Dictionary<string, string>(), "");
+            }
+        }
     }
 }
