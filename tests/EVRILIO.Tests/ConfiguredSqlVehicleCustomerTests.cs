@@ -396,5 +396,16 @@ namespace EVRILIO.Tests
                     new Dictionary<string, string>(), "");
             }
         }
+
+        [Fact]
+        public void IntentCarTypeReportRunsOverSeveralMonths()
+        {
+            RolledBack(tran =>
+            {
+                Dictionary<string, object> months = new Dictionary<string, object> { { "ARRAY_PRE_START", "2024-01-01,2024-02-01" }, { "ARRAY_PRE_END", "2024-01-31,2024-02-29" },
+                    { "ARRAY_START", "2024-02-01,2024-03-01" }, { "ARRAY_END", "2024-02-29,2024-03-31" }, { "CAR_BRAND_CODE", "B8915" } };
+                Assert.Empty(((DataTable)new CAP.DCustLikeCarType().QueryCustLikeCarType(tran, months)["DT_RESULT"]).Rows);
+            });
+        }
     }
 }
