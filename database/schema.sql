@@ -1883,7 +1883,7 @@ CREATE TABLE t_ve_ca_kpis_plan_3m (dlr_id varchar, year_month varchar, before_pl
   plan_type varchar);
 CREATE TABLE t_ve_ca_kpis_plan_source (dlr_id varchar, year_month varchar, come_order_way_num numeric, bykh numeric, exp_cust_way_num numeric,
   reptype varchar);
-CREATE TABLE t_ve_cap_ca_activity_result (fail_reason varchar, created_date timestamp, dlr_id varchar, failer_car_type varchar, intent_result varchar);
+CREATE TABLE t_ve_cap_ca_activity_result (fail_reason varchar, created_date timestamp, dlr_id varchar, failer_car_type varchar, intent_result varchar, lost_control_caution varchar, intent_car_type varchar);
 CREATE TABLE t_ve_cap_ca_intent_customer (cust_intent_code varchar, dlr_id varchar, asc_id varchar);
 CREATE TABLE t_ve_cap_ca_kpis_plan_take (base_car_series_code varchar, year_month varchar, before_plan_qty numeric, middle_plan_qty numeric,
   after_plan_qty numeric, dlr_id varchar);

@@ -407,5 +407,24 @@ namespace EVRILIO.Tests
                 Assert.Empty(((DataTable)new CAP.DCustLikeCarType().QueryCustLikeCarType(tran, months)["DT_RESULT"]).Rows);
             });
         }
+
+        [Fact]
+        public void DefeatSummaryCountsTheVisitsOfTheEndDay()
+        {
+            RolledBack(tran =>
+            {
+                Run(tran, @"INSERT INTO T_MDM_BU_VISIT_RESULT (LOST_FAILER_REASON_ID, FAILER_CAR_TYPE_CODE, INTENT_CAR_TYPE_CODE, INTENT_LEVEL, DLR_ID, CREATED_DATE)
+                    VALUES ('R8919', 'CT8919', 'SC8919', 'F', 'D8919', TO_DATE('" + Today() + @" 10:00:00', 'YYYY-MM-DD HH24:MI:SS'));
+                    INSERT INTO T_MDM_COMP_CAR_TYPE (COMP_CARTYPE_CODE, COMP_CARSERIES_ID) VALUES ('CT8919', 'CS8919');
+                    INSERT INTO T_MDM_COMP_CAR_SERIES (COMP_CARSERIES_ID, COMP_CARSERIES_CODE, IS_ENABLE) VALUES ('CS8919', '竞品8919', '1');
+                    INSERT INTO T_MDM_SMALL_CAR_TYPE (SMALL_CAR_TYPE_CODE, STD_CAR_ID) VALUES ('SC8919', 'STD8919');
+                    INSERT INTO T_MDM_MIDDLE_CAR_TYPE (STD_CAR_ID, LARGE_CAR_TYPE_ID) VALUES ('STD8919', 'L8919');
+                    INSERT INTO T_MDM_LARGE_CAR_TYPE (LARGE_CAR_TYPE_ID, BASE_SERIES_ID) VALUES ('L8919', 'BS8919');
+                    INSERT INTO T_MDM_VE_BASE_SERIES (BASE_SERIES_ID, CAR_BRAND_CODE) VALUES ('BS8919', 'B8919')");
+                DataTable summary = (DataTable)new CAP.DDefeatedSummary().QueryDefeatedSummary(tran, new Dictionary<string, object> { { "CAR_BRAND_CODE", "B8919" },
+                    { "START_DATE", Today() }, { "END_DATE", Today() } })["DT_RESULT"];
+                Assert.Equal("竞品8919", Assert.Single(summary.Rows.Cast<DataRow>())["COMP_CARSERIES_NAME"]);
+            });
+        }
     }
 }
