@@ -336,12 +336,12 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                         ");
             query.Sql("PV_COMP_CODE", @"      AND A.PV_COMP_CODE = @PV_COMP_CODE/*公司代码*/").Sql("BILL_STATE", @"      AND A.IS_ELECTRO = @BILL_STATE").Sql("DLR_ID", @"      AND A.DLR_ID = @DLR_ID").Like("BILL_OPEN_BANK", @"      AND A.BILL_OPEN_BANK LIKE @BILL_OPEN_BANK").Like("BILL_NO", @"      AND A.BILL_NO LIKE @BILL_NO", PercentSignStyle.Right).Sql("S_BILL_DUE_DATE", @"      AND A.BILL_DUE_DATE >= TO_DATE(@S_BILL_DUE_DATE,'YYYY-MM-DD')")
                 .Sql("E_BILL_DUE_DATE", @"      AND A.BILL_DUE_DATE < TO_DATE(@E_BILL_DUE_DATE,'YYYY-MM-DD')+1").Sql("S_BILL_OPEN_DATE", @"      AND A.BILL_OPEN_DATE >= TO_DATE(@S_BILL_OPEN_DATE,'YYYY-MM-DD')").Sql("E_BILL_OPEN_DATE", @"       AND A.BILL_OPEN_DATE < TO_DATE(@E_BILL_OPEN_DATE,'YYYY-MM-DD')+1").Sql("S_ENDORSEMENT_DATE", @"      AND D.ENDORSEMENT_DATE >= TO_DATE(@S_ENDORSEMENT_DATE,'YYYY-MM-DD')").Sql("E_ENDORSEMENT_DATE", @"      AND D.ENDORSEMENT_DATE < TO_DATE(@E_ENDORSEMENT_DATE,'YYYY-MM-DD')+1")
-                .Sql("ENDORSERO", @"      AND D.ENDORSER = @ENDORSERO").Sql("ENDORSEMENT_REASON", @"      AND D.ENDORSEMENT_REASON = @ENDORSEMENT_REASON").Sql("S_AMOUNT", @"       AND A.AMOUNT >= TO_NUMBER(@S_AMOUNT)").Sql("E_AMOUNT", @"       AND A.AMOUNT <= TO_NUMBER(@E_AMOUNT)");
+                .Sql("ENDORSERO", @"      AND D.ENDORSER = @ENDORSERO").Sql("ENDORSEMENT_REASON", @"      AND D.ENDORSEMENT_REASON = @ENDORSEMENT_REASON").Sql("S_AMOUNT", @"       AND A.AMOUNT >= TO_NUMBER(@S_AMOUNT)").Sql("E_AMOUNT", @"       AND A.AMOUNT <= TO_NUMBER(@E_AMOUNT)").Sql("BILL_HOLD_ACCOUNT", @" AND A.BILL_HOLD_ACCOUNT LIKE '%' || @BILL_HOLD_ACCOUNT ||'%'").Sql("BILL_HOLD_BANK", @" AND A.BILL_HOLD_BANK LIKE '%' || @BILL_HOLD_BANK ||'%'");
             return query.Query(dicParam);
         }
         /// <summary>
-        /// Export of archived bills only, the export counterpart of QueryPageData2. It lacks the
-        /// holding bank and holding account filters.
+        /// Export of archived bills only, the export counterpart of QueryPageData2, with its holding
+        /// bank and holding account filters.
         /// </summary>
         public DataTable QueryOutData2(IDictionary<string,string> dicParam)
         {
@@ -381,7 +381,7 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                         ");
             query.Sql("PV_COMP_CODE", @"      AND A.PV_COMP_CODE = @PV_COMP_CODE/*公司代码*/").Sql("BILL_STATE", @"      AND A.IS_ELECTRO = @BILL_STATE").Sql("DLR_ID", @"      AND A.DLR_ID = @DLR_ID").Like("BILL_OPEN_BANK", @"      AND A.BILL_OPEN_BANK LIKE @BILL_OPEN_BANK").Like("BILL_NO", @"      AND A.BILL_NO LIKE @BILL_NO", PercentSignStyle.Right).Sql("S_BILL_DUE_DATE", @"      AND A.BILL_DUE_DATE >= TO_DATE(@S_BILL_DUE_DATE,'YYYY-MM-DD')")
                 .Sql("E_BILL_DUE_DATE", @"      AND A.BILL_DUE_DATE < TO_DATE(@E_BILL_DUE_DATE,'YYYY-MM-DD')+1").Sql("S_BILL_OPEN_DATE", @"      AND A.BILL_OPEN_DATE >= TO_DATE(@S_BILL_OPEN_DATE,'YYYY-MM-DD')").Sql("E_BILL_OPEN_DATE", @"       AND A.BILL_OPEN_DATE < TO_DATE(@E_BILL_OPEN_DATE,'YYYY-MM-DD')+1").Sql("S_ENDORSEMENT_DATE", @"      AND D.ENDORSEMENT_DATE >= TO_DATE(@S_ENDORSEMENT_DATE,'YYYY-MM-DD')").Sql("E_ENDORSEMENT_DATE", @"      AND D.ENDORSEMENT_DATE < TO_DATE(@E_ENDORSEMENT_DATE,'YYYY-MM-DD')+1")
-                .Sql("ENDORSERO", @"      AND D.ENDORSER = @ENDORSERO").Sql("ENDORSEMENT_REASON", @"      AND D.ENDORSEMENT_REASON = @ENDORSEMENT_REASON").Sql("S_AMOUNT", @"       AND A.AMOUNT >= TO_NUMBER(@S_AMOUNT)").Sql("E_AMOUNT", @"       AND A.AMOUNT <= TO_NUMBER(@E_AMOUNT)");
+                .Sql("ENDORSERO", @"      AND D.ENDORSER = @ENDORSERO").Sql("ENDORSEMENT_REASON", @"      AND D.ENDORSEMENT_REASON = @ENDORSEMENT_REASON").Sql("S_AMOUNT", @"       AND A.AMOUNT >= TO_NUMBER(@S_AMOUNT)").Sql("E_AMOUNT", @"       AND A.AMOUNT <= TO_NUMBER(@E_AMOUNT)").Sql("BILL_HOLD_ACCOUNT", @" AND A.BILL_HOLD_ACCOUNT LIKE '%' || @BILL_HOLD_ACCOUNT ||'%'").Sql("BILL_HOLD_BANK", @" AND A.BILL_HOLD_BANK LIKE '%' || @BILL_HOLD_BANK ||'%'");
             return query.Query(dicParam);
         }
         #endregion
