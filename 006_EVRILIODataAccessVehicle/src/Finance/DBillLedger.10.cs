@@ -429,8 +429,9 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                                     A.ENDORSEMENT_REASON,/*背书原因*/
                                     A.ENDORSER,/*背书人*/
                                     A.DLR_ID /*背书专营店ID*/
+                            FROM T_FI_ENDORSEMENT A WHERE 1=1 
                         ");
-            queryParser.Sql("BILL_INFO_ID", @"              FROM T_FI_ENDORSEMENT A WHERE A.BILL_INFO_ID=@BILL_INFO_ID", DbDataType.VARCHAR2);
+            queryParser.Sql("BILL_INFO_ID", @"              AND A.BILL_INFO_ID=@BILL_INFO_ID", DbDataType.VARCHAR2);
             queryParser.Sql("BILL_ENDORSEMENT_ID", @"              AND A.BILL_ENDORSEMENT_ID=@BILL_ENDORSEMENT_ID", DbDataType.VARCHAR2);
             DataTable dtBill =queryParser.Query(dicData,tran);
             if (dtBill == null || dtBill.Rows.Count <= 0)
