@@ -279,10 +279,12 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                                     A.BILL_INFO_ID,/*票据ID*/
                                     A.UPDATE_CONTROL_ID,/*并发控制字段*/
                                     A.TOTAL_NO /*汇总单号*/
+                            FROM T_FI_ACCURAL A WHERE 1=1 
                         ");
-            // This lookup filters only by BILL_INFO_ID from the caller, not by DLR_ACCRUAL_ID. Its
-            // result replaces BILL_INFO_ID with the first row's value.
-            sqlParser.Sql("BILL_INFO_ID", @"     FROM T_FI_ACCURAL A WHERE A.BILL_INFO_ID=@BILL_INFO_ID", DbDataType.CHAR);
+            // This lookup filters by the caller's BILL_INFO_ID and DLR_ACCRUAL_ID, either of which
+            // may be missing. Its result replaces BILL_INFO_ID with the first row's value.
+            sqlParser.Sql("BILL_INFO_ID", @"     AND A.BILL_INFO_ID=@BILL_INFO_ID", DbDataType.CHAR);
+            sqlParser.Sql("DLR_ACCRUAL_ID", @"     AND A.DLR_ACCRUAL_ID=@DLR_ACCRUAL_ID", DbDataType.CHAR);
             DataTable dt = sqlParser.Query(dicParam, tran);
             if (dt == null)
             {
@@ -340,9 +342,12 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                                     A.BILL_INFO_ID,/*票据ID*/
                                     A.UPDATE_CONTROL_ID,/*并发控制字段*/
                                     A.TOTAL_NO /*汇总单号*/
+                            FROM T_FI_ENDORSEMENT A WHERE 1=1 
                         ");
-            // As with subsidies, the lookup filters only by the caller's BILL_INFO_ID.
-            sqlParser.Sql("BILL_INFO_ID", @"     FROM T_FI_ENDORSEMENT A WHERE A.BILL_INFO_ID=@BILL_INFO_ID", DbDataType.CHAR);
+            // As with subsidies, the lookup filters by the caller's BILL_INFO_ID and
+            // BILL_ENDORSEMENT_ID.
+            sqlParser.Sql("BILL_INFO_ID", @"     AND A.BILL_INFO_ID=@BILL_INFO_ID", DbDataType.CHAR);
+            sqlParser.Sql("BILL_ENDORSEMENT_ID", @"     AND A.BILL_ENDORSEMENT_ID=@BILL_ENDORSEMENT_ID", DbDataType.CHAR);
             DataTable dt = sqlParser.Query(dicParam, tran);
             if (dt == null)
             {
