@@ -300,10 +300,12 @@ VALUES(SYS_GUID(),@DLR_CODE,@DLR_SHORT_NAME,@DEALER_RELEATION,@DEALER_TYPE,@SAP_
                                     A.BILL_INFO_ID,/*票据ID*/
                                     A.UPDATE_CONTROL_ID,/*并发控制字段*/
                                     A.TOTAL_NO /*汇总单号*/
+                            FROM T_FI_ACCURAL A WHERE 1=1 
                         ");
-                parser.Sql("BILL_INFO_ID", @"     FROM T_FI_ACCURAL A WHERE A.BILL_INFO_ID=@BILL_INFO_ID", DbDataType.Str);
-                // BILL_INFO_ID is read from dicData, so the caller must supply it. Exactly one
-                // accrual row per bill is expected; zero or several rows abort the summary.
+                parser.Sql("BILL_INFO_ID", @"     AND A.BILL_INFO_ID=@BILL_INFO_ID", DbDataType.Str);
+                parser.Sql("DLR_ACCRUAL_ID", @"     AND A.DLR_ACCRUAL_ID=@DLR_ACCRUAL_ID", DbDataType.Str);
+                // BILL_INFO_ID, when the caller supplies it, narrows the lookup with DLR_ACCRUAL_ID.
+                // Exactly one accrual row is expected; zero or several rows abort the summary.
                 DataTable dtBill = parser.Query(dicData, tran);
                 if (dtBill.Rows.Count != 1)
                 {
