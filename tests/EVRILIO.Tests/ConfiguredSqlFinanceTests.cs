@@ -228,5 +228,25 @@ namespace EVRILIO.Tests
                     delete from t_ve_bu_dlr_account_r_log where dlr_id = 'D8815'");
             }
         }
+
+        [Fact]
+        public void AccountVoucherExportListsEachCollectOnceWithItsOwnAmountAndCount()
+        {
+            Execute(@"insert into t_mdm_org_dlr (dlr_id, dlr_short_name) values ('DRVD1', '甲店');
+                insert into t_ve_bu_oth_inv_collect (oth_inv_collect_id, oth_inv_collect_no, dlr_id, astatus) values ('CRVD1', 'NRVD1', 'DRVD1', '40'), ('CRVD2', 'NRVD2', 'DRVD1', '40');
+                insert into t_ve_bu_inv_collect_m (collect_invoice_m_id, collect_bill_no, total_money_all) values ('CRVD1', 'NRVD1', 100), ('CRVD2', 'NRVD2', 300);
+                insert into t_ve_bu_oth_inv (oth_inv_id, oth_inv_collect_id, inv_oth_status) values ('ORVD1', 'CRVD1', 1), ('ORVD2', 'CRVD1', 1), ('ORVD3', 'CRVD2', 1)");
+            try
+            {
+                DataTable dt = new DAccountVoucher().QueryDataExport(Values("DLR_ID", "DRVD1"));
+                Assert.Equal(new object[] { "CRVD1", 100m, 2m, "CRVD2", 300m, 1m },
+                    dt.Rows.Cast<DataRow>().SelectMany(r => new[] { r["汇总结算编号"], r["汇总金额"], Convert.ToDecimal(r["汇总子单数量"]) }).ToArray());
+            }
+            finally
+            {
+                Execute(@"delete from t_mdm_org_dlr where dlr_id = 'DRVD1'; delete from t_ve_bu_oth_inv_collect where dlr_id = 'DRVD1';
+                    delete from t_ve_bu_inv_collect_m where collect_invoice_m_id in ('CRVD1', 'CRVD2'); delete from t_ve_bu_oth_inv where oth_inv_collect_id in ('CRVD1', 'CRVD2')");
+            }
+        }
     }
 }
