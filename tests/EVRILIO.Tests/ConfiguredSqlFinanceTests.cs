@@ -248,5 +248,24 @@ namespace EVRILIO.Tests
                     delete from t_ve_bu_inv_collect_m where collect_invoice_m_id in ('CRVD1', 'CRVD2'); delete from t_ve_bu_oth_inv where oth_inv_collect_id in ('CRVD1', 'CRVD2')");
             }
         }
+
+        [Fact]
+        public void BillHoldExportTakesTheDealerListAndEndsTheDueRangeAtTheEndDay()
+        {
+            Execute(@"insert into t_fi_bill_info (bill_info_id, bill_no, dlr_id, amount, bill_due_date, sign_date, bill_state, send_flag, certificate_no) values
+                ('BRVD1', 'NRVD1', 'DRVD2', 1000, '2024-03-05 10:00:00', '2024-03-01', '030006', '1', 'V1'),
+                ('BRVD2', 'NRVD2', 'DRVD3', 2000, '2024-03-06 00:00:00', '2024-03-01', '030006', null, null)");
+            try
+            {
+                DBillHoldQuery query = new DBillHoldQuery();
+                Assert.Equal(new object[] { "NRVD1", "NRVD2" }, query.QueryDataExport(Values("DLR_ID", "DRVD2,DRVD3")).Rows.Cast<DataRow>().Select(r => r["票据号码"]).OrderBy(n => n).ToArray());
+                DataRow row = Assert.Single(query.QueryDataExport(Values("DLR_ID", "DRVD2,DRVD3", "E_BILL_DUE_DATE", "2024-03-05")).Rows.Cast<DataRow>());
+                Assert.Equal(new object[] { "NRVD1", "已发送", "V1" }, new[] { row["票据号码"], row["是否已发送"], row["会计凭证号"] });
+            }
+            finally
+            {
+                Execute("delete from t_fi_bill_info where bill_info_id in ('BRVD1', 'BRVD2')");
+            }
+        }
     }
 }
