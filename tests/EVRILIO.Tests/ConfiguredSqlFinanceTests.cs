@@ -267,5 +267,21 @@ namespace EVRILIO.Tests
                 Execute("delete from t_fi_bill_info where bill_info_id in ('BRVD1', 'BRVD2')");
             }
         }
+
+        [Fact]
+        public void BillInfoShowsATransferableBillAsTransferable()
+        {
+            Execute(@"insert into t_fi_bill_detail (bill_detail_id, bill_no, bill_state, recite_flag) values ('BDRVD1', 'NRVD3', 'SRVD1', 'EM00');
+                insert into t_cyvatra_lookup_value (lookup_type_code, lookup_value_code, lookup_value_name) values ('VE0158', 'SRVD1', '持有')");
+            try
+            {
+                DataTable dt = (DataTable)new DBillInfoQuery().QueryBillInfo(Values("BILL_NO", "NRVD3"))[StaticConstant.DT_RESULT];
+                Assert.Equal("可再转让", Assert.Single(dt.Rows.Cast<DataRow>())["禁止背书标识"]);
+            }
+            finally
+            {
+                Execute("delete from t_fi_bill_detail where bill_detail_id = 'BDRVD1'; delete from t_cyvatra_lookup_value where lookup_value_code = 'SRVD1'");
+            }
+        }
     }
 }
