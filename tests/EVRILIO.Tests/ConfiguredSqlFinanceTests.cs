@@ -283,5 +283,22 @@ namespace EVRILIO.Tests
                 Execute("delete from t_fi_bill_detail where bill_detail_id = 'BDRVD1'; delete from t_cyvatra_lookup_value where lookup_value_code = 'SRVD1'");
             }
         }
+
+        [Fact]
+        public void DiscountListNamesTheDiscountBankOfEachDiscount()
+        {
+            Execute(@"insert into t_fi_bill_info (bill_info_id, bill_no, dlr_id, amount) values ('BRVD4', 'NRVD4', 'DRVD4', 1000);
+                insert into t_fi_discount (bill_discount_id, bill_info_id, accrual_bank, is_enable) values ('TRVD4', 'BRVD4', 'HRVD1', '1');
+                insert into t_ve_bu_host_accountno (host_accountno_id, host_bank_name) values ('HRVD1', '甲银行'), ('HRVD2', '乙银行')");
+            try
+            {
+                DataRow row = Assert.Single(new DBillLedger().QueryDiscount(Values("DLR_ID", "DRVD4")).Rows.Cast<DataRow>());
+                Assert.Equal("甲银行", row["ACCRUAL_BANK_CN"]);
+            }
+            finally
+            {
+                Execute("delete from t_fi_bill_info where bill_info_id = 'BRVD4'; delete from t_fi_discount where bill_discount_id = 'TRVD4'; delete from t_ve_bu_host_accountno where host_accountno_id in ('HRVD1', 'HRVD2')");
+            }
+        }
     }
 }
