@@ -300,5 +300,23 @@ namespace EVRILIO.Tests
                 Execute("delete from t_fi_bill_info where bill_info_id = 'BRVD4'; delete from t_fi_discount where bill_discount_id = 'TRVD4'; delete from t_ve_bu_host_accountno where host_accountno_id in ('HRVD1', 'HRVD2')");
             }
         }
+
+        [Fact]
+        public void DiscountIsUngroupedByItsOwnIdAndItsBillHeldAgain()
+        {
+            DbTransaction tran = Gateway.Default.BeginTransaction();
+            try
+            {
+                Gateway.Default.FromCustomSql(@"insert into t_fi_bill_info (bill_info_id, bill_no, dlr_id, amount, bill_state, update_control_id) values ('BRVD5', 'NRVD5', 'DRVD5', 1000, '330007', 'C1');
+                    insert into t_fi_discount (bill_discount_id, bill_info_id, total_no, send_flag, is_enable, update_control_id) values ('TRVD5', 'BRVD5', 'ZRVD5', '0', '1', 'C1')").SetTransaction(tran).ExecuteNonQuery();
+                IDictionary<string, object> done = new DBillLedger().DiscountGatherCancel(tran, Values("BILL_DISCOUNT_ID", "TRVD5", "UPDATE_CONTROL_ID", "C1", "USER_ID", "U001", "TOTAL_NO", ""));
+                Assert.Equal("1", done[MessageType.消息返回标记]);
+                Assert.Equal("330006", Gateway.Default.FromCustomSql("select bill_state from t_fi_bill_info where bill_info_id = 'BRVD5'").SetTransaction(tran).ToDataSet().Tables[0].Rows[0][0]);
+            }
+            finally
+            {
+                tran.Rollback();
+            }
+        }
     }
 }
