@@ -318,5 +318,32 @@ namespace EVRILIO.Tests
                 tran.Rollback();
             }
         }
+
+        [Fact]
+        public void PutInInvoiceTotalsFilterBySupplierCodeAndCountEveryInvoice()
+        {
+            Execute(@"insert into t_mdm_org_dlr (dlr_id, dlr_short_name) values ('DRVD6', '丙店');
+                insert into t_fi_bu_car_in_check (car_in_check_id, dlr_id, instock_order_d_id, supplier_code, invoice_amount, fi_audit_statue, is_enable, update_control_id) values
+                    ('KRVD1', 'DRVD6', 'SDRVD1', 'PRVD6', 100, '1', '1', 'C1'), ('KRVD2', 'DRVD6', 'SDRVD2', 'PRVD6', 100, '1', '1', 'C1');
+                insert into t_ve_bu_in_store_order_d (in_store_d_id, in_store_id, vin, supply_id, is_enable) values ('SDRVD1', 'SRVD1', 'VRVD1', 'SUPRVD', '1'), ('SDRVD2', 'SRVD2', 'VRVD2', 'SUPRVD', '1');
+                insert into t_ve_bu_in_store_order (in_store_id, in_store_amount, is_enable) values ('SRVD1', 40, '1'), ('SRVD2', 60, '1');
+                insert into t_mdm_dlr_car (vin, is_enable) values ('VRVD1', '1'), ('VRVD2', '1')");
+            try
+            {
+                DDLRBusinessCheck check = new DDLRBusinessCheck();
+                Assert.Equal(100m, Assert.Single(check.QueryVehiclePutInInvoiceTotalAmount(Values("SUPPLIER_CODE", "PRVD6")).Rows.Cast<DataRow>())["IN_STORE_AMOUNT"]);
+                Assert.Equal(200m, Assert.Single(check.QueryVehiclePutInInvoiceAmount(Values("SUPPLIER_CODE", "PRVD6")).Rows.Cast<DataRow>())["INVOICE_AMOUNT"]);
+
+                Dictionary<string, string> confirm = Values("CAR_IN_CHECK_ID", "KRVD1", "INVOICE_AUDITOR", "U001", "INVOICE_AUDIT_STATUE", "1", "INVOICE_CODE", "F001", "INVOICE_AMOUNT", "100", "MODIFIER", "U001", "UPDATE_CONTROL_ID", "C1");
+                Assert.Equal(1, InTransaction(tran => check.CheckVehiclePutInInvoiceOK(tran, confirm)));
+                Assert.Throws<ConcurrencyException>(() => InTransaction(tran => check.CheckVehiclePutInInvoiceOK(tran, confirm)));
+            }
+            finally
+            {
+                Execute(@"delete from t_mdm_org_dlr where dlr_id = 'DRVD6'; delete from t_fi_bu_car_in_check where dlr_id = 'DRVD6';
+                    delete from t_ve_bu_in_store_order_d where in_store_d_id in ('SDRVD1', 'SDRVD2'); delete from t_ve_bu_in_store_order where in_store_id in ('SRVD1', 'SRVD2');
+                    delete from t_mdm_dlr_car where vin in ('VRVD1', 'VRVD2')");
+            }
+        }
     }
 }
