@@ -345,5 +345,31 @@ namespace EVRILIO.Tests
                     delete from t_mdm_dlr_car where vin in ('VRVD1', 'VRVD2')");
             }
         }
+
+        [Fact]
+        public void PrepaymentLinkIsDisabledAndEnabledAgainAndSubAccountsListedWithoutAStatus()
+        {
+            DDLRCustAccount accounts = new DDLRCustAccount();
+            DbTransaction tran = Gateway.Default.BeginTransaction();
+            try
+            {
+                string id = accounts.AddCollectAccount(tran, Values("ACCOUNT_CODE", "YSRVD7", "ACCOUNT_TYPE", "1", "ACCOUNT_NAME", "李四预收款", "DLR_ID", "DRVD7", "CREATOR", "U001"));
+                accounts.AddCollectCust(tran, Values("CUST_ID", "CRVD7", "CUST_NAME", "李四", "CUST_CLASS", "0", "ACCOUNT_ID", id, "DLR_ID", "DRVD7", "CREATOR", "U001"));
+                Gateway.Default.FromCustomSql("update t_fi_bu_collect_cust set update_control_id = 'C1' where cust_id = 'CRVD7'").SetTransaction(tran).ExecuteNonQuery();
+                DataRow link = Assert.Single(accounts.QueryCollectCust(tran, Values("CUST_ID", "CRVD7")).Rows.Cast<DataRow>());
+                Func<string, Dictionary<string, string>> status = state => Values("CUST_ACCOUNT_ID", link["CUST_ACCOUNT_ID"].ToString(), "IS_ENABLE", state, "MODIFIER", "U001",
+                    "UPDATE_CONTROL_ID", Gateway.Default.FromCustomSql("select update_control_id from t_fi_bu_collect_cust where cust_id = 'CRVD7'").SetTransaction(tran).ToDataSet().Tables[0].Rows[0][0].ToString());
+                Assert.Equal("1", accounts.UpdateCollectCustStatus(tran, status("0")));
+                Assert.Empty(accounts.QueryCollectCust(tran, Values("CUST_ID", "CRVD7")).Rows);
+                Assert.Equal("1", accounts.UpdateCollectCustStatus(tran, status("1")));
+                Assert.Single(accounts.QueryCollectCust(tran, Values("CUST_ID", "CRVD7")).Rows);
+
+                Assert.NotNull(accounts.QueryCollectBalanceList(tran, Values("ACCOUNT_ID", id)));
+            }
+            finally
+            {
+                tran.Rollback();
+            }
+        }
     }
 }
