@@ -371,5 +371,25 @@ namespace EVRILIO.Tests
                 tran.Rollback();
             }
         }
+
+        [Fact]
+        public void InvoiceBatchKeepsLeadingZerosAndRefusesARangeInsideAnother()
+        {
+            DDLRInvoice invoices = new DDLRInvoice();
+            DbTransaction tran = Gateway.Default.BeginTransaction();
+            try
+            {
+                Assert.Equal("1", invoices.AddInvoiceInfo(tran, Values("REGISTER_DATE", "2024-03-05", "INVOICE_TYPE", "1", "DLR_ID", "DRVD8", "BEGIN_NO", "00100", "END_NO", "00199", "CREATOR", "U001")));
+                DataTable batch = Gateway.Default.FromCustomSql(@"select m.next_invoice_no, d.invoice_no from t_fi_bu_invoice m join t_fi_bu_invoice_d d on d.invoice_id = m.invoice_id
+                    where m.dlr_id = 'DRVD8' order by d.invoice_no").SetTransaction(tran).ToDataSet().Tables[0];
+                Assert.Equal(new object[] { "00100", "00100", "00101" }, new[] { batch.Rows[0]["NEXT_INVOICE_NO"], batch.Rows[0]["INVOICE_NO"], batch.Rows[1]["INVOICE_NO"] });
+                Assert.Equal("新增的发票号已存在.", Assert.Throws<DataAccessException>(() => invoices.AddInvoiceInfo(tran,
+                    Values("REGISTER_DATE", "2024-03-05", "INVOICE_TYPE", "1", "DLR_ID", "DRVD8", "BEGIN_NO", "00150", "END_NO", "00160", "CREATOR", "U001"))).Message);
+            }
+            finally
+            {
+                tran.Rollback();
+            }
+        }
     }
 }
