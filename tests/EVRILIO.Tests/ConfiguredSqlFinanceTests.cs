@@ -391,5 +391,20 @@ namespace EVRILIO.Tests
                 tran.Rollback();
             }
         }
+
+        [Fact]
+        public void HostFinanceListsAccountMovesWithoutAModule()
+        {
+            Execute(@"insert into t_ve_bu_dlr_account_r_draft (dlr_account_r_draft_id, dlr_id, tran_amount, car_brand_code) values ('RRVD9', 'DRVD9', 50000, 'ARVD9');
+                insert into t_ve_db_dlr_account (dlr_account_code, dlr_account_name, model_name) values ('ARVD9', '整车账户', 'VE')");
+            try
+            {
+                Assert.Equal("整车账户", new DHostFinance().QueryXX(Values()).Rows.Cast<DataRow>().Single(r => r["ID"].Equals("RRVD9"))["DLR_ACCOUNT_NAME"]);
+            }
+            finally
+            {
+                Execute("delete from t_ve_bu_dlr_account_r_draft where dlr_account_r_draft_id = 'RRVD9'; delete from t_ve_db_dlr_account where dlr_account_code = 'ARVD9'");
+            }
+        }
     }
 }
