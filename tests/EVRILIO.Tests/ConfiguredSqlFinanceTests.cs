@@ -406,5 +406,21 @@ namespace EVRILIO.Tests
                 Execute("delete from t_ve_bu_dlr_account_r_draft where dlr_account_r_draft_id = 'RRVD9'; delete from t_ve_db_dlr_account where dlr_account_code = 'ARVD9'");
             }
         }
+
+        [Fact]
+        public void EndorsementExportKeepsTheHoldingAccountFilterOfTheSearch()
+        {
+            Execute(@"insert into t_fi_bill_info (bill_info_id, bill_no, dlr_id, amount, bill_hold_account) values ('BRVD10', 'NRVD10', 'DRVD10', 1000, 'HA-001'), ('BRVD11', 'NRVD11', 'DRVD10', 2000, 'HA-002');
+                insert into t_fi_endorsement (bill_endorsement_id, bill_info_id, endorser, is_enable) values ('ERVD10', 'BRVD10', '甲公司', '1'), ('ERVD11', 'BRVD11', '乙公司', '1')");
+            try
+            {
+                DataTable dt = new DBillEndorserQuery().QueryOutData(Values("DLR_ID", "DRVD10", "BILL_HOLD_ACCOUNT", "001"));
+                Assert.Equal("NRVD10", Assert.Single(dt.Rows.Cast<DataRow>())["票据号码"]);
+            }
+            finally
+            {
+                Execute("delete from t_fi_bill_info where dlr_id = 'DRVD10'; delete from t_fi_endorsement where bill_endorsement_id in ('ERVD10', 'ERVD11')");
+            }
+        }
     }
 }
