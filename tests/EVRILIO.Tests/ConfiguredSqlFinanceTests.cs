@@ -422,5 +422,21 @@ namespace EVRILIO.Tests
                 Execute("delete from t_fi_bill_info where dlr_id = 'DRVD10'; delete from t_fi_endorsement where bill_endorsement_id in ('ERVD10', 'ERVD11')");
             }
         }
+
+        [Fact]
+        public void ShortQueryExportFiltersHistoryByCompanyCode()
+        {
+            Execute(@"insert into t_fi_bill_info_his (bill_info_id, bill_no, dlr_id, amount, pv_comp_code, is_enable) values ('BRVD12', 'NRVD12', 'DRVD12', 1000, 'P100', '1'), ('BRVD13', 'NRVD13', 'DRVD12', 2000, 'P200', '1');
+                insert into t_fi_accural (dlr_accrual_id, bill_info_id, is_enable) values ('URVD12', 'BRVD12', '1'), ('URVD13', 'BRVD13', '1')");
+            try
+            {
+                DataTable dt = new DDlrShortQuery().QueryDataExport(Values("DLR_ID", "DRVD12", "PV_COMP_CODE", "P100"));
+                Assert.Equal("NRVD12", Assert.Single(dt.Rows.Cast<DataRow>())["票据号码"]);
+            }
+            finally
+            {
+                Execute("delete from t_fi_bill_info_his where dlr_id = 'DRVD12'; delete from t_fi_accural where dlr_accrual_id in ('URVD12', 'URVD13')");
+            }
+        }
     }
 }
