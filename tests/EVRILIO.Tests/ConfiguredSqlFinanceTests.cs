@@ -438,5 +438,22 @@ namespace EVRILIO.Tests
                 Execute("delete from t_fi_bill_info_his where dlr_id = 'DRVD12'; delete from t_fi_accural where dlr_accrual_id in ('URVD12', 'URVD13')");
             }
         }
+
+        [Fact]
+        public void ReceiptThatIsTotalledIsNotRewritten()
+        {
+            Execute(@"insert into t_fi_bill_info (bill_info_id, bill_no, dlr_id, amount, bill_state, update_control_id) values ('BRVD16', 'NRVD16', 'DRVD16', 1000, '430007', 'C1');
+                insert into t_fi_receipt (bill_receipt_id, bill_info_id, total_no, send_flag, is_enable, update_control_id) values ('RRVD16', 'BRVD16', 'ZRVD16', '0', '1', 'C1')");
+            try
+            {
+                Assert.Throws<ConcurrencyException>(() => InTransaction(tran => new DBillLedger().AddBillReceipt(tran,
+                    Values("BILL_INFO_ID", "BRVD16", "GATHERING_DATE", "2024-03-05", "BANK_SERIAL_NO", "LS001", "USER_ID", "U001"))));
+                Assert.Equal("430007", Query("select bill_state from t_fi_bill_info where bill_info_id = 'BRVD16'").Rows[0][0]);
+            }
+            finally
+            {
+                Execute("delete from t_fi_bill_info where bill_info_id = 'BRVD16'; delete from t_fi_receipt where bill_receipt_id = 'RRVD16'");
+            }
+        }
     }
 }
