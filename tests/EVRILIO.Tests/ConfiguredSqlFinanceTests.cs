@@ -455,5 +455,23 @@ namespace EVRILIO.Tests
                 Execute("delete from t_fi_bill_info where bill_info_id = 'BRVD16'; delete from t_fi_receipt where bill_receipt_id = 'RRVD16'");
             }
         }
+
+        [Fact]
+        public void ReturnedEndorsementIsImportedForTheDealerWhoseBillCameBack()
+        {
+            DbTransaction tran = Gateway.Default.BeginTransaction();
+            try
+            {
+                Gateway.Default.FromCustomSql(@"insert into t_mdm_org_dlr (dlr_id, dlr_short_name, sap_dlr_id) values ('DRVD17', '丁店', 'SAP17');
+                    insert into t_fi_bill_info (bill_info_id, bill_no, dlr_id, amount) values ('BRVD17', 'NRVD17', 'DRVD17', 1000)").SetTransaction(tran).ExecuteNonQuery();
+                Assert.Equal(1, new DBillLedger().EndorseImport(tran, Values("BILL_NO", "NRVD17", "BILL_INFO_ID", "BRVD17", "ENDORSER", "戊公司", "ENDORSEMENT_DATE", "2024-03-05",
+                    "ENDORSEMENT_REASON", "背书退票", "USER_ID", "U001")));
+                Assert.Equal("戊公司", Gateway.Default.FromCustomSql("select endorser from t_fi_endorsement where bill_info_id = 'BRVD17'").SetTransaction(tran).ToDataSet().Tables[0].Rows[0][0]);
+            }
+            finally
+            {
+                tran.Rollback();
+            }
+        }
     }
 }
