@@ -89,7 +89,7 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                            A.APPLICANT_BANK BANK_CN /*开户行*/,
                            A.APPLICANT_BANK_ACCOUNT BANK_NO /*帐号*/,
                            '' CHUKU_DATE /*出库日期*/,
-                           (A.TRANSPORT_ARRIVE_PLACE || '->' || A.TRANSPORT_START_PLACE) GENGIN_END_ADDR /*运输地址起讫*/,
+                           (A.TRANSPORT_START_PLACE || '->' || A.TRANSPORT_ARRIVE_PLACE) GENGIN_END_ADDR /*运输地址起讫*/,
                            '' DISCOUNT_ITEM /*折扣项目*/,
                            '' DISCOUNT_MONEY /*折扣金额*/,
                            A.REMARK REMARK /*备注*/,
@@ -198,7 +198,7 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                            TO_CHAR(A.CREATED_DATE, 'YYYY-MM-DD') APPLY_DATE, /*发票申请单日期*/
                            F_CYVATRA_GET_EMPNAME_BY_EMPID(A.CHECK_EMP_ID) VERIFIER /*审核人*/,
 
-                           (A.TRANSPORT_ARRIVE_PLACE || '->' || A.TRANSPORT_START_PLACE) GENGIN_END_ADDR /*运输地址起讫*/,
+                           (A.TRANSPORT_START_PLACE || '->' || A.TRANSPORT_ARRIVE_PLACE) GENGIN_END_ADDR /*运输地址起讫*/,
 
                            (SELECT H.CAR_HOUSE_NAME
                               FROM T_VE_BU_PUR_ORDER_D D, T_VE_DB_CAR_STOCK_HOUSE H
