@@ -438,7 +438,7 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
              A.APPLICANT_BANK BANK_CN/*开户行*/,
              A.APPLICANT_BANK_ACCOUNT BANK_NO/*帐号*/,
              '' CHUKU_DATE/*出库日期*/,
-             (A.TRANSPORT_ARRIVE_PLACE||'->'||A.TRANSPORT_START_PLACE) GENGIN_END_ADDR/*运输地址起讫*/,
+             (A.TRANSPORT_START_PLACE||'->'||A.TRANSPORT_ARRIVE_PLACE) GENGIN_END_ADDR/*运输地址起讫*/,
              '' DISCOUNT_ITEM/*折扣项目*/,
              '' DISCOUNT_MONEY/*折扣金额*/,
              A.TRANSPORT_COST FREIGHT/*运费*/,
