@@ -260,6 +260,13 @@ namespace EVRILIO.Tests
                 Assert.Equal("1", invoice.UpdateStatusConfirmOfHostInvoice(tran, Values("#INV_APPLY_M_ID#", id, "#UPDATE_CONTROL_ID#", token, "#USER_ID#", "U001", "#CAR_BRAND_CODE#", "NISSAN"))[MessageType.消息返回标记]);
                 Assert.Equal(new object[] { 98000m, "5", "5" }, Rows(tran, "SELECT M.INV_APPLY_AMOUNT, M.INVOICE_APPLY_STATUS, D.INVOICE_APPLY_STATUS FROM T_VE_BU_INV_APPLY_M M JOIN T_VE_BU_INV_APPLY_D D ON D.INV_APPLY_M_ID = M.INV_APPLY_M_ID WHERE M.INV_APPLY_M_ID = '" + id + "'").Rows[0].ItemArray);
                 Assert.Equal(new object[] { "CarSell", "5" }, Rows(tran, "SELECT LOG_TYPE, RACTIONCODE FROM T_VE_BU_INV_LOG WHERE LINK_ORDER_ID = '" + id + "'").Rows[0].ItemArray);
+
+                Run(tran, "INSERT INTO T_VE_DB_DLR_SALEINFO (DLR_ID, DLR_SHORT_NAME, INV_NAME, IS_ENABLE) VALUES ('D8906', '店', '某专营店', '1')");
+                string plainId = invoice.AddHostInvoiceMain(tran, Values("INVOICE_APPLY_NO", "IV8906", "INVOICE_APPLY_TYPE", "1", "DLR_ID", "D8906", "CUST_TYPE", "A",
+                    "CAR_BRAND_CODE", "NISSAN", "USER_ID", "U001", "INV_APPLY_AMOUNT", "60000"))["#INV_APPLY_M_ID#"].ToString();
+                invoice.AddHostInvoiceDetail(tran, Values("INV_APPLY_M_ID", plainId, "USER_ID", "U001", "DLR_ID", "D8906", "CAR_CONFIG_ID", "CC8906", "CAR_COLOR_ID", "CL8906",
+                    "CAR_INCOLOR_ID", "IC8906", "CAR_PRICE", "60000", "VIN", "VIN8906", "INVOICE_AMOUNT", "60000", "SEND_CAR_DATE", Today(), "CAR_ID", "CAR8906", "LINK_ORDER_ID", "PO8906"));
+                Assert.Equal(new object[] { "某专营店", 60000m, "VIN8906" }, Rows(tran, "SELECT M.APPLICANT_NAME, M.INV_APPLY_AMOUNT, D.VIN FROM T_VE_BU_INV_APPLY_M M JOIN T_VE_BU_INV_APPLY_D D ON D.INV_APPLY_M_ID = M.INV_APPLY_M_ID WHERE M.INV_APPLY_M_ID = '" + plainId + "'").Rows[0].ItemArray);
             });
         }
 
@@ -313,6 +320,7 @@ namespace EVRILIO.Tests
                 Assert.Equal(new object[] { 300m, "20" }, new[] { collect["INV_OTH_SUM"], collect["ASTATUS"] });
                 invoice.AuditCollectOtherInvoice(tran, Values("#OTH_INV_COLLECT_ID#", collectId, "#UPDATE_CONTROL_ID#", collect["UPDATE_CONTROL_ID"].ToString(), "#USER_ID#", "U001", "#CAR_BRAND_CODE#", "NISSAN"));
                 Assert.Equal(new object[] { "25", 25m }, Rows(tran, "SELECT C.ASTATUS, O.INV_OTH_STATUS FROM T_VE_BU_OTH_INV_COLLECT C JOIN T_VE_BU_OTH_INV O ON O.OTH_INV_COLLECT_ID = C.OTH_INV_COLLECT_ID WHERE C.OTH_INV_COLLECT_ID = '" + collectId + "'").Rows[0].ItemArray);
+
             });
         }
 
