@@ -321,6 +321,11 @@ namespace EVRILIO.Tests
                 invoice.AuditCollectOtherInvoice(tran, Values("#OTH_INV_COLLECT_ID#", collectId, "#UPDATE_CONTROL_ID#", collect["UPDATE_CONTROL_ID"].ToString(), "#USER_ID#", "U001", "#CAR_BRAND_CODE#", "NISSAN"));
                 Assert.Equal(new object[] { "25", 25m }, Rows(tran, "SELECT C.ASTATUS, O.INV_OTH_STATUS FROM T_VE_BU_OTH_INV_COLLECT C JOIN T_VE_BU_OTH_INV O ON O.OTH_INV_COLLECT_ID = C.OTH_INV_COLLECT_ID WHERE C.OTH_INV_COLLECT_ID = '" + collectId + "'").Rows[0].ItemArray);
 
+                collect = Rows(tran, "SELECT OTH_INV_COLLECT_NO, UPDATE_CONTROL_ID FROM T_VE_BU_OTH_INV_COLLECT WHERE OTH_INV_COLLECT_ID = '" + collectId + "'").Rows[0];
+                invoice.IssueCollectOtherInvoice(tran, Values("#OTH_INV_COLLECT_NO#", collect["OTH_INV_COLLECT_NO"].ToString(), "#INVOICE_NO#", "N8907", "#INVOICE_DATE#", Today(),
+                    "#GROU_MONEY#", "300", "#GROUP_NOTAX_MONEY#", "265.49", "#GROUP_TAX#", "34.51", "#CAR_BRAND_CODE#", "NISSAN", "#USER_ID#", "U001",
+                    "#UPDATE_CONTROL_ID#", collect["UPDATE_CONTROL_ID"].ToString()));
+                Assert.Equal(new object[] { "40", "N8907", 40m }, Rows(tran, "SELECT C.ASTATUS, C.INVOICE_NO, O.INV_OTH_STATUS FROM T_VE_BU_OTH_INV_COLLECT C JOIN T_VE_BU_OTH_INV O ON O.OTH_INV_COLLECT_ID = C.OTH_INV_COLLECT_ID WHERE C.OTH_INV_COLLECT_ID = '" + collectId + "'").Rows[0].ItemArray);
             });
         }
 
