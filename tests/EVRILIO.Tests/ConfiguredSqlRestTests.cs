@@ -111,5 +111,28 @@ namespace EVRILIO.Tests
                     delete from t_mdm_org_dlr where dlr_id = 'D903'; delete from t_ve_db_purcash_type where purcash_type_id = '1'; delete from ls_t_vorg_dealeraccount_r where sc_id = 'OI903'");
             }
         }
+
+        [Fact]
+        public void HostCollectInvoiceIsIssuedWithItsInvoiceDate()
+        {
+            Execute(@"insert into t_ve_bu_inv_collect_m (collect_invoice_m_id, collect_bill_no, astatus, update_control_id) values ('CM904', 'CB904', '35', 'C1');
+                insert into t_ve_bu_inv_collect_d (collect_invoice_d_id, collect_invoice_m_id, inv_apply_d_id) values ('CD904', 'CM904', 'AD904');
+                insert into t_ve_bu_inv_apply_m (inv_apply_m_id, invoice_apply_status) values ('AM904', '15');
+                insert into t_ve_bu_inv_apply_d (inv_apply_d_id, inv_apply_m_id, invoice_apply_status) values ('AD904', 'AM904', '15')");
+            try
+            {
+                InTransaction(tran => { new DHostInvoice().IssueCollectInvoice(tran, Values("INVOICE_NO", "N904", "CAR_BRAND_CODE", "1", "COLLECT_BILL_NO", "CB904", "INVOICE_DATE", "2024-06-03",
+                    "GROU_MONEY", "1130", "GROUP_NOTAX_MONEY", "1000", "GROUP_TAX", "130", "COLLECT_NUM", "1", "CREATOR", "U001", "MODIFIER", "U001", "RET_AMOUNT", "0",
+                    "RET_AMOUNT_TAX", "0", "PNAME", "P904", "CAR_TYPE_PRICE", "1130", "CAR_TYPE_TAX", "130")); });
+                Assert.Equal(new object[] { "40", "N904", new DateTime(2024, 6, 3) }, Query("select astatus, invoice_no, invoice_date from t_ve_bu_inv_collect_m where collect_invoice_m_id = 'CM904'").Rows[0].ItemArray);
+                Assert.Equal("40", Query("select invoice_apply_status from t_ve_bu_inv_apply_d where inv_apply_d_id = 'AD904'").Rows[0][0]);
+            }
+            finally
+            {
+                Execute(@"delete from t_ve_bu_inv_collect_m where collect_invoice_m_id = 'CM904'; delete from t_ve_bu_inv_collect_d where collect_invoice_d_id = 'CD904';
+                    delete from t_ve_bu_inv_apply_m where inv_apply_m_id = 'AM904'; delete from t_ve_bu_inv_apply_d where inv_apply_d_id = 'AD904';
+                    delete from t_ve_db_invoice_import where collect_bill_no = 'CB904'");
+            }
+        }
     }
 }
