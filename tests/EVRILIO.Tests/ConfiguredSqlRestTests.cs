@@ -134,5 +134,21 @@ namespace EVRILIO.Tests
                     delete from t_ve_db_invoice_import where collect_bill_no = 'CB904'");
             }
         }
+
+        [Fact]
+        public void RedBillCheckOfAHostInvoiceSetsTheDefaultStatusFromHashKeys()
+        {
+            Execute("insert into t_ve_bu_inv_apply_m (inv_apply_m_id, invoice_apply_status, invoice_apply_type, is_enable, update_control_id) values ('AM905', '2', '1', '1', 'C1')");
+            try
+            {
+                InTransaction(tran => { new DHostInvoice_New().CheckRedBillOfHostInvoiceMain(tran, Values("#INV_APPLY_M_ID#", "AM905", "#UPDATE_CONTROL_ID#", "C1", "#CAR_BRAND_CODE#", "1", "#USER_ID#", "U001")); });
+                Assert.Equal(new object[] { "4", "2" }, Query("select invoice_apply_status, invoice_apply_type from t_ve_bu_inv_apply_m where inv_apply_m_id = 'AM905'").Rows[0].ItemArray);
+                Assert.Equal("4", Query("select ractioncode from t_ve_bu_inv_log where link_order_id = 'AM905'").Rows[0][0]);
+            }
+            finally
+            {
+                Execute("delete from t_ve_bu_inv_apply_m where inv_apply_m_id = 'AM905'; delete from t_ve_bu_inv_log where link_order_id = 'AM905'");
+            }
+        }
     }
 }
