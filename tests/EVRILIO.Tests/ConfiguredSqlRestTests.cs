@@ -150,5 +150,31 @@ namespace EVRILIO.Tests
                 Execute("delete from t_ve_bu_inv_apply_m where inv_apply_m_id = 'AM905'; delete from t_ve_bu_inv_log where link_order_id = 'AM905'");
             }
         }
+
+        [Fact]
+        public void HostInvoiceApplicationsAreListedByCashTypeForPrintAndPagedInSortOrder()
+        {
+            Execute(@"insert into t_ve_bu_inv_apply_m (inv_apply_m_id, invoice_apply_no, cust_id, is_enable, transport_start_place, transport_arrive_place, last_updated_date)
+                    values ('AM9062', 'IV9062', 'D906', '1', '襄阳', '广州', timestamp '2024-06-01 00:00:00'), ('AM9061', 'IV9061', 'D906', '1', '襄阳', '广州', timestamp '2024-06-02 00:00:00');
+                insert into t_ve_bu_inv_apply_d (inv_apply_d_id, inv_apply_m_id, link_order_id, is_enable) values ('AD9061', 'AM9061', 'PD9061', '1');
+                insert into t_ve_bu_pur_order_d (pur_order_d_id, make_cash_type_id) values ('PD9061', 'CT906')");
+            try
+            {
+                DHostInvoice_New invoice = new DHostInvoice_New();
+                DataTable byCash = (DataTable)invoice.QueryApplyBill_Major(Values("CUST_ID", "D906", "CASH_TYPE_ID", "CT906"))[StaticConstant.DT_RESULT];
+                Assert.Equal("AM9061", Assert.Single(byCash.Rows.Cast<DataRow>())["INV_APPLY_M_ID"]);
+                Assert.Equal(2, ((DataTable)invoice.QueryApplyBill_Major(Values("CUST_ID", "D906", "INVOICEAPPLYPRINT", "1"))[StaticConstant.DT_RESULT]).Rows.Count);
+                DataTable page = (DataTable)invoice.QueryApplyBill_Major(Values("CUST_ID", "D906", "ORDERBYFIELD", "INVOICE_APPLY_NO", StaticConstant.PAGE_NO, "1", StaticConstant.PAGE_NUM, "1"))[StaticConstant.DT_RESULT];
+                Assert.Equal("IV9061", Assert.Single(page.Rows.Cast<DataRow>())["INVOICE_APPLY_NO"]);
+
+                DataTable first = (DataTable)invoice.QueryApplyBill(null, Values("CUST_ID", "D906", StaticConstant.PAGE_NO, "1", StaticConstant.PAGE_NUM, "1"))[StaticConstant.DT_RESULT];
+                Assert.Equal(new object[] { "IV9061", "襄阳->广州" }, new[] { Assert.Single(first.Rows.Cast<DataRow>())["INVOICE_APPLY_NO"], first.Rows[0]["GENGIN_END_ADDR"] });
+            }
+            finally
+            {
+                Execute(@"delete from t_ve_bu_inv_apply_m where inv_apply_m_id in ('AM9061', 'AM9062'); delete from t_ve_bu_inv_apply_d where inv_apply_d_id = 'AD9061';
+                    delete from t_ve_bu_pur_order_d where pur_order_d_id = 'PD9061'");
+            }
+        }
     }
 }
