@@ -176,5 +176,25 @@ namespace EVRILIO.Tests
                     delete from t_ve_bu_pur_order_d where pur_order_d_id = 'PD9061'");
             }
         }
+
+        [Fact]
+        public void InvoiceDatedOnTheSummaryDayIsImportedThoughTheSummaryHasATime()
+        {
+            Execute("insert into t_ve_bu_inv_collect_m (collect_invoice_m_id, collect_bill_no, collect_invoice_date, astatus, update_control_id) values ('CM907', 'CB907', timestamp '2024-06-03 10:30:00', '35', 'C1')");
+            try
+            {
+                DataTable data = new DataTable();
+                foreach (string column in new[] { "COLLECT_BILL_NO", "INVOICE_NO", "INVOICE_DATE", "GROUP_TAX" })
+                    data.Columns.Add(column);
+                data.Rows.Add("CB907", "N907", "2024-06-03", "130");
+                InTransaction(tran => { new DHostInvoice_New().AlterCollectInvoiceInfo(tran, new Dictionary<string, object> { { "ALTERDATA", data }, { "USER_ID", "U001" }, { "REMARK", "导入" } }); });
+                Assert.Equal(new object[] { "40", "N907", new DateTime(2024, 6, 3) }, Query("select astatus, invoice_no, invoice_date from t_ve_bu_inv_collect_m where collect_invoice_m_id = 'CM907'").Rows[0].ItemArray);
+            }
+            finally
+            {
+                Execute(@"delete from t_ve_bu_inv_collect_m where collect_invoice_m_id = 'CM907'; delete from t_ve_db_invoice_import_bak where collect_bill_no = 'CB907';
+                    delete from t_ve_db_invoice_import where collect_bill_no = 'CB907'");
+            }
+        }
     }
 }
