@@ -196,5 +196,22 @@ namespace EVRILIO.Tests
                     delete from t_ve_db_invoice_import where collect_bill_no = 'CB907'");
             }
         }
+
+        [Fact]
+        public void DealerInvoiceStatisticsCountARequestOfTwoCarsOnce()
+        {
+            Execute(@"insert into t_ve_bu_inv_apply_m (inv_apply_m_id, invoice_apply_no, cust_id, is_enable) values ('AM908', 'IV908', 'D908', '1');
+                insert into t_ve_bu_inv_apply_d (inv_apply_d_id, inv_apply_m_id, car_config_id, vin, is_enable) values ('AD9081', 'AM908', 'CC908', 'V9081', '1'), ('AD9082', 'AM908', 'CC908', 'V9082', '1')");
+            try
+            {
+                DataTable groups = (DataTable)new DHostInvoice_New().QueryDLRExtractStatistics2(Values("INVOICE_APPLY_NO_MIN", "IV908", "INVOICE_APPLY_NO_MAX", "IV908"))[StaticConstant.DT_RESULT];
+                DataRow group = Assert.Single(groups.Rows.Cast<DataRow>());
+                Assert.Equal(new[] { 1m, 2m }, new[] { Convert.ToDecimal(group["INVOICE_APPLY_NO_NUM"]), Convert.ToDecimal(group["CAR_NUM"]) });
+            }
+            finally
+            {
+                Execute("delete from t_ve_bu_inv_apply_m where inv_apply_m_id = 'AM908'; delete from t_ve_bu_inv_apply_d where inv_apply_d_id in ('AD9081', 'AD9082')");
+            }
+        }
     }
 }
