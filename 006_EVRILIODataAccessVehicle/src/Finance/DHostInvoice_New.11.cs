@@ -422,7 +422,7 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                         #endregion
 
                         totalcount = parser2.Update(dicData2, tran);
-                        if (totalcount != 1)
+                        if (totalcount < 1)
                         {
                             throw new DataAccessException("生成红票明细单失败");
                         }
