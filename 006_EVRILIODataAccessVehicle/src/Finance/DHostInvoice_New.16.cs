@@ -405,6 +405,8 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                                 }
                                 else
                                 {
+                                    dbTran.Rollback();
+                                    dbTran = null;
                                     strError += dicretrun[MessageType.用户提醒信息];
                                 }
                             }
@@ -616,6 +618,8 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                                 }
                                 else
                                 {
+                                    dbTran.Rollback();
+                                    dbTran = null;
                                     strError += dicretrun[MessageType.用户提醒信息];
                                 }
                             }
@@ -829,6 +833,8 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                                 }
                                 else
                                 {
+                                    dbTran.Rollback();
+                                    dbTran = null;
                                     strError += dicretrun[MessageType.用户提醒信息];
                                 }
                             }
@@ -1079,6 +1085,8 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                                     }
                                     else
                                     {
+                                        dbTran.Rollback();
+                                        dbTran = null;
                                         strError += dicretrun[MessageType.用户提醒信息];
                                     }
                                 }
