@@ -102,6 +102,7 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                 diReturnSave["CUST_TYPE"] = CUST_TYPE;
                 diReturnSave["DK"] = DK;
                 diReturnSave["REDINVTYPE"] = REDINVTYPE;
+                diReturnSave["CAR_BRAND_CODE"] = CAR_BRAND_CODE;
                 //根据处理方式 获取处理数据
                 if (processedGroups.Add(CUST_ID + "|" + CUST_TYPE + "|" + DK + "|" + REDINVTYPE + "|" + CAR_BRAND_CODE))
                 if (REDINVTYPE != "1")
