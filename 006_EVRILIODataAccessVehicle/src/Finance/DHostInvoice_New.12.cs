@@ -509,7 +509,7 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                              WHERE 1 = 1
                                AND A.RETURN_STATUS = '980'
                                AND A.PUR_RETURN_ID = @PUR_RETURN_ID";
-                SqlQueryParser.Update(userSql, diSubQuery, tran, "PUR_RETURN_ID");
+                SqlQueryParser.Update(userSql, diSubQuery, tran, "PUR_RETURN_ID", "MODIFIER");
 
                 //明细表
                 userSql = @"UPDATE T_VE_BU_PUR_RETURN_ORDER_D A
@@ -520,7 +520,7 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                              WHERE 1 = 1
                                AND A.RETURN_STATUS = '980'
                                AND A.PUR_RETURN_ID = @PUR_RETURN_ID";
-                SqlQueryParser.Update(userSql, diSubQuery, tran,"PUR_RETURN_ID");
+                SqlQueryParser.Update(userSql, diSubQuery, tran,"PUR_RETURN_ID", "MODIFIER");
             }
             // "1" marks success for the caller.
             dicResult[MessageType.消息返回标记] = "1";
