@@ -1,10 +1,15 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
+using System.Data.Common;
+using System.Linq;
 using EVRILIO.DataAccess.Vehicle.Finance;
 using EVRILIO.DataAccess.Vehicle.Report;
 using EVRILIO.DataAccess.Vehicle.Report.CAP;
 using EVRILIO.Tools;
+using VELTALIX.TEC.Data.Data2;
 using Xunit;
+using static EVRILIO.Tests.ConfiguredSqlTests;
 
 namespace EVRILIO.Tests
 {
@@ -55,6 +60,45 @@ namespace EVRILIO.Tests
                 new DDLRReturnDetailReport().QueryDLRRrturn(new Dictionary<string, string> { { "TYPE", "" } })).Message);
             Assert.Equal("参数COUNT_TYPE不存在!", Assert.Throws<Exception>(() =>
                 new DDlrStoreAndOrdersMactingRate().QueryAllDlr(new Dictionary<string, string>())).Message);
+        }
+
+        private static void RolledBack(Action<DbTransaction> work)
+        {
+            DbTransaction tran = Gateway.Default.BeginTransaction();
+            try { work(tran); }
+            finally { tran.Rollback(); }
+        }
+
+        private static string[] Rows(DbTransaction tran, string sql)
+        {
+            return Gateway.Default.FromCustomSql(sql).SetTransaction(tran).ToDataSet().Tables[0].Rows.Cast<DataRow>()
+                .Select(r => string.Join("|", r.ItemArray)).ToArray();
+        }
+
+        [Fact]
+        public void SummaryRedInvoiceIsOnePerBrandWithEveryVehicle()
+        {
+            Execute("INSERT INTO T_VE_DB_DLR_SALEINFO (DLR_ID, DLR_SHORT_NAME, INV_NAME, IS_ENABLE) VALUES ('D8951', '店', '某专营店', '1')");
+            Execute("INSERT INTO T_VE_BU_INV_APPLY_M (INV_APPLY_M_ID, INVOICE_APPLY_NO, CUST_ID, CUST_TYPE, INV_APPLY_AMOUNT, TRANSPORT_COST, CAR_BRAND_CODE) VALUES ('M8951A', 'IV8951A', 'D8951', 'A', 200, 0, '1')");
+            Execute("INSERT INTO T_VE_BU_INV_APPLY_M (INV_APPLY_M_ID, INVOICE_APPLY_NO, CUST_ID, CUST_TYPE, INV_APPLY_AMOUNT, TRANSPORT_COST, CAR_BRAND_CODE) VALUES ('M8951B', 'IV8951B', 'D8951', 'A', 50, 0, '2')");
+            Execute("INSERT INTO T_VE_BU_INV_APPLY_D (INV_APPLY_D_ID, INV_APPLY_M_ID, CAR_PRICE) VALUES ('D8951A1', 'M8951A', 100)");
+            Execute("INSERT INTO T_VE_BU_INV_APPLY_D (INV_APPLY_D_ID, INV_APPLY_M_ID, CAR_PRICE) VALUES ('D8951A2', 'M8951A', 100)");
+            Execute("INSERT INTO T_VE_BU_INV_APPLY_D (INV_APPLY_D_ID, INV_APPLY_M_ID, CAR_PRICE) VALUES ('D8951B1', 'M8951B', 50)");
+            try
+            {
+                RolledBack(tran =>
+                {
+                    new DHostInvoice_New().AddRedInvoice_Disenable(tran, Values("OLD_INV_APPLY_M_ID_LIST", "IV8951A,IV8951B", "DK_LIST", "0,0", "RED_LIST", "2,2", "USER_ID", "U001"));
+                    Assert.Equal(new[] { "1|-200|2", "2|-50|1" }, Rows(tran, "SELECT M.CAR_BRAND_CODE, M.INV_APPLY_AMOUNT, (SELECT COUNT(1) FROM T_VE_BU_INV_APPLY_D D WHERE D.INV_APPLY_M_ID = M.INV_APPLY_M_ID) FROM T_VE_BU_INV_APPLY_M M WHERE M.CUST_ID = 'D8951' AND M.INVOICE_APPLY_TYPE = '3' ORDER BY M.CAR_BRAND_CODE"));
+                });
+            }
+            finally
+            {
+                Execute("DELETE FROM T_VE_BU_INV_APPLY_D WHERE INV_APPLY_M_ID IN ('M8951A', 'M8951B')");
+                Execute("DELETE FROM T_VE_BU_INV_APPLY_M WHERE INV_APPLY_M_ID IN ('M8951A', 'M8951B')");
+                Execute("DELETE FROM T_VE_DB_DLR_SALEINFO WHERE DLR_ID = 'D8951'");
+                Execute("DELETE FROM T_CYVATRA_FORM_CODE WHERE DLR_ID = 'HOST' AND FORM_TYPE_ID = '1513'");
+            }
         }
     }
 }
