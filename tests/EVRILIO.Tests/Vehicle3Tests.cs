@@ -133,5 +133,12 @@ namespace EVRILIO.Tests
                 Execute("DELETE FROM T_CYVATRA_FORM_CODE WHERE DLR_ID = 'HOST' AND FORM_TYPE_ID = '1513'");
             }
         }
+
+        [Fact]
+        public void SingleCollectFlagsSuccessWithOne()
+        {
+            IDictionary<string, object> result = new DHostInvoice_New().ExeCollectInvoice_Single(Values("CUST_ID", "D8953", "INVOICE_APPLY_TYPE", "2"), StringHelper.GetGUID());
+            Assert.Equal("1", result[MessageType.消息返回标记]);
+        }
     }
 }
