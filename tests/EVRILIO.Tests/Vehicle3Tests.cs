@@ -140,5 +140,20 @@ namespace EVRILIO.Tests
             IDictionary<string, object> result = new DHostInvoice_New().ExeCollectInvoice_Single(Values("CUST_ID", "D8953", "INVOICE_APPLY_TYPE", "2"), StringHelper.GetGUID());
             Assert.Equal("1", result[MessageType.消息返回标记]);
         }
+
+        [Fact]
+        public void InvoiceImportRefusesARowWithoutInvoiceNumber()
+        {
+            RolledBack(tran =>
+            {
+                Gateway.Default.FromCustomSql("INSERT INTO T_VE_BU_INV_COLLECT_M (COLLECT_INVOICE_M_ID, COLLECT_BILL_NO, TAX_MONEY, COLLECT_INVOICE_DATE, UPDATE_CONTROL_ID) VALUES ('C8954', 'CB8954', 13, TRUNC(SYSDATE), 'X')").SetTransaction(tran).ExecuteNonQuery();
+                DataTable import = new DataTable();
+                foreach (string column in new[] { "INVOICE_NO", "COLLECT_BILL_NO", "INVOICE_DATE", "GROUP_TAX", "PNAME" })
+                    import.Columns.Add(column);
+                import.Rows.Add("", "CB8954", DateTime.Today.ToString("yyyy-MM-dd"), "13", "P1");
+                Assert.Equal("@第1行，发票号码不能为空！", Assert.Throws<Exception>(() => new DHostInvoice_New().IssueCollectInvoice_2(tran,
+                    new Dictionary<string, object> { { "IMPORTDATA", import }, { "USER_ID", "U001" } })).Message);
+            });
+        }
     }
 }
