@@ -155,5 +155,18 @@ namespace EVRILIO.Tests
                     new Dictionary<string, object> { { "IMPORTDATA", import }, { "USER_ID", "U001" } })).Message);
             });
         }
+
+        [Fact]
+        public void ExportAllMovesTheCollectAndItsApplicationLinesTo35()
+        {
+            RolledBack(tran =>
+            {
+                Gateway.Default.FromCustomSql("INSERT INTO T_VE_BU_INV_COLLECT_M (COLLECT_INVOICE_M_ID, COLLECT_BILL_NO, ASTATUS) VALUES ('C8956', 'CB8956', '25')").SetTransaction(tran).ExecuteNonQuery();
+                Gateway.Default.FromCustomSql("INSERT INTO T_VE_BU_INV_APPLY_M (INV_APPLY_M_ID, COLLECT_INVOICE_ID) VALUES ('M8956', 'C8956')").SetTransaction(tran).ExecuteNonQuery();
+                Gateway.Default.FromCustomSql("INSERT INTO T_VE_BU_INV_APPLY_D (INV_APPLY_D_ID, INV_APPLY_M_ID, INVOICE_APPLY_STATUS) VALUES ('D8956', 'M8956', '25')").SetTransaction(tran).ExecuteNonQuery();
+                new DHostInvoice_New().CollectInvExportAll(tran, Values("COLLECT_BILL_NO", "CB8956", "USER_ID", "U001"));
+                Assert.Equal(new[] { "35|35" }, Rows(tran, "SELECT C.ASTATUS, D.INVOICE_APPLY_STATUS FROM T_VE_BU_INV_COLLECT_M C, T_VE_BU_INV_APPLY_D D WHERE C.COLLECT_INVOICE_M_ID = 'C8956' AND D.INV_APPLY_D_ID = 'D8956'"));
+            });
+        }
     }
 }
