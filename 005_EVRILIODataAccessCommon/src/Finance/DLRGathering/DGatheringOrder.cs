@@ -128,10 +128,10 @@ namespace EVRILIO.DataAccess.Common.Finance.DLRGathering
 
             sp.Sql("SUB_SALE_ORDER_CODE", @"                         AND B.SUB_SALE_ORDER_CODE=@SUB_SALE_ORDER_CODE");
             sp.Sql("SALE_TYPE_ID", @"                         AND A.SALE_TYPE_ID =@SALE_TYPE_ID");
-            // Both date bounds are parsed as YYYY-MM-DD at midnight. The END bound therefore
-            // excludes orders later on that day if SALE_ORDER_DATE carries a time.
+            // Both date bounds are parsed as YYYY-MM-DD at midnight. The END bound is "< end date +
+            // 1", so orders at any time on the end day are included.
             sp.Sql("SALE_ORDER_DATE_START", @"                         AND A.SALE_ORDER_DATE >= TO_DATE(@SALE_ORDER_DATE_START, 'YYYY-MM-DD')");
-            sp.Sql("SALE_ORDER_DATE_END", @"                         AND A.SALE_ORDER_DATE <= TO_DATE(@SALE_ORDER_DATE_END, 'YYYY-MM-DD')");
+            sp.Sql("SALE_ORDER_DATE_END", @"                         AND A.SALE_ORDER_DATE < TO_DATE(@SALE_ORDER_DATE_END, 'YYYY-MM-DD')+1");
             sp.Sql("DLR_ID", @"                         AND B.DLR_ID = @DLR_ID");
             // RECEIVE_STATE is tested with the same expression the SELECT uses: the deposit
             // columns for orders without a contract code, otherwise the contract-price and
