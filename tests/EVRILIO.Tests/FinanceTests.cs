@@ -1,11 +1,19 @@
+using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
+using System.Globalization;
 using System.Linq;
+using System.Threading;
 using EVRILIO.DataAccess.Common.Finance;
+using EVRILIO.DataAccess.Common.Finance.DLRGathering;
+using EVRILIO.DataAccess.Vehicle.Finance;
+using EVRILIO.DataAccess.Vehicle.Finance.DLRFinance.Gathering;
+using EVRILIO.DataAccess.Vehicle.Finance.DLRFinance.Refund;
 using EVRILIO.Tools;
 using VELTALIX.TEC.Data.Data2;
 using Xunit;
+using static EVRILIO.Tests.ConfiguredSqlTests;
 
 namespace EVRILIO.Tests
 {
@@ -58,6 +66,42 @@ namespace EVRILIO.Tests
                 { "UPDATE_CONTROL_ID", "C2" }, { "TRAN_AMOUNT", "50" }, { "MODEL_NAME", "PA" } })[MessageType.消息返回标记]);
             tran.Commit();
             Assert.Equal(150m, new DDLRAccountManage().QueryDlrAccountByDlrID(new Dictionary<string, string> { { "DLR_ID", "D904" } }).Rows[0]["CAN_USE_MONEY"]);
+        }
+
+        /// <summary>Runs the work in a transaction that is rolled back when it ends.</summary>
+        private static void RolledBack(Action<DbTransaction> work)
+        {
+            DbTransaction tran = Gateway.Default.BeginTransaction();
+            try
+            {
+                work(tran);
+            }
+            finally
+            {
+                tran.Rollback();
+            }
+        }
+
+        private static DataTable Query(DbTransaction tran, string sql)
+        {
+            return DBVairable.QueryDataByVairableWithTrans(sql, new Dictionary<string, string>(), "", tran);
+        }
+
+        [Fact]
+        public void OtherCollectInvoicesAreFilteredBySeveralItems()
+        {
+            Execute(@"insert into t_ve_bu_oth_inv_collect (oth_inv_collect_id, oth_inv_collect_no, dlr_id, inv_oth_item_id, collect_invoice_date, is_enable)
+                values ('FC01', 'HZF01', 'DF01', 'IF01', date '2024-03-05', '1'), ('FC02', 'HZF02', 'DF01', 'IF02', date '2024-03-05', '1'), ('FC03', 'HZF03', 'DF01', 'IF03', date '2024-03-05', '1')");
+            try
+            {
+                DataTable dt = new DHostOthInv().QueryOtherCollectInvoice(null, Values("DLR_ID", "DF01", "INV_OTH_ITEM_ID", "IF01,IF02",
+                    "COLLECT_INVOICE_DATE_BEG", "2024-03-01", "COLLECT_INVOICE_DATE_END", "2024-03-31"));
+                Assert.Equal(new[] { "HZF01", "HZF02" }, dt.Rows.Cast<DataRow>().Select(r => r["OTH_INV_COLLECT_NO"].ToString()).OrderBy(n => n).ToArray());
+            }
+            finally
+            {
+                Execute("delete from t_ve_bu_oth_inv_collect where dlr_id = 'DF01'");
+            }
         }
     }
 }
