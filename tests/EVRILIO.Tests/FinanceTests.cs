@@ -103,5 +103,20 @@ namespace EVRILIO.Tests
                 Execute("delete from t_ve_bu_oth_inv_collect where dlr_id = 'DF01'");
             }
         }
+
+        [Fact]
+        public void OtherInvoiceApplyEditKeepsTheNewPrice()
+        {
+            RolledBack(tran =>
+            {
+                DBVairable.UpdateDataByVairableWithTrans(@"insert into t_ve_bu_oth_inv (inv_oth_id, inv_oth_no, dlr_id, inv_oth_num, price, inv_oth_sum, inv_oth_status, is_enable, update_control_id)
+                    values ('FI02', 'NF02', 'DF02', 1, 100, 100, 1, '1', 'C1')", new Dictionary<string, string>(), "", tran);
+                new DHostOthInv().UpdateOtherInvoiceApply(tran, new Dictionary<string, object> { { StaticConstant.UNIQUE_FLAG, "" }, { "INV_OTH_ID", "FI02" },
+                    { "INV_OTH_ITEM_ID", "IF02" }, { "INV_OTH_TYPE_ID", "TF02" }, { "INV_OTH_NO", "NF02" }, { "DLR_ID", "DF02" }, { "BEGIN_DATE", "2024-03-01" },
+                    { "END_DATE", "2024-03-31" }, { "INV_OTH_NUM", "2" }, { "PRICE", "120" }, { "INV_OTH_SUM", "240" }, { "CAR_BRAND_CODE", "1" }, { "USER_ID", "U001" },
+                    { "UPDATE_CONTROL_ID", "C1" } });
+                Assert.Equal(new object[] { 2m, 120m, 240m }, Query(tran, "select inv_oth_num, price, inv_oth_sum from t_ve_bu_oth_inv where inv_oth_id = 'FI02'").Rows[0].ItemArray);
+            });
+        }
     }
 }
