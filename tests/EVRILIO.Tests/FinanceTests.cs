@@ -118,5 +118,32 @@ namespace EVRILIO.Tests
                 Assert.Equal(new object[] { 2m, 120m, 240m }, Query(tran, "select inv_oth_num, price, inv_oth_sum from t_ve_bu_oth_inv where inv_oth_id = 'FI02'").Rows[0].ItemArray);
             });
         }
+
+        [Fact]
+        public void OtherInvoiceBusinessCheckTakesKeysDecoratedWithHashes()
+        {
+            Execute(@"insert into t_fi_nondlr (dlr_id, dlr_code) values ('DF03', 'DF03');
+                insert into t_mdm_org_dlr (dlr_id, dlr_code, old_dlr_id) values ('DF03', 'DF03', 'F03');
+                insert into t_ve_db_purcash_type (purcash_type_id, purcash_type_name, fund_group, account_mark) values ('1', '现金', '1', '1');
+                insert into t_ve_db_dlr_oth_fund (dlr_fund_id, dlr_id, cash_type, car_brand_code, remain_amount, update_control_id) values ('FF03', 'DF03', '1', '1', 1000, 'C1');
+                insert into t_ve_db_other_sale_type (other_sale_type_id, other_sale_type_cn, is_enable) values ('TF03', '广告费', '1');
+                insert into t_ve_bu_oth_inv (inv_oth_id, inv_oth_no, inv_oth_type_id, dlr_id, inv_oth_sum, car_brand_code, remark, inv_oth_status, is_enable, update_control_id)
+                  values ('FI03', 'NF03', 'TF03', 'DF03', 300, '1', '广告费', 5, '1', 'C1')");
+            try
+            {
+                RolledBack(tran =>
+                {
+                    IDictionary<string, object> result = new DHostOthInv().BusinessCheckOtherInvoiceApply(tran,
+                        Values("#INV_OTH_ID#", "FI03", "#UPDATE_CONTROL_ID#", "C1", "#USER_ID#", "U001", "#DLR_ACCOUNT_CODE#", "1"));
+                    Assert.Equal(new object[] { "1", "FI03", 1 }, new[] { result[MessageType.消息返回标记], result["INV_OTH_ID"], result["IS_DEDUCT"] });
+                    Assert.Equal(700m, Query(tran, "select remain_amount from t_ve_db_dlr_oth_fund where dlr_id = 'DF03'").Rows[0][0]);
+                });
+            }
+            finally
+            {
+                Execute(@"delete from t_fi_nondlr where dlr_id = 'DF03'; delete from t_mdm_org_dlr where dlr_id = 'DF03'; delete from t_ve_db_purcash_type where purcash_type_id = '1';
+                    delete from t_ve_db_dlr_oth_fund where dlr_id = 'DF03'; delete from t_ve_db_other_sale_type where other_sale_type_id = 'TF03'; delete from t_ve_bu_oth_inv where inv_oth_id = 'FI03'");
+            }
+        }
     }
 }
