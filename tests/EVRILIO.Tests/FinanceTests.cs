@@ -145,5 +145,16 @@ namespace EVRILIO.Tests
                     delete from t_ve_db_dlr_oth_fund where dlr_id = 'DF03'; delete from t_ve_db_other_sale_type where other_sale_type_id = 'TF03'; delete from t_ve_bu_oth_inv where inv_oth_id = 'FI03'");
             }
         }
+
+        [Fact]
+        public void OtherCollectExportWithAStaleControlIdIsRefused()
+        {
+            RolledBack(tran =>
+            {
+                DBVairable.UpdateDataByVairableWithTrans(@"insert into t_ve_bu_oth_inv_collect (oth_inv_collect_id, astatus, is_enable, update_control_id) values ('FC04', '30', '1', 'C2');
+                    insert into t_ve_bu_oth_inv (inv_oth_id, oth_inv_collect_id, inv_oth_status, is_enable, update_control_id) values ('FI04', 'FC04', 30, '1', 'C2')", new Dictionary<string, string>(), "", tran);
+                Assert.Throws<ConcurrencyException>(() => new DHostOthInv().UpOtherCollectInvExportStatus(tran, Values("OTH_INV_COLLECT_ID", "FC04", "UPDATE_CONTROL_ID", "C1", "USER_ID", "U001")));
+            });
+        }
     }
 }
