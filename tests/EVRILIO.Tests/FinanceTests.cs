@@ -156,5 +156,28 @@ namespace EVRILIO.Tests
                 Assert.Throws<ConcurrencyException>(() => new DHostOthInv().UpOtherCollectInvExportStatus(tran, Values("OTH_INV_COLLECT_ID", "FC04", "UPDATE_CONTROL_ID", "C1", "USER_ID", "U001")));
             });
         }
+
+        [Fact]
+        public void InvoiceExpressIsAddedUnderItsCollectBillWhateverTheCulture()
+        {
+            Execute("insert into t_ve_bu_inv_collect_m (collect_invoice_m_id, collect_bill_no, apply_dlr_id, invoice_no, car_brand_code, is_enable) values ('FM05', 'HZF05', 'DF05', 'FP05', '1', '1')");
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                // A server on an English-US locale writes dates month first, with AM/PM.
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
+                RolledBack(tran =>
+                {
+                    Assert.Equal("", new DInvoiceExpress().AddInvoiceExpress(tran, Values("INVOICE_NO", "FP05", "EXPRESS_NO", "KD05", "EXPRESS_DATE", "2024-03-05 18:30:00", "USER_ID", "U001")));
+                    DataRow row = Assert.Single(Query(tran, "select collect_bill_no, dlr_id, express_date from t_ve_bu_invo_express where invoice_no = 'FP05'").Rows.Cast<DataRow>());
+                    Assert.Equal(new object[] { "HZF05", "DF05", new DateTime(2024, 3, 5, 18, 30, 0) }, row.ItemArray);
+                });
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+                Execute("delete from t_ve_bu_inv_collect_m where collect_invoice_m_id = 'FM05'");
+            }
+        }
     }
 }
