@@ -179,5 +179,22 @@ namespace EVRILIO.Tests
                 Execute("delete from t_ve_bu_inv_collect_m where collect_invoice_m_id = 'FM05'");
             }
         }
+
+        [Fact]
+        public void SaleReceiveSubtotalKeepsOrdersLaterOnTheEndDay()
+        {
+            Execute(@"insert into t_ve_bu_sale_order (sale_order_id, sale_order_code, sale_type_id, sale_order_date, dlr_id, is_enable) values ('FS06', 'XSF06', '1', timestamp '2024-03-05 18:00:00', 'DF06', '1');
+                insert into t_ve_bu_sale_order_d (sale_order_d_id, sale_order_id, sub_sale_order_code, pre_despoist, sale_order_state, dlr_id, is_enable) values ('FD06', 'FS06', 'XSF06-1', 2000, '01', 'DF06', '1')");
+            try
+            {
+                Dictionary<string, string> endDay = Values("DLR_ID", "DF06", "SALE_ORDER_DATE_START", "2024-03-05", "SALE_ORDER_DATE_END", "2024-03-05");
+                Assert.Equal(2000m, new DGathering().QuerySaleReceiveInfoSum(endDay).Rows[0]["SHOULD_AMOUNT"]);
+                Assert.Single(((DataTable)new DGatheringOrder().QuerySaleReceiveInfo(endDay)[StaticConstant.DT_RESULT]).Rows);
+            }
+            finally
+            {
+                Execute("delete from t_ve_bu_sale_order where sale_order_id = 'FS06'; delete from t_ve_bu_sale_order_d where sale_order_d_id = 'FD06'");
+            }
+        }
     }
 }
