@@ -196,5 +196,28 @@ namespace EVRILIO.Tests
                 Execute("delete from t_ve_bu_sale_order where sale_order_id = 'FS06'; delete from t_ve_bu_sale_order_d where sale_order_d_id = 'FD06'");
             }
         }
+
+        [Fact]
+        public void RefundOfACustomerWithTwoIntentsIsListedOnce()
+        {
+            Execute(@"insert into t_ve_bu_sale_order (sale_order_id, sale_order_code, sale_type_id, cust_intent_id, dlr_id, is_enable) values ('FS07', 'XSF07', '2', 'FN07A', 'DF07', '1');
+                insert into t_ve_bu_sale_order_d (sale_order_d_id, sale_order_id, sub_sale_order_code, is_enable, created_date) values ('FD07', 'FS07', 'XSF07-1', '1', timestamp '2024-03-05 10:00:00');
+                insert into t_ve_bu_sale_return_order (sale_order_retrun_id, sale_order_return_code, sale_order_d_id, buy_cust_id, sale_emp_id, sale_order_fee, return_state, is_enable)
+                  values ('FR07', 'TDF07', 'FD07', 'FC07', 'FE07', 1000, '5', '1');
+                insert into t_mdm_dlr_cust_info (dlr_cust_no, cust_name) values ('FC07', '张三');
+                insert into t_mdm_org_employee (emp_id, emp_name) values ('FE07', '李四');
+                insert into t_mdm_dlr_cust_intent (intent_cust_no, dlr_cust_no, ic_card_no) values ('FN07A', 'FC07', 'KF07A'), ('FN07B', 'FC07', 'KF07B')");
+            try
+            {
+                DataRow row = Assert.Single(((DataTable)new DRefund().QuerySaleRefund(Values("DLR_ID", "DF07"))[StaticConstant.DT_RESULT]).Rows.Cast<DataRow>());
+                Assert.Equal("KF07A", row["CUST_CARD_NO"]);
+            }
+            finally
+            {
+                Execute(@"delete from t_ve_bu_sale_order where sale_order_id = 'FS07'; delete from t_ve_bu_sale_order_d where sale_order_d_id = 'FD07';
+                    delete from t_ve_bu_sale_return_order where sale_order_retrun_id = 'FR07'; delete from t_mdm_dlr_cust_info where dlr_cust_no = 'FC07';
+                    delete from t_mdm_org_employee where emp_id = 'FE07'; delete from t_mdm_dlr_cust_intent where dlr_cust_no = 'FC07'");
+            }
+        }
     }
 }
