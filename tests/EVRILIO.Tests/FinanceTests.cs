@@ -219,5 +219,16 @@ namespace EVRILIO.Tests
                     delete from t_mdm_org_employee where emp_id = 'FE07'; delete from t_mdm_dlr_cust_intent where dlr_cust_no = 'FC07'");
             }
         }
+
+        [Fact]
+        public void FirstSpecialAdjustItemIsAdded()
+        {
+            RolledBack(tran =>
+            {
+                string id = new DSpecialAdjust().AddSpecialAdjustItem(tran, Values("LOOKUP_VALUE_CODE", "1", "LOOKUP_VALUE_NAME", "运费补差", "USER_ID", "U001"));
+                Assert.False(string.IsNullOrEmpty(id));
+                Assert.Equal(new object[] { "1", "运费补差" }, Assert.Single(Query(tran, "select lookup_value_code, lookup_value_name from t_cyvatra_lookup_value where lookup_type_code = 'VE0175'").Rows.Cast<DataRow>()).ItemArray);
+            });
+        }
     }
 }
