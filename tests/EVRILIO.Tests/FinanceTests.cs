@@ -230,5 +230,21 @@ namespace EVRILIO.Tests
                 Assert.Equal(new object[] { "1", "运费补差" }, Assert.Single(Query(tran, "select lookup_value_code, lookup_value_name from t_cyvatra_lookup_value where lookup_type_code = 'VE0175'").Rows.Cast<DataRow>()).ItemArray);
             });
         }
+
+        [Fact]
+        public void TransfersAreFilteredByCustomerName()
+        {
+            Execute(@"insert into t_fi_bank_msg (electro_money_id, account_no, deal_date, amount, recipient_name) values ('FB09A', '6222F09', date '2024-03-05', 100, '甲公司'), ('FB09B', '6222F09', date '2024-03-05', 200, '乙公司');
+                insert into t_fi_money_send (electro_money_id, system_code, send_flag) values ('FB09A', 'VE', 'Y'), ('FB09B', 'VE', 'Y')");
+            try
+            {
+                DataRow row = Assert.Single(((DataTable)new DTransferAccountQuery().QueryData(Values("RECIPIENT_NAME", "甲公司"))[StaticConstant.DT_RESULT]).Rows.Cast<DataRow>());
+                Assert.Equal(100m, row["AMOUNT"]);
+            }
+            finally
+            {
+                Execute("delete from t_fi_bank_msg where electro_money_id in ('FB09A', 'FB09B'); delete from t_fi_money_send where electro_money_id in ('FB09A', 'FB09B')");
+            }
+        }
     }
 }
