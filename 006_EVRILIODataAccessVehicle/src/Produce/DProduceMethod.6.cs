@@ -488,8 +488,8 @@ namespace EVRILIO.DataAccess.Vehicle.Produce
                                        AND W.EMP_M_ID = M.EMP_M_ID
                                        AND DD.EMP_M_ID = MM.EMP_M_ID
                                        AND DD.PASS_COUNT_WEEK = W.OBJECT_WEEK
-                                       AND MM.JOB_YEAR || DD.PASS_COUNT_WEEK > W.OBJECT_YEAR || W.PASS_COUNT_WEEK
-                                       AND TO_NUMBER(MM.JOB_YEAR || DD.PASS_COUNT_WEEK) - TO_NUMBER(W.OBJECT_YEAR || W.PASS_COUNT_WEEK) < 10
+                                       AND DD.JOB_DATE > D.JOB_DATE
+                                       AND DD.JOB_DATE < D.JOB_DATE + 10 * 7
                                        AND MMM.EMP_M_ID = DDD.EMP_M_ID
                                        AND DDD.PASS_COUNT_WEEK = DD.PASS_COUNT_WEEK
                                        AND MMM.JOB_YEAR = MM.JOB_YEAR
