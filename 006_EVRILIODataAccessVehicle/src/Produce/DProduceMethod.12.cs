@@ -179,8 +179,8 @@ namespace EVRILIO.DataAccess.Vehicle.Produce
                         "                            AND MM.IS_ENABLE = '1'  \r\n" +
                         "                            AND DD.IS_ENABLE = '1'  \r\n" +
                         "                            AND MM.EMP_M_ID = DD.EMP_M_ID  \r\n" +
-                        "                            AND MM.JOB_YEAR || DD.PASS_COUNT_WEEK > W.OBJECT_YEAR || W.PASS_COUNT_WEEK\r\n" +
-                        "                            AND TO_NUMBER(MM.JOB_YEAR || DD.PASS_COUNT_WEEK) - TO_NUMBER(W.OBJECT_YEAR || W.PASS_COUNT_WEEK) < 10\r\n" +
+                        "                            AND DD.JOB_DATE > D.JOB_DATE\r\n" +
+                        "                            AND DD.JOB_DATE < D.JOB_DATE + 10 * 7\r\n" +
                         "                            AND DD.PASS_COUNT_WEEK = W.OBJECT_WEEK  \r\n" +
                         "                            AND D.JOB_DATE = TRUNC(SYSDATE)  \r\n" +
                         "                            AND W.PASS_COUNT_WEEK = D.PASS_COUNT_WEEK  \r\n" +
