@@ -495,8 +495,8 @@ namespace EVRILIO.DataAccess.Vehicle.Produce
                            AND D.JOB_DATE = TRUNC(SYSDATE)
                            AND W.PASS_COUNT_WEEK = D.PASS_COUNT_WEEK
                            AND W.EMP_M_ID = M.EMP_M_ID
-                           AND MM.JOB_YEAR || DD.PASS_COUNT_WEEK > W.OBJECT_YEAR || W.PASS_COUNT_WEEK
-                           AND TO_NUMBER(MM.JOB_YEAR || DD.PASS_COUNT_WEEK) - TO_NUMBER(W.OBJECT_YEAR || W.PASS_COUNT_WEEK) < 10
+                           AND DD.JOB_DATE > D.JOB_DATE
+                           AND DD.JOB_DATE < D.JOB_DATE + 10 * 7
                            AND MM.IS_ENABLE = '1'
                            AND DD.IS_ENABLE = '1'
                            AND MM.EMP_M_ID = DD.EMP_M_ID
