@@ -104,8 +104,8 @@ namespace EVRILIO.DataAccess.Vehicle.Produce
                             AND M.EMP_M_ID = D.EMP_M_ID  
                             AND MM.EMP_M_ID = DD.EMP_M_ID  
                             AND DD.PASS_COUNT_WEEK = W.OBJECT_WEEK  
-                            AND MM.JOB_YEAR || DD.PASS_COUNT_WEEK > W.OBJECT_YEAR || W.PASS_COUNT_WEEK
-                            AND TO_NUMBER(MM.JOB_YEAR || DD.PASS_COUNT_WEEK) - TO_NUMBER(W.OBJECT_YEAR || W.PASS_COUNT_WEEK) < 10
+                            AND DD.JOB_DATE > D.JOB_DATE
+                            AND DD.JOB_DATE < D.JOB_DATE + 10 * 7
                             AND W.IS_ENABLE = '1'  
                             AND M.IS_ENABLE = '1'  
                             AND D.IS_ENABLE = '1'  
