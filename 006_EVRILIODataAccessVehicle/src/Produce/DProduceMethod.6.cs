@@ -172,10 +172,10 @@ namespace EVRILIO.DataAccess.Vehicle.Produce
                     // compare query joins each master row to its detail rows, so an existing plan
                     // returns one row per stored day.
                     DataRow[] rows = dtQ.Select("  CAR_BRAND='" + dt.Rows[i][0].ToString().Trim().ToUpper() + "' and FACTORY_CODE='" + dt.Rows[i][1].ToString().Trim().ToUpper() + "' and BASE_SERIES_CODE='" + dt.Rows[i][2].ToString().Trim().ToUpper() + "' and PRODUCE_CONFIG_CODE='" + dt.Rows[i][3].ToString().Trim().ToUpper() + "' and PRODUCE_TYPE='" + dt.Rows[i][4].ToString().Trim().ToUpper() + "' and EIGTEEN_CODE='" + dt.Rows[i][5].ToString().Trim().ToUpper() + dt.Rows[i][6].ToString().Trim().ToUpper() + dt.Rows[i][7].ToString().Trim().ToUpper() + "' and CAR_COLOR='" + dt.Rows[i][8].ToString().Trim().ToUpper() + "' and INCOLOR='" + dt.Rows[i][9].ToString().Trim().ToUpper() + "' and PRODUCT_LINE_DIFF='" + dt.Rows[i][10].ToString().Trim().ToUpper() + "'");
-                    // More than one matching row counts as an existing plan. Its master is reused,
-                    // and its future days are deleted and then written again. Any other case gets
-                    // a new master row.
-                    if (rows.Length > 1)
+                    // At least one matching row counts as an existing plan. Its master is reused,
+                    // and its future days are deleted and then written again. No match gets a new
+                    // master row.
+                    if (rows.Length > 0)
                     {
                         updateInDate.Add(dt.Rows[i]);
                         if (listBase.Count > 0)
