@@ -64,7 +64,8 @@ namespace EVRILIO.DataAccess.Vehicle.Report
                AND M.PLAN_YEAR = C.JOB_YEAR
                AND M.PLAN_MONTH = C.JOB_MONTH
                AND D.JOB_WEEK = C.PASS_COUNT_WEEK
-               AND M.IS_ENABLE = '1'");
+               AND M.IS_ENABLE = '1'
+               AND D.IS_ENABLE = '1'");
             }
             else
             {
@@ -106,7 +107,8 @@ namespace EVRILIO.DataAccess.Vehicle.Report
                AND M.PLAN_YEAR = C.JOB_YEAR
                AND M.PLAN_MONTH = C.JOB_MONTH
                AND D.JOB_WEEK = C.PASS_COUNT_WEEK
-               AND M.IS_ENABLE = '1'");
+               AND M.IS_ENABLE = '1'
+               AND D.IS_ENABLE = '1'");
             }
 
             if (dicData.ContainsKey("CAR_BRAND") && !string.IsNullOrEmpty(dicData["CAR_BRAND"]))
