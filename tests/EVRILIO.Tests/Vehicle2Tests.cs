@@ -1,9 +1,13 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
+using System.Data.Common;
+using System.Linq;
 using EVRILIO.DataAccess.Vehicle.Bill;
 using EVRILIO.DataAccess.Vehicle.Car;
 using EVRILIO.DataAccess.Vehicle.Produce;
 using EVRILIO.Tools;
+using VELTALIX.TEC.Data.Data2;
 using Xunit;
 
 namespace EVRILIO.Tests
@@ -51,6 +55,39 @@ namespace EVRILIO.Tests
                 Assert.Throws<ConcurrencyException>(() => produce.ImportEMPWeekPlan(null, new Dictionary<string, object>())).Message);
             Assert.Equal("参数dicParam为空",
                 Assert.Throws<DataAccessException>(() => produce.ProcessEMPWeekData(null)).Message);
+        }
+
+        /// <summary>Runs the test's own SQL <paramref name="setup"/>, then <paramref name="check"/>, then <paramref name="cleanup"/> even when the check fails.</summary>
+        private static void WithRows(string setup, string cleanup, Action check)
+        {
+            ConfiguredSqlTests.Execute(setup);
+            try
+            {
+                check();
+            }
+            finally
+            {
+                ConfiguredSqlTests.Execute(cleanup);
+            }
+        }
+
+        [Fact]
+        public void ObjectWeekInJanuaryIsFoundFromTheLastWeeksOfTheYear()
+        {
+            // Today is in running week 50 of this year; its object week 02 lies in January of the next year.
+            string year = DateTime.Today.Year.ToString(), next = (DateTime.Today.Year + 1).ToString();
+            WithRows(string.Format(@"insert into t_ve_bu_emp_m (emp_m_id, job_year, job_month, is_enable) values ('EMG1', '{0}', '12', '1'), ('EMG2', '{1}', '01', '1');
+                insert into t_ve_bu_emp_d (emp_d_id, emp_m_id, job_date, pass_count_week, is_enable) values ('EDG1', 'EMG1', current_date, '50', '1'), ('EDG2', 'EMG2', current_date + 14, '02', '1');
+                insert into t_ve_bu_emp_w (emp_w_id, emp_m_id, pass_count_week, object_week, object_year, is_enable) values ('EWG1', 'EMG1', '50', '02', '{0}', '1')", year, next),
+                "delete from t_ve_bu_emp_m where emp_m_id in ('EMG1', 'EMG2'); delete from t_ve_bu_emp_d where emp_m_id in ('EMG1', 'EMG2'); delete from t_ve_bu_emp_w where emp_m_id = 'EMG1'", () =>
+            {
+                var produce = new DProduceMethod();
+                Assert.Equal(DateTime.Today.AddDays(14).ToString("yyyyMM"), produce.GetMinDateMonthInfo().Rows[0][0].ToString());
+                Assert.Equal("EDG2", Assert.Single(produce.GetJobDate(new Dictionary<string, string>()).Rows.Cast<DataRow>())["EMP_D_ID"]);
+                Assert.Equal(new object[] { "02", next, "01" }, Assert.Single(produce.QueryObjYearAndWeek_New().Rows.Cast<DataRow>()).ItemArray);
+                DataRow week = Assert.Single(produce.GetObjWeekInfo().Rows.Cast<DataRow>());
+                Assert.Equal(new object[] { next, "01" }, new[] { week["JOB_YEAR"], week["JOB_MONTH"] });
+            });
         }
     }
 }
