@@ -89,5 +89,18 @@ namespace EVRILIO.Tests
                 Assert.Equal(new object[] { next, "01" }, new[] { week["JOB_YEAR"], week["JOB_MONTH"] });
             });
         }
+
+        [Fact]
+        public void WeekPlanShowsTheSameMonthOfTwoYearsAsTwoRows()
+        {
+            WithRows(@"insert into t_ve_bu_emp_m (emp_m_id, job_year, job_month, is_enable) values ('EMG3', '2091', '03', '1'), ('EMG4', '2092', '03', '1');
+                insert into t_ve_bu_emp_w (emp_w_id, emp_m_id, pass_count_week, object_week, object_year, is_enable) values
+                ('EWG3', 'EMG3', '10', '14', '2091', '1'), ('EWG4', 'EMG3', '11', '15', '2091', '1'), ('EWG5', 'EMG4', '10', '14', '2092', '1')",
+                "delete from t_ve_bu_emp_m where emp_m_id in ('EMG3', 'EMG4'); delete from t_ve_bu_emp_w where emp_m_id in ('EMG3', 'EMG4')", () =>
+            {
+                DataTable weeks = new DProduceMethod().ProcessEMPWeekData(new Dictionary<string, string> { { "BEGIN_DATE", "209103" }, { "END_DATE", "209203" } });
+                Assert.Equal(new[] { "2091 10 11", "2092 10 " }, weeks.Rows.Cast<DataRow>().Select(r => r["JOB_YEAR"] + " " + r["PASS_COUNT_WEEK1"] + " " + r["PASS_COUNT_WEEK2"]).ToArray());
+            });
+        }
     }
 }
