@@ -102,5 +102,33 @@ namespace EVRILIO.Tests
                 Assert.Equal(new[] { "2091 10 11", "2092 10 " }, weeks.Rows.Cast<DataRow>().Select(r => r["JOB_YEAR"] + " " + r["PASS_COUNT_WEEK1"] + " " + r["PASS_COUNT_WEEK2"]).ToArray());
             });
         }
+
+        [Fact]
+        public void WeekPlanImportedAgainReplacesTheWeeksOfEveryUploadedMonth()
+        {
+            DbTransaction tran = Gateway.Default.BeginTransaction();
+            try
+            {
+                DBVairable.UpdateDataByVairableWithTrans(@"insert into t_ve_bu_emp_m (emp_m_id, job_year, job_month, is_enable) values ('EMG5', '2091', '12', '1'), ('EMG6', '2092', '01', '1')",
+                    new Dictionary<string, string>(), "", tran);
+                for (int n = 0; n < 2; n++)
+                {
+                    DataTable sheet = new DataTable();
+                    foreach (string column in new[] { "年", "月", "通算周", "对象周", "小周", "结束" })
+                        sheet.Columns.Add(column);
+                    sheet.Rows.Add("年", "月", "通算周", "对象周", "小周", "结束");
+                    sheet.Rows.Add("2091", "12", "50", "02", "", "");
+                    sheet.Rows.Add("2092", "1", "01", "05", "", "");
+                    new DProduceMethod().ImportEMPWeekPlan(tran, new Dictionary<string, object> { { "TABLE", sheet }, { "USER_ID", "U001" } });
+                }
+                DataTable stored = DBVairable.QueryDataByVairableWithTrans("select emp_m_id from t_ve_bu_emp_w where emp_m_id in ('EMG5', 'EMG6') order by emp_m_id",
+                    new Dictionary<string, string>(), "", tran);
+                Assert.Equal(new object[] { "EMG5", "EMG6" }, stored.Rows.Cast<DataRow>().Select(r => r[0]).ToArray());
+            }
+            finally
+            {
+                tran.Rollback();
+            }
+        }
     }
 }
