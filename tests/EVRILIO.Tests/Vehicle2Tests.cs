@@ -130,5 +130,20 @@ namespace EVRILIO.Tests
                 tran.Rollback();
             }
         }
+
+        [Fact]
+        public void DailyPlanOfAMonthKeepsToTheGivenFactory()
+        {
+            WithRows(@"insert into t_ve_bu_emp_m (emp_m_id, job_year, job_month, is_enable) values ('EMG7', '2091', '05', '1');
+                insert into t_ve_bu_emp_d (emp_d_id, emp_m_id, job_date, is_enable) values ('EDG7', 'EMG7', date '2091-05-07', '1');
+                insert into t_ve_bu_date_hos_m (date_hos_m_id, factory_code, is_enable) values ('DHG1', 'FG1', '1'), ('DHG2', 'FG2', '1');
+                insert into t_ve_bu_date_hos_d (date_hos_d_id, date_hos_m_id, plan_days, plany_qty, is_enable) values
+                ('DDG1', 'DHG1', date '2091-05-07', 3, '1'), ('DDG2', 'DHG2', date '2091-05-07', 4, '1')",
+                "delete from t_ve_bu_emp_m where emp_m_id = 'EMG7'; delete from t_ve_bu_emp_d where emp_m_id = 'EMG7'; delete from t_ve_bu_date_hos_m where date_hos_m_id in ('DHG1', 'DHG2'); delete from t_ve_bu_date_hos_d where date_hos_m_id in ('DHG1', 'DHG2')", () =>
+            {
+                DataTable days = new DProduceMethod().QueryDataJoinEmp(new Dictionary<string, string> { { "JOB_MONTH", "2091-05" }, { "FACTORY_CODE", "FG1" } });
+                Assert.Equal("3", Assert.Single(days.Rows.Cast<DataRow>())["PLANY_QTY"].ToString());
+            });
+        }
     }
 }
