@@ -145,5 +145,17 @@ namespace EVRILIO.Tests
                 Assert.Equal("3", Assert.Single(days.Rows.Cast<DataRow>())["PLANY_QTY"].ToString());
             });
         }
+
+        [Fact]
+        public void MasterCombinationsPairEachCodeWithItsOwnColours()
+        {
+            WithRows(@"insert into t_ve_bu_car_master_m (car_master_m_id, car_brand, eigteen_code, is_enable) values ('MMG1', 'BG1', 'EG1', '1'), ('MMG2', 'BG1', 'EG2', '1');
+                insert into t_ve_bu_car_master_d (car_master_d_id, car_master_m_id, car_color, incolor, is_enable) values ('MDG1', 'MMG1', 'CG1', 'IG1', '1'), ('MDG2', 'MMG2', 'CG2', 'IG2', '1')",
+                "delete from t_ve_bu_car_master_m where car_master_m_id in ('MMG1', 'MMG2'); delete from t_ve_bu_car_master_d where car_master_m_id in ('MMG1', 'MMG2')", () =>
+            {
+                DataTable pairs = new DProduceMethod().QueryMasterInfoByBrand(new Dictionary<string, string> { { "CAR_BRAND", "BG1" } });
+                Assert.Equal(new[] { "EG1 CG1 IG1", "EG2 CG2 IG2" }, pairs.Rows.Cast<DataRow>().Select(r => r[0] + " " + r[1] + " " + r[2]).OrderBy(x => x).ToArray());
+            });
+        }
     }
 }
