@@ -157,5 +157,23 @@ namespace EVRILIO.Tests
                 Assert.Equal(new[] { "EG1 CG1 IG1", "EG2 CG2 IG2" }, pairs.Rows.Cast<DataRow>().Select(r => r[0] + " " + r[1] + " " + r[2]).OrderBy(x => x).ToArray());
             });
         }
+
+        [Fact]
+        public void WeeklyPlanDetailExportTakesItsMonthsFromTheDataAndItsColoursFromTheModel()
+        {
+            WithRows(@"insert into t_ve_bu_car_weekno_m (car_weekno_m_id, car_brand, factory_code, base_series_code, eigteen_code, car_color, incolor, is_enable) values
+                ('WMG1', 'NISSAN', 'FG3', 'SG1', 'EG1', 'CG1', 'IG1', '1'), ('WMG2', 'NISSAN', 'FG3', 'SG1', 'EG1', 'CG2', 'IG2', '1');
+                insert into t_ve_bu_car_weekno_d (car_weekno_d_id, car_weekno_m_id, plan_year, plan_month, week_no, plany_qty, is_enable) values
+                ('WDG1', 'WMG1', '2091', '06', '1', 5, '1'), ('WDG2', 'WMG2', '2091', '06', '1', 6, '1');
+                insert into t_ve_bu_car_master_m (car_master_m_id, base_series_code, eigteen_code, is_enable) values ('MMG3', 'SG1', 'EG1', '1'), ('MMG4', 'SG1', 'EG2', '1');
+                insert into t_ve_bu_car_master_d (car_master_d_id, car_master_m_id, car_color, incolor, is_enable) values ('MDG3', 'MMG3', 'CG1', 'IG1', '1'), ('MDG4', 'MMG4', 'CG2', 'IG2', '1')",
+                @"delete from t_ve_bu_car_weekno_m where car_weekno_m_id in ('WMG1', 'WMG2'); delete from t_ve_bu_car_weekno_d where car_weekno_m_id in ('WMG1', 'WMG2');
+                delete from t_ve_bu_car_master_m where car_master_m_id in ('MMG3', 'MMG4'); delete from t_ve_bu_car_master_d where car_master_m_id in ('MMG3', 'MMG4')", () =>
+            {
+                DataTable plan = new DProduceMethod().QueryWeekMSImportD(new Dictionary<string, string> { { "FACTORY_CODE", "FG3" } });
+                DataRow row = Assert.Single(plan.Rows.Cast<DataRow>());
+                Assert.Equal(new object[] { "CG1", "5", "5" }, new[] { row["CAR_COLOR"], row["W12091-06"], row["合计2091-06"] });
+            });
+        }
     }
 }
