@@ -175,5 +175,20 @@ namespace EVRILIO.Tests
                 Assert.Equal(new object[] { "CG1", "5", "5" }, new[] { row["CAR_COLOR"], row["W12091-06"], row["合计2091-06"] });
             });
         }
+
+        [Fact]
+        public void WorkCalendarGridGivesEachMonthTwoRowsPlusOnePerMessageType()
+        {
+            WithRows(@"insert into t_cyvatra_lookup_value (lookup_type_code, lookup_value_code, lookup_value_name) values ('VE0233', '1', '早班'), ('VE0233', '2', '晚班');
+                insert into t_ve_bu_emp_m (emp_m_id, job_year, job_month, is_enable) values ('EMG8', '2091', '07', '1'), ('EMG9', '2091', '08', '1');
+                insert into t_ve_bu_emp_d (emp_d_id, emp_m_id, job_date, pass_count_week, object_week_status, is_enable) values
+                ('EDG8', 'EMG8', date '2091-07-02', '27', '0', '1'), ('EDG9', 'EMG9', date '2091-08-06', '32', '0', '1')",
+                "delete from t_cyvatra_lookup_value where lookup_type_code = 'VE0233'; delete from t_ve_bu_emp_m where emp_m_id in ('EMG8', 'EMG9'); delete from t_ve_bu_emp_d where emp_m_id in ('EMG8', 'EMG9')", () =>
+            {
+                DataTable grid = new DProduceMethod().GetEDPInfo(new Dictionary<string, string> { { "BEGIN_MONTH", "209107" }, { "END_MONTH", "209108" } });
+                Assert.Equal(new[] { "通算周", "209107", "早班", "晚班", "通算周", "209108", "早班", "晚班" }, grid.Rows.Cast<DataRow>().Select(r => r[0].ToString()).ToArray());
+                Assert.Equal(new object[] { "W32", "06" }, new[] { grid.Rows[4][1], grid.Rows[5][1] });
+            });
+        }
     }
 }
