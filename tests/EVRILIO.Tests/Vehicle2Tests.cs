@@ -190,5 +190,22 @@ namespace EVRILIO.Tests
                 Assert.Equal(new object[] { "W32", "06" }, new[] { grid.Rows[4][1], grid.Rows[5][1] });
             });
         }
+
+        [Fact]
+        public void WeeklyPlanDetailsLeaveOutDisabledDayRows()
+        {
+            WithRows(@"insert into t_ve_bu_scweekhos_m (scweekhos_m_id, factory_code, is_enable) values ('SWG1', 'FG5', '1');
+                insert into t_ve_bu_scweekhos_d (scweekhos_d_id, scweekhos_m_id, plan_days, plany_qty, is_enable) values ('SDG1', 'SWG1', date '2091-09-03', 3, '1'), ('SDG2', 'SWG1', date '2091-09-04', 4, '0');
+                insert into t_ve_bu_weekhos_m (weekhos_m_id, factory_code, is_enable) values ('WHG1', 'FG5', '1');
+                insert into t_ve_bu_weekhos_d (weekhos_d_id, weekhos_m_id, plan_days, plany_qty, is_enable) values ('HDG1', 'WHG1', date '2091-09-03', 3, '1'), ('HDG2', 'WHG1', date '2091-09-04', 4, '0')",
+                @"delete from t_ve_bu_scweekhos_m where scweekhos_m_id = 'SWG1'; delete from t_ve_bu_scweekhos_d where scweekhos_m_id = 'SWG1';
+                delete from t_ve_bu_weekhos_m where weekhos_m_id = 'WHG1'; delete from t_ve_bu_weekhos_d where weekhos_m_id = 'WHG1'", () =>
+            {
+                var produce = new DProduceMethod();
+                var factory = new Dictionary<string, string> { { "FACTORY_CODE", "FG5" } };
+                Assert.Equal("3", Assert.Single(produce.GetProDateHosDetailInfo(factory).Rows.Cast<DataRow>())["QTY"].ToString());
+                Assert.Equal("3", Assert.Single(produce.GetSaleDateHosDetailInfo(factory).Rows.Cast<DataRow>())["QTY"].ToString());
+            });
+        }
     }
 }
