@@ -207,5 +207,17 @@ namespace EVRILIO.Tests
                 Assert.Equal("3", Assert.Single(produce.GetSaleDateHosDetailInfo(factory).Rows.Cast<DataRow>())["QTY"].ToString());
             });
         }
+
+        [Fact]
+        public void OverHouseOrderTotalCountsTheOrdersThatAreThere()
+        {
+            WithRows(@"insert into t_ve_bu_over_housein_m (over_housein_m_id, car_brand_code, factory_code, base_series_code, distribute_order_num, over_order_num, over_order_l_num, is_enable)
+                values ('OHG1', 'NISSAN', 'FG6', 'SG6', 1, 2, 3, '1')",
+                "delete from t_ve_bu_over_housein_m where over_housein_m_id = 'OHG1'", () =>
+            {
+                DataTable info = new DProduceMethod().QueryOverHouseInfo(new Dictionary<string, string> { { "CAR_BRAND", "NISSAN" }, { "BASE_SERIES_CODE", "SG6" } });
+                Assert.Equal("6", Assert.Single(info.Rows.Cast<DataRow>())["ORDERNUM"].ToString());
+            });
+        }
     }
 }
