@@ -494,11 +494,11 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
             {
                 dicParam[key.ToUpper()] = dicData[key];
             }
-            if (!dicData.ContainsKey("SPECIAL_ADJUST_ID") && string.IsNullOrEmpty(dicData["SPECIAL_ADJUST_ID"]))
+            if (!dicData.ContainsKey("SPECIAL_ADJUST_ID") || string.IsNullOrEmpty(dicData["SPECIAL_ADJUST_ID"]))
             {
                 throw new Exception("主键为空。");
             }
-            if (!dicData.ContainsKey("UPDATE_CONTROL_ID") && string.IsNullOrEmpty(dicData["UPDATE_CONTROL_ID"]))
+            if (!dicData.ContainsKey("UPDATE_CONTROL_ID") || string.IsNullOrEmpty(dicData["UPDATE_CONTROL_ID"]))
             {
                 throw new Exception("并发ID为空。");
             }
@@ -534,11 +534,11 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
         /// <returns></returns>
         public string UpdateSpecialAdjustStatus(DbTransaction tran, IDictionary<string, string> dicParam)
         {
-            if (!dicParam.ContainsKey("SPECIAL_ADJUST_ID") && string.IsNullOrEmpty(dicParam["SPECIAL_ADJUST_ID"]))
+            if (!dicParam.ContainsKey("SPECIAL_ADJUST_ID") || string.IsNullOrEmpty(dicParam["SPECIAL_ADJUST_ID"]))
             {
                 throw new Exception("主键为空。");
             }
-            if (!dicParam.ContainsKey("UPDATE_CONTROL_ID") && string.IsNullOrEmpty(dicParam["UPDATE_CONTROL_ID"]))
+            if (!dicParam.ContainsKey("UPDATE_CONTROL_ID") || string.IsNullOrEmpty(dicParam["UPDATE_CONTROL_ID"]))
             {
                 throw new Exception("并发ID为空。");
             }
