@@ -202,8 +202,8 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
 
                 // Both dates must convert. A null INVOICE_DATE or COLLECT_INVOICE_DATE throws
                 // here.
-                dt1 = Convert.ToDateTime(dr["INVOICE_DATE"]);
-                dt2 = Convert.ToDateTime(dr["COLLECT_INVOICE_DATE"]);
+                dt1 = Convert.ToDateTime(dr["INVOICE_DATE"]).Date;
+                dt2 = Convert.ToDateTime(dr["COLLECT_INVOICE_DATE"]).Date;
                 //如果发票登记日期小于开票日期
                 if (dt1 < dt2)
                 {
