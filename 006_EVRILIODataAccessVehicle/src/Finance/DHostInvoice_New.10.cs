@@ -302,9 +302,9 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                          AND D.INV_APPLY_M_ID=@SOURCE_INV_APPLY_M_ID ";
 
                     iValue = SqlQueryParser.Update(insertSql, dicDataTemp, tran, "INV_APPLY_M_ID", "USER_ID", "SOURCE_INV_APPLY_M_ID");
-                    // The insert must copy exactly one line, matching one car per application
-                    // (一车一单). Zero lines, or more than one, throws.
-                    if (!(iValue == 1))
+                    // The insert copies every enabled line of the blue application, one per car.
+                    // Zero lines throws.
+                    if (iValue < 1)
                     {
                         throw new DataAccessException("生成红票明细单失败");
                     }
