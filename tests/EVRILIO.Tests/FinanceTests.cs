@@ -97,6 +97,9 @@ namespace EVRILIO.Tests
                 DataTable dt = new DHostOthInv().QueryOtherCollectInvoice(null, Values("DLR_ID", "DF01", "INV_OTH_ITEM_ID", "IF01,IF02",
                     "COLLECT_INVOICE_DATE_BEG", "2024-03-01", "COLLECT_INVOICE_DATE_END", "2024-03-31"));
                 Assert.Equal(new[] { "HZF01", "HZF02" }, dt.Rows.Cast<DataRow>().Select(r => r["OTH_INV_COLLECT_NO"].ToString()).OrderBy(n => n).ToArray());
+                dt = new DHostInvoice().QueryOtherCollectInvoice(null, Values("DLR_ID", "DF01,DF02", "INV_OTH_ITEM_ID", "IF01,IF02",
+                    "COLLECT_INVOICE_DATE_BEG", "2024-03-01", "COLLECT_INVOICE_DATE_END", "2024-03-31"));
+                Assert.Equal(new[] { "HZF01", "HZF02" }, dt.Rows.Cast<DataRow>().Select(r => r["OTH_INV_COLLECT_NO"].ToString()).OrderBy(n => n).ToArray());
             }
             finally
             {

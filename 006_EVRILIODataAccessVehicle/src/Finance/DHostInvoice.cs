@@ -820,11 +820,10 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
 	 A.UPDATE_CONTROL_ID	/*并发控制字段*/
 FROM 	T_VE_BU_OTH_INV_COLLECT A 	/*其他销售发票汇总表*/
        WHERE A.IS_ENABLE='1' ");
-            // One bound value inside IN. A list of dealers is not expanded here.
+            // A comma list of dealers is bound item by item, as in DHostOthInv.
             if (dicData.ContainsKey("DLR_ID") && dicData["DLR_ID"].ToString() != "")
             {
-                strSql.Append(" AND A.DLR_ID IN (@DLR_ID) ");
-                dicParam.Add("DLR_ID", dicData["DLR_ID"].ToString());
+                strSql.Append(DHostOthInv.BuildInListCondition("A.DLR_ID", "DLR_ID", dicData["DLR_ID"].ToString(), dicParam));
             }
             if (dicData.ContainsKey("OTH_INV_COLLECT_NO") && dicData["OTH_INV_COLLECT_NO"].ToString() != "")
             {
@@ -844,8 +843,7 @@ FROM 	T_VE_BU_OTH_INV_COLLECT A 	/*其他销售发票汇总表*/
             }
             if (dicData.ContainsKey("INV_OTH_ITEM_ID") && dicData["INV_OTH_ITEM_ID"].ToString() != "")
             {
-                strSql.Append(" AND A.INV_OTH_ITEM_ID IN (@INV_OTH_ITEM_ID) ");
-                dicParam.Add("INV_OTH_ITEM_ID", dicData["INV_OTH_ITEM_ID"].ToString());
+                strSql.Append(DHostOthInv.BuildInListCondition("A.INV_OTH_ITEM_ID", "INV_OTH_ITEM_ID", dicData["INV_OTH_ITEM_ID"].ToString(), dicParam));
             }
             if (dicData.ContainsKey("INV_OTH_TYPE_ID") && dicData["INV_OTH_TYPE_ID"].ToString() != "")
             {

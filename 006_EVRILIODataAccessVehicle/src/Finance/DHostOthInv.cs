@@ -460,7 +460,7 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
         /// <summary>
         /// 将逗号分隔的值拆分为绑定变量并生成 IN 条件
         /// </summary>
-        private static string BuildInListCondition(string column, string paramName, string values, IDictionary<string, string> dic)
+        internal static string BuildInListCondition(string column, string paramName, string values, IDictionary<string, string> dic)
         {
             // Quotes are stripped before splitting on commas, so each value is sent as a bound
             // parameter rather than spliced into the SQL. An empty item, as in "A,,B", stays in
