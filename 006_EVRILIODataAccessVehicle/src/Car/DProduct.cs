@@ -530,10 +530,10 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             #endregion
 
             SqlQueryParser param = new SqlQueryParser();
-            // BASE_CAR_SERIES_CN opens SET and must stay first. The stamp assignment ends the
-            // list, which is why it carries no comma.
-            param.Sql(@" UPDATE T_MDM_VE_BASE_SERIES T");
-            param.Sql("BASE_CAR_SERIES_CN", @"  SET T.BASE_CAR_SERIES_CN = @BASE_CAR_SERIES_CN,");
+            // The table line opens SET. The stamp assignment ends the list, which is why it
+            // carries no comma.
+            param.Sql(@" UPDATE T_MDM_VE_BASE_SERIES T SET");
+            param.Sql("BASE_CAR_SERIES_CN", @"  T.BASE_CAR_SERIES_CN = @BASE_CAR_SERIES_CN,");
             param.Sql("BASE_CAR_SERIES_EN", @"  T.BASE_CAR_SERIES_EN = @BASE_CAR_SERIES_EN,");
             param.Sql("USER_ID", @"  T.MODIFIER           = @USER_ID,");
             param.Sql("IS_ENABLE", @"  T.IS_ENABLE          = @IS_ENABLE,");
