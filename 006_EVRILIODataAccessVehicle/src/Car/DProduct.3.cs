@@ -235,8 +235,8 @@ namespace EVRILIO.DataAccess.Vehicle.Car
         #region 修改车型小类
         /// <summary>
         /// Updates only the columns whose keys are supplied. When UPDATE_CONTROL_ID is supplied it
-        /// is both written and required to match in the WHERE clause, so a stale token updates
-        /// nothing.
+        /// is required to match in the WHERE clause, so a stale token updates nothing, and every
+        /// update replaces it with a new one.
         /// </summary>
         public string UpdateSmallCarType(DbTransaction tran, IDictionary<string, string> dicData)
         {
@@ -273,7 +273,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             // only UPDATE_CONTROL_ID follows it.
             query.Sql("  LAST_UPDATED_DATE   = SYSDATE /*最后更新时间*/,");
             query.Sql("IS_ENABLE", "  IS_ENABLE           = @IS_ENABLE /*是否可用*/,");
-            query.Sql("UPDATE_CONTROL_ID", "  UPDATE_CONTROL_ID   = @UPDATE_CONTROL_ID /*并发控制字段*/");
+            query.Sql("  UPDATE_CONTROL_ID   = SYS_GUID() /*并发控制字段*/");
             query.Sql("  WHERE 1 = 1");
             query.Sql("SMALL_CAR_TYPE_ID", "  AND SMALL_CAR_TYPE_ID = @SMALL_CAR_TYPE_ID");
             query.Sql("UPDATE_CONTROL_ID", "  AND UPDATE_CONTROL_ID = @UPDATE_CONTROL_ID");
