@@ -290,9 +290,9 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             return "1";
         }
         /// <summary>
-        /// Counts other enabled rows sharing the code, or the English name when one is supplied.
-        /// The parenthesis opened with the code clause is closed in either branch, so
-        /// SMALL_CAR_TYPE_CODE must be present for the SQL to be well formed.
+        /// Counts other enabled rows sharing the code or the English name, each when supplied.
+        /// The parenthesis opened before them is closed in either branch, so the SQL is well
+        /// formed whichever of them, if any, is present.
         /// </summary>
         private bool CheckUpdateSmallCarTypeExists(DbTransaction tran, IDictionary<string, string> dicData)
         {
@@ -301,7 +301,8 @@ namespace EVRILIO.DataAccess.Vehicle.Car
                 FROM T_MDM_SMALL_CAR_TYPE
                 WHERE 1 = 1
                 AND IS_ENABLE = '1'");
-            query.Sql("SMALL_CAR_TYPE_CODE", "    AND (SMALL_CAR_TYPE_CODE = @SMALL_CAR_TYPE_CODE");
+            query.Sql("    AND (1 = 0");
+            query.Sql("SMALL_CAR_TYPE_CODE", "    OR SMALL_CAR_TYPE_CODE = @SMALL_CAR_TYPE_CODE");
             if (!string.IsNullOrEmpty(dicData.SafeGet("SMALL_CAR_TYPE_EN")))
             {
                 query.Sql("SMALL_CAR_TYPE_EN", "  OR SMALL_CAR_TYPE_EN = @SMALL_CAR_TYPE_EN)");
