@@ -324,7 +324,12 @@ namespace EVRILIO.DataAccess.Vehicle.Car
                 .Sql("UPDATE_CONTROL_ID", "   AND UPDATE_CONTROL_ID=@UPDATE_CONTROL_ID")
                 .Sql("LARGE_CAR_TYPE_ID", "   AND LARGE_CAR_TYPE_ID=@LARGE_CAR_TYPE_ID");
 
-            int rows = builder.Update(dicData);
+            int rows = builder.Update(dicData, tran);
+            // A stale or unknown row is refused here, before any dependent record is changed.
+            if (!(rows > 0))
+            {
+                throw new DataAccessException("保存失败！");
+            }
             // The cascade runs only for the exact value "0". Setting a type back to enabled does
             // not re-enable its dependent records.
             if (dicData["IS_ENABLE"] == "0")
@@ -361,19 +366,11 @@ namespace EVRILIO.DataAccess.Vehicle.Car
                   WHERE A.CAR_CONFIG_ID = B.CAR_CONFIG_ID")
                   .Sql("LARGE_CAR_TYPE_ID", @"  AND B.LARGE_CAR_TYPE_ID = @LARGE_CAR_TYPE_ID)");
 
-                // The cascade statements run before the row count of the main update is checked.
-                // They execute even when the main update matched no row, and the exception below
-                // then follows.
-                builderMiddleCar.Update(dicData);
-                builderSmallCar.Update(dicData);
-                builderCarConfig.Update(dicData);
-                builderOrgCarConfig.Update(dicData);
-            }
-            // The error comes only after the cascade has run. Any rollback of those statements is
-            // left to whoever controls the transaction.
-            if (!(rows > 0))
-            {
-                throw new DataAccessException("保存失败！");
+                // The cascade statements run only after the main update has matched a row.
+                builderMiddleCar.Update(dicData, tran);
+                builderSmallCar.Update(dicData, tran);
+                builderCarConfig.Update(dicData, tran);
+                builderOrgCarConfig.Update(dicData, tran);
             }
             // Success is signalled with the fixed string "1", not with an id.
             return "1";
