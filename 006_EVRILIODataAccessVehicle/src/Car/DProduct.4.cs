@@ -202,7 +202,7 @@ F_DB_GETLOOKVALUE('VE0185',CCC_ATTEST,'') CCC_ATTEST_CN,
             }
             if (dicData.ContainsKey("ADAPT_CLIMATE_LIST") && !string.IsNullOrEmpty(dicData["ADAPT_CLIMATE_LIST"]))
             {
-                sqlQueryParser.Sql("  AND ADAPT_CLIMATE IN (" + dicData["ADAPT_CLIMATE_LIST"] + ")");//适用气候
+                sqlQueryParser.Sql("  AND ADAPT_CLIMATE IN (" + QuoteInList(dicData["ADAPT_CLIMATE_LIST"]) + ")");//适用气候
             }
             if (dicData.ContainsKey("BARCODE") && !string.IsNullOrEmpty(dicData["BARCODE"]))
             {
@@ -218,7 +218,7 @@ F_DB_GETLOOKVALUE('VE0185',CCC_ATTEST,'') CCC_ATTEST_CN,
             }
             if (dicData.ContainsKey("FACTORY_CODE") && !string.IsNullOrEmpty(dicData["FACTORY_CODE"]))
             {
-                sqlQueryParser.Sql("  AND FACTORY_CODE IN (" + dicData["FACTORY_CODE"] + ")");//制造工厂
+                sqlQueryParser.Sql("FACTORY_CODE", "  AND FACTORY_CODE = @FACTORY_CODE", DbDataType.VARCHAR);//制造工厂
             }
             if (dicData.ContainsKey("IS_ENABLE") && !string.IsNullOrEmpty(dicData["IS_ENABLE"]))
             {
