@@ -184,7 +184,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             }
             if (dicData.ContainsKey("POWER_TYPE_LIST") && !string.IsNullOrEmpty(dicData["POWER_TYPE_LIST"]))
             {
-                parse.Sql(@"  AND POWER_TYPE IN (" + dicData["POWER_TYPE_LIST"] + ")");
+                parse.Sql(@"  AND POWER_TYPE IN (" + QuoteInList(dicData["POWER_TYPE_LIST"]) + ")");
             }
             if (dicData.ContainsKey("LET_STANDARD") && !string.IsNullOrEmpty(dicData["LET_STANDARD"]))
             {
@@ -192,7 +192,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             }
             if (dicData.ContainsKey("LET_STANDARD_LIST") && !string.IsNullOrEmpty(dicData["LET_STANDARD_LIST"]))
             {
-                parse.Sql(@"  AND LET_STANDARD IN (" + dicData["LET_STANDARD_LIST"] + ")");
+                parse.Sql(@"  AND LET_STANDARD IN (" + QuoteInList(dicData["LET_STANDARD_LIST"]) + ")");
             }
             if (dicData.ContainsKey("SPEED_TYPE") && !string.IsNullOrEmpty(dicData["SPEED_TYPE"]))
             {
@@ -200,7 +200,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             }
             if (dicData.ContainsKey("SPEED_TYPE_LIST") && !string.IsNullOrEmpty(dicData["SPEED_TYPE_LIST"]))
             {
-                parse.Sql(@"  AND SPEED_TYPE IN (" + dicData["SPEED_TYPE_LIST"] + ")");
+                parse.Sql(@"  AND SPEED_TYPE IN (" + QuoteInList(dicData["SPEED_TYPE_LIST"]) + ")");
             }
             if (dicData.ContainsKey("CAR_PUSH") && !string.IsNullOrEmpty(dicData["CAR_PUSH"]))
             {
