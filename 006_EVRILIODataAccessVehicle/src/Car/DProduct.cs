@@ -96,7 +96,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
 
             // Sorted by brand first, then by the stored order number within the brand.
             param.Sql(@"   ORDER BY CAR_BRAND_CODE,A.ORDER_NO");  // 保持原来的顺序
-			return param.Query(dicQuery);
+			return param.Query(dicQuery, tran);
 		}
 
         private static void AppendInList(SqlQueryParser param, IDictionary<string, string> dicQuery, string strColumnSql, string strListKey)
@@ -361,7 +361,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             param.Sql("UPDATE_CONTROL_ID", @"   AND T.UPDATE_CONTROL_ID = @UPDATE_CONTROL_ID");
 
 
-            int iRetu = param.Update(dicParam);
+            int iRetu = param.Update(dicParam, tran);
 
             if (iRetu <= 0)
             {
@@ -451,7 +451,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             // The view's series order comes before the base series order, so base series are
             // grouped under their car series within each brand.
             param.Sql(@"  ORDER BY CAR_BRAND_CODE,SERIES_ORDER_NO,BASE_SERIES_ORDER_NO"); // 保持与车型查询一致的顺序
-            return param.Query(dicQuery);
+            return param.Query(dicQuery, tran);
         }
 
         /// <summary>
@@ -542,7 +542,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             param.Sql("BASE_SERIES_ID", @"  WHERE T.BASE_SERIES_ID=@BASE_SERIES_ID");
             param.Sql("UPDATE_CONTROL_ID", @"  AND T.UPDATE_CONTROL_ID=@UPDATE_CONTROL_ID");
 
-            int iRetu = param.Update(dicParam);
+            int iRetu = param.Update(dicParam, tran);
 
             if (iRetu <= 0)
             {
