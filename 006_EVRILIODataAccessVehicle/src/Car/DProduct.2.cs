@@ -16,7 +16,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
         /// <summary>
         /// Builds the mid-level model list from the V_VE_BASE_MIDDLECARTYPE view. Each filter key
         /// is applied only when it is present and non-empty, so an empty dictionary returns every
-        /// row. The transaction argument is not passed to the query.
+        /// row. The query runs in the given transaction.
         /// </summary>
         public DataTable QueryMiddleCarType(DbTransaction tran, IDictionary<string, string> dicData)
         {
@@ -152,7 +152,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             // mid-level ID, so callers receive rows grouped in that order.
             parser.Sql("  ORDER BY CAR_BRAND_CODE,CAR_SERIES_ID,BASE_SERIES_ID,LARGE_CAR_TYPE_ID,STD_CAR_ID");
 
-            DataTable dt = parser.Query(dicData);
+            DataTable dt = parser.Query(dicData, tran);
 
             return dt;
         }
@@ -625,7 +625,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             // grouped under their mid-level model.
             parser.Sql("  ORDER BY CAR_BRAND_CODE,CAR_SERIES_ID,BASE_SERIES_ID,LARGE_CAR_TYPE_ID,STD_CAR_ID,SMALL_CAR_TYPE_ID");
 
-            DataTable dt = parser.Query(dicData);
+            DataTable dt = parser.Query(dicData, tran);
 
             return dt;
         }
