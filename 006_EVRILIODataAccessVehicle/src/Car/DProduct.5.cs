@@ -239,7 +239,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
                 parse.Sql(" order by v.car_series_order_no,V.base_series_order_no, v.base_car_series_cncode, V.small_car_type_order_no,v.order_no");
             }
 
-            DataTable dtCurrentlyPage = parse.Query(dicData);
+            DataTable dtCurrentlyPage = parse.Query(dicData, tran);
 
             return dtCurrentlyPage;
         }
