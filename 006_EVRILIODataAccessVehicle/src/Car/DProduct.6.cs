@@ -357,7 +357,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
                 .Sql(@"           ORDER BY A.CAR_BRAND_CODE,A.CAR_SERIES_ORDER_NO,A.BASE_SERIES_ID,ORDER_NO
                         ");
 
-            return parser.Query(dicData, null);
+            return parser.Query(dicData, tran);
         }
         #endregion
         #endregion
