@@ -135,7 +135,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
                 parser.Sql(@" ORDER BY CAR_COLOR_CODE");
             }
 
-            return parser.Query(dicData);
+            return parser.Query(dicData, tran);
         }
 
         /// <summary>
@@ -299,7 +299,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             parser.Sql(@"     WHERE 1 = 1");
             parser.Sql("UPDATE_CONTROL_ID", "       AND UPDATE_CONTROL_ID = @UPDATE_CONTROL_ID", DbDataType.Varchar2);
             parser.Sql("CAR_COLOR_ID", "       AND CAR_COLOR_ID=@CAR_COLOR_ID",DbDataType.Varchar2);
-            int ret = parser.Update(dicParam);
+            int ret = parser.Update(dicParam, tran);
             if (ret <= 0)
                 throw new Tools.ConcurrencyException("更新车身颜色失败！");
             return "1";
@@ -398,7 +398,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
  order by car_series_cncode, CAR_INCOLOR_CODE");
             }
             #endregion
-            DataTable dt = parser.Query(dicData);
+            DataTable dt = parser.Query(dicData, tran);
             return dt;
         }
         #endregion
@@ -522,7 +522,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             parser.Sql(@"  WHERE 1=1 ");
             parser.Sql("UPDATE_CONTROL_ID", "  AND UPDATE_CONTROL_ID=@UPDATE_CONTROL_ID", DbDataType.Varchar2);
             parser.Sql("CAR_INCOLOR_ID", "  AND  CAR_INCOLOR_ID= @CAR_INCOLOR_ID ",DbDataType.Varchar2);
-            int ret = parser.Update(dicParam);
+            int ret = parser.Update(dicParam, tran);
             if (ret <= 0)
                 throw new Tools.ConcurrencyException("更新内饰色失败！");
             return "1";
