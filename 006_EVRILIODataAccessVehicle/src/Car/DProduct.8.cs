@@ -445,7 +445,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             builder.Sql(@"ORDER BY CAR_BRAND_CODE");
 
             //执行查询
-            return builder.Query(dicData);
+            return builder.Query(dicData, tran);
         }
         #endregion
 
@@ -613,7 +613,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             }
             
             // No ORDER BY is applied, so row order is whatever the database returns.
-            return builder.Query(dicData);
+            return builder.Query(dicData, tran);
         }
         #endregion
     }
