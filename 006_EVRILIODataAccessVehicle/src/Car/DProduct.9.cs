@@ -114,7 +114,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             p.Sql("CAR_COLOR_ID", "    AND A.CAR_COLOR_ID=@CAR_COLOR_ID", DbDataType.Str);
             p.Sql("CAR_INCOLOR_ID", "  AND A.CAR_INCOLOR_ID=@CAR_INCOLOR_ID", DbDataType.Str);
             p.Sql("IS_ENABLE", "    AND A.IS_ENABLE=@IS_ENABLE    ",DbDataType.Str);
-            DataTable dt = p.Query(dicData);
+            DataTable dt = p.Query(dicData, tran);
             // This column is filled only for rows that have a CAR_INCOLOR_ID. Other rows keep
             // DBNull here.
             dt.Columns.Add("INCOLOR_NAMECODE");
@@ -408,7 +408,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             p.Sql("CAR_CONFIG_ID", "   AND A.CAR_CONFIG_ID = @CAR_CONFIG_ID", DbDataType.Str);
             p.Sql("CAR_INCOLOR_ID", "   AND A.CAR_INCOLOR_ID = @CAR_INCOLOR_ID", DbDataType.Str);
             p.Sql("IS_ENABLE", "   AND A.IS_ENABLE = @IS_ENABLE", DbDataType.Str);
-            DataTable dt = p.Query(dicData);
+            DataTable dt = p.Query(dicData, tran);
             return dt;
         }
         #endregion 查询车型内饰色
