@@ -385,5 +385,24 @@ namespace EVRILIO.Tests
                     delete from t_ve_bu_pur_order_d where pur_order_id = 'PO933'; delete from t_ve_bu_bill_change where bill_id = 'PD933'");
             }
         }
+
+        [Fact]
+        public void RfidStatsCountTheCarsOfTheEndDay()
+        {
+            Execute(@"insert into t_mdm_org_dlr (dlr_id, dlr_short_name, car_brand_code) values ('DRVA1', '天河店', 'RVA');
+                insert into t_mdm_dlr_car (vin, car_brand_code, car_config_id, car_color_id, car_incolor_id) values ('VINRVA1', 'RVA', 'CCRVA1', 'CORVA1', 'INRVA1');
+                insert into v_ve_base_cartypeconfigcolor (car_config_id, car_brand_code, car_brand_cn, car_color_id, car_incolor_id) values ('CCRVA1', 'RVA', '日产', 'CORVA1', 'INRVA1');
+                insert into t_ve_bu_car_rfid (vin, dlr_id, rfid_switch, is_enable, car_brand_code, last_updated_date) values ('VINRVA1', 'DRVA1', '1', '1', 'RVA', '2024-03-05 10:00:00')");
+            try
+            {
+                DataTable dt = (DataTable)new DHostCar().QueryRfidInfoStat(Values("DLR_ID", "DRVA1", "BEGIN_DATE", "20240301", "END_DATE", "20240305"))[StaticConstant.DT_RESULT];
+                Assert.Equal(1m, System.Convert.ToDecimal(Assert.Single(dt.Rows.Cast<DataRow>())["COUNT_NUM"]));
+            }
+            finally
+            {
+                Execute(@"delete from t_mdm_org_dlr where dlr_id = 'DRVA1'; delete from t_mdm_dlr_car where vin = 'VINRVA1';
+                    delete from v_ve_base_cartypeconfigcolor where car_config_id = 'CCRVA1'; delete from t_ve_bu_car_rfid where vin = 'VINRVA1'");
+            }
+        }
     }
 }
