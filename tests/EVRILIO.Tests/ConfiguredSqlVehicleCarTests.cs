@@ -404,5 +404,26 @@ namespace EVRILIO.Tests
                     delete from v_ve_base_cartypeconfigcolor where car_config_id = 'CCRVA1'; delete from t_ve_bu_car_rfid where vin = 'VINRVA1'");
             }
         }
+
+        [Fact]
+        public void CarSeriesIsUpdatedWithoutItsChineseNameOrOrderAndABaseSeriesAddedWithoutItsChineseName()
+        {
+            Execute("insert into t_mdm_ve_car_series (car_series_id, car_series_cn, is_enable, order_no, update_control_id) values ('CSRVA1', '轩逸', '1', '1', 'URVA1')");
+            try
+            {
+                DProduct product = new DProduct();
+                InTransaction(tran => product.UpdateCarseries(tran, Values("CAR_SERIES_ID", "CSRVA1", "UPDATE_CONTROL_ID", "URVA1", "IS_ENABLE", "1", "CAR_SERIES_CN", "新轩逸")));
+                InTransaction(tran => product.UpdateCarseries(tran, Values("CAR_SERIES_ID", "CSRVA1", "UPDATE_CONTROL_ID", Control("t_mdm_ve_car_series", "car_series_id", "CSRVA1"), "IS_ENABLE", "0", "ORDER_NO", "2")));
+                Assert.Equal(new object[] { "新轩逸", "0", "2" }, Query("select car_series_cn, is_enable, order_no from t_mdm_ve_car_series where car_series_id = 'CSRVA1'").Rows[0].ItemArray);
+
+                string baseSeries = InTransaction(tran => product.AddBaseCarseries(tran, Values("CAR_SERIES_ID", "CSRVA1", "CAR_BRAND_CODE", "RVA", "BASE_SERIES_CODE", "BRVA1", "BASE_CAR_SERIES_EN", "SylphyRVA", "IS_ENABLE", "1")));
+                InTransaction(tran => product.UpdateBaseCarseries(tran, Values("BASE_SERIES_ID", baseSeries, "UPDATE_CONTROL_ID", Control("t_mdm_ve_base_series", "base_series_id", baseSeries), "IS_ENABLE", "0")));
+                Assert.Equal(new object[] { "SylphyRVA", "0" }, Query("select base_car_series_en, is_enable from t_mdm_ve_base_series where car_series_id = 'CSRVA1'").Rows[0].ItemArray);
+            }
+            finally
+            {
+                Execute("delete from t_mdm_ve_car_series where car_series_id = 'CSRVA1'; delete from t_mdm_ve_base_series where car_series_id = 'CSRVA1'");
+            }
+        }
     }
 }
