@@ -425,5 +425,31 @@ namespace EVRILIO.Tests
                 Execute("delete from t_mdm_ve_car_series where car_series_id = 'CSRVA1'; delete from t_mdm_ve_base_series where car_series_id = 'CSRVA1'");
             }
         }
+
+        [Fact]
+        public void MiddleTypeUpdateRenewsItsStampAndAStaleDisableLeavesItsSmallTypes()
+        {
+            Execute(@"insert into t_mdm_middle_car_type (std_car_id, std_car_code, std_car_en, is_enable, update_control_id) values ('SCRVA1', 'STDRVA1', 'StdRva1', '1', 'URVA1');
+                insert into v_ve_base_smallcartype (small_car_type_id, std_car_id) values ('SMRVA1', 'SCRVA1');
+                insert into t_mdm_small_car_type (small_car_type_id, std_car_id, is_enable) values ('SMRVA1', 'SCRVA1', '1')");
+            try
+            {
+                DProduct product = new DProduct();
+                Dictionary<string, string> middle = Values("STD_CAR_ID", "SCRVA1", "STD_CAR_CODE", "STDRVA1", "STD_CAR_EN", "StdRva1", "IS_ENABLE", "1", "MODIFIER", "U001", "UPDATE_CONTROL_ID", "URVA1");
+                InTransaction(tran => product.UpdateMiddleCarType(tran, middle));
+                // the stamp the update replaced is refused as a concurrent edit
+                Assert.Throws<ConcurrencyException>(() => InTransaction(tran => product.UpdateMiddleCarType(tran, middle)));
+                // a stale disable changes none of the small types under it
+                middle["IS_ENABLE"] = "0";
+                middle["UPDATE_CONTROL_ID"] = "STALE";
+                Assert.Throws<ConcurrencyException>(() => InTransaction(tran => product.UpdateMiddleCarType(tran, middle)));
+                Assert.Equal("1", Query("select is_enable from t_mdm_small_car_type where small_car_type_id = 'SMRVA1'").Rows[0][0]);
+            }
+            finally
+            {
+                Execute(@"delete from t_mdm_middle_car_type where std_car_id = 'SCRVA1'; delete from v_ve_base_smallcartype where std_car_id = 'SCRVA1';
+                    delete from t_mdm_small_car_type where small_car_type_id = 'SMRVA1'");
+            }
+        }
     }
 }
