@@ -451,5 +451,23 @@ namespace EVRILIO.Tests
                     delete from t_mdm_small_car_type where small_car_type_id = 'SMRVA1'");
             }
         }
+
+        [Fact]
+        public void SmallTypeIsDisabledWithoutItsCodeAndItsStampRenewed()
+        {
+            Execute("insert into t_mdm_small_car_type (small_car_type_id, small_car_type_code, is_enable, update_control_id) values ('SMRVA2', 'SMCRVA2', '1', 'URVA2')");
+            try
+            {
+                DProduct product = new DProduct();
+                Dictionary<string, string> small = Values("SMALL_CAR_TYPE_ID", "SMRVA2", "UPDATE_CONTROL_ID", "URVA2", "IS_ENABLE", "0");
+                InTransaction(tran => product.UpdateSmallCarType(tran, small));
+                Assert.Equal("0", Query("select is_enable from t_mdm_small_car_type where small_car_type_id = 'SMRVA2'").Rows[0][0]);
+                Assert.Throws<ConcurrencyException>(() => InTransaction(tran => product.UpdateSmallCarType(tran, small)));
+            }
+            finally
+            {
+                Execute("delete from t_mdm_small_car_type where small_car_type_id = 'SMRVA2'");
+            }
+        }
     }
 }
