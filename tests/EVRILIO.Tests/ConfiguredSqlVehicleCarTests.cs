@@ -469,5 +469,26 @@ namespace EVRILIO.Tests
                 Execute("delete from t_mdm_small_car_type where small_car_type_id = 'SMRVA2'");
             }
         }
+
+        [Fact]
+        public void CarConfigsAreFoundByTwoFactoriesOrOneInTheCallersTransaction()
+        {
+            System.Data.Common.DbTransaction tran = VELTALIX.TEC.Data.Data2.Gateway.Default.BeginTransaction();
+            try
+            {
+                VELTALIX.TEC.Data.Data2.Gateway.Default.FromCustomSql(@"insert into v_ve_base_cartypeconfig (car_brand_code, car_config_id, car_config_code, factory_code) values
+                    ('RVA', 'CCRVA1', 'CRVA1', 'F1'), ('RVA', 'CCRVA2', 'CRVA2', 'F2'), ('RVA', 'CCRVA3', 'CRVA3', 'F3')").SetTransaction(tran).ExecuteNonQuery();
+                DProduct product = new DProduct();
+                DataTable two = product.QueryCarConfig(tran, Values("CAR_BRAND_CODE", "RVA", "FACTORY_CODE_LIST", "F1,F2"));
+                Assert.Equal(new[] { "CCRVA1", "CCRVA2" }, two.Rows.Cast<DataRow>().Select(r => r["CAR_CONFIG_ID"].ToString()).OrderBy(c => c).ToArray());
+                // the dialog needs no dealer when it is not limited to one
+                DataRow one = Assert.Single(product.QueryCarConfigForDialog(tran, Values("CAR_BRAND_CODE", "RVA", "FACTORY_CODE", "F1")).Rows.Cast<DataRow>());
+                Assert.Equal("CCRVA1", one["CAR_CONFIG_ID"]);
+            }
+            finally
+            {
+                tran.Rollback();
+            }
+        }
     }
 }
