@@ -490,5 +490,30 @@ namespace EVRILIO.Tests
                 tran.Rollback();
             }
         }
+
+        [Fact]
+        public void CarConfigUpdateIsUndoneWithItsTransactionAndHostPricesAreListedOnce()
+        {
+            Execute(@"insert into t_mdm_ve_car_config (car_config_id, car_config_code, car_brand_code, is_enable, update_control_id) values ('CCRVA4', 'CRVA4', 'RVA', '1', 'URVA4');
+                insert into v_ve_base_cartypeconfig (car_brand_code, car_config_id, car_config_code) values ('RVA', 'CCRVA4', 'CRVA4');
+                insert into t_mdm_ve_car_config_price (car_config_id, dlr_id, is_enable, car_sale_price) values ('CCRVA4', 'HOST', '1', 100000), ('CCRVA4', 'DRVA4', '1', 99000)");
+            try
+            {
+                DProduct product = new DProduct();
+                Assert.Throws<DataAccessException>(() => InTransaction(tran =>
+                {
+                    product.UpdateCarConfig(tran, Values("CAR_CONFIG_ID", "CCRVA4", "UPDATE_CONTROL_ID", "URVA4", "IS_HIDE", "1"));
+                    throw new DataAccessException("后续步骤失败");
+                }));
+                Assert.Equal("URVA4", Control("t_mdm_ve_car_config", "car_config_id", "CCRVA4"));
+                DataRow price = Assert.Single(product.QueryCarConfigPrice(null, Values("CAR_CONFIG_ID", "CCRVA4", "IS_PV", "1")).Rows.Cast<DataRow>());
+                Assert.Equal(100000m, price["CAR_SALE_PRICE"]);
+            }
+            finally
+            {
+                Execute(@"delete from t_mdm_ve_car_config where car_config_id = 'CCRVA4'; delete from v_ve_base_cartypeconfig where car_config_id = 'CCRVA4';
+                    delete from t_mdm_ve_car_config_price where car_config_id = 'CCRVA4'");
+            }
+        }
     }
 }
