@@ -515,5 +515,20 @@ namespace EVRILIO.Tests
                     delete from t_mdm_ve_car_config_price where car_config_id = 'CCRVA4'");
             }
         }
+
+        [Fact]
+        public void InteriorColourIsRenamedWithoutItsEnableFlag()
+        {
+            Execute("insert into t_mdm_car_incolor (car_incolor_id, car_incolor_code, car_incolor_name, car_brand_code, is_enable, update_control_id) values ('INRVA1', 'IRVA1', '米色', 'RVA', '1', 'URVA5')");
+            try
+            {
+                InTransaction(tran => new DProduct().UpdateInColor(tran, Values("CAR_INCOLOR_ID", "INRVA1", "UPDATE_CONTROL_ID", "URVA5", "CAR_INCOLOR_NAME", "浅米色")));
+                Assert.Equal(new object[] { "浅米色", "1" }, Query("select car_incolor_name, is_enable from t_mdm_car_incolor where car_incolor_id = 'INRVA1'").Rows[0].ItemArray);
+            }
+            finally
+            {
+                Execute("delete from t_mdm_car_incolor where car_incolor_id = 'INRVA1'");
+            }
+        }
     }
 }
