@@ -530,5 +530,32 @@ namespace EVRILIO.Tests
                 Execute("delete from t_mdm_car_incolor where car_incolor_id = 'INRVA1'");
             }
         }
+
+        [Fact]
+        public void LargeTypeIsRecodedAloneAStaleDisableLeavesItsMiddleTypesAndASeriesColourIsAddedByItsId()
+        {
+            Execute(@"insert into t_mdm_large_car_type (large_car_type_id, large_car_type_code, large_car_type_cn, large_car_type_en, is_enable, update_control_id) values ('LRVA1', 'LCRVA1', '大类RVA', 'LargeRVA', '1', 'URVA6'),
+                  ('LRVA2', 'LCRVA3', '大类RVA3', 'LargeRVA3', '1', 'URVA7');
+                insert into t_mdm_car_series_color (car_series_color_id, car_series_id, car_color_id, car_color_code, is_enable) values ('SCCRVA3', 'CSRVA2', 'CORVA3', 'CRVA3', '1');
+                insert into v_ve_base_middlecartype (std_car_id, large_car_type_id) values ('SCRVA2', 'LRVA1');
+                insert into t_mdm_middle_car_type (std_car_id, is_enable) values ('SCRVA2', '1')");
+            try
+            {
+                DProduct product = new DProduct();
+                InTransaction(tran => product.UpdateLagerCarType(tran, Values("LARGE_CAR_TYPE_ID", "LRVA1", "UPDATE_CONTROL_ID", "URVA6", "IS_ENABLE", "1", "LARGE_CAR_TYPE_CODE", "LCRVA2")));
+                Assert.Equal("LCRVA2", Query("select large_car_type_code from t_mdm_large_car_type where large_car_type_id = 'LRVA1'").Rows[0][0]);
+                Assert.Throws<DataAccessException>(() => InTransaction(tran => product.UpdateLagerCarType(tran, Values("LARGE_CAR_TYPE_ID", "LRVA1", "UPDATE_CONTROL_ID", "STALE", "IS_ENABLE", "0",
+                    "LARGE_CAR_TYPE_CODE", "LCRVA2", "LARGE_CAR_TYPE_CN", "大类RVA", "LARGE_CAR_TYPE_EN", "LargeRVA"))));
+                Assert.Equal("1", Query("select is_enable from t_mdm_middle_car_type where std_car_id = 'SCRVA2'").Rows[0][0]);
+
+                InTransaction(tran => product.AddCarSeriesColor(tran, Values("CAR_SERIES_ID", "CSRVA2", "CAR_COLOR_ID", "CORVA2", "IS_ENABLE", "1")));
+                Assert.Equal(new object[] { "CORVA2", "CORVA3" }, Query("select car_color_id from t_mdm_car_series_color where car_series_id = 'CSRVA2' order by car_color_id").Rows.Cast<DataRow>().Select(r => r[0]).ToArray());
+            }
+            finally
+            {
+                Execute(@"delete from t_mdm_large_car_type where large_car_type_id in ('LRVA1', 'LRVA2'); delete from v_ve_base_middlecartype where std_car_id = 'SCRVA2';
+                    delete from t_mdm_middle_car_type where std_car_id = 'SCRVA2'; delete from t_mdm_car_series_color where car_series_id = 'CSRVA2'");
+            }
+        }
     }
 }
