@@ -287,7 +287,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             {
                 sqlParser.Sql(StringHelper.GetQueryConditionUseOr(dicData["SUPPLY_STATUS_LIST"], "e.supply_status", 600));
             }
-            DataTable dt = sqlParser.Query(dicData, null);
+            DataTable dt = sqlParser.Query(dicData, tran);
             return dt;
         }
 
@@ -388,7 +388,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
 
             sqlParser.Sql("ORDER BY LAST_UPDATED_DATE DESC");
 
-            DataTable dt = sqlParser.Query(dicData, null);
+            DataTable dt = sqlParser.Query(dicData, tran);
             return dt;
         }
 

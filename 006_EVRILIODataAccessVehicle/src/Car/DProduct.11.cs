@@ -183,7 +183,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             {
                 sql.Sql("DLR_SHORT_NAME", " and d.dlr_short_name =@DLR_SHORT_NAME", DbDataType.String);
             }
-            DataTable dt = sql.Query(dicData, null);
+            DataTable dt = sql.Query(dicData, tran);
             return dt;
         }
         #endregion
@@ -256,7 +256,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             }
             // Newest change first.
             sql.Sql(@"ORDER BY A.LAST_UPDATED_DATE DESC");
-            DataTable dt = sql.Query(dicData, null);
+            DataTable dt = sql.Query(dicData, tran);
             return dt;
         }
         #endregion
@@ -342,7 +342,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             sqlParameter.Sql("CAR_COLOR_ID", "  AND T.CAR_COLOR_ID=@CAR_COLOR_ID", DbDataType.String);
             sqlParameter.Sql("CAR_INCOLOR_ID", "AND T.CAR_INCOLOR_ID=@CAR_INCOLOR_ID", DbDataType.String);
 
-            DataTable dt = sqlParameter.Query(dicParam, null);
+            DataTable dt = sqlParameter.Query(dicParam, tran);
             // Exactly one enabled row must match the model, body colour and interior colour. Both
             // no match and duplicates throw, so an ambiguous price is never picked.
             if (dt != null && dt.Rows.Count == 1)
@@ -390,7 +390,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             sqlParameter.Sql("CAR_CONFIG_ID", "  AND T.CAR_CONFIG_ID = @CAR_CONFIG_ID", DbDataType.String);
             sqlParameter.Sql("CAR_INCOLOR_ID", "  AND T.CAR_INCOLOR_ID=@CAR_INCOLOR_ID", DbDataType.String);
 
-            DataTable dt = sqlParameter.Query(dicParam, null);
+            DataTable dt = sqlParameter.Query(dicParam, tran);
             // As with the body colour, both zero rows and several rows for the model and interior
             // colour are rejected.
             if (dt != null && dt.Rows.Count == 1)
@@ -445,7 +445,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             sqlParameter.Sql("CAR_CONFIG_ID", "  AND T.CAR_CONFIG_ID = @CAR_CONFIG_ID", DbDataType.String);
             sqlParameter.Sql("DLR_ID", "  AND T.DLR_ID = @DLR_ID", DbDataType.String);
 
-            DataTable dt = sqlParameter.Query(dicData, null);
+            DataTable dt = sqlParameter.Query(dicData, tran);
             double carPrice = 0;
             // Exactly one enabled price row must exist for the model under MAIN_ID.
             if (dt != null && dt.Rows.Count == 1)
@@ -519,7 +519,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             {
                 sqlParameter.Sql("DLR_ID", "  AND DLR_ID=@DLR_ID", DbDataType.String);
             }
-            DataTable dt = sqlParameter.Query(dicParam, null);
+            DataTable dt = sqlParameter.Query(dicParam, tran);
             return dt;
         }
         #endregion
@@ -566,7 +566,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             {
                 sqlParameter.Sql("DLR_ID", "  AND DLR_ID=@DLR_ID", DbDataType.String);
             }
-            DataTable dt = sqlParameter.Query(dicParam, null);
+            DataTable dt = sqlParameter.Query(dicParam, tran);
             return dt;
         }
         #endregion

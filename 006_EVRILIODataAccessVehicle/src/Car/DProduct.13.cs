@@ -153,7 +153,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             // shift between requests.
             sp.Sql(@"  ORDER BY T2.CAR_BRAND_CODE,T2.CAR_SERIES_CODE,T2.BASE_SERIES_CODE,T2.CAR_CONFIG_CODE");
 
-            return sp.QueryPage(dicParam);
+            return sp.QueryPage(dicParam, tran);
         }
 
         /// <summary>
@@ -359,7 +359,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
 
             sp.Sql(@"  ORDER BY T2.CAR_BRAND_CODE,T2.CAR_SERIES_CODE,T2.BASE_SERIES_CODE,T2.CAR_CONFIG_CODE");
 
-            return sp.Query(dicParam);
+            return sp.Query(dicParam, tran);
         }
         /// <summary>
         /// Returns the disabled price records for one product (configuration, colour and interior
@@ -450,7 +450,7 @@ nvl(t2.DLRPURPRICE, 0) as pur_price,
             // Newest change first, so the first row is the most recently replaced price.
             sp.Sql(@"    ORDER BY  T.LAST_UPDATED_DATE DESC");
 
-            DataTable dt = sp.Query(dicParam);
+            DataTable dt = sp.Query(dicParam, tran);
             if (dt != null)
             {
                 return dt;

@@ -250,7 +250,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
               T.CAR_CONFIG_CODE,
               T.CAR_COLOR_NAMECODE,
               T.CAR_INCOLOR_NAMECODE");
-            DataTable dt = sqlParser.Query(dicQuery);
+            DataTable dt = sqlParser.Query(dicQuery, tran);
             if (dt != null)
             {
                 return dt;
@@ -283,7 +283,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
                 WHERE A.DLR_ID=@DLR_ID
                 ORDER BY BASE_SERIES_CODE) T");
 
-            DataTable dt = sqlParser.Query(dicParam);
+            DataTable dt = sqlParser.Query(dicParam, tran);
             if (dt != null)
             {
                 return dt;
@@ -327,7 +327,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             sqlParser.Sql("DLR_ID", "  AND A.DLR_ID = @DLR_ID");
             sqlParser.Sql("CAR_COLOR_ID", "  AND A.CAR_COLOR_ID = @CAR_COLOR_ID");
             sqlParser.Sql("CAR_INCOLOR_ID", "  AND A.CAR_INCOLOR_ID = @CAR_INCOLOR_ID");
-            DataTable dt = sqlParser.Query(dicParam);
+            DataTable dt = sqlParser.Query(dicParam, tran);
             if (dt != null)
             {
                 if (int.Parse(dt.Rows[0][0].ToString()) > 0)

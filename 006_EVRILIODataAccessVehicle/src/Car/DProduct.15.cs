@@ -413,7 +413,7 @@ values
             query.Sql(@" WHERE 1=1
     AND A.DLR_ID='HOST' ");
 
-            DataTable dtInfo = query.Query(dicParam);
+            DataTable dtInfo = query.Query(dicParam, tran);
             if (dtInfo != null)
             {
                 return dtInfo;
