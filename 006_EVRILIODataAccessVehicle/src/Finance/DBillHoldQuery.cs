@@ -187,11 +187,9 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
             pa.Sql("BILL_STATE", @"      AND A.BILL_STATE = @BILL_STATE/*票据形式*/");
             // The export expands the dealer list into OR-joined conditions on A.DLR_ID, as the
             // paged query does.
-            StringBuilder py = new StringBuilder();
             if (dicParam.ContainsKey("DLR_ID") && !string.IsNullOrEmpty(dicParam["DLR_ID"]))
             {
-                py.AppendFormat(StringHelper.GetQueryConditionUseOr(dicParam["DLR_ID"], "A.DLR_ID", 600), new object[] { });
-                pa.Sql(py.ToString());
+                pa.Sql(StringHelper.GetQueryConditionUseOr(dicParam["DLR_ID"], "A.DLR_ID", 600));
             }
 
             pa.Like("BILL_OPEN_BANK", @"      AND A.BILL_OPEN_BANK LIKE @BILL_OPEN_BANK/*出票银行*/", PercentSignStyle.BothSides);

@@ -181,8 +181,8 @@ namespace EVRILIO.DataAccess.Vehicle.Produce
                     dt.Columns.Add("EIGTEEN_CODE");
                     dt.Columns.Add("CAR_COLOR");
                     dt.Columns.Add("INCOLOR");
-                    DateTime iStartTime = iDic.ContainsKey("BEGIN_MONTH") && iDic["BEGIN_MONTH"].ToString().Trim() != "" ? Convert.ToDateTime(iDic["BEGIN_MONTH"].ToString().Trim() + "-01") : DateTime.MaxValue;
-                    DateTime iEndTime = iDic.ContainsKey("END_MONTH") && iDic["END_MONTH"].ToString().Trim() != "" ? Convert.ToDateTime(iDic["END_MONTH"].ToString().Trim() + "-01") : DateTime.MinValue;
+                    DateTime iStartTime = ResolveMonth(iDic, "BEGIN_MONTH", null, 0, true);
+                    DateTime iEndTime = ResolveMonth(iDic, "END_MONTH", null, 0, false);
                     for (; iStartTime <= iEndTime; iStartTime = iStartTime.AddMonths(1))
                     {
                         dt.Columns.Add(iStartTime.ToString("yyyy-MM"));
