@@ -72,7 +72,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
               0,
               ROUND((sum(RETAIN_SALE_CAR_NUM) / sum(DELIVERY_QTY)) * 100, 1)) 保有客户交车结构比0,
        (case
-         when round(DECODE(sum(ADD_NEW_CUSTOMER_NUM),
+         when round(DECODE(sum(target_value),
                            0,
                            0,
                            ROUND((sum(ADD_NEW_CUSTOMER_NUM) /
@@ -81,7 +81,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
                     1) > 14 then
           14.0
          else
-          round(DECODE(sum(ADD_NEW_CUSTOMER_NUM),
+          round(DECODE(sum(target_value),
                        0,
                        0,
                        ROUND((sum(ADD_NEW_CUSTOMER_NUM) / sum(target_value)) * 100,
@@ -161,7 +161,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
        end) 保有客户交车结构比1,
        
        ((case
-         when round(DECODE(sum(ADD_NEW_CUSTOMER_NUM),
+         when round(DECODE(sum(target_value),
                            0,
                            0,
                            ROUND((sum(ADD_NEW_CUSTOMER_NUM) /
@@ -170,7 +170,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
                     1) > 14 then
           14.0
          else
-          round(DECODE(sum(ADD_NEW_CUSTOMER_NUM),
+          round(DECODE(sum(target_value),
                        0,
                        0,
                        ROUND((sum(ADD_NEW_CUSTOMER_NUM) / sum(target_value)) * 100,
@@ -676,7 +676,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
               0,
               ROUND((sum(RETAIN_SALE_CAR_NUM) / sum(DELIVERY_QTY)) * 100, 1)) 保有客户交车结构比0,
        (case
-         when round(DECODE(sum(ADD_NEW_CUSTOMER_NUM),
+         when round(DECODE(sum(target_value),
                            0,
                            0,
                            ROUND((sum(ADD_NEW_CUSTOMER_NUM) /
@@ -685,7 +685,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
                     1) > 14 then
           14.0
          else
-          round(DECODE(sum(ADD_NEW_CUSTOMER_NUM),
+          round(DECODE(sum(target_value),
                        0,
                        0,
                        ROUND((sum(ADD_NEW_CUSTOMER_NUM) / sum(target_value)) * 100,
@@ -765,7 +765,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
        end) 保有客户交车结构比1,
        
        ((case
-         when round(DECODE(sum(ADD_NEW_CUSTOMER_NUM),
+         when round(DECODE(sum(target_value),
                            0,
                            0,
                            ROUND((sum(ADD_NEW_CUSTOMER_NUM) /
@@ -774,7 +774,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
                     1) > 14 then
           14.0
          else
-          round(DECODE(sum(ADD_NEW_CUSTOMER_NUM),
+          round(DECODE(sum(target_value),
                        0,
                        0,
                        ROUND((sum(ADD_NEW_CUSTOMER_NUM) / sum(target_value)) * 100,
