@@ -354,6 +354,11 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
 
             parser.Sql("CAR_BRAND_CODE", " AND A.CAR_BRAND_CODE =  @CAR_BRAND_CODE ", DbDataType.VarChar);
 
+            if (dicParam.ContainsKey("DLR_ID") && dicParam["DLR_ID"].ToString() != "")
+            {
+                parser.Sql(StringHelper.GetQueryConditionUseOr(dicParam["DLR_ID"].ToString(), "C.DLR_ID", 600));
+            }
+
             parser.Sql(" AND A.KPI_YEAR_AND_MONTH >= TO_CHAR(TO_DATE('" + dicParam["START_DATE"].ToString().Trim().Replace("'", "''") + "', 'YYYY-MM-DD'), 'YYYYMM') ");
             parser.Sql(" AND A.KPI_YEAR_AND_MONTH < TO_CHAR(TO_DATE('" + dicParam["END_DATE"].ToString().Trim().Replace("'", "''") + "', 'YYYY-MM-DD'), 'YYYYMM') ");
 
