@@ -130,14 +130,14 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
                                                     CASE
                                                       WHEN A.KPIS_DATE BETWEEN
                         ");
-            // The -2 month shift gives day 1 of the previous month. The -1 shift in the upper
-            // bound gives day 1 of d's month, and BETWEEN includes both ends.
+            // The -2 month shift gives day 1 of the previous month. The upper bound shifts
+            // LAST_DAY(d) back one month, which gives the last day of the previous month.
             sqlQueryParser.Sql("ADD_MONTHS", "                                   ADD_MONTHS(LAST_DAY(TO_DATE(@ADD_MONTHS,", DbDataType.String);
             sqlQueryParser.Sql(@"                                                               'YYYY-MM-DD')) + 1,
                                                                       -2) AND
                         ");
             sqlQueryParser.Sql("ADD_MONTHS", "                                   ADD_MONTHS(LAST_DAY(TO_DATE(@ADD_MONTHS,", DbDataType.String);
-            sqlQueryParser.Sql(@"                                                               'YYYY-MM-DD')) + 1,
+            sqlQueryParser.Sql(@"                                                               'YYYY-MM-DD')),
                                                                       -1) THEN
                                                        SUM(A.KPIS_VALUE)
                                                     END AS 上月
@@ -152,6 +152,14 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
             sqlQueryParser.Sql(@"                      GROUP BY KPIS_ID, DLR_ID, A.KPIS_DATE)
                                       GROUP BY KPIS_ID, DLR_ID) KPI ON KPI.KPIS_ID = NEMETABLE.ID
                           LEFT JOIN (SELECT DLR_ID,
+                                            REPTYPE,
+                                            SUM(来店计划) 来店计划,
+                                            SUM(保有计划) 保有计划,
+                                            SUM(开拓计划) 开拓计划,
+                                            SUM(月计划) 月计划,
+                                            SUM(上月计划) 上月计划
+                                       FROM (SELECT DLR_ID,
+                                            B.REPTYPE,
                                             CASE
                         ");
             // Plan rows are matched on YEAR_MONTH against only the two-digit month from
@@ -206,10 +214,10 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
                                        FROM T_VE_CA_KPIS_PLAN_SOURCE B
                                       WHERE B.REPTYPE IN ('来店批数', '新增意向客户', '新增订单', '新增订单交车')
                         ");
-            // Filters the plan rows to the same dealer. The plan is joined on DLR_ID alone, so
-            // every KPI row of that dealer receives the same plan values.
+            // Filters the plan rows to the same dealer. The plan is summed per dealer and report
+            // type, and joined on DLR_ID and the KPI name.
             sqlQueryParser.Sql("DLR_ID", "                AND (DLR_ID = @DLR_ID)", DbDataType.String);
-            sqlQueryParser.Sql(@"                ) PLAND ON KPI.DLR_ID = PLAND.DLR_ID
+            sqlQueryParser.Sql(@"                ) GROUP BY DLR_ID, REPTYPE) PLAND ON KPI.DLR_ID = PLAND.DLR_ID AND PLAND.REPTYPE = NEMETABLE.NAME
                         ");
 
             // First result: the four showroom and prospect KPIs with their plans, stored under
@@ -362,12 +370,12 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
                                     FROM T_VE_CAP_KPIS_DATE_SUM A
                                    WHERE A.KPIS_DATE BETWEEN
                         ");
-            // The KH window runs from day 1 of the previous month to day 1 of d's month,
-            // inclusive, and covers every KPI id in the table for that window.
+            // The KH window runs from day 1 of the previous month to the last day of the previous
+            // month, inclusive, and covers every KPI id in the table for that window.
             sqlCarQueryParser.Sql("ADD_MONTHS", "                 ADD_MONTHS(LAST_DAY(TO_DATE(@ADD_MONTHS, 'YYYY-MM-DD')) + 1, ", DbDataType.String);
             sqlCarQueryParser.Sql(@"                            -2) AND
                         ");
-            sqlCarQueryParser.Sql("ADD_MONTHS", "                 ADD_MONTHS(LAST_DAY(TO_DATE(@ADD_MONTHS, 'YYYY-MM-DD')) + 1, ", DbDataType.String);
+            sqlCarQueryParser.Sql("ADD_MONTHS", "                 ADD_MONTHS(LAST_DAY(TO_DATE(@ADD_MONTHS, 'YYYY-MM-DD')), ", DbDataType.String);
             sqlCarQueryParser.Sql(@"                            -1)
                         ");
             sqlCarQueryParser.Sql("DLR_ID", "          AND (A.DLR_ID = @DLR_ID) ", DbDataType.String);
@@ -377,6 +385,12 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
                            GROUP BY BASE_CAR_SERIES_CODE) KH
                             ON JX.BASE_CAR_SERIES_CODE = KH.BASE_CAR_SERIES_CODE
                           LEFT JOIN (SELECT BASE_CAR_SERIES_CODE,
+                                            SUM(PLANSH) PLANSH,
+                                            SUM(PLANZH) PLANZH,
+                                            SUM(PLANXI) PLANXI,
+                                            SUM(PLANYU) PLANYU,
+                                            SUM(PLANSY) PLANSY
+                                       FROM (SELECT BASE_CAR_SERIES_CODE,
                                             CASE
                         ");
             // As in the first query, YEAR_MONTH is compared against the two-digit month only.
@@ -434,7 +448,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
             // The dealer filter is placed inside the plan subquery. The join to JX is then on
             // series code only.
             sqlCarQueryParser.Sql("DLR_ID", "             AND DLR_ID = @DLR_ID", DbDataType.String);
-            sqlCarQueryParser.Sql(@"             )   /*专营店ID*/
+            sqlCarQueryParser.Sql(@"             ) GROUP BY BASE_CAR_SERIES_CODE)   /*专营店ID*/
                         PLAND
                             ON JX.BASE_CAR_SERIES_CODE = PLAND.BASE_CAR_SERIES_CODE
                         ");
@@ -571,6 +585,12 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
                                       GROUP BY KPIS_ID, DLR_ID) KPI
                             ON KPI.KPIS_ID = NEMETABLE.ID
                           LEFT JOIN (SELECT DLR_ID,
+                                            SUM(上旬计划) 上旬计划,
+                                            SUM(中旬计划) 中旬计划,
+                                            SUM(下旬计划) 下旬计划,
+                                            SUM(月计划) 月计划,
+                                            SUM(上月计划) 上月计划
+                                       FROM (SELECT DLR_ID,
                                             CASE
                         ");
             // The plan columns come from BEFORE/MIDDLE/AFTER_PLAN_QTY for the first, second and
@@ -623,7 +643,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
                                       WHERE B.PLAN_TYPE IN (1, 2, 3, 4, 5, 6, 7, 8, 9, 10)
                         ");
             sqlJXQueryParser.Sql("DLR_ID", "                AND (DLR_ID = @DLR_ID)  /*专营店*/", DbDataType.String);
-            sqlJXQueryParser.Sql(@"                ) PLAND
+            sqlJXQueryParser.Sql(@"                ) GROUP BY DLR_ID) PLAND
                             ON KPI.DLR_ID = PLAND.DLR_ID
                         ");
 
@@ -769,6 +789,12 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
                                       GROUP BY KPIS_ID, DLR_ID) KPI
                             ON KPI.KPIS_ID = NEMETABLE.ID
                           LEFT JOIN (SELECT DLR_ID,
+                                            SUM(上旬计划) 上旬计划,
+                                            SUM(中旬计划) 中旬计划,
+                                            SUM(下旬计划) 下旬计划,
+                                            SUM(月计划) 月计划,
+                                            SUM(上月计划) 上月计划
+                                       FROM (SELECT DLR_ID,
                                             CASE
                         ");
             // Plan rows match on the two-digit month of d only. -2 selects the previous month,
@@ -820,7 +846,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
                                       WHERE B.PLAN_TYPE IN (1, 2, 3, 4, 5, 6, 7, 8, 9, 10)
                         ");
             sqlJXQueryParser.Sql("DLR_ID", "                AND (DLR_ID = @DLR_ID)  /*专营店*/", DbDataType.String);
-            sqlJXQueryParser.Sql(@"                ) PLAND
+            sqlJXQueryParser.Sql(@"                ) GROUP BY DLR_ID) PLAND
                             ON KPI.DLR_ID = PLAND.DLR_ID
                         ");
 
