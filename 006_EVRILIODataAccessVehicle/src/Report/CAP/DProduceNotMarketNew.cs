@@ -82,7 +82,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
 								       ON CAR_CFG.CAR_CONFIG_CODE=A.INTENT_CAR_TYPE /*意向车型配置编码*/
 								INNER JOIN T_MDM_SMALL_CAR_TYPE CAR_TYPE
 								      ON CAR_TYPE.SMALL_CAR_TYPE_ID=CAR_CFG.SMALL_CAR_TYPE_ID
-                                INNER JOIN T_VE_CAP_CARTYPE_PLAN P ON P.THIRTEEN_PNAME=CAR_TYPE.SMALL_CAR_TYPE_CODE
+                                INNER JOIN (SELECT DISTINCT THIRTEEN_PNAME, CAR_BRAND_CODE FROM T_VE_CAP_CARTYPE_PLAN) P ON P.THIRTEEN_PNAME=CAR_TYPE.SMALL_CAR_TYPE_CODE
                                         AND P.CAR_BRAND_CODE=CAR_TYPE.CAR_BRAND_CODE
                                 WHERE 1=1 ");
             if (dicParam.ContainsKey("START_DATE") && !string.IsNullOrEmpty(dicParam["START_DATE"].ToString()))
