@@ -133,7 +133,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
             }
             if (dicParam.ContainsKey("END_DATE") && !string.IsNullOrEmpty(dicParam["END_DATE"].ToString()))
             {
-                sqlQuery.Sql("", "  AND VISIT.CREATED_DATE < TO_DATE(@END_DATE, 'YYYY-MM-DD')+1", DbDataType.DbType_String);
+                sqlQuery.Sql("END_DATE", "  AND VISIT.CREATED_DATE < TO_DATE(@END_DATE, 'YYYY-MM-DD')+1", DbDataType.DbType_String);
                 param.Add("END_DATE", dicParam["END_DATE"].ToString());
             }
             dtResult = sqlQuery.Query(param, tran);
