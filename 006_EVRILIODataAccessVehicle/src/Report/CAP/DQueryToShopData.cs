@@ -93,13 +93,16 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
                 iDicPar.Add("COME_TIME_END", dicParam["COME_TIME_END"].ToString());
             }
             //经销商筛选
-            if (dicParam.ContainsKey("REPORT_TYPE") && !string.IsNullOrEmpty(dicParam["REPORT_TYPE"].ToString()) && dicParam["REPORT_TYPE"].ToString() == "0")
+            if (dicParam.ContainsKey("DLR_ID") && !string.IsNullOrEmpty(dicParam["DLR_ID"].ToString()))
             {
-                qp.Sql(StringHelper.GetQueryConditionUseOr(dicParam["DLR_ID"].ToString(), "B.PARENT_DLR_ID", 600));
-            }
-            else
-            {
-                qp.Sql(StringHelper.GetQueryConditionUseOr(dicParam["DLR_ID"].ToString(), "B.DLR_ID", 600));
+                if (dicParam.ContainsKey("REPORT_TYPE") && !string.IsNullOrEmpty(dicParam["REPORT_TYPE"].ToString()) && dicParam["REPORT_TYPE"].ToString() == "0")
+                {
+                    qp.Sql(StringHelper.GetQueryConditionUseOr(dicParam["DLR_ID"].ToString(), "B.PARENT_DLR_ID", 600));
+                }
+                else
+                {
+                    qp.Sql(StringHelper.GetQueryConditionUseOr(dicParam["DLR_ID"].ToString(), "B.DLR_ID", 600));
+                }
             }
             //品牌筛选
             if (dicParam.ContainsKey("CAR_BRAND_CODE") && !string.IsNullOrEmpty(dicParam["CAR_BRAND_CODE"].ToString()))
@@ -321,6 +324,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
                 itemBase.Rows[i]["LZ_RATE"] = (Convert.ToInt32(itemBase.Rows[i]["LZ_AMOUNT"].ToString()) * 100.0 / Convert.ToInt32(itemBase.Rows[i]["AMOUNT"].ToString())).ToString("0.00") + "%";
 
             }
+            if (itemBase.Rows.Count == 0) return itemBase;
             //增加合计dr
             DataRow drTotal = itemBase.NewRow();
             drTotal["DLR_SHORT_NAME"] = "合计";
