@@ -71,7 +71,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
 
             if (dicParam.ContainsKey("END_DATE") && !string.IsNullOrEmpty(dicParam["END_DATE"].ToString()))
             {
-				sql.Sql("END_DATE", "  AND CMODR.CREATETIME < TO_DATE(@END_DATE, 'YYYY-MM-DD')", DbDataType.VarChar);
+				sql.Sql("END_DATE", "  AND CMODR.CREATETIME < TO_DATE(@END_DATE, 'YYYY-MM-DD')+1", DbDataType.VarChar);
 				dicResult.Add("END_DATE", dicParam["END_DATE"].ToString());
             }
 
@@ -116,7 +116,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
 
             if (dicParam.ContainsKey("END_DATE") && !string.IsNullOrEmpty(dicParam["END_DATE"].ToString()))
             {
-				sql.Sql("END_DATE", "  AND DR.CREATED_DATE < TO_DATE(@END_DATE, 'YYYY-MM-DD') ", DbDataType.VarChar);
+				sql.Sql("END_DATE", "  AND DR.CREATED_DATE < TO_DATE(@END_DATE, 'YYYY-MM-DD')+1 ", DbDataType.VarChar);
             }
             sql.Sql(@" GROUP BY DR.DLR_ID
 		            ) C ON A.DLR_ID=C.DLR_ID
