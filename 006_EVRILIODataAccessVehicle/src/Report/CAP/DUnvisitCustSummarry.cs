@@ -40,7 +40,7 @@ SELECT RES.*,
 (SELECT 
 dlr.dlr_short_name,--专营店名称
 intnt.intent_level,--客户级别
-COUNT(cust.dlr_cust_no) AS CUST_MNT,--客户数量
+COUNT(DISTINCT cust.dlr_cust_no) AS CUST_MNT,--客户数量
 cust.dlr_id,--专营店ID
 COUNT(1) AS PLAN_TOTAL,--应回访数
 sum(decode(app.ACTION_STATE, '0', 1,0)) as UN_VISIT,--
@@ -49,7 +49,7 @@ sum(CASE WHEN (app.ACTION_STATE=1 AND rslt.fact_visit_end_date<app.next_visit_da
                      THEN 1
                        ELSE 0
                          END) AS ONTIME_VISIT,--按时已回访
-sum(CASE WHEN app.ACTION_STATE=1 AND rslt.fact_visit_end_date>app.next_visit_date
+sum(CASE WHEN app.ACTION_STATE=1 AND rslt.fact_visit_end_date>=app.next_visit_date+1
                      THEN 1
                        ELSE 0
                          END) AS OUTTIME_VISIT,  --超期已回访
