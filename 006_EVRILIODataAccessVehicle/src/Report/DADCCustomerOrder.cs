@@ -24,7 +24,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
             pa.Sql(@"SELECT A.SALE_ORDER_CODE ORDSN,
                                A.CREATED_DATE ORDATE,
                               D.CAR_BRAND_CODE,
-                             (SELECT D.CAR_BRAND_CN FROM T_MDM_CAR_BRAND D WHERE D.CAR_BRAND_CODE=D.CAR_BRAND_CODE) AS CAR_BRAND_CN,
+                             (SELECT BR.CAR_BRAND_CN FROM T_MDM_CAR_BRAND BR WHERE BR.CAR_BRAND_CODE=D.CAR_BRAND_CODE) AS CAR_BRAND_CN,
                                O.PRE_DELIVERY_DATE HOPEDATE,
                                H.CUST_NAME CUSTNAME,
                                (CASE
@@ -118,17 +118,15 @@ namespace EVRILIO.DataAccess.Vehicle.Report
             // The COLORNAME key carries a colour ID here and is matched against CAR_COLOR_ID, not
             // against the colour name column of the same alias.
             pa.Sql("COLORNAME", @"AND B.CAR_COLOR_ID =@COLORNAME /*颜色ID*/");
-            // The comparison operator goes in unconditionally while its date only goes in when
-            // ORDATE_BEGIN is present, so that key must always be sent or the SQL is left
-            // incomplete.
-            pa.Sql(@"AND A.CREATED_DATE >=
+            // The comparison operator and its date both go in only when ORDATE_BEGIN is
+            // present.
+            pa.Sql("ORDATE_BEGIN", @"AND A.CREATED_DATE >=
                         ");
             // Dates are parsed to the second, so an end value of 2020-01-31 with no time matches
             // only up to midnight at the start of that day.
             pa.Sql("ORDATE_BEGIN", @"    TO_DATE(@ORDATE_BEGIN, 'YYYY-MM-DD HH24:MI:SS')  /*开始时间*/");
-            // The same applies here: without ORDATE_END the text ends at "<=" and the statement
-            // does not parse.
-            pa.Sql(@"AND A.CREATED_DATE <=
+            // The same applies here: without ORDATE_END no end-date condition is added.
+            pa.Sql("ORDATE_END", @"AND A.CREATED_DATE <=
                         ");
             pa.Sql("ORDATE_END", @"    TO_DATE(@ORDATE_END, 'YYYY-MM-DD HH24:MI:SS') /*结束时间*/");
             pa.Sql("STATUSNAME", @" AND B.SALE_ORDER_STATE = @STATUSNAME /*订单状态*/");
@@ -148,10 +146,9 @@ namespace EVRILIO.DataAccess.Vehicle.Report
             else
             {
                 // With no ORDERTYPE, or a value other than 0 or 1, both order-type conditions are
-                // appended together, and an order cannot meet both at once, so the result is
-                // always empty.
-                pa.Sql(@"  AND(B.FIRST_GATHERING_DATE IS NULL  OR TRUNC(A.CREATED_DATE,'DD')<>TRUNC(B.FIRST_GATHERING_DATE,'DD')) /*预定订单*/ ");
-                pa.Sql(@"AND TRUNC(A.CREATED_DATE,'DD')=TRUNC(B.FIRST_GATHERING_DATE,'DD')  /*直接订单*/ ");
+                // appended joined by OR, so orders of either type are listed.
+                pa.Sql(@"  AND((B.FIRST_GATHERING_DATE IS NULL  OR TRUNC(A.CREATED_DATE,'DD')<>TRUNC(B.FIRST_GATHERING_DATE,'DD')) /*预定订单*/ ");
+                pa.Sql(@"OR TRUNC(A.CREATED_DATE,'DD')=TRUNC(B.FIRST_GATHERING_DATE,'DD'))  /*直接订单*/ ");
             }
             // Newest orders come first; paging depends on this ordering staying stable.
             pa.Sql(@"        ORDER BY A.CREATED_DATE DESC");
@@ -171,7 +168,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
             pa.Sql(@"SELECT A.SALE_ORDER_CODE ORDSN,
                                A.CREATED_DATE ORDATE,
                                 D.CAR_BRAND_CODE,
-                             (SELECT D.CAR_BRAND_CN FROM T_MDM_CAR_BRAND D WHERE D.CAR_BRAND_CODE=D.CAR_BRAND_CODE) AS CAR_BRAND_CN,
+                             (SELECT BR.CAR_BRAND_CN FROM T_MDM_CAR_BRAND BR WHERE BR.CAR_BRAND_CODE=D.CAR_BRAND_CODE) AS CAR_BRAND_CN,
                                O.PRE_DELIVERY_DATE HOPEDATE,
                                H.CUST_NAME CUSTNAME,
                                (CASE
@@ -254,10 +251,10 @@ namespace EVRILIO.DataAccess.Vehicle.Report
             }
             pa.Sql("ANSWER18CARTYPE", @"AND J.EIGTEEN_CODE =@ANSWER18CARTYPE /*18为码*/");
             pa.Sql("COLORNAME", @"AND B.CAR_COLOR_ID =@COLORNAME /*颜色ID*/");
-            pa.Sql(@"AND A.CREATED_DATE >=
+            pa.Sql("ORDATE_BEGIN", @"AND A.CREATED_DATE >=
                         ");
             pa.Sql("ORDATE_BEGIN", @"    TO_DATE(@ORDATE_BEGIN, 'YYYY-MM-DD HH24:MI:SS')  /*开始时间*/");
-            pa.Sql(@"AND A.CREATED_DATE <=
+            pa.Sql("ORDATE_END", @"AND A.CREATED_DATE <=
                         ");
             pa.Sql("ORDATE_END", @"    TO_DATE(@ORDATE_END, 'YYYY-MM-DD HH24:MI:SS') /*结束时间*/");
             pa.Sql("STATUSNAME", @" AND B.SALE_ORDER_STATE = @STATUSNAME /*订单状态*/");
@@ -271,8 +268,8 @@ namespace EVRILIO.DataAccess.Vehicle.Report
             }
             else
             {
-                pa.Sql(@"  AND(B.FIRST_GATHERING_DATE IS NULL  OR TRUNC(A.CREATED_DATE,'DD')<>TRUNC(B.FIRST_GATHERING_DATE,'DD')) /*预定订单*/ ");
-                pa.Sql(@"AND TRUNC(A.CREATED_DATE,'DD')=TRUNC(B.FIRST_GATHERING_DATE,'DD')  /*直接订单*/ ");
+                pa.Sql(@"  AND((B.FIRST_GATHERING_DATE IS NULL  OR TRUNC(A.CREATED_DATE,'DD')<>TRUNC(B.FIRST_GATHERING_DATE,'DD')) /*预定订单*/ ");
+                pa.Sql(@"OR TRUNC(A.CREATED_DATE,'DD')=TRUNC(B.FIRST_GATHERING_DATE,'DD'))  /*直接订单*/ ");
             }
             pa.Sql(@"        ORDER BY A.CREATED_DATE DESC");
             // Returns every matching row without paging.
