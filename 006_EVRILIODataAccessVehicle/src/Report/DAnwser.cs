@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
+using System.Globalization;
 
 using EVRILIO.Tools;
 using EVRILIO.DataAccess.Vehicle.BaseData;
@@ -20,7 +21,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
 
            if (idic.ContainsKey("CASHTYPEID") && !string.IsNullOrEmpty(idic["CASHTYPEID"]))
            {
-               str += " AND T.PURCASH_TYPE_ID IN ('" + idic["CASHTYPEID"].Trim() + "') ";
+               str += " AND T.PURCASH_TYPE_ID IN (" + ToSqlInList(idic["CASHTYPEID"].Trim()) + ") ";
            }
 
            SqlQueryParser spm = new SqlQueryParser();
@@ -81,6 +82,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
        /// </summary>
        public DataTable GetSeries(IDictionary<string, string> idic)
        {
+           idic = SafeInFilters(idic);
            string str = string.Empty;
            if (idic.ContainsKey("CAR_CONFIG_ID") && !string.IsNullOrEmpty(idic["CAR_CONFIG_ID"]))
            {
@@ -108,6 +110,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
        /// </summary>
        public DataTable GetBaseSeries(IDictionary<string, string> idic)
        {
+           idic = SafeInFilters(idic);
            string str = string.Empty;
            if (idic.ContainsKey("CAR_CONFIG_ID") && !string.IsNullOrEmpty(idic["CAR_CONFIG_ID"]))
            {
@@ -135,6 +138,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
        /// </summary>
        public DataTable GetPNAME(IDictionary<string, string> idic)
        {
+           idic = SafeInFilters(idic);
            string str = string.Empty;
            if (idic.ContainsKey("CAR_CONFIG_ID") && !string.IsNullOrEmpty(idic["CAR_CONFIG_ID"]))
            {
@@ -162,6 +166,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
        /// </summary>
        public DataTable GetConfigCode(IDictionary<string, string> idic)
        {
+           idic = SafeInFilters(idic);
            string str = string.Empty;
            if (idic.ContainsKey("CAR_CONFIG_ID") && !string.IsNullOrEmpty(idic["CAR_CONFIG_ID"]))
            {
@@ -201,9 +206,35 @@ namespace EVRILIO.DataAccess.Vehicle.Report
            if (dr.Rows.Count >= 1)
            {
                datavalue = dr.Rows[0]["LOOKUP_VALUE_NAME"].ToString();
+               decimal rate;
+               if (!decimal.TryParse(datavalue.Trim(), NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint, CultureInfo.InvariantCulture, out rate)) { datavalue = string.Empty; }
            }
            return datavalue;
 
+       }
+
+       private static string ToSqlInList(string value)
+       {
+           List<string> items = new List<string>();
+           foreach (string item in value.Split(','))
+           {
+               items.Add("'" + item.Trim().Trim('\'').Trim().Replace("'", "''") + "'");
+           }
+           return string.Join(",", items.ToArray());
+       }
+
+       private static IDictionary<string, string> SafeInFilters(IDictionary<string, string> idic)
+       {
+           IDictionary<string, string> safe = new Dictionary<string, string>(idic);
+           foreach (string key in new string[] { "CAR_CONFIG_ID", "CASHTYPEID", "CAR_COLOR_ID", "CAR_INCOLOR_ID", "CAR_BRAND_CODE" })
+           {
+               if (safe.ContainsKey(key) && !string.IsNullOrEmpty(safe[key]))
+               {
+                   string list = ToSqlInList(safe[key]);
+                   safe[key] = key == "CAR_BRAND_CODE" ? list.Substring(1, list.Length - 2) : list;
+               }
+           }
+           return safe;
        }
 
        public string getRateAll()
@@ -254,6 +285,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
        /// </summary>
        public DataTable getPrddate(IDictionary<string, string> idic)
        {
+           idic = SafeInFilters(idic);
            string str = string.Empty;
 
            string prdrat = GetDataValaue("1").Trim();//出厂备货 
@@ -333,6 +365,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
        /// </summary>
        public DataTable getPrddateCar(IDictionary<string, string> idic)
        {
+           idic = SafeInFilters(idic);
            string str = string.Empty;
 
            string prdrat = GetDataValaue("1").Trim();//出厂备货 
@@ -416,6 +449,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
        /// </summary>
        public DataTable getMoney(IDictionary<string, string> idic)
        {
+           idic = SafeInFilters(idic);
            string str = string.Empty;
 
            string prdrat = GetDataValaue("2").Trim();
@@ -643,6 +677,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
        /// </summary>
        public DataTable getMoneyCar(IDictionary<string, string> idic)
        {
+           idic = SafeInFilters(idic);
            string str = string.Empty;
 
            string prdrat = GetDataValaue("2").Trim();//签收备车 
@@ -876,6 +911,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
        /// </summary>
        public DataTable getDLRCheck(IDictionary<string, string> idic)
        {
+           idic = SafeInFilters(idic);
            string str = string.Empty;
 
            string prdrat = GetDataValaue("3").Trim();
@@ -961,6 +997,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
        /// </summary>
        public DataTable getDLRCheckCar(IDictionary<string, string> idic)
        {
+           idic = SafeInFilters(idic);
            string str = string.Empty;
 
            string prdrat = GetDataValaue("3").Trim();
