@@ -33,20 +33,20 @@ namespace EVRILIO.DataAccess.Vehicle.Report
                  FROM T_CYVATRA_SYS_FILE_UPLOAD_INFO
                 WHERE LINK_CODE = D.SUB_SALE_ORDER_CODE
                   AND SCENE_CODE = 'cyvatra_pv_banlance_custinfo'),
-               'yyyy-mm-dd HH:mi:ss') AS UPLOAD_TIME1,
+               'yyyy-mm-dd hh24:mi:ss') AS UPLOAD_TIME1,
        (select at_file_name
           from (select row_number() over(partition by t.link_code order by t.link_code) rm,
                        t.link_code,
                        t.at_file_name
                   from T_CYVATRA_SYS_FILE_UPLOAD_INFO t
-                 where t.SCENE_CODE = 'cyvatra_pv_banlance_drivecard') tm1
+                 where t.SCENE_CODE = 'cyvatra_pv_banlance_drivecard'  and t.is_enable='1') tm1
          where tm1.rm = 1
            and tm1.link_code = d.sub_sale_order_code) AS AT_FILE_NAME2,
        to_char((SELECT MAX(UPLOAD_TIME) AS UPLOAD_TIME
                  FROM T_CYVATRA_SYS_FILE_UPLOAD_INFO
                 WHERE LINK_CODE = D.SUB_SALE_ORDER_CODE
                   AND SCENE_CODE = 'cyvatra_pv_banlance_drivecard'),
-               'yyyy-mm-dd HH:mi:ss') AS UPLOAD_TIME2,        
+               'yyyy-mm-dd hh24:mi:ss') AS UPLOAD_TIME2,        
                                CU.CUST_NAME,
                                DECODE(CU.CUST_CLASS_CODE, '1', '公司', '0', '个人') AS CUST_CLASS_DESC,
                                F_DB_GETLOOKVALUE('DB0009', M.BUY_USER_ID, M.CAR_BRAND_CODE) AS VIP_CODE_DESC,
@@ -101,11 +101,11 @@ namespace EVRILIO.DataAccess.Vehicle.Report
             }
             if (dicParam.ContainsKey("IS_BANLANCE") && dicParam["IS_BANLANCE"].ToString() == "1")
             {
-                query.Sql(" AND IS_BANLANCE='1'");
+                query.Sql(" AND IS_BANLANCE='是'");
             }
             if (dicParam.ContainsKey("IS_BANLANCE") && dicParam["IS_BANLANCE"].ToString() == "0")
             {
-                query.Sql(" AND (IS_BANLANCE IS  NULL OR IS_BANLANCE='0')");
+                query.Sql(" AND (IS_BANLANCE IS  NULL OR IS_BANLANCE='否')");
             }
             return query.Query(dicParam);
         }
