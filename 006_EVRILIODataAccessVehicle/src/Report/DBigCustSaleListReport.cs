@@ -110,7 +110,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
                 }
                 if (dicParam.ContainsKey("END_DATE") && dicParam["END_DATE"].ToString().Trim() != "")
                 {
-                    sqlQuery.Sql(" AND A.LAST_UPDATED_DATE <=TO_DATE('" + dicParam["END_DATE"].ToString().Trim().Replace("'", "''") + "','YYYY-MM-DD')");
+                    sqlQuery.Sql(" AND A.LAST_UPDATED_DATE <TO_DATE('" + dicParam["END_DATE"].ToString().Trim().Replace("'", "''") + "','YYYY-MM-DD')+1");
                 }
             }
             if (dicParam.ContainsKey("DATE_TYPE") && dicParam["DATE_TYPE"].ToString().Trim() == "2")
@@ -121,7 +121,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
                 }
                 if (dicParam.ContainsKey("END_DATE") && dicParam["END_DATE"].ToString().Trim() != "")
                 {
-                    sqlQuery.Sql(" AND M.CREATED_DATE <=TO_DATE('" + dicParam["END_DATE"].ToString().Trim().Replace("'", "''") + "','YYYY-MM-DD')");
+                    sqlQuery.Sql(" AND M.CREATED_DATE <TO_DATE('" + dicParam["END_DATE"].ToString().Trim().Replace("'", "''") + "','YYYY-MM-DD')+1");
                 }
             }
             sqlQuery.Sql(@"       UNION ALL
@@ -193,6 +193,15 @@ namespace EVRILIO.DataAccess.Vehicle.Report
             {
                 sqlQuery.Sql(StringHelper.GetQueryConditionUseOr(dicParam["DLR_ID"], "A.SALE_DLR_ID", 600));
             }
+            else
+            {
+                //经销商条件--必然存在  
+                DCommonRule rule = new DCommonRule();
+                IDictionary<string, string> dicUserRole = new Dictionary<string, string>();
+                dicUserRole["USER_ID"] = dicParam["USER_ID"];
+                string strAuthDlr = rule.QueryUserDealer(dicUserRole);
+                sqlQuery.Sql(StringHelper.GetQueryConditionUseOr(strAuthDlr, "A.SALE_DLR_ID", 600));
+            }
             if (dicParam.ContainsKey("CAR_CONFIG_ID") && !StringHelper.IsNullOrEmpty(dicParam["CAR_CONFIG_ID"]))
             {
                 sqlQuery.Sql(StringHelper.GetQueryConditionUseOr(dicParam["CAR_CONFIG_ID"], "D.CAR_CONFIG_ID", 600));
@@ -213,7 +222,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
                 }
                 if (dicParam.ContainsKey("END_DATE") && dicParam["END_DATE"].ToString().Trim() != "")
                 {
-                    sqlQuery.Sql(" AND A.LAST_UPDATED_DATE <=TO_DATE('" + dicParam["END_DATE"].ToString().Trim().Replace("'", "''") + "','YYYY-MM-DD')");
+                    sqlQuery.Sql(" AND A.LAST_UPDATED_DATE <TO_DATE('" + dicParam["END_DATE"].ToString().Trim().Replace("'", "''") + "','YYYY-MM-DD')+1");
                 }
             }
             if (dicParam.ContainsKey("DATE_TYPE") && dicParam["DATE_TYPE"].ToString().Trim() == "2")
@@ -224,7 +233,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
                 }
                 if (dicParam.ContainsKey("END_DATE") && dicParam["END_DATE"].ToString().Trim() != "")
                 {
-                    sqlQuery.Sql(" AND M.CREATED_DATE <=TO_DATE('" + dicParam["END_DATE"].ToString().Trim().Replace("'", "''") + "','YYYY-MM-DD')");
+                    sqlQuery.Sql(" AND M.CREATED_DATE <TO_DATE('" + dicParam["END_DATE"].ToString().Trim().Replace("'", "''") + "','YYYY-MM-DD')+1");
                 }
             }
             if (!StringHelper.IsNullOrEmpty(dicParam.SafeGet("IS_PAGE")) && dicParam.SafeGet("IS_PAGE") == "FALSE") //不用分页
