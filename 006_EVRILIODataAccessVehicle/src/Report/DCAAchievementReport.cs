@@ -130,9 +130,9 @@ namespace EVRILIO.DataAccess.Vehicle.Report
 
             if (dicData.ContainsKey("EMP_ID_LIST"))
             {
-                // The consultant filter here is on the report row's CA_EMP_ID, but the grouped
-                // EMP_ID comes from the order Q.
-                sb.Sql(@" AND M.CA_EMP_ID IN (" + ToSqlInList(dicData["EMP_ID_LIST"].ToString().Trim()) + ")");
+                // The consultant filter here is on the order Q's CA_EMP_ID, the same column the
+                // grouped EMP_ID comes from.
+                sb.Sql(@" AND Q.CA_EMP_ID IN (" + ToSqlInList(dicData["EMP_ID_LIST"].ToString().Trim()) + ")");
             }
 
             sb.Sql(@" GROUP BY Q.CA_EMP_ID, A.CAR_SERIES_ID ");
