@@ -15,8 +15,8 @@ namespace EVRILIO.DataAccess.Vehicle.Report
         /// <summary>
         /// Counts invoiced cars per dealer and base series. First_Gathering_Date is filtered by
         /// SHOW_TYPE: 1 is the day of ORDER_DATE, 2 its month, 3 everything before the first of
-        /// that month, 4 everything up to and including that day. Types 3 and 4 have no lower
-        /// bound.
+        /// that month, 4 everything up to and including that day. Types 3 and 4 start at
+        /// January 1 of that year.
         /// </summary>
         public DataTable GetInvoiceByDate(IDictionary<string, string> dicData)
         {
@@ -78,10 +78,12 @@ namespace EVRILIO.DataAccess.Vehicle.Report
                 // Dates are rebuilt to the first of the month, e.g. 2020-03-15 becomes 2020-03-01,
                 // so March itself is excluded.
                 dtTime = System.Convert.ToDateTime(dtTime.ToString("yyyy-MM") + "-01");
+                parser.Sql(" AND OD.First_Gathering_Date >= TO_DATE('" + dtTime.ToString("yyyy") + "-01-01','yyyy-MM-dd')  ");
                 parser.Sql(" AND OD.First_Gathering_Date < TO_DATE('" + dtTime.ToString("yyyy-MM-dd") + "','yyyy-MM-dd')  ");
             }
             else if (showTpye == "4")
             {
+                parser.Sql(" AND OD.First_Gathering_Date >= TO_DATE('" + dtTime.ToString("yyyy") + "-01-01','yyyy-MM-dd')  ");
                 // Adds one day so "< next day" keeps the whole of ORDER_DATE.
                 dtTime = dtTime.AddDays(1);
                 parser.Sql(" AND OD.First_Gathering_Date < TO_DATE('" + dtTime.ToString("yyyy-MM-dd") + "','yyyy-MM-dd')  ");
