@@ -380,7 +380,8 @@ namespace EVRILIO.DataAccess.Vehicle.Report
                         AND P.CAR_COLOR_ID = E.CAR_COLOR_ID
                         AND P.CAR_INCOLOR_ID = E.CAR_INCOLOR_ID
                         AND F.ORG_ID = P.DLR_ID
-                        AND F.ORG_TYPE = '1'");
+                        AND F.ORG_TYPE = '1'
+                        AND FB.CAR_CONFIG_ID = A.CAR_CONFIG_ID");
 
             if (dicParam.ContainsKey("FLAG") && dicParam["FLAG"] == "0")
             {
@@ -430,7 +431,8 @@ namespace EVRILIO.DataAccess.Vehicle.Report
                         AND P.CAR_COLOR_ID = E.CAR_COLOR_ID
                         AND P.CAR_INCOLOR_ID = E.CAR_INCOLOR_ID
                         AND F.ORG_ID = P.DLR_ID
-                        AND F.ORG_TYPE = '1'");
+                        AND F.ORG_TYPE = '1'
+                        AND FB.CAR_CONFIG_ID = A.CAR_CONFIG_ID");
 
             //配置状态     测试订单需要显示    [0:车商订单;1:测试订单]
             if (dicParam["FLAG"] != "1")
