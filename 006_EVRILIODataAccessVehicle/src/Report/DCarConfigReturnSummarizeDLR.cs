@@ -266,10 +266,12 @@ namespace EVRILIO.DataAccess.Vehicle.Report
                             DLR.DLR_ID,
                             DLR.DLR_SHORT_NAME,
                             DLR.CAR_BRAND_CODE,/*品牌*/
-                            DLR.CAR_BRAND_CN,
-                        from V_CYVATRA_DLR_ORG_VE dlr
+                            DLR.CAR_BRAND_CN
+                        from V_CYVATRA_DLR_ORG_VE dlr,
                              T_MDM_ORG_PROVINCE OP,
+                             T_MDM_ORG_BIG_AREA OB
                          WHERE dlr.PROVINCE_ID = op.province_id
+                           AND dlr.BIG_AREA_ID = OB.BIG_AREA_ID
                         ");
 
             sp.Sql("DLR_ID", "   AND dlr.DLR_ID IN (@DLR_ID)", DbDataType.String);
@@ -323,7 +325,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
 
             sp.Sql("DLR_ID", "              AND A.DLR_ID = @DLR_ID", DbDataType.String);
             sp.Sql("CAR_COLOR_ID", "              AND A.CAR_COLOR_ID in( @CAR_COLOR_ID)", DbDataType.String);
-            sp.Sql(@"               ) as config_count,
+            sp.Sql(@"               )) as config_count,
                         (SELECT count(p.CAR_COLOR_ID)
                               FROM V_VE_PRODUCE P,
                               T_VE_BU_PUR_ORDER pur,
@@ -352,6 +354,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
 
             sp.Sql("DLR_ID", "              AND A.DLR_ID = @DLR_ID", DbDataType.String);
             sp.Sql(@"       )
+                              and p.CAR_SERIES_ID IN (SELECT X.CAR_SERIES_ID FROM V_VE_PRODUCE X WHERE X.CAR_CONFIG_ID = B.CAR_CONFIG_ID)
                               group by p.CAR_SERIES_ID) as configInSeries,
                         (SELECT count(p.CAR_COLOR_ID)
                               FROM V_VE_PRODUCE P,
@@ -381,6 +384,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
 
             sp.Sql("DLR_ID", "              AND A.DLR_ID = @DLR_ID", DbDataType.String);
             sp.Sql(@"       )
+                              and p.SMALL_CAR_TYPE_CODE IN (SELECT X.SMALL_CAR_TYPE_CODE FROM V_VE_PRODUCE X WHERE X.CAR_CONFIG_ID = B.CAR_CONFIG_ID)
                               group by p.SMALL_CAR_TYPE_CODE) as configInType,
                         C.CAR_COLOR_ID,
                         P.CAR_COLOR_NAMECODE,
@@ -462,7 +466,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
                               AND E.DLR_PUR_PRICE > 0");
 
             sp.Sql("DLR_ID", "              AND A.DLR_ID = @DLR_ID", DbDataType.String);
-            sp.Sql(@"               ) as config_count,
+            sp.Sql(@"               )) as config_count,
                         (SELECT count(p.CAR_CONFIG_ID)
                               FROM V_VE_PRODUCE P,
                               T_VE_BU_PUR_ORDER pur,
@@ -496,6 +500,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
 
             sp.Sql("DLR_ID", "              AND A.DLR_ID = @DLR_ID", DbDataType.String);
             sp.Sql(@"             )
+                              and p.CAR_SERIES_ID IN (SELECT X.CAR_SERIES_ID FROM V_VE_PRODUCE X WHERE X.CAR_CONFIG_ID = B.CAR_CONFIG_ID)
                               group by p.CAR_SERIES_ID) as configInSeries,
                         (SELECT count(p.CAR_CONFIG_ID)
                               FROM V_VE_PRODUCE P,
@@ -530,6 +535,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
 
             sp.Sql("DLR_ID", "              AND A.DLR_ID = @DLR_ID", DbDataType.String);
             sp.Sql(@"   )
+                              and p.SMALL_CAR_TYPE_CODE IN (SELECT X.SMALL_CAR_TYPE_CODE FROM V_VE_PRODUCE X WHERE X.CAR_CONFIG_ID = B.CAR_CONFIG_ID)
                               group by p.SMALL_CAR_TYPE_CODE) as configInType,
                         C.CAR_COLOR_ID,
                         P.CAR_COLOR_NAMECODE,
@@ -662,15 +668,15 @@ namespace EVRILIO.DataAccess.Vehicle.Report
 
                 if (dicParam.ContainsKey("CAR_CONFIG_ID") && !string.IsNullOrEmpty(dicParam["CAR_CONFIG_ID"]))
                 {
-                    sp.Sql("   AND P.CAR_CONFIG_ID IN (" + dicParam["CAR_CONFIG_ID"].ToString() + ")");
+                    sp.Sql(StringHelper.GetQueryConditionUseOr(dicParam["CAR_CONFIG_ID"], "P.CAR_CONFIG_ID", 600));
                 }
                 if (dicParam.ContainsKey("CAR_COLOR_ID") && !string.IsNullOrEmpty(dicParam["CAR_COLOR_ID"]))
                 {
-                    sp.Sql("   AND D.CAR_COLOR_ID IN (" + dicParam["CAR_COLOR_ID"].ToString() + ")");
+                    sp.Sql(StringHelper.GetQueryConditionUseOr(dicParam["CAR_COLOR_ID"], "D.CAR_COLOR_ID", 600));
                 }
                 if (dicParam.ContainsKey("CAR_INCOLOR_ID") && !string.IsNullOrEmpty(dicParam["CAR_INCOLOR_ID"]))
                 {
-                    sp.Sql("   AND F.CAR_INCOLOR_ID IN (" + dicParam["CAR_INCOLOR_ID"].ToString() + ")");
+                    sp.Sql(StringHelper.GetQueryConditionUseOr(dicParam["CAR_INCOLOR_ID"], "F.CAR_INCOLOR_ID", 600));
                 }
                 if (dicParam.ContainsKey("DLR_ID_LIST") && !string.IsNullOrEmpty(dicParam["DLR_ID_LIST"]))
                 {
@@ -798,15 +804,15 @@ namespace EVRILIO.DataAccess.Vehicle.Report
                 
                 if (dicParam.ContainsKey("CAR_CONFIG_ID") && !string.IsNullOrEmpty(dicParam["CAR_CONFIG_ID"]))
                 {
-                    sp.Sql("   AND P.CAR_CONFIG_ID IN (" + dicParam["CAR_CONFIG_ID"].ToString() + ")");
+                    sp.Sql(StringHelper.GetQueryConditionUseOr(dicParam["CAR_CONFIG_ID"], "P.CAR_CONFIG_ID", 600));
                 }
                 if (dicParam.ContainsKey("CAR_COLOR_ID") && !string.IsNullOrEmpty(dicParam["CAR_COLOR_ID"]))
                 {
-                    sp.Sql("   AND D.CAR_COLOR_ID IN (" + dicParam["CAR_COLOR_ID"].ToString() + ")");
+                    sp.Sql(StringHelper.GetQueryConditionUseOr(dicParam["CAR_COLOR_ID"], "D.CAR_COLOR_ID", 600));
                 }
                 if (dicParam.ContainsKey("CAR_INCOLOR_ID") && !string.IsNullOrEmpty(dicParam["CAR_INCOLOR_ID"]))
                 {
-                    sp.Sql("   AND F.CAR_INCOLOR_ID IN (" + dicParam["CAR_INCOLOR_ID"].ToString() + ")");
+                    sp.Sql(StringHelper.GetQueryConditionUseOr(dicParam["CAR_INCOLOR_ID"], "F.CAR_INCOLOR_ID", 600));
                 }
                 if (dicParam.ContainsKey("DLR_ID_LIST") && !string.IsNullOrEmpty(dicParam["DLR_ID_LIST"]))
                 {
@@ -936,15 +942,15 @@ namespace EVRILIO.DataAccess.Vehicle.Report
                 
                 if (dicParam.ContainsKey("CAR_CONFIG_ID") && !string.IsNullOrEmpty(dicParam["CAR_CONFIG_ID"]))
                 {
-                    sp.Sql("   AND P.CAR_CONFIG_ID IN (" + dicParam["CAR_CONFIG_ID"].ToString() + ")");
+                    sp.Sql(StringHelper.GetQueryConditionUseOr(dicParam["CAR_CONFIG_ID"], "P.CAR_CONFIG_ID", 600));
                 }
                 if (dicParam.ContainsKey("CAR_COLOR_ID") && !string.IsNullOrEmpty(dicParam["CAR_COLOR_ID"]))
                 {
-                    sp.Sql("   AND D.CAR_COLOR_ID IN (" + dicParam["CAR_COLOR_ID"].ToString() + ")");
+                    sp.Sql(StringHelper.GetQueryConditionUseOr(dicParam["CAR_COLOR_ID"], "D.CAR_COLOR_ID", 600));
                 }
                 if (dicParam.ContainsKey("CAR_INCOLOR_ID") && !string.IsNullOrEmpty(dicParam["CAR_INCOLOR_ID"]))
                 {
-                    sp.Sql("   AND F.CAR_INCOLOR_ID IN (" + dicParam["CAR_INCOLOR_ID"] + ")");
+                    sp.Sql(StringHelper.GetQueryConditionUseOr(dicParam["CAR_INCOLOR_ID"], "F.CAR_INCOLOR_ID", 600));
                 }
                 if (dicParam.ContainsKey("DLR_ID_LIST") && !string.IsNullOrEmpty(dicParam["DLR_ID_LIST"]))
                 {
@@ -1133,15 +1139,15 @@ namespace EVRILIO.DataAccess.Vehicle.Report
               
                 if (dicParam.ContainsKey("CAR_CONFIG_ID") && !string.IsNullOrEmpty(dicParam["CAR_CONFIG_ID"]))
                 {
-                    sp.Sql("   AND P.CAR_CONFIG_ID IN (" + dicParam["CAR_CONFIG_ID"] + ")");
+                    sp.Sql(StringHelper.GetQueryConditionUseOr(dicParam["CAR_CONFIG_ID"], "P.CAR_CONFIG_ID", 600));
                 }
                 if (dicParam.ContainsKey("CAR_COLOR_ID") && !string.IsNullOrEmpty(dicParam["CAR_COLOR_ID"]))
                 {
-                    sp.Sql("   AND D.CAR_COLOR_ID IN (" + dicParam["CAR_COLOR_ID"] + ")");
+                    sp.Sql(StringHelper.GetQueryConditionUseOr(dicParam["CAR_COLOR_ID"], "D.CAR_COLOR_ID", 600));
                 }
                 if (dicParam.ContainsKey("CAR_INCOLOR_ID") && !string.IsNullOrEmpty(dicParam["CAR_INCOLOR_ID"]))
                 {
-                    sp.Sql("   AND F.CAR_INCOLOR_ID IN (" + dicParam["CAR_INCOLOR_ID"] + ")");
+                    sp.Sql(StringHelper.GetQueryConditionUseOr(dicParam["CAR_INCOLOR_ID"], "F.CAR_INCOLOR_ID", 600));
                 }
                 if (dicParam.ContainsKey("DLR_ID_LIST") && !string.IsNullOrEmpty(dicParam["DLR_ID_LIST"]))
                 {
