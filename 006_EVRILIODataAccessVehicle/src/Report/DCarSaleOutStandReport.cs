@@ -1139,7 +1139,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
                                 TO_CHAR(M.PUR_DATE, 'YYYY-MM') AS MONTH, /*月份*/
                                 TO_CHAR(M.PUR_DATE, 'YYYY-MM-DD') AS DAY, /*日期*/
                                 NVL(D.CAR_PUSH, ' ') AS CAR_PUSH, /*排量*/
-                                NVL(F_DB_GETLOOKVALUE('VE0184', D.LET_STANDARD, ''), ' ') AS LET_STANDARD_CN, /*排放标准*/
+                                NVL(F_DB_GETLOOKVALUE('VE0280', D.LET_STANDARD, ''), ' ') AS LET_STANDARD_CN, /*排放标准*/
                                 NVL(F_DB_GETLOOKVALUE('VE0182', D.SPEED_TYPE, ''), ' ') AS SPEED_TYPE_CN, /*变速箱类型AT/MT*/
                                 SUM(NVL(F.CAR_PRODUCT_PRICE, 0)* M.PUR_QTY) AS TOALMONEY
                             FROM T_VE_BU_PUR_FEAT_REPORT    M,
