@@ -119,6 +119,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
                                                     AND KK.INSTOCK_TYPE IN
                                                         ('1', '2', '3')
                                                     AND KK.DLR_ID = DD.PARENT_DLR_ID
+                                                    AND KK.IS_ENABLE = '1'
                                                     AND NVL(KK.WITH_TAX_COST, 0) > 0
                                                     AND NOT EXISTS
             (SELECT 1
