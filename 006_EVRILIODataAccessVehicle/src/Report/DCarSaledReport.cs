@@ -153,7 +153,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
                 }
                 if (! StringHelper.IsNullOrEmpty(table.Rows[i]["达成量"]))
                 {
-                    reachCount = Convert.ToInt32(table.Rows[i]["达成量"].ToString());
+                    reachCount = Convert.ToInt32(Convert.ToDecimal(table.Rows[i]["达成量"]));
                 }
                 else
                 {
@@ -329,8 +329,6 @@ namespace EVRILIO.DataAccess.Vehicle.Report
 
             for (int i = 0; i < table.Rows.Count; i++)
             {
-                reachCount = int.Parse(table.Rows[i]["达成量"].ToString());
-                targetCount = int.Parse(table.Rows[i]["目标量"].ToString());
                 if (!StringHelper.IsNullOrEmpty(table.Rows[i]["目标量"]))
                 {
                     targetCount = Convert.ToInt32(table.Rows[i]["目标量"].ToString());
@@ -341,7 +339,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
                 }
                 if (!StringHelper.IsNullOrEmpty(table.Rows[i]["达成量"]))
                 {
-                    reachCount = Convert.ToInt32(table.Rows[i]["达成量"].ToString());
+                    reachCount = Convert.ToInt32(Convert.ToDecimal(table.Rows[i]["达成量"]));
                 }
                 else
                 {
