@@ -516,11 +516,11 @@ namespace EVRILIO.DataAccess.Vehicle.Report
                 dr["DLR_SHORT_NAME"] = "总计";
                 dr["CAR_TYPE_NAME"] = dtCarType.Rows[i]["CAR_TYPE_NAME"].ToString();
                 drArr = dt.Select(" CAR_TYPE_NAME = '" + dtCarType.Rows[i]["CAR_TYPE_NAME"].ToString().Replace("'", "''") + "'");
-                int iQty = 0;
+                decimal iQty = 0;
                 int iTarget = 0;
                 for (int a = 0; a < drArr.Length; a++)
                 {
-                    iQty += StringHelper.IsNullOrEmpty(drArr[a]["达成量"]) ? 0 : Convert.ToInt32(drArr[a]["达成量"].ToString());
+                    iQty += StringHelper.IsNullOrEmpty(drArr[a]["达成量"]) ? 0 : Convert.ToDecimal(drArr[a]["达成量"].ToString());
                     iTarget += StringHelper.IsNullOrEmpty(drArr[a]["目标量"]) ? 0 : Convert.ToInt32(drArr[a]["目标量"].ToString());
                 }
                 dr["达成量"] = iQty;
@@ -539,7 +539,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
                 { target_value = 0; }
                 if (!StringHelper.IsNullOrEmpty(dt.Rows[j]["达成量"]))
                 {
-                    qty = Convert.ToInt32(dt.Rows[j]["达成量"].ToString());
+                    qty = Convert.ToInt32(Convert.ToDecimal(dt.Rows[j]["达成量"].ToString()));
                 }
                 else
                 { qty = 0; }
