@@ -109,7 +109,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
                                 SUM(M.PUR_QTY) AS COUNT
                           FROM T_VE_BU_SALE_FEAT_REPORT M,
                                T_VE_BU_SALE_ORDER A,
-                               T_VE_BU_SALE_ORDER_D B,
+                               (SELECT DISTINCT SALE_ORDER_ID FROM T_VE_BU_SALE_ORDER_D) B,
                                (SELECT DLR_CUST_NO, MAX(T.ADDR_COUNTY) AS ADDR_COUNTY
                                   FROM T_MDM_DLR_CUST_ADDR T
                                  GROUP BY T.DLR_CUST_NO) C,
