@@ -170,7 +170,7 @@ WHERE M.COLLECT_INVOICE_ID = A.COLLECT_INVOICE_M_ID) INV_NUM*/
             }
             if (dicData.ContainsKey("DLR_ACCOUNT_CODE") && !string.IsNullOrEmpty(dicData["DLR_ACCOUNT_CODE"]))
             {
-                sqlParser.Sql(string.Format(" AND A.CAR_BRAND_CODE IN ('{0}') ", dicData["DLR_ACCOUNT_CODE"].Replace("'", "").Replace(",", "','")));
+                sqlParser.Sql(string.Format(" AND A.DLR_ACCOUNT_CODE IN ('{0}') ", dicData["DLR_ACCOUNT_CODE"].Replace("'", "").Replace(",", "','")));
             }
 
             sqlParser.Condition("INVOICETYPE", " AND A.INVOICETYPE = @INVOICETYPE");
