@@ -101,9 +101,9 @@ select A.*,
     ON C.CAR_BRAND_CODE = A.CAR_BRAND_CODE
 ", strWhere.ToString()));
             IDictionary<string, object> jret = new Dictionary<string, object>();
-            parser.Clear();
             if (dicData.ContainsKey("GROUP_BY") && dicData["GROUP_BY"] == "DLR_ID")
             {
+                parser.Clear();
                 parser.Sql(string.Format(@"
 SELECT A.*,
        C.CAR_BRAND_CN,
@@ -146,6 +146,7 @@ SELECT M.APPLY_DLR_ID AS APPLY_DLR_ID,
             }
             else if (dicData.ContainsKey("GROUP_BY") && dicData["GROUP_BY"] == "INVOICE_NO")
             {
+                parser.Clear();
                 parser.Sql(string.Format(@"
 SELECT A.*,
        C.CAR_BRAND_CN,
