@@ -210,7 +210,8 @@ namespace EVRILIO.DataAccess.Vehicle.Report
                                 AND RS.CAR_BRAND_CODE = AA.CAR_BRAND_CODE
                                 AND RS.DLR_ID = W.DLR_ID
                                 AND W.COMP_TYPE = 'D'
-                                AND RS.ORDER_TYPE = '0' ");
+                                AND RS.ORDER_TYPE = '0'
+                                AND RS.SALE_TYPE_ID <> '3' ");
             if (!string.IsNullOrEmpty(ObjectExtentions.SafeGet(dicParam, "DLR_ID")))
             {
                 sqlQueryUtil.Sql(dicParam["DLR_ID"].GetQueryConditionUseOr("AA.DLR_ID"));
