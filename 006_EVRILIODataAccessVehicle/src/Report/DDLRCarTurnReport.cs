@@ -59,7 +59,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
            AND D.SOURCE_PUR_ORDER_D_ID = OD.PUR_ORDER_D_ID
                         ");
             parser.Sql("TRUN_DATE_START", "           AND D.CREATED_DATE >= TO_DATE(@TRUN_DATE_START, 'YYYY-MM-DD HH24:MI:SS')", DbDataType.NVarChar);
-            parser.Sql("TRUN_DATE_END", "           AND D.CREATED_DATE < TO_DATE(@TRUN_DATE_END, 'YYYY-MM-DD HH24:MI:SS')", DbDataType.NVarChar);
+            parser.Sql("TRUN_DATE_END", "           AND D.CREATED_DATE < TO_DATE(@TRUN_DATE_END, 'YYYY-MM-DD HH24:MI:SS')+1", DbDataType.NVarChar);
             parser.Sql("OUT_CONFIRIM_DATE_START", "           AND D.OUT_CONFIRIM_DATE >= TO_DATE(@OUT_CONFIRIM_DATE_START, 'YYYY-MM-DD HH24:MI:SS')", DbDataType.NVarChar);
             parser.Sql("OUT_CONFIRIM_DATE_END", "           AND D.OUT_CONFIRIM_DATE < TO_DATE(@OUT_CONFIRIM_DATE_END, 'YYYY-MM-DD HH24:MI:SS')+1", DbDataType.NVarChar);
             if (idic.ContainsKey("CAR_CONFIG_ID") && !string.IsNullOrEmpty(idic["CAR_CONFIG_ID"]))
@@ -294,6 +294,14 @@ namespace EVRILIO.DataAccess.Vehicle.Report
             parser.Like("VIN", "                    AND  C.VIN LIKE @VIN     ", PercentSignStyle.Right);
             if (dicParam.ContainsKey("DLR_ID") && !string.IsNullOrEmpty(dicParam["DLR_ID"]))
                 parser.Sql(StringHelper.GetQueryConditionUseOr(dicParam["DLR_ID"], "M.DLR_ID"));
+            else
+            {
+                IDictionary<string, string> dic = new Dictionary<string, string>();
+                dic["USER_ID"] = dicParam["USER_ID"];
+                DCommonRule drule = new DCommonRule();
+                string dealerlist = drule.QueryUserDealer(dic);
+                parser.Sql(StringHelper.GetQueryConditionUseOr(dealerlist, "M.DLR_ID"));
+            }
             parser.Like("PUR_ORDER_CODE", "                    AND M.PUR_ORDER_CODE LIKE @PUR_ORDER_CODE", PercentSignStyle.Right);
             parser.Sql("OLD_OUT_CONFIRIM_DATE_S", "                    AND MM.CONFIR_DATE >= TO_DATE(@OLD_OUT_CONFIRIM_DATE_S,'YYYY-MM-DD HH24:MI:SS')", DbDataType.NVarChar);
             parser.Sql("OLD_OUT_CONFIRIM_DATE_E", "                   AND MM.CONFIR_DATE <  TO_DATE(@OLD_OUT_CONFIRIM_DATE_E,'YYYY-MM-DD HH24:MI:SS')+1", DbDataType.NVarChar);
