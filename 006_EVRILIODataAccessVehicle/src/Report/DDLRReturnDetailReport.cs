@@ -396,7 +396,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
             }
             if (dicParam.ContainsKey("CAR_CONFIG_ID") && dicParam["CAR_CONFIG_ID"] != String.Empty)
             {
-                sqlParser.Sql(StringHelper.GetQueryConditionUseOr(dicParam["CAR_CONFIG_ID"], "C.CAR_CONFIG_ID ", 600));
+                sqlParser.Sql(StringHelper.GetQueryConditionUseOr(dicParam["CAR_CONFIG_ID"], "A.CAR_CONFIG_ID ", 600));
             }
 
             sqlParser.Sql("START_DATE", @"  AND A.CREATED_DATE >= TO_DATE(@START_DATE || ' 00:00:00', 'YYYY-MM-DD HH24:MI:SS')");
