@@ -123,8 +123,8 @@ namespace EVRILIO.DataAccess.Vehicle.Report
         public  DataTable ExportDLRmismatching(IDictionary<string, string> dicParam)
         {
             var strSql = new SqlQueryParser();
-            // This export lacks the org_type filter used by the report query, so the two can
-            // return different dealers.
+            // This export applies the same org_type filter as the report query, so both
+            // return the same dealers.
             strSql.Sql(@"SELECT AA.CAR_BRAND_CN,
                                BB.AREA_NAME,
                                BB.BIG_AREA_NAME,
@@ -156,6 +156,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
                                                T_MDM_VE_CAR_SERIES          C,
                                                T_MDM_VE_BASE_SERIES         D
                                          WHERE A.DLR_ID = B.DLR_ID
+                                          and  b.org_type  in ('1','3')
                                            AND A.BASE_SERIES_ID = D.BASE_SERIES_ID
                                            AND C.CAR_SERIES_ID = D.CAR_SERIES_ID
                                            AND B.IS_ENABLE = '1'
