@@ -22,23 +22,23 @@ namespace EVRILIO.DataAccess.Vehicle.Report
 
             if (!string.IsNullOrEmpty(dicParam.SafeGet("DLR_ID_LIST")))
             {
-                sqlQueryParser.Sql(" AND D.DLR_ID IN ('" + dicParam["DLR_ID_LIST"] + "')");
+                sqlQueryParser.Sql(" AND D.DLR_ID IN (" + QuoteInList(dicParam["DLR_ID_LIST"]) + ")");
             }
             if (dicParam.ContainsKey("CAR_BRAND_CODES") && !string.IsNullOrEmpty(dicParam["CAR_BRAND_CODES"].ToString()))
             {
-                sqlQueryParser.Sql("    AND DR.CAR_BRAND_CODE  IN(" + dicParam["CAR_BRAND_CODES"].ToString() + ")");
+                sqlQueryParser.Sql("    AND DR.CAR_BRAND_CODE  IN(" + QuoteInList(dicParam["CAR_BRAND_CODES"].ToString()) + ")");
             }
             if (dicParam.ContainsKey("CAR_CONFIG_IDS") && !string.IsNullOrEmpty(dicParam["CAR_CONFIG_IDS"].ToString()))
             {
-                sqlQueryParser.Sql("    AND DR.CAR_CONFIG_ID  IN(" + dicParam["CAR_CONFIG_IDS"].ToString() + ")");
+                sqlQueryParser.Sql("    AND DR.CAR_CONFIG_ID  IN(" + QuoteInList(dicParam["CAR_CONFIG_IDS"].ToString()) + ")");
             }
             if (dicParam.ContainsKey("CAR_COLOR_IDS") && !string.IsNullOrEmpty(dicParam["CAR_COLOR_IDS"].ToString()))
             {
-                sqlQueryParser.Sql("    AND DR.CAR_COLOR_ID  IN(" + dicParam["CAR_COLOR_IDS"].ToString() + ")");
+                sqlQueryParser.Sql("    AND DR.CAR_COLOR_ID  IN(" + QuoteInList(dicParam["CAR_COLOR_IDS"].ToString()) + ")");
             }
             if (dicParam.ContainsKey("CAR_INCOLOR_IDS") && !string.IsNullOrEmpty(dicParam["CAR_INCOLOR_IDS"].ToString()))
             {
-                sqlQueryParser.Sql("    AND DR.CAR_INCOLOR_ID  IN(" + dicParam["CAR_INCOLOR_IDS"].ToString() + ")");
+                sqlQueryParser.Sql("    AND DR.CAR_INCOLOR_ID  IN(" + QuoteInList(dicParam["CAR_INCOLOR_IDS"].ToString()) + ")");
             }
 
             if (dicParam.ContainsKey("PUR_ORDER_CODE") && !string.IsNullOrEmpty(dicParam["PUR_ORDER_CODE"].ToString()))
@@ -63,6 +63,16 @@ namespace EVRILIO.DataAccess.Vehicle.Report
             return sqlQueryParser.Query(dicParam);
         }
         #endregion
+
+        private static string QuoteInList(string value)
+        {
+            List<string> items = new List<string>();
+            foreach (string item in value.Split(','))
+            {
+                items.Add("'" + item.Trim().Trim('\'').Replace("'", "''") + "'");
+            }
+            return string.Join(",", items.ToArray());
+        }
     }
 
 }
