@@ -246,7 +246,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
 
 
             strSql = @"SELECT *
-              FROM (SELECT ROW_NUMBER() OVER(ORDER BY 0) RN,
+              FROM (SELECT ROW_NUMBER() OVER(ORDER BY A.OTH_FUND_HIS_ID) RN,
                            A.REMAIN_AMOUNT,
                            A.DLR_ID,
                            A.CASH_TYPE,
