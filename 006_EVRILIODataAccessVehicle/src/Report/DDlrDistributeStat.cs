@@ -140,9 +140,8 @@ namespace EVRILIO.DataAccess.Vehicle.Report
                                    AND CI.IS_ENABLE = '1'
                                    AND CI.VIN = DC.VIN ");
                     SqlCondition_Query(dicParam, parser);
-                    // This branch groups by BASE_SERIES_CNCODE as well, so it gives one row per
-                    // base series. That is the same grain as the detail rows, not one total per
-                    // series.
+                    // This branch does not group by BASE_SERIES_CNCODE, so it gives one total
+                    // row per dealer and series.
                     parser.Sql(@" GROUP BY VD.AREA_NAME, /*地区*/
                                   VD.BIG_AREA_NAME, /*大区*/
                                   VD.SMALL_AREA_NAME, /*小区*/
@@ -150,8 +149,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
                                   VD.CITY_NAME, /*城市*/
                                   VD.DLR_SHORT_NAME, /* 专营店名称*/
                                   VD.ORDER_NO,
-                                  VP.CAR_SERIES_CNCODE, /*车系中文/编码*/
-                                  VP.BASE_SERIES_CNCODE /*基准车系编码*/
+                                  VP.CAR_SERIES_CNCODE /*车系中文/编码*/
  
                  
                         ");
