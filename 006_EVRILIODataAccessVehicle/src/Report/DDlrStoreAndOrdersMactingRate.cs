@@ -63,6 +63,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
                     sqlParser.Sql(@"SELECT DLR.CAR_BRAND_CODE, DLR.CAR_BRAND_CN, DLR.AREA_ID, DLR.AREA_NAME");
                     break;
                 case "0":
+                    sqlParser.Sql(@"SELECT DLR.CAR_BRAND_CODE, DLR.CAR_BRAND_CN");
                     break;
             }
             sqlParser.Sql(@" FROM V_CYVATRA_DLR_ORG_VE DLR
@@ -108,6 +109,8 @@ namespace EVRILIO.DataAccess.Vehicle.Report
                         ");
                     break;
                case "0":
+                    sqlParser.Sql(@" GROUP BY DLR.CAR_BRAND_CODE, DLR.CAR_BRAND_CN
+                        ");
                     break;
 
             }
