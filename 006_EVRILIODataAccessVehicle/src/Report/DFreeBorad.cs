@@ -173,6 +173,14 @@ namespace EVRILIO.DataAccess.Vehicle.Report
             {
                 oSqlQueryParserRole.Sql(StringHelper.GetQueryConditionUseOr(dicParam["DLR_IDS"], "G.DLR_ID", 600));
             }
+            else
+            {
+                IDictionary<string, string> dicDataDLR = new Dictionary<string, string>();
+                dicDataDLR[@"USER_ID"] = dicParam["USER_ID"];
+                DCommonRule oDCommonRuleDLR = new DCommonRule();
+                string strDealer = oDCommonRuleDLR.QueryUserDealer(dicDataDLR);//根据USER_ID查询数据
+                oSqlQueryParserRole.Sql(StringHelper.GetQueryConditionUseOr(strDealer, "G.DLR_ID", 600));
+            }
 
             if (dicParam.ContainsKey(@"CAR_STOCK_HOUSE_IDS") && dicParam[@"CAR_STOCK_HOUSE_IDS"] != null && dicParam[@"CAR_STOCK_HOUSE_IDS"].ToString() != "")
             {
@@ -197,7 +205,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
                                                   EE.SMALL_AREA_NAME,
                                                   EE.CITY_NAME,
                                                   EE.DLR_SHORT_NAME, EE.HOUSE_NAME,EE.CAR_HOUSE_NAME, EE.CAR_STOCK_HOUSE_ID) EE1
-                          LEFT JOIN T_VE_DB_CITY_HOUSE_M MM ON  MM.CAR_STOCK_HOUSE_ID=EE1.MID 
+                          LEFT JOIN T_VE_DB_CITY_HOUSE_M MM ON  MM.CITY_HOUSE_M_ID=EE1.MID 
                           LEFT JOIN (SELECT AA.HOUSE_NAME,
                                             AA.SUMNUM AS CONFIRM_CNT,
                                             AA.NUM AS CONTAIN_CNT,
