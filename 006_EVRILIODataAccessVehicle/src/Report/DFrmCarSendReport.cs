@@ -216,7 +216,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
             SqlQueryParser q = new SqlQueryParser();
 
             #region 查询SQL 语句
-            q.Sql(@"SELECT COUNT(1)
+            q.Sql(@"SELECT COUNT(1) FROM (SELECT 1
                            FROM T_VE_BU_PUR_ORDER_D           A,
                                 T_VE_BU_PUR_ORDER             B,
                                 V_VE_BASE_CARTYPECONFIG_MV   VP,
@@ -338,7 +338,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
                                    VD.SMALL_AREA_NAME,
                                    VD.PROVINCE_NAME,
                                    VD.CITY_NAME,
-                                   VD.DLR_SHORT_NAME ");
+                                   VD.DLR_SHORT_NAME ) ");
             #endregion
 
             if (dicParam.ContainsKey("dtAll") && !string.IsNullOrEmpty(dicParam["dtAll"]))
