@@ -106,7 +106,7 @@ FROM T_VE_BU_DELIVER_FEAT_REPORT fr WHERE fr.feat_type<>'4'
                         }
                         if (dicParam.ContainsKey("END_DATE") && !StringHelper.IsNullOrEmpty(dicParam["END_DATE"].ToString()))
                         {
-                            sqlParser.Sql(" AND B.DELIVERY_DATE<=TO_DATE('" + dicParam["END_DATE"].ToString().Replace("'", "''") + "','yyyy-mm-dd')");
+                            sqlParser.Sql(" AND B.DELIVERY_DATE<TO_DATE('" + dicParam["END_DATE"].ToString().Replace("'", "''") + "','yyyy-mm-dd')+1");
                         }
 
                         sqlParser.Sql(@"                           AND C.SALE_TYPE_ID IN ('4','5', '6')) N ON M.DLR_ID =
@@ -243,7 +243,7 @@ FROM T_VE_BU_DELIVER_FEAT_REPORT fr WHERE fr.feat_type<>'4'
                         }
                         if (dicParam.ContainsKey("END_DATE") && !StringHelper.IsNullOrEmpty(dicParam["END_DATE"].ToString()))
                         {
-                            sqlParser.Sql(" AND B.DELIVERY_DATE<=TO_DATE('" + dicParam["END_DATE"].ToString().Replace("'", "''") + "','yyyy-mm-dd')");
+                            sqlParser.Sql(" AND B.DELIVERY_DATE<TO_DATE('" + dicParam["END_DATE"].ToString().Replace("'", "''") + "','yyyy-mm-dd')+1");
                         }
 
                         sqlParser.Sql(@"                           AND C.SALE_TYPE_ID IN ('4','5', '6')) N ON M.DLR_ID =
@@ -383,6 +383,10 @@ AND O.CAR_COLOR_ID=N.CAR_COLOR_ID AND O.CAR_INCOLOR_ID=N.CAR_INCOLOR_ID
                        AND is_enable = '1') f on f.lookup_value_code =
                                                  n.BUY_USER_ID
          where 1 = 1");
+                    if (dicParam.ContainsKey("IS_SUPPLY") && dicParam["IS_SUPPLY"].ToString() == "0")
+                    {
+                        sqlParser.Sql(" AND (N.FEAT_ID IS NULL OR o.SUPPLY_STATUS IN ('SP', 'TP'))");
+                    }
                     if (!StringHelper.IsNullOrEmpty(dicParam.SafeGet("DLR_ID")))
                     {
                         sqlParser.Sql(StringHelper.GetQueryConditionUseOr(dicParam["DLR_ID"], "P.DLR_ID", 600));
