@@ -316,7 +316,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
             if (dicParam.ContainsKey("QUERY_DATE_DETAIL") && dicParam["QUERY_DATE_DETAIL"].ToString() != string.Empty)
             {
                 query.Sql("QUERY_DATE_DETAIL", " AND  D.DAILY_TIME>=TO_DATE(@QUERY_DATE_DETAIL,'YYYYMMDD')", DbDataType.Char);
-                query.Sql("QUERY_DATE_DETAIL", " AND  D.DAILY_TIME <TO_DATE(@QUERY_DATE_DETAIL,'YYYYMMDD')+2", DbDataType.Char);
+                query.Sql("QUERY_DATE_DETAIL", " AND  D.DAILY_TIME <TO_DATE(@QUERY_DATE_DETAIL,'YYYYMMDD')+1", DbDataType.Char);
             }
             query.Sql(@" ORDER BY BC.CAR_BRAND_CODE,
                                   BC.CAR_SERIES_ORDER_NO,
