@@ -4,6 +4,7 @@ using System.Data;
 using System.Linq;
 using EVRILIO.Tools;
 using System.Data.Common;
+using System.Globalization;
 
 namespace EVRILIO.DataAccess.Vehicle.Report
 {
@@ -24,7 +25,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
             var sqlQuery = new SqlQueryParser();
             // When a single brand is given, the brand code is selected and grouped, so each row
             // carries its brand. The other branch totals across brands instead.
-            if (dicParam.ContainsKey("CAR_BRAND_CODE") && !string.IsNullOrEmpty(dicParam["CAR_BRAND_CODE"].ToString()))
+            if (dicParam.ContainsKey("CAR_BRAND_CODE") && !string.IsNullOrEmpty(dicParam["CAR_BRAND_CODE"]))
             {
                 // Only enabled intents at levels H, A and B are counted. The joins drop intents
                 // whose customer, dealer or small car type has no match.
@@ -100,7 +101,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
         public DataTable QueryComeTntentLevelDataSum(IDictionary<string, string> dicParam)
         {
             var sqlQuery = new SqlQueryParser();
-            if (dicParam.ContainsKey("CAR_BRAND_CODE") && !string.IsNullOrEmpty(dicParam["CAR_BRAND_CODE"].ToString()))
+            if (dicParam.ContainsKey("CAR_BRAND_CODE") && !string.IsNullOrEmpty(dicParam["CAR_BRAND_CODE"]))
             {
                 sqlQuery.Sql(@"SELECT SUM(1) NUM,
                                TO_CHAR(T.CREATED_DATE, 'YYYYMMDD') CALCULATE_DATE,
@@ -160,7 +161,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
         public DataTable QuerySaleOrderData(IDictionary<string, string> dicParam)
         {
             var sqlQuery = new SqlQueryParser();
-            if (dicParam.ContainsKey("CAR_BRAND_CODE") && !string.IsNullOrEmpty(dicParam["CAR_BRAND_CODE"].ToString()))
+            if (dicParam.ContainsKey("CAR_BRAND_CODE") && !string.IsNullOrEmpty(dicParam["CAR_BRAND_CODE"]))
             {
                 // ORDER_TYPE '1' selects sales orders. QueryReturnSaleOrderData uses '0' on the
                 // same table, and both group on SALE_ORDER_DATE.
@@ -209,7 +210,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
         public DataTable QueryReturnSaleOrderData(IDictionary<string, string> dicParam)
         {
             var sqlQuery = new SqlQueryParser();
-            if (dicParam.ContainsKey("CAR_BRAND_CODE") && !string.IsNullOrEmpty(dicParam["CAR_BRAND_CODE"].ToString()))
+            if (dicParam.ContainsKey("CAR_BRAND_CODE") && !string.IsNullOrEmpty(dicParam["CAR_BRAND_CODE"]))
             {
                 // ORDER_TYPE '0' is the cancellation counterpart of QuerySaleOrderData. It is
                 // dated by the order date, not by the cancellation date.
@@ -257,7 +258,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
         public DataTable QueryPurOrderData(IDictionary<string, string> dicParam)
         {
             var sqlQuery = new SqlQueryParser();
-            if (dicParam.ContainsKey("CAR_BRAND_CODE") && !string.IsNullOrEmpty(dicParam["CAR_BRAND_CODE"].ToString()))
+            if (dicParam.ContainsKey("CAR_BRAND_CODE") && !string.IsNullOrEmpty(dicParam["CAR_BRAND_CODE"]))
             {
                 // Only PUR_TYPE '1' rows are counted, dated by PUR_DATE.
                 sqlQuery.Sql(@"  SELECT SUM(1) NUM,
@@ -303,7 +304,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
         public DataTable QueryDeliOrderData(IDictionary<string, string> dicParam)
         {
             var sqlQuery = new SqlQueryParser();
-            if (dicParam.ContainsKey("CAR_BRAND_CODE") && !string.IsNullOrEmpty(dicParam["CAR_BRAND_CODE"].ToString()))
+            if (dicParam.ContainsKey("CAR_BRAND_CODE") && !string.IsNullOrEmpty(dicParam["CAR_BRAND_CODE"]))
             {
                 // This counts every FEAT_TYPE except '4'. QueryCustReturnOrderData counts exactly
                 // '4', so the two together cover each dated row once. Rows with a null FEAT_TYPE
@@ -351,7 +352,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
         public DataTable QueryCustReturnOrderData(IDictionary<string, string> dicParam)
         {
             var sqlQuery = new SqlQueryParser();
-            if (dicParam.ContainsKey("CAR_BRAND_CODE") && !string.IsNullOrEmpty(dicParam["CAR_BRAND_CODE"].ToString()))
+            if (dicParam.ContainsKey("CAR_BRAND_CODE") && !string.IsNullOrEmpty(dicParam["CAR_BRAND_CODE"]))
             {
                 sqlQuery.Sql(@"  SELECT SUM(1) NUM,
                                  TO_CHAR(FR.DELIVERY_DATE, 'YYYYMMDD') CALCULATE_DATE,
@@ -401,16 +402,15 @@ namespace EVRILIO.DataAccess.Vehicle.Report
             {
                 TimeSpan ts;
                 string kdate = strDate + "01";
-                // The parsed date is turned back into text and parsed again, so the current
-                // culture decides how "yyyyMM01" is read. If it cannot be read, the catch below
-                // returns 0.
-                string strreturendate = DateTime.Parse(kdate).ToString();
+                // The date is read as "yyyyMMdd", turned back into text and parsed again. If it
+                // cannot be read, the catch below returns 0.
+                string strreturendate = DateTime.ParseExact(kdate, "yyyyMMdd", CultureInfo.InvariantCulture).ToString();
                 DateTime firstday = DateTime.Parse(strreturendate);
                 DateTime lastday = firstday.AddMonths(1).AddDays(-1);
-                // Last day minus first day gives days in month minus one. For example "201402"
-                // gives 28 - 1 = 27 and "201403" gives 30.
+                // Last day minus first day gives days in month minus one, so one is added. For
+                // example "201402" gives 28 and "201403" gives 31.
                 ts = lastday - firstday;
-                return ts.Days;
+                return ts.Days + 1;
             }
             catch (Exception)
             {
