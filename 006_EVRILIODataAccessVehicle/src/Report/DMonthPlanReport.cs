@@ -224,7 +224,8 @@ DataA.*   FROM  (SELECT /*+ leading(DR) no_merge(VP)  */ VD.AREA_NAME, /*地区*
 
                 // Appends the real rows after the zero-quantity placeholder rows in newTable.
                 newTable.Merge(tab);
-                tab = newTable;
+                newTable.DefaultView.Sort = textSort;
+                tab = newTable.DefaultView.ToTable();
             
 
             return tab;
