@@ -2737,7 +2737,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
                                    AND G.GENDER_CODE = H.GENDER_CODE(+)
                                    AND E.CA_EMP_ID = I.EMP_ID(+)
                                    AND G.CUST_CLASS_CODE = J.CUST_CLASS_CODE(+)
-                                   AND F.SALE_DLR_ID = L.DLR_ID(+)  ");
+                                   AND F.DELIVERY_DLR_ID = L.DLR_ID(+)  ");
             if (dicData.ContainsKey("QUERY_TYPE") && dicData["QUERY_TYPE"].ToString().Trim() != "")
             {
                 if (dicData["QUERY_TYPE"].ToString().Trim() == "1")
