@@ -118,8 +118,8 @@ namespace EVRILIO.DataAccess.Vehicle.Report
                 else if (dicData["ORG_TYPE"].ToString().Trim() == "2")  //查非营业
                 {
                     _sql.Sql(@" AND (M.IS_ENABLE = '0' 
-                                   OR TO_DATE(TO_CHAR(SYSDATE,'YYYY-MM-DD'),'YYYY-MM-DD') <= M.PACT_BEG_DATE 
-                                   OR TO_DATE(TO_CHAR(SYSDATE,'YYYY-MM-DD'),'YYYY-MM-DD') >= M.PACT_END_DATE) ");
+                                   OR TO_DATE(TO_CHAR(SYSDATE,'YYYY-MM-DD'),'YYYY-MM-DD') < M.PACT_BEG_DATE 
+                                   OR TO_DATE(TO_CHAR(SYSDATE,'YYYY-MM-DD'),'YYYY-MM-DD') > M.PACT_END_DATE) ");
                 }
 
             }
@@ -341,8 +341,8 @@ namespace EVRILIO.DataAccess.Vehicle.Report
                 else if (dicData["ORG_TYPE"].ToString().Trim() == "2")  //查非营业
                 {
                     _sql.Sql(@" AND (M.IS_ENABLE = '0' 
-                                   OR TO_DATE(TO_CHAR(SYSDATE,'YYYY-MM-DD'),'YYYY-MM-DD') <= M.PACT_BEG_DATE 
-                                   OR TO_DATE(TO_CHAR(SYSDATE,'YYYY-MM-DD'),'YYYY-MM-DD') >= M.PACT_END_DATE) ");
+                                   OR TO_DATE(TO_CHAR(SYSDATE,'YYYY-MM-DD'),'YYYY-MM-DD') < M.PACT_BEG_DATE 
+                                   OR TO_DATE(TO_CHAR(SYSDATE,'YYYY-MM-DD'),'YYYY-MM-DD') > M.PACT_END_DATE) ");
                 }
 
             }
