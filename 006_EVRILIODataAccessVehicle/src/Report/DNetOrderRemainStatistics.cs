@@ -298,7 +298,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
                 oSql.Sql("CAR_BRAND_CODE", " AND B.CAR_BRAND_CODE =@CAR_BRAND_CODE ", DbDataType.VARCHAR);
             }
 
-            if (dicData.ContainsKey("DLR_ID"))
+            if (dicData.ContainsKey("DLR_ID") && !StringHelper.IsNullOrEmpty(dicData["DLR_ID"].ToString()))
             {
                 oSql.Sql(StringHelper.GetQueryConditionUseOr(dicData["DLR_ID"].ToString().Trim(), "A.DLR_ID", 600));
             }
@@ -357,7 +357,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
             {
                 oSql.Sql("CAR_BRAND_CODE", " AND C.CAR_BRAND_CODE =@CAR_BRAND_CODE ", DbDataType.VARCHAR);
             }
-            if (dicData.ContainsKey("DLR_ID"))
+            if (dicData.ContainsKey("DLR_ID") && !StringHelper.IsNullOrEmpty(dicData["DLR_ID"].ToString()))
             {
                 oSql.Sql(StringHelper.GetQueryConditionUseOr(dicData["DLR_ID"].ToString().Trim(), "B.DLR_ID", 600));
             }
