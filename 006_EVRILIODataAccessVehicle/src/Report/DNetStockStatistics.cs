@@ -131,8 +131,8 @@ namespace EVRILIO.DataAccess.Vehicle.Report
                    "                                A.PROVINCE_NAME, /*省份*/\r\n" +
                    "                                A.CITY_NAME, /*城市*/\r\n" +
                    "                                A.DLR_SHORT_NAME AS PARENT_NAME, /*一网名称*/\r\n" +
-                   "                                A.DLR_SHORT_NAME AS CHILD_NAME, /*二网名称*/\r\n" +
-                   "                                A.DLR_ID, /*专营店ID*/\r\n" +
+                   "                                W.DLR_SHORT_NAME AS CHILD_NAME, /*二网名称*/\r\n" +
+                   "                                W.DLR_ID, /*专营店ID*/\r\n" +
                    "                                B.CAR_SERIES_CODE, /*车系*/\r\n" +
                    "                                B.BASE_SERIES_CODE, /*基准车系*/\r\n" +
                    "                                COUNT(1) AS NUM /*数量*/\r\n" +
@@ -211,8 +211,8 @@ namespace EVRILIO.DataAccess.Vehicle.Report
                    "                                    A.PROVINCE_NAME, \r\n" +
                    "                                    A.CITY_NAME, \r\n" +
                    "                                    A.DLR_SHORT_NAME, \r\n" +
-                   "                                    A.DLR_SHORT_NAME,\r\n" +
-                   "                                    A.DLR_ID,\r\n" +
+                   "                                    W.DLR_SHORT_NAME,\r\n" +
+                   "                                    W.DLR_ID,\r\n" +
                    "                                    B.CAR_SERIES_CODE,\r\n" +
                    "                                    B.BASE_SERIES_CODE  ");
             return q1.Query(dicParam);
