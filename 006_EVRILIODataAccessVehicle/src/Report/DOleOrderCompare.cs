@@ -38,7 +38,6 @@ namespace EVRILIO.DataAccess.Vehicle.Report
                (SELECT CAR_COLOR_NAME
              FROM T_MDM_CAR_COLOR 
              WHERE CAR_COLOR_ID = A.CAR_COLOR_ID ");
-            parser.Sql("CAR_COLOR", "  AND CAR_COLOR_CODE in (@CAR_COLOR) ", DbDataType.CharVarChar);
             parser.Sql(@"     ) 预订单车型颜色,
                (select SMALL_CAR_TYPE_ID
                   from (SELECT A.DLR_ID,B.SMALL_CAR_TYPE_ID, B.CAR_CONFIG_CODE, A.CAR_CONFIG_ID
@@ -66,6 +65,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
            and a.CAR_CONFIG_ID is not null
            and a.CAR_COLOR_ID is not NULL 
            AND a.sale_order_id=e.sale_order_id");
+            parser.Sql("CAR_COLOR", "  AND A.CAR_COLOR_ID in (SELECT CAR_COLOR_ID FROM T_MDM_CAR_COLOR WHERE CAR_COLOR_CODE in (@CAR_COLOR)) ", DbDataType.CharVarChar);
             parser.Sql("ORDER_CODE", "  AND E.SALE_ORDER_CODE =@ORDER_CODE--销售单ID ", DbDataType.CharVarChar);
 
             parser.Sql(@"   AND e.car_brand_code='" + carBrandCode + @"' --品牌
@@ -78,13 +78,19 @@ namespace EVRILIO.DataAccess.Vehicle.Report
            (select EIGTEEN_CODE from T_VE_CAP_CARTYPE_PLAN where isuse = '1')--预订单18位码 */
 ");
             parser.Sql("CAR_CONFIG_CODE", "and 预订单车型 in (@CAR_CONFIG_CODE)", DbDataType.CharVarChar);
-            parser.Sql("DLR_ID", @"    
+            parser.Sql("CHA_START_DATE", @"    
              AND first_gathering_date >=
-             to_date('" + dicData["CHA_START_DATE"].ToString().Replace("'", "''") + "', 'yyyy-MM-dd hh24:mi:ss')--确认开始日期" + @"
+             to_date(@CHA_START_DATE, 'yyyy-MM-dd hh24:mi:ss')--确认开始日期
+", DbDataType.CharVarChar);
+            parser.Sql("CHA_END_DATE", @"
              AND first_gathering_date <=
-            to_date('" + dicData["CHA_END_DATE"].ToString().Replace("'", "''") + @"', 'yyyy-MM-dd hh24:mi:ss')--确认结束日期
+            to_date(@CHA_END_DATE, 'yyyy-MM-dd hh24:mi:ss')--确认结束日期
+", DbDataType.CharVarChar);
+            parser.Sql("DLR_ID", @"
            AND dlr_id in (@DLR_ID)--专营店
-            order by bigarea, province, dlr_short_name, first_gathering_date desc", DbDataType.CharVarChar);
+", DbDataType.CharVarChar);
+            parser.Sql(@"
+            order by bigarea, province, dlr_short_name, first_gathering_date desc");
             IDictionary<string, object> result = parser.QueryPage(dicData, (DbTransaction)null);
             return result;
         }
