@@ -169,7 +169,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
                               (SELECT HOUSE.CAR_HOUSE_NAME FROM T_VE_DB_CAR_STOCK_HOUSE HOUSE WHERE HOUSE.ANSWER_CODE = D.RECEIVE_SH_ID AND ROWNUM = 1) AS H_NAME,/*搬入地*/
                               D.CAR_PRODUCT_PRICE FACT_PRICE/*经销价*/
                         FROM T_VE_BU_PUR_ORDER_D D
-                        INNER JOIN T_MDM_ORG_DLR DLR ON DLR.DLR_ID=D.DLR_ID
+                        INNER JOIN T_MDM_ORG_DLR ORG_DLR ON ORG_DLR.DLR_ID=D.DLR_ID
                         INNER JOIN  T_VE_BU_PUR_ORDER M ON D.PUR_ORDER_ID = M.PUR_ORDER_ID AND M.PUR_STATUS <> 'Z'
                         INNER JOIN V_VE_PRODUCE PRODUCT ON D.CAR_CONFIG_ID = PRODUCT.CAR_CONFIG_ID
                                                          AND D.CAR_COLOR_ID = PRODUCT.CAR_COLOR_ID
@@ -200,7 +200,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
                 dc.Sql(StringHelper.GetQueryConditionUseOr(dicParam["DLR_ID_LIST"], "PRODUCT.DLR_ID", 600));
             }
 
-            dc.Sql(@"   AND DLR.ORG_TYPE='1' ");
+            dc.Sql(@"   AND ORG_DLR.ORG_TYPE='1' ");
 
             dc.Sql(@"CAR_BRAND_CODE", @"   AND D.CAR_BRAND_CODE IN (@CAR_BRAND_CODE)");
 
