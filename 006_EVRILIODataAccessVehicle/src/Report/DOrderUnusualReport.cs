@@ -84,11 +84,11 @@ namespace EVRILIO.DataAccess.Vehicle.Report
 
             if (dicData.ContainsKey("SERIES_ID_LIST") && dicData["SERIES_ID_LIST"].ToString().Trim() != "")
             {
-                sqlQueryParser.Sql(" AND p.CAR_SERIES_ID IN ( " + dicData["SERIES_ID_LIST"].ToString().Trim() + ")");
+                sqlQueryParser.Sql(StringHelper.GetQueryConditionUseOr(dicData["SERIES_ID_LIST"].ToString().Trim(), "p.CAR_SERIES_ID", 200));
             }
             if (dicData.ContainsKey("BASE_SERIES_ID_LIST") && dicData["BASE_SERIES_ID_LIST"].ToString().Trim() != "")
             {
-                sqlQueryParser.Sql(" AND p.BASE_SERIES_ID IN ( " + dicData["BASE_SERIES_ID_LIST"].ToString().Trim() + ")");
+                sqlQueryParser.Sql(StringHelper.GetQueryConditionUseOr(dicData["BASE_SERIES_ID_LIST"].ToString().Trim(), "p.BASE_SERIES_ID", 200));
             }
 
             if (dicData.ContainsKey("EIGTEEN_CODE_ID_LIST") && dicData["EIGTEEN_CODE_ID_LIST"].ToString().Trim() != "")
@@ -184,11 +184,11 @@ namespace EVRILIO.DataAccess.Vehicle.Report
 
             if (dicData.ContainsKey("SERIES_ID_LIST") && dicData["SERIES_ID_LIST"].ToString().Trim() != "")
             {
-                sqlQueryParser.Sql(" AND p.CAR_SERIES_ID IN ( " + dicData["SERIES_ID_LIST"].ToString().Trim() + ")");
+                sqlQueryParser.Sql(StringHelper.GetQueryConditionUseOr(dicData["SERIES_ID_LIST"].ToString().Trim(), "p.CAR_SERIES_ID", 200));
             }
             if (dicData.ContainsKey("BASE_SERIES_ID_LIST") && dicData["BASE_SERIES_ID_LIST"].ToString().Trim() != "")
             {
-                sqlQueryParser.Sql(" AND p.BASE_SERIES_ID IN ( " + dicData["BASE_SERIES_ID_LIST"].ToString().Trim() + ")");
+                sqlQueryParser.Sql(StringHelper.GetQueryConditionUseOr(dicData["BASE_SERIES_ID_LIST"].ToString().Trim(), "p.BASE_SERIES_ID", 200));
             }
 
             if (dicData.ContainsKey("EIGTEEN_CODE_ID_LIST") && dicData["EIGTEEN_CODE_ID_LIST"].ToString().Trim() != "")
