@@ -151,7 +151,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
             sqlParser.Condition("INVOICE_DATE_MIN", " AND A.INVOICE_DATE >= TO_DATE(@INVOICE_DATE_MIN, 'YYYY-MM-DD')");
             sqlParser.Condition("INVOICE_DATE_MAX", " AND A.INVOICE_DATE < TO_DATE(@INVOICE_DATE_MAX, 'YYYY-MM-DD')+1");
             sqlParser.Condition("INV_CREATED_DATE_MIN", "AND EXISTS\r\n                                 (SELECT * FROM T_VE_BU_OTH_INV M\r\n                                         WHERE M.Oth_Inv_Collect_Id = A.Oth_Inv_Collect_Id\r\n                                           AND M.CREATED_DATE >= TO_DATE(@INV_CREATED_DATE_MIN, 'YYYY-MM-DD'))");
-            sqlParser.Condition("INV_CREATED_DATE_MAX", " AND EXISTS\r\n                                 (SELECT * FROM T_VE_BU_OTH_INV M\r\n                                         WHERE M.Oth_Inv_Collect_Id = A.Oth_Inv_Collect_Id\r\n                                           AND M.CREATED_DATE <= TO_DATE(@INV_CREATED_DATE_MAX, 'YYYY-MM-DD'))");
+            sqlParser.Condition("INV_CREATED_DATE_MAX", " AND EXISTS\r\n                                 (SELECT * FROM T_VE_BU_OTH_INV M\r\n                                         WHERE M.Oth_Inv_Collect_Id = A.Oth_Inv_Collect_Id\r\n                                           AND M.CREATED_DATE < TO_DATE(@INV_CREATED_DATE_MAX, 'YYYY-MM-DD')+1)");
             #endregion
 
             DataTable dtQueryOtherCollectBalanceList = sqlParser.Query(dicData, null);
