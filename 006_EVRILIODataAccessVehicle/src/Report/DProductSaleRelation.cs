@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Data;
 using System.Collections;
+using System.Text.RegularExpressions;
 using VELTALIX.TEC.Data.Data2;
 using EVRILIO.DataAccess.Vehicle.BaseData;
 using System.Data.Common;
@@ -14,6 +15,10 @@ namespace EVRILIO.DataAccess.Vehicle.Report
 {
     public class DProductSaleRelation
     {
+        private static string QuoteInList(string value)
+        {
+            return string.Join(",", value.Split(',').Select(s => "'" + s.Trim().Trim('\'').Replace("'", "''") + "'").ToArray());
+        }
 
         #region 产品与销售关系统计
         /// <summary>
@@ -213,6 +218,10 @@ namespace EVRILIO.DataAccess.Vehicle.Report
 
             if (dicParam.ContainsKey("ShowOther") && !string.IsNullOrEmpty(dicParam["ShowOther"].ToString()))
             {
+                if (!Regex.IsMatch(dicParam["ShowOther"].ToString(), @"^(\s*,\s*[^\W\d][\w$#]*(\.[^\W\d][\w$#]*)?(\s+(AS\s+)?[^\W\d][\w$#]*)?)*\s*$", RegexOptions.IgnoreCase))
+                {
+                    throw new Exception("显示字段格式不正确！");
+                }
                 STRSHOWOTHER = "SELECT D.*" + dicParam["ShowOther"].ToString() + " FROM (";
                 STRSHOWOTHER1 = @") D
                            INNER JOIN V_VE_BASE_CARTYPECONFIG B ON D.CAR_CONFIG_ID = B.CAR_CONFIG_ID";
@@ -226,20 +235,20 @@ namespace EVRILIO.DataAccess.Vehicle.Report
             uSql.Sql("CAR_BRAND_CODE", @"              AND A.CAR_BRAND_CODE = @CAR_BRAND_CODE");
             if (dicParam.ContainsKey("CAR_CONFIG_ID") && !string.IsNullOrEmpty(dicParam["CAR_CONFIG_ID"].ToString()))
             {
-                uSql.Sql(@"              AND A.CAR_CONFIG_ID IN (" + dicParam["CAR_CONFIG_ID"].ToString() + ")");
+                uSql.Sql(@"              AND A.CAR_CONFIG_ID IN (" + QuoteInList(dicParam["CAR_CONFIG_ID"].ToString()) + ")");
             }
             
             if (dicParam.ContainsKey("CAR_COLOR_ID") && !string.IsNullOrEmpty(dicParam["CAR_COLOR_ID"].ToString()))
             {
-                uSql.Sql(@"              AND CTA.CAR_COLOR_ID IN (" + dicParam["CAR_COLOR_ID"].ToString() + ")");
+                uSql.Sql(@"              AND CTA.CAR_COLOR_ID IN (" + QuoteInList(dicParam["CAR_COLOR_ID"].ToString()) + ")");
             }
             if (dicParam.ContainsKey("CAR_INCOLOR_ID") && !string.IsNullOrEmpty(dicParam["CAR_INCOLOR_ID"].ToString()))
             {
-                uSql.Sql(@"              AND CTI.CAR_INCOLOR_ID IN (" + dicParam["CAR_INCOLOR_ID"].ToString() + ")");
+                uSql.Sql(@"              AND CTI.CAR_INCOLOR_ID IN (" + QuoteInList(dicParam["CAR_INCOLOR_ID"].ToString()) + ")");
             }
             if (dicParam.ContainsKey("SUPPLY_STATUS") && !string.IsNullOrEmpty(dicParam["SUPPLY_STATUS"].ToString()))
             {
-                uSql.Sql(@"              AND A.SUPPLY_STATUS IN (" + dicParam["SUPPLY_STATUS"].ToString() + ")");
+                uSql.Sql(@"              AND A.SUPPLY_STATUS IN (" + QuoteInList(dicParam["SUPPLY_STATUS"].ToString()) + ")");
             }
             if (dicParam.ContainsKey("SPEED_TYPE") && !string.IsNullOrEmpty(dicParam["SPEED_TYPE"].ToString()))
             {
@@ -321,15 +330,15 @@ namespace EVRILIO.DataAccess.Vehicle.Report
             }
             if (dicParam.ContainsKey("CAR_COLOR_ID") && !string.IsNullOrEmpty(dicParam["CAR_COLOR_ID"].ToString()))
             {
-                uSql.Sql(@"   AND D.CAR_COLOR_ID IN (" + dicParam["CAR_COLOR_ID"].ToString() + ")");
+                uSql.Sql(@"   AND D.CAR_COLOR_ID IN (" + QuoteInList(dicParam["CAR_COLOR_ID"].ToString()) + ")");
             }
             if (dicParam.ContainsKey("CAR_INCOLOR_ID") && !string.IsNullOrEmpty(dicParam["CAR_INCOLOR_ID"].ToString()))
             {
-                uSql.Sql(@"   AND E.CAR_INCOLOR_ID IN (" + dicParam["CAR_INCOLOR_ID"].ToString() + ")");
+                uSql.Sql(@"   AND E.CAR_INCOLOR_ID IN (" + QuoteInList(dicParam["CAR_INCOLOR_ID"].ToString()) + ")");
             }
             if (dicParam.ContainsKey("SUPPLY_STATUS") && !string.IsNullOrEmpty(dicParam["SUPPLY_STATUS"].ToString()))
             {
-                uSql.Sql(@"   AND B.SUPPLY_STATUS IN (" + dicParam["SUPPLY_STATUS"].ToString() + ")");
+                uSql.Sql(@"   AND B.SUPPLY_STATUS IN (" + QuoteInList(dicParam["SUPPLY_STATUS"].ToString()) + ")");
             }
             if (dicParam.ContainsKey("SPEED_TYPE") && !string.IsNullOrEmpty(dicParam["SPEED_TYPE"].ToString()))
             {
@@ -404,15 +413,15 @@ namespace EVRILIO.DataAccess.Vehicle.Report
             }
             if (dicParam.ContainsKey("CAR_COLOR_ID") && !string.IsNullOrEmpty(dicParam["CAR_COLOR_ID"].ToString()))
             {
-                uSql.Sql(@"   AND D.CAR_COLOR_ID IN (" + dicParam["CAR_COLOR_ID"].ToString() + ")");
+                uSql.Sql(@"   AND D.CAR_COLOR_ID IN (" + QuoteInList(dicParam["CAR_COLOR_ID"].ToString()) + ")");
             }
             if (dicParam.ContainsKey("CAR_INCOLOR_ID") && !string.IsNullOrEmpty(dicParam["CAR_INCOLOR_ID"].ToString()))
             {
-                uSql.Sql(@"   AND E.CAR_INCOLOR_ID IN (" + dicParam["CAR_INCOLOR_ID"].ToString() + ")");
+                uSql.Sql(@"   AND E.CAR_INCOLOR_ID IN (" + QuoteInList(dicParam["CAR_INCOLOR_ID"].ToString()) + ")");
             }
             if (dicParam.ContainsKey("SUPPLY_STATUS") && !string.IsNullOrEmpty(dicParam["SUPPLY_STATUS"].ToString()))
             {
-                uSql.Sql(@"   AND C.SUPPLY_STATUS IN (" + dicParam["SUPPLY_STATUS"].ToString() + ")");
+                uSql.Sql(@"   AND C.SUPPLY_STATUS IN (" + QuoteInList(dicParam["SUPPLY_STATUS"].ToString()) + ")");
             }
             string DLR_ID_S;
             if (dicParam.ContainsKey("DLR_ID") && dicParam["DLR_ID"].Length > 0)
@@ -423,7 +432,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
                     DLR_ID_S = DLR_ID_S + ",";
                     DLR_ID_S = DLR_ID_S + dicParam["HOST"];
                 }
-                uSql.Sql(StringHelper.GetQueryConditionUseOr(dicParam["DLR_ID"], "F.DLR_ID"));
+                uSql.Sql(StringHelper.GetQueryConditionUseOr(DLR_ID_S, "F.DLR_ID"));
             }
             else
             {
@@ -506,15 +515,15 @@ namespace EVRILIO.DataAccess.Vehicle.Report
             }
             if (dicParam.ContainsKey("CAR_COLOR_ID") && !string.IsNullOrEmpty(dicParam["CAR_COLOR_ID"].ToString()))
             {
-                uSql.Sql(@"   AND D.CAR_COLOR_ID IN (" + dicParam["CAR_COLOR_ID"].ToString() + ")");
+                uSql.Sql(@"   AND D.CAR_COLOR_ID IN (" + QuoteInList(dicParam["CAR_COLOR_ID"].ToString()) + ")");
             }
             if (dicParam.ContainsKey("CAR_INCOLOR_ID") && !string.IsNullOrEmpty(dicParam["CAR_INCOLOR_ID"].ToString()))
             {
-                uSql.Sql(@"   AND E.CAR_INCOLOR_ID IN (" + dicParam["CAR_INCOLOR_ID"].ToString() + ")");
+                uSql.Sql(@"   AND E.CAR_INCOLOR_ID IN (" + QuoteInList(dicParam["CAR_INCOLOR_ID"].ToString()) + ")");
             }
             if (dicParam.ContainsKey("SUPPLY_STATUS") && !string.IsNullOrEmpty(dicParam["SUPPLY_STATUS"].ToString()))
             {
-                uSql.Sql(@"   AND C.SUPPLY_STATUS IN (" + dicParam["SUPPLY_STATUS"].ToString() + ")");
+                uSql.Sql(@"   AND C.SUPPLY_STATUS IN (" + QuoteInList(dicParam["SUPPLY_STATUS"].ToString()) + ")");
             }
 
             string DLR_ID_S;
@@ -526,7 +535,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
                     DLR_ID_S = DLR_ID_S + ",";
                     DLR_ID_S = DLR_ID_S + dicParam["HOST"];
                 }
-                uSql.Sql(StringHelper.GetQueryConditionUseOr(dicParam["DLR_ID"], "F.DLR_ID"));
+                uSql.Sql(StringHelper.GetQueryConditionUseOr(DLR_ID_S, "F.DLR_ID"));
             }
             else
             {
@@ -612,15 +621,15 @@ namespace EVRILIO.DataAccess.Vehicle.Report
             }
             if (dicParam.ContainsKey("CAR_COLOR_ID") && !string.IsNullOrEmpty(dicParam["CAR_COLOR_ID"].ToString()))
             {
-                uSql.Sql(@"   AND D.CAR_COLOR_ID IN (" + dicParam["CAR_COLOR_ID"].ToString() + ")");
+                uSql.Sql(@"   AND D.CAR_COLOR_ID IN (" + QuoteInList(dicParam["CAR_COLOR_ID"].ToString()) + ")");
             }
             if (dicParam.ContainsKey("CAR_INCOLOR_ID") && !string.IsNullOrEmpty(dicParam["CAR_INCOLOR_ID"].ToString()))
             {
-                uSql.Sql(@"   AND E.CAR_INCOLOR_ID IN (" + dicParam["CAR_INCOLOR_ID"].ToString() + ")");
+                uSql.Sql(@"   AND E.CAR_INCOLOR_ID IN (" + QuoteInList(dicParam["CAR_INCOLOR_ID"].ToString()) + ")");
             }
             if (dicParam.ContainsKey("SUPPLY_STATUS") && !string.IsNullOrEmpty(dicParam["SUPPLY_STATUS"].ToString()))
             {
-                uSql.Sql(@"   AND C.SUPPLY_STATUS IN (" + dicParam["SUPPLY_STATUS"].ToString() + ")");
+                uSql.Sql(@"   AND C.SUPPLY_STATUS IN (" + QuoteInList(dicParam["SUPPLY_STATUS"].ToString()) + ")");
             }
             string DLR_ID_S;
             if (dicParam.ContainsKey("DLR_ID") && dicParam["DLR_ID"].Length > 0)
@@ -631,7 +640,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
                     DLR_ID_S = DLR_ID_S + ",";
                     DLR_ID_S = DLR_ID_S + dicParam["HOST"];
                 }
-                uSql.Sql(StringHelper.GetQueryConditionUseOr(dicParam["DLR_ID"], "F.DLR_ID"));
+                uSql.Sql(StringHelper.GetQueryConditionUseOr(DLR_ID_S, "F.DLR_ID"));
             }
             else
             {
@@ -742,15 +751,15 @@ namespace EVRILIO.DataAccess.Vehicle.Report
                 }
                 if (dicParam.ContainsKey("CAR_COLOR_ID") && !string.IsNullOrEmpty(dicParam["CAR_COLOR_ID"].ToString()))
                 {
-                    uSql.Sql(@"   AND EE.CAR_COLOR_ID IN (" + dicParam["CAR_COLOR_ID"].ToString() + ")");
+                    uSql.Sql(@"   AND EE.CAR_COLOR_ID IN (" + QuoteInList(dicParam["CAR_COLOR_ID"].ToString()) + ")");
                 }
                 if (dicParam.ContainsKey("CAR_INCOLOR_ID") && !string.IsNullOrEmpty(dicParam["CAR_INCOLOR_ID"].ToString()))
                 {
-                    uSql.Sql(@"   AND FF.CAR_INCOLOR_ID IN (" + dicParam["CAR_INCOLOR_ID"].ToString() + ")");
+                    uSql.Sql(@"   AND FF.CAR_INCOLOR_ID IN (" + QuoteInList(dicParam["CAR_INCOLOR_ID"].ToString()) + ")");
                 }
                 if (dicParam.ContainsKey("SUPPLY_STATUS") && !string.IsNullOrEmpty(dicParam["SUPPLY_STATUS"].ToString()))
                 {
-                    uSql.Sql(@"   AND D.SUPPLY_STATUS IN (" + dicParam["SUPPLY_STATUS"].ToString() + ")");
+                    uSql.Sql(@"   AND D.SUPPLY_STATUS IN (" + QuoteInList(dicParam["SUPPLY_STATUS"].ToString()) + ")");
                 }
                 if (dicParam.ContainsKey("DLR_ID") && dicParam["DLR_ID"].Length > 0)
                 {
@@ -833,15 +842,15 @@ namespace EVRILIO.DataAccess.Vehicle.Report
                 }
                 if (dicParam.ContainsKey("CAR_COLOR_ID") && !string.IsNullOrEmpty(dicParam["CAR_COLOR_ID"].ToString()))
                 {
-                    uSql.Sql(@"   AND D.CAR_COLOR_ID IN (" + dicParam["CAR_COLOR_ID"].ToString() + ")");
+                    uSql.Sql(@"   AND D.CAR_COLOR_ID IN (" + QuoteInList(dicParam["CAR_COLOR_ID"].ToString()) + ")");
                 }
                 if (dicParam.ContainsKey("CAR_INCOLOR_ID") && !string.IsNullOrEmpty(dicParam["CAR_INCOLOR_ID"].ToString()))
                 {
-                    uSql.Sql(@"   AND E.CAR_INCOLOR_ID IN (" + dicParam["CAR_INCOLOR_ID"].ToString() + ")");
+                    uSql.Sql(@"   AND E.CAR_INCOLOR_ID IN (" + QuoteInList(dicParam["CAR_INCOLOR_ID"].ToString()) + ")");
                 }
                 if (dicParam.ContainsKey("SUPPLY_STATUS") && !string.IsNullOrEmpty(dicParam["SUPPLY_STATUS"].ToString()))
                 {
-                    uSql.Sql(@"   AND B.SUPPLY_STATUS IN (" + dicParam["SUPPLY_STATUS"].ToString() + ")");
+                    uSql.Sql(@"   AND B.SUPPLY_STATUS IN (" + QuoteInList(dicParam["SUPPLY_STATUS"].ToString()) + ")");
                 }
                 if (dicParam.ContainsKey("DLR_ID") && dicParam["DLR_ID"].Length > 0)
                 {
@@ -917,15 +926,15 @@ namespace EVRILIO.DataAccess.Vehicle.Report
                 }
                 if (dicParam.ContainsKey("CAR_COLOR_ID") && !string.IsNullOrEmpty(dicParam["CAR_COLOR_ID"].ToString()))
                 {
-                    uSql.Sql(@"   AND DR.CAR_COLOR_ID IN (" + dicParam["CAR_COLOR_ID"].ToString() + ")");
+                    uSql.Sql(@"   AND DR.CAR_COLOR_ID IN (" + QuoteInList(dicParam["CAR_COLOR_ID"].ToString()) + ")");
                 }
                 if (dicParam.ContainsKey("CAR_INCOLOR_ID") && !string.IsNullOrEmpty(dicParam["CAR_INCOLOR_ID"].ToString()))
                 {
-                    uSql.Sql(@"   AND DR.CAR_INCOLOR_ID IN (" + dicParam["CAR_INCOLOR_ID"].ToString() + ")");
+                    uSql.Sql(@"   AND DR.CAR_INCOLOR_ID IN (" + QuoteInList(dicParam["CAR_INCOLOR_ID"].ToString()) + ")");
                 }
                 if (dicParam.ContainsKey("SUPPLY_STATUS") && !string.IsNullOrEmpty(dicParam["SUPPLY_STATUS"].ToString()))
                 {
-                    uSql.Sql(@"   AND VP.SUPPLY_STATUS IN (" + dicParam["SUPPLY_STATUS"].ToString() + ")");
+                    uSql.Sql(@"   AND VP.SUPPLY_STATUS IN (" + QuoteInList(dicParam["SUPPLY_STATUS"].ToString()) + ")");
                 }
                 if (dicParam.ContainsKey("DLR_ID") && dicParam["DLR_ID"].Length > 0)
                 {
@@ -994,15 +1003,15 @@ namespace EVRILIO.DataAccess.Vehicle.Report
                 }
                 if (dicParam.ContainsKey("CAR_COLOR_ID") && !string.IsNullOrEmpty(dicParam["CAR_COLOR_ID"].ToString()))
                 {
-                    uSql.Sql(@"   AND DR.CAR_COLOR_ID IN (" + dicParam["CAR_COLOR_ID"].ToString() + ")");
+                    uSql.Sql(@"   AND DR.CAR_COLOR_ID IN (" + QuoteInList(dicParam["CAR_COLOR_ID"].ToString()) + ")");
                 }
                 if (dicParam.ContainsKey("CAR_INCOLOR_ID") && !string.IsNullOrEmpty(dicParam["CAR_INCOLOR_ID"].ToString()))
                 {
-                    uSql.Sql(@"   AND DR.CAR_INCOLOR_ID IN (" + dicParam["CAR_INCOLOR_ID"].ToString() + ")");
+                    uSql.Sql(@"   AND DR.CAR_INCOLOR_ID IN (" + QuoteInList(dicParam["CAR_INCOLOR_ID"].ToString()) + ")");
                 }
                 if (dicParam.ContainsKey("SUPPLY_STATUS") && !string.IsNullOrEmpty(dicParam["SUPPLY_STATUS"].ToString()))
                 {
-                    uSql.Sql(@"   AND VP.SUPPLY_STATUS IN (" + dicParam["SUPPLY_STATUS"].ToString() + ")");
+                    uSql.Sql(@"   AND VP.SUPPLY_STATUS IN (" + QuoteInList(dicParam["SUPPLY_STATUS"].ToString()) + ")");
                 }
                 if (dicParam.ContainsKey("DLR_ID") && dicParam["DLR_ID"].Length > 0)
                 {
@@ -1075,15 +1084,15 @@ namespace EVRILIO.DataAccess.Vehicle.Report
                 }
                 if (dicParam.ContainsKey("CAR_COLOR_ID") && !string.IsNullOrEmpty(dicParam["CAR_COLOR_ID"].ToString()))
                 {
-                    uSql.Sql(@"   AND D.CAR_COLOR_ID IN (" + dicParam["CAR_COLOR_ID"].ToString() + ")");
+                    uSql.Sql(@"   AND D.CAR_COLOR_ID IN (" + QuoteInList(dicParam["CAR_COLOR_ID"].ToString()) + ")");
                 }
                 if (dicParam.ContainsKey("CAR_INCOLOR_ID") && !string.IsNullOrEmpty(dicParam["CAR_INCOLOR_ID"].ToString()))
                 {
-                    uSql.Sql(@"   AND E.CAR_INCOLOR_ID IN (" + dicParam["CAR_INCOLOR_ID"].ToString() + ")");
+                    uSql.Sql(@"   AND E.CAR_INCOLOR_ID IN (" + QuoteInList(dicParam["CAR_INCOLOR_ID"].ToString()) + ")");
                 }
                 if (dicParam.ContainsKey("SUPPLY_STATUS") && !string.IsNullOrEmpty(dicParam["SUPPLY_STATUS"].ToString()))
                 {
-                    uSql.Sql(@"   AND B.SUPPLY_STATUS IN (" + dicParam["SUPPLY_STATUS"].ToString() + ")");
+                    uSql.Sql(@"   AND B.SUPPLY_STATUS IN (" + QuoteInList(dicParam["SUPPLY_STATUS"].ToString()) + ")");
                 }
                 if (dicParam.ContainsKey("DLR_ID") && dicParam["DLR_ID"].Length > 0)
                 {
@@ -1192,15 +1201,15 @@ namespace EVRILIO.DataAccess.Vehicle.Report
                 }
                 if (dicParam.ContainsKey("CAR_COLOR_ID") && !string.IsNullOrEmpty(dicParam["CAR_COLOR_ID"].ToString()))
                 {
-                    uSql.Sql(@"   AND M.CAR_COLOR_ID IN (" + dicParam["CAR_COLOR_ID"].ToString() + ")");
+                    uSql.Sql(@"   AND M.CAR_COLOR_ID IN (" + QuoteInList(dicParam["CAR_COLOR_ID"].ToString()) + ")");
                 }
                 if (dicParam.ContainsKey("CAR_INCOLOR_ID") && !string.IsNullOrEmpty(dicParam["CAR_INCOLOR_ID"].ToString()))
                 {
-                    uSql.Sql(@"   AND M.CAR_INCOLOR_ID IN (" + dicParam["CAR_INCOLOR_ID"].ToString() + ")");
+                    uSql.Sql(@"   AND M.CAR_INCOLOR_ID IN (" + QuoteInList(dicParam["CAR_INCOLOR_ID"].ToString()) + ")");
                 }
                 if (dicParam.ContainsKey("SUPPLY_STATUS") && !string.IsNullOrEmpty(dicParam["SUPPLY_STATUS"].ToString()))
                 {
-                    uSql.Sql(@"   AND B.SUPPLY_STATUS IN (" + dicParam["SUPPLY_STATUS"].ToString() + ")");
+                    uSql.Sql(@"   AND B.SUPPLY_STATUS IN (" + QuoteInList(dicParam["SUPPLY_STATUS"].ToString()) + ")");
                 }
                 uSql.Sql("IS_ENABLE", @"   AND B.IS_ENABLE = @IS_ENABLE");
                 uSql.Sql("HOST", @"AND C.DLR_ID = @HOST /*=主机厂*/");
@@ -1215,13 +1224,13 @@ namespace EVRILIO.DataAccess.Vehicle.Report
                 uSql.Sql(@" AND NVL(A.IF_ONLINE, 0) = '0'");
                 if (dicParam.ContainsKey("CAR_BRAND_CODE") && !string.IsNullOrEmpty(dicParam["CAR_BRAND_CODE"].ToString()))
                 {
-                    uSql.Sql(@"AND M.CAR_BRAND_CODE IN (" + dicParam["CAR_BRAND_CODE"].ToString() + ") /*品牌编码*/");
+                    uSql.Sql(@"AND M.CAR_BRAND_CODE IN (" + QuoteInList(dicParam["CAR_BRAND_CODE"].ToString()) + ") /*品牌编码*/");
                 }
                 if (dicParam.ContainsKey("USER_ID") && !string.IsNullOrEmpty(dicParam["USER_ID"].ToString()))
                 {
                     uSql.Sql("USER_ID", string.Format( @" AND NVL(A.AREA_ID,'1') IN (select nvl(us.AREA_ID,'1') 
 from t_ve_db_zone_user_set us  where 1=1
-AND us.USER_ID=@USER_ID and us.car_brand_code={0})", dicParam["CAR_BRAND_CODE"].ToString()));
+AND us.USER_ID=@USER_ID{0})", dicParam.ContainsKey("CAR_BRAND_CODE") && !string.IsNullOrEmpty(dicParam["CAR_BRAND_CODE"]) ? " and us.car_brand_code IN (" + QuoteInList(dicParam["CAR_BRAND_CODE"]) + ")" : string.Empty));
                 }
                 uSql.Sql(@" UNION
                             SELECT M.CAR_ID /*车籍ID*/,       
@@ -1273,26 +1282,26 @@ AND us.USER_ID=@USER_ID and us.car_brand_code={0})", dicParam["CAR_BRAND_CODE"].
                 }
                 if (dicParam.ContainsKey("CAR_COLOR_ID") && !string.IsNullOrEmpty(dicParam["CAR_COLOR_ID"].ToString()))
                 {
-                    uSql.Sql(@"   AND M.CAR_COLOR_ID IN (" + dicParam["CAR_COLOR_ID"].ToString() + ")");
+                    uSql.Sql(@"   AND M.CAR_COLOR_ID IN (" + QuoteInList(dicParam["CAR_COLOR_ID"].ToString()) + ")");
                 }
                 if (dicParam.ContainsKey("CAR_INCOLOR_ID") && !string.IsNullOrEmpty(dicParam["CAR_INCOLOR_ID"].ToString()))
                 {
-                    uSql.Sql(@"   AND M.CAR_INCOLOR_ID IN (" + dicParam["CAR_INCOLOR_ID"].ToString() + ")");
+                    uSql.Sql(@"   AND M.CAR_INCOLOR_ID IN (" + QuoteInList(dicParam["CAR_INCOLOR_ID"].ToString()) + ")");
                 }
                 if (dicParam.ContainsKey("SUPPLY_STATUS") && !string.IsNullOrEmpty(dicParam["SUPPLY_STATUS"].ToString()))
                 {
-                    uSql.Sql(@"   AND B.SUPPLY_STATUS IN (" + dicParam["SUPPLY_STATUS"].ToString() + ")");
+                    uSql.Sql(@"   AND B.SUPPLY_STATUS IN (" + QuoteInList(dicParam["SUPPLY_STATUS"].ToString()) + ")");
                 }
                 uSql.Sql("IS_ENABLE", @"   AND B.IS_ENABLE = @IS_ENABLE");
                 if (dicParam.ContainsKey("CAR_BRAND_CODE") && !string.IsNullOrEmpty(dicParam["CAR_BRAND_CODE"].ToString()))
                 {
-                    uSql.Sql(@"AND M.CAR_BRAND_CODE IN (" + dicParam["CAR_BRAND_CODE"].ToString() + ") /*品牌编码*/");
+                    uSql.Sql(@"AND M.CAR_BRAND_CODE IN (" + QuoteInList(dicParam["CAR_BRAND_CODE"].ToString()) + ") /*品牌编码*/");
                 }
                 if (dicParam.ContainsKey("USER_ID") && !string.IsNullOrEmpty(dicParam["USER_ID"].ToString()))
                 {
                     uSql.Sql("USER_ID", string.Format(@" AND NVL(A.AREA_ID,'1') IN (select nvl(us.AREA_ID,'1') 
 from t_ve_db_zone_user_set us  where 1=1
-AND us.USER_ID=@USER_ID and us.car_brand_code={0})", dicParam["CAR_BRAND_CODE"].ToString()));
+AND us.USER_ID=@USER_ID{0})", dicParam.ContainsKey("CAR_BRAND_CODE") && !string.IsNullOrEmpty(dicParam["CAR_BRAND_CODE"]) ? " and us.car_brand_code IN (" + QuoteInList(dicParam["CAR_BRAND_CODE"]) + ")" : string.Empty));
                 }
                 uSql.Sql(@" UNION
                             SELECT M.CAR_ID /*车籍ID*/,
@@ -1349,37 +1358,37 @@ AND us.USER_ID=@USER_ID and us.car_brand_code={0})", dicParam["CAR_BRAND_CODE"].
                 }
                 if (dicParam.ContainsKey("CAR_COLOR_ID") && !string.IsNullOrEmpty(dicParam["CAR_COLOR_ID"].ToString()))
                 {
-                    uSql.Sql(@"   AND M.CAR_COLOR_ID IN (" + dicParam["CAR_COLOR_ID"].ToString() + ")");
+                    uSql.Sql(@"   AND M.CAR_COLOR_ID IN (" + QuoteInList(dicParam["CAR_COLOR_ID"].ToString()) + ")");
                 }
                 if (dicParam.ContainsKey("CAR_INCOLOR_ID") && !string.IsNullOrEmpty(dicParam["CAR_INCOLOR_ID"].ToString()))
                 {
-                    uSql.Sql(@"   AND M.CAR_INCOLOR_ID IN (" + dicParam["CAR_INCOLOR_ID"].ToString() + ")");
+                    uSql.Sql(@"   AND M.CAR_INCOLOR_ID IN (" + QuoteInList(dicParam["CAR_INCOLOR_ID"].ToString()) + ")");
                 }
                 if (dicParam.ContainsKey("SUPPLY_STATUS") && !string.IsNullOrEmpty(dicParam["SUPPLY_STATUS"].ToString()))
                 {
-                    uSql.Sql(@"   AND B.SUPPLY_STATUS IN (" + dicParam["SUPPLY_STATUS"].ToString() + ")");
+                    uSql.Sql(@"   AND B.SUPPLY_STATUS IN (" + QuoteInList(dicParam["SUPPLY_STATUS"].ToString()) + ")");
                 }
                 uSql.Sql("IS_ENABLE", @"   AND B.IS_ENABLE = @IS_ENABLE");
                 if (dicParam.ContainsKey("CAR_BRAND_CODE") && !string.IsNullOrEmpty(dicParam["CAR_BRAND_CODE"].ToString()))
                 {
-                    uSql.Sql(@"AND M.CAR_BRAND_CODE IN (" + dicParam["CAR_BRAND_CODE"].ToString() + ") /*品牌编码*/");
+                    uSql.Sql(@"AND M.CAR_BRAND_CODE IN (" + QuoteInList(dicParam["CAR_BRAND_CODE"].ToString()) + ") /*品牌编码*/");
                 }
                 if (dicParam.ContainsKey("USER_ID") && !string.IsNullOrEmpty(dicParam["USER_ID"].ToString()))
                 {
                     uSql.Sql("USER_ID", string.Format(@" AND NVL(A.AREA_ID,'1') IN (select nvl(us.AREA_ID,'1') 
 from t_ve_db_zone_user_set us  where 1=1
-AND us.USER_ID=@USER_ID and us.car_brand_code={0})", dicParam["CAR_BRAND_CODE"].ToString()));
+AND us.USER_ID=@USER_ID{0})", dicParam.ContainsKey("CAR_BRAND_CODE") && !string.IsNullOrEmpty(dicParam["CAR_BRAND_CODE"]) ? " and us.car_brand_code IN (" + QuoteInList(dicParam["CAR_BRAND_CODE"]) + ")" : string.Empty));
                 }
                 uSql.Sql(@"  AND NVL(A.IF_ONLINE, 0) = '0'");
                 if (dicParam.ContainsKey("CAR_BRAND_CODE") && !string.IsNullOrEmpty(dicParam["CAR_BRAND_CODE"].ToString()))
                 {
-                    uSql.Sql(@"AND M.CAR_BRAND_CODE IN (" + dicParam["CAR_BRAND_CODE"].ToString() + ") /*品牌编码*/");
+                    uSql.Sql(@"AND M.CAR_BRAND_CODE IN (" + QuoteInList(dicParam["CAR_BRAND_CODE"].ToString()) + ") /*品牌编码*/");
                 }
                 if (dicParam.ContainsKey("USER_ID") && !string.IsNullOrEmpty(dicParam["USER_ID"].ToString()))
                 {
                     uSql.Sql("USER_ID", string.Format(@" AND NVL(A.AREA_ID,'1') IN (select nvl(us.AREA_ID,'1') 
 from t_ve_db_zone_user_set us  where 1=1
-AND us.USER_ID=@USER_ID and us.car_brand_code={0})", dicParam["CAR_BRAND_CODE"].ToString()));
+AND us.USER_ID=@USER_ID{0})", dicParam.ContainsKey("CAR_BRAND_CODE") && !string.IsNullOrEmpty(dicParam["CAR_BRAND_CODE"]) ? " and us.car_brand_code IN (" + QuoteInList(dicParam["CAR_BRAND_CODE"]) + ")" : string.Empty));
                 }
                 uSql.Sql(@") T
                          GROUP BY T.CAR_BRAND_CODE /*品牌编码*/,
@@ -1435,15 +1444,15 @@ AND us.USER_ID=@USER_ID and us.car_brand_code={0})", dicParam["CAR_BRAND_CODE"].
                 }
                 if (dicParam.ContainsKey("CAR_COLOR_ID") && !string.IsNullOrEmpty(dicParam["CAR_COLOR_ID"].ToString()))
                 {
-                    uSql.Sql(@"   AND D.CAR_COLOR_ID IN (" + dicParam["CAR_COLOR_ID"].ToString() + ")");
+                    uSql.Sql(@"   AND D.CAR_COLOR_ID IN (" + QuoteInList(dicParam["CAR_COLOR_ID"].ToString()) + ")");
                 }
                 if (dicParam.ContainsKey("CAR_INCOLOR_ID") && !string.IsNullOrEmpty(dicParam["CAR_INCOLOR_ID"].ToString()))
                 {
-                    uSql.Sql(@"   AND E.CAR_INCOLOR_ID IN (" + dicParam["CAR_INCOLOR_ID"].ToString() + ")");
+                    uSql.Sql(@"   AND E.CAR_INCOLOR_ID IN (" + QuoteInList(dicParam["CAR_INCOLOR_ID"].ToString()) + ")");
                 }
                 if (dicParam.ContainsKey("SUPPLY_STATUS") && !string.IsNullOrEmpty(dicParam["SUPPLY_STATUS"].ToString()))
                 {
-                    uSql.Sql(@"   AND B.SUPPLY_STATUS IN (" + dicParam["SUPPLY_STATUS"].ToString() + ")");
+                    uSql.Sql(@"   AND B.SUPPLY_STATUS IN (" + QuoteInList(dicParam["SUPPLY_STATUS"].ToString()) + ")");
                 }
                 uSql.Sql("IS_ENABLE", @"   AND B.IS_ENABLE = @IS_ENABLE");
                 uSql.Sql(@" GROUP BY B.CAR_BRAND_CODE,
@@ -1550,7 +1559,7 @@ AND us.USER_ID=@USER_ID and us.car_brand_code={0})", dicParam["CAR_BRAND_CODE"].
                                    AND NVL(A.IF_ONLINE, 0) = '0'");
                 if (dicParam.ContainsKey("CAR_BRAND_CODE") && dicParam["CAR_BRAND_CODE"].ToString() != string.Empty)
                 {
-                    uSql.Sql(@"  AND M.CAR_BRAND_CODE IN (" + dicParam["CAR_BRAND_CODE"].ToString() + ")/*品牌编码*/");
+                    uSql.Sql(@"  AND M.CAR_BRAND_CODE IN (" + QuoteInList(dicParam["CAR_BRAND_CODE"].ToString()) + ")/*品牌编码*/");
                 }
                 if (dicParam.ContainsKey("CAR_CONFIG_ID") && dicParam["CAR_CONFIG_ID"].ToString() != string.Empty)
                 {
@@ -1558,7 +1567,7 @@ AND us.USER_ID=@USER_ID and us.car_brand_code={0})", dicParam["CAR_BRAND_CODE"].
                 }
                 if (dicParam.ContainsKey("SUPPLY_STATUS") && !string.IsNullOrEmpty(dicParam["SUPPLY_STATUS"].ToString()))
                 {
-                    uSql.Sql(@"   AND B.SUPPLY_STATUS IN (" + dicParam["SUPPLY_STATUS"].ToString() + ")");
+                    uSql.Sql(@"   AND B.SUPPLY_STATUS IN (" + QuoteInList(dicParam["SUPPLY_STATUS"].ToString()) + ")");
                 }
                 uSql.Sql("IS_ENABLE", @"   AND B.IS_ENABLE = @IS_ENABLE");
                 if (dicParam.ContainsKey("CAR_COLOR_ID") && dicParam["CAR_COLOR_ID"].ToString() != string.Empty)
@@ -1573,7 +1582,7 @@ AND us.USER_ID=@USER_ID and us.car_brand_code={0})", dicParam["CAR_BRAND_CODE"].
                 {
                     uSql.Sql("USER_ID", string.Format(@" AND NVL(A.AREA_ID,'1') IN (select nvl(us.AREA_ID,'1') 
 from t_ve_db_zone_user_set us  where 1=1
-AND us.USER_ID=@USER_ID and us.car_brand_code={0})", dicParam["CAR_BRAND_CODE"].ToString()));
+AND us.USER_ID=@USER_ID{0})", dicParam.ContainsKey("CAR_BRAND_CODE") && !string.IsNullOrEmpty(dicParam["CAR_BRAND_CODE"]) ? " and us.car_brand_code IN (" + QuoteInList(dicParam["CAR_BRAND_CODE"]) + ")" : string.Empty));
                 }
                 uSql.Sql(@") T
                      GROUP BY T.CAR_BRAND_CODE,
@@ -1629,15 +1638,15 @@ AND us.USER_ID=@USER_ID and us.car_brand_code={0})", dicParam["CAR_BRAND_CODE"].
                 }
                 if (dicParam.ContainsKey("CAR_COLOR_ID") && !string.IsNullOrEmpty(dicParam["CAR_COLOR_ID"].ToString()))
                 {
-                    uSql.Sql(@"   AND D.CAR_COLOR_ID IN (" + dicParam["CAR_COLOR_ID"].ToString() + ")");
+                    uSql.Sql(@"   AND D.CAR_COLOR_ID IN (" + QuoteInList(dicParam["CAR_COLOR_ID"].ToString()) + ")");
                 }
                 if (dicParam.ContainsKey("CAR_INCOLOR_ID") && !string.IsNullOrEmpty(dicParam["CAR_INCOLOR_ID"].ToString()))
                 {
-                    uSql.Sql(@"   AND E.CAR_INCOLOR_ID IN (" + dicParam["CAR_INCOLOR_ID"].ToString() + ")");
+                    uSql.Sql(@"   AND E.CAR_INCOLOR_ID IN (" + QuoteInList(dicParam["CAR_INCOLOR_ID"].ToString()) + ")");
                 }
                 if (dicParam.ContainsKey("SUPPLY_STATUS") && !string.IsNullOrEmpty(dicParam["SUPPLY_STATUS"].ToString()))
                 {
-                    uSql.Sql(@"   AND B.SUPPLY_STATUS IN (" + dicParam["SUPPLY_STATUS"].ToString() + ")");
+                    uSql.Sql(@"   AND B.SUPPLY_STATUS IN (" + QuoteInList(dicParam["SUPPLY_STATUS"].ToString()) + ")");
                 }
                 uSql.Sql("IS_ENABLE", @"   AND B.IS_ENABLE = @IS_ENABLE");
                 uSql.Sql(@" GROUP BY B.CAR_BRAND_CODE,
@@ -1706,15 +1715,15 @@ AND us.USER_ID=@USER_ID and us.car_brand_code={0})", dicParam["CAR_BRAND_CODE"].
             }
             if (dicParam.ContainsKey("CAR_COLOR_ID") && !string.IsNullOrEmpty(dicParam["CAR_COLOR_ID"].ToString()))
             {
-                uSql.Sql(@"   AND PD.CAR_COLOR_ID IN (" + dicParam["CAR_COLOR_ID"].ToString() + ")");
+                uSql.Sql(@"   AND PD.CAR_COLOR_ID IN (" + QuoteInList(dicParam["CAR_COLOR_ID"].ToString()) + ")");
             }
             if (dicParam.ContainsKey("CAR_INCOLOR_ID") && !string.IsNullOrEmpty(dicParam["CAR_INCOLOR_ID"].ToString()))
             {
-                uSql.Sql(@"   AND PD.CAR_INCOLOR_ID IN (" + dicParam["CAR_INCOLOR_ID"].ToString() + ")");
+                uSql.Sql(@"   AND PD.CAR_INCOLOR_ID IN (" + QuoteInList(dicParam["CAR_INCOLOR_ID"].ToString()) + ")");
             }
             if (dicParam.ContainsKey("SUPPLY_STATUS") && !string.IsNullOrEmpty(dicParam["SUPPLY_STATUS"].ToString()))
             {
-                uSql.Sql(@"   AND B.SUPPLY_STATUS IN (" + dicParam["SUPPLY_STATUS"].ToString() + ")");
+                uSql.Sql(@"   AND B.SUPPLY_STATUS IN (" + QuoteInList(dicParam["SUPPLY_STATUS"].ToString()) + ")");
             }
             if (dicParam.ContainsKey("DLR_ID") && dicParam["DLR_ID"].Length > 0)
             {
@@ -1787,15 +1796,15 @@ AND us.USER_ID=@USER_ID and us.car_brand_code={0})", dicParam["CAR_BRAND_CODE"].
             }
             if (dicParam.ContainsKey("CAR_COLOR_ID") && !string.IsNullOrEmpty(dicParam["CAR_COLOR_ID"].ToString()))
             {
-                uSql.Sql(@"   AND PD.CAR_COLOR_ID IN (" + dicParam["CAR_COLOR_ID"].ToString() + ")");
+                uSql.Sql(@"   AND PD.CAR_COLOR_ID IN (" + QuoteInList(dicParam["CAR_COLOR_ID"].ToString()) + ")");
             }
             if (dicParam.ContainsKey("CAR_INCOLOR_ID") && !string.IsNullOrEmpty(dicParam["CAR_INCOLOR_ID"].ToString()))
             {
-                uSql.Sql(@"   AND PD.CAR_INCOLOR_ID IN (" + dicParam["CAR_INCOLOR_ID"].ToString() + ")");
+                uSql.Sql(@"   AND PD.CAR_INCOLOR_ID IN (" + QuoteInList(dicParam["CAR_INCOLOR_ID"].ToString()) + ")");
             }
             if (dicParam.ContainsKey("SUPPLY_STATUS") && !string.IsNullOrEmpty(dicParam["SUPPLY_STATUS"].ToString()))
             {
-                uSql.Sql(@"   AND B.SUPPLY_STATUS IN (" + dicParam["SUPPLY_STATUS"].ToString() + ")");
+                uSql.Sql(@"   AND B.SUPPLY_STATUS IN (" + QuoteInList(dicParam["SUPPLY_STATUS"].ToString()) + ")");
             }
 
             if (dicParam.ContainsKey("DLR_ID") && dicParam["DLR_ID"].Length > 0)
@@ -1881,15 +1890,15 @@ AND us.USER_ID=@USER_ID and us.car_brand_code={0})", dicParam["CAR_BRAND_CODE"].
             }
             if (dicParam.ContainsKey("CAR_COLOR_ID") && !string.IsNullOrEmpty(dicParam["CAR_COLOR_ID"].ToString()))
             {
-                uSql.Sql(@"   AND D.CAR_COLOR_ID IN (" + dicParam["CAR_COLOR_ID"].ToString() + ")");
+                uSql.Sql(@"   AND D.CAR_COLOR_ID IN (" + QuoteInList(dicParam["CAR_COLOR_ID"].ToString()) + ")");
             }
             if (dicParam.ContainsKey("CAR_INCOLOR_ID") && !string.IsNullOrEmpty(dicParam["CAR_INCOLOR_ID"].ToString()))
             {
-                uSql.Sql(@"   AND E.CAR_INCOLOR_ID IN (" + dicParam["CAR_INCOLOR_ID"].ToString() + ")");
+                uSql.Sql(@"   AND E.CAR_INCOLOR_ID IN (" + QuoteInList(dicParam["CAR_INCOLOR_ID"].ToString()) + ")");
             }
             if (dicParam.ContainsKey("SUPPLY_STATUS") && !string.IsNullOrEmpty(dicParam["SUPPLY_STATUS"].ToString()))
             {
-                uSql.Sql(@"   AND B.SUPPLY_STATUS IN (" + dicParam["SUPPLY_STATUS"].ToString() + ")");
+                uSql.Sql(@"   AND B.SUPPLY_STATUS IN (" + QuoteInList(dicParam["SUPPLY_STATUS"].ToString()) + ")");
             }
             uSql.Sql("IS_ENABLE", @"   AND B.IS_ENABLE = @IS_ENABLE");
             uSql.Sql(@" GROUP BY B.CAR_BRAND_CODE,
@@ -1966,15 +1975,15 @@ AND us.USER_ID=@USER_ID and us.car_brand_code={0})", dicParam["CAR_BRAND_CODE"].
             }
             if (dicParam.ContainsKey("CAR_COLOR_ID") && !string.IsNullOrEmpty(dicParam["CAR_COLOR_ID"].ToString()))
             {
-                uSql.Sql(@"   AND D.CAR_COLOR_ID IN (" + dicParam["CAR_COLOR_ID"].ToString() + ")");
+                uSql.Sql(@"   AND D.CAR_COLOR_ID IN (" + QuoteInList(dicParam["CAR_COLOR_ID"].ToString()) + ")");
             }
             if (dicParam.ContainsKey("CAR_INCOLOR_ID") && !string.IsNullOrEmpty(dicParam["CAR_INCOLOR_ID"].ToString()))
             {
-                uSql.Sql(@"   AND E.CAR_INCOLOR_ID IN (" + dicParam["CAR_INCOLOR_ID"].ToString() + ")");
+                uSql.Sql(@"   AND E.CAR_INCOLOR_ID IN (" + QuoteInList(dicParam["CAR_INCOLOR_ID"].ToString()) + ")");
             }
             if (dicParam.ContainsKey("SUPPLY_STATUS") && !string.IsNullOrEmpty(dicParam["SUPPLY_STATUS"].ToString()))
             {
-                uSql.Sql(@"   AND B.SUPPLY_STATUS IN (" + dicParam["SUPPLY_STATUS"].ToString() + ")");
+                uSql.Sql(@"   AND B.SUPPLY_STATUS IN (" + QuoteInList(dicParam["SUPPLY_STATUS"].ToString()) + ")");
             }
             uSql.Sql("IS_ENABLE", @"   AND B.IS_ENABLE = @IS_ENABLE");
             uSql.Sql(@" GROUP BY B.CAR_BRAND_CODE,
@@ -2045,15 +2054,15 @@ INNER JOIN MDM.T_MDM_ORG_DLR A
             }
             if (dicParam.ContainsKey("CAR_COLOR_ID") && !string.IsNullOrEmpty(dicParam["CAR_COLOR_ID"].ToString()))
             {
-                uSql.Sql(@"   AND VP.CAR_COLOR_ID IN (" + dicParam["CAR_COLOR_ID"].ToString() + ")");
+                uSql.Sql(@"   AND VP.CAR_COLOR_ID IN (" + QuoteInList(dicParam["CAR_COLOR_ID"].ToString()) + ")");
             }
             if (dicParam.ContainsKey("CAR_INCOLOR_ID") && !string.IsNullOrEmpty(dicParam["CAR_INCOLOR_ID"].ToString()))
             {
-                uSql.Sql(@"   AND VP.CAR_INCOLOR_ID IN (" + dicParam["CAR_INCOLOR_ID"].ToString() + ")");
+                uSql.Sql(@"   AND VP.CAR_INCOLOR_ID IN (" + QuoteInList(dicParam["CAR_INCOLOR_ID"].ToString()) + ")");
             }
             if (dicParam.ContainsKey("SUPPLY_STATUS") && !string.IsNullOrEmpty(dicParam["SUPPLY_STATUS"].ToString()))
             {
-                uSql.Sql(@"   AND VP.SUPPLY_STATUS IN (" + dicParam["SUPPLY_STATUS"].ToString() + ")");
+                uSql.Sql(@"   AND VP.SUPPLY_STATUS IN (" + QuoteInList(dicParam["SUPPLY_STATUS"].ToString()) + ")");
             }
             if (dicParam.ContainsKey("DLR_ID") && dicParam["DLR_ID"].Length > 0)
             {
@@ -2136,15 +2145,15 @@ INNER JOIN MDM.T_MDM_ORG_DLR A
             }
             if (dicParam.ContainsKey("CAR_COLOR_ID") && !string.IsNullOrEmpty(dicParam["CAR_COLOR_ID"].ToString()))
             {
-                uSql.Sql(@"   AND VP.CAR_COLOR_ID IN (" + dicParam["CAR_COLOR_ID"].ToString() + ")");
+                uSql.Sql(@"   AND VP.CAR_COLOR_ID IN (" + QuoteInList(dicParam["CAR_COLOR_ID"].ToString()) + ")");
             }
             if (dicParam.ContainsKey("CAR_INCOLOR_ID") && !string.IsNullOrEmpty(dicParam["CAR_INCOLOR_ID"].ToString()))
             {
-                uSql.Sql(@"   AND VP.CAR_INCOLOR_ID IN (" + dicParam["CAR_INCOLOR_ID"].ToString() + ")");
+                uSql.Sql(@"   AND VP.CAR_INCOLOR_ID IN (" + QuoteInList(dicParam["CAR_INCOLOR_ID"].ToString()) + ")");
             }
             if (dicParam.ContainsKey("SUPPLY_STATUS") && !string.IsNullOrEmpty(dicParam["SUPPLY_STATUS"].ToString()))
             {
-                uSql.Sql(@"   AND VP.SUPPLY_STATUS IN (" + dicParam["SUPPLY_STATUS"].ToString() + ")");
+                uSql.Sql(@"   AND VP.SUPPLY_STATUS IN (" + QuoteInList(dicParam["SUPPLY_STATUS"].ToString()) + ")");
             }
 
             if (dicParam.ContainsKey("DLR_ID") && dicParam["DLR_ID"].Length > 0)
@@ -2228,15 +2237,15 @@ INNER JOIN MDM.T_MDM_ORG_DLR A
             }
             if (dicParam.ContainsKey("CAR_COLOR_ID") && !string.IsNullOrEmpty(dicParam["CAR_COLOR_ID"].ToString()))
             {
-                uSql.Sql(@"   AND VP.CAR_COLOR_ID IN (" + dicParam["CAR_COLOR_ID"].ToString() + ")");
+                uSql.Sql(@"   AND VP.CAR_COLOR_ID IN (" + QuoteInList(dicParam["CAR_COLOR_ID"].ToString()) + ")");
             }
             if (dicParam.ContainsKey("CAR_INCOLOR_ID") && !string.IsNullOrEmpty(dicParam["CAR_INCOLOR_ID"].ToString()))
             {
-                uSql.Sql(@"   AND VP.CAR_INCOLOR_ID IN (" + dicParam["CAR_INCOLOR_ID"].ToString() + ")");
+                uSql.Sql(@"   AND VP.CAR_INCOLOR_ID IN (" + QuoteInList(dicParam["CAR_INCOLOR_ID"].ToString()) + ")");
             }
             if (dicParam.ContainsKey("SUPPLY_STATUS") && !string.IsNullOrEmpty(dicParam["SUPPLY_STATUS"].ToString()))
             {
-                uSql.Sql(@"   AND VP.SUPPLY_STATUS IN (" + dicParam["SUPPLY_STATUS"].ToString() + ")");
+                uSql.Sql(@"   AND VP.SUPPLY_STATUS IN (" + QuoteInList(dicParam["SUPPLY_STATUS"].ToString()) + ")");
             }
             if (dicParam.ContainsKey("DLR_ID") && dicParam["DLR_ID"].Length > 0)
             {
