@@ -64,7 +64,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
                                 when sum(m.Roll_Need) = 0 and sum(m.ROLL_HANDOUT) = 0 then -- 提车数为0,需求数是0，则误差率按0计算
                                  0
                                 when sum(m.ROLL_HANDOUT) = 0 then -- 提车数为0,需求数是5，则误差率按 [需求数*100%]=5*100%=500%计算
-                                 sum(m.Roll_Need)
+                                 sum(m.Roll_Need)*100
                                 else
                                  round(abs((sum(m.ROLL_HANDOUT) - sum(m.Roll_Need)) /
                                  sum(m.ROLL_HANDOUT)),2)*100 -- 提车数为5,需求数是0，则误差率=（5-0）/5*100%=100%
@@ -198,7 +198,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
                                 when sum(m.Roll_Need) = 0 and sum(m.ROLL_HANDOUT) = 0 then -- 提车数为0,需求数是0，则误差率按0计算
                                  0
                                 when sum(m.ROLL_HANDOUT) = 0 then -- 提车数为0,需求数是5，则误差率按 [需求数*100%]=5*100%=500%计算
-                                 sum(m.Roll_Need)
+                                 sum(m.Roll_Need)*100
                                 else
                                  round(abs((sum(m.ROLL_HANDOUT) - sum(m.Roll_Need)) /
                                  sum(m.ROLL_HANDOUT)),2)*100 -- 提车数为5,需求数是0，则误差率=（5-0）/5*100%=100%
@@ -339,7 +339,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
                                      WHEN SUM(M.ROLL_NEED) = 0 AND SUM(M.ROLL_HANDOUT) = 0 THEN -- 提车数为0,需求数是0，则误差率按0计算
                                       0
                                      WHEN SUM(M.ROLL_HANDOUT) = 0 THEN -- 提车数为0,需求数是5，则误差率按 [需求数*100%]=5*100%=500%计算
-                                      SUM(M.ROLL_NEED)
+                                      SUM(M.ROLL_NEED) * 100
                                      ELSE
                                       round(ABS((SUM(M.ROLL_HANDOUT) - SUM(M.ROLL_NEED)) / SUM(M.ROLL_HANDOUT)),2) * 100 -- 提车数为5,需求数是0，则误差率=（5-0）/5*100%=100%
                                    END,
