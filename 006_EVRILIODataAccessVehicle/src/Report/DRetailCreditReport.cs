@@ -43,7 +43,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
             }
             if (dicParam.ContainsKey("CAR_BRAND_CODE"))
             {
-                sqlParser.Sql("           AND P.CAR_BRAND_CODE IN (" + dicParam["CAR_BRAND_CODE"] + ")");
+                sqlParser.Sql("           AND P.CAR_BRAND_CODE IN ('" + QuoteListBody(dicParam["CAR_BRAND_CODE"]) + "')");
             }
 
             sqlParser.Sql("DATE_BEG", @"           AND CA.CREATED_DATE >= TO_TIMESTAMP(@DATE_BEG, 'YYYY/MM/DD')");
@@ -84,7 +84,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
                         FROM  
                         ( SELECT    M.DLR_ID ,
                         COUNT(1) AS 合同量 ,COUNT(CASE M.BUY_MODLE_ID WHEN 2 THEN 1 END) AS 合计 , 
-                        COUNT(1) AS 贴息量 
+                        COUNT(CASE WHEN M.BUY_TYPE_ID = '2' THEN 1 END) AS 贴息量 
                         FROM      T_VE_BU_SALE_ORDER M 
                         INNER JOIN T_VE_BU_SALE_ORDER_D D ON M.SALE_ORDER_ID = D.SALE_ORDER_ID  AND M.DLR_ID=D.SALE_DLR_ID
                         LEFT JOIN T_VE_DB_CREDIT_BANK BI ON D. LOAN_BANK_CODE= BI.CBANK_ID AND BI.DLR_ID=D.SALE_DLR_ID 
@@ -111,9 +111,10 @@ namespace EVRILIO.DataAccess.Vehicle.Report
             sqlParser.Sql("DATE_BEG", "AND M.SALE_ORDER_DATE >= TO_DATE(@DATE_BEG,'YYYY/MM/DD')");
             sqlParser.Sql("DATE_END", "AND M.SALE_ORDER_DATE < TO_DATE(@DATE_END,'YYYY/MM/DD')+1");
             sqlParser.Sql("BANK_CODE_LIST", "AND D.LOAN_BANK_CODE IN (@BANK_CODE_LIST)");
+            sqlParser.Sql("CAR_CONFIG_ID", "AND D.CAR_CONFIG_ID=@CAR_CONFIG_ID");
             sqlParser.Sql(@"GROUP BY M.DLR_ID ,  BI.CBANK_SHORT_NAME)
                         ");
-            sqlParser.Sql(" PIVOT(SUM(COUNTNUM) FOR CBANK_SHORT_NAME IN( '" + dicParam["BANK_NAME_LIST"] + "' )");
+            sqlParser.Sql(" PIVOT(SUM(COUNTNUM) FOR CBANK_SHORT_NAME IN( '" + QuoteListBody(dicParam["BANK_NAME_LIST"]) + "' )");
             sqlParser.Sql(@" ))C  ON C.DLR_ID = B.DLR_ID  
                     JOIN T_MDM_ORG_DLR DLR ON DLR.DLR_ID=A.DLR_ID where 1=1 
                         ");
@@ -204,7 +205,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
             sqlParser.Sql(@"     GROUP BY M.DLR_ID ,  BI.CBANK_SHORT_NAME 
                             )A 
                         ");
-            sqlParser.Sql("    PIVOT(MAX(COUNTNUM) FOR CBANK_SHORT_NAME IN( '" + dicParam["BANK_NAME_LIST"] + @"' )))   C ON C.DLR_ID = A.DLR_ID
+            sqlParser.Sql("    PIVOT(MAX(COUNTNUM) FOR CBANK_SHORT_NAME IN( '" + QuoteListBody(dicParam["BANK_NAME_LIST"]) + @"' )))   C ON C.DLR_ID = A.DLR_ID
                     JOIN T_MDM_ORG_DLR DLR ON DLR.DLR_ID=A.DLR_ID where 1=1 ");
             if (!StringHelper.IsNullOrEmpty(dicParam.SafeGet("DLR_NAME")))
             {
@@ -213,6 +214,16 @@ namespace EVRILIO.DataAccess.Vehicle.Report
             DataTable dt = sqlParser.Query(dicParam);
 
             return dt;
+        }
+
+        private static string QuoteListBody(string list)
+        {
+            string[] items = list.Split(',');
+            for (int i = 0; i < items.Length; i++)
+            {
+                items[i] = items[i].Trim().Trim('\'').Trim().Replace("'", "''");
+            }
+            return string.Join("','", items);
         }
     }
 }
