@@ -69,7 +69,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
                 AA.*,
                 CASE DLR_COME_TA 
                      WHEN 0 THEN '0.00'
-                     ELSE TO_CHAR(NVL(AA.ADVICE_AMOUNT/DLR_COME_TA,0)*100,'99999990.00') END SINGLE_COME_M,/*单批次来店成本*/
+                     ELSE TO_CHAR(NVL(AA.ADVICE_AMOUNT/DLR_COME_TA,0),'99999990.00') END SINGLE_COME_M,/*单批次来店成本*/
                 CASE DLR_COME_TA 
                      WHEN 0 THEN '0.00' 
                      ELSE  TO_CHAR(NVL(AA.DLR_NEW_INTENT/DLR_COME_TA,0)*100,'99990.00') END INTENT_HOLD_RATE,/*意向客户留有资料率*/
