@@ -41,9 +41,9 @@ namespace EVRILIO.DataAccess.Vehicle.Report
                                    0) TOTOAL_INTENT_AMOUNT, /*总体合计---新增意向客户数量-小计*/
                                NVL(COME_REAL_ORDER + REMAIN_REAL_ORDER + DEVELOP_REAL_ORDER, 0) TOTOAL_REAL_ORDER /*总体合计---实际订单Td */
                           FROM (SELECT CALCULATE_DATE,
-                                       SUM(NVL(DLR_COME_ONE + DLR_COME_TWO + DLR_COME_THR +
-                                               DLR_COME_FOR + DLR_COME_FIV + DLR_COME_SIX,
-                                               0)) COME_LA, /*自然来店批次La*/
+                                       SUM(NVL(DLR_COME_ONE, 0) + NVL(DLR_COME_TWO, 0) +
+                                           NVL(DLR_COME_THR, 0) + NVL(DLR_COME_FOR, 0) +
+                                           NVL(DLR_COME_FIV, 0) + NVL(DLR_COME_SIX, 0)) COME_LA, /*自然来店批次La*/
                                        SUM(NVL(DLR_COME_CLUB, 0)) COME_CLUB, /*展厅来店新增销售线索*/
                                        SUM(NVL(DLR_COME_INTENT_H, 0)) COME_H, /*展厅来店新增H级意向客户*/
                                        SUM(NVL(DLR_COME_INTENT_A, 0)) COME_A, /*展厅来店新增A级意向客户*/
