@@ -153,10 +153,10 @@ namespace EVRILIO.DataAccess.Vehicle.Report
                                       FROM T_VE_BU_DISCOUNT_ORDER A
                                      WHERE A.HANDLE_STATUS IN ('13', '15', '35', '30', '38')
                                      GROUP BY A.CAR_SERIES_ID) BB,
-                                   V_VE_PRODUCE CC,
-                                   T_VE_BU_DISCOUNT_ORDER DD
+                                   V_VE_PRODUCE CC
                              WHERE BB.CAR_SERIES_ID = CC.CAR_SERIES_ID
-                               AND CC.CAR_SERIES_ID = DD.CAR_SERIES_ID
+                               AND EXISTS (SELECT 1 FROM T_VE_BU_DISCOUNT_ORDER DD
+                                            WHERE CC.CAR_SERIES_ID = DD.CAR_SERIES_ID
                              ");
             sqlParser.Sql(sbSql.ToString());
             if (dicData.ContainsKey("DLR_ID") && !string.IsNullOrEmpty(dicData["DLR_ID"]))
@@ -185,7 +185,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
             //折扣有效期
             sqlParser.Condition("BEGIN_DATE", "  AND dd.BEGIN_DATE >= TO_DATE(@BEGIN_DATE,'YYYY-MM-DD')", DbDataType.VarChar);
             sqlParser.Condition("END_DATE", "  AND dd.END_DATE <= TO_DATE(@END_DATE,'YYYY-MM-DD')", DbDataType.VarChar);
-            sqlParser.Sql(@" GROUP BY CC.CAR_SERIES_CNCODE");
+            sqlParser.Sql(@") GROUP BY CC.CAR_SERIES_CNCODE");
             DataTable dtDiscount = sqlParser.Query(dicData);
             return dtDiscount;
         }
