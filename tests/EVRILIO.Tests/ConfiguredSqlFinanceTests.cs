@@ -7,6 +7,7 @@ using EVRILIO.DataAccess.Common.Finance;
 using EVRILIO.DataAccess.Common.Finance.DLRGathering;
 using EVRILIO.DataAccess.Vehicle.Finance;
 using EVRILIO.DataAccess.Vehicle.Finance.DLRFinance.Gathering;
+using EVRILIO.DataAccess.Vehicle.Report;
 using EVRILIO.Tools;
 using VELTALIX.TEC.Data.Data2;
 using Xunit;
@@ -471,6 +472,26 @@ namespace EVRILIO.Tests
             finally
             {
                 tran.Rollback();
+            }
+        }
+
+        [Fact]
+        public void CollectInvoiceReportListsTheCollectionsAndTheBalanceQueryFiltersThemByAccount()
+        {
+            Execute(@"insert into t_mdm_org_dlr (dlr_id, dlr_short_name) values ('DRVD20', '己店');
+                insert into t_mdm_car_brand (car_brand_code, car_brand_cn) values ('BRVD20', '甲品牌');
+                insert into t_ve_bu_inv_collect_m (collect_invoice_m_id, collect_bill_no, dlr_id, apply_dlr_id, car_brand_code, dlr_account_code, model_name, inv_amount)
+                    values ('CRVD20', 'NRVD20', 'DRVD20', 'DRVD20', 'BRVD20', 'ARVD20', 'VE', 1000)");
+            try
+            {
+                DataTable report = (DataTable)new DCollectInvoiceReport().QueryCollectInvoiceReport(Values("DLR_ID", "DRVD20"))[StaticConstant.DT_RESULT];
+                Assert.Equal(1000m, Assert.Single(report.Rows.Cast<DataRow>())["INV_AMOUNT"]);
+                DataTable balance = new DCollectBalanceQuery().QueryCollectBalance(Values("DLR_ID", "DRVD20", "DLR_ACCOUNT_CODE", "ARVD20"));
+                Assert.Equal("NRVD20", Assert.Single(balance.Rows.Cast<DataRow>())["COLLECT_BILL_NO"]);
+            }
+            finally
+            {
+                Execute("delete from t_mdm_org_dlr where dlr_id = 'DRVD20'; delete from t_mdm_car_brand where car_brand_code = 'BRVD20'; delete from t_ve_bu_inv_collect_m where collect_invoice_m_id = 'CRVD20'");
             }
         }
     }
