@@ -494,5 +494,24 @@ namespace EVRILIO.Tests
                 Execute("delete from t_mdm_org_dlr where dlr_id = 'DRVD20'; delete from t_mdm_car_brand where car_brand_code = 'BRVD20'; delete from t_ve_bu_inv_collect_m where collect_invoice_m_id = 'CRVD20'");
             }
         }
+
+        [Fact]
+        public void CityNewOrderDistributionCountsAnOrderOfTwoLinesOnce()
+        {
+            Execute(@"insert into t_mdm_org_dlr (dlr_id, dlr_short_name) values ('DRVD21', '庚店');
+                insert into t_ve_bu_sale_feat_report (sale_feat_id, dlr_id, sale_order_code, sale_order_date, pur_qty) values ('FRVD21', 'DRVD21', 'ORVD21', timestamp '2024-03-05 10:00:00', 1);
+                insert into t_ve_bu_sale_order (sale_order_id, sale_order_code) values ('SRVD21', 'ORVD21');
+                insert into t_ve_bu_sale_order_d (sale_order_d_id, sale_order_id) values ('SDRVD21', 'SRVD21'), ('SDRVD22', 'SRVD21')");
+            try
+            {
+                DataTable dt = new DCityNewOrderDistribution().QueryCityNewOrder(Values("DLR_ID_LIST", "'DRVD21'", "ORDER_MONTH", "2024-03"));
+                Assert.Equal(1m, Assert.Single(dt.Rows.Cast<DataRow>())["COUNT"]);
+            }
+            finally
+            {
+                Execute(@"delete from t_mdm_org_dlr where dlr_id = 'DRVD21'; delete from t_ve_bu_sale_feat_report where sale_feat_id = 'FRVD21';
+                    delete from t_ve_bu_sale_order where sale_order_id = 'SRVD21'; delete from t_ve_bu_sale_order_d where sale_order_id = 'SRVD21'");
+            }
+        }
     }
 }
