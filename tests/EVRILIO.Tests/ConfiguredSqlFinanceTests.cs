@@ -513,5 +513,32 @@ namespace EVRILIO.Tests
                     delete from t_ve_bu_sale_order where sale_order_id = 'SRVD21'; delete from t_ve_bu_sale_order_d where sale_order_id = 'SRVD21'");
             }
         }
+
+        [Fact]
+        public void CarTurnSummaryCountsTheEndDayAndItsExportKeepsToTheUsersDealers()
+        {
+            Execute(@"insert into t_mdm_org_dlr (dlr_id, dlr_short_name, org_type) values ('DRVD22', '辛店', '1');
+                insert into t_ve_bu_pur_order (pur_order_id, pur_order_code, dlr_id) values ('PRVD22', 'NRVD22', 'DRVD22'), ('PRVD23', 'NRVD23', 'DRVD22');
+                insert into t_ve_bu_pur_order_d (pur_order_d_id, pur_order_id, car_id, car_config_id, car_color_id, car_incolor_id, source_pur_order_d_id, created_date) values
+                    ('PDRVD22', 'PRVD22', 'CRVD22', 'KRVD22', 'YRVD22', 'IRVD22', 'PDRVD23', timestamp '2024-03-05 15:00:00'), ('PDRVD23', 'PRVD23', 'CRVD23', 'KRVD22', 'YRVD22', 'IRVD22', null, null);
+                insert into t_mdm_dlr_car (car_id, vin) values ('CRVD22', 'VRVD22'), ('CRVD23', 'VRVD23');
+                insert into v_ve_base_cartypeconfig (car_config_id) values ('KRVD22');
+                insert into v_ve_base_cartypeconfigcolor (car_config_id, car_color_id, car_incolor_id) values ('KRVD22', 'YRVD22', 'IRVD22');
+                insert into t_mdm_car_color (car_color_id) values ('YRVD22'); insert into t_mdm_car_incolor (car_incolor_id) values ('IRVD22')");
+            try
+            {
+                DDLRCarTurnReport report = new DDLRCarTurnReport();
+                DataTable summary = report.QueryDLRCarTurnReport_BaseSeries(Values("DLR_ID", "DRVD22", "TRUN_DATE_END", "2024-03-05"));
+                Assert.Equal(1, Convert.ToInt32(Assert.Single(summary.Rows.Cast<DataRow>())["QTY"]));
+                Assert.Equal("NRVD22", Assert.Single(report.QueryDLRCarTurnReportForExcel(Values("DLR_ID", "DRVD22")).Rows.Cast<DataRow>())["采购单单号"]);
+                Assert.Empty(report.QueryDLRCarTurnReportForExcel(Values("USER_ID", "URVD22")).Rows);
+            }
+            finally
+            {
+                Execute(@"delete from t_mdm_org_dlr where dlr_id = 'DRVD22'; delete from t_ve_bu_pur_order where dlr_id = 'DRVD22'; delete from t_ve_bu_pur_order_d where pur_order_d_id in ('PDRVD22', 'PDRVD23');
+                    delete from t_mdm_dlr_car where car_id in ('CRVD22', 'CRVD23'); delete from v_ve_base_cartypeconfig where car_config_id = 'KRVD22';
+                    delete from v_ve_base_cartypeconfigcolor where car_config_id = 'KRVD22'; delete from t_mdm_car_color where car_color_id = 'YRVD22'; delete from t_mdm_car_incolor where car_incolor_id = 'IRVD22'");
+            }
+        }
     }
 }
