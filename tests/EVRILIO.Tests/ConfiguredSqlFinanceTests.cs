@@ -540,5 +540,23 @@ namespace EVRILIO.Tests
                     delete from v_ve_base_cartypeconfigcolor where car_config_id = 'KRVD22'; delete from t_mdm_car_color where car_color_id = 'YRVD22'; delete from t_mdm_car_incolor where car_incolor_id = 'IRVD22'");
             }
         }
+
+        [Fact]
+        public void SaleReturnReportFiltersByCarConfig()
+        {
+            Execute(@"insert into t_mdm_org_dlr (dlr_id, dlr_short_name) values ('DRVD25', '壬店');
+                insert into t_ve_bu_sale_return_order (sale_order_retrun_id, vin, order_dlr_id, car_config_id, car_color_id) values ('RRVD25', 'VRVD25', 'DRVD25', 'KRVD25', 'YRVD25');
+                insert into t_mdm_dlr_car (vin) values ('VRVD25'); insert into v_ve_base_cartypeconfig_mv (car_config_id) values ('KRVD25'); insert into t_mdm_car_color (car_color_id) values ('YRVD25')");
+            try
+            {
+                DataTable dt = new DDLRReturnDetailReport().QuerySaleReturn(Values("DLR_ID_LIST", "DRVD25", "CAR_CONFIG_ID", "KRVD25"));
+                Assert.Equal("VRVD25", Assert.Single(dt.Rows.Cast<DataRow>())["VIN"]);
+            }
+            finally
+            {
+                Execute(@"delete from t_mdm_org_dlr where dlr_id = 'DRVD25'; delete from t_ve_bu_sale_return_order where sale_order_retrun_id = 'RRVD25';
+                    delete from t_mdm_dlr_car where vin = 'VRVD25'; delete from v_ve_base_cartypeconfig_mv where car_config_id = 'KRVD25'; delete from t_mdm_car_color where car_color_id = 'YRVD25'");
+            }
+        }
     }
 }
