@@ -168,5 +168,16 @@ namespace EVRILIO.Tests
                 Assert.Equal(new[] { "35|35" }, Rows(tran, "SELECT C.ASTATUS, D.INVOICE_APPLY_STATUS FROM T_VE_BU_INV_COLLECT_M C, T_VE_BU_INV_APPLY_D D WHERE C.COLLECT_INVOICE_M_ID = 'C8956' AND D.INV_APPLY_D_ID = 'D8956'"));
             });
         }
+
+        private static string[] Cells(DataTable table, params string[] columns)
+        {
+            return table.Rows.Cast<DataRow>().Select(r => string.Join("|", columns.Select(c => r[c]))).ToArray();
+        }
+
+        [Fact]
+        public void NationalDealerListIsOneRowPerBrand()
+        {
+            Assert.Equal(new[] { "NISSAN|日产" }, Cells(new DDlrStoreAndOrdersMactingRate().QueryAllDlr(Values("COUNT_TYPE", "0", "DLR_ID_LIST", "HOST")), "CAR_BRAND_CODE", "CAR_BRAND_CN"));
+        }
     }
 }
