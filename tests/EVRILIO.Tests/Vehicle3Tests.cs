@@ -179,5 +179,24 @@ namespace EVRILIO.Tests
         {
             Assert.Equal(new[] { "NISSAN|日产" }, Cells(new DDlrStoreAndOrdersMactingRate().QueryAllDlr(Values("COUNT_TYPE", "0", "DLR_ID_LIST", "HOST")), "CAR_BRAND_CODE", "CAR_BRAND_CN"));
         }
+
+        [Fact]
+        public void PAIncomeListsARecordWithTwoCashBillsOnce()
+        {
+            Execute("INSERT INTO V_CYVATRA_DLR_ORG_PA (DLR_ID, DLR_SHORT_NAME, CAR_BRAND_CODE) VALUES ('D8960', '店', 'NISSAN')");
+            Execute("INSERT INTO T_VE_BU_DLR_ACCOUNT_R_INFO (DLR_ACCOUNT_R_INFO_ID, DLR_ID, CAR_BRAND_CODE, AUDIT_STATUS, MODEL_NAME, TRAN_AMOUNT) VALUES ('R8960', 'D8960', 'NISSAN', '2', 'PA', 100)");
+            Execute("INSERT INTO T_VE_FI_FINANCE_CASH_BILL (CASH_BILL_ID, CASH_BILL_NO, LINK_ORDER_ID) VALUES ('B8960A', 'CB8960', 'R8960')");
+            Execute("INSERT INTO T_VE_FI_FINANCE_CASH_BILL (CASH_BILL_ID, CASH_BILL_NO, LINK_ORDER_ID) VALUES ('B8960B', 'CB8960', 'R8960')");
+            try
+            {
+                Assert.Equal(new[] { "D8960|100|CB8960" }, Cells((DataTable)new DFrmStorageReport().QueryFrmDlrDailyIncomePA(Values("DLR_ID", "D8960"))[StaticConstant.DT_RESULT], "DLR_ID", "TRAN_AMOUNT", "CASH_BILL_NO"));
+            }
+            finally
+            {
+                Execute("DELETE FROM T_VE_FI_FINANCE_CASH_BILL WHERE LINK_ORDER_ID = 'R8960'");
+                Execute("DELETE FROM T_VE_BU_DLR_ACCOUNT_R_INFO WHERE DLR_ACCOUNT_R_INFO_ID = 'R8960'");
+                Execute("DELETE FROM V_CYVATRA_DLR_ORG_PA WHERE DLR_ID = 'D8960'");
+            }
+        }
     }
 }
