@@ -198,5 +198,32 @@ namespace EVRILIO.Tests
                 Execute("DELETE FROM V_CYVATRA_DLR_ORG_PA WHERE DLR_ID = 'D8960'");
             }
         }
+
+        [Fact]
+        public void FreeBoardShowsTheCityGroupAndOnlyTheUsersDealers()
+        {
+            Execute("INSERT INTO T_MDM_ORG_DLR (DLR_ID, DLR_SHORT_NAME, CAR_BRAND_CODE) VALUES ('D8961', '看板店', 'NISSAN')");
+            Execute("INSERT INTO T_VE_DB_CAR_STOCK_HOUSE (CAR_STOCK_HOUSE_ID, CAR_HOUSE_NAME) VALUES ('S8961', '发车库')");
+            Execute("INSERT INTO T_VE_DB_CAR_STOCK_HOUSE (CAR_STOCK_HOUSE_ID, CAR_HOUSE_NAME, ANSWER_CODE) VALUES ('R8961', '收车库', 'A8961')");
+            Execute("INSERT INTO T_VE_BU_PUR_ORDER (PUR_ORDER_ID, DLR_ID, CASH_TYPE_ID) VALUES ('P8961', 'D8961', '8')");
+            Execute("INSERT INTO T_VE_BU_PUR_ORDER_D (PUR_ORDER_D_ID, PUR_ORDER_ID, SEND_SH_ID, RECEIVE_SH_ID, PUR_STATUS, CAR_BRAND_CODE) VALUES ('PD8961', 'P8961', 'S8961', 'A8961', '400', 'NISSAN')");
+            Execute("INSERT INTO T_VE_DB_CITY_HOUSE_M (CITY_HOUSE_M_ID, CAR_STOCK_HOUSE_ID, CITY_DLR_GROUP_NAME, MATCHING_BOARD_NUM, IS_ENABLE) VALUES ('M8961', 'S8961', '城市组', 6, '1')");
+            Execute("INSERT INTO T_VE_DB_CITY_HOUSE_D (CITY_HOUSE_M_ID, CAR_STOCK_HOUSE_ID, IS_ENABLE) VALUES ('M8961', 'R8961', '1')");
+            try
+            {
+                Func<Dictionary<string, string>, string[]> board = v => Cells((DataTable)new DFreeBorad().QueryFreeBorad(v)[StaticConstant.DT_RESULT], "DLR_SHORT_NAME", "CONTAIN_CNT", "CITY_DLR_GROUP_NAME");
+                Assert.Equal(new[] { "看板店|6|城市组" }, board(Values("USER_ID", "U001", "DLR_IDS", "D8961")));
+                Assert.Empty(board(Values("USER_ID", "U001")));
+            }
+            finally
+            {
+                Execute("DELETE FROM T_VE_DB_CITY_HOUSE_D WHERE CITY_HOUSE_M_ID = 'M8961'");
+                Execute("DELETE FROM T_VE_DB_CITY_HOUSE_M WHERE CITY_HOUSE_M_ID = 'M8961'");
+                Execute("DELETE FROM T_VE_BU_PUR_ORDER_D WHERE PUR_ORDER_ID = 'P8961'");
+                Execute("DELETE FROM T_VE_BU_PUR_ORDER WHERE PUR_ORDER_ID = 'P8961'");
+                Execute("DELETE FROM T_VE_DB_CAR_STOCK_HOUSE WHERE CAR_STOCK_HOUSE_ID IN ('S8961', 'R8961')");
+                Execute("DELETE FROM T_MDM_ORG_DLR WHERE DLR_ID = 'D8961'");
+            }
+        }
     }
 }
