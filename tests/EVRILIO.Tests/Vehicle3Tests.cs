@@ -225,5 +225,32 @@ namespace EVRILIO.Tests
                 Execute("DELETE FROM T_MDM_ORG_DLR WHERE DLR_ID = 'D8961'");
             }
         }
+
+        [Fact]
+        public void DistributeSubtotalIsOnePerDealerAndSeries()
+        {
+            Execute("INSERT INTO T_MDM_ORG_DLR (DLR_ID, DLR_SHORT_NAME, CAR_BRAND_CODE) VALUES ('D8962', '分配店', 'NISSAN')");
+            Execute("INSERT INTO T_VE_BU_PUR_ORDER (PUR_ORDER_ID, DLR_ID) VALUES ('P8962', 'D8962')");
+            foreach (string k in new[] { "A", "B" })
+            {
+                Execute("INSERT INTO V_VE_BASE_CARTYPECONFIGCOLOR (CAR_CONFIG_ID, CAR_COLOR_ID, CAR_INCOLOR_ID, CAR_SERIES_CNCODE, BASE_SERIES_CNCODE, IS_ENABLE) VALUES ('C8962" + k + "', 'X', 'Y', '系/S8962', '基准" + k + "', '1')");
+                Execute("INSERT INTO T_VE_BU_PUR_ORDER_D (PUR_ORDER_D_ID, PUR_ORDER_ID, DLR_ID, VIN, CAR_CONFIG_ID, CAR_COLOR_ID, CAR_INCOLOR_ID, PUR_STATUS) VALUES ('PD8962" + k + "', 'P8962', 'D8962', 'V8962" + k + "', 'C8962" + k + "', 'X', 'Y', '600')");
+                Execute("INSERT INTO T_MDM_DLR_CAR_STORE (VIN) VALUES ('V8962" + k + "')");
+                Execute("INSERT INTO T_MDM_DLR_CAR (VIN) VALUES ('V8962" + k + "')");
+            }
+            try
+            {
+                Assert.Equal(new[] { "基准A|1", "基准B|1", "小计|2" }, Cells(new DDlrDistributeStat().QueryDlrDistributeStat(Values("SHOWMODE", "2", "CARSTATE", "0", "DLR_TYPE", "", "DLR_IDS", "D8962")), "BASE_SERIES_CNCODE", "CARSERIESTOT"));
+            }
+            finally
+            {
+                Execute("DELETE FROM T_MDM_DLR_CAR WHERE VIN IN ('V8962A', 'V8962B')");
+                Execute("DELETE FROM T_MDM_DLR_CAR_STORE WHERE VIN IN ('V8962A', 'V8962B')");
+                Execute("DELETE FROM T_VE_BU_PUR_ORDER_D WHERE PUR_ORDER_ID = 'P8962'");
+                Execute("DELETE FROM T_VE_BU_PUR_ORDER WHERE PUR_ORDER_ID = 'P8962'");
+                Execute("DELETE FROM V_VE_BASE_CARTYPECONFIGCOLOR WHERE CAR_CONFIG_ID IN ('C8962A', 'C8962B')");
+                Execute("DELETE FROM T_MDM_ORG_DLR WHERE DLR_ID = 'D8962'");
+            }
+        }
     }
 }
