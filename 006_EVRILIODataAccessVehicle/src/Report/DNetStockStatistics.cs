@@ -255,7 +255,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
             }
 
             //经销商条件
-            if (dicData.ContainsKey("DLR_ID"))
+            if (dicData.ContainsKey("DLR_ID") && !StringHelper.IsNullOrEmpty(dicData["DLR_ID"].ToString()))
             {
                 q1.Sql(StringHelper.GetQueryConditionUseOr(dicData["DLR_ID"].ToString().Trim(), "A.DLR_ID", 600));
             }
@@ -314,7 +314,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
             }
 
             //经销商条件
-            if (dicData.ContainsKey("DLR_ID"))
+            if (dicData.ContainsKey("DLR_ID") && !StringHelper.IsNullOrEmpty(dicData["DLR_ID"].ToString()))
             {
                 q1.Sql(StringHelper.GetQueryConditionUseOr(dicData["DLR_ID"].ToString().Trim(), "B.DLR_ID", 600));
             }
