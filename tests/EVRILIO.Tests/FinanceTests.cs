@@ -10,6 +10,7 @@ using EVRILIO.DataAccess.Common.Finance.DLRGathering;
 using EVRILIO.DataAccess.Vehicle.Finance;
 using EVRILIO.DataAccess.Vehicle.Finance.DLRFinance.Gathering;
 using EVRILIO.DataAccess.Vehicle.Finance.DLRFinance.Refund;
+using EVRILIO.DataAccess.Vehicle.Report;
 using EVRILIO.Tools;
 using VELTALIX.TEC.Data.Data2;
 using Xunit;
@@ -248,6 +249,12 @@ namespace EVRILIO.Tests
             {
                 Execute("delete from t_fi_bank_msg where electro_money_id in ('FB09A', 'FB09B'); delete from t_fi_money_send where electro_money_id in ('FB09A', 'FB09B')");
             }
+        }
+
+        [Fact]
+        public void OnLineDistributedDetailPageRuns()
+        {
+            Assert.Equal(0, new DOnLineDistributedDetail().QueryOnLineDistributedDetailDataPage(Values("PUR_STATUS", "0"))["TOTAL_COUNT"]);
         }
     }
 }
