@@ -256,5 +256,27 @@ namespace EVRILIO.Tests
         {
             Assert.Equal(0, new DOnLineDistributedDetail().QueryOnLineDistributedDetailDataPage(Values("PUR_STATUS", "0"))["TOTAL_COUNT"]);
         }
+
+        [Fact]
+        public void OleOrderCompareIsFilteredByColourAndDatesWithoutADealer()
+        {
+            Execute(@"insert into t_mdm_org_dlr (dlr_id, dlr_short_name, car_brand_code, big_area_id, province_id) values ('FG10', '甲店', '1', 'FGA10', 'FGP10');
+                insert into t_mdm_org_big_area (big_area_id, big_area_name) values ('FGA10', '华南'); insert into t_mdm_org_province (province_id, province_name) values ('FGP10', '广东');
+                insert into t_mdm_car_color (car_color_id, car_color_code, car_color_name) values ('FGC1', 'R1', '红'), ('FGC2', 'W1', '白');
+                insert into t_ve_bu_sale_order (sale_order_id, sale_order_code, dlr_id, car_brand_code) values ('FGS10', 'XSFG10', 'FG10', '1');
+                insert into t_ve_bu_sale_order_d (sale_order_d_id, sale_order_id, car_config_id, car_color_id, first_gathering_date) values ('FGD1', 'FGS10', 'K1', 'FGC1', timestamp '2024-03-05 10:00:00'),
+                  ('FGD2', 'FGS10', 'K1', 'FGC2', timestamp '2024-03-05 11:00:00'), ('FGD3', 'FGS10', 'K1', 'FGC1', timestamp '2024-04-05 10:00:00')");
+            try
+            {
+                IDictionary<string, object> page = new DOleOrderCompare().QueryOleOrderCompare(Values("CAR_BRAND_CODE", "1", "CAR_COLOR", "R1",
+                    "CHA_START_DATE", "2024-03-01 00:00:00", "CHA_END_DATE", "2024-03-31 23:59:59").ToDictionary(p => p.Key, p => (object)p.Value));
+                Assert.Equal(new DateTime(2024, 3, 5, 10, 0, 0), Assert.Single(((DataTable)page[StaticConstant.DT_RESULT]).Rows.Cast<DataRow>())["FIRST_GATHERING_DATE"]);
+            }
+            finally
+            {
+                Execute(@"delete from t_mdm_org_dlr where dlr_id = 'FG10'; delete from t_mdm_org_big_area where big_area_id = 'FGA10'; delete from t_mdm_org_province where province_id = 'FGP10';
+                    delete from t_mdm_car_color where car_color_id in ('FGC1', 'FGC2'); delete from t_ve_bu_sale_order where sale_order_id = 'FGS10'; delete from t_ve_bu_sale_order_d where sale_order_id = 'FGS10'");
+            }
+        }
     }
 }
