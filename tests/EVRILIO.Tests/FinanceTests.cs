@@ -278,5 +278,24 @@ namespace EVRILIO.Tests
                     delete from t_mdm_car_color where car_color_id in ('FGC1', 'FGC2'); delete from t_ve_bu_sale_order where sale_order_id = 'FGS10'; delete from t_ve_bu_sale_order_d where sale_order_id = 'FGS10'");
             }
         }
+
+        [Fact]
+        public void NetStockIsCountedOnTheSecondLevelOutlet()
+        {
+            Execute(@"insert into t_mdm_org_dlr (dlr_id, dlr_short_name, parent_dlr_id, comp_type) values ('FG20', '一网', 'FG20', 'D'), ('FG21', '二网', 'FG20', 'D');
+                insert into v_cyvatra_org_brand_relation (dlr_id, car_brand_code, relation_type) values ('FG20', '1', '0');
+                insert into v_ve_base_cartypeconfig_mv (car_config_id, car_series_code, base_series_code) values ('FGK20', 'S20', 'B20');
+                insert into t_ve_daily_dlr_storage (dlr_id, car_config_id, car_brand_code) values ('FG21', 'FGK20', '1')");
+            try
+            {
+                DataTable dt = new DNetStockStatistics().QueryNetStockStatistics(Values("SHOW_TYPE", "1", "IS_PARNET", "0", "DLR_ID", "FG20", "CAR_BRAND_CODE", "1"));
+                Assert.Equal("1", dt.Rows.Cast<DataRow>().Single(r => r["CHILD_NAME"].ToString() == "二网")["NUM"]);
+            }
+            finally
+            {
+                Execute(@"delete from t_mdm_org_dlr where dlr_id in ('FG20', 'FG21'); delete from v_cyvatra_org_brand_relation where dlr_id = 'FG20';
+                    delete from v_ve_base_cartypeconfig_mv where car_config_id = 'FGK20'; delete from t_ve_daily_dlr_storage where dlr_id = 'FG21'");
+            }
+        }
     }
 }
