@@ -297,5 +297,21 @@ namespace EVRILIO.Tests
                     delete from v_ve_base_cartypeconfig_mv where car_config_id = 'FGK20'; delete from t_ve_daily_dlr_storage where dlr_id = 'FG21'");
             }
         }
+
+        [Fact]
+        public void OtherCollectBalanceKeepsInvoicesCreatedLaterOnTheEndDay()
+        {
+            Execute(@"insert into t_ve_bu_oth_inv_collect (oth_inv_collect_id, oth_inv_collect_no, dlr_id, is_enable) values ('FGC30', 'HZFG30', 'FG30', '1');
+                insert into t_ve_bu_oth_inv (inv_oth_id, oth_inv_collect_id, created_date, is_enable) values ('FGI30', 'FGC30', timestamp '2024-03-05 15:00:00', '1')");
+            try
+            {
+                DataTable dt = (DataTable)new DOtherCollectBalanceQuery().QueryOtherCollectBalance(Values("DLR_ID", "FG30", "INV_CREATED_DATE_MAX", "2024-03-05"))["#QUERYDATA#"];
+                Assert.Equal("HZFG30", Assert.Single(dt.Rows.Cast<DataRow>())["OTH_INV_COLLECT_NO"]);
+            }
+            finally
+            {
+                Execute("delete from t_ve_bu_oth_inv_collect where oth_inv_collect_id = 'FGC30'; delete from t_ve_bu_oth_inv where inv_oth_id = 'FGI30'");
+            }
+        }
     }
 }
