@@ -73,7 +73,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
                                 when sum(m1.Roll_Need) = 0 and sum(m1.ROLL_HANDOUT) = 0 then -- 提车数为0,需求数是0，则误差率按0计算
                                  0
                                 when sum(m1.ROLL_HANDOUT) = 0 then -- 提车数为0,需求数是5，则误差率按 [需求数*100%]=5*100%=500%计算
-                                 sum(m1.Roll_Need)
+                                 sum(m1.Roll_Need)*100
                                 else
                                  round(abs((sum(m1.ROLL_HANDOUT) - sum(m1.Roll_Need)) /
                                  sum(m1.ROLL_HANDOUT)),2)*100 -- 提车数为5,需求数是0，则误差率=（5-0）/5*100%=100%
@@ -82,7 +82,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
                                 when sum(m2.Roll_Need) = 0 and sum(m2.ROLL_HANDOUT) = 0 then -- 提车数为0,需求数是0，则误差率按0计算
                                  0
                                 when sum(m2.ROLL_HANDOUT) = 0 then -- 提车数为0,需求数是5，则误差率按 [需求数*100%]=5*100%=500%计算
-                                 sum(m2.Roll_Need)
+                                 sum(m2.Roll_Need)*100
                                 else
                                  round(abs((sum(m2.ROLL_HANDOUT) - sum(m2.Roll_Need)) /
                                  sum(m2.ROLL_HANDOUT)),2)*100 -- 提车数为5,需求数是0，则误差率=（5-0）/5*100%=100%
@@ -207,7 +207,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
                                 when sum(m1.Roll_Need) = 0 and sum(m1.ROLL_HANDOUT) = 0 then -- 提车数为0,需求数是0，则误差率按0计算
                                  0
                                 when sum(m1.ROLL_HANDOUT) = 0 then -- 提车数为0,需求数是5，则误差率按 [需求数*100%]=5*100%=500%计算
-                                 sum(m1.Roll_Need)
+                                 sum(m1.Roll_Need)*100
                                 else
                                  round(abs((sum(m1.ROLL_HANDOUT) - sum(m1.Roll_Need)) /
                                  sum(m1.ROLL_HANDOUT)),2)*100 -- 提车数为5,需求数是0，则误差率=（5-0）/5*100%=100%
@@ -216,7 +216,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
                                 when sum(m2.Roll_Need) = 0 and sum(m2.ROLL_HANDOUT) = 0 then -- 提车数为0,需求数是0，则误差率按0计算
                                  0
                                 when sum(m2.ROLL_HANDOUT) = 0 then -- 提车数为0,需求数是5，则误差率按 [需求数*100%]=5*100%=500%计算
-                                 sum(m2.Roll_Need)
+                                 sum(m2.Roll_Need)*100
                                 else
                                  round(abs((sum(m2.ROLL_HANDOUT) - sum(m2.Roll_Need)) /
                                  sum(m2.ROLL_HANDOUT)),2)*100 -- 提车数为5,需求数是0，则误差率=（5-0）/5*100%=100%
@@ -348,7 +348,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
                                      WHEN SUM(M1.ROLL_NEED) = 0 AND SUM(M1.ROLL_HANDOUT) = 0 THEN -- 提车数为0,需求数是0，则误差率按0计算
                                       0
                                      WHEN SUM(M1.ROLL_HANDOUT) = 0 THEN -- 提车数为0,需求数是5，则误差率按 [需求数*100%]=5*100%=500%计算
-                                      SUM(M1.ROLL_NEED)
+                                      SUM(M1.ROLL_NEED) * 100
                                      ELSE
                                       round(ABS((SUM(M1.ROLL_HANDOUT) - SUM(M1.ROLL_NEED)) /
                                           SUM(M1.ROLL_HANDOUT)),2) * 100 -- 提车数为5,需求数是0，则误差率=（5-0）/5*100%=100%
@@ -358,7 +358,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
                                      WHEN SUM(M2.ROLL_NEED) = 0 AND SUM(M2.ROLL_HANDOUT) = 0 THEN -- 提车数为0,需求数是0，则误差率按0计算
                                       0
                                      WHEN SUM(M2.ROLL_HANDOUT) = 0 THEN -- 提车数为0,需求数是5，则误差率按 [需求数*100%]=5*100%=500%计算
-                                      SUM(M2.ROLL_NEED)
+                                      SUM(M2.ROLL_NEED) * 100
                                      ELSE
                                       round(ABS((SUM(M2.ROLL_HANDOUT) - SUM(M2.ROLL_NEED)) /
                                           SUM(M2.ROLL_HANDOUT)),2) * 100 -- 提车数为5,需求数是0，则误差率=（5-0）/5*100%=100%
