@@ -86,15 +86,15 @@ namespace EVRILIO.DataAccess.Vehicle.Report
                 (SELECT 
                 SUBSTR(KPIS_REP.CALCULATE_DATE,0,6) KPIS_MONTH,/*月份*/
                 SUM(NVL(KPIS_REP.ADVICE_AMOUNT,0)) ADVICE_AMOUNT,/*广宣投入(元)*/
-                SUM(NVL(KPIS_REP.DLR_COME_ONE+KPIS_REP.DLR_COME_TWO+KPIS_REP.DLR_COME_THR+
-                                              KPIS_REP.DLR_COME_FOR+KPIS_REP.DLR_COME_FIV+
-                                              KPIS_REP.DLR_COME_SIX,0))+
-                 SUM(NVL(KPIS_REP.DLR_RETAIN_ONE+KPIS_REP.DLR_RETAIN_TWO+KPIS_REP.DLR_RETAIN_THR+
-                                              KPIS_REP.DLR_RETAIN_FOR+KPIS_REP.DLR_RETAIN_FIV+
-                                              KPIS_REP.DLR_RETAIN_SIX,0))+ 
-               SUM(NVL(KPIS_REP.DLR_DEVELOP_ONE+KPIS_REP.DLR_DEVELOP_TWO+KPIS_REP.DLR_DEVELOP_THR+
-                                              KPIS_REP.DLR_DEVELOP_FOR+KPIS_REP.DLR_DEVELOP_FIV+
-                                              KPIS_REP.DLR_DEVELOP_SIX,0))                                                          
+                SUM(NVL(KPIS_REP.DLR_COME_ONE,0)+NVL(KPIS_REP.DLR_COME_TWO,0)+NVL(KPIS_REP.DLR_COME_THR,0)+
+                                              NVL(KPIS_REP.DLR_COME_FOR,0)+NVL(KPIS_REP.DLR_COME_FIV,0)+
+                                              NVL(KPIS_REP.DLR_COME_SIX,0))+
+                 SUM(NVL(KPIS_REP.DLR_RETAIN_ONE,0)+NVL(KPIS_REP.DLR_RETAIN_TWO,0)+NVL(KPIS_REP.DLR_RETAIN_THR,0)+
+                                              NVL(KPIS_REP.DLR_RETAIN_FOR,0)+NVL(KPIS_REP.DLR_RETAIN_FIV,0)+
+                                              NVL(KPIS_REP.DLR_RETAIN_SIX,0))+ 
+               SUM(NVL(KPIS_REP.DLR_DEVELOP_ONE,0)+NVL(KPIS_REP.DLR_DEVELOP_TWO,0)+NVL(KPIS_REP.DLR_DEVELOP_THR,0)+
+                                              NVL(KPIS_REP.DLR_DEVELOP_FOR,0)+NVL(KPIS_REP.DLR_DEVELOP_FIV,0)+
+                                              NVL(KPIS_REP.DLR_DEVELOP_SIX,0))                                                          
                                              DLR_COME_TA, /*展厅来店批次*/
                 SUM(NVL(KPIS_REP.DLR_COME_INTENT_H+KPIS_REP.DLR_COME_INTENT_A+
                                              KPIS_REP.DLR_COME_INTENT_B,0 )) DLR_COME_INTENT, /*来店新增意向客户*/
