@@ -153,7 +153,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
                                       FROM T_VE_BU_DISCOUNT_ORDER A
                                      WHERE A.HANDLE_STATUS IN ('13', '15', '35', '30', '38')
                                      GROUP BY A.CAR_SERIES_ID) BB,
-                                   V_VE_PRODUCE CC
+                                   (SELECT DISTINCT CAR_SERIES_ID, CAR_SERIES_CNCODE FROM V_VE_PRODUCE) CC
                              WHERE BB.CAR_SERIES_ID = CC.CAR_SERIES_ID
                                AND EXISTS (SELECT 1 FROM T_VE_BU_DISCOUNT_ORDER DD
                                             WHERE CC.CAR_SERIES_ID = DD.CAR_SERIES_ID
