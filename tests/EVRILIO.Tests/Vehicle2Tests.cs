@@ -6,6 +6,7 @@ using System.Linq;
 using EVRILIO.DataAccess.Vehicle.Bill;
 using EVRILIO.DataAccess.Vehicle.Car;
 using EVRILIO.DataAccess.Vehicle.Produce;
+using EVRILIO.DataAccess.Vehicle.Report;
 using EVRILIO.Tools;
 using VELTALIX.TEC.Data.Data2;
 using Xunit;
@@ -217,6 +218,20 @@ namespace EVRILIO.Tests
             {
                 DataTable info = new DProduceMethod().QueryOverHouseInfo(new Dictionary<string, string> { { "CAR_BRAND", "NISSAN" }, { "BASE_SERIES_CODE", "SG6" } });
                 Assert.Equal("6", Assert.Single(info.Rows.Cast<DataRow>())["ORDERNUM"].ToString());
+            });
+        }
+
+        [Fact]
+        public void ErrorRateOfAMonthWithoutPickupsIsTheRequirementTimesAHundredPercent()
+        {
+            WithRows(@"insert into t_mdm_org_dlr (dlr_id, car_brand_code, org_type) values ('DRG1', 'BRG1', '1');
+                insert into t_mdm_small_car_type (small_car_type_id, car_brand_code) values ('STG1', 'BRG1');
+                insert into t_ve_bu_rne_distribute_to_num (roll_need, roll_handout, dlr_id, small_car_type_id, adaptmonth, is_enable) values
+                ('5', '0', 'DRG1', 'STG1', '209101', '1'), ('3', '0', 'DRG1', 'STG1', '209102', '1')",
+                "delete from t_mdm_org_dlr where dlr_id = 'DRG1'; delete from t_mdm_small_car_type where small_car_type_id = 'STG1'; delete from t_ve_bu_rne_distribute_to_num where dlr_id = 'DRG1'", () =>
+            {
+                DataRow row = Assert.Single(new DRequireErrorRate().QueryRNEALL(ConfiguredSqlTests.Values("DLR_IDS", "DRG1", "CAR_BRAND_CODES", "BRG1", "ADAPTMONTH", "209104")).Rows.Cast<DataRow>());
+                Assert.Equal(new object[] { "500%", "300%" }, new[] { row["N3_MONTH"], row["N2_MONTH"] });
             });
         }
     }
