@@ -1868,7 +1868,7 @@ CREATE TABLE t_ve_bu_kpis_report (calculate_date varchar, dlr_come_add_deliver n
   dlr_develop_intent_b varchar, dlr_come_retain_intent numeric, dlr_remain_retain_intent numeric, dlr_develop_retain_intent varchar,
   dlr_come_add_order numeric, dlr_retain_add_order numeric, dlr_develop_add_order numeric, dlr_come_remain_order numeric,
   dlr_retain_remain_order numeric, dlr_develop_remain_order varchar, drl_come_retain_order numeric, drl_remain_retain_order numeric,
-  drl_develop_remain_order varchar, ca_emp_id varchar);
+  drl_develop_remain_order varchar, ca_emp_id varchar, dlr_come_club numeric, dlr_retain_club numeric, dlr_develop_club numeric);
 CREATE TABLE t_ve_bu_order_remain (car_config_id varchar, remain_num numeric, car_brand_code varchar, created_date timestamp, dlr_id varchar,
   car_color_id varchar, car_incolor_id varchar);
 CREATE TABLE t_ve_bu_outstanding (dlr_id varchar, car_config_id varchar, sale_order_code varchar, car_brand_code varchar, sale_order_date timestamp,

@@ -234,5 +234,21 @@ namespace EVRILIO.Tests
                 Assert.Equal(new object[] { "500%", "300%" }, new[] { row["N3_MONTH"], row["N2_MONTH"] });
             });
         }
+
+        [Fact]
+        public void KpiReportsCountTheBatchesOfARowWithAnEmptyColumnAndCostEachBatchInYuan()
+        {
+            WithRows(@"insert into t_mdm_org_dlr (dlr_id) values ('DKG1');
+                insert into t_mdm_ve_base_series (base_series_id, base_series_code) values ('BSG1', 'SKG1');
+                insert into t_ve_bu_kpis_report (calculate_date, dlr_id, base_car_series_code, advice_amount, dlr_come_one, dlr_come_two) values ('20910305', 'DKG1', 'SKG1', 1000, 4, 1)",
+                "delete from t_mdm_org_dlr where dlr_id = 'DKG1'; delete from t_mdm_ve_base_series where base_series_id = 'BSG1'; delete from t_ve_bu_kpis_report where dlr_id = 'DKG1'", () =>
+            {
+                var dealer = new Dictionary<string, object> { { "DLR_ID", "DKG1" } };
+                DataTable sales = (DataTable)new DSalesStatusStatistics().QuerySalesStatusStatistics(null, dealer)["DT_RESULT"];
+                Assert.Equal("5", Assert.Single(sales.Rows.Cast<DataRow>())["COME_LA"].ToString());
+                DataRow room = Assert.Single(((DataTable)new DRoomSaleKPISReport().QueryRoomSaleKPISReport(null, dealer)["DT_RESULT"]).Rows.Cast<DataRow>());
+                Assert.Equal(new[] { "5", "200.00" }, new[] { room["DLR_COME_TA"].ToString(), room["SINGLE_COME_M"].ToString().Trim() });
+            });
+        }
     }
 }
