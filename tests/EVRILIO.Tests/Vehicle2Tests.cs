@@ -250,5 +250,17 @@ namespace EVRILIO.Tests
                 Assert.Equal(new[] { "5", "200.00" }, new[] { room["DLR_COME_TA"].ToString(), room["SINGLE_COME_M"].ToString().Trim() });
             });
         }
+
+        [Fact]
+        public void DiscountBillSumsEachSeriesOnce()
+        {
+            WithRows(@"insert into t_ve_bu_discount_order (discount_order_id, car_series_id, amount, handle_status, dlr_id) values ('DOG1', 'CSG1', 100, '13', 'DDG1'), ('DOG2', 'CSG1', 200, '13', 'DDG1');
+                insert into v_ve_produce (car_series_id, car_series_cncode, car_config_id) values ('CSG1', '轩逸', 'CCG1'), ('CSG1', '轩逸', 'CCG2')",
+                "delete from t_ve_bu_discount_order where car_series_id = 'CSG1'; delete from v_ve_produce where car_series_id = 'CSG1'", () =>
+            {
+                DataRow row = Assert.Single(new DSapDlrDiscountBillQuery().QuerySapDlrDiscountBill(null, ConfiguredSqlTests.Values("DLR_ID", "DDG1")).Rows.Cast<DataRow>());
+                Assert.Equal(new object[] { "轩逸", 300m }, new[] { row[0], row[1] });
+            });
+        }
     }
 }
