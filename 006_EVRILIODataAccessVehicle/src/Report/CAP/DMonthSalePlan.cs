@@ -317,7 +317,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
                                                                  -2) AND
                         ");
             sqlCarQueryParser.Sql("ADD_MONTHS", "                              ADD_MONTHS(LAST_DAY(TO_DATE(@ADD_MONTHS, ", DbDataType.String);
-            sqlCarQueryParser.Sql(@"                                                          'YYYY-MM-DD')) + 1,
+            sqlCarQueryParser.Sql(@"                                                          'YYYY-MM-DD')),
                                                                  -1) THEN
                                                   SUM(A.KPIS_VALUE)
                                                END AS 上月
@@ -571,7 +571,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
                                                                       -2) AND
                         ");
             sqlJXQueryParser.Sql("ADD_MONTHS", "                                   ADD_MONTHS(LAST_DAY(TO_DATE(@ADD_MONTHS,", DbDataType.String);
-            sqlJXQueryParser.Sql(@"                                                               'YYYY-MM-DD')) + 1,
+            sqlJXQueryParser.Sql(@"                                                               'YYYY-MM-DD')),
                                                                       -1) THEN
                                                        SUM(A.KPIS_VALUE)
                                                     END AS 上月
@@ -724,8 +724,8 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
                                                       WHEN A.KPIS_DATE BETWEEN
                         ";
             // The pieces are appended in order to form one statement. The periods are days 1-10,
-            // 11-20, 21 to month end, the whole month, and day 1 of the previous month to day 1 of
-            // d's month.
+            // 11-20, 21 to month end, the whole month, and day 1 to the last day of the previous
+            // month.
             sqlJXQueryParser.Sql(structCarJX);
             sqlJXQueryParser.Sql("ADD_MONTHS", "                                   ADD_MONTHS(LAST_DAY(TO_DATE(@ADD_MONTHS,", DbDataType.String);
             sqlJXQueryParser.Sql(@"                                                               'YYYY-MM-DD')) + 1,
@@ -776,7 +776,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
                                                                       -2) AND
                         ");
             sqlJXQueryParser.Sql("ADD_MONTHS", "                                   ADD_MONTHS(LAST_DAY(TO_DATE(@ADD_MONTHS,", DbDataType.String);
-            sqlJXQueryParser.Sql(@"                                                               'YYYY-MM-DD')) + 1,
+            sqlJXQueryParser.Sql(@"                                                               'YYYY-MM-DD')),
                                                                       -1) THEN
                                                        SUM(A.KPIS_VALUE)
                                                     END AS 上月
