@@ -110,9 +110,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
             }
             if (dicParam.ContainsKey("END_DATE") && !string.IsNullOrEmpty(dicParam["END_DATE"].ToString()))
             {
-                // The empty key means this clause is added unconditionally inside the check,
-                // unlike the START_DATE clause above.
-                sql.Sql("", "  AND CMODR.CREATED_DATE < TO_DATE(@END_DATE, 'YYYY-MM-DD')");
+                sql.Sql("END_DATE", "  AND CMODR.CREATED_DATE < TO_DATE(@END_DATE, 'YYYY-MM-DD')");
                 dicParam_JS_Sql.Add("END_DATE", dicParam["END_DATE"].ToString());
             }
             if (dicParam.ContainsKey("DLR_ID") && !string.IsNullOrEmpty(dicParam["DLR_ID"].ToString()))
