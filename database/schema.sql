@@ -1966,3 +1966,5 @@ BEGIN
     END LOOP;
   END LOOP;
 END $$;
+-- The dealer view, too, is named through its owner (CYVATRA.V_CYVATRA_DLR_ORG_VE).
+CREATE VIEW cyvatra.v_cyvatra_dlr_org_ve AS SELECT * FROM public.v_cyvatra_dlr_org_ve;
