@@ -439,5 +439,31 @@ namespace EVRILIO.Tests
                 Assert.Equal("竞品8919", Assert.Single(summary.Rows.Cast<DataRow>())["COMP_CARSERIES_NAME"]);
             });
         }
+
+        [Fact]
+        public void KpiScoreReportGivesAZeroTargetRateForAZeroTarget()
+        {
+            DBVairable.UpdateDataByVairable(@"INSERT INTO T_MDM_ORG_DLR (DLR_ID, DLR_SHORT_NAME, BIG_AREA_ID) VALUES ('D8920', '佛山店', 'BA8920');
+                INSERT INTO T_MDM_ORG_BIG_AREA (BIG_AREA_ID, BIG_AREA_NAME) VALUES ('BA8920', '大区8920');
+                INSERT INTO T_VE_CAP_BASE_REFERDLR_INFO (REFERENCE_ID, DLR_ID) VALUES ('R8920', 'D8920');
+                INSERT INTO T_VE_CAP_BASE_REFERENCE_SYS (REFERENCE_ID, REFERENCE_NAME) VALUES ('R8920', '参照8920');
+                INSERT INTO T_VE_DB_TARGET_TYPE (TARGET_TYPE_ID, TARGET_TYPE_NAME, CAR_BRAND_CODE) VALUES ('TT8920', '展厅新增意向客户数目标', 'B8920');
+                INSERT INTO T_VE_BU_PUR_MONTH_TARGET (DLR_ID, TARGET_TYPE_ID, TARGET_MONTH, TARGET_VALUE, IS_ENABLE) VALUES ('D8920', 'TT8920', '202401', 0, '1');
+                INSERT INTO T_VE_CAP_VOPR_DLRKPI_INFO (DLR_ID, CAR_BRAND_CODE, KPI_YEAR_AND_MONTH, ADD_NEW_CUSTOMER_NUM) VALUES ('D8920', 'B8920', '202401', 5)",
+                new Dictionary<string, string>(), "");
+            try
+            {
+                DataTable report = (DataTable)new CAP.DKpiScoreIntegrate().QueryKpiScoreIntegrate(new Dictionary<string, object> { { "CAR_BRAND_CODE", "B8920" },
+                    { "START_DATE", "202401" }, { "END_DATE", "202401" } })["DT"];
+                Assert.Equal(new object[] { "全国", 0m }, new[] { report.Rows[0]["NAME"], report.Rows[0]["展厅新增意向客户数目标达成率1"] });
+            }
+            finally
+            {
+                DBVairable.UpdateDataByVairable(@"DELETE FROM T_MDM_ORG_DLR WHERE DLR_ID = 'D8920'; DELETE FROM T_MDM_ORG_BIG_AREA WHERE BIG_AREA_ID = 'BA8920';
+                    DELETE FROM T_VE_CAP_BASE_REFERDLR_INFO WHERE DLR_ID = 'D8920'; DELETE FROM T_VE_CAP_BASE_REFERENCE_SYS WHERE REFERENCE_ID = 'R8920';
+                    DELETE FROM T_VE_DB_TARGET_TYPE WHERE TARGET_TYPE_ID = 'TT8920'; DELETE FROM T_VE_BU_PUR_MONTH_TARGET WHERE DLR_ID = 'D8920';
+                    DELETE FROM T_VE_CAP_VOPR_DLRKPI_INFO WHERE DLR_ID = 'D8920'", new Dictionary<string, string>(), "");
+            }
+        }
     }
 }
