@@ -465,5 +465,26 @@ namespace EVRILIO.Tests
                     DELETE FROM T_VE_CAP_VOPR_DLRKPI_INFO WHERE DLR_ID = 'D8920'", new Dictionary<string, string>(), "");
             }
         }
+
+        [Fact]
+        public void KpiValueReportTotalsOnlyTheChosenDealers()
+        {
+            DBVairable.UpdateDataByVairable(@"INSERT INTO T_MDM_ORG_DLR (DLR_ID, PARENT_DLR_ID, DLR_SORT, CAR_BRAND_CODE, BIG_AREA_ID) VALUES ('D8921', 'D8921', '0', 'B8921', 'BA8921'), ('E8921', 'E8921', '0', 'B8921', 'BA8921');
+                INSERT INTO T_MDM_ORG_BIG_AREA (BIG_AREA_ID, BIG_AREA_NAME) VALUES ('BA8921', '大区8921');
+                INSERT INTO T_VE_CAP_VOPR_DLRKPI_INFO (DLR_ID, CAR_BRAND_CODE, KPI_YEAR_AND_MONTH, DEALER_FACT_NUM, TEST_DRIVE_CAR_NUM, ADD_NEW_CUSTOMER_NUM, ADD_INTENT_ORDER_NUM,
+                LEAVE_INTENT_ORDER_NUM, ADD_INTENT_CUSTOMER_NUM, RETAIN_SALE_CAR_NUM, DELIVERY_QTY) VALUES ('D8921', 'B8921', '202401', 1, 0, 0, 0, 0, 0, 0, 0), ('E8921', 'B8921', '202401', 2, 0, 0, 0, 0, 0, 0, 0)",
+                new Dictionary<string, string>(), "");
+            try
+            {
+                DataTable report = (DataTable)new CAP.DKpiValueIntegrate().QueryKpiValueIntegrate(new Dictionary<string, object> { { "CAR_BRAND_CODE", "B8921" }, { "DLR_ID", "D8921" },
+                    { "START_DATE", "2024-01-01" }, { "END_DATE", "2024-02-01" } })["DT"];
+                Assert.Equal(new object[] { 1m, 1m, 1m }, report.Rows.Cast<DataRow>().Select(r => r["COME_NUM1"]).ToArray());
+            }
+            finally
+            {
+                DBVairable.UpdateDataByVairable(@"DELETE FROM T_MDM_ORG_DLR WHERE DLR_ID IN ('D8921', 'E8921'); DELETE FROM T_MDM_ORG_BIG_AREA WHERE BIG_AREA_ID = 'BA8921';
+                    DELETE FROM T_VE_CAP_VOPR_DLRKPI_INFO WHERE DLR_ID IN ('D8921', 'E8921')", new Dictionary<string, string>(), "");
+            }
+        }
     }
 }
