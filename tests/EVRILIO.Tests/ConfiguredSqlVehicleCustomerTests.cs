@@ -486,5 +486,23 @@ namespace EVRILIO.Tests
                     DELETE FROM T_VE_CAP_VOPR_DLRKPI_INFO WHERE DLR_ID IN ('D8921', 'E8921')", new Dictionary<string, string>(), "");
             }
         }
+
+        [Fact]
+        public void ProducedNotSoldReportCountsAnIntentOnceForACarTypeOfSeveralPlanCodes()
+        {
+            RolledBack(tran =>
+            {
+                Run(tran, @"INSERT INTO T_MDM_DLR_CUST_INTENT (INTENT_CUST_NO, DLR_CUST_NO, INTENT_CAR_TYPE, INTENT_LEVEL) VALUES ('I8923', 'C8923', 'CFG8923', 'A');
+                    INSERT INTO T_MDM_DLR_CUST_INFO (DLR_CUST_NO, DLR_ID) VALUES ('C8923', 'D8923');
+                    INSERT INTO T_MDM_VE_CAR_CONFIG (CAR_CONFIG_CODE, SMALL_CAR_TYPE_ID) VALUES ('CFG8923', 'ST8923');
+                    INSERT INTO T_MDM_SMALL_CAR_TYPE (SMALL_CAR_TYPE_ID, SMALL_CAR_TYPE_CODE, CAR_BRAND_CODE) VALUES ('ST8923', 'SC8923', 'B8923');
+                    INSERT INTO T_VE_CAP_CARTYPE_PLAN (THIRTEEN_PNAME, EIGTEEN_CODE, CAR_BRAND_CODE) VALUES ('SC8923', 'SC8923AAAAA', 'B8923'), ('SC8923', 'SC8923BBBBB', 'B8923');
+                    INSERT INTO T_MDM_ORG_DLR (DLR_ID, AREA_ID) VALUES ('D8923', 'SA8923');
+                    INSERT INTO T_MDM_ORG_SMALL_AREA (SMALL_AREA_ID, BIG_AREA_ID) VALUES ('SA8923', 'BA8923');
+                    INSERT INTO T_MDM_ORG_BIG_AREA (BIG_AREA_ID) VALUES ('BA8923')");
+                DataTable report = (DataTable)new CAP.DProduceNotMarketNew().QueryProduceNotMarketNew(tran, new Dictionary<string, object> { { "DLR_ID", "D8923" } })["DT_RESULT"];
+                Assert.Equal(1, Convert.ToInt32(Assert.Single(report.Rows.Cast<DataRow>())["INTENT_COUNT"]));
+            });
+        }
     }
 }
