@@ -504,5 +504,25 @@ namespace EVRILIO.Tests
                 Assert.Equal(1, Convert.ToInt32(Assert.Single(report.Rows.Cast<DataRow>())["INTENT_COUNT"]));
             });
         }
+
+        [Fact]
+        public void DefeatedRecordsAreListedUpToTheEndDate()
+        {
+            RolledBack(tran =>
+            {
+                Run(tran, @"INSERT INTO T_MDM_BU_VISIT_RESULT (INTENT_LEVEL, DLR_ID, INTENT_CUST_ID, INTENT_CAR_TYPE_CODE, FAILER_CAR_TYPE_CODE, LOST_FAILER_REASON_ID, RESULT_TYPE)
+                    VALUES ('F', 'D8924', 'I8924', 'SC8924', 'CT8924', 'R1', 'S1');
+                    INSERT INTO T_MDM_ORG_DLR (DLR_ID) VALUES ('D8924');
+                    INSERT INTO T_MDM_DLR_CUST_INTENT (INTENT_CUST_NO, DLR_CUST_NO) VALUES ('I8924', 'C8924');
+                    INSERT INTO T_MDM_DLR_CUST_INFO (DLR_CUST_NO) VALUES ('C8924');
+                    INSERT INTO T_MDM_SMALL_CAR_TYPE (SMALL_CAR_TYPE_CODE) VALUES ('SC8924');
+                    INSERT INTO T_MDM_COMP_CAR_TYPE (COMP_CARTYPE_CODE, COMP_CARSERIES_ID) VALUES ('CT8924', 'CS8924');
+                    INSERT INTO T_MDM_COMP_CAR_SERIES (COMP_CARSERIES_ID) VALUES ('CS8924');
+                    INSERT INTO T_CYVATRA_LOOKUP_VALUE (LOOKUP_TYPE_CODE, LOOKUP_VALUE_CODE) VALUES ('VE0069', 'R1'), ('VE0062', 'S1')");
+                CAP.DQuerySaleDefeatedRecord records = new CAP.DQuerySaleDefeatedRecord();
+                Assert.Empty(((DataTable)records.QuerySaleDefeatedRecord(tran, new Dictionary<string, object> { { "DLR_ID", "D8924" }, { "END_DATE", Today(-1) } })["DT_RESULT"]).Rows);
+                Assert.Single(((DataTable)records.QuerySaleDefeatedRecord(tran, new Dictionary<string, object> { { "DLR_ID", "D8924" }, { "END_DATE", Today() } })["DT_RESULT"]).Rows);
+            });
+        }
     }
 }
