@@ -524,5 +524,13 @@ namespace EVRILIO.Tests
                 Assert.Single(((DataTable)records.QuerySaleDefeatedRecord(tran, new Dictionary<string, object> { { "DLR_ID", "D8924" }, { "END_DATE", Today() } })["DT_RESULT"]).Rows);
             });
         }
+
+        [Fact]
+        public void ToShopReportIsEmptyWithoutDataAndTakesNoDealer()
+        {
+            CAP.DQueryToShopData report = new CAP.DQueryToShopData();
+            Assert.Empty(((DataTable)report.QueryToShopData(new Dictionary<string, object> { { "DLR_ID", "D8925" } })["DT_RESULT"]).Rows);
+            Assert.Empty(((DataTable)report.QueryToShopData(new Dictionary<string, object> { { "CAR_BRAND_CODE", "B8925" } })["DT_RESULT"]).Rows);
+        }
     }
 }
