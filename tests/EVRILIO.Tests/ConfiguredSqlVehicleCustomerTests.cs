@@ -532,5 +532,19 @@ namespace EVRILIO.Tests
             Assert.Empty(((DataTable)report.QueryToShopData(new Dictionary<string, object> { { "DLR_ID", "D8925" } })["DT_RESULT"]).Rows);
             Assert.Empty(((DataTable)report.QueryToShopData(new Dictionary<string, object> { { "CAR_BRAND_CODE", "B8925" } })["DT_RESULT"]).Rows);
         }
+
+        [Fact]
+        public void TestDriveReportCountsTheVisitsAndDrivesOfTheEndDay()
+        {
+            RolledBack(tran =>
+            {
+                Run(tran, @"INSERT INTO T_MDM_ORG_DLR (DLR_ID, DLR_SHORT_NAME) VALUES ('D8926', '惠州店');
+                    INSERT INTO T_MDM_BU_COME_ORDER (COME_ID, DLR_ID, CREATETIME) VALUES ('CO8926', 'D8926', TO_DATE('" + Today() + @" 10:00:00', 'YYYY-MM-DD HH24:MI:SS'));
+                    INSERT INTO T_MDM_BU_DRIVER_ORDER (DRIVER_ID, DLR_ID, GIFT_QTY) VALUES ('DR8926', 'D8926', 1)");
+                DataRow row = Assert.Single(((DataTable)new CAP.DTestDrive().QueryTestDrive(tran, new Dictionary<string, object> { { "DLR_ID", "D8926" }, { "START_DATE", Today(-1) },
+                    { "END_DATE", Today() } })["DT_RESULT"]).Rows.Cast<DataRow>());
+                Assert.Equal(new[] { 1, 1 }, new[] { Convert.ToInt32(row["COME_AMOUNT"]), Convert.ToInt32(row["DRIVER_AMOUNT"]) });
+            });
+        }
     }
 }
