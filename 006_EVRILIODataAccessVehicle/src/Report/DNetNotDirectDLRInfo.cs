@@ -60,7 +60,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
        '非直营二网'||'-'||f_db_getlookvalue('VE0222', m.pact_comp_type,'') ORG_TYPE, /*网点类别*/
        f_db_getlookvalue('VE0222', m.pact_comp_type,'') pact_comp_type_cn,
        CASE
-         WHEN M.PACT_BEG_DATE <= SYSDATE AND M.PACT_END_DATE >= SYSDATE AND
+         WHEN M.PACT_BEG_DATE <= SYSDATE AND M.PACT_END_DATE >= TRUNC(SYSDATE) AND
               M.IS_ENABLE = '1' THEN
           '营业'
          ELSE
@@ -283,7 +283,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
        '非直营二网'||'-'||f_db_getlookvalue('VE0222', m.pact_comp_type,'') ORG_TYPE, /*网点类别*/
        f_db_getlookvalue('VE0222', m.pact_comp_type,'') pact_comp_type_cn,
        CASE
-         WHEN M.PACT_BEG_DATE <= SYSDATE AND M.PACT_END_DATE >= SYSDATE AND
+         WHEN M.PACT_BEG_DATE <= SYSDATE AND M.PACT_END_DATE >= TRUNC(SYSDATE) AND
               M.IS_ENABLE = '1' THEN
           '营业'
          ELSE
