@@ -6,6 +6,7 @@ using EVRILIO.DataAccess.Common.Finance;
 using EVRILIO.DataAccess.Vehicle.BaseData;
 using EVRILIO.DataAccess.Vehicle.BaseData.PurchaseValidateRule;
 using EVRILIO.DataAccess.Vehicle.Finance;
+using EVRILIO.DataAccess.Vehicle.Report;
 using EVRILIO.Tools;
 using Xunit;
 using static EVRILIO.Tests.ConfiguredSqlTests;
@@ -211,6 +212,32 @@ namespace EVRILIO.Tests
             finally
             {
                 Execute("delete from t_ve_bu_inv_apply_m where inv_apply_m_id = 'AM908'; delete from t_ve_bu_inv_apply_d where inv_apply_d_id in ('AD9081', 'AD9082')");
+            }
+        }
+
+        [Fact]
+        public void HandcarReportCountsTheEndDayAndOnlySuppliedCarsOfBigCustomers()
+        {
+            Execute(@"insert into t_mdm_org_dlr (dlr_id, dlr_code, comp_type) values ('D911', 'D911', 'D');
+                insert into v_ve_oem_product (car_config_id, car_color_id, car_incolor_id, is_enable) values ('CC911', 'CL911', 'IC911', '1');
+                insert into v_ve_base_cartypeconfigcolor (car_config_id, car_color_id, car_incolor_id, supply_status) values ('CC911', 'CL911', 'IC911', 'NS');
+                insert into t_ve_bu_deliver_feat_report (feat_id, dlr_id, delivery_date, feat_type, order_code, vin, car_color_id, car_incolor_id) values ('F911', 'D911', timestamp '2024-06-30 15:00:00', '1', 'SO911', 'V911', 'CL911', 'IC911');
+                insert into t_ve_bu_sale_order (sale_order_id, sale_order_code, sale_type_id, cust_intent_id) values ('SO911', 'SO911', '4', 'CI911');
+                insert into t_ve_bu_sale_order_d (sale_order_id, car_config_id, car_color_id) values ('SO911', 'CC911', 'CL911');
+                insert into t_mdm_dlr_cust_intent (intent_cust_no, is_vip, vip_type_code) values ('CI911', '1', '2A')");
+            try
+            {
+                DHandcarBigCustomerQuery report = new DHandcarBigCustomerQuery();
+                DataTable byColor = report.QueryHandcarBigCustomer(Values("SHOW_TYPE", "1", "IS_COLOR", "1", "DLR_ID", "D911", "CAR_CONFIG_ID", "CC911", "BEGIN_DATE", "2024-06-01", "END_DATE", "2024-06-30"));
+                Assert.Equal(1m, Convert.ToDecimal(Assert.Single(byColor.Rows.Cast<DataRow>())["NUM"]));
+                DataTable bigCustomers = report.QueryHandcarBigCustomer(Values("SHOW_TYPE", "2", "DLR_ID", "D911", "IS_SUPPLY", "0"));
+                Assert.Empty(bigCustomers.Select("NUM > 0"));
+            }
+            finally
+            {
+                Execute(@"delete from t_mdm_org_dlr where dlr_id = 'D911'; delete from v_ve_oem_product where car_config_id = 'CC911'; delete from v_ve_base_cartypeconfigcolor where car_config_id = 'CC911';
+                    delete from t_ve_bu_deliver_feat_report where feat_id = 'F911'; delete from t_ve_bu_sale_order where sale_order_id = 'SO911';
+                    delete from t_ve_bu_sale_order_d where sale_order_id = 'SO911'; delete from t_mdm_dlr_cust_intent where intent_cust_no = 'CI911'");
             }
         }
     }
