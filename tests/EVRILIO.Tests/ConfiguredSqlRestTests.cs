@@ -240,5 +240,21 @@ namespace EVRILIO.Tests
                     delete from t_ve_bu_sale_order_d where sale_order_id = 'SO911'; delete from t_mdm_dlr_cust_intent where intent_cust_no = 'CI911'");
             }
         }
+
+        [Fact]
+        public void StorageDetailOfADayHoldsOnlyThatDay()
+        {
+            Execute(@"insert into v_ve_base_cartypeconfig_mv (car_config_id) values ('CC913');
+                insert into t_ve_month_storage (car_config_id, vin, daily_time) values ('CC913', 'V9131', timestamp '2024-06-03 10:00:00'), ('CC913', 'V9132', timestamp '2024-06-04 10:00:00')");
+            try
+            {
+                DataTable detail = (DataTable)new DHistoryStorageQuery().QueryHistoryDeatil(Values("CAR_CONFIG_ID", "CC913", "QUERY_DATE_DETAIL", "20240603", "IS_ALL", "1"))[StaticConstant.DT_RESULT];
+                Assert.Equal("V9131", Assert.Single(detail.Rows.Cast<DataRow>())["VIN"]);
+            }
+            finally
+            {
+                Execute("delete from v_ve_base_cartypeconfig_mv where car_config_id = 'CC913'; delete from t_ve_month_storage where car_config_id = 'CC913'");
+            }
+        }
     }
 }
