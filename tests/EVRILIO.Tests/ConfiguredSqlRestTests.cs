@@ -256,5 +256,13 @@ namespace EVRILIO.Tests
                 Execute("delete from v_ve_base_cartypeconfig_mv where car_config_id = 'CC913'; delete from t_ve_month_storage where car_config_id = 'CC913'");
             }
         }
+
+        [Fact]
+        public void KpiTrendTakesANullBrandAsAllBrandsAndCountsTheMonthsDays()
+        {
+            DKPITrend trend = new DKPITrend();
+            Assert.Empty(trend.QueryComeTntentLevelData(Values("CAR_BRAND_CODE", null, "CALCULATE_DATE", "209901")).Rows);
+            Assert.Equal(new[] { 28, 31 }, new[] { trend.GetSelectMonthDayAndWeek("201402"), trend.GetSelectMonthDayAndWeek("201403") });
+        }
     }
 }
