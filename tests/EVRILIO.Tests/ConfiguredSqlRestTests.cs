@@ -264,5 +264,24 @@ namespace EVRILIO.Tests
             Assert.Empty(trend.QueryComeTntentLevelData(Values("CAR_BRAND_CODE", null, "CALCULATE_DATE", "209901")).Rows);
             Assert.Equal(new[] { 28, 31 }, new[] { trend.GetSelectMonthDayAndWeek("201402"), trend.GetSelectMonthDayAndWeek("201403") });
         }
+
+        [Fact]
+        public void SiteOnItsContractsFirstOrLastDayIsOperating()
+        {
+            Execute(@"insert into t_mdm_org_dlr (dlr_id, dlr_code) values ('D912', 'D912');
+                insert into t_ve_db_pact_company (pact_company_id, dlr_id, comp_short_name, pact_beg_date, pact_end_date, is_enable)
+                    values ('P9121', 'D912', 'N9121', current_date, current_date + 30, '1'), ('P9122', 'D912', 'N9122', current_date - 30, current_date, '1')");
+            try
+            {
+                DNetNotDirectDLRInfo info = new DNetNotDirectDLRInfo();
+                Assert.Empty(info.QueryNetNotDirectDLRInfo(Values("DLR_ID_LIST", "D912", "ORG_TYPE", "2")).Rows);
+                DataTable operating = info.QueryNetNotDirectDLRInfo(Values("DLR_ID_LIST", "D912", "ORG_TYPE", "1"));
+                Assert.Equal(new[] { "营业", "营业" }, operating.Rows.Cast<DataRow>().Select(r => r["ORG_STATE"].ToString()));
+            }
+            finally
+            {
+                Execute("delete from t_mdm_org_dlr where dlr_id = 'D912'; delete from t_ve_db_pact_company where dlr_id = 'D912'");
+            }
+        }
     }
 }
