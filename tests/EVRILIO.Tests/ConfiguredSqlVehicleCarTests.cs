@@ -4,6 +4,7 @@ using System.Linq;
 using EVRILIO.DataAccess.Vehicle.Bill;
 using EVRILIO.DataAccess.Vehicle.Car;
 using EVRILIO.DataAccess.Vehicle.Interface;
+using EVRILIO.DataAccess.Vehicle.Report;
 using EVRILIO.Tools;
 using Xunit;
 using static EVRILIO.Tests.ConfiguredSqlTests;
@@ -557,5 +558,40 @@ namespace EVRILIO.Tests
                     delete from t_mdm_middle_car_type where std_car_id = 'SCRVA2'; delete from t_mdm_car_series_color where car_series_id = 'CSRVA2'");
             }
         }
+
+        [Fact]
+        public void ConfigColoursAreCountedOnceAndTheDealerStatsAndAreasRunOverTwoSeries()
+        {
+            Execute(@"insert into t_mdm_org_info (org_id, org_type) values ('DRVC1', '1');
+                insert into v_ve_produce (car_config_id, car_color_id, car_incolor_id, dlr_id, car_series_id, small_car_type_code, car_cost) values
+                  ('CCRVC1', 'CORVC1', 'INRVC1', 'DRVC1', 'SRVC1', 'TRVC1', 1), ('CCRVC2', 'CORVC1', 'INRVC1', 'DRVC1', 'SRVC2', 'TRVC2', 1);
+                insert into t_mdm_ve_car_config (car_config_id, car_config_code, is_enable) values ('CCRVC1', 'CRVC1', '1'), ('CCRVC2', 'CRVC2', '1');
+                insert into t_mdm_ve_car_config_price (car_config_id, dlr_pur_price) values ('CCRVC1', 1), ('CCRVC2', 1);
+                insert into t_mdm_car_type_color (car_config_id, car_color_id) values ('CCRVC1', 'CORVC1'), ('CCRVC2', 'CORVC1');
+                insert into t_mdm_car_color (car_color_id) values ('CORVC1');
+                insert into t_ve_bu_pur_order (pur_order_id) values ('PORVC1');
+                insert into t_ve_bu_pur_order_d (pur_order_d_id, pur_order_id, dlr_id, car_config_id, car_color_id, car_incolor_id) values
+                  ('PDRVC1', 'PORVC1', 'DRVC1', 'CCRVC1', 'CORVC1', 'INRVC1'), ('PDRVC2', 'PORVC1', 'DRVC1', 'CCRVC2', 'CORVC1', 'INRVC1');
+                insert into t_mdm_org_dlr (dlr_id, province_id, big_area_id) values ('DRVC1', 'PRRVC1', 'BARVC1');
+                insert into t_mdm_org_province (province_id) values ('PRRVC1');
+                insert into t_mdm_org_big_area (big_area_id) values ('BARVC1')");
+            try
+            {
+                DataTable colours = new DCarConfigReturnSummarize().QueryTypeCountOfColor(Values("DLR_ID", "DRVC1"));
+                Assert.Equal(new[] { 1m, 1m }, colours.Rows.Cast<DataRow>().Select(r => System.Convert.ToDecimal(r["COLOR_COUNT"])));
+                DCarConfigReturnSummarizeDLR dlr = new DCarConfigReturnSummarizeDLR();
+                DataTable stats = dlr.QueryTypesToStat(Values("DLR_ID", "DRVC1", "FLAG", "1", "STOP", "0"));
+                Assert.Equal(new[] { 1m, 1m }, stats.Rows.Cast<DataRow>().Select(r => System.Convert.ToDecimal(r["CONFIGINSERIES"])));
+                Assert.Equal("DRVC1", Assert.Single(dlr.QueryAreaProvinceDLR(Values("DLR_ID", "DRVC1", "STOP", "0")).Rows.Cast<DataRow>())["DLR_ID"]);
+            }
+            finally
+            {
+                Execute(@"delete from t_mdm_org_info where org_id = 'DRVC1'; delete from v_ve_produce where dlr_id = 'DRVC1'; delete from t_mdm_ve_car_config where car_config_id in ('CCRVC1', 'CCRVC2');
+                    delete from t_mdm_ve_car_config_price where car_config_id in ('CCRVC1', 'CCRVC2'); delete from t_mdm_car_type_color where car_color_id = 'CORVC1';
+                    delete from t_mdm_car_color where car_color_id = 'CORVC1'; delete from t_ve_bu_pur_order where pur_order_id = 'PORVC1'; delete from t_ve_bu_pur_order_d where pur_order_id = 'PORVC1';
+                    delete from t_mdm_org_dlr where dlr_id = 'DRVC1'; delete from t_mdm_org_province where province_id = 'PRRVC1'; delete from t_mdm_org_big_area where big_area_id = 'BARVC1'");
+            }
+        }
+
     }
 }
