@@ -593,5 +593,32 @@ namespace EVRILIO.Tests
             }
         }
 
+        [Fact]
+        public void WeightedDeliveryAndPurchaseAchievementsTakeAFractionalQuantity()
+        {
+            Execute(@"insert into t_mdm_car_brand (car_brand_code, car_brand_cn) values ('RVC', '日产RVC');
+                insert into t_mdm_org_dlr (dlr_id, dlr_short_name, car_brand_code, org_type) values ('DRVC2', '天河RVC', 'RVC', '1');
+                insert into t_ve_db_ve_cartype_divide (cartype_divide_id, car_type_name, cartype_group_type, car_brand_code, carsaleing_begin, carsaleing_end, is_enable)
+                  values ('CDRVC1', '轩逸', '0', 'RVC', '80', '100', '1');
+                insert into t_ve_db_ve_cartype_divide_d (cartype_divide_id, car_config_id, assess_rate, is_enable) values ('CDRVC1', 'CCRVC3', 0.5, '1');
+                insert into v_ve_bu_deliver_feat_report (dlr_id, car_config_id, car_brand_code, delivery_qty, delivery_date) values ('DRVC2', 'CCRVC3', 'RVC', 3, '2024-03-05');
+                insert into t_ve_bu_pur_feat_report (dlr_id, car_config_id, car_brand_code, pur_qty, pur_date) values ('DRVC2', 'CCRVC3', 'RVC', 3, '2024-03-05')");
+            try
+            {
+                Dictionary<string, string> query = Values("CHECKTYPE", "2", "BEGINDATE", "2024-03-01", "ENDDATE", "2024-03-31", "CAR_BRAND_CODE", "RVC", "DLR_IDS", "DRVC2");
+                DCarSaledReport saled = new DCarSaledReport();
+                foreach (DataTable dt in new[] { saled.QueryCarSaledData(query), saled.QueryAreaCarSaledData(query) })
+                    Assert.Equal(1.5m, System.Convert.ToDecimal(Assert.Single(dt.Rows.Cast<DataRow>())["达成量"]));
+                // the dealer's row and the total of its car type
+                DataTable purchased = new DCarSaleingReport().QuerySaleingCarByDlr(query);
+                Assert.Equal(new[] { 1.5m, 1.5m }, purchased.Rows.Cast<DataRow>().Select(r => System.Convert.ToDecimal(r["达成量"])));
+            }
+            finally
+            {
+                Execute(@"delete from t_mdm_car_brand where car_brand_code = 'RVC'; delete from t_mdm_org_dlr where dlr_id = 'DRVC2'; delete from t_ve_db_ve_cartype_divide where cartype_divide_id = 'CDRVC1';
+                    delete from t_ve_db_ve_cartype_divide_d where cartype_divide_id = 'CDRVC1'; delete from v_ve_bu_deliver_feat_report where dlr_id = 'DRVC2'; delete from t_ve_bu_pur_feat_report where dlr_id = 'DRVC2'");
+            }
+        }
+
     }
 }
