@@ -620,5 +620,32 @@ namespace EVRILIO.Tests
             }
         }
 
+        [Fact]
+        public void InvoiceDetailCountsTheYearToDate()
+        {
+            Execute(@"insert into t_mdm_org_dlr (dlr_id, dlr_short_name) values ('DRVC3', '白云RVC');
+                insert into t_mdm_car_brand (car_brand_code) values ('RVC');
+                insert into t_mdm_dlr_cust_info (dlr_cust_no) values ('CURVC3');
+                insert into t_mdm_org_employee (emp_id) values ('ERVC3');
+                insert into t_mdm_ve_car_config (car_config_id, is_enable) values ('CCRVC4', '1');
+                insert into v_ve_base_cartypeconfig (car_config_id, car_series_cn, base_series_code) values ('CCRVC4', '轩逸', 'BSRVC4');
+                insert into t_ve_bu_sale_order (sale_order_id, sale_order_code, dlr_id, buy_cust_id, ca_emp_id, sale_type_id) values
+                  ('SORVC1', 'SOCRVC1', 'DRVC3', 'CURVC3', 'ERVC3', '1'), ('SORVC2', 'SOCRVC2', 'DRVC3', 'CURVC3', 'ERVC3', '1');
+                insert into t_ve_bu_sale_order_d (sale_order_id, is_enable, abnormal_type, rece_contract_price, fact_price, car_brand_code, car_config_id, first_gathering_date) values
+                  ('SORVC1', '1', '0', 1, 1, 'RVC', 'CCRVC4', '2023-12-20'), ('SORVC2', '1', '0', 1, 1, 'RVC', 'CCRVC4', '2024-02-10');
+                insert into t_fi_bu_car_sale_invoice (sub_sale_order_code, invoice_state) values ('SOCRVC1', '1'), ('SOCRVC2', '1')");
+            try
+            {
+                DataTable dt = new DCarConfigInvoiceDetail().GetInvoiceByDate(Values("DLR_ID_LIST", "DRVC3", "SHOW_TYPE", "4", "ORDER_DATE", "2024-03-05"));
+                Assert.Equal(1m, System.Convert.ToDecimal(Assert.Single(dt.Rows.Cast<DataRow>())["COUNT"]));
+            }
+            finally
+            {
+                Execute(@"delete from t_mdm_org_dlr where dlr_id = 'DRVC3'; delete from t_mdm_car_brand where car_brand_code = 'RVC'; delete from t_mdm_dlr_cust_info where dlr_cust_no = 'CURVC3';
+                    delete from t_mdm_org_employee where emp_id = 'ERVC3'; delete from t_mdm_ve_car_config where car_config_id = 'CCRVC4'; delete from v_ve_base_cartypeconfig where car_config_id = 'CCRVC4';
+                    delete from t_ve_bu_sale_order where dlr_id = 'DRVC3'; delete from t_ve_bu_sale_order_d where car_config_id = 'CCRVC4'; delete from t_fi_bu_car_sale_invoice where sub_sale_order_code like 'SOCRVC%'");
+            }
+        }
+
     }
 }
