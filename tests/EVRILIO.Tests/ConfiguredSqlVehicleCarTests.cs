@@ -647,5 +647,25 @@ namespace EVRILIO.Tests
             }
         }
 
+        [Fact]
+        public void SaleProfitTakesTheCostOfTheEnabledInStockRecordOnly()
+        {
+            Execute(@"insert into t_mdm_org_dlr (dlr_id, parent_dlr_id) values ('DRVC4', 'PRVC4');
+                insert into t_ve_bu_sale_order (sale_order_id, dlr_id, sale_type_id) values ('SORVC4', 'DRVC4', '1');
+                insert into t_ve_bu_sale_order_d (sale_order_id, sale_order_d_id, sale_order_state, vin, sale_dlr_id, fact_price) values ('SORVC4', 'SDRVC4', '04', 'VINRVC4', 'DRVC4', 117000);
+                insert into t_ve_bu_in_store_order_d (vin, dlr_id, instock_type, is_enable, with_tax_cost, in_stock_date) values
+                  ('VINRVC4', 'PRVC4', '1', '1', 117000, '2024-03-01'), ('VINRVC4', 'PRVC4', '1', '0', 99000, '2024-03-02')");
+            try
+            {
+                IDictionary<string, object> page = new DCarSaleProfitReport().QueryCarSaleProfitReportByPage(Values("DLR_ID_LIST", "DRVC4", StaticConstant.PAGE_NUM, "0"));
+                DataRow sale = Assert.Single(((DataTable)page[StaticConstant.DT_RESULT]).Rows.Cast<DataRow>());
+                Assert.Equal(100000m, System.Convert.ToDecimal(sale["WITH_TAX_COST"]));
+            }
+            finally
+            {
+                Execute(@"delete from t_mdm_org_dlr where dlr_id = 'DRVC4'; delete from t_ve_bu_sale_order where sale_order_id = 'SORVC4';
+                    delete from t_ve_bu_sale_order_d where sale_order_id = 'SORVC4'; delete from t_ve_bu_in_store_order_d where vin = 'VINRVC4'");
+            }
+        }
     }
 }
