@@ -32,7 +32,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
        to_char((SELECT MAX(UPLOAD_TIME) UPLOAD_TIME
                  FROM T_CYVATRA_SYS_FILE_UPLOAD_INFO
                 WHERE LINK_CODE = D.SUB_SALE_ORDER_CODE
-                  AND SCENE_CODE = 'cyvatra_pv_banlance_custinfo'),
+                  AND SCENE_CODE = 'cyvatra_pv_banlance_custinfo' AND IS_ENABLE = '1'),
                'yyyy-mm-dd hh24:mi:ss') AS UPLOAD_TIME1,
        (select at_file_name
           from (select row_number() over(partition by t.link_code order by t.link_code) rm,
@@ -45,7 +45,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
        to_char((SELECT MAX(UPLOAD_TIME) AS UPLOAD_TIME
                  FROM T_CYVATRA_SYS_FILE_UPLOAD_INFO
                 WHERE LINK_CODE = D.SUB_SALE_ORDER_CODE
-                  AND SCENE_CODE = 'cyvatra_pv_banlance_drivecard'),
+                  AND SCENE_CODE = 'cyvatra_pv_banlance_drivecard' AND IS_ENABLE = '1'),
                'yyyy-mm-dd hh24:mi:ss') AS UPLOAD_TIME2,        
                                CU.CUST_NAME,
                                DECODE(CU.CUST_CLASS_CODE, '1', '公司', '0', '个人') AS CUST_CLASS_DESC,
