@@ -117,20 +117,20 @@ namespace EVRILIO.DataAccess.Vehicle.Report
                                    AND VM.IS_ENABLE = '1'
                                   left join T_CYVATRA_SYS_FILE_UPLOAD_INFO fu1
                                     on fu1.LINK_CODE = D.SUB_SALE_ORDER_CODE
-                                   AND fu1.SCENE_CODE = 'cyvatra_pv_banlance_custinfo'
+                                   AND fu1.SCENE_CODE = 'cyvatra_pv_banlance_custinfo' AND fu1.IS_ENABLE = '1'
                                    and not exists (select 1
                                           from T_CYVATRA_SYS_FILE_UPLOAD_INFO fu11
                                          where fu11.LINK_CODE = D.SUB_SALE_ORDER_CODE
-                                           AND fu11.SCENE_CODE = 'cyvatra_pv_banlance_custinfo'
+                                           AND fu11.SCENE_CODE = 'cyvatra_pv_banlance_custinfo' AND fu11.IS_ENABLE = '1'
                                            and fu11.upload_time > fu1.upload_time)
                                   left join T_CYVATRA_SYS_FILE_UPLOAD_INFO fu2
                                     on fu2.LINK_CODE = D.SUB_SALE_ORDER_CODE
-                                   AND fu2.SCENE_CODE = 'cyvatra_pv_banlance_drivecard'
+                                   AND fu2.SCENE_CODE = 'cyvatra_pv_banlance_drivecard' AND fu2.IS_ENABLE = '1'
                                    and not exists
                                  (select 1
                                           from T_CYVATRA_SYS_FILE_UPLOAD_INFO fu21
                                          where fu21.LINK_CODE = D.SUB_SALE_ORDER_CODE
-                                           AND fu21.SCENE_CODE = 'cyvatra_pv_banlance_drivecard'
+                                           AND fu21.SCENE_CODE = 'cyvatra_pv_banlance_drivecard' AND fu21.IS_ENABLE = '1'
                                            and fu21.upload_time > fu2.upload_time)
                                   left join T_MDM_DLR_CUST_INFO dc
                                     on dc.DLR_CUST_NO = D.CAR_CUST_ID
