@@ -76,9 +76,10 @@ namespace EVRILIO.DataAccess.Vehicle.Report
             {
                 sqlQuery.Sql(" AND D.CAR_BRAND_CODE IN ( " + ToSqlInList(dicParam["CAR_BRAND_CODE_LIST"].ToString().Trim().Split(','), true) + ")");
             }
+            string dealerCondition;
             if (dicParam.ContainsKey("DLR_ID") && !StringHelper.IsNullOrEmpty(dicParam["DLR_ID"]))
             {
-                sqlQuery.Sql(StringHelper.GetQueryConditionUseOr(dicParam["DLR_ID"], "A.SALE_DLR_ID", 600));
+                dealerCondition = StringHelper.GetQueryConditionUseOr(dicParam["DLR_ID"], "A.SALE_DLR_ID", 600);
             }
             else
             {
@@ -87,9 +88,10 @@ namespace EVRILIO.DataAccess.Vehicle.Report
                 IDictionary<string, string> dicUserRole = new Dictionary<string, string>();
                 dicUserRole["USER_ID"] = dicParam["USER_ID"];
                 string strAuthDlr = rule.QueryUserDealer(dicUserRole);
-                sqlQuery.Sql(StringHelper.GetQueryConditionUseOr(strAuthDlr, "A.SALE_DLR_ID", 600));
+                dealerCondition = StringHelper.GetQueryConditionUseOr(strAuthDlr, "A.SALE_DLR_ID", 600);
 
             }
+            sqlQuery.Sql(dealerCondition);
             if (dicParam.ContainsKey("CAR_CONFIG_ID") && !StringHelper.IsNullOrEmpty(dicParam["CAR_CONFIG_ID"]))
             {
                 sqlQuery.Sql(StringHelper.GetQueryConditionUseOr(dicParam["CAR_CONFIG_ID"], "D.CAR_CONFIG_ID", 600));
@@ -189,19 +191,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
             {
                 sqlQuery.Sql(" AND D.CAR_BRAND_CODE IN ( " + ToSqlInList(dicParam["CAR_BRAND_CODE_LIST"].ToString().Trim().Split(','), true) + ")");
             }
-            if (dicParam.ContainsKey("DLR_ID") && !StringHelper.IsNullOrEmpty(dicParam["DLR_ID"]))
-            {
-                sqlQuery.Sql(StringHelper.GetQueryConditionUseOr(dicParam["DLR_ID"], "A.SALE_DLR_ID", 600));
-            }
-            else
-            {
-                //经销商条件--必然存在  
-                DCommonRule rule = new DCommonRule();
-                IDictionary<string, string> dicUserRole = new Dictionary<string, string>();
-                dicUserRole["USER_ID"] = dicParam["USER_ID"];
-                string strAuthDlr = rule.QueryUserDealer(dicUserRole);
-                sqlQuery.Sql(StringHelper.GetQueryConditionUseOr(strAuthDlr, "A.SALE_DLR_ID", 600));
-            }
+            sqlQuery.Sql(dealerCondition);
             if (dicParam.ContainsKey("CAR_CONFIG_ID") && !StringHelper.IsNullOrEmpty(dicParam["CAR_CONFIG_ID"]))
             {
                 sqlQuery.Sql(StringHelper.GetQueryConditionUseOr(dicParam["CAR_CONFIG_ID"], "D.CAR_CONFIG_ID", 600));

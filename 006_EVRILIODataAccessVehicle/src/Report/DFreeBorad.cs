@@ -102,9 +102,10 @@ namespace EVRILIO.DataAccess.Vehicle.Report
                 oSqlQueryParserRole.Sql(@"    AND D.CAR_BRAND_CODE IN (" + ToSqlInList(dicParam[@"CAR_BRAND_CODES"]) + ")");
             }
             //根据登陆者查询相应数据
+            string dealerCondition;
             if (dicParam.ContainsKey(@"DLR_IDS") && dicParam[@"DLR_IDS"] != null && dicParam[@"DLR_IDS"].ToString() != "")
             {
-                oSqlQueryParserRole.Sql(StringHelper.GetQueryConditionUseOr(dicParam["DLR_IDS"], "G.DLR_ID", 600));
+                dealerCondition = StringHelper.GetQueryConditionUseOr(dicParam["DLR_IDS"], "G.DLR_ID", 600);
             }
             else
             {
@@ -112,8 +113,9 @@ namespace EVRILIO.DataAccess.Vehicle.Report
                 dicDataDLR[@"USER_ID"] = dicParam["USER_ID"];
                 DCommonRule oDCommonRuleDLR = new DCommonRule();
                 string strDealer = oDCommonRuleDLR.QueryUserDealer(dicDataDLR);//根据USER_ID查询数据
-                oSqlQueryParserRole.Sql(StringHelper.GetQueryConditionUseOr(strDealer, "G.DLR_ID", 600));
+                dealerCondition = StringHelper.GetQueryConditionUseOr(strDealer, "G.DLR_ID", 600);
             }
+            oSqlQueryParserRole.Sql(dealerCondition);
 
             if (dicParam.ContainsKey(@"CAR_STOCK_HOUSE_IDS") && dicParam[@"CAR_STOCK_HOUSE_IDS"] != null && dicParam[@"CAR_STOCK_HOUSE_IDS"].ToString() != "")
             {
@@ -169,18 +171,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
                 oSqlQueryParserRole.Sql(@"    AND D.CAR_BRAND_CODE IN (" + ToSqlInList(dicParam[@"CAR_BRAND_CODES"]) + ")");
             }
 
-            if (dicParam.ContainsKey(@"DLR_IDS") && dicParam[@"DLR_IDS"] != null && dicParam[@"DLR_IDS"].ToString() != "")
-            {
-                oSqlQueryParserRole.Sql(StringHelper.GetQueryConditionUseOr(dicParam["DLR_IDS"], "G.DLR_ID", 600));
-            }
-            else
-            {
-                IDictionary<string, string> dicDataDLR = new Dictionary<string, string>();
-                dicDataDLR[@"USER_ID"] = dicParam["USER_ID"];
-                DCommonRule oDCommonRuleDLR = new DCommonRule();
-                string strDealer = oDCommonRuleDLR.QueryUserDealer(dicDataDLR);//根据USER_ID查询数据
-                oSqlQueryParserRole.Sql(StringHelper.GetQueryConditionUseOr(strDealer, "G.DLR_ID", 600));
-            }
+            oSqlQueryParserRole.Sql(dealerCondition);
 
             if (dicParam.ContainsKey(@"CAR_STOCK_HOUSE_IDS") && dicParam[@"CAR_STOCK_HOUSE_IDS"] != null && dicParam[@"CAR_STOCK_HOUSE_IDS"].ToString() != "")
             {
