@@ -50,7 +50,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
             if (dicParam.ContainsKey("CAR_BRAND_CODE_LIST") && dicParam["CAR_BRAND_CODE_LIST"] != null
                    && dicParam["CAR_BRAND_CODE_LIST"].ToString() != "")
             {
-                query.Sql(" AND B.CAR_BRAND_CODE IN ( " + dicParam["CAR_BRAND_CODE_LIST"] + " )");
+                query.Sql(StringHelper.GetQueryConditionUseOr(dicParam["CAR_BRAND_CODE_LIST"], "B.CAR_BRAND_CODE", 600));
             }
             if (dicParam.ContainsKey("DLR_IDS") && dicParam["DLR_IDS"] != null && dicParam["DLR_IDS"].ToString() != "")
             {
@@ -66,15 +66,15 @@ namespace EVRILIO.DataAccess.Vehicle.Report
             }
             if (dicParam.ContainsKey("CAR_CONFIG_ID_LIST") && dicParam["CAR_CONFIG_ID_LIST"] != null && dicParam["CAR_CONFIG_ID_LIST"].ToString() != "")
             {
-                query.Sql(" AND F.CAR_CONFIG_ID IN ( " + dicParam["CAR_CONFIG_ID_LIST"] + " )");
+                query.Sql(StringHelper.GetQueryConditionUseOr(dicParam["CAR_CONFIG_ID_LIST"], "F.CAR_CONFIG_ID", 600));
             }
             if (dicParam.ContainsKey("CAR_COLOR_ID_LIST") && dicParam["CAR_COLOR_ID_LIST"] != null && dicParam["CAR_COLOR_ID_LIST"].ToString() != "")
             {
-                query.Sql(" AND F.CAR_COLOR_ID IN ( " + dicParam["CAR_COLOR_ID_LIST"] + " )");
+                query.Sql(StringHelper.GetQueryConditionUseOr(dicParam["CAR_COLOR_ID_LIST"], "F.CAR_COLOR_ID", 600));
             }
             if (dicParam.ContainsKey("CAR_INCOLOR_ID_LIST") && dicParam["CAR_INCOLOR_ID_LIST"] != null && dicParam["CAR_INCOLOR_ID_LIST"].ToString() != "")
             {
-                query.Sql(" AND F.CAR_INCOLOR_ID IN ( " + dicParam["CAR_INCOLOR_ID_LIST"] + " )");
+                query.Sql(StringHelper.GetQueryConditionUseOr(dicParam["CAR_INCOLOR_ID_LIST"], "F.CAR_INCOLOR_ID", 600));
             }
             query.Sql("BEGIN_DATE", " AND B.IN_STOCK_DATE >=  to_date(@BEGIN_DATE, 'yyyy-mm-dd HH24:mi:ss') ");
             query.Sql("END_DATE", " AND B.IN_STOCK_DATE <=  to_date(@END_DATE, 'yyyy-mm-dd HH24:mi:ss') +1 ");
@@ -123,7 +123,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
             if (dicParam.ContainsKey("CAR_BRAND_CODE_LIST") && dicParam["CAR_BRAND_CODE_LIST"] != null
                 && dicParam["CAR_BRAND_CODE_LIST"].ToString() != "")
             {
-                query.Sql(" AND B.CAR_BRAND_CODE IN ( " + dicParam["CAR_BRAND_CODE_LIST"] + " )");
+                query.Sql(StringHelper.GetQueryConditionUseOr(dicParam["CAR_BRAND_CODE_LIST"], "B.CAR_BRAND_CODE", 600));
             }
             if (dicParam.ContainsKey("DLR_IDS") && dicParam["DLR_IDS"] != null && dicParam["DLR_IDS"].ToString() != "")
             {
@@ -143,11 +143,11 @@ namespace EVRILIO.DataAccess.Vehicle.Report
             }
             if (dicParam.ContainsKey("CAR_COLOR_ID_LIST") && dicParam["CAR_COLOR_ID_LIST"] != null && dicParam["CAR_COLOR_ID_LIST"].ToString() != "")
             {
-                query.Sql(" AND F.CAR_COLOR_ID IN ( " + dicParam["CAR_COLOR_ID_LIST"] + " )");
+                query.Sql(StringHelper.GetQueryConditionUseOr(dicParam["CAR_COLOR_ID_LIST"], "F.CAR_COLOR_ID", 600));
             }
             if (dicParam.ContainsKey("CAR_INCOLOR_ID_LIST") && dicParam["CAR_INCOLOR_ID_LIST"] != null && dicParam["CAR_INCOLOR_ID_LIST"].ToString() != "")
             {
-                query.Sql(" AND F.CAR_INCOLOR_ID IN ( " + dicParam["CAR_INCOLOR_ID_LIST"] + " )");
+                query.Sql(StringHelper.GetQueryConditionUseOr(dicParam["CAR_INCOLOR_ID_LIST"], "F.CAR_INCOLOR_ID", 600));
             }
             query.Sql("BEGIN_DATE", " AND A.OUT_STORE_DATE >= to_date(@BEGIN_DATE, 'yyyy-mm-dd HH24:mi:ss')");
             query.Sql("END_DATE", " AND A.OUT_STORE_DATE <= to_date(@END_DATE, 'yyyy-mm-dd HH24:mi:ss') +1 ");
