@@ -25,7 +25,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report
 
             if (dicparam.ContainsKey("DLR_ID")&& !string.IsNullOrEmpty(dicparam["DLR_ID"].ToString()))
             {
-                sqlInit.Sql(" AND DLR.PARENT_DLR_ID IN ('" + dicparam["DLR_ID"].ToString()+ "')");
+                sqlInit.Sql(" AND DLR.PARENT_DLR_ID IN ('" + QuoteInList(dicparam["DLR_ID"].ToString())+ "')");
             }
            dtFrm = sqlInit.Query(dicparam);
             dicRe.Add("DT_SEC_DLR", dtFrm);
@@ -34,6 +34,12 @@ namespace EVRILIO.DataAccess.Vehicle.Report
 
         public IDictionary<string, object> QueryZTSalesKPIS(IDictionary<string, object> dicparam)
         {
+            IDictionary<string, object> dicQuery = dicparam;
+            dicparam = new Dictionary<string, object>(dicparam);
+            dicparam["START_DATE"] = dicQuery["START_DATE"].ToString().Replace("'", "''");
+            dicparam["END_DATE"] = dicQuery["END_DATE"].ToString().Replace("'", "''");
+            dicparam["DLR_ID"] = QuoteInList(dicQuery["DLR_ID"].ToString());
+            dicparam["CAR_BRAND_CODE"] = "'" + dicQuery["CAR_BRAND_CODE"].ToString().Trim().Trim('\'').Replace("'", "''") + "'";
 
             IDictionary<string, object> dicRe = new Dictionary<string, object>();
             DataTable dtFrm = null;
@@ -514,9 +520,14 @@ left join
             and t.dlr_id in (SELECT dlr_id FROM T_MDM_ORG_DLR WHERE CAR_BRAND_CODE=" + dicparam["CAR_BRAND_CODE"].ToString() + @") --品牌
             ) group by dlr_id,kpis_date) b on a.kpis_date =b.kpis_date
           order by a.kpis_date)");
-            dtFrm = sqlInit.Query(dicparam);
+            dtFrm = sqlInit.Query(dicQuery);
             dicRe["DT"] = dtFrm;
             return dicRe;
+        }
+
+        private static string QuoteInList(string value)
+        {
+            return string.Join("','", value.Split(',').Select(s => s.Trim().Trim('\'').Replace("'", "''")));
         }
     }
 }
