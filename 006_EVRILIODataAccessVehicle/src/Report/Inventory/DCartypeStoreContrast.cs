@@ -78,12 +78,12 @@ namespace EVRILIO.DataAccess.Vehicle.Report.Inventory
             if (dicParam.ContainsKey("CAR_COLOR_ID")
                     && dicParam["CAR_COLOR_ID"].ToString() != string.Empty)
             {
-                parser.Sql("           AND M.CAR_COLOR_ID IN (" + dicParam["CAR_COLOR_ID"].ToString() + ")");
+                parser.Sql(StringHelper.GetQueryConditionUseOr(dicParam["CAR_COLOR_ID"].ToString(), "M.CAR_COLOR_ID", 600));
             }
             if (dicParam.ContainsKey("CAR_INCOLOR_ID")
                         && dicParam["CAR_INCOLOR_ID"].ToString() != string.Empty)
             {
-                parser.Sql("           AND M.CAR_INCOLOR_ID IN (" + dicParam["CAR_INCOLOR_ID"].ToString() + ")");
+                parser.Sql(StringHelper.GetQueryConditionUseOr(dicParam["CAR_INCOLOR_ID"].ToString(), "M.CAR_INCOLOR_ID", 600));
             }
             if (dicParam.ContainsKey("CAR_CONFIG_ID")
                         && dicParam["CAR_CONFIG_ID"].ToString() != string.Empty)
@@ -98,7 +98,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.Inventory
             if (dicParam.ContainsKey("SUPPLY_STATUS")
                     && dicParam["SUPPLY_STATUS"].ToString() != string.Empty)
             {
-                parser.Sql("  AND A.SUPPLY_STATUS IN (" + dicParam["SUPPLY_STATUS"].ToString() + ") ");
+                parser.Sql(StringHelper.GetQueryConditionUseOr(dicParam["SUPPLY_STATUS"].ToString(), "A.SUPPLY_STATUS", 600));
             }
             if (dicParam.ContainsKey("IS_ENBLAE_STOP_CAR")
                    && dicParam["IS_ENBLAE_STOP_CAR"].ToString() != string.Empty)
@@ -142,17 +142,17 @@ namespace EVRILIO.DataAccess.Vehicle.Report.Inventory
             if (dicParam.ContainsKey("CAR_COLOR_ID")
                     && dicParam["CAR_COLOR_ID"].ToString() != string.Empty)
             {
-                parser.Sql("           AND M.CAR_COLOR_ID IN (" + dicParam["CAR_COLOR_ID"].ToString() + ")");
+                parser.Sql(StringHelper.GetQueryConditionUseOr(dicParam["CAR_COLOR_ID"].ToString(), "M.CAR_COLOR_ID", 600));
             }
             if (dicParam.ContainsKey("CAR_INCOLOR_ID")
                         && dicParam["CAR_INCOLOR_ID"].ToString() != string.Empty)
             {
-                parser.Sql("           AND M.CAR_INCOLOR_ID IN (" + dicParam["CAR_INCOLOR_ID"].ToString() + ")");
+                parser.Sql(StringHelper.GetQueryConditionUseOr(dicParam["CAR_INCOLOR_ID"].ToString(), "M.CAR_INCOLOR_ID", 600));
             }
             if (dicParam.ContainsKey("CAR_CONFIG_ID")
                         && dicParam["CAR_CONFIG_ID"].ToString() != string.Empty)
             {
-                parser.Sql("           AND M.CAR_CONFIG_ID IN (" + dicParam["CAR_CONFIG_ID"].ToString() + ")");
+                parser.Sql(StringHelper.GetQueryConditionUseOr(dicParam["CAR_CONFIG_ID"], "M.CAR_CONFIG_ID", 600));
             }
             if (dicParam.ContainsKey("DLR_ID")
                         && dicParam["DLR_ID"].ToString() != string.Empty)
@@ -162,7 +162,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.Inventory
             if (dicParam.ContainsKey("SUPPLY_STATUS")
                     && dicParam["SUPPLY_STATUS"].ToString() != string.Empty)
             {
-                parser.Sql("  AND A.SUPPLY_STATUS IN (" + dicParam["SUPPLY_STATUS"].ToString() + ") ");
+                parser.Sql(StringHelper.GetQueryConditionUseOr(dicParam["SUPPLY_STATUS"].ToString(), "A.SUPPLY_STATUS", 600));
             }
             if (dicParam.ContainsKey("IS_ENBLAE_STOP_CAR")
                    && dicParam["IS_ENBLAE_STOP_CAR"].ToString() != string.Empty)
