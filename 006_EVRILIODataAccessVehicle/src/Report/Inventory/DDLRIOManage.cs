@@ -40,8 +40,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.Inventory
            // Storage rows are also split across several UNION ALL branches, one per stock
            // category, so a configuration can appear in many rows that must be added together.
            DataTable dtStorage = GetDLRStorageInfo(dicData);
-           // This is the only query that reads QUERY_DATE through the dictionary indexer without
-           // first checking for the key.
+           // Without QUERY_DATE this query reads the outstanding table with no date bound.
            DataTable dtOrderRemain = GetSaleOrderRemainInfo(dicData);
 
            /*******生成报表结构*********/
@@ -3475,7 +3474,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.Inventory
            SqlQueryParser sqlQuery = new SqlQueryParser();
            // The date is compared as a string with today's date in yyyy-MM-dd form, so a value
            // that means today but is written in another format falls through to the else branch.
-           if (dicData["QUERY_DATE"].ToString() == DateTime.Now.ToString("yyyy-MM-dd"))
+           if (dicData.ContainsKey("QUERY_DATE") && dicData["QUERY_DATE"].ToString() == DateTime.Now.ToString("yyyy-MM-dd"))
            {
                // For today, outstanding orders are counted from live orders with no date bound.
                sqlQuery.Sql(@"SELECT VP.CAR_SERIES_CODE,
