@@ -91,6 +91,9 @@ namespace EVRILIO.DataAccess.Vehicle.Report.Inventory
                 {
                     parser = new SqlQueryParser();
                     parser.Sql(@"SELECT CAR_BRAND_CN,
+                                C.CAR_SERIES_CNCODE,
+                                C.BASE_CAR_SERIES_CNCODE AS BASE_SERIES_CNCODE,
+                                C.SMALL_CAR_TYPE_CN,
                                 CAR_SERIES_CODE,
                                 DECODE(C.BASE_SERIES_CODE, C.CAR_SERIES_CODE, C.BASE_SERIES_CODE||'#', C.BASE_SERIES_CODE) BASE_SERIES_CODE,
                                 SMALL_CAR_TYPE_CODE,
@@ -561,7 +564,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.Inventory
             if (dicParam.ContainsKey("CAR_BRAND_CODES")
                 && dicParam["CAR_BRAND_CODES"].ToString().Trim() != "")
             {
-                parserBRAND.Sql(" AND E.CAR_BRAND_CODE = " + ToQuotedSqlList(dicParam["CAR_BRAND_CODES"].ToString()));
+                parserBRAND.Sql(" AND E.CAR_BRAND_CODE IN (" + ToQuotedSqlList(dicParam["CAR_BRAND_CODES"].ToString()) + ")");
             }
 
             if (dicParam.ContainsKey("DISABLE_DLR")
