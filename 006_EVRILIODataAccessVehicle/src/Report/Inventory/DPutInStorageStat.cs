@@ -50,7 +50,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.Inventory
             if (dicParam.ContainsKey("CAR_BRAND_CODES")
                 && !string.IsNullOrEmpty(dicParam["CAR_BRAND_CODES"].ToString()))
             {
-                parser.Sql("    AND VP.CAR_BRAND_CODE  IN('" + dicParam["CAR_BRAND_CODES"].ToString() + "')");
+                parser.Sql("    AND VP.CAR_BRAND_CODE  IN(" + ToInList(dicParam["CAR_BRAND_CODES"].ToString()) + ")");
             }
             if (dicParam.ContainsKey("CAR_CONFIG_IDS")
                 && !string.IsNullOrEmpty(dicParam["CAR_CONFIG_IDS"].ToString()))
@@ -60,12 +60,12 @@ namespace EVRILIO.DataAccess.Vehicle.Report.Inventory
             if (dicParam.ContainsKey("CAR_COLOR_IDS")
                 && !string.IsNullOrEmpty(dicParam["CAR_COLOR_IDS"].ToString()))
             {
-                parser.Sql("    AND D.CAR_COLOR_ID  IN(" + dicParam["CAR_COLOR_IDS"].ToString() + ")");
+                parser.Sql("    AND D.CAR_COLOR_ID  IN(" + ToInList(dicParam["CAR_COLOR_IDS"].ToString()) + ")");
             }
             if (dicParam.ContainsKey("CAR_INCOLOR_IDS")
                 && !string.IsNullOrEmpty(dicParam["CAR_INCOLOR_IDS"].ToString()))
             {
-                parser.Sql("    AND E.CAR_INCOLOR_ID  IN(" + dicParam["CAR_INCOLOR_IDS"].ToString() + ")");
+                parser.Sql("    AND E.CAR_INCOLOR_ID  IN(" + ToInList(dicParam["CAR_INCOLOR_IDS"].ToString()) + ")");
             }
             IN_QueryCondition(dicParam, parser);
             //日期范围: 入库时间
@@ -110,40 +110,45 @@ namespace EVRILIO.DataAccess.Vehicle.Report.Inventory
             if (dicParam.ContainsKey("CAR_BRAND_CODES")
                 && !string.IsNullOrEmpty(dicParam["CAR_BRAND_CODES"].ToString()))
             {
-                parser.Sql("    AND B.CAR_BRAND_CODE  IN('" + dicParam["CAR_BRAND_CODES"].ToString() + "')");
+                parser.Sql("    AND B.CAR_BRAND_CODE  IN(" + ToInList(dicParam["CAR_BRAND_CODES"].ToString()) + ")");
             }
             if (dicParam.ContainsKey("CAR_CONFIG_IDS")
                 && !string.IsNullOrEmpty(dicParam["CAR_CONFIG_IDS"].ToString()))
             {
-                parser.Sql("    AND VP.CAR_CONFIG_ID  IN(" + dicParam["CAR_CONFIG_IDS"].ToString() + ")");
+                parser.Sql(StringHelper.GetQueryConditionUseOr(dicParam["CAR_CONFIG_IDS"].ToString().Trim(), "VP.CAR_CONFIG_ID", 600));
             }
             if (dicParam.ContainsKey("CAR_COLOR_IDS")
                 && !string.IsNullOrEmpty(dicParam["CAR_COLOR_IDS"].ToString()))
             {
-                parser.Sql("    AND VP.CAR_COLOR_ID  IN(" + dicParam["CAR_COLOR_IDS"].ToString() + ")");
+                parser.Sql("    AND VP.CAR_COLOR_ID  IN(" + ToInList(dicParam["CAR_COLOR_IDS"].ToString()) + ")");
             }
             if (dicParam.ContainsKey("CAR_INCOLOR_IDS")
                 && !string.IsNullOrEmpty(dicParam["CAR_INCOLOR_IDS"].ToString()))
             {
-                parser.Sql("    AND VP.CAR_INCOLOR_ID  IN(" + dicParam["CAR_INCOLOR_IDS"].ToString() + ")");
+                parser.Sql("    AND VP.CAR_INCOLOR_ID  IN(" + ToInList(dicParam["CAR_INCOLOR_IDS"].ToString()) + ")");
             }
             if (dicParam.ContainsKey("DLR_IDS")
                 && !string.IsNullOrEmpty(dicParam["DLR_IDS"].ToString()))
             {
-                parser.Sql("    AND A.DLR_ID  IN(" + dicParam["DLR_IDS"].ToString() + ")");
+                parser.Sql("    AND A.DLR_ID  IN(" + ToInList(dicParam["DLR_IDS"].ToString()) + ")");
             }
             if (dicParam.ContainsKey("CAR_STOCK_HOUSE_IDS")
                 && !string.IsNullOrEmpty(dicParam["CAR_STOCK_HOUSE_IDS"].ToString()))
             {
-                parser.Sql("    AND H.CAR_STOCK_HOUSE_ID  IN(" + dicParam["CAR_STOCK_HOUSE_IDS"].ToString() + ")");
+                parser.Sql("    AND H.CAR_STOCK_HOUSE_ID  IN(" + ToInList(dicParam["CAR_STOCK_HOUSE_IDS"].ToString()) + ")");
             }
             if (dicParam.ContainsKey("INSTOCK_TYPES")
                 && !string.IsNullOrEmpty(dicParam["INSTOCK_TYPES"].ToString()))
             {
-                parser.Sql("    AND B.INSTOCK_TYPE  IN(" + dicParam["INSTOCK_TYPES"].ToString() + ")");
+                parser.Sql("    AND B.INSTOCK_TYPE  IN(" + ToInList(dicParam["INSTOCK_TYPES"].ToString()) + ")");
             }
 
         }
+        private static string ToInList(string value)
+        {
+            return string.Join(",", value.Split(',').Select(s => "'" + s.Trim().Trim('\'').Replace("'", "''") + "'"));
+        }
+
         private void DateRange_QueryCondition(IDictionary<string, string> dicParam, SqlQueryParser parser, string date_query_field)
         {
             //结束时间
