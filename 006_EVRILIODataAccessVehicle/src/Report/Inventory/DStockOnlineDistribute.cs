@@ -481,11 +481,12 @@ namespace EVRILIO.DataAccess.Vehicle.Report.Inventory
                                               JOIN T_MDM_DLR_CAR DC ON DC.VIN = CS.VIN
                                              WHERE 1 = 1
                                                AND CS.MOVE_STATE = 'HS001'
+                                               AND NVL(CS.ASSIGN_FLAG, '0') = '0'
                                                AND EXISTS
                                              (SELECT 1
                                                       FROM T_VE_DB_ZONE_USER_SET T
                                                      WHERE T.USER_ID = '" + EscapeSqlText(dicParam["USER_ID"].ToString()) + @"'
-                                                       AND T.CAR_BRAND_CODE IN ('1')
+                                                       AND T.CAR_BRAND_CODE IN (" + (string.IsNullOrEmpty(dicParam.SafeGet("CAR_BRAND_CODE_LIST")) ? "'1'" : ToSqlTextList(dicParam["CAR_BRAND_CODE_LIST"])) + @")
                                                        AND T.AREA_ID = NVL(CS.AREA_ID, '1'))
                                                AND NVL(DC.OFFLINE_DATE, CS.OFFLINE_PER_DATE) >=
                         ");
@@ -536,7 +537,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.Inventory
                                              (SELECT 1
                                                       FROM T_VE_DB_ZONE_USER_SET T
                                                      WHERE T.USER_ID = '" + EscapeSqlText(dicParam["USER_ID"].ToString()) + @"'
-                                                       AND T.CAR_BRAND_CODE IN ('1')
+                                                       AND T.CAR_BRAND_CODE IN (" + (string.IsNullOrEmpty(dicParam.SafeGet("CAR_BRAND_CODE_LIST")) ? "'1'" : ToSqlTextList(dicParam["CAR_BRAND_CODE_LIST"])) + @")
                                                        AND T.AREA_ID = NVL(CS.AREA_ID, '1')) /*用户区域权限关联*/
                                                AND PD.ASSIGN_DATE >=
                         ");
@@ -634,7 +635,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.Inventory
                                                                   VP.DLR_ID) T,
                                                        (SELECT to_char(TO_DATE('" + EscapeSqlText(dicParam["DATE_BEG"]) + @"', 'YYYY/MM/DD') + LEVEL -1,'MM-DD') AS DAY
                                   FROM DUAL
-                                CONNECT BY LEVEL <= TO_DATE('" + EscapeSqlText(dicParam["DATE_END"]) + @"', 'YYYY/MM/DD')-TO_DATE('" + EscapeSqlText(dicParam["DATE_BEG"]) + @"', 'YYYY/MM/DD') ) DAY) TITLE
+                                CONNECT BY LEVEL <= TO_DATE('" + EscapeSqlText(dicParam["DATE_END"]) + @"', 'YYYY/MM/DD')-TO_DATE('" + EscapeSqlText(dicParam["DATE_BEG"]) + @"', 'YYYY/MM/DD') + 1 ) DAY) TITLE
                                           LEFT JOIN (
                                                     /*未分配*/
                                                     SELECT CAR_BRAND_CODE,
@@ -683,7 +684,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.Inventory
                                                                         TO_CHAR(NVL(DC.OFFLINE_DATE,
                                                                                     CS.OFFLINE_PER_DATE),
                                                                                 'MM-DD')
-                                                             UNION
+                                                             UNION ALL
                                                              /*未分配主机厂在线库存*/
                                                              SELECT DC.CAR_BRAND_CODE,
                                                                     DC.CAR_CONFIG_ID,
@@ -779,7 +780,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.Inventory
                                                                        CS.DLR_ID,
                                                                        PD.CAR_CONFIG_ID,
                                                                        TO_CHAR(PD.ASSIGN_DATE, 'MM-DD')
-                                                            UNION
+                                                            UNION ALL
                                                             /*已分配主机厂在线库存*/
                                                             SELECT PD.CAR_BRAND_CODE,
                                                                    PD.CAR_COLOR_ID,
