@@ -86,7 +86,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.Inventory
                 {
                     sqlParser.Sql(string.Format(@" AND NVL(E.AREA_ID,'1') IN (select nvl(us.AREA_ID,'1') 
                             from t_ve_db_zone_user_set us  where 1=1
-                            AND us.USER_ID='{0}' and us.car_brand_code='{1}')", EscapeSqlLiteral(dicParam["USER_ID"]), EscapeSqlLiteral(dicParam["CAR_BRAND_CODE"])));
+                            AND us.USER_ID='{0}'{1})", EscapeSqlLiteral(dicParam["USER_ID"]), !string.IsNullOrEmpty(dicParam.SafeGet("CAR_BRAND_CODE")) ? string.Format(" and us.car_brand_code='{0}'", EscapeSqlLiteral(dicParam["CAR_BRAND_CODE"])) : ""));
                 }
             }
             //入库类型
@@ -223,7 +223,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.Inventory
                 {
                     sqlParser.Sql(string.Format(@" AND NVL(E.AREA_ID,'1') IN (select nvl(us.AREA_ID,'1') 
                             from t_ve_db_zone_user_set us  where 1=1
-                            AND us.USER_ID='{0}' and us.car_brand_code='{1}')", EscapeSqlLiteral(dicParam["USER_ID"]), EscapeSqlLiteral(dicParam["CAR_BRAND_CODE"])));
+                            AND us.USER_ID='{0}'{1})", EscapeSqlLiteral(dicParam["USER_ID"]), !string.IsNullOrEmpty(dicParam.SafeGet("CAR_BRAND_CODE")) ? string.Format(" and us.car_brand_code='{0}'", EscapeSqlLiteral(dicParam["CAR_BRAND_CODE"])) : ""));
                 }
             }
             //入库时间
