@@ -589,7 +589,11 @@ namespace EVRILIO.DataAccess.Vehicle.Report.Inventory
         public IDictionary<string, object> QueryStorageRecord(IDictionary<string, string> dicParam)
         {
             SqlQueryParser spCount = new SqlQueryParser();
-            spCount.Sql(@"SELECT COUNT(0) NUM FROM T_VE_MONTHLY_DLR_STORAGE A WHERE 1=1");
+            spCount.Sql(@"SELECT COUNT(0) NUM FROM T_VE_MONTHLY_DLR_STORAGE A
+              INNER JOIN MDM.T_MDM_ORG_DLR Q ON Q.DLR_ID = A.DLR_ID
+              LEFT JOIN VE.V_CYVATRA_DLR_ORG_VE C
+                ON C.DLR_ID = Q.PARENT_DLR_ID
+             WHERE 1=1");
 
             SqlQueryParser sp = new SqlQueryParser();
             sp.Sql(@"SELECT T.* FROM(");
