@@ -88,7 +88,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.Inventory
             if (!string.IsNullOrEmpty(dicParam.SafeGet("USER_ID")))
             {
                 sqlQry.Sql(string.Format(@"   AND NVL(D.AREA_ID,'1') IN (SELECT AREA_ID FROM 
-        T_VE_DB_ZONE_USER_SET T WHERE T.USER_ID='{0}' AND T.CAR_BRAND_CODE IN ({1})) /*用户区域权限关联*/", dicParam["USER_ID"].Replace("'", "''"), ToQuotedInList(dicParam["CAR_BRAND_CODE"])));
+        T_VE_DB_ZONE_USER_SET T WHERE T.USER_ID='{0}'{1}) /*用户区域权限关联*/", dicParam["USER_ID"].Replace("'", "''"), string.IsNullOrEmpty(dicParam.SafeGet("CAR_BRAND_CODE")) ? "" : " AND T.CAR_BRAND_CODE IN (" + ToQuotedInList(dicParam.SafeGet("CAR_BRAND_CODE")) + ")"));
 
             }
             else
