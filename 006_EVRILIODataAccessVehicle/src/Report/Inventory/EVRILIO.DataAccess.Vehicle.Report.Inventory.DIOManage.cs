@@ -285,9 +285,9 @@ namespace EVRILIO.DataAccess.Vehicle.Report.Inventory
                                 T_VE_DB_CAR_STOCK_HOUSE D,
                                 V_VE_BASE_CARTYPECONFIG E
                             WHERE A.CAR_ID = B.CAR_ID
-                            AND A.CAR_STOCK_HOUSE_ID = D.CAR_STOCK_HOUSE_ID
+                            AND A.CAR_STOCK_HOUSE_ID = D.CAR_STOCK_HOUSE_ID(+)
                             AND B.CAR_CONFIG_ID = E.CAR_CONFIG_ID
-                            AND D.DLR_ID = 'HOST'
+                            AND D.DLR_ID(+) = 'HOST'
                             AND NVL(A.IF_ONLINE, 0) = '0'
                             AND A.CAR_STOCK_HOUSE_ID IS NULL
                             AND A.MOVE_STATE IN ('PR800','PR801','PR009') /*车损退回或销退PV已财务确认[在途车]*/     
