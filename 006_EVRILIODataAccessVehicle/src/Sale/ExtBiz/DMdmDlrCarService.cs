@@ -573,9 +573,8 @@ namespace EVRILIO.DataAccess.Vehicle.Sale.ExtBiz
             {
                 dicParam["CAR_OWNER_ID"] = StringHelper.GetGUID();
             }
-            // The VALUES list writes SYS_GUID() for CAR_OWNER_ID, so the id generated above is
-            // never stored. The new row gets a database-generated key, and callers cannot look up
-            // the inserted row by dicParam["CAR_OWNER_ID"].
+            // The VALUES list writes dicParam["CAR_OWNER_ID"] for CAR_OWNER_ID, so callers can
+            // look up the inserted row by that id.
             int iCount = SqlQueryParser.Update(@"INSERT INTO T_MDM_DLR_CAROWNER_CUST T
                 (
                 CAR_OWNER_ID,
@@ -589,7 +588,7 @@ namespace EVRILIO.DataAccess.Vehicle.Sale.ExtBiz
                 CAR_USER_NO,
                 CAR_ID
                 )VALUES(
-                SYS_GUID(),
+                @CAR_OWNER_ID,
                 @DLR_CUST_NO,
                 @VIN,
                 @MODIFY_SCENCE_FLAG,
@@ -599,7 +598,7 @@ namespace EVRILIO.DataAccess.Vehicle.Sale.ExtBiz
                 @USER_ID,
                 @CAR_USER_NO,
                 @CAR_ID
-                )", dicParam, tran, "DLR_CUST_NO", "VIN", "MODIFY_SCENCE_FLAG", "CAR_BRAND_CODE", "INTENT_CUST_NO", "USER_ID"
+                )", dicParam, tran, "CAR_OWNER_ID", "DLR_CUST_NO", "VIN", "MODIFY_SCENCE_FLAG", "CAR_BRAND_CODE", "INTENT_CUST_NO", "USER_ID"
                                                                           , "CAR_USER_NO", "CAR_ID");
             if (iCount <= 0)
             {
