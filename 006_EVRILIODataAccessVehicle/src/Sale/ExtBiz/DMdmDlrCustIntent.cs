@@ -17,18 +17,21 @@ namespace EVRILIO.DataAccess.Vehicle.Sale.ExtBiz
         {
             SqlQueryParser sqlpUpd = new SqlQueryParser();
             sqlpUpd.Sql("UPDATE T_MDM_DLR_CUST_INTENT SET ");
+            string sep = "";
 
-            if (dicParam.ContainsKey("INTENT_LEVEL"))
+            if (dicParam.ContainsKey("INTENT_LEVEL") && !string.IsNullOrEmpty(dicParam["INTENT_LEVEL"]))
             {
-                sqlpUpd.Sql("INTENT_LEVEL", "INTENT_LEVEL=@INTENT_LEVEL, ");
+                sqlpUpd.Sql("INTENT_LEVEL", "INTENT_LEVEL=@INTENT_LEVEL ");
+                sep = ",";
             }
-            if (dicParam.ContainsKey("PRE_VISIT_DATE") && dicParam["PRE_VISIT_DATE"] != null)
+            if (dicParam.ContainsKey("PRE_VISIT_DATE") && !string.IsNullOrEmpty(dicParam["PRE_VISIT_DATE"]))
             {
-                sqlpUpd.Sql("PRE_VISIT_DATE", " PRE_VISIT_DATE=to_date(@PRE_VISIT_DATE,'yyyy-mm-dd hh24:mi:ss'),");
+                sqlpUpd.Sql("PRE_VISIT_DATE", sep + " PRE_VISIT_DATE=to_date(@PRE_VISIT_DATE,'yyyy-mm-dd hh24:mi:ss') ");
+                sep = ",";
             }
             if (dicParam.ContainsKey("order_date_new"))
             {
-                sqlpUpd.Sql("order_date_new", "order_date=TO_DATE(@order_date_new,'YYYY-MM-DD')");
+                sqlpUpd.Sql("order_date_new", sep + " order_date=TO_DATE(@order_date_new,'YYYY-MM-DD') ");
             }
             if (dicParam.ContainsKey("INTENT_CUST_NO"))
             {
