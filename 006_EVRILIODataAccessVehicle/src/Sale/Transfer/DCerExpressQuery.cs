@@ -28,7 +28,7 @@ namespace EVRILIO.DataAccess.Vehicle.Sale.Transfer
        S.Vin as VIN码,
        S.EXPRESS_COMP as 快递公司,
        S.EXPRESS_NO as 快递单号
-       , TO_CHAR(TO_DATE(S.EXPRESS_TIME), 'YYYY-MM-DD HH24:MI:SS') AS 快递日期
+       , TO_CHAR(S.EXPRESS_TIME, 'YYYY-MM-DD HH24:MI:SS') AS 快递日期
    from  T_VE_BU_CAR_EXPRESS S,
    T_VE_BU_PUR_ORDER   M,
    T_VE_BU_PUR_ORDER_D D,
