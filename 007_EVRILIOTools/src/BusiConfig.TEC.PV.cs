@@ -11,7 +11,7 @@ namespace EVRILIO.Tools
 {
     /// <summary>
     /// Process-wide store for the signed-in user's profile. Every member is static, so a second
-    /// call to SetLoginUerInfo overwrites the fields, but the MemoryCache entries stay as first
+    /// call to SetLoginUerInfo overwrites the fields, but some MemoryCache entries stay as first
     /// written.
     /// </summary>
     public static class UserBusiInfo
@@ -417,10 +417,9 @@ namespace EVRILIO.Tools
                 if (sb2.Length > 0)
                     sb2.Remove(sb2.Length - 1, 1);
 
-                // This reads dt row 0 again. When LOGIN_INFO had no rows, it throws
-                // IndexOutOfRange if LOGIN_BRAND is supplied, even though ORG_TYPE was set to "1"
-                // in the fallback.
-                if (dt.Rows[0]["ORG_TYPE"].ToString() == "2")
+                // This uses ORG_TYPE as set above, which is "1" in the fallback when LOGIN_INFO
+                // had no rows.
+                if (ORG_TYPE == "2")
                 {
                     if (iLoginInfo.ContainsKey("CAR_PREFIX"))
                     {
@@ -438,7 +437,7 @@ namespace EVRILIO.Tools
                     MemoryCache.Default.Add("系统变量.自定义变量.IVEBRAND", sb1, DateTime.Now.AddYears(1));
                     MemoryCache.Default.Add("系统变量.自定义变量.ISEBRAND", sb2, DateTime.Now.AddYears(1));
                 }
-                else if (dt.Rows[0]["ORG_TYPE"].ToString() == "1")
+                else if (ORG_TYPE == "1")
                 {
                     IOemBrand = iVE;
                     MemoryCache.Default.Add("系统变量.自定义变量.IOEMBRAND", sb1, DateTime.Now.AddYears(1));
@@ -497,33 +496,37 @@ namespace EVRILIO.Tools
             }
             #endregion
 
-            // The entries expire one year after login. Because Add does not replace existing keys,
-            // these values can't be refreshed in the same process.
-            MemoryCache.Default.Add("系统变量.自定义变量.USER_ID", USER_ID, DateTime.Now.AddYears(1));
-            MemoryCache.Default.Add("系统变量.自定义变量.USER_NAME", USER_NAME, DateTime.Now.AddYears(1));
-            MemoryCache.Default.Add("系统变量.自定义变量.EMP_ID", EMP_ID, DateTime.Now.AddYears(1));
-            MemoryCache.Default.Add("系统变量.自定义变量.EMP_NAME", EMP_NAME, DateTime.Now.AddYears(1));
-            MemoryCache.Default.Add("系统变量.自定义变量.DEPT_ID", DEPT_ID, DateTime.Now.AddYears(1));
-            MemoryCache.Default.Add("系统变量.自定义变量.DEPT_NAME", DEPT_NAME, DateTime.Now.AddYears(1));
-            MemoryCache.Default.Add("系统变量.自定义变量.DLR_ID", DLR_ID, DateTime.Now.AddYears(1));
-            MemoryCache.Default.Add("系统变量.自定义变量.DLR_CODE", DLR_CODE, DateTime.Now.AddYears(1));
-            MemoryCache.Default.Add("系统变量.自定义变量.DLR_NAME", DLR_NAME, DateTime.Now.AddYears(1));
-            MemoryCache.Default.Add("系统变量.自定义变量.PARENT_DLR_ID", PARENT_DLR_ID, DateTime.Now.AddYears(1));
-            MemoryCache.Default.Add("系统变量.自定义变量.PARENT_DLR_CODE", PARENT_DLR_CODE, DateTime.Now.AddYears(1));
-            MemoryCache.Default.Add("系统变量.自定义变量.PARENT_DLR_NAME", PARENT_DLR_NAME, DateTime.Now.AddYears(1));
-            MemoryCache.Default.Add("系统变量.自定义变量.ORG_TYPE", ORG_TYPE, DateTime.Now.AddYears(1));
-            MemoryCache.Default.Add("系统变量.自定义变量.DLR_TYPE", DLR_TYPE, DateTime.Now.AddYears(1));
-            MemoryCache.Default.Add("系统变量.自定义变量.BRAND_CODE", BRAND_CODE, DateTime.Now.AddYears(1));
-            MemoryCache.Default.Add("系统变量.自定义变量.ORG_ID", ORG_ID, DateTime.Now.AddYears(1));
-            MemoryCache.Default.Add("系统变量.自定义变量.ORG_CODE", ORG_CODE, DateTime.Now.AddYears(1));
-            MemoryCache.Default.Add("系统变量.自定义变量.ORG_NAME", ORG_NAME, DateTime.Now.AddYears(1));
-            MemoryCache.Default.Add("系统变量.自定义变量.HEAD_MANAGER", HEAD_MANAGER, DateTime.Now.AddYears(1));
+            // The entries expire one year after login. Set replaces existing keys, so these
+            // values are refreshed on every login in the same process.
+            MemoryCache.Default.Set("系统变量.自定义变量.USER_ID", USER_ID, DateTime.Now.AddYears(1));
+            MemoryCache.Default.Set("系统变量.自定义变量.USER_NAME", USER_NAME, DateTime.Now.AddYears(1));
+            MemoryCache.Default.Set("系统变量.自定义变量.EMP_ID", EMP_ID, DateTime.Now.AddYears(1));
+            MemoryCache.Default.Set("系统变量.自定义变量.EMP_NAME", EMP_NAME, DateTime.Now.AddYears(1));
+            MemoryCache.Default.Set("系统变量.自定义变量.DEPT_ID", DEPT_ID, DateTime.Now.AddYears(1));
+            MemoryCache.Default.Set("系统变量.自定义变量.DEPT_NAME", DEPT_NAME, DateTime.Now.AddYears(1));
+            MemoryCache.Default.Set("系统变量.自定义变量.DLR_ID", DLR_ID, DateTime.Now.AddYears(1));
+            MemoryCache.Default.Set("系统变量.自定义变量.DLR_CODE", DLR_CODE, DateTime.Now.AddYears(1));
+            MemoryCache.Default.Set("系统变量.自定义变量.DLR_NAME", DLR_NAME, DateTime.Now.AddYears(1));
+            MemoryCache.Default.Set("系统变量.自定义变量.PARENT_DLR_ID", PARENT_DLR_ID, DateTime.Now.AddYears(1));
+            MemoryCache.Default.Set("系统变量.自定义变量.PARENT_DLR_CODE", PARENT_DLR_CODE, DateTime.Now.AddYears(1));
+            MemoryCache.Default.Set("系统变量.自定义变量.PARENT_DLR_NAME", PARENT_DLR_NAME, DateTime.Now.AddYears(1));
+            MemoryCache.Default.Set("系统变量.自定义变量.ORG_TYPE", ORG_TYPE, DateTime.Now.AddYears(1));
+            MemoryCache.Default.Set("系统变量.自定义变量.DLR_TYPE", DLR_TYPE, DateTime.Now.AddYears(1));
+            MemoryCache.Default.Set("系统变量.自定义变量.BRAND_CODE", BRAND_CODE, DateTime.Now.AddYears(1));
+            MemoryCache.Default.Set("系统变量.自定义变量.ORG_ID", ORG_ID, DateTime.Now.AddYears(1));
+            MemoryCache.Default.Set("系统变量.自定义变量.ORG_CODE", ORG_CODE, DateTime.Now.AddYears(1));
+            MemoryCache.Default.Set("系统变量.自定义变量.ORG_NAME", ORG_NAME, DateTime.Now.AddYears(1));
+            MemoryCache.Default.Set("系统变量.自定义变量.HEAD_MANAGER", HEAD_MANAGER, DateTime.Now.AddYears(1));
             
             // LOGIN_TIME must hold a boxed DateTime, or the unbox throws. It seeds the running
             // server clock.
             Server_TimeNow = (DateTime)iLoginInfo["LOGIN_TIME"];
-            // Each call creates and starts a new timer without stopping the old one. After two
-            // logins both timers tick, and the clock advances two seconds per second.
+            // Each call stops and disposes the previous timer before creating and starting a new one.
+            if (_timer != null)
+            {
+                _timer.Stop();
+                _timer.Dispose();
+            }
             _timer = new System.Timers.Timer();
             _timer.Interval = 1000;
             _timer.Elapsed += new System.Timers.ElapsedEventHandler(_timer_Elapsed);
