@@ -40,7 +40,7 @@ namespace EVRILIO.Tools.DBHandle
                 {
                     insertcolums = insertcolums + dtData.Columns[i].ColumnName + ",";
                     insertColumValues = insertColumValues + ":" + dtData.Columns[i].ColumnName + ",";
-                    insertParameters[i] = new System.Data.OracleClient.OracleParameter(":" + dtData.Columns[i].ColumnName, System.Data.OracleClient.OracleType.VarChar, 100, dtData.Columns[i].ColumnName);
+                    insertParameters[i] = new System.Data.OracleClient.OracleParameter(":" + dtData.Columns[i].ColumnName, System.Data.OracleClient.OracleType.VarChar, 0, dtData.Columns[i].ColumnName);
                 }
                 updateString = updateString + insertcolums.Substring(0, (insertcolums.Length - 1)) + ")";
                 updateString = updateString + " values" + insertColumValues.Substring(0, (insertColumValues.Length - 1)) + ")";
