@@ -1228,9 +1228,8 @@ namespace EVRILIO.Tools
                 string sStoreProcedureName = sArr[0].Trim();
 
                 // 第二个参数表达存储过程的定义
-                if (!(sArr[1].Trim() == ""))
                 {
-                    string[] dArr = sArr[1].Split(',');
+                    string[] dArr = (sArr[1].Trim() == "") ? new string[0] : sArr[1].Split(',');
                     // Values are matched to definitions by position, so sParameterArr must list
                     // values in the same order as the configured definitions.
                     if (sParameterArr.Length != dArr.Length)
@@ -1412,9 +1411,8 @@ namespace EVRILIO.Tools
                 string sStoreProcedureName = sArr[0].Trim();
 
                 // 第二个参数表达存储过程的定义
-                if (!(sArr[1].Trim() == ""))
                 {
-                    string[] dArr = sArr[1].Split(',');
+                    string[] dArr = (sArr[1].Trim() == "") ? new string[0] : sArr[1].Split(',');
                     if (sParameterArr.Length != dArr.Length)
                     {
                         throw new Exception("传入参数的个数和配置中的存储过程中的参数个数不一致！");
@@ -2244,8 +2242,8 @@ namespace EVRILIO.Tools
 
                 string countStrSQL = "SELECT count(1) from (" + paginatedStrSQL + ")";
 
-                // conn_key defaults to null here and is passed straight to ContainsKey.
-                if (Gateway.BusinessGateways.ContainsKey(conn_key))
+                // conn_key defaults to null here, and null uses the default gateway.
+                if (conn_key != null && Gateway.BusinessGateways.ContainsKey(conn_key))
                     ga = Gateway.BusinessGateways[conn_key];
                 else
                     ga = Gateway.Default;
