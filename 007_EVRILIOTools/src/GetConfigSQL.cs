@@ -91,6 +91,8 @@ namespace EVRILIO.Tools
 
         static bool blEncrypted = false; //是否加密
 
+        private static readonly object oConfigLock = new object();
+
         public static string GetSQL(string sXPath, IDictionary<string, string> dicKeyValue)
         {
             string sSql = GetGlobalConfigInfo(sXPath);
@@ -389,7 +391,7 @@ namespace EVRILIO.Tools
                     }
                     else if (rMatchCollection参数.Count == 2)
                     {
-                        if (sKeyValue[rMatchCollection参数[0].ToString()] == "" || sKeyValue[rMatchCollection参数[1].ToString()] == "")
+                        if (!sKeyValue.ContainsKey(rMatchCollection参数[0].ToString()) || !sKeyValue.ContainsKey(rMatchCollection参数[1].ToString()) || sKeyValue[rMatchCollection参数[0].ToString()] == "" || sKeyValue[rMatchCollection参数[1].ToString()] == "")
                         {
                             sSql = sSql.Replace(paramValue, "");
                             Debug.WriteLine("参数：" + paramValue + "          值：\"\"");
@@ -615,7 +617,7 @@ namespace EVRILIO.Tools
                         }
                         else if (rMatchCollection参数.Count == 2)
                         {
-                            if (sKeyValue[rMatchCollection参数[0].ToString()] == "" || sKeyValue[rMatchCollection参数[1].ToString()] == "")
+                            if (!sKeyValue.ContainsKey(rMatchCollection参数[0].ToString()) || !sKeyValue.ContainsKey(rMatchCollection参数[1].ToString()) || sKeyValue[rMatchCollection参数[0].ToString()] == "" || sKeyValue[rMatchCollection参数[1].ToString()] == "")
                             {
                                 sSql = sSql.Replace(paramValue, "");
                             }
@@ -768,7 +770,7 @@ namespace EVRILIO.Tools
                         }
                         else if (rMatchCollection参数.Count == 2)
                         {
-                            if (sKeyValue[rMatchCollection参数[0].ToString()] == "" || sKeyValue[rMatchCollection参数[1].ToString()] == "")
+                            if (!sKeyValue.ContainsKey(rMatchCollection参数[0].ToString()) || !sKeyValue.ContainsKey(rMatchCollection参数[1].ToString()) || sKeyValue[rMatchCollection参数[0].ToString()] == "" || sKeyValue[rMatchCollection参数[1].ToString()] == "")
                             {
                                 sSql = sSql.Replace(paramValue, "");
                             }
@@ -834,37 +836,44 @@ namespace EVRILIO.Tools
 
         private static string GetGlobalConfigInfo(string sXPath)
         {
-            try
+            lock (oConfigLock)
             {
-                if (dicDMSConfig == null || dicDMSConfig.Count == 0)
+                try
                 {
-                    dicDMSConfig = new Dictionary<string, string>();
-
-                    XmlDataDocument xDoc = new XmlDataDocument();
-                    xDoc.XmlResolver = null;
-                    xDoc.Load(Path.Combine(sConfigPath, @"config\VELTALIX.TEC.config"));
-
-                    string SQLConfigXPath = xDoc.DocumentElement.Name;
-
-                    for (int i = 0; i < xDoc.DocumentElement.ChildNodes.Count; i++)
+                    if (dicDMSConfig == null || dicDMSConfig.Count == 0)
                     {
-                        XmlFileAllNodes(xDoc.DocumentElement.ChildNodes[i], SQLConfigXPath, dicDMSConfig);
+                        IDictionary<string, string> dicLoaded = new Dictionary<string, string>();
+
+                        XmlDataDocument xDoc = new XmlDataDocument();
+                        xDoc.XmlResolver = null;
+                        xDoc.Load(Path.Combine(sConfigPath, @"config\VELTALIX.TEC.config"));
+
+                        string SQLConfigXPath = xDoc.DocumentElement.Name;
+
+                        for (int i = 0; i < xDoc.DocumentElement.ChildNodes.Count; i++)
+                        {
+                            XmlFileAllNodes(xDoc.DocumentElement.ChildNodes[i], SQLConfigXPath, dicLoaded);
+                        }
+
+                        dicDMSConfig = dicLoaded;
                     }
                 }
-            }
-            catch (System.Exception)
-            { }
-
-            if (dicDMSConfig.ContainsKey(sXPath))
-            {
-                if (dicDMSConfig[sXPath] == null)
+                catch (System.Exception)
                 {
-                    dicDMSConfig[sXPath] = "";
+                    throw;
                 }
-                return dicDMSConfig[sXPath];
+
+                if (dicDMSConfig.ContainsKey(sXPath))
+                {
+                    if (dicDMSConfig[sXPath] == null)
+                    {
+                        dicDMSConfig[sXPath] = "";
+                    }
+                    return dicDMSConfig[sXPath];
+                }
+                else
+                    return null;
             }
-            else
-                return null;
         }
 
         private static void XmlFileAllNodes(XmlNode xn, string sXMLPath, IDictionary<string, string> dicDMSConfig)
