@@ -225,6 +225,7 @@ namespace EVRILIO.Tools
             // The transaction is begun outside the try, so a failure to open it reaches the
             // caller; a failing insert is swallowed.
             DbTransaction errorTransaction = VELTALIX.TEC.Data.Data2.Gateway.Default.BeginTransaction();
+            DbConnection errorConnection = errorTransaction.Connection;
             StringBuilder insertSql = new StringBuilder();
             //操作记录
             try
@@ -232,12 +233,18 @@ namespace EVRILIO.Tools
                 // Each value goes through EscapeSql because it is concatenated into a quoted
                 // literal.
                 insertSql.Append(@"insert into t_db_sys_operation_log(ID,UserID,tableName,content,CreatedTime)
-                            values(sys_guid(),'" + EscapeSql(userID) + "','" + EscapeSql(tableName) + "','" + EscapeSql(content) + "',systimeslap)");
+                            values(sys_guid(),'" + EscapeSql(userID) + "','" + EscapeSql(tableName) + "','" + EscapeSql(content) + "',systimestamp)");
                 Gateway g = new Gateway(Gateway.BusinessDb);
                 VELTALIX.TEC.Data.Data2.Gateway.Default.FromCustomSql(insertSql.ToString()).SetTransaction(errorTransaction).ExecuteNonQuery();
+                errorTransaction.Commit();
             }
             catch (Exception)
             {
+            }
+            finally
+            {
+                errorTransaction.Dispose();
+                if (errorConnection != null) errorConnection.Close();
             }
         }
 
@@ -248,6 +255,7 @@ namespace EVRILIO.Tools
         public void WriteLog(Exception e)
         {
             DbTransaction errorTransaction = VELTALIX.TEC.Data.Data2.Gateway.Default.BeginTransaction();
+            DbConnection errorConnection = errorTransaction.Connection;
             StringBuilder insertSql = new StringBuilder();
 
             //记录db 表
@@ -255,13 +263,19 @@ namespace EVRILIO.Tools
             {
                 // A null TargetSite makes this throw inside the try, so no row is written.
                 insertSql.Append(@"insert into t_db_sys_error_log(ID,Class,Method,Content,CreatedTime)
-                            values(sys_guid(),'" + EscapeSql(e.TargetSite.ReflectedType.Name) + "','" + EscapeSql(e.TargetSite.Name) + "','" + EscapeSql(e.Message) + "',systimeslap)");
+                            values(sys_guid(),'" + EscapeSql(e.TargetSite.ReflectedType.Name) + "','" + EscapeSql(e.TargetSite.Name) + "','" + EscapeSql(e.Message) + "',systimestamp)");
               
                 Gateway g = new Gateway(Gateway.BusinessDb);
                 VELTALIX.TEC.Data.Data2.Gateway.Default.FromCustomSql(insertSql.ToString()).SetTransaction(errorTransaction).ExecuteNonQuery();
+                errorTransaction.Commit();
             }
             catch (Exception)
             {
+            }
+            finally
+            {
+                errorTransaction.Dispose();
+                if (errorConnection != null) errorConnection.Close();
             }
         }
 
