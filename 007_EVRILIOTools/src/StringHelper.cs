@@ -74,7 +74,7 @@ namespace EVRILIO.Tools
             {
                 if (!string.IsNullOrEmpty(str.Trim()))
                 {
-                    decimal v = decimal.Parse(str.Trim());
+                    int v = int.Parse(str.Trim());
                     return v >= 0;
                 }
             }
@@ -230,7 +230,7 @@ namespace EVRILIO.Tools
                         //精确到百位后一位 
                         if ((double)(b * 1.0 / 10) >= 0.5)
                         {
-                            return a + 1;
+                            return str.StartsWith("-") ? a - 1 : a + 1;
                         }
                         else
                         {
@@ -506,6 +506,8 @@ namespace EVRILIO.Tools
             try
             {
                 strCondition = strCondition.Replace("'", "");
+                foreach (string strItem in arrSplit.Skip(1))
+                    strCondition = strCondition.Replace(strItem, arrSplit[0]);
                 foreach (string strItem in arrSplit)
                 {
                     Regex regex = new Regex(strItem + "{2,}");
