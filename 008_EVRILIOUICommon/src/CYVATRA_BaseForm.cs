@@ -670,10 +670,6 @@ namespace EVRILIO.UI.Common
 						KRBTabControl.KRBTabControl tabPageCollection = f.Controls.Find("tabMain", true)[0] as KRBTabControl.KRBTabControl;
 						TabPage tabDetal = tabPageCollection.TabPages[form.Name];
 						int tabDetalIndex = tabDetal.TabIndex;
-						// Index 1 makes the handler return, and the tab of that form is never
-						// removed.
-						if (tabDetalIndex == 1)
-							return;
 						tabPageCollection.TabPages[tabDetalIndex - 1].Select();
 						tabPageCollection.SelectedTab = tabPageCollection.TabPages[tabDetalIndex - 1];
 						int i = 0;
