@@ -123,8 +123,8 @@ namespace EVRILIO.UI.Common.CacheManage
                         if (colName == "操作")
                         {
                             // The grid is reloaded after the refresh so the shown update time is
-                            // current; any exception is swallowed by the handler and no message
-                            // appears.
+                            // current; any exception is reported by the handler in a message
+                            // box.
                             ExcuteRefreshMethod(categoryName);
                             LoadData();
                             MessageBox.Show("刷新成功");
@@ -137,8 +137,9 @@ namespace EVRILIO.UI.Common.CacheManage
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                MessageBox.Show("刷新失败：" + ex.Message);
             }
         }
 
