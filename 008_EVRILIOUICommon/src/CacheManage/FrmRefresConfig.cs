@@ -73,8 +73,10 @@ namespace EVRILIO.UI.Common.CacheManage
                 dataGridViewX1.Cols[2].Caption = "周期(小时)";
                 dataGridViewX1.AutoSizeCols(20);
             }
-            catch
-            { }
+            catch (Exception ex)
+            {
+                CYVATRA_FrmMsgBox.Show("加载失败：" + ex.Message, "信息提示", "");
+            }
         }
 
         private void buttonX1_Click(object sender, EventArgs e)
@@ -100,8 +102,10 @@ namespace EVRILIO.UI.Common.CacheManage
                 else
                     CYVATRA_FrmMsgBox.Show("设置失败", "信息提示", "");
             }
-            catch
-            { }
+            catch (Exception ex)
+            {
+                CYVATRA_FrmMsgBox.Show("设置失败：" + ex.Message, "信息提示", "");
+            }
             
         }
 
