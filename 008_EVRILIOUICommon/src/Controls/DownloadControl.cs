@@ -57,8 +57,7 @@ namespace EVRILIO.UI.Common.Controls
         public DownloadControl()
         {
             InitializeComponent();
-            // The download worker updates and closes the waiting box from another thread; this
-            // switch turns off the check that would otherwise throw there.
+            // This switch turns off the cross-thread check for controls.
             Control.CheckForIllegalCrossThreadCalls = false;
         }
         public DownloadControl(string SENDING_LINK_ID, string LINK_CODE, string SCENE_ID)
@@ -221,17 +220,24 @@ namespace EVRILIO.UI.Common.Controls
         /// </summary>
         private void DownLoadFile()
         {
+            List<C1.Win.C1FlexGrid.Row> rows = rows_waitingToDownload;
+            CYVATRA_FrmMsgBox box = downloadWaitingBox;
+            string dir = directory;
+            int total = rows.Count;
             int i = 0;
             //遍历集合开始下载
-            foreach (C1.Win.C1FlexGrid.Row row in rows_waitingToDownload)
+            foreach (C1.Win.C1FlexGrid.Row row in rows)
             {
                 string FILE_SRC = row["FILE_SRC"].ToString();
                 //利用正则表达式匹配，格式为： ftp://主机:端口/目录
                 System.Text.RegularExpressions.Match ma = System.Text.RegularExpressions.Regex.Match(FILE_SRC, @"ftp://(.*?):(\d*?)/(.*)", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
                 string _ftpUrl = ma.Groups[1].Value;//主机
-                // An empty port group makes Convert.ToInt32 throw here, which ends the worker
-                // thread and leaves the waiting box open.
-                int _port = Convert.ToInt32(ma.Groups[2].Value);//端口
+                // A path without a port, or in another format, is skipped.
+                int _port;//端口
+                if (!ma.Success || !int.TryParse(ma.Groups[2].Value, out _port))
+                {
+                    continue;
+                }
                 string remoteDirPath = ma.Groups[3].Value;//目录
 
                 string filename = row["AT_FILE_NAME"].ToString();
@@ -239,20 +245,23 @@ namespace EVRILIO.UI.Common.Controls
                 string ftpPwd = row["SERVER_M_PAWD"].ToString();
 
                 FileTransfer ftpHelp = new FileTransfer(_ftpUrl, remoteDirPath, ftpUser, ftpPwd, _port);
-                ftpHelp.Get(filename, directory);
+                ftpHelp.Get(filename, dir);
                 ftpHelp.DisConnect();
                 i++;
-                // This runs on the worker thread and touches the box directly, which relies on the
-                // cross-thread check being switched off in the constructors.
-                downloadWaitingBox.SetInformation(string.Format("共{0}个文件，已下载{1}个文件", rows_waitingToDownload.Count, i), "正在下载，请稍后...");
+                // Progress is passed to the UI thread that owns the box, while the user has not
+                // closed it.
+                int done = i;
+                if (box.IsHandleCreated) box.BeginInvoke(new Action(() => box.SetInformation(string.Format("共{0}个文件，已下载{1}个文件", total, done), "正在下载，请稍后...")));
             }
 
-            // The row list is shared with the UI thread; a second click while this loop runs
-            // replaces the field, and the foreach keeps iterating its own captured list. This
-            // Clear then acts on whichever list the field holds at the end.
-            rows_waitingToDownload.Clear();
-            downloadWaitingBox.Close();
-            CYVATRA_FrmMsgBox.Show("下载完成", "信息提示", "");
+            // The list, box and directory were taken when this worker started, so a second
+            // download started meanwhile is not affected by this one.
+            rows.Clear();
+            if (box.IsHandleCreated) box.BeginInvoke(new Action(() =>
+            {
+                box.Close();
+                CYVATRA_FrmMsgBox.Show("下载完成", "信息提示", "");
+            }));
 
         }
     }
