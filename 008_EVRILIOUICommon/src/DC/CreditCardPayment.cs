@@ -151,8 +151,8 @@ namespace EVRILIO.UI.Common.DC
                 IMemberHelperService creditInfoService = ContainerContext.Container.Resolve<IMemberHelperService>();
                 //调用Service服务
                 IDictionary<string, object> outPutParams = creditInfoService.AddCreditConsume(inPutParams);
-                // A flag other than "1" leaves the dialog open with no message and Tag unset, so
-                // the caller sees no result.
+                // A flag other than "1" reports the failure, returns a failed result in Tag and
+                // closes the dialog.
                 if (outPutParams[MessageType.消息返回标记].ToString() == "1")
                 {
                     // DialogResult is set before the message box, and Tag carries the summed
@@ -163,6 +163,12 @@ namespace EVRILIO.UI.Common.DC
                     // total of the saved rows.
                     UIInvokeResult result = new UIInvokeResult(ReturnResult.Success, "保存成功") {ConsumedAmount = currentConsumedAmount};
                     this.Tag = result;
+                    this.Close();
+                }
+                else
+                {
+                    CYVATRA_FrmMsgBox.Show(outPutParams[MessageType.用户提醒信息].ToString(), "系统提示");
+                    this.Tag = new UIInvokeResult(ReturnResult.Fail, "保存失败");
                     this.Close();
                 }
             }
