@@ -446,6 +446,7 @@ namespace EVRILIO.UI.Common.Dialog
                 counts = 0;
                 if (txtCondition.Text != string.Empty)
                 {
+                    string lastName = uniName;
                     ScanForm(panel1, txtCondition.Text); //执行方法
                     if (nameHis.Count == 0)
                     {
@@ -456,9 +457,9 @@ namespace EVRILIO.UI.Common.Dialog
                     }
                     else
                     {
-                        if (uniName != string.Empty) //将上次查询控件还原
+                        if (lastName != string.Empty) //将上次查询控件还原
                         {
-                            Control[] cc = panel1.Controls.Find(uniName, true);
+                            Control[] cc = panel1.Controls.Find(lastName, true);
                             if (cc.Length > 0)
                             {
                                 cc[0].ForeColor = Color.Black;
