@@ -438,8 +438,9 @@ namespace EVRILIO.UI.Common.Dialog
             // whole tree, and the first match is focused.
             if (!string.IsNullOrEmpty(focusID))
             {
-                Control c = this.panel1.Controls.Find(focusID, true)[0];
-                c.Focus();
+                Control[] found = this.panel1.Controls.Find(focusID, true);
+                if (found.Length > 0)
+                    found[0].Focus();
             }
         }
 
