@@ -140,7 +140,7 @@ namespace EVRILIO.UI.Common.Dialog
                 string dlrStr = dt.Rows[i]["dlr_id"].ToString().Trim() + "_" + dt.Rows[i]["dlr_name"].ToString().Trim();
                 // Dealers already shown are tracked as "dlr_id_dlr_name;" entries. A row whose
                 // pair is absent here opens a new dealer node and adds its first employee.
-                if (!dlrList.ToString().Contains(dlrStr))
+                if (!(";" + dlrList.ToString()).Contains(";" + dlrStr + ";"))
                 {
                     dlrList.Append(dlrStr + ";");
                     TreeNode m_Node = new TreeNode();
