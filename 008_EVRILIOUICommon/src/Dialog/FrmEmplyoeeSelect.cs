@@ -180,8 +180,9 @@ namespace EVRILIO.UI.Common.Dialog
                 // triggers finds the grid layout in place.
                 lyGridPager1.CurrentPageNumer = 1;
             }
-            catch
+            catch (Exception ex)
             {
+                CYVATRA_FrmMsgBox.ShowException(ex);
             }
         }
 
