@@ -58,12 +58,12 @@ namespace EVRILIO.UI.Common
 					// description and header.
 					for (int j = 0; j < dt.Rows.Count; j++)
 					{
-						// Date columns are written as "yyyy-MM-dd" text. A DBNull date makes the
-						// cast throw and the whole export returns false.
+						// Date columns are written as "yyyy-MM-dd" text. A DBNull date is
+						// written as empty text.
 						if (format != string.Empty)
 						{
 							if (format == "yyyy-mm-dd")
-								sheet.Cells[j + 4, i + 1].Value = ((DateTime)dt.Rows[j][i]).ToString("yyyy-MM-dd");
+								sheet.Cells[j + 4, i + 1].Value = dt.Rows[j][i] is DateTime ? ((DateTime)dt.Rows[j][i]).ToString("yyyy-MM-dd") : dt.Rows[j][i].ToString();
 							else
 								sheet.Cells[j + 4, i + 1].Value = dt.Rows[j][i].ToString();
 						}
@@ -134,9 +134,9 @@ namespace EVRILIO.UI.Common
 					{
 						if (format != string.Empty)
 						{
-							// Typed columns are parsed as decimal, including DateTime columns,
-							// whose text does not parse. A parse failure aborts the export.
-							if (dt.Rows[j][i].ToString() != string.Empty)
+							// Typed columns other than DateTime are parsed as decimal. A parse
+							// failure aborts the export.
+							if (dt.Rows[j][i].ToString() != string.Empty && format != "yyyy-mm-dd")
 								sheet.Cells[j + 4, i + 1].Value = decimal.Parse(dt.Rows[j][i].ToString());
 							else
 								sheet.Cells[j + 4, i + 1].Value = dt.Rows[j][i].ToString();
@@ -274,7 +274,7 @@ namespace EVRILIO.UI.Common
 					// j maps to worksheet row j + 3 throughout.
 					for (int j = 0; j < grid.Rows.Fixed; j++)
 					{
-						sheet.Cells[j + 3, i + 1].Value = grid.Rows[j][i].ToString();
+						sheet.Cells[j + 3, i + 1].Value = Convert.ToString(grid.Rows[j][i]);
 						sheet.Cells[j + 3, i + 1].Style.Font.Bold = true;
 						sheet.Cells[j + 3, i + 1].Style.HorizontalAlignment = OfficeOpenXml.Style.ExcelHorizontalAlignment.Center;
 						sheet.Cells[j + 3, i + 1].Style.VerticalAlignment = OfficeOpenXml.Style.ExcelVerticalAlignment.Center;
@@ -289,10 +289,10 @@ namespace EVRILIO.UI.Common
 						decimal result;
 						// Any cell text that parses as decimal is stored as a number, including
 						// codes such as "0012", which lose their leading zeros.
-						if (decimal.TryParse(grid.Rows[j][i].ToString(), out result))
+						if (decimal.TryParse(Convert.ToString(grid.Rows[j][i]), out result))
 							sheet.Cells[j + 3, i + 1].Value = result;
 						else
-							sheet.Cells[j + 3, i + 1].Value = grid.Rows[j][i].ToString();
+							sheet.Cells[j + 3, i + 1].Value = Convert.ToString(grid.Rows[j][i]);
 
 						sheet.Cells[j + 3, i + 1].Style.HorizontalAlignment = OfficeOpenXml.Style.ExcelHorizontalAlignment.Center;
 						sheet.Cells[j + 3, i + 1].Style.VerticalAlignment = OfficeOpenXml.Style.ExcelVerticalAlignment.Center;
@@ -467,7 +467,7 @@ namespace EVRILIO.UI.Common
 						{
 							if (format != string.Empty)
 							{
-								if (dt.Rows[j][i].ToString() != string.Empty)
+								if (dt.Rows[j][i].ToString() != string.Empty && format != "yyyy-mm-dd")
 									sheet.Cells[j + 2, i + 1].Value = decimal.Parse(dt.Rows[j][i].ToString());
 								else
 									sheet.Cells[j + 2, i + 1].Value = dt.Rows[j][i].ToString();
