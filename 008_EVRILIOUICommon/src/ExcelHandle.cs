@@ -57,6 +57,7 @@ namespace EVRILIO.UI.Common
                 foreach (DataRow row in table.Rows)
                 {
                     NPOI.SS.UserModel.IRow dataRow = sheet.CreateRow(rowIndex);
+                    NPOI.SS.UserModel.ICellStyle rowCellStyle = dataStyle;
                     // A FONTCOLOR column switches on per-row font styling. Its value selects a
                     // palette index, and any other value leaves the font's default colour.
                     if (table.Columns.Contains("FONTCOLOR"))
@@ -94,8 +95,10 @@ namespace EVRILIO.UI.Common
                         }
                         // The row style is created fresh for each row, so the workbook gains one
                         // style and one font per data row.
-                        dataRow.RowStyle = workbook.CreateCellStyle();
-                        dataRow.RowStyle.SetFont(data1Font);
+                        rowCellStyle = workbook.CreateCellStyle();
+                        rowCellStyle.CloneStyleFrom(dataStyle);
+                        rowCellStyle.SetFont(data1Font);
+                        dataRow.RowStyle = rowCellStyle;
                     }
 
                     foreach (DataColumn column in table.Columns)
@@ -128,9 +131,9 @@ namespace EVRILIO.UI.Common
                         {
                             dataCell.SetCellValue(row[column].ToString());
                         }
-                        // The shared bordered data style is set on every cell, and it applies
-                        // after the row style.
-                        dataCell.CellStyle = dataStyle;
+                        // The bordered data style, carrying the row font when one is set, is
+                        // applied to every cell.
+                        dataCell.CellStyle = rowCellStyle;
                     }
                     rowIndex++;
                 }
@@ -486,12 +489,13 @@ namespace EVRILIO.UI.Common
             {
                 try
                 {
-                    // XSSF is tried first. When it fails, the stream is handed to HSSF as it is,
-                    // without being rewound.
+                    // XSSF is tried first. When it fails, the stream is rewound and handed to
+                    // HSSF.
                     workbook = new NPOI.XSSF.UserModel.XSSFWorkbook(fs); //自动识别 xls xlsx 以流的形式传入
                 }
                 catch (Exception e)
                 {
+                    fs.Position = 0;
                     workbook = new NPOI.HSSF.UserModel.HSSFWorkbook(fs); //自动识别 xls xlsx 以流的形式传入
                 }
 
@@ -537,6 +541,7 @@ namespace EVRILIO.UI.Common
                 {
                     fs.Close();
                     File.Delete(tempPath);
+                    throw;
                 }
                 return dt;
             }
@@ -558,6 +563,7 @@ namespace EVRILIO.UI.Common
                 }
                 catch (Exception e)
                 {
+                    fs.Position = 0;
                     workbook = new NPOI.HSSF.UserModel.HSSFWorkbook(fs); //自动识别 xls xlsx 以流的形式传入
                 }
 
@@ -616,7 +622,7 @@ namespace EVRILIO.UI.Common
                 {
                     fs.Close();
                     File.Delete(tempPath);
-
+                    throw;
                 }
                 return ds;
             }
@@ -1653,9 +1659,9 @@ namespace EVRILIO.UI.Common
                                                 ii = j;
                                             }
                                             // The row-end test compares the data row index with
-                                            // headerRowCount, not with the table's row count. The
+                                            // the table's row count. The
                                             // stored end row is the sheet row, rowIndex.
-                                            if (i == headerRowCount - 1 || (i < headerRowCount - 1 && dt.Rows[i][j] != null && dt.Rows[i + 1][j] != null && dt.Rows[i][j].ToString() != dt.Rows[i + 1][j].ToString()))
+                                            if (i == dt.Rows.Count - 1 || (i < dt.Rows.Count - 1 && dt.Rows[i][j] != null && dt.Rows[i + 1][j] != null && dt.Rows[i][j].ToString() != dt.Rows[i + 1][j].ToString()))
                                             {
                                                 flag = true;
                                                 jj = rowIndex;
@@ -1711,12 +1717,12 @@ namespace EVRILIO.UI.Common
 
 
                     }
-                    // When askOpen is set, the saved file is opened as a stream and the success
-                    // message is skipped.
+                    // When askOpen is set, the saved file is opened with its default program and
+                    // the success message is skipped.
                     if (askOpen)
                     {
                         // The path used here is the untrimmed dialog name captured earlier in fff.
-                        System.IO.File.Open(fff, System.IO.FileMode.Open);
+                        System.Diagnostics.Process.Start(fff);
                     }
                     else
                     {
@@ -2221,8 +2227,10 @@ namespace EVRILIO.UI.Common
             }
             catch (Exception e)
             {
+                file.Position = 0;
                 workbook = new NPOI.HSSF.UserModel.HSSFWorkbook(file);
             }
+            file.Close();
 
             NPOI.SS.UserModel.ISheet sheet = workbook.GetSheetAt(0);
             // All existing rows move down two rows to free rows 0 and 1 for the title and the
