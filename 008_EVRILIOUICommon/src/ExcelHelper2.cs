@@ -128,7 +128,7 @@ namespace EVRILIO.UI.Common
 
             //复制文件：复制Template中的模板文件，然后改名为指定的文件名，然后打开
             string saveFileSrc = templetFilePath.Replace("导出数据模板", _openFileName);  //指定导出文件的名字
-            File.Copy(templetFilePath, saveFileSrc);    //复制文件
+            File.Copy(templetFilePath, saveFileSrc, true);    //复制文件
             //获取Excel启动之前的时间
             this.beforeTime = System.DateTime.Now;
             try
@@ -239,6 +239,7 @@ namespace EVRILIO.UI.Common
             {
                 // Any error during start, copy or open is turned into the same message, and the
                 // original exception is not kept.
+                KillExcelProcess();
                 throw new Exception("导出出错，请检查机器上是否有安装Microsoft Excel！");
             }
             
@@ -2275,7 +2276,7 @@ namespace EVRILIO.UI.Common
                         this.workBook.SaveAs(this.outputFile, Microsoft.Office.Interop.Excel.XlFileFormat.xlCSV, missing, missing, missing, missing, XlSaveAsAccessMode.xlExclusive, missing, missing, missing, missing, Missing.Value);
                         break;
                     case "TEXT":
-                        this.workBook.SaveAs(this.outputFile, Microsoft.Office.Interop.Excel.XlFileFormat.xlHtml, missing, missing, missing, missing, XlSaveAsAccessMode.xlExclusive, missing, missing, missing, missing, Missing.Value);
+                        this.workBook.SaveAs(this.outputFile, Microsoft.Office.Interop.Excel.XlFileFormat.xlTextWindows, missing, missing, missing, missing, XlSaveAsAccessMode.xlExclusive, missing, missing, missing, missing, Missing.Value);
                         break;
                     default:
                         this.workBook.SaveAs(this.outputFile, missing, missing, missing, missing, missing, XlSaveAsAccessMode.xlExclusive, missing, missing, missing, missing, Missing.Value);
@@ -2355,7 +2356,7 @@ namespace EVRILIO.UI.Common
                         this.workBook.SaveAs(this.outputFile, Microsoft.Office.Interop.Excel.XlFileFormat.xlCSV, missing, missing, missing, missing, XlSaveAsAccessMode.xlExclusive, missing, missing, missing, missing, Missing.Value);
                         break;
                     case "TEXT":
-                        this.workBook.SaveAs(this.outputFile, Microsoft.Office.Interop.Excel.XlFileFormat.xlHtml, missing, missing, missing, missing, XlSaveAsAccessMode.xlExclusive, missing, missing, missing, missing, Missing.Value);
+                        this.workBook.SaveAs(this.outputFile, Microsoft.Office.Interop.Excel.XlFileFormat.xlTextWindows, missing, missing, missing, missing, XlSaveAsAccessMode.xlExclusive, missing, missing, missing, missing, Missing.Value);
                         break;
                     default:
                         this.workBook.SaveAs(this.outputFile, missing, missing, missing, missing, missing, XlSaveAsAccessMode.xlExclusive, missing, missing, missing, missing, Missing.Value);
@@ -2412,7 +2413,7 @@ namespace EVRILIO.UI.Common
                         this.workBook.SaveAs(fileName, Microsoft.Office.Interop.Excel.XlFileFormat.xlCSV, missing, missing, missing, missing, XlSaveAsAccessMode.xlExclusive, missing, missing, missing, missing, Missing.Value);
                         break;
                     case "TEXT":
-                        this.workBook.SaveAs(fileName, Microsoft.Office.Interop.Excel.XlFileFormat.xlHtml, missing, missing, missing, missing, XlSaveAsAccessMode.xlExclusive, missing, missing, missing, missing, Missing.Value);
+                        this.workBook.SaveAs(fileName, Microsoft.Office.Interop.Excel.XlFileFormat.xlTextWindows, missing, missing, missing, missing, XlSaveAsAccessMode.xlExclusive, missing, missing, missing, missing, Missing.Value);
                         break;
                     default:
                         this.workBook.SaveAs(fileName, missing, missing, missing, missing, missing, XlSaveAsAccessMode.xlExclusive, missing, missing, missing, missing, Missing.Value);

@@ -17,7 +17,7 @@ namespace Microsoft.Office.Interop.Excel
 {
     public enum XlAutoFillType { xlFillSeries = 2, xlFillWeekdays = 6, xlFillMonths = 7 }
     public enum XlDirection { xlDown = -4121 }
-    public enum XlFileFormat { xlCSV = 6, xlHtml = 44 }
+    public enum XlFileFormat { xlCSV = 6, xlTextWindows = 20, xlHtml = 44 }
     public enum XlHAlign { xlHAlignLeft = -4131, xlHAlignCenter = -4108 }
     public enum XlVAlign { xlVAlignCenter = -4108 }
     public enum XlLineStyle { xlContinuous = 1 }
@@ -127,7 +127,7 @@ namespace Microsoft.Office.Interop.Excel
             return HSSFColor.GetIndexHash().Values.OrderBy(c => Enumerable.Range(0, 3).Sum(i => (c.RGB[i] - rgb[i]) * (c.RGB[i] - rgb[i]))).First().Indexed;
         }
 
-        /// <summary>Writes the workbook, or its active sheet's cells as shown for CSV (comma-separated) and HTML (a table).</summary>
+        /// <summary>Writes the workbook, or its active sheet's cells as shown for CSV (comma-separated), text (tab-separated) and HTML (a table).</summary>
         private void Write(string file, XlFileFormat? format)
         {
             if (format == null)
@@ -142,11 +142,11 @@ namespace Microsoft.Office.Interop.Excel
             {
                 IRow row = sheet.GetRow(r);
                 IEnumerable<string> texts = Enumerable.Range(0, row == null ? 0 : Math.Max((int)row.LastCellNum, 0)).Select(c => formatter.FormatCellValue(row.GetCell(c)));
-                lines.Add(format == XlFileFormat.xlCSV
-                    ? string.Join(",", texts.Select(t => t.IndexOfAny(new[] { ',', '"', '\n' }) < 0 ? t : "\"" + t.Replace("\"", "\"\"") + "\""))
+                lines.Add(format == XlFileFormat.xlCSV || format == XlFileFormat.xlTextWindows
+                    ? string.Join(format == XlFileFormat.xlCSV ? "," : "\t", texts.Select(t => t.IndexOfAny(new[] { format == XlFileFormat.xlCSV ? ',' : '\t', '"', '\n' }) < 0 ? t : "\"" + t.Replace("\"", "\"\"") + "\""))
                     : "<tr>" + string.Concat(texts.Select(t => "<td>" + WebUtility.HtmlEncode(t) + "</td>")) + "</tr>");
             }
-            File.WriteAllLines(file, format == XlFileFormat.xlCSV ? lines : new[] { "<html><body><table>" }.Concat(lines).Concat(new[] { "</table></body></html>" }));
+            File.WriteAllLines(file, format != XlFileFormat.xlHtml ? lines : new[] { "<html><body><table>" }.Concat(lines).Concat(new[] { "</table></body></html>" }));
         }
     }
 
