@@ -171,8 +171,8 @@ namespace EVRILIO.UI.Common.FileUpLoad
 
         private void btn_download_Click(object sender, EventArgs e)
         {
-            // Rebuilt on every click. The worker thread iterates this shared list and clears it at
-            // the end, so starting a second download while one runs would change it underneath.
+            // Rebuilt on every click. The worker thread keeps its own reference to the list it was
+            // started with and clears that list at the end.
             rows_waitingToDownload = new List<Row>();
             foreach (Row r in grid_attachments.Rows)
             {
@@ -235,7 +235,10 @@ namespace EVRILIO.UI.Common.FileUpLoad
         private void DownLoadFile()
         {
             int successed = 0;
-            foreach (Row r in rows_waitingToDownload)
+            List<Row> rows = rows_waitingToDownload;
+            CYVATRA_FrmMsgBox waitingBox = downloadWaitingBox;
+            string dir = directory;
+            foreach (Row r in rows)
             {
 
                 string file_src = r["FILE_SRC"].ToString();
@@ -250,7 +253,7 @@ namespace EVRILIO.UI.Common.FileUpLoad
                 string remote = r["AT_FILE_NAME"].ToString();
 
                 //如果本地存在同名文件 弹出提示框 询问是否覆盖
-                if (File.Exists(directory.TrimEnd('\\') + "\\" + file_real_name))
+                if (File.Exists(dir.TrimEnd('\\') + "\\" + file_real_name))
                 {
                     var res = CYVATRA_FrmMsgBox.Show(string.Format("文件 {0} 在本地已经存在，是否覆盖？", file_real_name), "信息提示", CYVATRA_FrmMsgBox.MyButtons.YesNo, CYVATRA_FrmMsgBox.MyIcon.Question, "");
                     if (res == DialogResult.No)
@@ -263,23 +266,24 @@ namespace EVRILIO.UI.Common.FileUpLoad
                 try
                 {
                     fw = new FtpWeb(ftpServerIP, ftpRemotePath, pass_user, pass_pawd);
-                    var isDownloaded = fw.Download(directory, file_real_name, remote);
+                    var isDownloaded = fw.Download(dir, file_real_name, remote);
                     if (!isDownloaded)
                     {
                         CYVATRA_FrmMsgBox.Show("远程FTP服务器连接失败！", "下载失败", "");
-                        downloadWaitingBox.Close(); return;
+                        waitingBox.Close(); return;
                     }
                 }
                 catch (Exception ex)
                 {
-                    // Only errors whose message contains "No such file" are reported and stop the
-                    // batch. Any other exception is ignored, and the loop goes on to log that file
-                    // and count it as downloaded.
+                    // Errors whose message contains "No such file" are reported as a missing file.
+                    // Any other exception is reported with its message. Both stop the batch.
                     if (ex.Message.Contains("No such file"))
                     {
                         CYVATRA_FrmMsgBox.Show("文件不存在！", "下载失败", "");
-                        downloadWaitingBox.Close(); return;
+                        waitingBox.Close(); return;
                     }
+                    CYVATRA_FrmMsgBox.Show(ex.Message, "下载失败", "");
+                    waitingBox.Close(); return;
                 }
 
                 IDictionary<string, object> dict = DictionaryNew.CreateObjectDictionary();
@@ -291,13 +295,13 @@ namespace EVRILIO.UI.Common.FileUpLoad
                 dict["FILE_NAME"] = r["AT_FILE_NAME"].ToString();
                 iFile.WriteToDownloadLog(dict);
                 successed++;
-                downloadWaitingBox.SetInformation(
-string.Format("共{0}个文件，已下载{1}个文件", rows_waitingToDownload.Count, successed),
+                waitingBox.SetInformation(
+string.Format("共{0}个文件，已下载{1}个文件", rows.Count, successed),
 "正在下载，请稍后...");
             }
             // Cleared so a later click always starts from a new list.
-            rows_waitingToDownload.Clear();
-            downloadWaitingBox.Close();
+            rows.Clear();
+            waitingBox.Close();
             // No completion message if every file was skipped.
             if (successed > 0)
                 CYVATRA_FrmMsgBox.Show("下载完成", "信息提示", "");
