@@ -130,8 +130,8 @@ namespace EVRILIO.UI.Common.FileUpLoad
 
             this.ched2_IS_ORG_FILE.Checked = this.chd2_IS_DATE_FILE.Checked = this.ched2_IS_BRAND_FILE.Checked = false;
 
-            // Resetting the group box does not clear drEdit, so a later Save still carries the
-            // last edited SCENE_ID.
+            // drEdit is cleared too, so a later Save creates a new scene.
+            this.drEdit = null;
             this.lyGroupBox4.Reset();
         }
 
