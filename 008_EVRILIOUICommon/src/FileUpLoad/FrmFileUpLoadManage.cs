@@ -210,6 +210,8 @@ namespace EVRILIO.UI.Common.FileUpLoad
             int count = 0;//成功删除数量
 
             //遍历选中的行服务器的文件删除
+            try
+            {
             foreach (DataRow item in dt.Rows)
             {
                 if (!string.Equals(item["IS_SELECTED"].ToString(), "True", StringComparison.CurrentCultureIgnoreCase) &&
@@ -252,11 +254,16 @@ namespace EVRILIO.UI.Common.FileUpLoad
 
                 IDictionary<string, object> dic = iFile.DeleteFile(conditionDic);
                 // A return flag other than "1" throws, so rows after this one are left undeleted.
-                // Rows deleted before it stay deleted, but the success count is never shown.
+                // Rows deleted before it stay deleted, and the success count is still shown.
                 if (ObjectExtentions.SafeGet(dic, MessageType.消息返回标记).ToString() != "1") throw new Exception("删除失败");
 
                 count++; //成功删除数量
 
+            }
+            }
+            catch (Exception ex)
+            {
+                CYVATRA_FrmMsgBox.ShowException(ex);
             }
             if (count > 0)
                 CYVATRA_FrmMsgBox.Show(string.Format("成功删除{0}条数据", count), "信息提示", "");
