@@ -106,13 +106,6 @@ namespace EVRILIO.UI.Common.FileUpLoad
                 {
                     if (ofd.FileName == "") return;
                     string filePath = ofd.FileName;
-                    // These fields are set before the size and resolution checks, so a file
-                    // rejected below still stays the pending upload for lyButton2_Click.
-                    fileLocalPath = filePath;
-                    fileRealName = ofd.SafeFileName;
-                    int indexPostFix = filePath.LastIndexOf('.');
-                    postFix = filePath.Substring(indexPostFix + 1);
-
                     FileInfo finfo = new FileInfo(ofd.FileName);
                     // The limit is 2 MiB, that is 2,097,152 bytes; a file of exactly that size is
                     // accepted.
@@ -131,6 +124,12 @@ namespace EVRILIO.UI.Common.FileUpLoad
                         MessageBox.Show("图片分辨率不能超过760*360", "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
                         return;
                     }
+                    // These fields are set only after the size and resolution checks pass, so a
+                    // rejected file never becomes the pending upload for lyButton2_Click.
+                    fileLocalPath = filePath;
+                    fileRealName = ofd.SafeFileName;
+                    int indexPostFix = filePath.LastIndexOf('.');
+                    postFix = filePath.Substring(indexPostFix + 1);
                     // The preview is scaled only when the image exceeds the picture box. Smaller
                     // images are shown at their own size.
                     if (image.Size.Width > pbx.Width || image.Size.Height > pbx.Height)//如果图片大小大于预览框大小，生成缩略图
@@ -172,7 +171,7 @@ namespace EVRILIO.UI.Common.FileUpLoad
             string sourceFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "resources", "login");
             Directory.CreateDirectory(sourceFile);
             //图片拷贝到临时目录
-            if (!File.Exists(sourceFile + "/" + fileRealName)) File.Copy(fileLocalPath, sourceFile + "/" + fileRealName);
+            if (!string.Equals(Path.GetFullPath(fileLocalPath), Path.GetFullPath(sourceFile + "/" + fileRealName), StringComparison.OrdinalIgnoreCase)) File.Copy(fileLocalPath, sourceFile + "/" + fileRealName, true);
 
             //获取FTP信息
             IFileUpLoadManage fileService = ContainerContext.Container.Resolve<IFileUpLoadManage>();
