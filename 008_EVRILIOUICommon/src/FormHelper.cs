@@ -531,7 +531,7 @@ namespace EVRILIO.UI.Common
         public static void FlexGridCheckAll(LYFlexGrid grid, string colName)
         {
             int colIndex = grid.Cols[colName].Index;
-            if (grid.Rows.Count > 0)
+            if (grid.Rows.Count > 1)
             {
                 // Row 1 decides whether the column holds check boxes, so at least one data row is
                 // expected.
@@ -812,6 +812,7 @@ namespace EVRILIO.UI.Common
                 string path = System.Windows.Forms.Application.StartupPath;
                 Directory.SetCurrentDirectory(path);
                 FileInfo fi = new FileInfo(System.IO.Path.Combine(new string[] { OutFileExcel })); //获取服务器上文件文件 
+                if (File.Exists(OutFileExcel)) File.SetAttributes(OutFileExcel, FileAttributes.Normal);
                 flex.SaveExcel(OutFileExcel, fileName, FileFlags.IncludeMergedRanges | FileFlags.IncludeCellStyles | FileFlags.IncludeFixedCells | FileFlags.AsDisplayed);
                 SetExcelBorderStyle(OutFileExcel);
                 if (fi.Exists)
@@ -834,6 +835,7 @@ namespace EVRILIO.UI.Common
                                         // The Yes answer moves the generated file to the chosen
                                         // path, so the copy at the fixed output path is gone
                                         // afterwards.
+                                        if (File.Exists(dialog.FileName) && !string.Equals(Path.GetFullPath(dialog.FileName), Path.GetFullPath(OutFileExcel), StringComparison.OrdinalIgnoreCase)) File.Delete(dialog.FileName);
                                         File.Move(OutFileExcel, dialog.FileName);
                                     }
                                 }
