@@ -316,9 +316,8 @@ namespace EVRILIO.UI.Common
                 foreach (var s in this.Horizontal.Split(','))
                 {
                     item = s;
-                    // Values are quoted as text without escaping, so a value that contains an
-                    // apostrophe breaks the expression and makes Compute throw.
-                    filterString += string.Format(" And {0}='{1}'", item, CommonTable.Rows[row][item]);
+                    // Values are quoted as text, with any apostrophe doubled.
+                    filterString += string.Format(" And {0}='{1}'", item, CommonTable.Rows[row][item].ToString().Replace("'", "''"));
                 }
             }
             return filterString;
@@ -532,7 +531,7 @@ namespace EVRILIO.UI.Common
             DataView dv = sourceTable.DefaultView;
             // Distinct values are read from DefaultView, so any sort or RowFilter set on the
             // source changes both the group order and the data that is counted.
-            DataTable dtDistinctValues = dv.ToTable("TABLE", true, this.Vertical.Split(','));
+            DataTable dtDistinctValues = GetGroupTable();
 
             //循环，产生于需要纵向变成横向的栏位数乘以计算项数目相应的栏位名字 采用vertical_columnvalue
             for (int i = 0; i < dtDistinctValues.Rows.Count; i++)
@@ -783,7 +782,7 @@ namespace EVRILIO.UI.Common
                         newRow[dtDistinctValues1.Columns[j].ColumnName] = dtDistinctValues1.Rows[i][dtDistinctValues1.Columns[j].ColumnName];
                         //通过小计统计时的条件
                         if (!string.IsNullOrEmpty(dtDistinctValues1.Rows[i][dtDistinctValues1.Columns[j].ColumnName].ToString()))
-                        filterStr += "AND " + dtDistinctValues1.Columns[j].ColumnName + "='" + dtDistinctValues1.Rows[i][dtDistinctValues1.Columns[j].ColumnName] + "' ";
+                        filterStr += "AND " + dtDistinctValues1.Columns[j].ColumnName + "='" + dtDistinctValues1.Rows[i][dtDistinctValues1.Columns[j].ColumnName].ToString().Replace("'", "''") + "' ";
                     }
                     // This is the slice of the source for the current label row. Empty label
                     // values are left out of the filter, so such rows match any value of that
@@ -1395,16 +1394,15 @@ namespace EVRILIO.UI.Common
                 object sumvalue = newTable.Compute(string.Format("Sum([{0}])", newTable.Columns[j].ColumnName), "");
                 if (sumvalue != null && sumvalue != DBNull.Value)
                 {
-                    long INT64Value = Convert.ToInt64(sumvalue);
+                    decimal totalValue = Convert.ToDecimal(sumvalue);
                     if (isLoop)
                     {
-                        // When any subtotal row was added, the column total over all rows is
-                        // halved before it is stored. Convert.ToInt64 rounds to a whole number
-                        // before the halving, and the integer division then drops any remainder,
-                        // so 7 becomes 3.
-                        INT64Value = INT64Value / 2;
+                        // When any subtotal row was added, each HorizontalSum level repeats the
+                        // data once more, so the column total over all rows is divided by the
+                        // number of levels plus one before it is stored.
+                        totalValue = totalValue / (this.HorizontalSum.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Length + 1);
                     }
-                    sumRow[newTable.Columns[j].ColumnName] = INT64Value;
+                    sumRow[newTable.Columns[j].ColumnName] = totalValue;
                 }
             }    
             newTable.Rows.Add(sumRow);
