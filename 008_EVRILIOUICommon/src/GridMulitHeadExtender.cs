@@ -255,6 +255,7 @@ namespace EVRILIO.UI.Common
                                     break;
                                 }
                             }
+                            j = p2D2.Y;
                         }
                     }
 
@@ -321,7 +322,7 @@ namespace EVRILIO.UI.Common
             }
 
             //调整行高
-            int maxRowHeight = GetMaxValue(headColCounts) * 20 / HeaderDeep;
+            int maxRowHeight = (headColCounts.Count > 0 ? GetMaxValue(headColCounts) : 1) * 20 / HeaderDeep;
             for (int i = 0; i < HeaderDeep; i++)
             {
                 Grid.Rows[i].Height = maxRowHeight;
