@@ -145,7 +145,7 @@ namespace EVRILIO.UI.Common
                         for (int i = 0; i < Grid.MergedRanges.Count; i++)
                         {
                             CellRange temp_cellrange = Grid.MergedRanges[i];
-                            if (temp_cellrange.DataDisplay == Grid.Rows[point_00.X][point_00.Y].ToString() && temp_cellrange.c1 == point_00.X && temp_cellrange.c2 == point_01.Y)
+                            if (temp_cellrange.DataDisplay == Grid.Rows[point_00.X][point_00.Y].ToString() && temp_cellrange.c1 == point_00.Y && temp_cellrange.c2 == point_01.Y)
                             {
                                 point_00.X = temp_cellrange.r1;
                                 point_00.Y = temp_cellrange.c1;
@@ -252,7 +252,7 @@ namespace EVRILIO.UI.Common
                         for (int i = 0; i < Grid.MergedRanges.Count; i++)
                         {
                             CellRange temp_cellrange = Grid.MergedRanges[i];
-                            if (temp_cellrange.DataDisplay == Grid.Rows[point_00.X][point_00.Y].ToString() && temp_cellrange.c1 == point_00.X && temp_cellrange.c2 == point_01.Y)
+                            if (temp_cellrange.DataDisplay == Grid.Rows[point_00.X][point_00.Y].ToString() && temp_cellrange.c1 == point_00.Y && temp_cellrange.c2 == point_01.Y)
                             {
                                 point_00.X = temp_cellrange.r1;
                                 point_00.Y = temp_cellrange.c1;
@@ -373,7 +373,7 @@ namespace EVRILIO.UI.Common
                         for (int i = 0; i < Grid.MergedRanges.Count; i++)
                         {
                             CellRange temp_cellrange = Grid.MergedRanges[i];
-                            if (temp_cellrange.DataDisplay == Grid.Rows[point_00.X][point_00.Y].ToString() && temp_cellrange.c1 == point_00.X && temp_cellrange.c2 == point_01.Y)
+                            if (temp_cellrange.DataDisplay == Grid.Rows[point_00.X][point_00.Y].ToString() && temp_cellrange.c1 == point_00.Y && temp_cellrange.c2 == point_01.Y)
                             {
                                 point_00.X = temp_cellrange.r1;
                                 point_00.Y = temp_cellrange.c1;
