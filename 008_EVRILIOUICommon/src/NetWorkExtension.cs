@@ -83,9 +83,9 @@ namespace EVRILIO.UI.Common
                 file.RemotePort = config.Port;
                 file.RemoteUser = config.User;
                 file.RemotePass = config.Password;
-                // localFileName is not passed here, so only localFilePath decides where the file
-                // lands; the overload taking a config passes both.
-                file.Get(remotingFileName, localFilePath);
+                // localFileName and localFilePath together decide where the file lands, as in
+                // the overload taking a config.
+                file.Get(remotingFileName, localFileName, localFilePath);
                 return true;
             }
             catch (Exception ex)
