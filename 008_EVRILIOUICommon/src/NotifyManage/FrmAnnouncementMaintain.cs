@@ -56,6 +56,10 @@ namespace EVRILIO.UI.Common.NotifyManage
         public FrmAnnouncementMaintain(MaintainMode mode, DataRow noticeRow = null)
         {
             InitializeComponent();
+            this.maintainMode = mode;
+            this.noticeRow = noticeRow;
+            if (noticeRow != null)
+                ID = noticeRow["ANNOUNCEMENT_ID"].ToString();
         }
 
         /// <summary>
