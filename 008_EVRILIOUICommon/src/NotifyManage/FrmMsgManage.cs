@@ -104,9 +104,9 @@ namespace EVRILIO.UI.Common.NotifyManage
                     this.lyFlexGrid1.SetCellImage(i, 10, imageList1.Images[1]);
                 } 
             }
-            catch(Exception)
+            catch(Exception ex)
             {
-
+                CYVATRA_FrmMsgBox.Show("查询失败：" + ex.Message, "信息提示", "");
             }
         }
         /// <summary>
