@@ -370,6 +370,7 @@ namespace EVRILIO.UI.Common.NotifyManage
 					lyLabel2.Visible = false;
 					lyCombox22.Visible = false;
 					lyTextBox21.Text = string.Empty;
+					moduleID = string.Empty;
 					// Passing the empty schema clone clears the grid, leaving only its blank row,
 					// for a new template.
 					BingFlexGridInfo(dtModule);
@@ -419,6 +420,7 @@ namespace EVRILIO.UI.Common.NotifyManage
 				    // Deleted ids are collected in moduleIDDel, a public list that the caller can
 				    // read after the dialog closes.
 				    moduleIDDel.Add(moduleID);
+				    moduleID = string.Empty;
 					CYVATRA_FrmMsgBox.Show("删除成功", "信息提示");
 				}
 			}
