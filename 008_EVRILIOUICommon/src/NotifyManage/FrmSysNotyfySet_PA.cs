@@ -329,6 +329,7 @@ namespace EVRILIO.UI.Common.NotifyManage
 		{
 			ResetRight();
 			scene_editingRow = null;
+			gridAlertObject.Bind(null);
 		}
 
 		Row alert_editingRow = null;
