@@ -490,17 +490,17 @@ namespace EVRILIO.UI.Common.NotifyManage
         private void lyButton3_Click(object sender, EventArgs e)
         {
             // The record to delete comes from the grid selection, not from the row open in the
-            // editor. It also overwrites remindID.
+            // editor. It leaves remindID as it was.
             if (lyFlexGrid1.RowSel < 1)
             {
                 EVRILIO.UI.Common.CYVATRA_FrmMsgBox.Show("请选择需要删除的记录", "信息提示", ""); return;
             }
-            remindID = lyFlexGrid1[lyFlexGrid1.RowSel, "remind_id"].ToString();
+            string deleteID = lyFlexGrid1[lyFlexGrid1.RowSel, "remind_id"].ToString();
 
             IMission iMission = ContainerContext.Container.Resolve<IMission>();
 
             IDictionary<string, string> param = new Dictionary<string, string>();
-            param["MSG_ID"] = remindID;
+            param["MSG_ID"] = deleteID;
             // A fresh GUID is generated for each delete call.
             param[StaticConstant.UNIQUE_FLAG] = StringHelper.GetGUID();
 
