@@ -281,18 +281,26 @@ namespace EVRILIO.UI.Common
             if (rptParameters.Count > 0)
             {
                 ReportParameter[] rptParams = rptParameters.ToArray();
-                // Parameters and data sources are added on every call. Calling PrintData twice on
-                // one instance adds the same data source names again.
+                // Parameters are set on every call. Data sources replace any bound source of the
+                // same name.
                 Report.SetParameters(rptParams);
             }
             ReportDataSource rds;
             foreach (DataTable dt in dtList)
             {
+                for (int i = Report.DataSources.Count - 1; i >= 0; i--)
+                {
+                    if (Report.DataSources[i].Name == dt.TableName)
+                    {
+                        Report.DataSources.RemoveAt(i);
+                    }
+                }
                 rds = new ReportDataSource();
                 rds.Name = dt.TableName;
                 rds.Value = dt;
                 Report.DataSources.Add(rds);
             }
+            dtList.Clear();
 
             Export(Report);
             m_currentPageIndex = 0;
