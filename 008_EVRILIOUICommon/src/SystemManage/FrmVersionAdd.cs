@@ -44,7 +44,7 @@ namespace EVRILIO.UI.Common.SystemManage
             param["MENU"] = this.lyTextBox22.Text;
             // The combo's displayed text is sent here, not its "1"/"2" value, and no choice is
             // required.
-            param["MODULE"] = this.lyCombox21.SelectedText;
+            param["MODULE"] = this.lyCombox21.Text;
             param["CONTENT_BEFORE"] = this.lyTextBox24.Text;
             param["CONTENT_AFTER"] = this.lyTextBox25.Text;
             IOperLog ope = ContainerContext.Container.Resolve<IOperLog>();
