@@ -83,9 +83,9 @@ namespace EVRILIO.UI.Common.SystemManage
             // Index 0 is the "请选择" placeholder added by BindCombox, so only a real choice adds a
             // filter, and the display text is what gets sent.
             if (lyCombox21.SelectedIndex > 0)
-                searchData["MODULE"] = this.lyCombox21.SelectedText;
+                searchData["MODULE"] = this.lyCombox21.Text;
             if (lyCombox22.SelectedIndex > 0)
-                searchData["MODULE_NAME"] = this.lyCombox22.SelectedText;
+                searchData["MODULE_NAME"] = this.lyCombox22.Text;
             if (lyDateEdit21.Text != string.Empty)
                 searchData["BEGIN_DATE"] = this.lyDateEdit21.Text.Trim();
             if (lyDateEdit22.Text != string.Empty)
@@ -176,10 +176,9 @@ namespace EVRILIO.UI.Common.SystemManage
                 {
                     //导出文件
                     var fileName = sfd.FileName;
-                    // File.Copy without overwrite throws if the target exists, and this handler
-                    // has no catch. The link-label download deletes the target first for that
-                    // reason.
-                    File.Copy(templatePath, fileName);
+                    // The save dialog has already confirmed overwriting, so the copy overwrites
+                    // the target; the link-label download deletes it first instead.
+                    File.Copy(templatePath, fileName, true);
                     CYVATRA_FrmMsgBox.Show("模板下载成功");
                 }
             }
