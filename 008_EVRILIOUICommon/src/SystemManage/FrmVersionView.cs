@@ -91,9 +91,9 @@ namespace EVRILIO.UI.Common.SystemManage
             // Index 0 is the "请选择" placeholder added by BindCombox, so only a real choice from
             // index 1 upward becomes a filter.
             if (lyCombox21.SelectedIndex > 0)
-                para["MODULE"] = lyCombox21.SelectedText;
+                para["MODULE"] = lyCombox21.Text;
             if (lyCombox22.SelectedIndex > 0)
-                para["MODULE_NAME"] = lyCombox22.SelectedText;
+                para["MODULE_NAME"] = lyCombox22.Text;
             if (lyDateEdit21.Text != string.Empty)
                 para["BEGIN_DATE"] = this.lyDateEdit21.Text.Trim();
             if (lyDateEdit22.Text != string.Empty)
