@@ -295,12 +295,12 @@ namespace EVRILIO.UI.Common.TinyMsg
             {
                 #region 修改
                 IDictionary<string, string> editValues = new Dictionary<string, string>();
-                // Dealer code, id and names are always taken from the logged-in user, not from
-                // reDr. An edit therefore stamps the current user's dealer on the record.
-                editValues["DLR_CODE"] = UserBusiInfo.DLR_CODE;
-                editValues["DLR_ID"] = UserBusiInfo.DLR_ID;
-                editValues["DLR_SHORT_NAME"] = UserBusiInfo.DLR_NAME;
-                editValues["DLR_FULL_NAME"] = UserBusiInfo.DLR_NAME;
+                // Dealer code, id and names are taken from reDr, so an edit keeps the record's
+                // own dealer.
+                editValues["DLR_CODE"] = reDr["DLR_CODE"].ToString();
+                editValues["DLR_ID"] = reDr["DLR_ID"].ToString();
+                editValues["DLR_SHORT_NAME"] = reDr["DLR_SHORT_NAME"].ToString();
+                editValues["DLR_FULL_NAME"] = reDr["DLR_SHORT_NAME"].ToString();
                 editValues["APPID"] = TXTAPPID.Text.Trim();
                 editValues["WECHATCODE"] = TXTWECHATCODE.Text.Trim();
                 editValues["WECHATTOKEN"] = TXTWECHATTOKEN.Text.Trim();
