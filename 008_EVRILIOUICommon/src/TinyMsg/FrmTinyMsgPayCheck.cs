@@ -121,9 +121,9 @@ namespace EVRILIO.UI.Common.TinyMsg
                         CYVATRA_FrmMsgBox.Show("请至少选择一条数据再进行同步！", "信息提示");
                         return;
                     }
-                    // The rows sent are picked by STATUS: 0 (pending) or 2 (failed). Status 1
+                    // The rows sent are the ticked ones with STATUS 0 (pending) or 2 (failed). Status 1
                     // (paid) is never sent.
-                    DataRow[] dra = dt.Select("STATUS = '0' OR STATUS='2'");
+                    DataRow[] dra = dt.Select("ISCHECK = '1' AND (STATUS = '0' OR STATUS='2')");
                     if (dra.Length == 0)
                     {
                         CYVATRA_FrmMsgBox.Show("已支付成功的数据无法继续同步！", "信息提示");
