@@ -105,6 +105,7 @@ namespace SocketServer
             }
             NetworkStream clientStream = tcpClient.GetStream();
             byte[] buffer = new byte[4096];
+            Decoder decoder = new UTF8Encoding().GetDecoder();
             while (true)
             {
                 // Each read waits 100 ms first, throttling every client thread.
@@ -131,12 +132,14 @@ namespace SocketServer
                     break; //while
                 }
                 UTF8Encoding encoder = new UTF8Encoding(); //用了这个编码就可以在任何地方支持汉字的显示了
-                // Each read is decoded alone, so one sent message may span several callbacks, or
+                // Each read is decoded as it arrives, so one sent message may span several callbacks, or
                 // several may share one.
+                char[] chars = new char[decoder.GetCharCount(buffer, 0, bytesRead)];
+                decoder.GetChars(buffer, 0, bytesRead, chars, 0);
                 if (onRecedMessage != null)
                 {
-                    if(bytesRead>0)
-                    onRecedMessage(tcpClient, encoder.GetString(buffer, 0, bytesRead));
+                    if(chars.Length>0)
+                    onRecedMessage(tcpClient, new string(chars));
                 }
             }
             // The client is closed before clientClosed runs. After a read error, both
@@ -168,6 +171,10 @@ namespace SocketServer
         #endregion 事件
         public void Dispose()
         {
+            if (listener != null)
+            {
+                listener.Stop();
+            }
             listener = null;
         }
         #region 委托
