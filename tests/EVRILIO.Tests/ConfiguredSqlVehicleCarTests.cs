@@ -5,6 +5,7 @@ using EVRILIO.DataAccess.Vehicle.Bill;
 using EVRILIO.DataAccess.Vehicle.Car;
 using EVRILIO.DataAccess.Vehicle.Interface;
 using EVRILIO.DataAccess.Vehicle.Report;
+using EVRILIO.DataAccess.Vehicle.Report.Inventory;
 using EVRILIO.Tools;
 using Xunit;
 using static EVRILIO.Tests.ConfiguredSqlTests;
@@ -665,6 +666,25 @@ namespace EVRILIO.Tests
             {
                 Execute(@"delete from t_mdm_org_dlr where dlr_id = 'DRVC4'; delete from t_ve_bu_sale_order where sale_order_id = 'SORVC4';
                     delete from t_ve_bu_sale_order_d where sale_order_id = 'SORVC4'; delete from t_ve_bu_in_store_order_d where vin = 'VINRVC4'");
+            }
+        }
+
+        [Fact]
+        public void ZTSalesKpisDealersAreReadUnderAParentWithAnApostrophe()
+        {
+            Execute(@"insert into t_mdm_org_dlr (dlr_id, parent_dlr_id, dlr_sort, is_enable) values ('DRQ11', 'O''RQ1', '1', '1'), ('DRQ12', 'PRQ12', '1', '1'), ('DRQ13', 'PRQ13', '1', '1')");
+            try
+            {
+                DZTSalesKPIS kpis = new DZTSalesKPIS();
+                System.Func<string, string[]> dealers = parent => ((DataTable)kpis.InitFrmZTSalesKPIS(new Dictionary<string, object> { { "DLR_ID", parent } })["DT_SEC_DLR"])
+                    .Rows.Cast<DataRow>().Select(r => r["DLR_ID"].ToString()).OrderBy(d => d).ToArray();
+                Assert.Equal(new[] { "DRQ11" }, dealers("O'RQ1"));
+                // a list of two parents in the callers' quoted shape reads both
+                Assert.Equal(new[] { "DRQ12", "DRQ13" }, dealers("PRQ12','PRQ13"));
+            }
+            finally
+            {
+                Execute("delete from t_mdm_org_dlr where dlr_id in ('DRQ11', 'DRQ12', 'DRQ13')");
             }
         }
     }
