@@ -687,5 +687,31 @@ namespace EVRILIO.Tests
                 Execute("delete from t_mdm_org_dlr where dlr_id in ('DRQ11', 'DRQ12', 'DRQ13')");
             }
         }
+
+        [Fact]
+        public void CarTypeStoreContrastFiltersColoursAndSupplyByAListOfTwo()
+        {
+            Execute(@"insert into t_mdm_org_dlr (dlr_id, dlr_short_name) values ('DRQ1', '天河RQ1');
+                insert into v_ve_base_cartypeconfig_mv (car_config_id, car_config_code, car_brand_code, supply_status, is_enable) values ('CCRQ1', 'CFGRQ1', 'RQ1', 'SP', '1');
+                insert into t_mdm_car_color (car_color_id, car_color_code, car_color_name) values ('COLRQ1', 'C1', '白'), ('COLRQ2', 'C2', '黑'), ('COLRQ3', 'C3', '红');
+                insert into t_mdm_car_incolor (car_incolor_id, car_incolor_code, car_incolor_name) values ('INRQ1', 'I1', '米');
+                insert into t_ve_daily_dlr_store (dlr_id, car_config_id, car_color_id, car_incolor_id, daily_num, daily_time, dlr_store_type) values
+                  ('DRQ1', 'CCRQ1', 'COLRQ1', 'INRQ1', 1, '2024-03-05', 'PM910'), ('DRQ1', 'CCRQ1', 'COLRQ2', 'INRQ1', 2, '2024-03-05', 'PM910'), ('DRQ1', 'CCRQ1', 'COLRQ3', 'INRQ1', 4, '2024-03-05', 'PM910')");
+            try
+            {
+                DCartypeStoreContrast contrast = new DCartypeStoreContrast();
+                // plain and quoted lists of two colours and two supply states
+                foreach (string[] lists in new[] { new[] { "COLRQ1,COLRQ2", "SP,TP" }, new[] { "'COLRQ1','COLRQ2'", "'SP','TP'" } })
+                {
+                    DataTable dt = contrast.QueryCarTypeStoreContrast(Values("DLR_ID", "DRQ1", "CAR_COLOR_ID", lists[0], "SUPPLY_STATUS", lists[1]));
+                    Assert.Equal(3m, dt.Rows.Cast<DataRow>().Sum(r => System.Convert.ToDecimal(r["QTY"])));
+                }
+            }
+            finally
+            {
+                Execute(@"delete from t_mdm_org_dlr where dlr_id = 'DRQ1'; delete from v_ve_base_cartypeconfig_mv where car_config_id = 'CCRQ1';
+                    delete from t_mdm_car_color where car_color_id like 'COLRQ%'; delete from t_mdm_car_incolor where car_incolor_id = 'INRQ1'; delete from t_ve_daily_dlr_store where dlr_id = 'DRQ1'");
+            }
+        }
     }
 }
