@@ -713,5 +713,29 @@ namespace EVRILIO.Tests
                     delete from t_mdm_car_color where car_color_id like 'COLRQ%'; delete from t_mdm_car_incolor where car_incolor_id = 'INRQ1'; delete from t_ve_daily_dlr_store where dlr_id = 'DRQ1'");
             }
         }
+
+        [Fact]
+        public void DealerStockCarConfigWithZeroStockAddsTheCatalogueCarTypes()
+        {
+            Execute(@"insert into t_mdm_org_dlr (dlr_id, dlr_short_name, parent_dlr_id, car_brand_code) values ('PRQ2', '天河RQ2', 'PRQ2', 'RQ2');
+                insert into t_mdm_dlr_car_store (car_store_id, car_id, vin, dlr_id, move_state) values ('CSRQ2', 'CARRQ2', 'VINRQ2', 'PRQ2', 'PM910');
+                insert into t_mdm_dlr_car (vin, car_id, dlr_id, car_config_id, car_color_id, car_incolor_id) values ('VINRQ2', 'CARRQ2', 'PRQ2', 'CCRQ2', 'COLRQ4', 'INRQ2');
+                insert into v_ve_base_cartypeconfig_mv (car_config_id, car_config_code, car_brand_code, car_series_cncode, base_car_series_cncode, small_car_type_cn, is_enable, supply_status) values
+                  ('CCRQ2', 'CFGRQ2', 'RQ2', '轩逸/S2', '轩逸/B2', '轩逸1.6', '1', 'SP'), ('CCRQ3', 'CFGRQ3', 'RQ2', '轩逸/S2', '轩逸/B2', '轩逸1.8', '1', 'SP');
+                insert into t_mdm_car_color (car_color_id, car_color_code, car_color_name) values ('COLRQ4', 'C4', '白');
+                insert into t_mdm_car_incolor (car_incolor_id, car_incolor_code, car_incolor_name) values ('INRQ2', 'I2', '米')");
+            try
+            {
+                DataTable dt = new DDLRStockCarConfig().QueryDLRStockCarConfig(Values("STOCKTYPE", "2", "DLR_IDS", "PRQ2", "CAR_BRAND_CODE", "RQ2", "CONTAIN_ZERO_FLAG", "TRUE"));
+                // the car type out of stock is listed with its names and no cars
+                DataRow zero = dt.Rows.Cast<DataRow>().First(r => r["CAR_CONFIG_CODE"].ToString() == "CFGRQ3");
+                Assert.Equal(new object[] { "轩逸/S2", "轩逸/B2", "轩逸1.8", 0m }, new[] { zero["CAR_SERIES_CNCODE"], zero["BASE_SERIES_CNCODE"], zero["SMALL_CAR_TYPE_CN"], System.Convert.ToDecimal(zero["CNT"]) });
+            }
+            finally
+            {
+                Execute(@"delete from t_mdm_org_dlr where dlr_id = 'PRQ2'; delete from t_mdm_dlr_car_store where car_id = 'CARRQ2'; delete from t_mdm_dlr_car where car_id = 'CARRQ2';
+                    delete from v_ve_base_cartypeconfig_mv where car_config_id in ('CCRQ2', 'CCRQ3'); delete from t_mdm_car_color where car_color_id = 'COLRQ4'; delete from t_mdm_car_incolor where car_incolor_id = 'INRQ2'");
+            }
+        }
     }
 }
