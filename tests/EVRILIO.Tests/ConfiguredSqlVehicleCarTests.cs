@@ -737,5 +737,24 @@ namespace EVRILIO.Tests
                     delete from v_ve_base_cartypeconfig_mv where car_config_id in ('CCRQ2', 'CCRQ3'); delete from t_mdm_car_color where car_color_id = 'COLRQ4'; delete from t_mdm_car_incolor where car_incolor_id = 'INRQ2'");
             }
         }
+
+        [Fact]
+        public void DealerIOReportWithoutAQueryDateCountsTheOutstandingOrders()
+        {
+            Execute(@"insert into v_ve_produce (car_config_id, car_config_code, car_brand_code, dlr_id, car_series_code, base_series_code, small_car_type_code) values ('CCRQ5', 'CFGRQ5', 'RQ5', 'PRQ5', 'SRQ5', 'BRQ5', 'TRQ5');
+                insert into v_ve_base_cartypeconfig_mv (car_config_id, car_config_code, car_brand_code, car_series_code, base_series_code, small_car_type_code) values ('CCRQ5', 'CFGRQ5', 'RQ5', 'SRQ5', 'BRQ5', 'TRQ5');
+                insert into t_ve_bu_sale_order (sale_order_id, sale_order_code, dlr_id) values ('SORQ5', 'SOCRQ5', 'PRQ5');
+                insert into t_ve_bu_outstanding (dlr_id, car_config_id, sale_order_code, car_brand_code, sale_order_date) values ('PRQ5', 'CCRQ5', 'SOCRQ5', 'RQ5', '2024-03-05')");
+            try
+            {
+                DataTable dt = new DDLRIOManage().QueryDLRIOManage(Values("PARENT_DLR_ID", "PRQ5", "CAR_BRAND_CODE", "RQ5"));
+                Assert.Equal("1", dt.Rows.Cast<DataRow>().First(r => r["CAR_CONFIG_CODE"].ToString() == "CFGRQ5")["ORDER_REMAIN"].ToString());
+            }
+            finally
+            {
+                Execute(@"delete from v_ve_produce where car_config_id = 'CCRQ5'; delete from v_ve_base_cartypeconfig_mv where car_config_id = 'CCRQ5';
+                    delete from t_ve_bu_sale_order where sale_order_id = 'SORQ5'; delete from t_ve_bu_outstanding where sale_order_code = 'SOCRQ5'");
+            }
+        }
     }
 }
