@@ -238,7 +238,7 @@ namespace EVRILIO.UI.Common.TinyMsg
                 }
                 
                
-                IsEnableOnlyOneByDlrParms["DLR_ID"] =UserBusiInfo.DLR_ID;
+                IsEnableOnlyOneByDlrParms["DLR_ID"] = reDr != null && !IsAdd ? reDr["DLR_ID"].ToString() : UserBusiInfo.DLR_ID;
                 IDictionary<string, object> IsEnableOnlyOneByDlr = ImsgBaseUserSet.IsEnableOnlyOneByDlr(IsEnableOnlyOneByDlrParms);
                 // RES_TYPE "0" means the check succeeded. Any other value shows the service MSG
                 // and aborts the save, so the service is expected to always return RES_TYPE, and
