@@ -136,5 +136,26 @@ namespace EVRILIO.Tests
         {
             return Enumerable.Range(grid.Rows.Fixed, grid.Rows.Count - grid.Rows.Fixed).Select(r => (string)grid[r, "DLR_ID"]).ToArray();
         }
+
+        [Fact]
+        public void CitySearchPressedAgainMovesTheHighlightToTheNextMatch()
+        {
+            Execute("insert into t_mdm_org_province (province_id, province_code, province_name, order_no) values ('PH40', 'PH40', '省四十', 1)");
+            Execute("insert into t_mdm_org_city (city_id, city_code, city_name, province_id, is_enable, order_no) values ('CH40A', 'CH40A', '甲市H40', 'PH40', '1', 1), ('CH40B', 'CH40B', '乙市H40', 'PH40', '1', 2)");
+            using (CYVATRA_CityQuery dialog = Open(new CYVATRA_CityQuery()))
+            {
+                Field<Control>(dialog, "txtCondition").Text = "H40";
+                Click(dialog, "lyButton4_Click");
+                Click(dialog, "lyButton4_Click");
+                Control[] cities = new[] { "dlrCheckBox_CH40A", "dlrCheckBox_CH40B" }.Select(n => dialog.Controls.Find(n, true).Single()).ToArray();
+                Assert.Equal(new[] { System.Drawing.Color.Black, System.Drawing.Color.Red }, cities.Select(c => c.ForeColor).ToArray());
+
+                // A new text with no match clears the highlight.
+                Field<Control>(dialog, "txtCondition").Text = "无此城H40";
+                Click(dialog, "lyButton4_Click");
+                Assert.DoesNotContain(cities, c => c.ForeColor == System.Drawing.Color.Red);
+            }
+            Assert.Equal(new[] { "未找到对应的城市名" }, messages);
+        }
     }
 }
