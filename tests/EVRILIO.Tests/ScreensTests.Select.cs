@@ -157,5 +157,23 @@ namespace EVRILIO.Tests
             }
             Assert.Equal(new[] { "未找到对应的城市名" }, messages);
         }
+
+        [Fact]
+        public void AreaDealerDialogRequeriedToNoDealersIsActivatedAgain()
+        {
+            Execute("insert into t_mdm_org_big_area (big_area_id, big_area_code, big_area_name) values ('BAH41', 'BAH41', '大区H41')");
+            Execute("insert into t_mdm_org_small_area (small_area_id, small_area_code, small_area_name, big_area_id) values ('SAH41', 'SAH41', '小区H41', 'BAH41')");
+            Execute("insert into t_mdm_org_dlr (dlr_id, dlr_code, dlr_short_name, big_area_id, small_area_id, car_brand_code, org_type, is_enable) values ('DH41', 'H41', '区域店H41', 'BAH41', 'SAH41', 'NISSAN', '2', '1')");
+            Execute("insert into t_mdm_org_relation_real (org_tree_id, tree_type, org_belong_type, link_id) values ('TH41', '41', '1', 'DH41')");
+            using (CYVATRA_DealerQueryByArea dialog = Open(new CYVATRA_DealerQueryByArea("NISSAN", "41", null)))
+            {
+                Assert.Single(dialog.Controls.Find("CheckBox_BAH41", true));
+                Field<LYCombox2>(dialog, "dlrType").SelectedValue = "1";
+                Click(dialog, "lyButton5_Click");
+                Assert.Empty(dialog.Controls.Find("CheckBox_BAH41", true));
+                Click(dialog, "CYVATRA_DealerQueryByArea_Activated");
+            }
+            Assert.Empty(messages);
+        }
     }
 }
