@@ -175,5 +175,23 @@ namespace EVRILIO.Tests
             }
             Assert.Empty(messages);
         }
+
+        [Fact]
+        public void EmployeeDialogListsADealerWhoseIdEndsAnotherDealersId()
+        {
+            Execute("insert into t_mdm_org_dlr (dlr_id, dlr_code, dlr_short_name, parent_dlr_id) values ('1DH38', 'H38A', '员工店H38', 'HOST'), ('DH38', 'H38B', '员工店H38', 'HOST')");
+            Execute("insert into t_mdm_org_employee (emp_id, emp_code, emp_name, dlr_id, dept_id) values ('EH38A', 'EH38A', '赵一', '1DH38', 'D001'), ('EH38B', 'EH38B', '钱二', 'DH38', 'D001')");
+            Execute("insert into t_mdm_org_station (station_id, station_code, station_name) values ('STH38', 'STH38', '销售顾问')");
+            Execute("insert into t_mdm_org_employee_station (emp_station_id, emp_id, station_id, dlr_id, station_type) values ('ESH38A', 'EH38A', 'STH38', '1DH38', '1'), ('ESH38B', 'EH38B', 'STH38', 'DH38', '1')");
+            Execute("insert into t_cyvatra_sys_position (position_id, position_code, position_name) values ('POH38', 'H38POS', '销售顾问')");
+            Execute("insert into t_cyvatra_sys_position_detail (position_detail_id, position_id, station_id) values ('PDH38', 'POH38', 'STH38')");
+            using (CYVATRA_QueryEmployee dialog = Open(new CYVATRA_QueryEmployee("销售顾问", "HOST", "1", "H38POS")))
+            {
+                TreeView tree = Field<TreeView>(dialog, "treeView1");
+                Assert.Equal(new[] { "1DH38:EH38A", "DH38:EH38B" }, tree.Nodes.Cast<TreeNode>().Select(n => n.Name + ":" + n.Nodes.Cast<TreeNode>().Single().Name).ToArray());
+            }
+            Assert.Empty(messages);
+            Execute("delete from t_mdm_org_employee where emp_id in ('EH38A', 'EH38B')");
+        }
     }
 }
