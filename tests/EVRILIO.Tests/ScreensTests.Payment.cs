@@ -220,5 +220,35 @@ namespace EVRILIO.Tests
             Assert.Empty(next);
             return result;
         }
+
+        [Fact]
+        public void SmsAccountOfAnotherDealerEditedKeepsItsDealerAndDisablesThatDealersOther()
+        {
+            Execute("insert into t_mdm_org_dlr (dlr_id, dlr_code, dlr_short_name, is_enable) values ('DH39', 'H39', '账号店H39', '1')");
+            Execute("insert into t_cyvatra_db_weixin_set (weixin_set_id, wechatcode, wechatname, dlr_id, dlr_code, is_enable, is_delete, appid, appsecret, wechattoken, pay_account, pay_safety_key, dlr_phone, dlr_address, update_control_id)"
+                + " values ('WX39', 'gh_39', '公众号39', 'DH39', 'H39', '0', '0', 'A39', 'S39', 'T39', 3939, 'K39', '039', '地址39', 'UC39'), ('WX39B', 'gh_39b', '旧号39', 'DH39', 'H39', '1', '0', 'B39', 'S39', 'T39', 3940, 'K39', '039', '地址39', 'UC39B')");
+            try
+            {
+                DataRow row;
+                using (FrmTinyMsgBaseUserSet list = Open(new FrmTinyMsgBaseUserSet()))
+                {
+                    Field<Control>(list, "txtPublicAccount").Text = "公众号39";
+                    Click(list, "QueryBtn_Click");
+                    row = Assert.Single(Field<VELTALIX.Framework.Controls.LYFlexGrid>(list, "lyFlexGrid_TinyMsgList").FetchData().Rows.Cast<DataRow>());
+                }
+                using (FrmSetAccountDetail detail = Open(new FrmSetAccountDetail { reDr = row, IsAdd = false }, true))
+                {
+                    Field<VELTALIX.Framework.Controls.LYCombox2>(detail, "com_Is_Enable").SelectedValue = "1";
+                    Click(detail, "SaveBtn_Click");
+                }
+                Assert.Equal(new[] { "当前系统已存在状态为启用的公众号【旧号39】,如需继续保存，需将这些公众号重置为停用状态，确认要继续保存吗？", "修改成功！" }, messages);
+                Assert.Equal(1, Count("select count(1) from t_cyvatra_db_weixin_set where weixin_set_id = 'WX39' and is_enable = '1' and dlr_id = :U", "DH39"));
+                Assert.Equal(1, Count("select count(1) from t_cyvatra_db_weixin_set where weixin_set_id = 'WX39B' and is_enable = :U", "0"));
+            }
+            finally
+            {
+                Execute("delete from t_cyvatra_db_weixin_set where weixin_set_id in ('WX39', 'WX39B')");
+            }
+        }
     }
 }
