@@ -250,5 +250,29 @@ namespace EVRILIO.Tests
                 Execute("delete from t_cyvatra_db_weixin_set where weixin_set_id in ('WX39', 'WX39B')");
             }
         }
+
+        [Fact]
+        public void SmsPayCheckSyncSendsOnlyTheTickedPayment()
+        {
+            Execute("update t_cyvatra_sys_info set parameter_value = 'http://127.0.0.1:18893/wxpay/' where parameter_code = 'SYS_CYVATRA_WXPAY_CIP_URL'");
+            Execute("insert into t_cyvatra_wxpay_record (unique_id, wei_no, busi_no, busi_type, dlr_id, dlr_wei_account, amount, status, begin_time, is_enable)"
+                + " values ('WR29A', 'WN29A', 'BN29A', 'VE101', 'HOST', 'gh_pv', 500, '0', localtimestamp, '1'), ('WR29B', 'WN29B', 'BN29B', 'VE101', 'HOST', 'gh_pv', 600, '0', localtimestamp, '1')");
+            using (WxPayServer server = new WxPayServer("http://127.0.0.1:18893/wxpay/"))
+            using (FrmTinyMsgPayCheck screen = Open(new FrmTinyMsgPayCheck()))
+            {
+                server.Start();
+                server.SetPaid("WN29A", "wx-buyer29", 500);
+                server.SetPaid("WN29B", "wx-buyer29", 600);
+                Field<Control>(screen, "TXT_BUSICODE").Text = "BN29";
+                Click(screen, "QueryBtn_Click");
+                DataTable rows = Field<VELTALIX.Framework.Controls.LYFlexGrid>(screen, "lyFlexGrid_PayList").FetchData();
+                Assert.Equal(2, rows.Rows.Count);
+                rows.Select("WEI_NO = 'WN29A'")[0]["ISCHECK"] = 1;
+                Click(screen, "BTN_REFURBISH_Click");
+            }
+            Assert.Equal(new[] { "同步成功！" }, messages);
+            Assert.Equal(1, Count("select count(1) from t_cyvatra_wxpay_wastebook where pay_no = :U", "WN29A"));
+            Assert.Equal(0, Count("select count(1) from t_cyvatra_wxpay_wastebook where pay_no = :U", "WN29B"));
+        }
     }
 }
