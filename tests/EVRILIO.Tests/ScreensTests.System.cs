@@ -684,5 +684,32 @@ namespace EVRILIO.Tests
         {
             return VELTALIX.TEC.Framework.Component.Container.ContainerContext.Container.Resolve<T>();
         }
+
+        [Fact]
+        public void SceneEnteredAfterAnEditIsSavedAsANewScene()
+        {
+            Execute("insert into t_cyvatra_sys_file_addr (server_m_id, server_m_code, server_m_name, server_m_ipaddr, is_enable) values ('FU3A', 'FU3A', '场景服务器U3', '127.0.0.1', '1')");
+            Execute("insert into t_cyvatra_sys_file_upload_scene (scene_id, scene_code, scene_name, server_m_id, scene_catalog, org_type, link_module, is_enable) values ('SU3A', 'SU3A', '场景U3', 'FU3A', 'VE_u3a', '1', 'VE', '1')");
+            using (FrmFileUpLoadConfig screen = Open(new FrmFileUpLoadConfig()))
+            {
+                Field<Control>(screen, "txt_SCENE_CODE").Text = "SU3A";
+                Click(screen, "btn_Query_Click");
+                Field<C1FlexGrid>(screen, "lyFlexGrid1").Row = 1;
+                Click(screen, "lyFlexGrid1_DoubleClick");
+                Click(screen, "btn_Save_Click");
+
+                Field<Control>(screen, "txt2_SCENE_CODE").Text = "SU3B";
+                Field<Control>(screen, "txt2_SCENE_NAME").Text = "场景U3B";
+                Field<Control>(screen, "txt2_SCENE_CATALOG").Text = "u3b";
+                Field<LYCombox2>(screen, "comb2_ORG_TYPE").SelectedValue = "1";
+                Field<LYCombox2>(screen, "comb2_LINK_MODULE").SelectedValue = "VE";
+                Field<LYCombox2>(screen, "comb2_SERVER_M_ID").SelectedValue = "FU3A";
+                Field<LYCombox2>(screen, "comb2_IS_ENABLE").SelectedValue = "1";
+                Click(screen, "btn_Save_Click");
+            }
+            Assert.Equal(new[] { "保存成功！", "保存成功！" }, messages);
+            Assert.Equal(1, Count("select count(1) from t_cyvatra_sys_file_upload_scene where scene_id = 'SU3A' and scene_code = :U", "SU3A"));
+            Assert.Equal(1, Count("select count(1) from t_cyvatra_sys_file_upload_scene where scene_catalog = :U", "VE_u3b"));
+        }
     }
 }
