@@ -711,5 +711,31 @@ namespace EVRILIO.Tests
             Assert.Equal(1, Count("select count(1) from t_cyvatra_sys_file_upload_scene where scene_id = 'SU3A' and scene_code = :U", "SU3A"));
             Assert.Equal(1, Count("select count(1) from t_cyvatra_sys_file_upload_scene where scene_catalog = :U", "VE_u3b"));
         }
+
+        [Fact]
+        public void DownloadThatCannotBeWrittenIsReportedAndNotLogged()
+        {
+            string local = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "u3c.txt");
+            System.IO.File.WriteAllText(local, "附件U3");
+            Execute("insert into t_cyvatra_sys_file_addr (server_m_id, server_m_code, server_m_name, server_m_ipaddr, server_m_port, server_m_user, server_m_pawd, is_enable) values ('FU3C', 'FU3C', 'FTP', '127.0.0.1', '21', 'ftpu3', 'pwu3', '1')");
+            Execute("insert into t_cyvatra_sys_file_upload_scene (scene_id, scene_code, scene_name, server_m_id, scene_catalog, is_enable) values ('SU3C', 'SU3C', '下载失败', 'FU3C', 'attu3', '1')");
+            WithFtpServer("ftpu3", "pwu3", root =>
+            {
+                using (FrmFileUpLoadDetail detail = Open(new FrmFileUpLoadDetail("NISSAN", "BILLU3C", "SU3C")))
+                    Assert.NotEqual(string.Empty, AttachmentHelper.Upload("NISSAN", "BILLU3C", "SU3C", local));
+                using (FrmFileDownload download = Open(new FrmFileDownload("NISSAN", "BILLU3C", "SU3C")))
+                {
+                    C1FlexGrid grid = Field<C1FlexGrid>(download, "grid_attachments");
+                    // The folder chosen is gone when the file is written.
+                    string gone = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "gone" + Guid.NewGuid().ToString("N")) + "/";
+                    foreach (KeyValuePair<string, object> chosen in new Dictionary<string, object> { { "directory", gone }, { "rows_waitingToDownload", new List<Row> { grid.Rows[grid.Rows.Fixed] } }, { "downloadWaitingBox", new CYVATRA_FrmMsgBox() } })
+                        typeof(FrmFileDownload).GetField(chosen.Key, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(download, chosen.Value);
+                    typeof(FrmFileDownload).GetMethod("DownLoadFile", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(download, null);
+                }
+            });
+            Assert.DoesNotContain("下载完成", messages);
+            Assert.Single(messages);
+            Assert.Equal(0, Count("select count(1) from t_cyvatra_sys_download_log l join t_cyvatra_sys_file_upload_info u on u.upload_id = l.upload_id where u.link_code = :U", "BILLU3C"));
+        }
     }
 }
