@@ -737,5 +737,28 @@ namespace EVRILIO.Tests
             Assert.Single(messages);
             Assert.Equal(0, Count("select count(1) from t_cyvatra_sys_download_log l join t_cyvatra_sys_file_upload_info u on u.upload_id = l.upload_id where u.link_code = :U", "BILLU3C"));
         }
+
+        [Fact]
+        public void DownloadControlSkipsAFileWhosePathHasNoPort()
+        {
+            Execute("insert into t_cyvatra_sys_file_addr (server_m_id, server_m_code, server_m_name, server_m_ipaddr, is_enable) values ('FU3D', 'FU3D', '控件服务器U3', '127.0.0.1', '1')");
+            Execute("insert into t_cyvatra_sys_file_upload_scene (scene_id, scene_code, scene_name, server_m_id, is_enable) values ('SU3D', 'SU3D', '控件场景U3', 'FU3D', '1')");
+            Execute("insert into t_cyvatra_sys_file_upload_info (upload_id, scene_code, link_code, at_file_name, file_src, upload_time, is_enable) values ('UPU3D', 'SU3D', 'BILLU3D', 'u3d.txt', 'ftp://127.0.0.1/SU3D', localtimestamp, '1')");
+            EVRILIO.UI.Common.Controls.DownloadControl control = new EVRILIO.UI.Common.Controls.DownloadControl(string.Empty, "BILLU3D", string.Empty);
+            using (Form host = Open(new Form { Controls = { control } }))
+            {
+                C1FlexGrid grid = (C1FlexGrid)control.Controls.Find("grid_attachments", true).Single();
+                CYVATRA_FrmMsgBox box = new CYVATRA_FrmMsgBox();
+                box.Show();
+                // 下载 of that row into the folder the folder dialog leaves, with its waiting box.
+                foreach (KeyValuePair<string, object> chosen in new Dictionary<string, object> { { "directory", System.IO.Path.GetTempPath() }, { "rows_waitingToDownload", new List<Row> { grid.Rows[grid.Rows.Fixed] } }, { "downloadWaitingBox", box } })
+                    control.GetType().GetField(chosen.Key, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(control, chosen.Value);
+                control.GetType().GetMethod("DownLoadFile", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(control, null);
+                for (int n = 0; n < 100 && !box.IsDisposed; n++)
+                    Application.DoEvents();
+                Assert.True(box.IsDisposed);
+            }
+            Assert.Equal(new[] { "下载完成" }, messages);
+        }
     }
 }
