@@ -760,5 +760,25 @@ namespace EVRILIO.Tests
             }
             Assert.Equal(new[] { "下载完成" }, messages);
         }
+
+        [Fact]
+        public void FileTheServerCannotDeleteIsReportedAndTheListRequeried()
+        {
+            Execute("insert into t_cyvatra_sys_file_addr (server_m_id, server_m_code, server_m_name, server_m_ipaddr, is_enable) values ('FU3E', 'FU3E', '删除服务器U3', '127.0.0.1', '1')");
+            Execute("insert into t_cyvatra_sys_file_upload_scene (scene_id, scene_code, scene_name, server_m_id, is_enable) values ('SU3E', 'SU3E', '删除场景U3', 'FU3E', '1')");
+            // No FTP server listens on port 2.
+            Execute("insert into t_cyvatra_sys_file_upload_info (upload_id, scene_code, link_code, at_file_name, file_src, upload_time, is_enable) values ('UPU3E', 'SU3E', 'BILLU3E', 'u3e.txt', 'ftp://127.0.0.1:2/SU3E', localtimestamp, '1')");
+            using (FrmFileUpLoadManage screen = Open(new FrmFileUpLoadManage(), true))
+            {
+                Field<Control>(screen, "txt_LINK_CODE").Text = "BILLU3E";
+                Click(screen, "btn_Query_Click");
+                LYFlexGrid grid = Field<LYFlexGrid>(screen, "lyFlexGrid1");
+                grid.FetchData().Rows[0]["IS_SELECTED"] = true;
+                Click(screen, "comb_Delete_Click");
+                Assert.False((bool)grid.FetchData().Rows[0]["IS_SELECTED"]);
+            }
+            Assert.Equal(new[] { "确定要删除吗", "系统出现异常,请联系管理员!" }, messages);
+            Assert.Equal(1, Count("select count(1) from t_cyvatra_sys_file_upload_info where is_enable = '1' and upload_id = :U", "UPU3E"));
+        }
     }
 }
