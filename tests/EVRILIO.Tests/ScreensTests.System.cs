@@ -780,5 +780,40 @@ namespace EVRILIO.Tests
             Assert.Equal(new[] { "确定要删除吗", "系统出现异常,请联系管理员!" }, messages);
             Assert.Equal(1, Count("select count(1) from t_cyvatra_sys_file_upload_info where is_enable = '1' and upload_id = :U", "UPU3E"));
         }
+
+        [Fact]
+        public void MainPictureSetIsTheOneLastAcceptedNotARefusedOrAnEarlierOne()
+        {
+            string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "pic" + Guid.NewGuid().ToString("N"));
+            System.IO.Directory.CreateDirectory(folder);
+            string chosen = System.IO.Path.Combine(folder, "mainU3.png"), large = System.IO.Path.Combine(folder, "largeU3.png");
+            using (System.Drawing.Bitmap picture = new System.Drawing.Bitmap(20, 10))
+                picture.Save(chosen, System.Drawing.Imaging.ImageFormat.Png);
+            using (System.Drawing.Bitmap picture = new System.Drawing.Bitmap(800, 400))
+                picture.Save(large, System.Drawing.Imaging.ImageFormat.Png);
+            // A picture of the same name set earlier from another folder is still in resources/login.
+            string login = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "resources", "login");
+            System.IO.Directory.CreateDirectory(login);
+            System.IO.File.WriteAllText(System.IO.Path.Combine(login, "mainU3.png"), "旧图");
+            Execute("insert into t_cyvatra_sys_file_addr (server_m_id, server_m_code, server_m_name, server_m_ipaddr, server_m_port, server_m_user, server_m_pawd, is_enable) values ('FH30', 'FH30', '主图服务器', '127.0.0.1', '21', 'ftp30', 'pw30', '1')");
+            Execute("insert into t_cyvatra_sys_file_upload_scene (scene_id, scene_code, scene_name, server_m_id, scene_catalog, is_enable) values ('SC30', 'PICTURE_ATTACHMENT', '主图', 'FH30', 'pic30', '1')");
+            string root = WithFtpServer("ftp30", "pw30", _ =>
+            {
+                using (FrmSettingImage screen = Open(new FrmSettingImage()))
+                {
+                    // 选择图片 twice: the picture, then one over 760x360, which is refused.
+                    foreach (string file in new[] { chosen, large })
+                    {
+                        saveAs = file;
+                        Click(screen, "lyButton1_Click");
+                    }
+                    saveAs = null;
+                    Field<LYCombox2>(screen, "lyCombox21").SelectedValue = "NISSAN";
+                    Click(screen, "lyButton2_Click");
+                }
+            });
+            Assert.Contains("主图设置成功", messages);
+            Assert.Equal(System.IO.File.ReadAllBytes(chosen), System.IO.File.ReadAllBytes(Assert.Single(System.IO.Directory.GetFiles(System.IO.Path.Combine(root, "pic30")))));
+        }
     }
 }
