@@ -815,5 +815,26 @@ namespace EVRILIO.Tests
             Assert.Contains("主图设置成功", messages);
             Assert.Equal(System.IO.File.ReadAllBytes(chosen), System.IO.File.ReadAllBytes(Assert.Single(System.IO.Directory.GetFiles(System.IO.Path.Combine(root, "pic30")))));
         }
+
+        [Fact]
+        public void VersionNoteTemplateIsSavedOverAnEarlierCopy()
+        {
+            saveAs = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "versionU3.xlsx");
+            System.IO.File.WriteAllText(saveAs, "旧模板");
+            using (FrmVersionAnnouce screen = Open(new FrmVersionAnnouce()))
+            using (Timer confirm = new Timer { Interval = 10 })
+            {
+                // The save dialog's question whether to overwrite the file is answered OK.
+                confirm.Tick += (s, e) =>
+                {
+                    foreach (Form open in new List<Form>(OpenForms()))
+                        if (open.GetType().Name == "MessageBoxForm") ((Button)open.AcceptButton).PerformClick();
+                };
+                confirm.Start();
+                Click(screen, "lyButton6_Click");
+            }
+            Assert.Contains("模板下载成功", messages);
+            Assert.Equal(System.IO.File.ReadAllBytes(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Template", "版本发布内容模板.xlsx")), System.IO.File.ReadAllBytes(saveAs));
+        }
     }
 }
