@@ -836,5 +836,21 @@ namespace EVRILIO.Tests
             Assert.Contains("模板下载成功", messages);
             Assert.Equal(System.IO.File.ReadAllBytes(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Template", "版本发布内容模板.xlsx")), System.IO.File.ReadAllBytes(saveAs));
         }
+
+        [Fact]
+        public void VersionNotesAreFilteredByTheOrganisationChosen()
+        {
+            Execute("insert into t_cyvatra_version_annoucement (unique_id, version_no, attribute1, belong_module, last_updated_date) values ('VAU3A', 'VU3H', '菜单U3', '共用', localtimestamp), ('VAU3B', 'VU3H', '菜单U3', '专营店端', localtimestamp)");
+            using (FrmVersionView view = Open(new FrmVersionView()))
+            {
+                Field<Control>(view, "lyTextBox21").Text = "VU3H";
+                Field<LYCombox2>(view, "lyCombox21").SelectedValue = "3";
+                Click(view, "lyButton1_Click");
+                C1FlexGrid grid = Field<C1FlexGrid>(view, "lyFlexGrid1");
+                Assert.Equal(grid.Rows.Fixed + 1, grid.Rows.Count);
+                Assert.Equal("共用", grid[grid.Rows.Fixed, "belong_module"]);
+            }
+            Assert.Empty(messages);
+        }
     }
 }
