@@ -197,6 +197,7 @@ namespace EVRILIO.UI.Common
                 foreach (DataRow row in table.Rows)
                 {
                     NPOI.SS.UserModel.IRow dataRow = sheet.CreateRow(rowIndex);
+                    NPOI.SS.UserModel.ICellStyle rowCellStyle = dataStyle;
                     if (table.Columns.Contains("FONTCOLOR"))
                     {
                         NPOI.SS.UserModel.IFont data1Font = workbook.CreateFont();
@@ -228,8 +229,10 @@ namespace EVRILIO.UI.Common
                         {
                             data1Font.Boldweight = 400;
                         }
-                        dataRow.RowStyle = workbook.CreateCellStyle();
-                        dataRow.RowStyle.SetFont(data1Font);
+                        rowCellStyle = workbook.CreateCellStyle();
+                        rowCellStyle.CloneStyleFrom(dataStyle);
+                        rowCellStyle.SetFont(data1Font);
+                        dataRow.RowStyle = rowCellStyle;
                     }
 
                     foreach (DataColumn column in table.Columns)
@@ -243,7 +246,7 @@ namespace EVRILIO.UI.Common
                             if (column.ToString().Equals(item))
                             {
                                 dataCell.SetCellValue(row[column].ToString());
-                                dataCell.CellStyle = dataStyle;
+                                dataCell.CellStyle = rowCellStyle;
                                 isFilter = true;
                                 break;
                             }
@@ -264,7 +267,7 @@ namespace EVRILIO.UI.Common
                         {
                             dataCell.SetCellValue(row[column].ToString());
                         }
-                        dataCell.CellStyle = dataStyle;
+                        dataCell.CellStyle = rowCellStyle;
                     }
                     rowIndex++;
                 }
@@ -322,6 +325,7 @@ namespace EVRILIO.UI.Common
                 foreach (DataRow row in table.Rows)
                 {
                     NPOI.SS.UserModel.IRow dataRow = sheet.CreateRow(rowIndex);
+                    NPOI.SS.UserModel.ICellStyle rowCellStyle = dataStyle;
                     if (table.Columns.Contains("FONTCOLOR"))
                     {
                         NPOI.SS.UserModel.IFont data1Font = workbook.CreateFont();
@@ -353,8 +357,10 @@ namespace EVRILIO.UI.Common
                         {
                             data1Font.Boldweight = 400;
                         }
-                        dataRow.RowStyle = workbook.CreateCellStyle();
-                        dataRow.RowStyle.SetFont(data1Font);
+                        rowCellStyle = workbook.CreateCellStyle();
+                        rowCellStyle.CloneStyleFrom(dataStyle);
+                        rowCellStyle.SetFont(data1Font);
+                        dataRow.RowStyle = rowCellStyle;
                     }
 
                     foreach (DataColumn column in table.Columns)
@@ -394,7 +400,7 @@ namespace EVRILIO.UI.Common
                         {
                             dataCell.SetCellValue(row[column].ToString());
                         }
-                        dataCell.CellStyle = dataStyle;
+                        dataCell.CellStyle = rowCellStyle;
                     }
                     rowIndex++;
                 }
@@ -2373,6 +2379,7 @@ namespace EVRILIO.UI.Common
             foreach (DataRow row in table.Rows)
             {
                 NPOI.SS.UserModel.IRow dataRow = sheet.CreateRow(rowIndex);
+                NPOI.SS.UserModel.ICellStyle rowCellStyle = dataStyle;
                 if (table.Columns.Contains("FONTCOLOR"))
                 {
                     NPOI.SS.UserModel.IFont data1Font = workbook.CreateFont();
@@ -2404,8 +2411,10 @@ namespace EVRILIO.UI.Common
                     {
                         data1Font.Boldweight = 400;
                     }
-                    dataRow.RowStyle = workbook.CreateCellStyle();
-                    dataRow.RowStyle.SetFont(data1Font);
+                    rowCellStyle = workbook.CreateCellStyle();
+                    rowCellStyle.CloneStyleFrom(dataStyle);
+                    rowCellStyle.SetFont(data1Font);
+                    dataRow.RowStyle = rowCellStyle;
                 }
                 foreach (DataColumn column in table.Columns)
                 {
@@ -2434,7 +2443,7 @@ namespace EVRILIO.UI.Common
                     {
                         dataCell.SetCellValue(row[column].ToString());
                     }
-                    dataCell.CellStyle = dataStyle;
+                    dataCell.CellStyle = rowCellStyle;
                 }
                 rowIndex++;
             }
@@ -2469,6 +2478,7 @@ namespace EVRILIO.UI.Common
             foreach (DataRow row in table.Rows)
             {
                 NPOI.SS.UserModel.IRow dataRow = sheet.CreateRow(rowIndex);
+                NPOI.SS.UserModel.ICellStyle rowCellStyle = dataStyle2;
                 if (table.Columns.Contains("FONTCOLOR"))
                 {
                     NPOI.SS.UserModel.IFont data1Font = workbook.CreateFont();
@@ -2500,8 +2510,10 @@ namespace EVRILIO.UI.Common
                     {
                         data1Font.Boldweight = 400;
                     }
-                    dataRow.RowStyle = workbook.CreateCellStyle();
-                    dataRow.RowStyle.SetFont(data1Font);
+                    rowCellStyle = workbook.CreateCellStyle();
+                    rowCellStyle.CloneStyleFrom(dataStyle2);
+                    rowCellStyle.SetFont(data1Font);
+                    dataRow.RowStyle = rowCellStyle;
                 }
                 foreach (DataColumn column in table.Columns)
                 {
@@ -2530,7 +2542,7 @@ namespace EVRILIO.UI.Common
                     {
                         dataCell.SetCellValue(row[column].ToString());
                     }
-                    dataCell.CellStyle = dataStyle2;
+                    dataCell.CellStyle = rowCellStyle;
                 }
                 rowIndex++;
             }
@@ -2562,6 +2574,7 @@ namespace EVRILIO.UI.Common
             foreach (DataRow row in table.Rows)
             {
                 NPOI.SS.UserModel.IRow dataRow = sheet.CreateRow(rowIndex);
+                NPOI.SS.UserModel.ICellStyle rowCellStyle = dataStyle3;
                 if (table.Columns.Contains("FONTCOLOR"))
                 {
                     NPOI.SS.UserModel.IFont data1Font = workbook.CreateFont();
@@ -2593,8 +2606,10 @@ namespace EVRILIO.UI.Common
                     {
                         data1Font.Boldweight = 400;
                     }
-                    dataRow.RowStyle = workbook.CreateCellStyle();
-                    dataRow.RowStyle.SetFont(data1Font);
+                    rowCellStyle = workbook.CreateCellStyle();
+                    rowCellStyle.CloneStyleFrom(dataStyle3);
+                    rowCellStyle.SetFont(data1Font);
+                    dataRow.RowStyle = rowCellStyle;
                 }
                 foreach (DataColumn column in table.Columns)
                 {
@@ -2623,7 +2638,7 @@ namespace EVRILIO.UI.Common
                     {
                         dataCell.SetCellValue(row[column].ToString());
                     }
-                    dataCell.CellStyle = dataStyle3;
+                    dataCell.CellStyle = rowCellStyle;
                 }
                 rowIndex++;
             }
@@ -2653,6 +2668,7 @@ namespace EVRILIO.UI.Common
             foreach (DataRow row in table.Rows)
             {
                 NPOI.SS.UserModel.IRow dataRow = sheet.CreateRow(rowIndex);
+                NPOI.SS.UserModel.ICellStyle rowCellStyle = dataStyle4;
                 if (table.Columns.Contains("FONTCOLOR"))
                 {
                     NPOI.SS.UserModel.IFont data1Font = workbook.CreateFont();
@@ -2684,8 +2700,10 @@ namespace EVRILIO.UI.Common
                     {
                         data1Font.Boldweight = 400;
                     }
-                    dataRow.RowStyle = workbook.CreateCellStyle();
-                    dataRow.RowStyle.SetFont(data1Font);
+                    rowCellStyle = workbook.CreateCellStyle();
+                    rowCellStyle.CloneStyleFrom(dataStyle4);
+                    rowCellStyle.SetFont(data1Font);
+                    dataRow.RowStyle = rowCellStyle;
                 }
                 foreach (DataColumn column in table.Columns)
                 {
@@ -2714,7 +2732,7 @@ namespace EVRILIO.UI.Common
                     {
                         dataCell.SetCellValue(row[column].ToString());
                     }
-                    dataCell.CellStyle = dataStyle4;
+                    dataCell.CellStyle = rowCellStyle;
                 }
                 rowIndex++;
             }
