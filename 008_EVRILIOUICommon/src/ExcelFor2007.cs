@@ -199,7 +199,7 @@ namespace EVRILIO.UI.Common
 					{
 						if (format != string.Empty)
 						{
-							if (dt.Rows[j][i].ToString() != string.Empty)
+							if (dt.Rows[j][i].ToString() != string.Empty && format != "yyyy-mm-dd")
 								sheet.Cells[j + 4, i + 1].Value = decimal.Parse(dt.Rows[j][i].ToString());
 							else
 								sheet.Cells[j + 4, i + 1].Value = dt.Rows[j][i].ToString();
