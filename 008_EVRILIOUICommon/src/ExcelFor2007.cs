@@ -354,7 +354,7 @@ namespace EVRILIO.UI.Common
 
 					for (int j = 0; j < grid.Rows.Fixed; j++)
 					{
-						sheet.Cells[j + 3, i + 1].Value = grid.Rows[j][i].ToString();
+						sheet.Cells[j + 3, i + 1].Value = Convert.ToString(grid.Rows[j][i]);
 						sheet.Cells[j + 3, i + 1].Style.Font.Bold = true;
 					}
 
@@ -362,13 +362,13 @@ namespace EVRILIO.UI.Common
 					{
 						decimal result;
 						// An empty cell stays an empty string instead of becoming a number.
-						if ((!string.IsNullOrEmpty(grid.Rows[j][i].ToString())) && decimal.TryParse(grid.Rows[j][i].ToString(), out result))
+						if ((!string.IsNullOrEmpty(Convert.ToString(grid.Rows[j][i]))) && decimal.TryParse(Convert.ToString(grid.Rows[j][i]), out result))
 						{
 							sheet.Cells[j + 3, i + 1].Value = result;
 						}
 						else
 						{
-							sheet.Cells[j + 3, i + 1].Value = grid.Rows[j][i].ToString();
+							sheet.Cells[j + 3, i + 1].Value = Convert.ToString(grid.Rows[j][i]);
 						}
 					}
 				}
