@@ -149,6 +149,7 @@ namespace EVRILIO.UI.Common
                 // The failure is only shown to the user. The constructor then returns normally
                 // with app, workBook or workSheet possibly null, so later calls on this object can
                 // fail.
+                KillExcelProcess();
                 CYVATRA_FrmMsgBox.Show("导出出错，请检查机器上是否有安装Microsoft Excel！", "信息提示", "");
             }
         }
@@ -190,6 +191,7 @@ namespace EVRILIO.UI.Common
             }
             catch (Exception ex)
             {
+                KillExcelProcess();
                 throw new Exception("导出出错，请检查机器上是否有安装Microsoft Excel！");
             }
             // SaveFile also disposes, so the instance holds nothing usable afterwards.
@@ -296,6 +298,7 @@ namespace EVRILIO.UI.Common
             }
             catch (Exception ex)
             {
+                KillExcelProcess();
                 throw new Exception("导出出错，请检查机器上是否有安装Microsoft Excel！");
             }
 
@@ -353,6 +356,7 @@ namespace EVRILIO.UI.Common
             }
             catch (Exception ex)
             {
+                KillExcelProcess();
                 throw new Exception("导出出错，请检查机器上是否有安装Microsoft Excel！");
             }
 
@@ -422,6 +426,7 @@ namespace EVRILIO.UI.Common
             catch (Exception ex)
             {
                 //打开模板时出错
+                KillExcelProcess();
                 CYVATRA_FrmMsgBox.Show("导出出错，请检查机器上是否有安装Microsoft Excel！", "信息提示", "");
                 // After a failure the constructor returns with the object only partly set up, and
                 // no exception reaches the caller.
@@ -527,6 +532,7 @@ namespace EVRILIO.UI.Common
             }
             catch (Exception ex)
             {
+                KillExcelProcess();
                 CYVATRA_FrmMsgBox.Show("导出出错，请检查机器上是否有安装Microsoft Excel或重装Microsoft Excel！", "信息提示", "");
                 return false;
             }
