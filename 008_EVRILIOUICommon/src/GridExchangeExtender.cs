@@ -340,7 +340,7 @@ namespace EVRILIO.UI.Common
                 foreach (var s in this.Horizontal.Split(','))
                 {
                     item = s;
-                    filterString += string.Format(" And {0}='{1}'", item, CommonTable.Rows[row][item]);
+                    filterString += string.Format(" And {0}='{1}'", item, CommonTable.Rows[row][item].ToString().Replace("'", "''"));
                 }
             }
             return filterString;
@@ -372,7 +372,7 @@ namespace EVRILIO.UI.Common
             //横栏-列
             if (CommonTable != null)
             {
-                filterString += string.Format(" And {0}='{1}'", sumCol, CommonTable.Rows[row][sumCol]);
+                filterString += string.Format(" And {0}='{1}'", sumCol, CommonTable.Rows[row][sumCol].ToString().Replace("'", "''"));
             }
             return filterString;
         }
@@ -409,7 +409,7 @@ namespace EVRILIO.UI.Common
             {
                 for (int i = 0; i < this.Horizontal.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Length; i++)
                 {
-                    filterString += string.Format(" And {0}='{1}'", Horizontal.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries)[i], CommonTable.Rows[row1][Horizontal.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries)[i]]);
+                    filterString += string.Format(" And {0}='{1}'", Horizontal.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries)[i], CommonTable.Rows[row1][Horizontal.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries)[i]].ToString().Replace("'", "''"));
                 }
 
             }
@@ -451,7 +451,7 @@ namespace EVRILIO.UI.Common
                     {
                         for (int i = 0; i < sumRowNameS.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Length; i++)
                         {
-                            filterString += string.Format(" AND {0}='{1}'", sumRowNameS.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries)[i], CommonTable.Rows[row1][sumRowNameS.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries)[i]].ToString());
+                            filterString += string.Format(" AND {0}='{1}'", sumRowNameS.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries)[i], CommonTable.Rows[row1][sumRowNameS.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries)[i]].ToString().Replace("'", "''"));
                         }
                     }
                 }
@@ -475,7 +475,7 @@ namespace EVRILIO.UI.Common
                 foreach (var s in this.Horizontal.Split(','))
                 {
                     item = s;
-                    filterString += string.Format(" And {0}='{1}'", item, CommonTable.Rows[row][item]);
+                    filterString += string.Format(" And {0}='{1}'", item, CommonTable.Rows[row][item].ToString().Replace("'", "''"));
                 }
             }
             return filterString;
@@ -504,7 +504,7 @@ namespace EVRILIO.UI.Common
                     foreach (var s in sumRowNameS.Split(','))
                     {
                         item = s;
-                        filterString += string.Format(" And {0}='{1}'", item, CommonTable.Rows[row][item]);
+                        filterString += string.Format(" And {0}='{1}'", item, CommonTable.Rows[row][item].ToString().Replace("'", "''"));
                     }
                 }
             }
@@ -870,7 +870,7 @@ namespace EVRILIO.UI.Common
                                 {
                                     DataRow horizontalRow = newTable.NewRow();
                                     string horizontalFilter = " 1=1 ";
-                                    horizontalFilter += " AND " + item + "='" + dtDistinctValues1.Rows[i - 1][item].ToString().Trim() + "' ";
+                                    horizontalFilter += " AND " + item + "='" + dtDistinctValues1.Rows[i - 1][item].ToString().Trim().Replace("'", "''") + "' ";
                                     // The subtotal slice is filtered only by the changed field,
                                     // without the higher label levels.
                                     DataTable tempTable = sourceTable.Select(horizontalFilter).CopyToDataTable();
