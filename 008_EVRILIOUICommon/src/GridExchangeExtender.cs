@@ -626,7 +626,7 @@ namespace EVRILIO.UI.Common
             }
             //取需要转换成纵栏位的值的种类
             DataView dv = sourceTable.DefaultView;
-            DataTable dtDistinctValues = dv.ToTable("TABLE", true, this.Vertical.Split(','));
+            DataTable dtDistinctValues = GetGroupTable();
 
 
             //循环，产生于需要纵向变成横向的栏位数乘以计算项数目相应的栏位名字 采用vertical_columnvalue
