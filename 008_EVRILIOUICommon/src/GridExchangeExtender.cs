@@ -937,7 +937,7 @@ namespace EVRILIO.UI.Common
                                     }
                                     horizontalRow[this.SumByRow] = tempTable.Compute(string.Format("Sum({0})", this.Calculate), GetFilterString7(item, dtDistinctValues1, i-1));
                                     // This records that subtotal rows exist, which makes the
-                                    // grand-total step halve its sums.
+                                    // grand-total step divide its sums by the subtotal levels.
                                     isLoop = true;
                                     newTable.Rows.Add(horizontalRow);
                                 }
@@ -1051,16 +1051,15 @@ namespace EVRILIO.UI.Common
                 object sumvalue = newTable.Compute(string.Format("Sum([{0}])", newTable.Columns[j].ColumnName), "");
                 if (sumvalue != null && sumvalue != DBNull.Value)
                 {
-                    long INT64Value = Convert.ToInt64(sumvalue);
+                    decimal totalValue = Convert.ToDecimal(sumvalue);
                     if (isLoop)
                     {
-                        // When any subtotal row was added, the column total over all rows is
-                        // halved before it is stored. Convert.ToInt64 rounds to a whole number
-                        // before the halving, and the integer division then drops any remainder,
-                        // so 7 becomes 3.
-                        INT64Value = INT64Value / 2;
+                        // When any subtotal row was added, each HorizontalSum level repeats the
+                        // data once more, so the column total over all rows is divided by the
+                        // number of levels plus one before it is stored.
+                        totalValue = totalValue / (this.HorizontalSum.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Length + 1);
                     }
-                    sumRow[newTable.Columns[j].ColumnName] = INT64Value;
+                    sumRow[newTable.Columns[j].ColumnName] = totalValue;
                 }
             }    
             newTable.Rows.Add(sumRow);
