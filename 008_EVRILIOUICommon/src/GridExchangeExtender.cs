@@ -1853,6 +1853,7 @@ namespace EVRILIO.UI.Common
                                     break;
                                 }
                             }
+                            j = end.Y;
                         }
                     }
                     if (start != end)
@@ -2127,6 +2128,7 @@ namespace EVRILIO.UI.Common
                                     break;
                                 }
                             }
+                            j = end.Y;
                         }
                     }
                     if (start != end)
