@@ -134,6 +134,7 @@ namespace EVRILIO.UI.Common
                                     break;
                                 }
                             }
+                            c = point_01.Y;
                         }
                     }
                     // A range is only added when the run holds at least two cells. Single cells
@@ -244,6 +245,7 @@ namespace EVRILIO.UI.Common
                                     break;
                                 }
                             }
+                            c = point_01.Y;
                         }
                     }
                     // Only runs of two or more cells become a horizontal range.
@@ -366,6 +368,7 @@ namespace EVRILIO.UI.Common
                                     break;
                                 }
                             }
+                            c = point_01.Y;
                         }
                     }
                     if (point_00 != point_01)
