@@ -1,8 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
+using EVRILIO.UI.Common;
 using VELTALIX.Framework.Controls;
 using Xunit;
 
@@ -149,5 +152,47 @@ namespace EVRILIO.Tests
             Assert.Equal("C5", grid[1, "CODE"]);
             Assert.Same(pager, grid.GridPager);
         }
-    }
+
+        private static string TempFile(string name)
+        {
+            string path = Path.Combine(Path.GetTempPath(), name);
+            File.Delete(path);
+            return path;
+        }
+
+        private static string Text(string path, int row, int col)
+        {
+            using (FileStream fs = File.OpenRead(path))
+            {
+                NPOI.SS.UserModel.IRow r = NPOI.SS.UserModel.WorkbookFactory.Create(fs).GetSheetAt(0).GetRow(row);
+                return r == null ? null : Convert.ToString(r.GetCell(col));
+            }
+        }
+
+        [Fact]
+        public void Excel2007ExportWritesDatesAndEmptyGridCells()
+        {
+            DataTable dt = new DataTable();
+            dt.Columns.Add("CODE");
+            dt.Columns.Add("DAY", typeof(DateTime));
+            dt.Rows.Add("C1", new DateTime(2026, 12, 1));
+            dt.Rows.Add("C2", DBNull.Value);
+            ExcelFor2007 excel = new ExcelFor2007();
+            string plain = TempFile("controls-dates.xlsx"), merged = TempFile("controls-merged.xlsx"), fromGrid = TempFile("controls-grid.xlsx");
+
+            Assert.True(excel.ExportExcelByPath(dt, plain, "T", "D"));
+            Assert.Equal(new[] { "2026-12-01", "" }, new[] { Text(plain, 3, 1), Text(plain, 4, 1) ?? "" });
+            Assert.True(excel.ExportExcelByPath(dt, merged, "T", "D", null, new List<mergedCells>()));
+
+            LYFlexGrid grid = new LYFlexGrid();
+            grid.Cols.Count = 2;
+            grid.Rows.Count = 3;
+            grid[0, 0] = "编码";
+            grid[0, 1] = "备注";
+            grid[1, 0] = "C1";
+            grid[2, 0] = "C2";
+            grid[2, 1] = "x";
+            Assert.True(excel.ExportExcelByPath(dt, fromGrid, "T", "D", grid));
+            Assert.Equal(new[] { "C1", "", "x" }, new[] { Text(fromGrid, 3, 0), Text(fromGrid, 3, 1) ?? "", Text(fromGrid, 4, 1) });
+        }    }
 }
