@@ -194,5 +194,26 @@ namespace EVRILIO.Tests
             grid[2, 1] = "x";
             Assert.True(excel.ExportExcelByPath(dt, fromGrid, "T", "D", grid));
             Assert.Equal(new[] { "C1", "", "x" }, new[] { Text(fromGrid, 3, 0), Text(fromGrid, 3, 1) ?? "", Text(fromGrid, 4, 1) });
+        }
+
+        [Fact]
+        public void ExcelHandleReadsABinaryXlsAndReportsABadHeader()
+        {
+            NPOI.HSSF.UserModel.HSSFWorkbook book = new NPOI.HSSF.UserModel.HSSFWorkbook();
+            NPOI.SS.UserModel.ISheet sheet = book.CreateSheet("S");
+            sheet.CreateRow(0).CreateCell(0).SetCellValue("VIN");
+            sheet.GetRow(0).CreateCell(1).SetCellValue("QTY");
+            sheet.CreateRow(1).CreateCell(0).SetCellValue("V1");
+            sheet.GetRow(1).CreateCell(1).SetCellValue(3);
+            string xls = TempFile("controls-binary.xls"), bad = TempFile("controls-bad.xls");
+            using (FileStream fs = File.Create(xls)) book.Write(fs);
+            sheet.GetRow(0).CreateCell(3).SetCellValue("NOTE");
+            using (FileStream fs = File.Create(bad)) book.Write(fs);
+            ExcelHandle handle = new ExcelHandle();
+
+            Assert.Equal("V1", handle.ImportExcelByPath(xls).Rows[0]["VIN"]);
+            Assert.Equal("V1", handle.ImportExcelByPathToDataSet(xls, 1).Tables[0].Rows[0]["VIN"]);
+            Assert.ThrowsAny<Exception>(() => handle.ImportExcelByPath(bad));
+            Assert.ThrowsAny<Exception>(() => handle.ImportExcelByPathToDataSet(bad, 1));
         }    }
 }
