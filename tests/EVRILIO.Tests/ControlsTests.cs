@@ -215,5 +215,21 @@ namespace EVRILIO.Tests
             Assert.Equal("V1", handle.ImportExcelByPathToDataSet(xls, 1).Tables[0].Rows[0]["VIN"]);
             Assert.ThrowsAny<Exception>(() => handle.ImportExcelByPath(bad));
             Assert.ThrowsAny<Exception>(() => handle.ImportExcelByPathToDataSet(bad, 1));
+        }
+
+        [Fact]
+        public void ExcelHandleRenderShowsTheRowFontOnItsBorderedCells()
+        {
+            DataTable dt = new DataTable();
+            dt.Columns.Add("VIN");
+            dt.Columns.Add("FONTCOLOR");
+            dt.Columns.Add("FONTBOLD");
+            dt.Rows.Add("V1", "RED", "1");
+            NPOI.SS.UserModel.IWorkbook book = new NPOI.XSSF.UserModel.XSSFWorkbook(new MemoryStream(new ExcelHandle().RenderToExcel(dt).ToArray()));
+            NPOI.SS.UserModel.ICellStyle style = book.GetSheetAt(0).GetRow(1).GetCell(0).CellStyle;
+
+            Assert.Equal(10, style.GetFont(book).Color);
+            Assert.True(style.GetFont(book).IsBold);
+            Assert.Equal(NPOI.SS.UserModel.BorderStyle.Thin, style.BorderTop);
         }    }
 }
