@@ -231,5 +231,21 @@ namespace EVRILIO.Tests
             Assert.Equal(10, style.GetFont(book).Color);
             Assert.True(style.GetFont(book).IsBold);
             Assert.Equal(NPOI.SS.UserModel.BorderStyle.Thin, style.BorderTop);
+        }
+
+        [Fact]
+        public void ExcelHelper2ExportsTwiceUnderOneName()
+        {
+            string copy = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Template", "controls-twice.xls");
+            try
+            {
+                new ExcelHelper2("controls-twice", false);
+                new ExcelHelper2("controls-twice", false);
+                Assert.True(File.Exists(copy));
+            }
+            finally
+            {
+                File.Delete(copy);
+            }
         }    }
 }
