@@ -247,5 +247,43 @@ namespace EVRILIO.Tests
             {
                 File.Delete(copy);
             }
+        }
+
+        private static DataTable Sales()
+        {
+            DataTable dt = new DataTable();
+            dt.Columns.Add("NAME");
+            dt.Columns.Add("AREA");
+            dt.Columns.Add("QTY", typeof(decimal));
+            dt.Rows.Add("Smith", "", 1m);
+            dt.Rows.Add("O'Brien", "East", 2m);
+            dt.Rows.Add("Smith", "West", 3m);
+            return dt;
+        }
+
+        private static LYFlexGrid ExchangeGrid(DataTable source)
+        {
+            return new LYFlexGrid { Tag = string.Join(",", source.Columns.Cast<DataColumn>().Select(c => c.ColumnName + ":" + c.ColumnName + ":false:center:80:true")) };
+        }
+
+        private static int RowOf(C1FlexGrid grid, string col, string value)
+        {
+            return Enumerable.Range(grid.Rows.Fixed, grid.Rows.Count - grid.Rows.Fixed).Single(r => Convert.ToString(grid[r, col]) == value);
+        }
+
+        [Fact]
+        public void ExchangeBindsARowLabelWithAnApostropheUnderTheGroupsShown()
+        {
+            LYFlexGrid grid = ExchangeGrid(Sales());
+            grid.BindExchangeColumn(Sales(), "NAME", "AREA", "QTY");
+            Assert.Equal(new[] { "East", "West" }, new[] { grid.Cols["AREA_0_QTY"].Caption, grid.Cols["AREA_1_QTY"].Caption });
+            Assert.Equal(2m, Convert.ToDecimal(grid[RowOf(grid, "NAME", "O'Brien"), "AREA_0_QTY"]));
+            Assert.Equal(3m, Convert.ToDecimal(grid[RowOf(grid, "NAME", "Smith"), "AREA_1_QTY"]));
+
+            DataTable flagged = Sales();
+            flagged.Columns.Add("SUMBYROW_FLAG", typeof(string), "'MARLOW'");
+            grid = ExchangeGrid(flagged);
+            grid.BindExchangeColumn(flagged, "NAME", "AREA", "QTY", "TOTAL");
+            Assert.Equal(2m, Convert.ToDecimal(grid[RowOf(grid, "NAME", "O'Brien"), "AREA_0_QTY"]));
         }    }
 }
