@@ -285,5 +285,26 @@ namespace EVRILIO.Tests
             grid = ExchangeGrid(flagged);
             grid.BindExchangeColumn(flagged, "NAME", "AREA", "QTY", "TOTAL");
             Assert.Equal(2m, Convert.ToDecimal(grid[RowOf(grid, "NAME", "O'Brien"), "AREA_0_QTY"]));
+        }
+
+        [Fact]
+        public void ExchangeRowSumTotalsEveryRowOnceWithTwoSubtotalLevels()
+        {
+            DataTable source = new DataTable();
+            source.Columns.Add("A");
+            source.Columns.Add("B");
+            source.Columns.Add("V");
+            source.Columns.Add("QTY", typeof(decimal));
+            source.Rows.Add("a1", "b1", "X", 1.5m);
+            source.Rows.Add("a1", "b2", "X", 2m);
+            source.Rows.Add("a2", "b3", "X", 4m);
+
+            LYFlexGrid grid = ExchangeGrid(source);
+            grid.BindExchangeColumnRowSum(source, "A,B", "V", "QTY", "A,B", null, "TOTAL");
+            Assert.Equal(7.5m, Convert.ToDecimal(grid[RowOf(grid, "A", "合计"), "V_0_QTY"]));
+
+            grid = ExchangeGrid(source);
+            grid.BindExchangeColumnRowSum_Feat(source, "A,B", "V", "QTY", "A,B", null, "TOTAL");
+            Assert.Equal(7.5m, Convert.ToDecimal(grid[RowOf(grid, "A", "合计"), "V_0_QTY"]));
         }    }
 }
