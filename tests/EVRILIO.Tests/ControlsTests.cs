@@ -306,5 +306,24 @@ namespace EVRILIO.Tests
             grid = ExchangeGrid(source);
             grid.BindExchangeColumnRowSum_Feat(source, "A,B", "V", "QTY", "A,B", null, "TOTAL");
             Assert.Equal(7.5m, Convert.ToDecimal(grid[RowOf(grid, "A", "合计"), "V_0_QTY"]));
+        }
+
+        private static int RangesHolding(C1FlexGrid grid, int row, int col)
+        {
+            return grid.MergedRanges.Cast<CellRange>().Count(r => r.Contains(row, col));
+        }
+
+        [Fact]
+        public void MultiHeaderBindsPlainCaptionsAndMergesARunAtTheLastColumnOnce()
+        {
+            LYFlexGrid plain = new LYFlexGrid { Tag = "编码:CODE:false:left:80:true,金额:AMOUNT:false:right:80:true" };
+            plain.BindMulitHeader(Cars(1, 2));
+            Assert.Equal(1, plain.Rows.Fixed);
+            Assert.Equal("C2", plain[2, "CODE"]);
+
+            LYFlexGrid grouped = new LYFlexGrid { Tag = "合计|编码:CODE:false:left:80:true,合计|金额:AMOUNT:false:right:80:true,合计|隐藏:H:false:center:50:true" };
+            grouped.BindMulitHeader(Cars(1, 2));
+            Assert.Equal(2, grouped.Rows.Fixed);
+            Assert.Equal(1, RangesHolding(grouped, 0, grouped.Cols.Count - 1));
         }    }
 }
