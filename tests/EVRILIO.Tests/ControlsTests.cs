@@ -325,5 +325,23 @@ namespace EVRILIO.Tests
             grouped.BindMulitHeader(Cars(1, 2));
             Assert.Equal(2, grouped.Rows.Fixed);
             Assert.Equal(1, RangesHolding(grouped, 0, grouped.Cols.Count - 1));
-        }    }
+        }
+
+        [Fact]
+        public void MergeContentCellsJoinsStackedRunsAndARunAtTheLastColumnOnce()
+        {
+            LYFlexGrid grid = new LYFlexGrid();
+            grid.Cols.Count = 5;
+            grid.Rows.Count = 2;
+            string[][] cells = { new[] { "A", "A", "B", "C", "E" }, new[] { "A", "A", "D", "D", "D" } };
+            for (int r = 0; r < 2; r++)
+                for (int c = 0; c < 5; c++)
+                    grid[r, c] = cells[r][c];
+
+            LYFlexGridExchageExtentsion.MergeContentCells(grid, 2, 5);
+            Assert.Contains(grid.MergedRanges.Cast<CellRange>(), r => r.r1 == 0 && r.c1 == 0 && r.r2 == 1 && r.c2 == 1);
+            Assert.Equal(1, RangesHolding(grid, 1, 0));
+            Assert.Equal(1, RangesHolding(grid, 1, 3));
+        }
+    }
 }
