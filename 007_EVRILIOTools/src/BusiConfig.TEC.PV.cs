@@ -11,8 +11,7 @@ namespace EVRILIO.Tools
 {
     /// <summary>
     /// Process-wide store for the signed-in user's profile. Every member is static, so a second
-    /// call to SetLoginUerInfo overwrites the fields, but some MemoryCache entries stay as first
-    /// written.
+    /// call to SetLoginUerInfo overwrites the fields and the MemoryCache entries it writes.
     /// </summary>
     public static class UserBusiInfo
     {
@@ -342,10 +341,8 @@ namespace EVRILIO.Tools
                     }
                 }
                 POSITION = position;
-                // MemoryCache.Add keeps an existing entry and returns false, so after a second
-                // login in the same process the cache still holds the first user's value. The
-                // cache stores the raw string, not the filtered list.
-                MemoryCache.Default.Add("系统变量.自定义变量.POSITION", positionStr, DateTime.Now.AddYears(1));
+                // The cache stores the raw string, not the filtered list.
+                MemoryCache.Default.Set("系统变量.自定义变量.POSITION", positionStr, DateTime.Now.AddYears(1));
             }
             else
             {
@@ -434,13 +431,13 @@ namespace EVRILIO.Tools
                     ISeBrand = iSE;
                     // The cache stores the StringBuilder itself, not a string. Readers must call
                     // ToString, and later edits to the builder show through.
-                    MemoryCache.Default.Add("系统变量.自定义变量.IVEBRAND", sb1, DateTime.Now.AddYears(1));
-                    MemoryCache.Default.Add("系统变量.自定义变量.ISEBRAND", sb2, DateTime.Now.AddYears(1));
+                    MemoryCache.Default.Set("系统变量.自定义变量.IVEBRAND", sb1, DateTime.Now.AddYears(1));
+                    MemoryCache.Default.Set("系统变量.自定义变量.ISEBRAND", sb2, DateTime.Now.AddYears(1));
                 }
                 else if (ORG_TYPE == "1")
                 {
                     IOemBrand = iVE;
-                    MemoryCache.Default.Add("系统变量.自定义变量.IOEMBRAND", sb1, DateTime.Now.AddYears(1));
+                    MemoryCache.Default.Set("系统变量.自定义变量.IOEMBRAND", sb1, DateTime.Now.AddYears(1));
                 }
             }
             #endregion
@@ -458,7 +455,7 @@ namespace EVRILIO.Tools
                 if (sb.Length > 0)
                     sb.Remove(sb.Length - 1, 1);
                 // The joined list is stored as a StringBuilder, e.g. ["X","Y"] becomes "X,Y".
-                MemoryCache.Default.Add("系统变量.自定义变量.IUSERBRAND", sb, DateTime.Now.AddYears(1));
+                MemoryCache.Default.Set("系统变量.自定义变量.IUSERBRAND", sb, DateTime.Now.AddYears(1));
             }
             #endregion
 
