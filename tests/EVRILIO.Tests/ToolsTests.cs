@@ -30,6 +30,13 @@ namespace EVRILIO.Tests
         }
 
         [Fact]
+        public void StringHelperIsLargeInterRefusesAFraction()
+        {
+            Assert.True(StringHelper.IsLargeInter("3"));
+            Assert.False(StringHelper.IsLargeInter("1.5"));
+        }
+
+        [Fact]
         public void DateHelperRules()
         {
             DateTime begin = new DateTime(2024, 1, 1, 8, 0, 0);
