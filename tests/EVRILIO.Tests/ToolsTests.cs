@@ -37,6 +37,13 @@ namespace EVRILIO.Tests
         }
 
         [Fact]
+        public void StringHelperToIntRoundsANegativeHalfAwayFromZero()
+        {
+            Assert.Equal(2, StringHelper.ToInt("1.5"));
+            Assert.Equal(-2, StringHelper.ToInt("-1.5"));
+        }
+
+        [Fact]
         public void DateHelperRules()
         {
             DateTime begin = new DateTime(2024, 1, 1, 8, 0, 0);
