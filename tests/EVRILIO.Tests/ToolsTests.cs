@@ -44,6 +44,12 @@ namespace EVRILIO.Tests
         }
 
         [Fact]
+        public void StringHelperLikeConditionSplitsTermsSeparatedByACommaAndASpace()
+        {
+            Assert.Equal(" AND (1=1 AND M.VIN LIKE '%A1%' OR M.VIN LIKE '%B2%')", "A1, B2".SplitQueryConditionUseLike("M.VIN"));
+        }
+
+        [Fact]
         public void DateHelperRules()
         {
             DateTime begin = new DateTime(2024, 1, 1, 8, 0, 0);
