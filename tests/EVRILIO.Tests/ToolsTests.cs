@@ -50,6 +50,15 @@ namespace EVRILIO.Tests
         }
 
         [Fact]
+        public void GetConfigSqlCompDropsATwoValueConditionWhoseSecondKeyIsAbsent()
+        {
+            GetConfigSQL.GetSQL("CYVATRA/系统公共/工作日程/查询待办事宜", new Dictionary<string, string>());
+            GetConfigSQL.dicDMSConfig["CYVATRA/测试/两个值的条件"] = "SELECT COUNT(1) FROM T_CYVATRA_LOOKUP_VALUE V WHERE V.LOOKUP_TYPE_CODE = 'DB0022' <if> AND V.ORDER_NO BETWEEN #FROM_NO# AND #TO_NO# <endif>";
+            object count = DBHelper.QueryDataToScalar(new Dictionary<string, string> { { "#FROM_NO#", "1" } }, "CYVATRA/测试/两个值的条件");
+            Assert.Equal(2, Convert.ToInt32(count));
+        }
+
+        [Fact]
         public void DateHelperRules()
         {
             DateTime begin = new DateTime(2024, 1, 1, 8, 0, 0);
