@@ -59,6 +59,12 @@ namespace EVRILIO.Tests
         }
 
         [Fact]
+        public void DBVairableCallsAProcedureConfiguredWithoutParameters()
+        {
+            Assert.NotNull(DBVairable.CallStoredProcedure("SYS_GUID--EXECUTENONQUERY", new string[0], ""));
+        }
+
+        [Fact]
         public void DateHelperRules()
         {
             DateTime begin = new DateTime(2024, 1, 1, 8, 0, 0);
