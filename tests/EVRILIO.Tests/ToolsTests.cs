@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.IO;
 using EVRILIO.Tools;
 using EVRILIO.Tools.Watermark;
@@ -62,6 +63,15 @@ namespace EVRILIO.Tests
         public void DBVairableCallsAProcedureConfiguredWithoutParameters()
         {
             Assert.NotNull(DBVairable.CallStoredProcedure("SYS_GUID--EXECUTENONQUERY", new string[0], ""));
+        }
+
+        [Fact]
+        public void DBVairableReadOnlyPageWithoutConnKeyUsesTheDefaultGateway()
+        {
+            IDictionary<string, object> page = DBVairable.QueryPageDataByVairableFromRO("select v.lookup_value_code from t_cyvatra_lookup_value v where v.lookup_type_code = :TYPE",
+                1, new List<Parameter> { new Parameter { parameterName = "TYPE", parameterValue = "DB0022" } }, "");
+            Assert.Equal(2, page["TOTAL_COUNT"]);
+            Assert.Equal(2, ((DataTable)page["DT_RESULT"]).Rows.Count);
         }
 
         [Fact]
