@@ -75,6 +75,29 @@ namespace EVRILIO.Tests
         }
 
         [Fact]
+        public void LogHelperWriteLogKeepsTheOperationAndErrorRows()
+        {
+            string table = "T_" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            IDictionary<string, string> key = new Dictionary<string, string> { { "TABLE", table } };
+            try
+            {
+                new LogHelper().WriteLog("U001", table, "update of O'Brien");
+                try { throw new InvalidOperationException(table); }
+                catch (InvalidOperationException e) { new LogHelper().WriteLog(e); }
+
+                DataTable operation = DBVairable.QueryDataByVairable("select content from t_db_sys_operation_log where tablename = :TABLE", key, "");
+                Assert.Single(operation.Rows);
+                Assert.Equal("update of O'Brien", operation.Rows[0]["CONTENT"]);
+                Assert.Single(DBVairable.QueryDataByVairable("select id from t_db_sys_error_log where content = :TABLE", key, "").Rows);
+            }
+            finally
+            {
+                DBVairable.UpdateDataByVairable("delete from t_db_sys_operation_log where tablename = :TABLE", key, "");
+                DBVairable.UpdateDataByVairable("delete from t_db_sys_error_log where content = :TABLE", key, "");
+            }
+        }
+
+        [Fact]
         public void DateHelperRules()
         {
             DateTime begin = new DateTime(2024, 1, 1, 8, 0, 0);
