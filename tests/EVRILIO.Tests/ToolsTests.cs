@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.IO;
+using System.Threading;
 using EVRILIO.Tools;
 using EVRILIO.Tools.Watermark;
 using iTextSharp.text;
@@ -95,6 +96,49 @@ namespace EVRILIO.Tests
                 DBVairable.UpdateDataByVairable("delete from t_db_sys_operation_log where tablename = :TABLE", key, "");
                 DBVairable.UpdateDataByVairable("delete from t_db_sys_error_log where content = :TABLE", key, "");
             }
+        }
+
+        [Fact]
+        public void UserBusiInfoSecondLoginReplacesTheCachedUserAndKeepsOneClock()
+        {
+            try
+            {
+                UserBusiInfo.SetLoginUerInfo(Login("U8801", "SALES"));
+                UserBusiInfo.SetLoginUerInfo(Login("U8802", "SERVICE"));
+                DateTime start = UserBusiInfo.Server_TimeNow;
+                Assert.Equal("U8802", Cached("系统变量.自定义变量.USER_ID"));
+                Assert.Equal("SERVICE", Cached("系统变量.自定义变量.POSITION"));
+                Thread.Sleep(3500);
+                Assert.InRange((UserBusiInfo.Server_TimeNow - start).TotalSeconds, 2, 4);
+            }
+            finally
+            {
+                EVRILIO.Main.Program.SignIn("admin");
+            }
+        }
+
+        /// <summary>An entry of the process's MemoryCache.Default (System.Runtime.Caching, which this project doesn't reference).</summary>
+        private static object Cached(string key)
+        {
+            Type type = Type.GetType("System.Runtime.Caching.MemoryCache, System.Runtime.Caching, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a", true);
+            object cache = type.GetProperty("Default").GetValue(null);
+            return type.GetMethod("Get").Invoke(cache, new object[] { key, null });
+        }
+
+        /// <summary>The login information of a registered user, as the start reads it.</summary>
+        private static Dictionary<string, object> Login(string userId, string position)
+        {
+            DataTable dt = new DataTable();
+            foreach (string column in new[] { "USER_ID", "USER_NAME", "EMP_ID", "EMP_NAME", "DEPT_ID", "DEPT_NAME", "DLR_ID", "DLR_CODE", "DLR_NAME", "PARENT_DLR_ID", "PARENT_DLR_CODE",
+                "PARENT_DLR_NAME", "ORG_TYPE", "DLR_TYPE", "BRAND_CODE", "COMPANY_ID", "COMPANY_CODE", "COMPANY_NAME", "HEAD_MANAGER", "BUSIROOT" })
+                dt.Columns.Add(column);
+            DataRow row = dt.Rows.Add();
+            foreach (DataColumn column in dt.Columns)
+                row[column] = column.ColumnName + "_" + userId;
+            row["USER_ID"] = userId;
+            row["ORG_TYPE"] = "2";
+            row["BUSIROOT"] = position;
+            return new Dictionary<string, object> { { "LOGIN_INFO", dt }, { "LOGIN_TIME", DateTime.Now } };
         }
 
         [Fact]
