@@ -117,6 +117,26 @@ namespace EVRILIO.Tests
             }
         }
 
+        [Fact]
+        public void UserBusiInfoAdministratorFallbackTakesTheBrands()
+        {
+            try
+            {
+                EVRILIO.Main.Program.SignIn("admin");
+                DataTable brand = new DataTable();
+                brand.Columns.Add("RELATION_TYPE");
+                brand.Columns.Add("CAR_BRAND_CODE");
+                brand.Rows.Add("0", "NISSAN");
+                UserBusiInfo.SetLoginUerInfo(new Dictionary<string, object> { { "LOGIN_INFO", new DataTable() }, { "LOGIN_BRAND", brand }, { "LOGIN_TIME", DateTime.Now } });
+                Assert.Equal("HOST", UserBusiInfo.DLR_ID);
+                Assert.Equal(new[] { "NISSAN" }, UserBusiInfo.IOemBrand);
+            }
+            finally
+            {
+                EVRILIO.Main.Program.SignIn("admin");
+            }
+        }
+
         /// <summary>An entry of the process's MemoryCache.Default (System.Runtime.Caching, which this project doesn't reference).</summary>
         private static object Cached(string key)
         {
