@@ -890,6 +890,7 @@ namespace EVRILIO.UI.Common
                 string path = System.Windows.Forms.Application.StartupPath;
                 Directory.SetCurrentDirectory(path);
                 FileInfo fi = new FileInfo(System.IO.Path.Combine(new string[] { OutFileExcel })); //获取服务器上文件文件 
+                if (File.Exists(OutFileExcel)) File.SetAttributes(OutFileExcel, FileAttributes.Normal);
                 flex.SaveExcel(OutFileExcel, fileName, FileFlags.IncludeMergedRanges | FileFlags.IncludeCellStyles | FileFlags.IncludeFixedCells | FileFlags.AsDisplayed);
                 SetExcelBorderStyle(OutFileExcel);
                 ExcelHandle eh = new ExcelHandle();
@@ -914,6 +915,7 @@ namespace EVRILIO.UI.Common
                                 {
                                     if (File.Exists(OutFileExcel))
                                     {
+                                        if (File.Exists(dialog.FileName) && !string.Equals(Path.GetFullPath(dialog.FileName), Path.GetFullPath(OutFileExcel), StringComparison.OrdinalIgnoreCase)) File.Delete(dialog.FileName);
                                         File.Move(OutFileExcel, dialog.FileName);
                                     }
                                 }
@@ -973,6 +975,7 @@ namespace EVRILIO.UI.Common
 
                 //导出EXCEL
                 ExcelFor2007 ef = new ExcelFor2007();
+                if (File.Exists(OutFileExcel)) File.SetAttributes(OutFileExcel, FileAttributes.Normal);
                 ef.ExportExcelByPath_Feat(null, OutFileExcel, fileTitle, fileDesc, flex);
 
                 FileInfo fi = new FileInfo(System.IO.Path.Combine(new string[] { OutFileExcel })); //获取服务器上文件文件 
@@ -993,6 +996,7 @@ namespace EVRILIO.UI.Common
                                 {
                                     if (File.Exists(OutFileExcel))
                                     {
+                                        if (File.Exists(dialog.FileName) && !string.Equals(Path.GetFullPath(dialog.FileName), Path.GetFullPath(OutFileExcel), StringComparison.OrdinalIgnoreCase)) File.Delete(dialog.FileName);
                                         File.Move(OutFileExcel, dialog.FileName);
                                     }
                                 }
