@@ -96,8 +96,9 @@ namespace EVRILIO.UI.Common.CacheManage
                 // Looked up by name, so this needs the OPERATION column to exist after Bind.
                 this.dataGridViewX1.Cols["OPERATION"].Style.ForeColor = System.Drawing.Color.Blue;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                MessageBox.Show("加载失败：" + ex.Message);
             }
         }
 
@@ -174,8 +175,9 @@ namespace EVRILIO.UI.Common.CacheManage
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                MessageBox.Show("查询失败：" + ex.Message);
             }
         }
 
