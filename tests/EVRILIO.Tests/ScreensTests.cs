@@ -484,5 +484,24 @@ namespace EVRILIO.Tests
             }
             throw new MissingFieldException(form.GetType().Name, name);
         }
+
+        [Fact]
+        public void FirstFormClosedInTheMainTabsTakesItsTabAlong()
+        {
+            KRBTabControl.KRBTabControl tabMain = new KRBTabControl.KRBTabControl { Name = "tabMain" };
+            tabMain.TabPages.Add(new VELTALIX.KRBTabControl.TabPageEx("首页"));
+            using (Form mdi = Open(new Form { Name = "MDIFrame", Controls = { tabMain } }))
+            using (CYVATRA_BaseForm opener = new CYVATRA_BaseForm())
+            {
+                FrmVersionAdd screen = new FrmVersionAdd();
+                opener.OpenFormInMDI(screen);
+                Assert.Equal(2, tabMain.TabPages.Count);
+                screen.Close();
+                // Once its messages are handled, the main window still shows its first tab.
+                Application.DoEvents();
+                Assert.Equal(new[] { "首页" }, tabMain.TabPages.Cast<TabPage>().Select(t => t.Text));
+            }
+        }
+
     }
 }
