@@ -503,5 +503,20 @@ namespace EVRILIO.Tests
             }
         }
 
+        [Fact]
+        public void BatchPrintedTwiceBindsOnlyTheNewTable()
+        {
+            System.IO.Directory.CreateDirectory(PrintForm.PrintHelper.GetFullPath(System.IO.Path.Combine("RDLC", "Batch")));
+            System.IO.File.WriteAllText(PrintForm.PrintHelper.GetFullPath(System.IO.Path.Combine("RDLC", "Batch", "batch11.rdlc")), "<Report/>");
+            DataTable first = new DataTable("DataSet1");
+            first.Columns.Add("VIN");
+            first.Rows.Add("VIN11");
+            DataTable second = first.Clone();
+            second.Rows.Add("VIN12");
+            PrintBatch batch = new PrintBatch();
+            batch.PrintData("Batch", "batch11.rdlc", first);
+            batch.PrintData("Batch", "batch11.rdlc", second);
+            Assert.Same(second, Assert.Single(batch.Report.DataSources).Value);
+        }
     }
 }
