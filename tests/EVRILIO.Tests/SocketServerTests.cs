@@ -76,6 +76,19 @@ namespace EVRILIO.Tests
             }
         }
 
+        [Fact]
+        public void DisposedServerFreesItsPort()
+        {
+            int port = FreePort();
+            AnsycSocketServer server = new AnsycSocketServer(IPAddress.Loopback, port);
+            server.StartLinsten();
+            // The server listens on its own thread.
+            Thread.Sleep(1000);
+            Assert.True(Taken(port));
+            server.Dispose();
+            Assert.False(Taken(port));
+        }
+
         private static int FreePort()
         {
             TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
