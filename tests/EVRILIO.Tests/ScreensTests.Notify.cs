@@ -502,5 +502,33 @@ namespace EVRILIO.Tests
                 + " delete from t_mdm_org_employee_station where emp_station_id = 'ESR19'; delete from t_cyvatra_sys_position where position_id = 'POR19';"
                 + " delete from t_cyvatra_sys_position_detail where position_detail_id = 'PDR19'");
         }
+
+        [Fact]
+        public void AnnouncementEditedFromTheListIsSavedInPlace()
+        {
+            string id = "AN" + Guid.NewGuid().ToString("N").Substring(0, 8), title = "公告" + id;
+            Execute("insert into t_cyvatra_sys_announcement (announcement_id, announ_title, announ_content, creator) values ('" + id + "', '" + title + "', '内容', 'E001')");
+            string shown = null;
+            using (FrmAnnouncement query = new FrmAnnouncement())
+            {
+                query.Show();
+                Field<Control>(query, "txtTitle").Text = title;
+                Click(query, "btnQuery_Click");
+                C1FlexGrid grid = Field<C1FlexGrid>(query, "gridNotice");
+                grid.Row = grid.Rows.Fixed;
+                Dialogs(() => { Click(query, "btnEdit_Click"); return 0; }, maintain =>
+                {
+                    shown = Field<Control>(maintain, "txtTitle").Text;
+                    Field<Control>(maintain, "txtTitle").Text = title + "改";
+                    Click(maintain, "btnSave_Click");
+                    if (maintain.DialogResult != DialogResult.OK) maintain.Close();
+                });
+            }
+            Assert.Equal(title, shown);
+            Assert.Equal(new[] { "保存成功" }, messages);
+            Assert.Equal(0, CountNotices(title));
+            Assert.Equal(1, Count("select count(1) from t_cyvatra_sys_announcement where announcement_id = :U and announ_title like '%改'", id));
+            Execute("delete from t_cyvatra_sys_announcement where announcement_id = '" + id + "'");
+        }
     }
 }
