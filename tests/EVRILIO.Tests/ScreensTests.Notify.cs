@@ -530,5 +530,38 @@ namespace EVRILIO.Tests
             Assert.Equal(1, Count("select count(1) from t_cyvatra_sys_announcement where announcement_id = :U and announ_title like '%改'", id));
             Execute("delete from t_cyvatra_sys_announcement where announcement_id = '" + id + "'");
         }
+
+        [Fact]
+        public void RecipientTemplateIsDeletedOnlyWhileItIsOpen()
+        {
+            // A recipient of its own: the contact saved with it is no other test's.
+            Execute("insert into t_mdm_org_employee (emp_id, emp_code, emp_name) values ('ES39', 'ES39', '收件人S39')");
+            string id;
+            using (FrmSysNotifySendSelects select = Open(new FrmSysNotifySendSelects("M39", string.Empty, string.Empty)))
+            {
+                Field<Control>(select, "lyTextBox21").Text = "模板39";
+                DataTable rows = (DataTable)((BindingSource)Field<C1FlexGrid>(select, "lyFlexGrid1").DataSource).DataSource;
+                rows.Rows[0].ItemArray = new object[] { "收件人S39", "ES39", "0", "13800000039", "" };
+                Click(select, "btn_Save_Click");
+                id = select.moduleID;
+            }
+            // Switched to a new template, the delete has no template to delete.
+            using (FrmSysNotifySendSelects select = Open(new FrmSysNotifySendSelects("M39", id, "模板39")))
+            {
+                Field<LYCombox2>(select, "lyCombox21").SelectedValue = "3";
+                Click(select, "lyButton4_Click");
+            }
+            Assert.Empty(messages);
+            Assert.Equal(1, Count("select count(1) from t_cyvatra_sys_sending_custom where sending_link_id = :U", id));
+            // Once deleted, it is not deleted again.
+            using (FrmSysNotifySendSelects select = Open(new FrmSysNotifySendSelects("M39", id, "模板39")))
+            {
+                Click(select, "lyButton4_Click");
+                Click(select, "lyButton4_Click");
+            }
+            Assert.Equal(new[] { "删除成功" }, messages);
+            Assert.Equal(0, Count("select count(1) from t_cyvatra_sys_sending_custom where sending_link_id = :U", id));
+            Execute("delete from t_cyvatra_sys_emp_send_info where emp_id = 'ES39'; delete from t_mdm_org_employee where emp_id = 'ES39'");
+        }
     }
 }
