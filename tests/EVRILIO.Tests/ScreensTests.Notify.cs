@@ -563,5 +563,30 @@ namespace EVRILIO.Tests
             Assert.Equal(0, Count("select count(1) from t_cyvatra_sys_sending_custom where sending_link_id = :U", id));
             Execute("delete from t_cyvatra_sys_emp_send_info where emp_id = 'ES39'; delete from t_mdm_org_employee where emp_id = 'ES39'");
         }
+
+        [Fact]
+        public void PartsNotifySceneResetLeavesNoReceiversToDelete()
+        {
+            string code = "PR" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            using (FrmSysNotyfySet_PA screen = Open(new FrmSysNotyfySet_PA()))
+            {
+                Field<Control>(screen, "txt_SCENE_CODE2").Text = code;
+                Field<Control>(screen, "txt_SCENE_Name2").Text = "到货提醒";
+                Click(screen, "btnSave_Click");
+                Field<Control>(screen, "txt_SCENE_CODE").Text = code;
+                Click(screen, "btn_Query_Click");
+                C1FlexGrid grid = Field<C1FlexGrid>(screen, "gridSceneInfo");
+                grid.Select(grid.Rows.Fixed, 1);
+                Click(screen, "gridSceneInfo_DoubleClick");
+                Field<LYSelectWindow>(screen, "winReceiver").Text = "系统管理员";
+                Field<LYSelectWindow>(screen, "winReceiver").Value = "E001";
+                Click(screen, "btnSaveDetail_Click");
+                C1FlexGrid receivers = Field<C1FlexGrid>(screen, "gridAlertObject");
+                Assert.Equal(receivers.Rows.Fixed + 1, receivers.Rows.Count);
+                Click(screen, "btnReset2_Click");
+                Assert.Equal(receivers.Rows.Fixed, receivers.Rows.Count);
+            }
+            Assert.Equal(new[] { "操作成功", "成功添加1条记录" }, messages);
+        }
     }
 }
