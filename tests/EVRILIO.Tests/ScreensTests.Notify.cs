@@ -588,5 +588,44 @@ namespace EVRILIO.Tests
             }
             Assert.Equal(new[] { "操作成功", "成功添加1条记录" }, messages);
         }
+
+        [Fact]
+        public void ReminderTypeOpenedIsSavedAfterAnotherIsDeleted()
+        {
+            Execute("insert into t_mdm_org_employee (emp_id, emp_code, emp_name) values ('ER40', 'ER40', '审批人R40')");
+            Execute("insert into t_mdm_org_employee_station (emp_station_id, emp_id, station_id, station_type) values ('ESR40', 'ER40', 'STR40', '1')");
+            Execute("insert into t_cyvatra_sys_position (position_id, position_code, position_name) values ('POR40', 'R40POS', '审批岗R40')");
+            Execute("insert into t_cyvatra_sys_position_detail (position_detail_id, position_id, station_id) values ('PDR40', 'POR40', 'STR40')");
+            foreach (string id in new[] { "RA40", "RB40" })
+                Execute("insert into t_cyvatra_sys_remind (remind_id, remind_content, form_name, menu_id, record_dll, record_class, record_method, link_id)"
+                    + " values ('" + id + "', '待办R40" + id + "', 'FrmApprove', 'MENU40', 'EVRILIO.Tools.dll', 'EVRILIO.Tools.StringHelper', 'GetGUID', 'R40POS')");
+            string folder = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
+            try
+            {
+                using (FrmSysRemind screen = Open(new FrmSysRemind()))
+                {
+                    Field<Control>(screen, "lyTextBox26").Text = "R40";
+                    Click(screen, "lyButton4_Click");
+                    C1FlexGrid grid = Field<C1FlexGrid>(screen, "lyFlexGrid1");
+                    Func<string, int> row = id => Enumerable.Range(grid.Rows.Fixed, grid.Rows.Count - grid.Rows.Fixed).Single(r => id.Equals(grid[r, "remind_id"]));
+                    grid.Select(row("RA40"), 1);
+                    Click(screen, "lyFlexGrid1_DoubleClick");
+                    grid.Select(row("RB40"), 1);
+                    Click(screen, "lyButton3_Click");
+                    Field<Control>(screen, "lyTextBox21").Text = "待办改R40";
+                    Click(screen, "lyButton1_Click");
+                }
+            }
+            finally
+            {
+                Environment.CurrentDirectory = folder;
+            }
+            Assert.Equal(new[] { "删除成功", "保存成功" }, messages);
+            Assert.Equal(1, Count("select count(1) from t_cyvatra_sys_remind where remind_id = 'RA40' and remind_content = :U", "待办改R40"));
+            Execute("delete from t_cyvatra_sys_remind where remind_id in ('RA40', 'RB40'); delete from t_mdm_org_employee where emp_id = 'ER40';"
+                + " delete from t_mdm_org_employee_station where emp_station_id = 'ESR40'; delete from t_cyvatra_sys_position where position_id = 'POR40';"
+                + " delete from t_cyvatra_sys_position_detail where position_detail_id = 'PDR40'");
+        }
     }
 }
