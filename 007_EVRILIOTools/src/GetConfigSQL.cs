@@ -838,29 +838,22 @@ namespace EVRILIO.Tools
         {
             lock (oConfigLock)
             {
-                try
+                if (dicDMSConfig == null || dicDMSConfig.Count == 0)
                 {
-                    if (dicDMSConfig == null || dicDMSConfig.Count == 0)
+                    IDictionary<string, string> dicLoaded = new Dictionary<string, string>();
+
+                    XmlDataDocument xDoc = new XmlDataDocument();
+                    xDoc.XmlResolver = null;
+                    xDoc.Load(Path.Combine(sConfigPath, @"config\VELTALIX.TEC.config"));
+
+                    string SQLConfigXPath = xDoc.DocumentElement.Name;
+
+                    for (int i = 0; i < xDoc.DocumentElement.ChildNodes.Count; i++)
                     {
-                        IDictionary<string, string> dicLoaded = new Dictionary<string, string>();
-
-                        XmlDataDocument xDoc = new XmlDataDocument();
-                        xDoc.XmlResolver = null;
-                        xDoc.Load(Path.Combine(sConfigPath, @"config\VELTALIX.TEC.config"));
-
-                        string SQLConfigXPath = xDoc.DocumentElement.Name;
-
-                        for (int i = 0; i < xDoc.DocumentElement.ChildNodes.Count; i++)
-                        {
-                            XmlFileAllNodes(xDoc.DocumentElement.ChildNodes[i], SQLConfigXPath, dicLoaded);
-                        }
-
-                        dicDMSConfig = dicLoaded;
+                        XmlFileAllNodes(xDoc.DocumentElement.ChildNodes[i], SQLConfigXPath, dicLoaded);
                     }
-                }
-                catch (System.Exception)
-                {
-                    throw;
+
+                    dicDMSConfig = dicLoaded;
                 }
 
                 if (dicDMSConfig.ContainsKey(sXPath))

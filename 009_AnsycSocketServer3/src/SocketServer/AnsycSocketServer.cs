@@ -105,7 +105,7 @@ namespace SocketServer
             }
             NetworkStream clientStream = tcpClient.GetStream();
             byte[] buffer = new byte[4096];
-            Decoder decoder = new UTF8Encoding().GetDecoder();
+            Decoder decoder = new UTF8Encoding().GetDecoder(); //用了这个编码就可以在任何地方支持汉字的显示了
             while (true)
             {
                 // Each read waits 100 ms first, throttling every client thread.
@@ -131,7 +131,6 @@ namespace SocketServer
                     //客户端断开连接
                     break; //while
                 }
-                UTF8Encoding encoder = new UTF8Encoding(); //用了这个编码就可以在任何地方支持汉字的显示了
                 // Each read is decoded as it arrives, so one sent message may span several callbacks, or
                 // several may share one.
                 char[] chars = new char[decoder.GetCharCount(buffer, 0, bytesRead)];
