@@ -13,7 +13,7 @@ using Xunit;
 
 namespace EVRILIO.Tests
 {
-    /// <summary>The vehicle base data jobs of 006 (src/BaseData) whose SQL stands in the shipped config, through their classes, against the database test.sh starts.</summary>
+    /// <summary>The vehicle base data jobs of 006 (BaseData) whose SQL stands in the shipped config, through their classes, against the database test.sh starts.</summary>
     public class ConfiguredSqlVehicleBaseTests
     {
         private static Dictionary<string, string> Values(params string[] pairs)
