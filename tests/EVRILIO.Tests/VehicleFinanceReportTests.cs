@@ -14,9 +14,9 @@ using static EVRILIO.Tests.ConfiguredSqlTests;
 namespace EVRILIO.Tests
 {
     /// <summary>
-    /// Vehicle data access, group 3 (Finance, Report): the rules checked before the database is touched.
+    /// Vehicle data access (Finance, Report): the rules checked before the database is touched.
     /// </summary>
-    public class Vehicle3Tests
+    public class VehicleFinanceReportTests
     {
         [Fact]
         public void InvoiceExpressChecksDateThenInvoiceNo()

@@ -14,9 +14,9 @@ using Xunit;
 namespace EVRILIO.Tests
 {
     /// <summary>
-    /// Vehicle data access, group 2 (Bill, Car, Produce): the rules checked before the database is touched.
+    /// Vehicle data access (Bill, Car, Produce): the rules checked before the database is touched.
     /// </summary>
-    public class Vehicle2Tests
+    public class VehicleBillCarProduceTests
     {
         [Fact]
         public void BillOrdersRefuseBadQuantitiesAndMissingKeys()

@@ -13,10 +13,10 @@ using Xunit;
 namespace EVRILIO.Tests
 {
     /// <summary>
-    /// Vehicle data access, group 1 (root, BaseData, BigCustomer, CapRule, Customer, Sale, Interface):
+    /// Vehicle data access (root, BaseData, BigCustomer, CapRule, Customer, Sale, Interface):
     /// the rules checked before the database is touched.
     /// </summary>
-    public class Vehicle1Tests
+    public class VehicleBaseTests
     {
         [Fact]
         public void BillAccrualDetailNeedsDetailType()
