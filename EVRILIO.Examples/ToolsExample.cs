@@ -27,7 +27,7 @@ namespace EVRILIO.Examples
                 "select v.lookup_value_code, v.lookup_value_name from t_cyvatra_lookup_value v where v.lookup_type_code = :TYPE order by v.order_no",
                 2, new Dictionary<string, object> { { "TYPE", "DB0001" } }, "", null, 2);
             Console.WriteLine("page 2 of " + page["TOTAL_PAGE"] + " (" + page["TOTAL_COUNT"] + " rows):");
-            foreach (DataRow row in ((DataTable)page["DT_RESULT"]).Rows)
+            foreach (DataRow row in ((DataTable)page[StaticConstant.DT_RESULT]).Rows)
                 Console.WriteLine("  " + row["ROWNO"] + " " + row["LOOKUP_VALUE_CODE"] + " " + row["LOOKUP_VALUE_NAME"]);
 
             // The next document number of a form type for a dealer.
