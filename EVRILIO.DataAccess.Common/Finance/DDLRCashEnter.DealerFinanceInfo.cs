@@ -23,9 +23,8 @@ namespace EVRILIO.DataAccess.Common.Finance
             SqlQueryParser dao = new SqlQueryParser();
             // Available money adds the credit limit only for fund type '1' and subtracts the
             // deposit except for type '4'. Available credit counts the credit less the deposit
-            // only for type '4'. The deposit is
-            // reported under BAIL_CREDIT for type '4' and under BAIL_MONEY otherwise, so each row
-            // fills one of the two.
+            // only for type '4'. The deposit is reported under BAIL_CREDIT for type '4' and under
+            // BAIL_MONEY otherwise, so each row fills one of the two.
             dao.Sql(@" SELECT O.COPNAME DLR_SHORT_NAME ,
                O.DEALERNO DLR_CODE,
               (SELECT BT.CASHTYPE
