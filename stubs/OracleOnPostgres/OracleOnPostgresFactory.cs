@@ -136,7 +136,7 @@ namespace OracleOnPostgres
                 if (v is string)
                 {
                     p.NpgsqlDbType = NpgsqlTypes.NpgsqlDbType.Text;
-                    p.Value = ((string)v).Length == 0 ? (object)DBNull.Value : v;
+                    p.Value = ((string)v).Length == 0 ? DBNull.Value : v;
                 }
                 else if (v == null)
                     p.Value = DBNull.Value;
