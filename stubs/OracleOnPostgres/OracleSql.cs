@@ -432,10 +432,10 @@ namespace OracleOnPostgres
                     int k = Next(items, j);
                     if (Low(items, k) == "into")
                     {
-                        int name = Next(items, k), alias2 = Next(items, name);
-                        if (alias2 >= 0 && items[alias2] is string && Low(items, alias2) != "select" && Low(items, alias2) != "values"
-                            && Next(items, alias2) >= 0 && items[Next(items, alias2)] is Node)
-                            items.RemoveAt(alias2);
+                        int name = Next(items, k), tableAlias = Next(items, name);
+                        if (tableAlias >= 0 && items[tableAlias] is string && Low(items, tableAlias) != "select" && Low(items, tableAlias) != "values"
+                            && Next(items, tableAlias) >= 0 && items[Next(items, tableAlias)] is Node)
+                            items.RemoveAt(tableAlias);
                         k = Next(items, name);
                     }
                     Node cols = k >= 0 ? items[k] as Node : null;
@@ -451,11 +451,11 @@ namespace OracleOnPostgres
             for (int k = 0; k < items.Count; k++)
             {
                 int p = Prev(items, k), op = Next(items, k), num = op < 0 ? -1 : Next(items, op);
-                int n1;
+                int bound;
                 if (Low(items, k) != "rownum" || !(Low(items, p) == "where" || Low(items, p) == "and") || num < 0
-                    || !new[] { "<=", "<", "=" }.Contains(Low(items, op)) || !int.TryParse(Low(items, num), out n1))
+                    || !new[] { "<=", "<", "=" }.Contains(Low(items, op)) || !int.TryParse(Low(items, num), out bound))
                     continue;
-                int value = Low(items, op) == "<" ? n1 - 1 : n1;
+                int value = Low(items, op) == "<" ? bound - 1 : bound;
                 limit = limit < 0 ? value : Math.Min(limit, value);
                 items.RemoveRange(k, num - k + 1);
                 int after = k < items.Count && !IsSig(items[k]) ? Next(items, k) : (k < items.Count ? k : -1);
