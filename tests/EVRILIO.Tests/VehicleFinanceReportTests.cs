@@ -35,18 +35,18 @@ namespace EVRILIO.Tests
         [Fact]
         public void CollectInvoiceStopsAtFirstMissingKey()
         {
-            DHostInvoice_New d = new DHostInvoice_New();
+            DHostInvoice_New invoice = new DHostInvoice_New();
             Assert.Equal("汇总ID为空。",
-                Assert.Throws<Exception>(() => d.AuditSendCollectInvoice(null, new Dictionary<string, string>())).Message);
-            Assert.Equal("操作人为空。", Assert.Throws<Exception>(() => d.AuditSendCollectInvoice(null,
+                Assert.Throws<Exception>(() => invoice.AuditSendCollectInvoice(null, new Dictionary<string, string>())).Message);
+            Assert.Equal("操作人为空。", Assert.Throws<Exception>(() => invoice.AuditSendCollectInvoice(null,
                 new Dictionary<string, string> { { "COLLECT_INVOICE_M_ID", "1" } })).Message);
 
             var red = new Dictionary<string, string> { { "COLLECT_BILL_NO", "C1" }, { "INV_APPLY_M_ID_LIST", "1" } };
             Assert.Equal("品牌为空",
-                Assert.Throws<DataAccessException>(() => d.ExeCollectInvoice_RED_NEW(null, red)).Message);
+                Assert.Throws<DataAccessException>(() => invoice.ExeCollectInvoice_RED_NEW(null, red)).Message);
             red.Remove("INV_APPLY_M_ID_LIST");
             Assert.Equal("发票申请ID为空",
-                Assert.Throws<DataAccessException>(() => d.ExeCollectInvoice_RED_NEW(null, red)).Message);
+                Assert.Throws<DataAccessException>(() => invoice.ExeCollectInvoice_RED_NEW(null, red)).Message);
         }
 
         [Fact]
