@@ -80,7 +80,7 @@ namespace EVRILIO.Tests
             XmlDocument packet = new XmlDocument();
             packet.LoadXml(command.getXMLCommand());
             Assert.Equal("12", packet.SelectSingleNode("CMS/eb/in/OpType").InnerText);
-            Assert.Equal("11", EVRILIO.DataAccess.Common.BankService.Public.DataAccess.lyDB.GetOptype("UNKNOWN"));
+            Assert.Equal("11", lyDB.GetOptype("UNKNOWN"));
         }
 
         private static XElement Trans(string account, DateTime date, string serial)
