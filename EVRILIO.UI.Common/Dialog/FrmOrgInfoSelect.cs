@@ -4,7 +4,6 @@ using System.Data;
 using EVRILIO.Tools;
 using VELTALIX.TEC.Framework.Component;
 using EVRILIO.Interface.Common.OrgManage;
-using UIHelper = EVRILIO.Tools.UIHelper;
 
 namespace EVRILIO.UI.Common.Dialog
 {

@@ -10,7 +10,6 @@ using STD = VELTALIX.Framework.Controls.ControlsComm.StaticTools;
 using DictionaryNew = EVRILIO.Tools.UIHelper.DictionaryNew;
 using ContainerContext = VELTALIX.TEC.Framework.Component.Container.ContainerContext;
 using System.Linq;
-using UIHelper = EVRILIO.Tools.UIHelper;
 
 namespace EVRILIO.UI.Common.FileUpLoad
 {

@@ -9,7 +9,6 @@ using EVRILIO.Interface.Common;
 using EVRILIO.Interface.Common.FileUpLoad;
 using EVRILIO.Tools;
 using VELTALIX.TEC.Framework.Component.Container;
-using UIHelper = EVRILIO.Tools.UIHelper;
 
 namespace EVRILIO.UI.Common.FileUpLoad
 {

@@ -7,7 +7,6 @@ using EVRILIO.Tools;
 using EVRILIO.UI.Common.Dialog;
 using VELTALIX.TEC.Framework.Component.Container;
 using VELTALIX.Framework.Controls;
-using UIHelper = EVRILIO.Tools.UIHelper;
 using DialogResult = System.Windows.Forms.DialogResult;
 
 namespace EVRILIO.UI.Common.NotifyManage

@@ -11,7 +11,6 @@ using VELTALIX.TEC.Framework.Component;
 using VELTALIX.TEC.Framework.Component.Container;
 using EVRILIO.Tools.UIHelper;
 using DictionaryNew = EVRILIO.Tools.UIHelper.DictionaryNew;
-using UIHelper = EVRILIO.Tools.UIHelper;
 namespace EVRILIO.UI.Common.NotifyManage
 {
     /// <summary>

@@ -14,7 +14,6 @@ using VELTALIX.TEC.Framework.Component.Container;
 using EVRILIO.Interface.Common.BaseData;
 using EVRILIO.Interface.Common.FileUpLoad;
 using EVRILIO.UI.Common.Dialog;
-using UIHelper = EVRILIO.Tools.UIHelper;
 
 namespace EVRILIO.UI.Common.NotifyManage
 {

@@ -3,7 +3,6 @@ using VELTALIX.TEC.Framework.Component.Container;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using UIHelper = EVRILIO.Tools.UIHelper;
 
 namespace EVRILIO.UI.Common.SystemManage
 {
