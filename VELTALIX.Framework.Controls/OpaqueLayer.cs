@@ -43,7 +43,7 @@ namespace VELTALIX.Framework.Controls
     {
       Color drawColor = this._transparentBG ? Color.FromArgb(this._alpha, this.BackColor) : this.BackColor;
       using (SolidBrush backBrush = new SolidBrush(drawColor))
-        e.Graphics.FillRectangle((Brush) backBrush, this.ClientRectangle);
+        e.Graphics.FillRectangle(backBrush, this.ClientRectangle);
       base.OnPaint(e);
       // The spinner is built once, on the first paint, and reused on every later paint.
       if (this.m_autoCircle == null && this._isShowLoadingImage)
