@@ -75,7 +75,7 @@ namespace EVRILIO.UI.Common.Controls
         /// <param name="e"></param>
         private void FrmContactInfo_Load(object sender, EventArgs e)
         {
-            IDictionary<string, object> dictionary = (Dictionary<string, object>)UIHelper.DictionaryNew.CreateObjectDictionary(false);
+            IDictionary<string, object> dictionary = UIHelper.DictionaryNew.CreateObjectDictionary(false);
             dictionary[StaticConstant.UNIQUE_FLAG] = this.form_GUID;
             // The template ID selects which saved recipients and notification ways the service
             // returns.

@@ -46,7 +46,7 @@ namespace EVRILIO.UI.Common.Dialog
         {
             //初始化页面下拉框信息
             //参数字典
-            IDictionary<string, object> ht = (Dictionary<string, object>)EVRILIO.Tools.UIHelper.DictionaryNew.CreateObjectDictionary(false);
+            IDictionary<string, object> ht = EVRILIO.Tools.UIHelper.DictionaryNew.CreateObjectDictionary(false);
             ht[StaticConstant.UNIQUE_FLAG] = this.form_GUID;
             //调用代码表服务
             IOrganizationMgr proxy = VELTALIX.TEC.Framework.Component.Container.ContainerContext.Container.Resolve<IOrganizationMgr>();
@@ -89,7 +89,7 @@ namespace EVRILIO.UI.Common.Dialog
             try
             {
                 //参数字典
-                IDictionary<string, object> ht = (Dictionary<string, object>)EVRILIO.Tools.UIHelper.DictionaryNew.CreateObjectDictionary(false);
+                IDictionary<string, object> ht = EVRILIO.Tools.UIHelper.DictionaryNew.CreateObjectDictionary(false);
                 // Queries are tagged with the button's Guid, while the load call uses the form's
                 // Guid.
                 ht[StaticConstant.UNIQUE_FLAG] = this.btn_Query.Guid;

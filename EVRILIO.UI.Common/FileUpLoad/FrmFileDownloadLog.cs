@@ -77,7 +77,7 @@ namespace EVRILIO.UI.Common.FileUpLoad
         }
         private IDictionary<string, object> GridQuery()
         {
-            IDictionary<string, object> dic = (Dictionary<string, object>)UIHelper.DictionaryNew.CreateObjectDictionary(false);
+            IDictionary<string, object> dic = UIHelper.DictionaryNew.CreateObjectDictionary(false);
             dic["BRAND_CODE"] = this.com_brand.SelectedValue;
             dic["SCENE_ORG_TYPE"] = this.com_org_type.SelectedValue;
             dic["MODULE_ID"] = this.com_module.SelectedValue;
@@ -103,7 +103,7 @@ namespace EVRILIO.UI.Common.FileUpLoad
 
         private void BindData()
         {
-            IDictionary<string, object> dic = (Dictionary<string, object>)UIHelper.DictionaryNew.CreateObjectDictionary(false);
+            IDictionary<string, object> dic = UIHelper.DictionaryNew.CreateObjectDictionary(false);
             dic[StaticConstant.UNIQUE_FLAG] = this.form_GUID;
             IFileUpLoadManage instance = ContainerContext.Container.Resolve<IFileUpLoadManage>();
             IDictionary<string, object> res = instance.InitFormInfo(dic);

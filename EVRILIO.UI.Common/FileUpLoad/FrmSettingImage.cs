@@ -174,7 +174,7 @@ namespace EVRILIO.UI.Common.FileUpLoad
 
             //获取FTP信息
             IFileUpLoadManage fileService = ContainerContext.Container.Resolve<IFileUpLoadManage>();
-            IDictionary<string, object> paramConfig = (Dictionary<string, object>)EVRILIO.Tools.UIHelper.DictionaryNew.CreateObjectDictionary(false);
+            IDictionary<string, object> paramConfig = EVRILIO.Tools.UIHelper.DictionaryNew.CreateObjectDictionary(false);
             paramConfig.Add("SCENE_CODE", "PICTURE_ATTACHMENT");   //上传配置
             IDictionary<string, object> configResult = fileService.GetUploadConfig(paramConfig);
             DataTable dtConfig = configResult.SafeGet("DataTable") as DataTable;
@@ -219,7 +219,7 @@ namespace EVRILIO.UI.Common.FileUpLoad
             ftpweb.Upload(sourceFile + "/" + fileRealName, fileNameInDB);
 
             //插入上传附件表
-            var tFileUpload = (Dictionary<string, object>)EVRILIO.Tools.UIHelper.DictionaryNew.CreateObjectDictionary(false);
+            var tFileUpload = EVRILIO.Tools.UIHelper.DictionaryNew.CreateObjectDictionary(false);
             tFileUpload[StaticConstant.UNIQUE_FLAG] = StringHelper.GetGUID();
             tFileUpload.Add("LINK_CODE", "1");
             tFileUpload.Add("SCENE_CODE", "PICTURE_ATTACHMENT");

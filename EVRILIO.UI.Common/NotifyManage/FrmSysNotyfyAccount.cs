@@ -22,7 +22,7 @@ namespace EVRILIO.UI.Common.NotifyManage
         private void FrmSysNotyfyAccount_Load(object sender, EventArgs e)
         {
             //条件[查询控件显示]数据
-            IDictionary<string, object> _DictPara = (Dictionary<string, object>)UIHelper.DictionaryNew.CreateObjectDictionary(false);
+            IDictionary<string, object> _DictPara = UIHelper.DictionaryNew.CreateObjectDictionary(false);
             _DictPara[StaticConstant.UNIQUE_FLAG] = form_GUID;
             INotyfyAccount _INotyfyAccount = ContainerContext.Container.Resolve<INotyfyAccount>();//模块：短信账户管理
             IDictionary<string, object> _DictRes = _INotyfyAccount.InitFormInfo(_DictPara);
@@ -57,7 +57,7 @@ namespace EVRILIO.UI.Common.NotifyManage
         {
             try
             {
-                IDictionary<string, object> _DictPara = (Dictionary<string, object>)UIHelper.DictionaryNew.CreateObjectDictionary(false);
+                IDictionary<string, object> _DictPara = UIHelper.DictionaryNew.CreateObjectDictionary(false);
                 //静态参数配置项主键值
                 _DictPara[StaticConstant.UNIQUE_FLAG] = btn_Query.Guid;
                 //查询条件
@@ -110,7 +110,7 @@ namespace EVRILIO.UI.Common.NotifyManage
                 }
 
                 //声明主要变量
-                IDictionary<string, object> _DictPara = (Dictionary<string, object>)UIHelper.DictionaryNew.CreateObjectDictionary(false);
+                IDictionary<string, object> _DictPara = UIHelper.DictionaryNew.CreateObjectDictionary(false);
                 //静态参数配置项主键值
                 _DictPara[StaticConstant.UNIQUE_FLAG] = btn_Save.Guid;
                 //更新条件
