@@ -528,7 +528,6 @@ namespace EVRILIO.UI.Common
                 newTable.Columns.Add(item);
             }
             //取需要转换成纵栏位的值的种类
-            DataView dv = sourceTable.DefaultView;
             // Distinct values are read from DefaultView, so any sort or RowFilter set on the
             // source changes both the group order and the data that is counted.
             DataTable dtDistinctValues = GetGroupTable();
@@ -625,7 +624,6 @@ namespace EVRILIO.UI.Common
                 newTable.Columns.Add(this.SumByRow);
             }
             //取需要转换成纵栏位的值的种类
-            DataView dv = sourceTable.DefaultView;
             DataTable dtDistinctValues = GetGroupTable();
 
 
