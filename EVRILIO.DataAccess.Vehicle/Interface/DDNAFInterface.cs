@@ -77,8 +77,8 @@ namespace EVRILIO.DataAccess.Vehicle.Interface
 
                 strB.Clear();
                 strB.Append(" UPDATE T_VE_BU_DNAF_ALLOT SET IS_ENABLE='0',UPDATE_CONTROL_ID=SYS_GUID()  WHERE DNAF_ALLOT_ID=@DNAF_ALLOT_ID AND UPDATE_CONTROL_ID=@UPDATE_CONTROL_ID ");
-                 IDictionary<string, string> keys1 = new Dictionary<string, string> { { "DNAF_ALLOT_ID", id }, { "UPDATE_CONTROL_ID", control_id } };
-                iCount = SqlQueryParser.Update(strB.ToString(), keys1, tran);
+                 IDictionary<string, string> oldAllotParams = new Dictionary<string, string> { { "DNAF_ALLOT_ID", id }, { "UPDATE_CONTROL_ID", control_id } };
+                iCount = SqlQueryParser.Update(strB.ToString(), oldAllotParams, tran);
                 if (iCount != 1)
                 {
                     throw new Exception("配车解除失败：DNAF贷款车辆配车解除信息保存未成功！");
