@@ -439,7 +439,7 @@ and a.ORG_TYPE  in ('1','3')
             // dealer to another in the same sheet is not rejected halfway.
             for (int k = 8; k < dt.Columns.Count - 2; k = k + 2)
             {
-                string importColumnName = dt.Columns[k].ColumnName.ToString();
+                string importColumnName = dt.Columns[k].ColumnName;
                 dicParam["ZCOLUMN_NAME"] = importColumnName.Remove(importColumnName.Length - 4, 4);
                 dicParam["COLUMN_ID"] = getColumID(dicParam);
 
