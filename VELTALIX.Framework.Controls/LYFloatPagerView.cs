@@ -114,7 +114,7 @@ namespace VELTALIX.Framework.Controls
             DataTable table = Table;
             if (grid == null || table == null || grid.Row < grid.Rows.Fixed)
                 return;
-            System.Data.DataRowView view = grid.Rows[grid.Row].DataSource as System.Data.DataRowView;
+            DataRowView view = grid.Rows[grid.Row].DataSource as DataRowView;
             if (view != null)
                 view.Row.Delete();
         }
