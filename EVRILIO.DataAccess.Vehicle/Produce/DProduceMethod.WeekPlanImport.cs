@@ -298,13 +298,14 @@ namespace EVRILIO.DataAccess.Vehicle.Produce
         {
             IDictionary<string, object> dicResult = new Dictionary<string, object>();
             string str = string.Empty;
+            IDictionary<string, string> dicPar = iDic.ToStringDict();
             if (iDic.ContainsKey("FACTORY_CODE") && iDic["FACTORY_CODE"].ToString() != "")
             {
-                str = str + "AND M.FACTORY_CODE IN (" + iDic["FACTORY_CODE"].ToString() + ")";
+                str = str + "AND M.FACTORY_CODE IN (" + BuildInParameters(iDic["FACTORY_CODE"].ToString(), "FACTORY_CODE", dicPar) + ")";
             } 
             if (iDic.ContainsKey("BASE_SERIES_CODE") && iDic["BASE_SERIES_CODE"].ToString() != "")
             {
-                str = str + "AND M.BASE_SERIES_CODE IN (" + iDic["BASE_SERIES_CODE"].ToString() + ")";
+                str = str + "AND M.BASE_SERIES_CODE IN (" + BuildInParameters(iDic["BASE_SERIES_CODE"].ToString(), "BASE_SERIES_CODE", dicPar) + ")";
             }
 
             SqlQueryParser p = new SqlQueryParser();
@@ -324,7 +325,7 @@ namespace EVRILIO.DataAccess.Vehicle.Produce
            AND TO_DATE(D.PLAN_YEAR || D.PLAN_MONTH, 'YYYYMM') <
                ADD_MONTHS(TO_DATE(EM.JOB_YEAR || EM.JOB_MONTH, 'YYYYMM'), 4))", str);
             p.Sql(sql);
-            DataTable dtResult = p.Query(iDic);
+            DataTable dtResult = p.Query(dicPar);
             if (dtResult.Rows.Count >= 1)
             {
                 string strSql = string.Format(@"           DELETE T_VE_BU_CAR_WEEKNO_D D
@@ -348,7 +349,7 @@ namespace EVRILIO.DataAccess.Vehicle.Produce
                                            4)) ", str);
                 p.Clear();
                 p.Sql(strSql);
-                int iResult = p.Update(iDic);
+                int iResult = p.Update(dicPar);
                 if (iResult <= 0)
                 {
                     throw new ConcurrencyException();

@@ -29,22 +29,22 @@ namespace EVRILIO.DataAccess.Vehicle.Produce
 
             if (iDic.ContainsKey("CAR_COLOR") && iDic["CAR_COLOR"].ToString().Trim() != "")
             {
-                strSql.Append(" AND M.CAR_COLOR IN ( " + iDic["CAR_COLOR"].ToString().Trim() + ")");
+                strSql.Append(" AND M.CAR_COLOR IN ( " + BuildInParameters(iDic["CAR_COLOR"].ToString().Trim(), "CAR_COLOR", paramDic) + ")");
             }
 
             if (iDic.ContainsKey("INCOLOR") && iDic["INCOLOR"].ToString().Trim() != "")
             {
-                strSql.Append(" AND M.INCOLOR IN ( " + iDic["INCOLOR"].ToString().Trim() + ")");
+                strSql.Append(" AND M.INCOLOR IN ( " + BuildInParameters(iDic["INCOLOR"].ToString().Trim(), "INCOLOR", paramDic) + ")");
             }
 
             if (iDic.ContainsKey("BASE_SERIES_CODE") && iDic["BASE_SERIES_CODE"].ToString().Trim() != "")
             {
-                strSql.Append(" AND M.BASE_SERIES_CODE IN (" + iDic["BASE_SERIES_CODE"].ToString().Trim() + ")");
+                strSql.Append(" AND M.BASE_SERIES_CODE IN (" + BuildInParameters(iDic["BASE_SERIES_CODE"].ToString().Trim(), "BASE_SERIES_CODE", paramDic) + ")");
             }
 
             if (iDic.ContainsKey("EIGTEEN_CODE") && iDic["EIGTEEN_CODE"].ToString().Trim() != "")
             {
-                strSql.Append(" AND M.EIGTEEN_CODE IN ( " + iDic["EIGTEEN_CODE"].ToString().Trim() + ")");
+                strSql.Append(" AND M.EIGTEEN_CODE IN ( " + BuildInParameters(iDic["EIGTEEN_CODE"].ToString().Trim(), "EIGTEEN_CODE", paramDic) + ")");
             }
 
             if (iDic.ContainsKey("BEGIN_MONTH") && iDic["BEGIN_MONTH"].ToString().Trim() != "")
@@ -59,7 +59,7 @@ namespace EVRILIO.DataAccess.Vehicle.Produce
             }
             if (iDic.ContainsKey("FACTORY_CODE") && iDic["FACTORY_CODE"].ToString().Trim() != "")
             {
-                strSql.Append(" AND M.FACTORY_CODE IN ( " + iDic["FACTORY_CODE"].ToString().Trim() + ")");
+                strSql.Append(" AND M.FACTORY_CODE IN ( " + BuildInParameters(iDic["FACTORY_CODE"].ToString().Trim(), "FACTORY_CODE", paramDic) + ")");
             }
 
             strSql.Append("  ORDER BY PLANDATE ASC");
@@ -335,9 +335,12 @@ namespace EVRILIO.DataAccess.Vehicle.Produce
                             AND D.PLAN_YEAR IN ({2})
                             AND D.PLAN_MONTH IN ({3}) ";
 
-            string strSqlDA = string.Format(strDAT, iDic["FACTORY_CODE"].ToString().Replace("'", "''"), iDic["BASE_SERIES_CODE"].ToString().Replace("'", "''"), iDic["PLAN_YEAR"].ToString(), iDic["PLAN_MONTH"].ToString());
+            IDictionary<string, string> dicPar = iDic.ToStringDict();
+            string strYears = BuildInParameters(iDic["PLAN_YEAR"].ToString(), "PLAN_YEAR", dicPar);
+            string strMonths = BuildInParameters(iDic["PLAN_MONTH"].ToString(), "PLAN_MONTH", dicPar);
+            string strSqlDA = string.Format(strDAT, iDic["FACTORY_CODE"].ToString().Replace("'", "''"), iDic["BASE_SERIES_CODE"].ToString().Replace("'", "''"), strYears, strMonths);
             spFW.Sql(strSqlDA);
-            DataTable dt = spFW.Query(iDic, tran);
+            DataTable dt = spFW.Query(dicPar, tran);
             if (dt.Rows.Count > 0)
             {
                 spFW.Clear();
@@ -350,9 +353,9 @@ namespace EVRILIO.DataAccess.Vehicle.Produce
                                         AND M.BASE_SERIES_CODE = '{1}')
                                         AND D.IS_ENABLE = '1'
                                         AND D.PLAN_YEAR IN ({2}) AND D.PLAN_MONTH IN ({3}) ";
-                string strSql = string.Format(strDA, iDic["FACTORY_CODE"].ToString().Replace("'", "''"), iDic["BASE_SERIES_CODE"].ToString().Replace("'", "''"), iDic["PLAN_YEAR"].ToString(), iDic["PLAN_MONTH"].ToString());
+                string strSql = string.Format(strDA, iDic["FACTORY_CODE"].ToString().Replace("'", "''"), iDic["BASE_SERIES_CODE"].ToString().Replace("'", "''"), strYears, strMonths);
                 spFW.Sql(strSql);
-                int resutltCont = spFW.Update(iDic, tran);
+                int resutltCont = spFW.Update(dicPar, tran);
                 if (resutltCont <= 0)
                 {
                     throw new ConcurrencyException();

@@ -178,6 +178,31 @@ namespace EVRILIO.Tests
         }
 
         [Fact]
+        public void WeekPlanMaintenanceTakesCodeListsWithOrWithoutQuotes()
+        {
+            string month = DateTime.Today.ToString("MM"), next = DateTime.Today.AddMonths(1).ToString("yyyyMM");
+            WithRows(string.Format(@"insert into t_ve_bu_date_hos_m (date_hos_m_id, car_brand, factory_code, base_series_code, eigteen_code, car_color, incolor, plan_year, plan_month, is_enable) values
+                ('DHG1', 'NISSAN', 'FG5', 'SG5', 'EG5', 'CG5', 'IG5', '2091', '06', '1'), ('DHG2', 'NISSAN', 'FG5', 'SG5', 'EG5', 'CG6', 'IG5', '2091', '06', '1');
+                insert into t_ve_bu_car_weekno_m (car_weekno_m_id, factory_code, base_series_code, is_enable) values ('WMG5', 'FG5', 'SG5', '1'), ('WMG6', 'FG6', 'SG6', '1');
+                insert into t_ve_bu_car_weekno_d (car_weekno_d_id, car_weekno_m_id, plan_year, plan_month, is_enable) values
+                ('WDG5', 'WMG5', '2091', '06', '1'), ('WDG6', 'WMG5', '2091', '07', '1'), ('WDG7', 'WMG6', '{1}', '{2}', '1');
+                insert into t_ve_bu_emp_m (emp_m_id, job_year, job_month, is_enable) values ('EMG5', '{0}', '{3}', '1');
+                insert into t_ve_bu_emp_d (emp_d_id, emp_m_id, job_date, is_enable) values ('EDG5', 'EMG5', current_date, '1')",
+                DateTime.Today.Year, next.Substring(0, 4), next.Substring(4), month),
+                @"delete from t_ve_bu_date_hos_m where date_hos_m_id in ('DHG1', 'DHG2'); delete from t_ve_bu_car_weekno_m where car_weekno_m_id in ('WMG5', 'WMG6');
+                delete from t_ve_bu_car_weekno_d where car_weekno_m_id in ('WMG5', 'WMG6'); delete from t_ve_bu_emp_m where emp_m_id = 'EMG5'; delete from t_ve_bu_emp_d where emp_m_id = 'EMG5'", () =>
+            {
+                var produce = new DProduceMethod();
+                DataTable hos = produce.QueryDATEHOSTM(new Dictionary<string, string> { { "CAR_COLOR", "CG5, 'CG7'" }, { "FACTORY_CODE", "FG5" }, { "EIGTEEN_CODE", "EG5" } });
+                Assert.Equal("CG5", Assert.Single(hos.Rows.Cast<DataRow>())["CAR_COLOR"]);
+                Assert.Equal("1", produce.DeleteTotal(new Dictionary<string, object> { { "FACTORY_CODE", "FG5" }, { "BASE_SERIES_CODE", "SG5" }, { "PLAN_YEAR", "'2091'" }, { "PLAN_MONTH", "'06'" } }, null)[MessageType.消息返回标记]);
+                Assert.Equal("1", produce.DeleteWeekMSImport(new Dictionary<string, object> { { "FACTORY_CODE", "FG6" }, { "BASE_SERIES_CODE", "'SG6'" } })[MessageType.消息返回标记]);
+                Assert.Equal(new object[] { "WDG6" }, ConfiguredSqlTests.Query("select car_weekno_d_id from t_ve_bu_car_weekno_d where car_weekno_m_id in ('WMG5', 'WMG6')")
+                    .Rows.Cast<DataRow>().Select(r => r[0]).ToArray());
+            });
+        }
+
+        [Fact]
         public void WorkCalendarGridGivesEachMonthTwoRowsPlusOnePerMessageType()
         {
             WithRows(@"insert into t_cyvatra_lookup_value (lookup_type_code, lookup_value_code, lookup_value_name) values ('VE0233', '1', '早班'), ('VE0233', '2', '晚班');
