@@ -484,7 +484,7 @@ namespace OracleOnPostgres
                 int following = Next(items, i);
                 if ((head == "select" || head == "with") && (before == "from" || before == "join")
                     && (following < 0 || items[following] is string && AfterFrom.Contains(Low(items, following))))
-                    items.Insert(i + 1, " oop_" + (++alias));
+                    items.Insert(i + 1, " oop_" + (++alias) + " ");
             }
         }
     }
