@@ -1914,7 +1914,7 @@ CREATE TABLE t_ve_monthly_dlr_storage (pv_instore_date timestamp, vin varchar, f
 CREATE TABLE v_ve_base_orgrelation (area_name varchar, big_area_name varchar, small_area_name varchar, province_name varchar, city_name varchar,
   city_id varchar);
 CREATE TABLE v_ve_cap_newkpis_cmt_plan (kpis_value numeric, order_no varchar, kpis_date timestamp, car_brand_code varchar,
-  base_car_series_code varchar);
+  base_car_series_code varchar, big_area_name varchar, reference_name varchar, dlr_short_name varchar);
 CREATE TABLE v_ve_cap_newkpis_comeround (base_car_series_code varchar);
 CREATE TABLE v_ve_cap_newkpis_consignment (car_brand_code varchar, base_car_series_code varchar, kpis_date timestamp, order_no varchar,
   big_area_name varchar, reference_name varchar, dlr_short_name varchar, dlr_id varchar, kpis_value numeric);
@@ -1922,7 +1922,7 @@ CREATE TABLE v_ve_cap_newkpis_dlr_cmt (kpis_date timestamp, car_brand_code varch
 CREATE TABLE v_ve_cap_newkpis_lading (car_brand_code varchar, base_car_series_code varchar, kpis_date timestamp, order_no varchar,
   big_area_name varchar, reference_name varchar, dlr_short_name varchar, dlr_id varchar, kpis_value numeric);
 CREATE TABLE v_ve_cap_newkpis_ladingplan (kpis_value numeric, order_no varchar, kpis_date timestamp, car_brand_code varchar,
-  base_car_series_code varchar);
+  base_car_series_code varchar, big_area_name varchar, reference_name varchar, dlr_short_name varchar);
 CREATE TABLE v_ve_cap_newkpis_net_cmt (kpis_date timestamp, car_brand_code varchar, base_car_series_code varchar, base_car_series_cn varchar);
 CREATE TABLE v_ve_cap_newkpis_storage (car_brand_code varchar, base_car_series_code varchar, kpis_date timestamp, order_no varchar,
   big_area_name varchar, reference_name varchar, dlr_short_name varchar, dlr_id varchar, dlr_code varchar, kpis_value numeric);
