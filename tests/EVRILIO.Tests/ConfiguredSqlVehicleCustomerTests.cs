@@ -411,6 +411,32 @@ namespace EVRILIO.Tests
         }
 
         [Fact]
+        public void BigAreaKpi1ScheduleCountsOnlyTheListedSeries()
+        {
+            string lastDay = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1).AddMonths(1).AddDays(-1).ToString("yyyy-MM-dd");
+            DBVairable.UpdateDataByVairable(@"INSERT INTO T_MDM_ORG_DLR (DLR_ID, DLR_CODE, CAR_BRAND_CODE, BIG_AREA_ID) VALUES ('D8915', 'D8915', 'B8915', 'A8915');
+                INSERT INTO T_MDM_ORG_BIG_AREA (BIG_AREA_ID, BIG_AREA_NAME, ORDER_NO) VALUES ('A8915', '东区8915', '1');
+                INSERT INTO T_VE_CAP_BASE_REFERDLR_INFO (REFERENCE_ID, DLR_ID) VALUES ('R8915', 'D8915');
+                INSERT INTO T_VE_CAP_BASE_REFERENCE_SYS (REFERENCE_ID, REFERENCE_NAME) VALUES ('R8915', '参照8915');
+                INSERT INTO T_MDM_VE_BASE_SERIES (BASE_SERIES_ID, BASE_SERIES_CODE, CAR_BRAND_CODE) VALUES ('BS8915', 'S8915', 'B8915'), ('BS8916', 'S8916', 'B8915');
+                INSERT INTO V_VE_CAP_NEWKPIS_STORAGE (CAR_BRAND_CODE, BASE_CAR_SERIES_CODE, KPIS_DATE, KPIS_VALUE, BIG_AREA_NAME, ORDER_NO) VALUES
+                ('B8915', 'S8915', TO_DATE('" + lastDay + "', 'YYYY-MM-DD'), 5, '东区8915', '1'), ('B8915', 'S8916', TO_DATE('" + lastDay + "', 'YYYY-MM-DD'), 7, '东区8915', '1')",
+                new Dictionary<string, string>(), "");
+            try
+            {
+                DataTable report = new CAP.DKPI1CompleteSchedule().QueryBigArea(Values("CAR_BRAND_CODE", "B8915", "KPIS_DATE", Today(), "KPIS_DATE_BEFOR", Today(), "BASE_SERIES_CODE_LIST", "S8915"));
+                Assert.Equal(5m, report.Rows.Cast<DataRow>().Single(r => r["TYPE1"].ToString() == "实际库存")["SORDER"]);
+            }
+            finally
+            {
+                DBVairable.UpdateDataByVairable(@"DELETE FROM T_MDM_ORG_DLR WHERE DLR_ID = 'D8915'; DELETE FROM T_MDM_ORG_BIG_AREA WHERE BIG_AREA_ID = 'A8915';
+                    DELETE FROM T_VE_CAP_BASE_REFERDLR_INFO WHERE DLR_ID = 'D8915'; DELETE FROM T_VE_CAP_BASE_REFERENCE_SYS WHERE REFERENCE_ID = 'R8915';
+                    DELETE FROM T_MDM_VE_BASE_SERIES WHERE BASE_SERIES_ID IN ('BS8915', 'BS8916'); DELETE FROM V_VE_CAP_NEWKPIS_STORAGE WHERE CAR_BRAND_CODE = 'B8915'",
+                    new Dictionary<string, string>(), "");
+            }
+        }
+
+        [Fact]
         public void IntentCarTypeReportRunsOverSeveralMonths()
         {
             RolledBack(tran =>

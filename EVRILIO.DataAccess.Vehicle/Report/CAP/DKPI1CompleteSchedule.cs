@@ -34,7 +34,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
             o.Sql("KPIS_DATE_BEFOR", " And S.KPIS_DATE >=\r\n                               to_date(to_char(to_date(@KPIS_DATE_BEFOR, 'yyyy-mm-dd'), 'yyyymm') || '01', \r\n                                       'yyyymmdd')\r\n                           AND S.KPIS_DATE <= last_day(to_date(@KPIS_DATE_BEFOR, 'yyyy-mm-dd'))  ", DbDataType.NChar);
             if (dicParam.ContainsKey("BASE_SERIES_CODE_LIST") && !string.IsNullOrEmpty(dicParam["BASE_SERIES_CODE_LIST"]))
             {
-                o.Sql(" AND B.BASE_SERIES_CODE IN ( " + dicParam["BASE_SERIES_CODE_LIST"] + " )");
+                o.Sql(StringHelper.GetQueryConditionUseOr(dicParam["BASE_SERIES_CODE_LIST"], "B.BASE_SERIES_CODE", 600));
             }
             o.Sql("   group by P.ORDER_NO, P.BIG_AREA_NAME, R.REFERENCE_NAME, D.DLR_SHORT_NAME\r\n                         order by P.ORDER_NO) b\r\n                         on a.DLR_SHORT_NAME=b.DLR_SHORT_NAME)\r\n                         union all\r\n                         select * from (select a.BIG_AREA_NAME,a.reference_name,a.DLR_SHORT_NAME,a.dlr_id,'订单实际' type1, 2 order1,b.SORDER,a.ORDER_NO from \r\n                        (SELECT P.BIG_AREA_NAME           BIG_AREA_NAME,\r\n                               r.reference_name reference_name,\r\n                               D.DLR_SHORT_NAME      DLR_SHORT_NAME,\r\n                               D.dlr_id       dlr_id,p.ORDER_NO\r\n                          FROM T_MDM_ORG_DLR D\r\n                         INNER JOIN T_MDM_ORG_BIG_AREA P ON D.BIG_AREA_ID = P.Big_Area_Id\r\n                         inner join t_Ve_Cap_Base_Referdlr_Info I on I.Dlr_Id = D.DLR_ID\r\n                         inner join T_VE_CAP_BASE_REFERENCE_SYS R ON i.reference_id =r.reference_id ");
             if (dicParam.ContainsKey("DLR_ID_LIST") && !string.IsNullOrEmpty(dicParam["DLR_ID_LIST"]))
@@ -51,7 +51,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
             o.Sql("KPIS_DATE", " And S.KPIS_DATE >= To_Date(TO_CHAR(TO_DATE(@KPIS_DATE, 'yyyy-mm-dd'),'yyyymm' )||'01','YYYYMMDD') \r\n                           And S.KPIS_DATE <= LAST_DAY(To_Date(@KPIS_DATE, 'yyyy-mm-dd'))   ", DbDataType.NChar);
             if (dicParam.ContainsKey("BASE_SERIES_CODE_LIST") && !string.IsNullOrEmpty(dicParam["BASE_SERIES_CODE_LIST"]))
             {
-                o.Sql(" AND B.BASE_SERIES_CODE IN ( " + dicParam["BASE_SERIES_CODE_LIST"] + " )");
+                o.Sql(StringHelper.GetQueryConditionUseOr(dicParam["BASE_SERIES_CODE_LIST"], "B.BASE_SERIES_CODE", 600));
             }
             o.Sql("  \r\n                         group by P.ORDER_NO, P.BIG_AREA_NAME, R.REFERENCE_NAME, D.DLR_SHORT_NAME\r\n                         order by P.ORDER_NO) b\r\n                         on a.DLR_SHORT_NAME=b.DLR_SHORT_NAME\r\n                        )\r\n                        union all\r\n                        select * from (select a.BIG_AREA_NAME,a.reference_name,a.DLR_SHORT_NAME,a.dlr_id,'交车目标' type1, 3 order1,b.SORDER,a.ORDER_NO from \r\n                        (SELECT P.BIG_AREA_NAME           BIG_AREA_NAME,\r\n                               r.reference_name reference_name,\r\n                               D.DLR_SHORT_NAME      DLR_SHORT_NAME,\r\n                               D.dlr_id       dlr_id,p.ORDER_NO\r\n                          FROM T_MDM_ORG_DLR D\r\n                         INNER JOIN T_MDM_ORG_BIG_AREA P ON D.BIG_AREA_ID = P.Big_Area_Id\r\n                         inner join t_Ve_Cap_Base_Referdlr_Info I on I.Dlr_Id = D.DLR_ID\r\n                         inner join T_VE_CAP_BASE_REFERENCE_SYS R ON i.reference_id =r.reference_id  ");
             if (dicParam.ContainsKey("DLR_ID_LIST") && !string.IsNullOrEmpty(dicParam["DLR_ID_LIST"]))
@@ -68,7 +68,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
             o.Sql("    ) ");
             if (dicParam.ContainsKey("BASE_SERIES_CODE_LIST") && !string.IsNullOrEmpty(dicParam["BASE_SERIES_CODE_LIST"]))
             {
-                o.Sql(" AND BASE_CAR_SERIES_CODE IN ( " + dicParam["BASE_SERIES_CODE_LIST"] + " )");
+                o.Sql(StringHelper.GetQueryConditionUseOr(dicParam["BASE_SERIES_CODE_LIST"], "BASE_CAR_SERIES_CODE", 600));
             }
             o.Sql("   group by ORDER_NO, BIG_AREA_NAME, reference_name, DLR_SHORT_NAME\r\n                         order by ORDER_NO) b\r\n                         on a.DLR_SHORT_NAME=b.DLR_SHORT_NAME\r\n                        )\r\n                        union all\r\n                        select * from (select a.BIG_AREA_NAME,a.reference_name,a.DLR_SHORT_NAME,a.dlr_id,'交车实际' type1, 4 order1,b.SORDER,a.ORDER_NO from \r\n                        (SELECT P.BIG_AREA_NAME           BIG_AREA_NAME,\r\n                               r.reference_name reference_name,\r\n                               D.DLR_SHORT_NAME      DLR_SHORT_NAME,\r\n                               D.dlr_id       dlr_id,p.ORDER_NO\r\n                          FROM T_MDM_ORG_DLR D\r\n                         INNER JOIN T_MDM_ORG_BIG_AREA P ON D.BIG_AREA_ID = P.Big_Area_Id\r\n                         inner join t_Ve_Cap_Base_Referdlr_Info I on I.Dlr_Id = D.DLR_ID\r\n                         inner join T_VE_CAP_BASE_REFERENCE_SYS R ON i.reference_id =r.reference_id ");
             if (dicParam.ContainsKey("DLR_ID_LIST") && !string.IsNullOrEmpty(dicParam["DLR_ID_LIST"]))
@@ -85,7 +85,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
             o.Sql("    )");
             if (dicParam.ContainsKey("BASE_SERIES_CODE_LIST") && !string.IsNullOrEmpty(dicParam["BASE_SERIES_CODE_LIST"]))
             {
-                o.Sql(" AND BASE_CAR_SERIES_CODE IN ( " + dicParam["BASE_SERIES_CODE_LIST"] + " )");
+                o.Sql(StringHelper.GetQueryConditionUseOr(dicParam["BASE_SERIES_CODE_LIST"], "BASE_CAR_SERIES_CODE", 600));
             }
             o.Sql("   group by ORDER_NO, BIG_AREA_NAME, reference_name, DLR_SHORT_NAME\r\n                         order by ORDER_NO) b\r\n                         on a.DLR_SHORT_NAME=b.DLR_SHORT_NAME\r\n                        )\r\n                        union all\r\n                        select * from (select a.BIG_AREA_NAME,a.reference_name,a.DLR_SHORT_NAME,a.dlr_id,'提车目标' type1, 5 order1,b.SORDER,a.ORDER_NO from \r\n                        (SELECT P.BIG_AREA_NAME           BIG_AREA_NAME,\r\n                               r.reference_name reference_name,\r\n                               D.DLR_SHORT_NAME      DLR_SHORT_NAME,\r\n                               D.dlr_id       dlr_id,p.ORDER_NO\r\n                          FROM T_MDM_ORG_DLR D\r\n                         INNER JOIN T_MDM_ORG_BIG_AREA P ON D.BIG_AREA_ID = P.Big_Area_Id\r\n                         inner join t_Ve_Cap_Base_Referdlr_Info I on I.Dlr_Id = D.DLR_ID\r\n                         inner join T_VE_CAP_BASE_REFERENCE_SYS R ON i.reference_id =r.reference_id ");
             if (dicParam.ContainsKey("DLR_ID_LIST") && !string.IsNullOrEmpty(dicParam["DLR_ID_LIST"]))
@@ -102,7 +102,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
             o.Sql("    )");
             if (dicParam.ContainsKey("BASE_SERIES_CODE_LIST") && !string.IsNullOrEmpty(dicParam["BASE_SERIES_CODE_LIST"]))
             {
-                o.Sql(" AND BASE_CAR_SERIES_CODE IN ( " + dicParam["BASE_SERIES_CODE_LIST"] + " )");
+                o.Sql(StringHelper.GetQueryConditionUseOr(dicParam["BASE_SERIES_CODE_LIST"], "BASE_CAR_SERIES_CODE", 600));
             }
             o.Sql("     group by ORDER_NO, BIG_AREA_NAME, reference_name, DLR_SHORT_NAME\r\n                         order by ORDER_NO) b\r\n                         on a.DLR_SHORT_NAME=b.DLR_SHORT_NAME\r\n                        )\r\n                        union all\r\n                        select * from (select a.BIG_AREA_NAME,a.reference_name,a.DLR_SHORT_NAME,a.dlr_id,'提车实际' type1, 6 order1,b.SORDER,a.ORDER_NO from \r\n                        (SELECT P.BIG_AREA_NAME           BIG_AREA_NAME,\r\n                               r.reference_name reference_name,\r\n                               D.DLR_SHORT_NAME      DLR_SHORT_NAME,\r\n                               D.dlr_id       dlr_id,p.ORDER_NO\r\n                          FROM T_MDM_ORG_DLR D\r\n                         INNER JOIN T_MDM_ORG_BIG_AREA P ON D.BIG_AREA_ID = P.Big_Area_Id\r\n                         inner join t_Ve_Cap_Base_Referdlr_Info I on I.Dlr_Id = D.DLR_ID\r\n                         inner join T_VE_CAP_BASE_REFERENCE_SYS R ON i.reference_id =r.reference_id ");
             if (dicParam.ContainsKey("DLR_ID_LIST") && !string.IsNullOrEmpty(dicParam["DLR_ID_LIST"]))
@@ -119,7 +119,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
             o.Sql("    ) ");
             if (dicParam.ContainsKey("BASE_SERIES_CODE_LIST") && !string.IsNullOrEmpty(dicParam["BASE_SERIES_CODE_LIST"]))
             {
-                o.Sql(" AND BASE_CAR_SERIES_CODE IN ( " + dicParam["BASE_SERIES_CODE_LIST"] + " )");
+                o.Sql(StringHelper.GetQueryConditionUseOr(dicParam["BASE_SERIES_CODE_LIST"], "BASE_CAR_SERIES_CODE", 600));
             }
             o.Sql("    group by ORDER_NO, BIG_AREA_NAME, reference_name, DLR_SHORT_NAME\r\n                         order by ORDER_NO) b\r\n                         on a.DLR_SHORT_NAME=b.DLR_SHORT_NAME\r\n                        )\r\n                        union all\r\n                        select * from (select a.BIG_AREA_NAME,a.reference_name,a.DLR_SHORT_NAME,a.dlr_id,'实际库存' type1, 7 order1,b.SORDER,a.ORDER_NO from \r\n                        (SELECT P.BIG_AREA_NAME           BIG_AREA_NAME,\r\n                               r.reference_name reference_name,\r\n                               D.DLR_SHORT_NAME      DLR_SHORT_NAME,\r\n                               D.dlr_id       dlr_id,p.ORDER_NO\r\n                          FROM T_MDM_ORG_DLR D\r\n                         INNER JOIN T_MDM_ORG_BIG_AREA P ON D.BIG_AREA_ID = P.Big_Area_Id\r\n                         inner join t_Ve_Cap_Base_Referdlr_Info I on I.Dlr_Id = D.DLR_ID\r\n                         inner join T_VE_CAP_BASE_REFERENCE_SYS R ON i.reference_id =r.reference_id ");
             if (dicParam.ContainsKey("DLR_ID_LIST") && !string.IsNullOrEmpty(dicParam["DLR_ID_LIST"]))
@@ -136,7 +136,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
             o.Sql("    ) ");
             if (dicParam.ContainsKey("BASE_SERIES_CODE_LIST") && !string.IsNullOrEmpty(dicParam["BASE_SERIES_CODE_LIST"]))
             {
-                o.Sql(" AND BASE_CAR_SERIES_CODE IN ( " + dicParam["BASE_SERIES_CODE_LIST"] + " )");
+                o.Sql(StringHelper.GetQueryConditionUseOr(dicParam["BASE_SERIES_CODE_LIST"], "BASE_CAR_SERIES_CODE", 600));
             }
             o.Sql("     group by ORDER_NO, BIG_AREA_NAME, reference_name, DLR_SHORT_NAME\r\n                         order by ORDER_NO) b\r\n                         on a.DLR_SHORT_NAME=b.DLR_SHORT_NAME\r\n                        )\r\n                        union all\r\n                        select * from (select a.BIG_AREA_NAME,a.reference_name,a.DLR_SHORT_NAME,a.dlr_id,'前两月平均交车' type1, 8 order1,b.SORDER,a.ORDER_NO from \r\n                        (SELECT P.BIG_AREA_NAME           BIG_AREA_NAME,\r\n                               r.reference_name reference_name,\r\n                               D.DLR_SHORT_NAME      DLR_SHORT_NAME,\r\n                               D.dlr_id       dlr_id,p.ORDER_NO\r\n                          FROM T_MDM_ORG_DLR D\r\n                         INNER JOIN T_MDM_ORG_BIG_AREA P ON D.BIG_AREA_ID = P.Big_Area_Id\r\n                         inner join t_Ve_Cap_Base_Referdlr_Info I on I.Dlr_Id = D.DLR_ID\r\n                         inner join T_VE_CAP_BASE_REFERENCE_SYS R ON i.reference_id =r.reference_id ");
             if (dicParam.ContainsKey("DLR_ID_LIST") && !string.IsNullOrEmpty(dicParam["DLR_ID_LIST"]))
@@ -153,7 +153,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
             o.Sql("    ) ");
             if (dicParam.ContainsKey("BASE_SERIES_CODE_LIST") && !string.IsNullOrEmpty(dicParam["BASE_SERIES_CODE_LIST"]))
             {
-                o.Sql(" AND BASE_CAR_SERIES_CODE IN ( " + dicParam["BASE_SERIES_CODE_LIST"] + " )");
+                o.Sql(StringHelper.GetQueryConditionUseOr(dicParam["BASE_SERIES_CODE_LIST"], "BASE_CAR_SERIES_CODE", 600));
             }
             o.Sql("    group by ORDER_NO, BIG_AREA_NAME, reference_name, DLR_SHORT_NAME\r\n                         order by ORDER_NO) b\r\n                         on a.DLR_SHORT_NAME=b.DLR_SHORT_NAME\r\n                        )\r\n                        ) order by ORDER_NO,reference_name,dlr_id,order1\r\n                        ");
             return o.Query(dicParam);
@@ -169,7 +169,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
             o.Sql("KPIS_DATE_BEFOR", "   AND S.KPIS_ID IN (20, 22, 34, 35)\r\n                           AND S.KPIS_DATE >=\r\n                               TO_DATE(TO_CHAR(TO_DATE(@KPIS_DATE_BEFOR, 'YYYY-MM-DD'), 'YYYYMM') || '01', \r\n                                       'YYYYMMDD')\r\n                           AND S.KPIS_DATE <= LAST_DAY(TO_DATE(@KPIS_DATE_BEFOR, 'YYYY-MM-DD'))   ", DbDataType.NChar);
             if (dicParam.ContainsKey("BASE_SERIES_CODE_LIST") && !string.IsNullOrEmpty(dicParam["BASE_SERIES_CODE_LIST"]))
             {
-                o.Sql(" AND BASE_CAR_SERIES_CODE IN ( " + dicParam["BASE_SERIES_CODE_LIST"] + " )");
+                o.Sql(StringHelper.GetQueryConditionUseOr(dicParam["BASE_SERIES_CODE_LIST"], "BASE_CAR_SERIES_CODE", 600));
             }
             o.Sql("  UNION ALL\r\n                        SELECT '全国' BIG_AREA_NAME,\r\n                               '订单实际' TYPE1,\r\n                               NVL(SUM(S.KPIS_VALUE), 0) SORDER\r\n                          FROM T_MDM_ORG_DLR D\r\n                         INNER JOIN T_VE_CAP_KPIS_DATE_SUM S ON D.DLR_ID = S.DLR_ID\r\n                         INNER JOIN T_MDM_VE_BASE_SERIES B ON B.BASE_SERIES_CODE = S.BASE_CAR_SERIES_CODE\r\n                         INNER JOIN T_MDM_ORG_BIG_AREA P ON D.BIG_AREA_ID = P.BIG_AREA_ID\r\n                         INNER JOIN T_VE_CAP_BASE_REFERDLR_INFO I ON I.DLR_ID = D.DLR_ID\r\n                         INNER JOIN T_VE_CAP_BASE_REFERENCE_SYS R ON I.REFERENCE_ID =R.REFERENCE_ID\r\n                         WHERE 1 = 1 ");
             o.Sql("CAR_BRAND_CODE", " AND D.CAR_BRAND_CODE=@CAR_BRAND_CODE  ", DbDataType.NChar);
@@ -178,7 +178,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
             o.Sql("KPIS_DATE", "   )\r\n                           AND S.KPIS_ID IN (20, 22, 34, 35)\r\n                           AND S.KPIS_DATE >= TO_DATE(TO_CHAR(TO_DATE(@KPIS_DATE, 'YYYY-MM-DD'),'YYYYMM')||'01' ,  \r\n                           'YYYYMMDD')\r\n                           AND S.KPIS_DATE <= LAST_DAY(TO_DATE(@KPIS_DATE, 'YYYY-MM-DD'))   ", DbDataType.NChar);
             if (dicParam.ContainsKey("BASE_SERIES_CODE_LIST") && !string.IsNullOrEmpty(dicParam["BASE_SERIES_CODE_LIST"]))
             {
-                o.Sql(" AND BASE_CAR_SERIES_CODE IN ( " + dicParam["BASE_SERIES_CODE_LIST"] + " )");
+                o.Sql(StringHelper.GetQueryConditionUseOr(dicParam["BASE_SERIES_CODE_LIST"], "BASE_CAR_SERIES_CODE", 600));
             }
             o.Sql("    UNION ALL\r\n                        SELECT '全国' BIG_AREA_NAME, '交车目标' TYPE1, SUM(KPIS_VALUE)\r\n                          FROM V_VE_CAP_NEWKPIS_CMT_PLAN ");
             o.Sql("KPIS_DATE", "   WHERE TRUNC(KPIS_DATE, 'MM') =\r\n                               TRUNC(TO_DATE(@KPIS_DATE, 'YYYY-MM-DD'), 'MM')   ", DbDataType.NChar);
@@ -187,7 +187,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
             o.Sql("CAR_BRAND_CODE", " AND CAR_BRAND_CODE=@CAR_BRAND_CODE    ) ", DbDataType.NChar);
             if (dicParam.ContainsKey("BASE_SERIES_CODE_LIST") && !string.IsNullOrEmpty(dicParam["BASE_SERIES_CODE_LIST"]))
             {
-                o.Sql(" AND BASE_CAR_SERIES_CODE IN ( " + dicParam["BASE_SERIES_CODE_LIST"] + " )");
+                o.Sql(StringHelper.GetQueryConditionUseOr(dicParam["BASE_SERIES_CODE_LIST"], "BASE_CAR_SERIES_CODE", 600));
             }
             o.Sql("   UNION ALL\r\n                        SELECT '全国' BIG_AREA_NAME, '交车实际' TYPE1, SUM(KPIS_VALUE)\r\n                          FROM V_VE_CAP_NEWKPIS_CONSIGNMENT ");
             o.Sql("KPIS_DATE", " WHERE TRUNC(KPIS_DATE, 'MM') =\r\n                               TRUNC(TO_DATE(@KPIS_DATE, 'YYYY-MM-DD'), 'MM') ", DbDataType.NChar);
@@ -196,7 +196,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
             o.Sql("CAR_BRAND_CODE", " AND CAR_BRAND_CODE=@CAR_BRAND_CODE ) ", DbDataType.NChar);
             if (dicParam.ContainsKey("BASE_SERIES_CODE_LIST") && !string.IsNullOrEmpty(dicParam["BASE_SERIES_CODE_LIST"]))
             {
-                o.Sql(" AND BASE_CAR_SERIES_CODE IN ( " + dicParam["BASE_SERIES_CODE_LIST"] + " )");
+                o.Sql(StringHelper.GetQueryConditionUseOr(dicParam["BASE_SERIES_CODE_LIST"], "BASE_CAR_SERIES_CODE", 600));
             }
             o.Sql("  UNION ALL\r\n                        SELECT '全国' BIG_AREA_NAME, '提车目标' TYPE1, SUM(KPIS_VALUE)\r\n                          FROM V_VE_CAP_NEWKPIS_LADINGPLAN ");
             o.Sql("KPIS_DATE", " WHERE TRUNC(KPIS_DATE, 'MM') =\r\n                               TRUNC(TO_DATE(@KPIS_DATE, 'YYYY-MM-DD'), 'MM') ", DbDataType.NChar);
@@ -205,7 +205,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
             o.Sql("CAR_BRAND_CODE", "AND CAR_BRAND_CODE=@CAR_BRAND_CODE  )", DbDataType.NChar);
             if (dicParam.ContainsKey("BASE_SERIES_CODE_LIST") && !string.IsNullOrEmpty(dicParam["BASE_SERIES_CODE_LIST"]))
             {
-                o.Sql(" AND BASE_CAR_SERIES_CODE IN ( " + dicParam["BASE_SERIES_CODE_LIST"] + " )");
+                o.Sql(StringHelper.GetQueryConditionUseOr(dicParam["BASE_SERIES_CODE_LIST"], "BASE_CAR_SERIES_CODE", 600));
             }
             o.Sql("  UNION ALL\r\n                        SELECT '全国' BIG_AREA_NAME, '提车实际' TYPE1, SUM(KPIS_VALUE)\r\n                          FROM V_VE_CAP_NEWKPIS_LADING ");
             o.Sql("KPIS_DATE", " WHERE TRUNC(KPIS_DATE, 'MM') =\r\n                               TRUNC(TO_DATE(@KPIS_DATE, 'YYYY-MM-DD'), 'MM') ", DbDataType.NChar);
@@ -214,7 +214,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
             o.Sql("CAR_BRAND_CODE", " AND CAR_BRAND_CODE=@CAR_BRAND_CODE  )    ", DbDataType.NChar);
             if (dicParam.ContainsKey("BASE_SERIES_CODE_LIST") && !string.IsNullOrEmpty(dicParam["BASE_SERIES_CODE_LIST"]))
             {
-                o.Sql(" AND BASE_CAR_SERIES_CODE IN ( " + dicParam["BASE_SERIES_CODE_LIST"] + " )");
+                o.Sql(StringHelper.GetQueryConditionUseOr(dicParam["BASE_SERIES_CODE_LIST"], "BASE_CAR_SERIES_CODE", 600));
             }
             o.Sql("      UNION ALL\r\n                        SELECT '全国' BIG_AREA_NAME, '实际库存' TYPE1, SUM(KPIS_VALUE)\r\n                          FROM V_VE_CAP_NEWKPIS_STORAGE ");
             o.Sql("KPIS_DATE", "  WHERE TRUNC(KPIS_DATE, 'DD') =\r\n                               TRUNC(last_day((to_date(@KPIS_DATE, 'YYYY-MM-DD'))), 'DD')   ", DbDataType.NChar);
@@ -223,7 +223,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
             o.Sql("CAR_BRAND_CODE", " AND CAR_BRAND_CODE=@CAR_BRAND_CODE ) ", DbDataType.NChar);
             if (dicParam.ContainsKey("BASE_SERIES_CODE_LIST") && !string.IsNullOrEmpty(dicParam["BASE_SERIES_CODE_LIST"]))
             {
-                o.Sql(" AND BASE_CAR_SERIES_CODE IN ( " + dicParam["BASE_SERIES_CODE_LIST"] + " )");
+                o.Sql(StringHelper.GetQueryConditionUseOr(dicParam["BASE_SERIES_CODE_LIST"], "BASE_CAR_SERIES_CODE", 600));
             }
             o.Sql("    UNION ALL\r\n                        SELECT '全国' BIG_AREA_NAME, '前两月平均交车' TYPE1,SUM(KPIS_VALUE) / 2 平均数据\r\n                          FROM V_VE_CAP_NEWKPIS_CONSIGNMENT ");
             o.Sql("KPIS_DATE_BEFOR", "  WHERE TRUNC(KPIS_DATE, 'MM') >=\r\n                               TRUNC(TO_DATE(@KPIS_DATE_BEFOR, 'YYYY-MM-DD'), 'MM') \r\n                           AND TRUNC(KPIS_DATE, 'MM') <=\r\n                               TRUNC(TO_DATE(@KPIS_DATE, 'YYYY-MM-DD'), 'MM') ", DbDataType.NChar);
@@ -232,7 +232,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
             o.Sql("CAR_BRAND_CODE", " AND CAR_BRAND_CODE=@CAR_BRAND_CODE )", DbDataType.NChar);
             if (dicParam.ContainsKey("BASE_SERIES_CODE_LIST") && !string.IsNullOrEmpty(dicParam["BASE_SERIES_CODE_LIST"]))
             {
-                o.Sql(" AND BASE_CAR_SERIES_CODE IN ( " + dicParam["BASE_SERIES_CODE_LIST"] + " ) ");
+                o.Sql(StringHelper.GetQueryConditionUseOr(dicParam["BASE_SERIES_CODE_LIST"], "BASE_CAR_SERIES_CODE", 600));
             }
             o.Sql(" ) ");
             return o.Query(dicParam);
@@ -251,7 +251,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
             o.Sql("KPIS_DATE_BEFOR", "  \r\n                           AND S.KPIS_DATE >=\r\n                               TO_DATE(TO_CHAR(TO_DATE(@KPIS_DATE_BEFOR, 'YYYY-MM-DD'), 'YYYYMM') || '01',  \r\n                                       'YYYYMMDD')\r\n                           AND S.KPIS_DATE <= LAST_DAY(TO_DATE(@KPIS_DATE_BEFOR, 'YYYY-MM-DD'))   ", DbDataType.NChar);
             if (dicParam.ContainsKey("BASE_SERIES_CODE_LIST") && !string.IsNullOrEmpty(dicParam["BASE_SERIES_CODE_LIST"]))
             {
-                o.Sql(" AND B.BASE_SERIES_CODE IN ( " + dicParam["BASE_SERIES_CODE_LIST"] + " )");
+                o.Sql(StringHelper.GetQueryConditionUseOr(dicParam["BASE_SERIES_CODE_LIST"], "B.BASE_SERIES_CODE", 600));
             }
             o.Sql("  GROUP BY P.BIG_AREA_NAME, P.ORDER_NO\r\n                         ORDER BY P.ORDER_NO\r\n                        ) B ON A.BIG_AREA_NAME=B.BIG_AREA_NAME\r\n                        ORDER BY A.ORDER_NO)\r\n                        UNION ALL\r\n                        SELECT * FROM(SELECT A.BIG_AREA_NAME, TYPE1,SORDER,A.ORDER_NO,ORDER1 FROM \r\n                       (SELECT DISTINCT (P.BIG_AREA_NAME) BIG_AREA_NAME,  '订单实际' TYPE1,P.ORDER_NO,2 ORDER1\r\n                          FROM T_MDM_ORG_DLR D\r\n                         INNER JOIN T_MDM_ORG_BIG_AREA P ON D.BIG_AREA_ID = P.BIG_AREA_ID\r\n                         INNER JOIN T_VE_CAP_BASE_REFERDLR_INFO I ON I.DLR_ID = D.DLR_ID\r\n                         INNER JOIN T_VE_CAP_BASE_REFERENCE_SYS R ON I.REFERENCE_ID =R.REFERENCE_ID ");
             o.Sql("CAR_BRAND_CODE", " WHERE   D.CAR_BRAND_CODE=@CAR_BRAND_CODE ", DbDataType.NChar);
@@ -263,7 +263,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
             o.Sql("KPIS_DATE", "    AND S.KPIS_DATE >= TO_DATE(TO_CHAR(TO_DATE(@KPIS_DATE, 'YYYY-MM-DD'),'YYYYMM')||'01' , \r\n                           'YYYYMMDD')\r\n                           AND S.KPIS_DATE <= LAST_DAY(TO_DATE(@KPIS_DATE, 'YYYY-MM-DD'))    ", DbDataType.NChar);
             if (dicParam.ContainsKey("BASE_SERIES_CODE_LIST") && !string.IsNullOrEmpty(dicParam["BASE_SERIES_CODE_LIST"]))
             {
-                o.Sql(" AND B.BASE_SERIES_CODE IN ( " + dicParam["BASE_SERIES_CODE_LIST"] + " )");
+                o.Sql(StringHelper.GetQueryConditionUseOr(dicParam["BASE_SERIES_CODE_LIST"], "B.BASE_SERIES_CODE", 600));
             }
             o.Sql("  GROUP BY P.BIG_AREA_NAME, P.ORDER_NO\r\n                         ORDER BY P.ORDER_NO\r\n                        ) B ON A.BIG_AREA_NAME=B.BIG_AREA_NAME\r\n                        ORDER BY A.ORDER_NO)\r\n                        UNION ALL\r\n                        SELECT * FROM(SELECT A.BIG_AREA_NAME, TYPE1,SORDER,A.ORDER_NO,ORDER1 FROM (SELECT DISTINCT (P.BIG_AREA_NAME) BIG_AREA_NAME,  '交车目标' TYPE1,P.ORDER_NO,3 ORDER1\r\n                          FROM T_MDM_ORG_DLR D\r\n                         INNER JOIN T_MDM_ORG_BIG_AREA P ON D.BIG_AREA_ID = P.BIG_AREA_ID\r\n                         INNER JOIN T_VE_CAP_BASE_REFERDLR_INFO I ON I.DLR_ID = D.DLR_ID\r\n                         INNER JOIN T_VE_CAP_BASE_REFERENCE_SYS R ON I.REFERENCE_ID =R.REFERENCE_ID ");
             o.Sql("CAR_BRAND_CODE", "  AND D.CAR_BRAND_CODE=@CAR_BRAND_CODE ", DbDataType.NChar);
@@ -274,7 +274,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
             o.Sql("CAR_BRAND_CODE", " AND CAR_BRAND_CODE=@CAR_BRAND_CODE    ) ", DbDataType.NChar);
             if (dicParam.ContainsKey("BASE_SERIES_CODE_LIST") && !string.IsNullOrEmpty(dicParam["BASE_SERIES_CODE_LIST"]))
             {
-                o.Sql(" AND BASE_CAR_SERIES_CODE IN ( " + dicParam["BASE_SERIES_CODE_LIST"] + " )");
+                o.Sql(StringHelper.GetQueryConditionUseOr(dicParam["BASE_SERIES_CODE_LIST"], "BASE_CAR_SERIES_CODE", 600));
             }
             o.Sql("  GROUP BY BIG_AREA_NAME, ORDER_NO\r\n                         ORDER BY ORDER_NO\r\n                        ) B ON A.BIG_AREA_NAME=B.BIG_AREA_NAME\r\n                        ORDER BY A.ORDER_NO)\r\n                        UNION ALL\r\n                        SELECT * FROM(SELECT A.BIG_AREA_NAME, TYPE1,SORDER,A.ORDER_NO,ORDER1 FROM\r\n                        (SELECT DISTINCT (P.BIG_AREA_NAME) BIG_AREA_NAME,  '交车实际' TYPE1,P.ORDER_NO,4 ORDER1\r\n                          FROM T_MDM_ORG_DLR D\r\n                         INNER JOIN T_MDM_ORG_BIG_AREA P ON D.BIG_AREA_ID = P.BIG_AREA_ID\r\n                         INNER JOIN T_VE_CAP_BASE_REFERDLR_INFO I ON I.DLR_ID = D.DLR_ID\r\n                         INNER JOIN T_VE_CAP_BASE_REFERENCE_SYS R ON I.REFERENCE_ID =R.REFERENCE_ID ");
             o.Sql("CAR_BRAND_CODE", "   AND D.CAR_BRAND_CODE=@CAR_BRAND_CODE ", DbDataType.NChar);
@@ -284,7 +284,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
             o.Sql("CAR_BRAND_CODE", " AND CAR_BRAND_CODE=@CAR_BRAND_CODE ) ", DbDataType.NChar);
             if (dicParam.ContainsKey("BASE_SERIES_CODE_LIST") && !string.IsNullOrEmpty(dicParam["BASE_SERIES_CODE_LIST"]))
             {
-                o.Sql(" AND BASE_CAR_SERIES_CODE IN ( " + dicParam["BASE_SERIES_CODE_LIST"] + " )");
+                o.Sql(StringHelper.GetQueryConditionUseOr(dicParam["BASE_SERIES_CODE_LIST"], "BASE_CAR_SERIES_CODE", 600));
             }
             o.Sql("   GROUP BY BIG_AREA_NAME, ORDER_NO\r\n                         ORDER BY ORDER_NO\r\n                        ) B ON A.BIG_AREA_NAME=B.BIG_AREA_NAME\r\n                        ORDER BY A.ORDER_NO)\r\n                        UNION ALL\r\n                        SELECT * FROM(SELECT A.BIG_AREA_NAME, TYPE1,SORDER,A.ORDER_NO,ORDER1 FROM \r\n                        (SELECT DISTINCT (P.BIG_AREA_NAME) BIG_AREA_NAME,  '提车目标' TYPE1,P.ORDER_NO,5 ORDER1\r\n                          FROM T_MDM_ORG_DLR D\r\n                         INNER JOIN T_MDM_ORG_BIG_AREA P ON D.BIG_AREA_ID = P.BIG_AREA_ID\r\n                         INNER JOIN T_VE_CAP_BASE_REFERDLR_INFO I ON I.DLR_ID = D.DLR_ID\r\n                         INNER JOIN T_VE_CAP_BASE_REFERENCE_SYS R ON I.REFERENCE_ID =R.REFERENCE_ID ");
             o.Sql("CAR_BRAND_CODE", "   AND D.CAR_BRAND_CODE=@CAR_BRAND_CODE  ", DbDataType.NChar);
@@ -294,7 +294,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
             o.Sql("CAR_BRAND_CODE", "AND CAR_BRAND_CODE=@CAR_BRAND_CODE  )", DbDataType.NChar);
             if (dicParam.ContainsKey("BASE_SERIES_CODE_LIST") && !string.IsNullOrEmpty(dicParam["BASE_SERIES_CODE_LIST"]))
             {
-                o.Sql(" AND BASE_CAR_SERIES_CODE IN ( " + dicParam["BASE_SERIES_CODE_LIST"] + " )");
+                o.Sql(StringHelper.GetQueryConditionUseOr(dicParam["BASE_SERIES_CODE_LIST"], "BASE_CAR_SERIES_CODE", 600));
             }
             o.Sql("   GROUP BY BIG_AREA_NAME, ORDER_NO\r\n                         ORDER BY ORDER_NO\r\n                        ) B ON A.BIG_AREA_NAME=B.BIG_AREA_NAME\r\n                        ORDER BY A.ORDER_NO)\r\n                        UNION ALL\r\n                        SELECT * FROM(SELECT A.BIG_AREA_NAME, TYPE1,SORDER,A.ORDER_NO,ORDER1 FROM \r\n                       (SELECT DISTINCT (P.BIG_AREA_NAME) BIG_AREA_NAME,  '提车实际' TYPE1,P.ORDER_NO,6 ORDER1\r\n                          FROM T_MDM_ORG_DLR D\r\n                         INNER JOIN T_MDM_ORG_BIG_AREA P ON D.BIG_AREA_ID = P.BIG_AREA_ID\r\n                         INNER JOIN T_VE_CAP_BASE_REFERDLR_INFO I ON I.DLR_ID = D.DLR_ID\r\n                         INNER JOIN T_VE_CAP_BASE_REFERENCE_SYS R ON I.REFERENCE_ID =R.REFERENCE_ID ");
             o.Sql("CAR_BRAND_CODE", "  AND D.CAR_BRAND_CODE=@CAR_BRAND_CODE  ", DbDataType.NChar);
@@ -304,7 +304,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
             o.Sql("CAR_BRAND_CODE", " AND CAR_BRAND_CODE=@CAR_BRAND_CODE  )    ", DbDataType.NChar);
             if (dicParam.ContainsKey("BASE_SERIES_CODE_LIST") && !string.IsNullOrEmpty(dicParam["BASE_SERIES_CODE_LIST"]))
             {
-                o.Sql(" AND BASE_CAR_SERIES_CODE IN ( " + dicParam["BASE_SERIES_CODE_LIST"] + " )");
+                o.Sql(StringHelper.GetQueryConditionUseOr(dicParam["BASE_SERIES_CODE_LIST"], "BASE_CAR_SERIES_CODE", 600));
             }
             o.Sql("  GROUP BY BIG_AREA_NAME, ORDER_NO\r\n                         ORDER BY ORDER_NO\r\n                        ) B ON A.BIG_AREA_NAME=B.BIG_AREA_NAME\r\n                        ORDER BY A.ORDER_NO)\r\n                        UNION ALL\r\n                        SELECT * FROM(SELECT A.BIG_AREA_NAME, TYPE1,SORDER,A.ORDER_NO,ORDER1 FROM \r\n                       (SELECT DISTINCT (P.BIG_AREA_NAME) BIG_AREA_NAME,  '实际库存' TYPE1,P.ORDER_NO,7 ORDER1\r\n                          FROM T_MDM_ORG_DLR D\r\n                         INNER JOIN T_MDM_ORG_BIG_AREA P ON D.BIG_AREA_ID = P.BIG_AREA_ID\r\n                         INNER JOIN T_VE_CAP_BASE_REFERDLR_INFO I ON I.DLR_ID = D.DLR_ID\r\n                         INNER JOIN T_VE_CAP_BASE_REFERENCE_SYS R ON I.REFERENCE_ID =R.REFERENCE_ID ");
             o.Sql("CAR_BRAND_CODE", " AND D.CAR_BRAND_CODE=@CAR_BRAND_CODE  ", DbDataType.NChar);
@@ -315,7 +315,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
             o.Sql("CAR_BRAND_CODE", " AND CAR_BRAND_CODE=@CAR_BRAND_CODE ) ", DbDataType.NChar);
             if (dicParam.ContainsKey("BASE_SERIES_CODE_LIST") && !string.IsNullOrEmpty(dicParam["BASE_SERIES_CODE_LIST"]))
             {
-                o.Sql(" AND BASE_CAR_SERIES_CODE IN ( " + dicParam["BASE_SERIES_CODE_LIST"] + " )");
+                o.Sql(StringHelper.GetQueryConditionUseOr(dicParam["BASE_SERIES_CODE_LIST"], "BASE_CAR_SERIES_CODE", 600));
             }
             o.Sql("  GROUP BY BIG_AREA_NAME, ORDER_NO\r\n                         ORDER BY ORDER_NO\r\n                        ) B ON A.BIG_AREA_NAME=B.BIG_AREA_NAME\r\n                        ORDER BY A.ORDER_NO)\r\n                        UNION ALL\r\n                        SELECT * FROM(SELECT A.BIG_AREA_NAME, TYPE1,SORDER,A.ORDER_NO,ORDER1 FROM \r\n                       (SELECT DISTINCT (P.BIG_AREA_NAME) BIG_AREA_NAME,  '前两月平均交车' TYPE1,P.ORDER_NO,8 ORDER1\r\n                          FROM T_MDM_ORG_DLR D\r\n                         INNER JOIN T_MDM_ORG_BIG_AREA P ON D.BIG_AREA_ID = P.BIG_AREA_ID\r\n                         INNER JOIN T_VE_CAP_BASE_REFERDLR_INFO I ON I.DLR_ID = D.DLR_ID\r\n                         INNER JOIN T_VE_CAP_BASE_REFERENCE_SYS R ON I.REFERENCE_ID =R.REFERENCE_ID ");
             o.Sql("CAR_BRAND_CODE", "   AND D.CAR_BRAND_CODE=@CAR_BRAND_CODE  ", DbDataType.NChar);
@@ -326,7 +326,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
             o.Sql("CAR_BRAND_CODE", " AND CAR_BRAND_CODE=@CAR_BRAND_CODE )", DbDataType.NChar);
             if (dicParam.ContainsKey("BASE_SERIES_CODE_LIST") && !string.IsNullOrEmpty(dicParam["BASE_SERIES_CODE_LIST"]))
             {
-                o.Sql(" AND BASE_CAR_SERIES_CODE IN ( " + dicParam["BASE_SERIES_CODE_LIST"] + "  )");
+                o.Sql(StringHelper.GetQueryConditionUseOr(dicParam["BASE_SERIES_CODE_LIST"], "BASE_CAR_SERIES_CODE", 600));
             }
             o.Sql(" \r\n                         GROUP BY BIG_AREA_NAME, ORDER_NO\r\n                         ORDER BY ORDER_NO\r\n                        ) B ON A.BIG_AREA_NAME=B.BIG_AREA_NAME\r\n                        ORDER BY A.ORDER_NO)\r\n                        )ORDER BY ORDER_NO,ORDER1\r\n                        ");
             return o.Query(dicParam);
@@ -348,7 +348,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
             o.Sql("KPIS_DATE_BEFOR", " And S.KPIS_DATE >=\r\n                               to_date(to_char(to_date(@KPIS_DATE_BEFOR, 'yyyy-mm-dd'), 'yyyymm') || '01', \r\n                                       'yyyymmdd')\r\n                           AND S.KPIS_DATE <= last_day(to_date(@KPIS_DATE_BEFOR, 'yyyy-mm-dd'))  ", DbDataType.NChar);
             if (dicParam.ContainsKey("BASE_SERIES_CODE_LIST") && !string.IsNullOrEmpty(dicParam["BASE_SERIES_CODE_LIST"]))
             {
-                o.Sql(" AND B.BASE_SERIES_CODE IN ( " + dicParam["BASE_SERIES_CODE_LIST"] + " )");
+                o.Sql(StringHelper.GetQueryConditionUseOr(dicParam["BASE_SERIES_CODE_LIST"], "B.BASE_SERIES_CODE", 600));
             }
             o.Sql("\r\n                         group by R.REFERENCE_NAME\r\n                         order by R.REFERENCE_NAME\r\n                        ) b on a.REFERENCE_NAME=b.REFERENCE_NAME\r\n                        order by a.ORDER_NO)\r\n                        union all\r\n                        select * from (select BIG_AREA_NAME,a.reference_name,type1,ORDER_NO,orderno2,SORDER,2 order1 from ( \r\n                         SELECT distinct (P.BIG_AREA_NAME)  BIG_AREA_NAME, \r\n                               r.reference_name reference_name,'订单实际' type1,p.ORDER_NO,r.ORDER_NO orderno2\r\n                          FROM T_MDM_ORG_DLR D\r\n                         INNER JOIN T_MDM_ORG_BIG_AREA P ON D.BIG_AREA_ID = P.Big_Area_Id\r\n                         inner join t_Ve_Cap_Base_Referdlr_Info I on I.Dlr_Id = D.DLR_ID\r\n                         inner join T_VE_CAP_BASE_REFERENCE_SYS R ON i.reference_id =r.reference_id ");
             if (dicParam.ContainsKey("DLR_ID_LIST") && !string.IsNullOrEmpty(dicParam["DLR_ID_LIST"]))
@@ -363,7 +363,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
             o.Sql("KPIS_DATE", " And S.KPIS_DATE >=\r\n                               to_date(to_char(to_date(@KPIS_DATE, 'yyyy-mm-dd'), 'yyyymm') || '01', \r\n                                       'yyyymmdd')\r\n                           AND S.KPIS_DATE <= last_day(to_date(@KPIS_DATE, 'yyyy-mm-dd'))  ", DbDataType.NChar);
             if (dicParam.ContainsKey("BASE_SERIES_CODE_LIST") && !string.IsNullOrEmpty(dicParam["BASE_SERIES_CODE_LIST"]))
             {
-                o.Sql(" AND B.BASE_SERIES_CODE IN ( " + dicParam["BASE_SERIES_CODE_LIST"] + " )");
+                o.Sql(StringHelper.GetQueryConditionUseOr(dicParam["BASE_SERIES_CODE_LIST"], "B.BASE_SERIES_CODE", 600));
             }
             o.Sql("  group by R.REFERENCE_NAME\r\n                         order by R.REFERENCE_NAME\r\n                        ) b on a.REFERENCE_NAME=b.REFERENCE_NAME\r\n                        order by a.ORDER_NO)\r\n                        union all\r\n                        select * from (select BIG_AREA_NAME,a.reference_name,type1,ORDER_NO,orderno2,SORDER,3 order1 from ( \r\n                         SELECT distinct (P.BIG_AREA_NAME)  BIG_AREA_NAME, \r\n                               r.reference_name reference_name,'交车目标' type1,p.ORDER_NO,r.ORDER_NO orderno2\r\n                          FROM T_MDM_ORG_DLR D\r\n                         INNER JOIN T_MDM_ORG_BIG_AREA P ON D.BIG_AREA_ID = P.Big_Area_Id\r\n                         inner join t_Ve_Cap_Base_Referdlr_Info I on I.Dlr_Id = D.DLR_ID\r\n                         inner join T_VE_CAP_BASE_REFERENCE_SYS R ON i.reference_id =r.reference_id ");
             if (dicParam.ContainsKey("DLR_ID_LIST") && !string.IsNullOrEmpty(dicParam["DLR_ID_LIST"]))
@@ -380,7 +380,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
             o.Sql("    ) ");
             if (dicParam.ContainsKey("BASE_SERIES_CODE_LIST") && !string.IsNullOrEmpty(dicParam["BASE_SERIES_CODE_LIST"]))
             {
-                o.Sql(" AND BASE_CAR_SERIES_CODE IN ( " + dicParam["BASE_SERIES_CODE_LIST"] + " )");
+                o.Sql(StringHelper.GetQueryConditionUseOr(dicParam["BASE_SERIES_CODE_LIST"], "BASE_CAR_SERIES_CODE", 600));
             }
             o.Sql(" \r\n                         group by reference_name\r\n                         order by reference_name\r\n                        ) b on a.REFERENCE_NAME=b.REFERENCE_NAME\r\n                        order by a.ORDER_NO)\r\n                        union all\r\n                        select * from (select BIG_AREA_NAME,a.reference_name,type1,ORDER_NO,orderno2,SORDER,4 order1 from ( \r\n                         SELECT distinct (P.BIG_AREA_NAME)  BIG_AREA_NAME, \r\n                               r.reference_name reference_name,'交车实际' type1,p.ORDER_NO,r.ORDER_NO orderno2\r\n                          FROM T_MDM_ORG_DLR D\r\n                         INNER JOIN T_MDM_ORG_BIG_AREA P ON D.BIG_AREA_ID = P.Big_Area_Id\r\n                         inner join t_Ve_Cap_Base_Referdlr_Info I on I.Dlr_Id = D.DLR_ID\r\n                         inner join T_VE_CAP_BASE_REFERENCE_SYS R ON i.reference_id =r.reference_id ");
             if (dicParam.ContainsKey("DLR_ID_LIST") && !string.IsNullOrEmpty(dicParam["DLR_ID_LIST"]))
@@ -397,7 +397,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
             o.Sql("    )");
             if (dicParam.ContainsKey("BASE_SERIES_CODE_LIST") && !string.IsNullOrEmpty(dicParam["BASE_SERIES_CODE_LIST"]))
             {
-                o.Sql(" AND BASE_CAR_SERIES_CODE IN ( " + dicParam["BASE_SERIES_CODE_LIST"] + " )");
+                o.Sql(StringHelper.GetQueryConditionUseOr(dicParam["BASE_SERIES_CODE_LIST"], "BASE_CAR_SERIES_CODE", 600));
             }
             o.Sql(" \r\n                         group by reference_name\r\n                         order by reference_name\r\n                        ) b on a.REFERENCE_NAME=b.REFERENCE_NAME\r\n                        order by a.ORDER_NO)\r\n                        union all\r\n                        select * from (select BIG_AREA_NAME,a.reference_name,type1,ORDER_NO,orderno2,SORDER,5 order1 from ( \r\n                         SELECT distinct (P.BIG_AREA_NAME)  BIG_AREA_NAME, \r\n                               r.reference_name reference_name,'提车目标' type1,p.ORDER_NO,r.ORDER_NO orderno2\r\n                          FROM T_MDM_ORG_DLR D\r\n                         INNER JOIN T_MDM_ORG_BIG_AREA P ON D.BIG_AREA_ID = P.Big_Area_Id\r\n                         inner join t_Ve_Cap_Base_Referdlr_Info I on I.Dlr_Id = D.DLR_ID\r\n                         inner join T_VE_CAP_BASE_REFERENCE_SYS R ON i.reference_id =r.reference_id ");
             if (dicParam.ContainsKey("DLR_ID_LIST") && !string.IsNullOrEmpty(dicParam["DLR_ID_LIST"]))
@@ -414,7 +414,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
             o.Sql("    )");
             if (dicParam.ContainsKey("BASE_SERIES_CODE_LIST") && !string.IsNullOrEmpty(dicParam["BASE_SERIES_CODE_LIST"]))
             {
-                o.Sql(" AND BASE_CAR_SERIES_CODE IN ( " + dicParam["BASE_SERIES_CODE_LIST"] + " )");
+                o.Sql(StringHelper.GetQueryConditionUseOr(dicParam["BASE_SERIES_CODE_LIST"], "BASE_CAR_SERIES_CODE", 600));
             }
             o.Sql(" \r\n                         group by reference_name\r\n                         order by reference_name\r\n                        ) b on a.REFERENCE_NAME=b.REFERENCE_NAME\r\n                        order by a.ORDER_NO)\r\n                        union all\r\n                        select * from (select BIG_AREA_NAME,a.reference_name,type1,ORDER_NO,orderno2,SORDER,6 order1 from ( \r\n                         SELECT distinct (P.BIG_AREA_NAME)  BIG_AREA_NAME, \r\n                               r.reference_name reference_name,'提车实际' type1,p.ORDER_NO,r.ORDER_NO orderno2\r\n                          FROM T_MDM_ORG_DLR D\r\n                         INNER JOIN T_MDM_ORG_BIG_AREA P ON D.BIG_AREA_ID = P.Big_Area_Id\r\n                         inner join t_Ve_Cap_Base_Referdlr_Info I on I.Dlr_Id = D.DLR_ID\r\n                         inner join T_VE_CAP_BASE_REFERENCE_SYS R ON i.reference_id =r.reference_id ");
             if (dicParam.ContainsKey("DLR_ID_LIST") && !string.IsNullOrEmpty(dicParam["DLR_ID_LIST"]))
@@ -431,7 +431,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
             o.Sql("    ) ");
             if (dicParam.ContainsKey("BASE_SERIES_CODE_LIST") && !string.IsNullOrEmpty(dicParam["BASE_SERIES_CODE_LIST"]))
             {
-                o.Sql(" AND BASE_CAR_SERIES_CODE IN ( " + dicParam["BASE_SERIES_CODE_LIST"] + " )");
+                o.Sql(StringHelper.GetQueryConditionUseOr(dicParam["BASE_SERIES_CODE_LIST"], "BASE_CAR_SERIES_CODE", 600));
             }
             o.Sql(" \r\n                         group by reference_name\r\n                         order by reference_name\r\n                        ) b on a.REFERENCE_NAME=b.REFERENCE_NAME\r\n                        order by a.ORDER_NO)\r\n                        union all\r\n                        select * from (select BIG_AREA_NAME,a.reference_name,type1,ORDER_NO,orderno2,SORDER,7 order1 from ( \r\n                         SELECT distinct (P.BIG_AREA_NAME)  BIG_AREA_NAME, \r\n                               r.reference_name reference_name,'实际库存' type1,p.ORDER_NO,r.ORDER_NO orderno2\r\n                          FROM T_MDM_ORG_DLR D\r\n                         INNER JOIN T_MDM_ORG_BIG_AREA P ON D.BIG_AREA_ID = P.Big_Area_Id\r\n                         inner join t_Ve_Cap_Base_Referdlr_Info I on I.Dlr_Id = D.DLR_ID\r\n                         inner join T_VE_CAP_BASE_REFERENCE_SYS R ON i.reference_id =r.reference_id ");
             if (dicParam.ContainsKey("DLR_ID_LIST") && !string.IsNullOrEmpty(dicParam["DLR_ID_LIST"]))
@@ -448,7 +448,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
             o.Sql("    ) ");
             if (dicParam.ContainsKey("BASE_SERIES_CODE_LIST") && !string.IsNullOrEmpty(dicParam["BASE_SERIES_CODE_LIST"]))
             {
-                o.Sql(" AND BASE_CAR_SERIES_CODE IN ( " + dicParam["BASE_SERIES_CODE_LIST"] + " )");
+                o.Sql(StringHelper.GetQueryConditionUseOr(dicParam["BASE_SERIES_CODE_LIST"], "BASE_CAR_SERIES_CODE", 600));
             }
             o.Sql(" \r\n                         group by reference_name\r\n                         order by reference_name\r\n                        ) b on a.REFERENCE_NAME=b.REFERENCE_NAME\r\n                        order by a.ORDER_NO)\r\n                        union all\r\n                        select * from (select BIG_AREA_NAME,a.reference_name,type1,ORDER_NO,orderno2,SORDER,8 order1 from ( \r\n                         SELECT distinct (P.BIG_AREA_NAME)  BIG_AREA_NAME, \r\n                               r.reference_name reference_name,'前两月平均交车' type1,p.ORDER_NO,r.ORDER_NO orderno2\r\n                          FROM T_MDM_ORG_DLR D\r\n                         INNER JOIN T_MDM_ORG_BIG_AREA P ON D.BIG_AREA_ID = P.Big_Area_Id\r\n                         inner join t_Ve_Cap_Base_Referdlr_Info I on I.Dlr_Id = D.DLR_ID\r\n                         inner join T_VE_CAP_BASE_REFERENCE_SYS R ON i.reference_id =r.reference_id ");
             if (dicParam.ContainsKey("DLR_ID_LIST") && !string.IsNullOrEmpty(dicParam["DLR_ID_LIST"]))
@@ -465,7 +465,7 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
             o.Sql("    ) ");
             if (dicParam.ContainsKey("BASE_SERIES_CODE_LIST") && !string.IsNullOrEmpty(dicParam["BASE_SERIES_CODE_LIST"]))
             {
-                o.Sql(" AND BASE_CAR_SERIES_CODE IN ( " + dicParam["BASE_SERIES_CODE_LIST"] + " )");
+                o.Sql(StringHelper.GetQueryConditionUseOr(dicParam["BASE_SERIES_CODE_LIST"], "BASE_CAR_SERIES_CODE", 600));
             }
             o.Sql(" \r\n                         group by reference_name\r\n                         order by reference_name\r\n                        ) b on a.REFERENCE_NAME=b.REFERENCE_NAME\r\n                        order by a.ORDER_NO)\r\n                        )order by ORDER_NO,order1\r\n                        ");
             return o.Query(dicParam);
