@@ -744,6 +744,11 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
 
             SqlQueryParser pa = new SqlQueryParser();
 
+            // An expression cannot be bound as a parameter, so only digits, operators and brackets go into the SQL.
+            if (!System.Text.RegularExpressions.Regex.IsMatch(dicParam["EXPRESSNUM"].ToString(), @"^[0-9.+\-*/()\s]*$"))
+            {
+                throw new DataAccessException("表达式不正确！");
+            }
             pa.Sql(" SELECT CAST(" + dicParam["EXPRESSNUM"].ToString() + " as number(14,2)) FROM DUAL");
             dt = pa.Query(dicParam, tran);
 
