@@ -768,7 +768,7 @@ namespace EVRILIO.Tools
             string path = asm.CodeBase.Substring(8, asm.CodeBase.LastIndexOf("/") - 11).Replace("/", "\\");
             string uploadresource = path + @"Upload\Import\";
             //取得文件名
-            string fileName = strFile.Substring(strFile.LastIndexOf(@"\") + 1);
+            string fileName = strFile.Substring(strFile.LastIndexOfAny(new[] { '\\', '/' }) + 1);
             //取得扩展名
             string fileType = fileName.Substring(fileName.LastIndexOf("."));
             if (fileType.ToLower() == ".xlsx")
@@ -825,7 +825,7 @@ namespace EVRILIO.Tools
             string path = asm.CodeBase.Substring(8, asm.CodeBase.LastIndexOf("/") - 11).Replace("/", "\\");
             string uploadresource = path + @"Upload\Import\";
             //取得文件名
-            string fileName = strFile.Substring(strFile.LastIndexOf(@"\") + 1);
+            string fileName = strFile.Substring(strFile.LastIndexOfAny(new[] { '\\', '/' }) + 1);
             //取得扩展名
             string fileType = fileName.Substring(fileName.LastIndexOf("."));
             if (fileType.ToLower() == ".xlsx")
