@@ -832,7 +832,7 @@ A.attribute2
                 parser.Sql("LOOKUP_TYPE_CODE", "  AND TT.LOOKUP_TYPE_CODE=@LOOKUP_TYPE_CODE");
             }
             parser.Sql(@"
- ORDER BY TT.ORDER_NO");
+ ORDER BY MAX(TT.ORDER_NO)");
 
             DataTable dt = parser.Query(dic);
             return dt;
