@@ -156,14 +156,13 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
                 }
                 #endregion
 
-                // The update also gives the row a new ORDER_TYPE_BRAND_ID and a new
-                // UPDATE_CONTROL_ID. After a save, callers holding the old values can no longer
-                // match this row and must query again.
+                // The update keeps the row's ORDER_TYPE_BRAND_ID and gives it a new
+                // UPDATE_CONTROL_ID. After a save, callers holding the old control value can no
+                // longer match this row and must query again.
                 string sql = @"UPDATE T_VE_DB_ORDER_TYPE_BRAND SET 
                                                    REJECT_SET= @REJECT_SET /*车型分配模式切换采购单驳回设置*/,
                                                    MODIFIER= @USER_ID /*最后更新人员*/,
                                                    LAST_UPDATED_DATE= SYSDATE /*最后更新时间*/,
-                                                   ORDER_TYPE_BRAND_ID=SYS_GUID() /*采购单类型品牌关系设置ID*/,
                                                    UPDATE_CONTROL_ID= SYS_GUID() /*并发控制字段*/
                                                WHERE 1=1 
                                                    AND ORDER_TYPE_BRAND_ID=@ORDER_TYPE_BRAND_ID 
