@@ -182,9 +182,9 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
 
 
                 dicUpdate["IMPORTANT_CARTYPE_ID"] = StringHelper.GetGUID();
-                // DateTime.Now.ToString() follows the current culture, while the SQL parses it
-                // with 'YYYY-MM-DD HH24:MI:SS'; both formats must agree or TO_DATE fails.
-                dicUpdate["CREATED_DATE"] = DateTime.Now.ToString();
+                // Written in the 'YYYY-MM-DD HH24:MI:SS' form the SQL parses it with, whatever the
+                // current culture.
+                dicUpdate["CREATED_DATE"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
                 dicUpdate["CAR_CONFIG_ID"] = row["CAR_CONFIG_ID"].ToString();
                 dicUpdate["ISCOLOR"] = row["ISCOLOR"].ToString();
                 dicUpdate["ISINCOLOR"] = row["ISINCOLOR"].ToString();
