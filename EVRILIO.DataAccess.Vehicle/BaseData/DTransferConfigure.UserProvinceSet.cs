@@ -28,7 +28,7 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
                           FROM T_MDM_ORG_GROUP A
                          WHERE 1 = 1
                         ");
-            sqlParser.Sql("GROUP_NAME", "   AND A.GROUP_NAME != @GROUP_NAME", DbDataType.Char);
+            sqlParser.Sql("GROUP_NAME", "   AND A.GROUP_NAME = @GROUP_NAME", DbDataType.Char);
             sqlParser.Sql(@"   AND A.IS_ENABLE = '1'
                         ");
             return (sqlParser.Query(dicParam, tran).Rows.Count > 0);
