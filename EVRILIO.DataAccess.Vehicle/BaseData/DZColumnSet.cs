@@ -38,7 +38,7 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
                    AND B.LOOKUP_TYPE_CODE = 'VE0255'
                         ");
             spClient.Sql("LOOKUP_VALUE_CODE", "  AND B.LOOKUP_VALUE_CODE = @LOOKUP_VALUE_CODE ");
-            spClient.Sql("CAR_BRAND_CODE", "  AND B.LOOKUP_VALUE_CODE = @LOOKUP_VALUE_CODE ");
+            spClient.Sql("CAR_BRAND_CODE", "  AND B.CAR_BRAND_CODE = @CAR_BRAND_CODE ");
             spClient.Like("ZCOLUMN_NAME", "  AND A.ZCOLUMN_NAME LIKE @ZCOLUMN_NAME ");
             spClient.Sql("ORDER_NO", "  AND A.ORDER_NO = @ORDER_NO ");
             spClient.Sql("IS_ENABLE", "  AND A.IS_ENABLE = @IS_ENABLE ");
