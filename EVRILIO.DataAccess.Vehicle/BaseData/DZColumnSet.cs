@@ -82,7 +82,7 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
             // A non-empty UPDATE_CONTROL_ID means an edit, and no token means an insert. The
             // update matches the row only while its stored token still equals the one the caller
             // read. The update then writes a new SYS_GUID(), so a second save with the same token
-            // matches zero rows.
+            // matches zero rows and is refused.
             if (dicParam.ContainsKey("UPDATE_CONTROL_ID") &&  dicParam["UPDATE_CONTROL_ID"] != null && dicParam["UPDATE_CONTROL_ID"].ToString()!="")
                 
               {
@@ -98,6 +98,10 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
                  AND A.UPDATE_CONTROL_ID = @UPDATE_CONTROL_ID ";
 
                 cout = SqlQueryParser.Update(updateSql, dicParam, tran, "ZCOLUMN_TYPE", "ZCOLUMN_NAME", "ORDER_NO", "IS_ENABLE", "USER_ID", "COLUMN_ID", "UPDATE_CONTROL_ID");
+                if (cout == 0)
+                {
+                    throw new DataAccessException("可能数据已经被修改，请刷新后重试！");
+                }
             }
             else
             {
