@@ -232,9 +232,7 @@ A.LINK_MAN_TYPE
 
             string delSql = @"     DELETE FROM T_MDM_ORG_DLR_LINK_INFO C WHERE 1=1 AND  C.DLR_ID=@DLR_ID AND C.LINK_MAN_TYPE ='8' ";
             int resultDel = SqlQueryParser.Update(delSql, dicParam, tran, "DLR_ID");
-            if (resultDel > 0)
-            {
-                string dlrLinkSql = @" INSERT INTO T_MDM_ORG_DLR_LINK_INFO
+            string dlrLinkSql = @" INSERT INTO T_MDM_ORG_DLR_LINK_INFO
                                   (DLR_LINK_INFO_ID,
                                    DLR_ID,
                                    LINK_MAN_TYPE,
@@ -267,8 +265,7 @@ A.LINK_MAN_TYPE
                                    SYSDATE,
                                    SYS_GUID()
 )";
-                SqlQueryParser.Update(dlrLinkSql, dicParam, tran, "DLR_ID", "LINK_MAN_NAME3", "LINK_MAN_PHONE3", "LINK_MAN_MOBIL3", "EMAIL3", "LINK_MAN_ADDR3", "LINK_MAN_ZIP3", "USER_ID");
-            }
+            SqlQueryParser.Update(dlrLinkSql, dicParam, tran, "DLR_ID", "LINK_MAN_NAME3", "LINK_MAN_PHONE3", "LINK_MAN_MOBIL3", "EMAIL3", "LINK_MAN_ADDR3", "LINK_MAN_ZIP3", "USER_ID");
         }
 
         /// <summary>
