@@ -106,7 +106,7 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
             iResult = UpdateCarMoveStatusToOld(tran, dicData);
 
             #endregion 
-            //变更日志 RETDLRFI  代理商居间驳回
+            //变更日志 RETREJECT  代理商居间驳回
             Dictionary<string, string> dic = new Dictionary<string, string>();
             dic["DLR_ID"] = dicData["DLR_ID"].ToString();
             dic["CHANGE_EMP_ID"] = dicData["EMP_ID"].ToString();
@@ -120,7 +120,7 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
             dic["CHANGE_BILL_ID"] = dicData["PUR_RETURN_ID"].ToString();
             dic["CHANGE_BILL_CODE"] = dicData["PUR_RETURN_CODE"].ToString();
             dic["CHANGE_BILL_TYPE"] = "4";
-            dic["CHANGE_TYPE_ID"] = "RETDLRFI"; //驳回
+            dic["CHANGE_TYPE_ID"] = "RETREJECT"; //驳回
             dCarChange.AddCarChangeRecord(tran, dic);
         }
         #endregion
@@ -218,8 +218,6 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
             #region 插入变更日志RETDLRFI 代理商财务审核
             //变更日志 RETDLRFI  代理商财务审核
             Dictionary<string, string> dic = new Dictionary<string, string>();
-            // This logs the same change type RETDLRFI as the dealer-side reject. Entries from the
-            // two steps can be told apart only by the other fields.
             dic["DLR_ID"] = dicData["DLR_ID"].ToString();
             dic["CHANGE_EMP_ID"] = dicData["EMP_ID"].ToString();
             dic["TAGET_PLACE_ID"] = dicData["DLR_ID"].ToString();

@@ -756,5 +756,26 @@ namespace EVRILIO.Tests
                     delete from t_ve_bu_sale_order where sale_order_id = 'SORQ5'; delete from t_ve_bu_outstanding where sale_order_code = 'SOCRQ5'");
             }
         }
+
+        [Fact]
+        public void DealerRejectOfAPendingReturnIsLoggedAsARejection()
+        {
+            Execute(@"insert into t_ve_bu_pur_return_order (pur_return_id, pur_return_code, dlr_id, return_status, update_control_id) values ('PRB31', 'PRCB31', 'DB31', '100', 'MB31');
+                insert into t_ve_bu_pur_return_order_d (pur_return_d_id, pur_return_id, car_id, return_status, update_control_id) values ('PRDB31', 'PRB31', 'CARB31', '100', 'DB31');
+                insert into t_mdm_dlr_car_store (car_store_id, car_id, vin, dlr_id, move_state, pre_move_state, update_control_id) values ('CSB31', 'CARB31', 'VINB31', 'DB31', 'PR100', 'PM910', 'KB31');
+                insert into t_mdm_org_dlr (dlr_id, dlr_short_name) values ('DB31', '店B31')");
+            try
+            {
+                InTransaction(tran => new DPurReturnOrder().RejectPurReturnOrder(tran, Values("PUR_RETURN_ID", "PRB31", "PUR_RETURN_CODE", "PRCB31", "EMP_ID", "E001", "M_UPDATE_CONTROL_ID", "MB31",
+                    "D_UPDATE_CONTROL_ID", "DB31", "DLR_ID", "DB31", "RETURN_DLR_ID", "DB31", "CAR_ID", "CARB31", "VIN", "VINB31", "CAR_BRAND_CODE", "NISSAN", "UPDATE_CONTROL_CAR_STORE_ID", "KB31")));
+                // the dealer's rejection is not logged as the finance approval RETDLRFI
+                Assert.Equal("RETREJECT", Assert.Single(Query("select change_type_id from t_ve_db_car_r where car_id = 'CARB31'").Rows.Cast<DataRow>())[0]);
+            }
+            finally
+            {
+                Execute(@"delete from t_ve_bu_pur_return_order where pur_return_id = 'PRB31'; delete from t_ve_bu_pur_return_order_d where pur_return_id = 'PRB31';
+                    delete from t_mdm_dlr_car_store where car_id = 'CARB31'; delete from t_ve_db_car_r where car_id = 'CARB31'; delete from t_mdm_org_dlr where dlr_id = 'DB31'");
+            }
+        }
     }
 }
