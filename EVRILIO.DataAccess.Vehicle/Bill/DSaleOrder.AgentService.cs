@@ -615,7 +615,7 @@ NVL(A.FACT_PRICE,0)+NVL(B.SUM_DUE_AMOUNT,0)+NVL(D.AGENT_DUE_AMOUNT,0)+NVL(SO.INS
                         ON A.SALE_ORDER_D_ID = B.SALE_ORDER_D_ID
                           LEFT JOIN T_VE_BU_SALE_ACCE_RETURN C /*精品销售退货单*/
                         ON A.SALE_ORDER_D_ID = C.SALE_ORDER_D_ID
-                        AND C.RETRUN_SALE_STATE = '' /*精品退货状态*/
+                        AND C.RETRUN_SALE_STATE IS NULL /*精品退货状态*/
                           LEFT JOIN T_VE_BU_SALE_ORDER_AGENT D /*代办服务销售单*/
                         ON A.SALE_ORDER_D_ID = D.SALE_ORDER_D_ID
                           LEFT JOIN T_VE_BU_INSURE_SALE_ORDER SO /*保险*/

@@ -329,5 +329,21 @@ namespace EVRILIO.Tests
                 DBVairable.UpdateDataByVairable("delete from t_ve_bu_sale_order where sale_order_id = 'SO820'; delete from t_ve_bu_sale_order_d where sale_order_id = 'SO820'", new Dictionary<string, string>(), "");
             }
         }
+
+        [Fact]
+        public void ChargeItemsCarryTheAccessoryReturnOfTheLine()
+        {
+            DBVairable.UpdateDataByVairable(@"insert into t_ve_bu_sale_order_d (sale_order_d_id, sale_order_id, fact_price, is_enable) values ('SODB32', 'SOB32', 100000, '1');
+                insert into t_ve_bu_sale_acce_return (sale_order_d_id, return_amount, is_enable) values ('SODB32', 800, '1')", new Dictionary<string, string>(), "");
+            try
+            {
+                DataTable items = InTransaction(tran => new DSaleOrder().QuerySaleOrderChargeItems(tran, Values("SALE_ORDER_D_ID", "SODB32")));
+                Assert.Equal(800m, Assert.Single(items.Rows.Cast<DataRow>())["RETURN_AMOUNT"]);
+            }
+            finally
+            {
+                DBVairable.UpdateDataByVairable("delete from t_ve_bu_sale_order_d where sale_order_d_id = 'SODB32'; delete from t_ve_bu_sale_acce_return where sale_order_d_id = 'SODB32'", new Dictionary<string, string>(), "");
+            }
+        }
     }
 }
