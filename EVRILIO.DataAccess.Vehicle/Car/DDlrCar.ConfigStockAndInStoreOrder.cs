@@ -122,7 +122,10 @@ namespace EVRILIO.DataAccess.Vehicle.Car
                                              WHERE POD.VIN = B.VIN
                                                AND POD.PUR_STATUS = '700'  "
                     );
-                sql.Sql(StringHelper.GetQueryConditionUseOr(dicParam["DLR_ID_LIST"].ToString(), " POD.DLR_ID", 600));
+                if (dicParam.ContainsKey("DLR_ID_LIST") && !string.IsNullOrEmpty(dicParam["DLR_ID_LIST"]))
+                {
+                    sql.Sql(StringHelper.GetQueryConditionUseOr(dicParam["DLR_ID_LIST"].ToString(), " POD.DLR_ID", 600));
+                }
                 sql.Sql("))))");
             }
             if (dicParam.ContainsKey("K") && !string.IsNullOrEmpty(dicParam["K"]))
@@ -140,7 +143,10 @@ namespace EVRILIO.DataAccess.Vehicle.Car
                                                   WHERE POD.VIN = B.VIN
                                                     AND POD.PUR_STATUS IN ('700', '800', '910', '990')  "
                     );
-                sql.Sql(StringHelper.GetQueryConditionUseOr(dicParam["DLR_ID_LIST"].ToString(), " POD.DLR_ID", 600));
+                if (dicParam.ContainsKey("DLR_ID_LIST") && !string.IsNullOrEmpty(dicParam["DLR_ID_LIST"]))
+                {
+                    sql.Sql(StringHelper.GetQueryConditionUseOr(dicParam["DLR_ID_LIST"].ToString(), " POD.DLR_ID", 600));
+                }
                 sql.Sql(")))))");
             }
             if (dicParam.ContainsKey("F") && !string.IsNullOrEmpty(dicParam["F"]))
@@ -159,7 +165,10 @@ namespace EVRILIO.DataAccess.Vehicle.Car
                                           AND NVL(SD.ABNORMAL_TYPE,'0')='0'
                                           AND NVL(SD.ABNORMAL_STATE,'0')='0'
                         ");
-                sql.Sql(StringHelper.GetQueryConditionUseOr(dicParam["DLR_ID_LIST"].ToString(), " SM.DLR_ID", 600));
+                if (dicParam.ContainsKey("DLR_ID_LIST") && !string.IsNullOrEmpty(dicParam["DLR_ID_LIST"]))
+                {
+                    sql.Sql(StringHelper.GetQueryConditionUseOr(dicParam["DLR_ID_LIST"].ToString(), " SM.DLR_ID", 600));
+                }
                 sql.Sql("))");
             }
             if (dicParam.ContainsKey("R") && !string.IsNullOrEmpty(dicParam["R"]))
@@ -169,7 +178,10 @@ namespace EVRILIO.DataAccess.Vehicle.Car
                                          FROM T_VE_BU_PUR_ORDER_D POD
                                         WHERE POD.VIN = B.VIN
                                           AND POD.PUR_STATUS = '700'");
-                sql.Sql(StringHelper.GetQueryConditionUseOr(dicParam["DLR_ID_LIST"].ToString(), " POD.DLR_ID", 600));
+                if (dicParam.ContainsKey("DLR_ID_LIST") && !string.IsNullOrEmpty(dicParam["DLR_ID_LIST"]))
+                {
+                    sql.Sql(StringHelper.GetQueryConditionUseOr(dicParam["DLR_ID_LIST"].ToString(), " POD.DLR_ID", 600));
+                }
                 sql.Sql(")) ");
             }
 
@@ -216,7 +228,10 @@ namespace EVRILIO.DataAccess.Vehicle.Car
                                           FROM T_MDM_DLR_CAR_STORE CS
                                          WHERE CS.VIN = A.VIN
                                            ");
-            sql.Sql(StringHelper.GetQueryConditionUseOr(dicParam["DLR_ID_LIST"].ToString().Trim(), " CS.DLR_ID", 600));
+            if (dicParam.ContainsKey("DLR_ID_LIST") && !string.IsNullOrEmpty(dicParam["DLR_ID_LIST"]))
+            {
+                sql.Sql(StringHelper.GetQueryConditionUseOr(dicParam["DLR_ID_LIST"].ToString().Trim(), " CS.DLR_ID", 600));
+            }
             sql.Sql(") ");
 
             if (dicParam.ContainsKey("CAR_BRAND_CODE")
@@ -283,9 +298,9 @@ namespace EVRILIO.DataAccess.Vehicle.Car
                                                   AND O.SALE_TYPE_ID IN ('4')) OR ("
                     );
 
+                sql.Sql(" 1=1 ");
                 if (dicParam.ContainsKey("DLR_ID_LIST") && !string.IsNullOrEmpty(dicParam["DLR_ID_LIST"]))
                 {
-                    sql.Sql(" 1=1 ");
                     sql.Sql(StringHelper.GetQueryConditionUseOr(dicParam["DLR_ID_LIST"].ToString().Trim(), " A.HOUSE_DLR_ID", 600));
                     sql.Sql(" ");
                 }
@@ -309,7 +324,10 @@ namespace EVRILIO.DataAccess.Vehicle.Car
                                                   WHERE POD.VIN = B.VIN
                                                     AND POD.PUR_STATUS IN ('700', '800', '910', '990')  "
                 );
-                sql.Sql(StringHelper.GetQueryConditionUseOr(dicParam["DLR_ID_LIST"].ToString(), " POD.DLR_ID", 600));
+                if (dicParam.ContainsKey("DLR_ID_LIST") && !string.IsNullOrEmpty(dicParam["DLR_ID_LIST"]))
+                {
+                    sql.Sql(StringHelper.GetQueryConditionUseOr(dicParam["DLR_ID_LIST"].ToString(), " POD.DLR_ID", 600));
+                }
                 sql.Sql(")))))");
             }
             if (dicParam.ContainsKey("F") && !string.IsNullOrEmpty(dicParam["F"]))
@@ -328,7 +346,10 @@ namespace EVRILIO.DataAccess.Vehicle.Car
                                           AND NVL(SD.ABNORMAL_TYPE,'0')='0'
                                           AND NVL(SD.ABNORMAL_STATE,'0')='0'
                         ");
-                sql.Sql(StringHelper.GetQueryConditionUseOr(dicParam["DLR_ID_LIST"].ToString(), " SM.DLR_ID", 600));
+                if (dicParam.ContainsKey("DLR_ID_LIST") && !string.IsNullOrEmpty(dicParam["DLR_ID_LIST"]))
+                {
+                    sql.Sql(StringHelper.GetQueryConditionUseOr(dicParam["DLR_ID_LIST"].ToString(), " SM.DLR_ID", 600));
+                }
                 sql.Sql("))");
             }
             if (dicParam.ContainsKey("R") && !string.IsNullOrEmpty(dicParam["R"]))
@@ -338,7 +359,10 @@ namespace EVRILIO.DataAccess.Vehicle.Car
                                          FROM T_VE_BU_PUR_ORDER_D POD
                                         WHERE POD.VIN = B.VIN
                                           AND POD.PUR_STATUS = '700'");
-                sql.Sql(StringHelper.GetQueryConditionUseOr(dicParam["DLR_ID_LIST"].ToString(), " POD.DLR_ID", 600));
+                if (dicParam.ContainsKey("DLR_ID_LIST") && !string.IsNullOrEmpty(dicParam["DLR_ID_LIST"]))
+                {
+                    sql.Sql(StringHelper.GetQueryConditionUseOr(dicParam["DLR_ID_LIST"].ToString(), " POD.DLR_ID", 600));
+                }
                 sql.Sql(")) ");
             }
 

@@ -777,5 +777,24 @@ namespace EVRILIO.Tests
                     delete from t_mdm_dlr_car_store where car_id = 'CARB31'; delete from t_ve_db_car_r where car_id = 'CARB31'; delete from t_mdm_org_dlr where dlr_id = 'DB31'");
             }
         }
+
+        [Fact]
+        public void DealerStockConfigIsQueriedWithoutADealerList()
+        {
+            Execute(@"insert into t_mdm_dlr_car_store (car_store_id, car_id, vin, dlr_id, move_state, assign_state) values ('CSB33', 'CARB33', 'VINB33', 'DB33', 'PM910', '0');
+                insert into t_mdm_dlr_car (vin, car_id, dlr_id, car_color_id, car_incolor_id) values ('VINB33', 'CARB33', 'DB33', 'COLB33', 'INCB33');
+                insert into t_mdm_car_color (car_color_id, car_color_name) values ('COLB33', '白B33');
+                insert into t_mdm_car_incolor (car_incolor_id, car_incolor_name) values ('INCB33', '米B33')");
+            try
+            {
+                DataTable dt = new DDlrCar().QueryDlrCarConfigStore(Values("M", "M", "K", "K", "A", "A", "F", "F", "S", "S", "R", "R"));
+                Assert.Equal("米B33", Assert.Single(dt.Rows.Cast<DataRow>(), r => "白B33".Equals(r["CAR_COLOR_NAME"]))["CAR_INCOLOR_NAME"]);
+            }
+            finally
+            {
+                Execute(@"delete from t_mdm_dlr_car_store where car_id = 'CARB33'; delete from t_mdm_dlr_car where car_id = 'CARB33';
+                    delete from t_mdm_car_color where car_color_id = 'COLB33'; delete from t_mdm_car_incolor where car_incolor_id = 'INCB33'");
+            }
+        }
     }
 }
