@@ -75,10 +75,6 @@ namespace EVRILIO.DataAccess.Vehicle.Car
             //没有获取到车辆数据
             if (dt == null || dt.Rows.Count < 1) throw new DataAccessException("该VIN码在库存车中不存在！");
             dicParam["CAR_STORE_ID"] = dt.Rows[0]["CAR_STORE_ID"].ToString();
-            // The version token read here replaces any UPDATE_CONTROL_ID the caller passed, so the
-            // update below only guards against changes made after this read, not since the
-            // caller's own read.
-            dicParam["UPDATE_CONTROL_ID"] = dt.Rows[0]["UPDATE_CONTROL_ID"].ToString();
 
             #endregion
             #region 更新库存车信息

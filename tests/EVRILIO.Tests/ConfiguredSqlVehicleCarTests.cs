@@ -796,5 +796,22 @@ namespace EVRILIO.Tests
                     delete from t_mdm_car_color where car_color_id = 'COLB33'; delete from t_mdm_car_incolor where car_incolor_id = 'INCB33'");
             }
         }
+
+        [Fact]
+        public void CarBackFromTemporaryIssueWithAStaleStampIsRefused()
+        {
+            Execute("insert into t_mdm_dlr_car_store (car_store_id, car_id, vin, dlr_id, move_state, is_enable, update_control_id) values ('CSB34', 'CARB34', 'VINB34', 'DB34', 'DS012', '1', 'NEWB34')");
+            try
+            {
+                // another user changed the car after the caller read it under OLDB34
+                Assert.Throws<ConcurrencyException>(() => InTransaction(tran => new DDlrCar().UpdateDlrCarStoreForTempIn(tran, Values("CAR_ID", "CARB34", "UPDATE_CONTROL_ID", "OLDB34",
+                    "CAR_STOCK_HOUSE_ID", "HB34", "CAR_STOCK_AREA_ID", "AB34", "CAR_STOCK_PLACE_ID", "PB34", "CURRENT_MOVE_STATE", "DS012"))));
+                Assert.Equal("DS012", Query("select move_state from t_mdm_dlr_car_store where car_store_id = 'CSB34'").Rows[0][0]);
+            }
+            finally
+            {
+                Execute("delete from t_mdm_dlr_car_store where car_store_id = 'CSB34'");
+            }
+        }
     }
 }
