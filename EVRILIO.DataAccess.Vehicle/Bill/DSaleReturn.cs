@@ -1129,18 +1129,15 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
             string assignState=StringHelper.ToString(dt.Rows[0]["ASSIGN_STATE"]);
             string saleState=StringHelper.ToString(dt.Rows[0]["SALE_ORDER_STATE"]);
             // A row with a VIN takes the first branch and only needs zero contract money received;
-            // without a VIN the stock row from the left join is also checked, and MOVE_STATE must
-            // equal PM910. Only the first returned row is examined, even if the join produces
-            // several.
+            // without a VIN there is no stock row to check, so the same condition decides. Only
+            // the first returned row is examined, even if the join produces several.
             if (!StringHelper.IsNullOrEmpty(dt.Rows[0]["VIN"]))//有VIN,是大客户，订单未交车前的销退继续其原来的逻辑
             {
                 return recePrice==0;
             }
             else//大客户下单报价之前订单没有VIN,就没有仓库信息
             {
-                // When the left join finds no stock row, MOVE_STATE is null and this branch
-                // returns false.
-                return recePrice==0 && moveState=="PM910";
+                return recePrice==0;
             }
         }
 

@@ -345,5 +345,23 @@ namespace EVRILIO.Tests
                 DBVairable.UpdateDataByVairable("delete from t_ve_bu_sale_order_d where sale_order_d_id = 'SODB32'; delete from t_ve_bu_sale_acce_return where sale_order_d_id = 'SODB32'", new Dictionary<string, string>(), "");
             }
         }
+
+        [Fact]
+        public void OrderLineWithoutAVinAndNothingReceivedCanBeRestockedAndRefunded()
+        {
+            DBVairable.UpdateDataByVairable(@"insert into t_ve_bu_sale_order (sale_order_id, dlr_id) values ('SOB46', 'DB46');
+                insert into t_ve_bu_sale_order_d (sale_order_d_id, sale_order_id, sale_order_state) values ('SODB46', 'SOB46', '01');
+                insert into t_ve_bu_sale_return_order (sale_order_retrun_id, sale_order_d_id, return_state) values ('SRB46', 'SODB46', '1')", new Dictionary<string, string>(), "");
+            try
+            {
+                // a big customer's line before quoting has no VIN, so no stock row to look at
+                Assert.True(InTransaction(tran => new DSaleReturn().CanReinstoreAndRefund(tran, Values("SALE_ORDER_D_ID", "SODB46"))));
+            }
+            finally
+            {
+                DBVairable.UpdateDataByVairable(@"delete from t_ve_bu_sale_order where sale_order_id = 'SOB46'; delete from t_ve_bu_sale_order_d where sale_order_d_id = 'SODB46';
+                    delete from t_ve_bu_sale_return_order where sale_order_retrun_id = 'SRB46'", new Dictionary<string, string>(), "");
+            }
+        }
     }
 }
