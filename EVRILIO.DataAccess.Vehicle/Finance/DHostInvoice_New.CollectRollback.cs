@@ -296,6 +296,21 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                         dicPara["USER_ID"] = dicParas["USER_ID"];
                         dicPara["COLLECT_INVOICE_M_ID"] = collect_id;
                         dicPara["INVOICE_APPLY_STATUS"] =collectStatus;
+                        // The details are found through M.COLLECT_INVOICE_ID, which the header
+                        // update below clears, so they are updated first. Neither row count here
+                        // is checked.
+                        updateSql = @"UPDATE T_VE_BU_INV_APPLY_D D
+                                       SET D.INVOICE_APPLY_STATUS = @INVOICE_APPLY_STATUS /*状态*/,
+                                           D.MODIFIER             = @USER_ID /*最后更新人员*/,
+                                           D.LAST_UPDATED_DATE    = SYSDATE /*最后更新时间*/,
+                                           D.UPDATE_CONTROL_ID    = SYS_GUID() /*并发控制字段*/
+                                     WHERE 1 = 1
+                                       AND D.IS_ENABLE = '1'
+                                       AND EXISTS (SELECT *
+                                              FROM T_VE_BU_INV_APPLY_M M
+                                             WHERE D.INV_APPLY_M_ID = M.INV_APPLY_M_ID
+                                               AND M.COLLECT_INVOICE_ID = @COLLECT_INVOICE_M_ID)";
+                        iTotal1 = SqlQueryParser.Update(updateSql, dicPara, tran, "INVOICE_APPLY_STATUS", "USER_ID", "COLLECT_INVOICE_M_ID"); 
                         // The EXISTS clause requires the collect form's own UPDATE_CONTROL_ID to
                         // match. So the token is that of the collect form, not of the apply forms,
                         // and it must be checked before the collect form is disabled and gets a
@@ -313,20 +328,6 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                                            AND M.COLLECT_INVOICE_M_ID = @COLLECT_INVOICE_M_ID
                                            AND M.UPDATE_CONTROL_ID = @UPDATE_CONTROL_ID)";
                         iTotal1 = SqlQueryParser.Update(updateSql, dicPara, tran, "INVOICE_APPLY_STATUS","USER_ID","UPDATE_CONTROL_ID" ,"COLLECT_INVOICE_M_ID");
-                        // The details are found through M.COLLECT_INVOICE_ID, which the statement
-                        // above has just cleared. Neither row count here is checked.
-                        updateSql = @"UPDATE T_VE_BU_INV_APPLY_D D
-                                       SET D.INVOICE_APPLY_STATUS = @INVOICE_APPLY_STATUS /*状态*/,
-                                           D.MODIFIER             = @USER_ID /*最后更新人员*/,
-                                           D.LAST_UPDATED_DATE    = SYSDATE /*最后更新时间*/,
-                                           D.UPDATE_CONTROL_ID    = SYS_GUID() /*并发控制字段*/
-                                     WHERE 1 = 1
-                                       AND D.IS_ENABLE = '1'
-                                       AND EXISTS (SELECT *
-                                              FROM T_VE_BU_INV_APPLY_M M
-                                             WHERE D.INV_APPLY_M_ID = M.INV_APPLY_M_ID
-                                               AND M.COLLECT_INVOICE_ID = @COLLECT_INVOICE_M_ID)";
-                        iTotal1 = SqlQueryParser.Update(updateSql, dicPara, tran, "INVOICE_APPLY_STATUS", "USER_ID", "COLLECT_INVOICE_M_ID"); 
                         break;
                     case 4://退到发票申请单
                         

@@ -169,6 +169,20 @@ namespace EVRILIO.Tests
             });
         }
 
+        [Fact]
+        public void RedCollectRollbackStepsTheApplicationLinesBackToo()
+        {
+            RolledBack(tran =>
+            {
+                Gateway.Default.FromCustomSql("INSERT INTO T_VE_BU_INV_COLLECT_M (COLLECT_INVOICE_M_ID, COLLECT_BILL_NO, ASTATUS, UPDATE_CONTROL_ID) VALUES ('C8970', 'CB8970', '20', 'X8970')").SetTransaction(tran).ExecuteNonQuery();
+                Gateway.Default.FromCustomSql("INSERT INTO T_VE_BU_INV_COLLECT_D (COLLECT_INVOICE_D_ID, COLLECT_INVOICE_M_ID) VALUES ('CD8970', 'C8970')").SetTransaction(tran).ExecuteNonQuery();
+                Gateway.Default.FromCustomSql("INSERT INTO T_VE_BU_INV_APPLY_M (INV_APPLY_M_ID, COLLECT_INVOICE_ID, INVOICE_APPLY_STATUS) VALUES ('M8970', 'C8970', '20')").SetTransaction(tran).ExecuteNonQuery();
+                Gateway.Default.FromCustomSql("INSERT INTO T_VE_BU_INV_APPLY_D (INV_APPLY_D_ID, INV_APPLY_M_ID, INVOICE_APPLY_STATUS) VALUES ('D8970', 'M8970', '20')").SetTransaction(tran).ExecuteNonQuery();
+                new DHostInvoice_New().CollectInvoiceRollback(tran, Values("COLLECT_INVOICE_M_ID", "C8970", "STATUS", "20", "INVOICE_TYPE", "red", "UPDATE_CONTROL_ID", "X8970", "USER_ID", "U001"));
+                Assert.Equal(new[] { "4|4" }, Rows(tran, "SELECT M.INVOICE_APPLY_STATUS, D.INVOICE_APPLY_STATUS FROM T_VE_BU_INV_APPLY_M M, T_VE_BU_INV_APPLY_D D WHERE M.INV_APPLY_M_ID = 'M8970' AND D.INV_APPLY_D_ID = 'D8970'"));
+            });
+        }
+
         private static string[] Cells(DataTable table, params string[] columns)
         {
             return table.Rows.Cast<DataRow>().Select(r => string.Join("|", columns.Select(c => r[c]))).ToArray();
