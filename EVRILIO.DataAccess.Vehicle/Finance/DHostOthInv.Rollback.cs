@@ -117,7 +117,7 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                     #region 
                     invOthStatusThen = "20"; //已汇总
                     oroferOthStatus = "20"; //已汇总
-                    canDelInv = 2;  //发票汇总单的ID留空
+                    canDelInv = 2;  //发票状态回退，保留汇总单ID
                     canDelCollect = 1;//修改汇总单状态为已汇总
                     #endregion
                     break;
@@ -125,7 +125,7 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                     #region 
                     invOthStatusThen = "25"; //销售数据已导出
                     oroferOthStatus = "25"; //;销售数据已导出
-                    canDelInv = 2;  //发票汇总单的ID留空
+                    canDelInv = 2;  //发票状态回退，保留汇总单ID
                     canDelCollect = 1;//修改汇总单状态为已导出
                     #endregion
                     break;
@@ -133,7 +133,7 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                     #region 
                     invOthStatusThen = "25"; //销售数据已导出
                     oroferOthStatus = "25"; //;销售数据已导出
-                    canDelInv = 2;  //发票汇总单的ID留空
+                    canDelInv = 2;  //发票状态回退，保留汇总单ID
                     canDelCollect = 3;//清空汇总单发票流水号，修改汇总单状态
                     #endregion
                     break;
@@ -143,7 +143,7 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                     #region 更改为提交接口，原来该接口被删除。
                     invOthStatusThen = "35"; //已提交
                     oroferOthStatus = "35"; //已提交
-                    canDelInv = 2;  //发票汇总单的ID留空
+                    canDelInv = 2;  //发票状态回退，保留汇总单ID
                     canDelCollect = 4;//清空发票号，订单状态置为已提交
                     #endregion
                     break;
@@ -151,7 +151,7 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                     #region 
                     invOthStatusThen = "40"; //已发送
                     oroferOthStatus = "40"; //已发送
-                    canDelInv = 2;  //发票汇总单的ID留空
+                    canDelInv = 2;  //发票状态回退，保留汇总单ID
                     canDelCollect = 1;//修改汇总单状态
                     #endregion
                     break;
@@ -159,7 +159,7 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                     #region 
                     invOthStatusThen = "45";
                     oroferOthStatus = "45";
-                    canDelInv = 2;  //发票汇总单的ID留空
+                    canDelInv = 2;  //发票状态回退，保留汇总单ID
                     canDelCollect = 1;//修改汇总单状态
                     #endregion
                     break;
@@ -168,7 +168,7 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                     #region 
                     invOthStatusThen = "45";
                     oroferOthStatus = "45";
-                    canDelInv = 2;  //发票汇总单的ID留空
+                    canDelInv = 2;  //发票状态回退，保留汇总单ID
                     canDelCollect = 1;//修改汇总单状态
                     #endregion
                     break;
@@ -176,8 +176,9 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                     throw new Exception("@未知单据类型无法进行回退！");
             }
             // Invoice-side action. 1 updates one invoice's status with a concurrency check. 2
-            // detaches every invoice in the batch. 3 deletes the invoice. 5 resets the status and
-            // refunds. The batch-side switch runs afterwards using the same dicParas values.
+            // steps back every invoice in the batch, detaching them when the batch is deleted. 3
+            // deletes the invoice. 5 resets the status and refunds. The batch-side switch runs
+            // afterwards using the same dicParas values.
             // For canDelCollect 2 the batch number is read here, while the invoices are still linked.
             if (canDelCollect == 2)
             {
@@ -212,13 +213,13 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                     dicValue["INV_OTH_STATUS"] = invOthStatusNow;
                     dicValue["OTH_INV_COLLECT_ID"] = othInvCollectId;
                     dicValue["MODIFIER"] = dicParas["USER_ID"];
-                    // OTH_INV_COLLECT_ID = '' clears the link. Any later query that joins by
-                    // collect ID will no longer find these invoices.
+                    // The link is cleared only when the batch itself is deleted (canDelCollect 2).
+                    // A batch that only steps back a status keeps its invoices.
                     sql = @"UPDATE T_VE_BU_OTH_INV
                                SET INV_OTH_STATUS     = @INV_OTH_STATUS_ROLLBACK /*状态*/,
                                    MODIFIER           = @MODIFIER /*最后更新人员*/,
                                    LAST_UPDATED_DATE  = SYSDATE /*最后更新时间*/,
-                                   OTH_INV_COLLECT_ID = '',
+                                   OTH_INV_COLLECT_ID = " + (canDelCollect == 2 ? "''" : "OTH_INV_COLLECT_ID") + @",
                                    UPDATE_CONTROL_ID  = SYS_GUID() /*并发控制字段*/
                              WHERE 1 = 1
                                AND IS_ENABLE = '1'

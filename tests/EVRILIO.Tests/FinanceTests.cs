@@ -162,6 +162,19 @@ namespace EVRILIO.Tests
         }
 
         [Fact]
+        public void OtherCollectRolledBackFromExportedKeepsItsInvoices()
+        {
+            RolledBack(tran =>
+            {
+                DBVairable.UpdateDataByVairableWithTrans(@"insert into t_ve_bu_oth_inv_collect (oth_inv_collect_id, astatus, is_enable, update_control_id) values ('FC41', '25', '1', 'C1');
+                    insert into t_ve_bu_oth_inv (inv_oth_id, oth_inv_collect_id, inv_oth_status, is_enable, update_control_id) values ('FI41', 'FC41', 25, '1', 'C1')", new Dictionary<string, string>(), "", tran);
+                new DHostOthInv().FinanceOtherInvoiceRollback(tran, Values("OTH_INV_COLLECT_ID", "FC41", "STATUS", "25", "UPDATE_CONTROL_ID", "C1", "USER_ID", "U001", "DLR_ACCOUNT_CODE", "1"));
+                Assert.Equal(new object[] { 20m, "FC41", "20" }, Query(tran, @"select i.inv_oth_status, i.oth_inv_collect_id, c.astatus from t_ve_bu_oth_inv i, t_ve_bu_oth_inv_collect c
+                    where i.inv_oth_id = 'FI41' and c.oth_inv_collect_id = 'FC41'").Rows[0].ItemArray);
+            });
+        }
+
+        [Fact]
         public void InvoiceExpressIsAddedUnderItsCollectBillWhateverTheCulture()
         {
             Execute("insert into t_ve_bu_inv_collect_m (collect_invoice_m_id, collect_bill_no, apply_dlr_id, invoice_no, car_brand_code, is_enable) values ('FM05', 'HZF05', 'DF05', 'FP05', '1', '1')");
