@@ -266,5 +266,23 @@ namespace EVRILIO.Tests
                 Execute("DELETE FROM T_MDM_ORG_DLR WHERE DLR_ID = 'D8962'");
             }
         }
+
+        [Fact]
+        public void SeriesKpiOfASecondaryDealerPickedAloneShowsOnItsParentsRow()
+        {
+            Execute("INSERT INTO T_MDM_ORG_DLR (DLR_ID, DLR_SHORT_NAME, PARENT_DLR_ID) VALUES ('D8971', '一网', 'D8971'), ('D8972', '二网', 'D8971')");
+            Execute("INSERT INTO T_VE_CAP_KPIS_DATE_SUM (KPIS_ID, DLR_ID, BASE_CAR_SERIES_CODE, KPIS_DATE, KPIS_VALUE) VALUES ('9', 'D8972', 'S8971', DATE '2024-03-05', 3)");
+            try
+            {
+                DataTable dt = (DataTable)new DKpiReportBySeries().QueryDlr(new Dictionary<string, object> { { "DLR_ID", "D8972" }, { "CAR_SERIES_CODE", "S8971" },
+                    { "START_DATE", "2024-03-01" }, { "END_DATE", "2024-03-31" } }, "9")["DT_RESULT"];
+                Assert.Equal(new[] { "一网|3" }, Cells(dt, "DLR_SHORT_NAME", "AMOUNT"));
+            }
+            finally
+            {
+                Execute("DELETE FROM T_VE_CAP_KPIS_DATE_SUM WHERE DLR_ID = 'D8972'");
+                Execute("DELETE FROM T_MDM_ORG_DLR WHERE DLR_ID IN ('D8971', 'D8972')");
+            }
+        }
     }
 }

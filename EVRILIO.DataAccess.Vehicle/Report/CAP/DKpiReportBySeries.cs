@@ -285,9 +285,10 @@ namespace EVRILIO.DataAccess.Vehicle.Report.CAP
                           GROUP BY DLR_SERIES_TMP.DLR_ID) TMP
                             ON TMP.DLR_ID = DLR.DLR_ID WHERE 1=1  ");
 
-            // The picked dealer list is applied again to the parent dealer. When CONTAIN_SECOND is
-            // not "TRUE", a row only appears if its parent is also in the list.
-            if (!StringHelper.IsNullOrEmpty(dicParam.SafeGet("DLR_ID")))
+            // With CONTAIN_SECOND "TRUE" the picked dealer list is applied again to the parent
+            // dealer. Otherwise the rows of picked secondary dealers are kept on their parent's
+            // row, even when the parent itself was not picked.
+            if (!StringHelper.IsNullOrEmpty(dicParam.SafeGet("DLR_ID")) && dicParam.ContainsKey("CONTAIN_SECOND") && dicParam["CONTAIN_SECOND"].ToString() == "TRUE")
             {
                 sbSQL.Append(StringHelper.GetQueryConditionUseOr(dicParam["DLR_ID"].ToString(), "DLR.DLR_ID", 600));
             }
