@@ -561,8 +561,8 @@ A.BILL_HOLD_BANK,
             return reMap;
         }
         /// <summary>
-        /// History bills for export. Unlike DataQueryHistory, this path includes the ORG_TYPE join,
-        /// so export and screen results can differ for the same filters.
+        /// History bills for export. As in DataQueryHistory, there is no ORG_TYPE join here, so the
+        /// export lists the same bills as the screen.
         /// </summary>
         private DataTable DataExportHistory(IDictionary<string, string> dicParam)
         {
@@ -571,8 +571,6 @@ A.BILL_HOLD_BANK,
             var sql = new SqlQueryParser();
 
 
-            // The INNER JOIN keeps only history bills whose DLR_ID matches a dealer with ORG_TYPE
-            // '1' or '3'.
             sql.Sql(@"SELECT
                            H.DLR_ACCOUNT_NAME AS 账户/*账户*/,
                            F_DB_GETLOOKVALUE('VE0158',A.BILL_STATE,''） AS 票据状态/*票据状态*/,
@@ -597,7 +595,6 @@ A.BILL_HOLD_BANK,
                         A.BILL_HOLD_ACCOUNT,
                            DECODE(E.SEND_FLAG,NULL,NULL,'1','已发送','未发送') AS 经销商贴息是否发送/*经销商贴息是否发送*/
                            FROM   T_FI_BILL_INFO_HIS A   
-                           INNER JOIN  T_MDM_ORG_DLR DLR ON DLR.DLR_ID=A.DLR_ID AND DLR.ORG_TYPE IN ('1','3')
                                RIGHT JOIN T_FI_ACCURAL E   ON A.BILL_INFO_ID=E.BILL_INFO_ID AND E.IS_ENABLE='1'
                                LEFT JOIN T_MDM_ORG_DLR G ON A.DLR_ID=G.DLR_ID
                                LEFT JOIN (SELECT X.DLR_ACCOUNT_ID, X.DLR_ACCOUNT_CODE, X.DLR_ACCOUNT_NAME

@@ -441,6 +441,23 @@ namespace EVRILIO.Tests
         }
 
         [Fact]
+        public void ShortQueryHistoryExportKeepsBillsOfDealersOfEveryOrgType()
+        {
+            Execute(@"insert into t_mdm_org_dlr (dlr_id, dlr_short_name, org_type) values ('DRVD14', '癸店', '2');
+                insert into t_fi_bill_info_his (bill_info_id, bill_no, dlr_id, amount, is_enable) values ('BRVD14', 'NRVD14', 'DRVD14', 1000, '1');
+                insert into t_fi_accural (dlr_accrual_id, bill_info_id, is_enable) values ('URVD14', 'BRVD14', '1')");
+            try
+            {
+                DataTable dt = new DDlrShortQuery().QueryDataExport(Values("DLR_ID", "DRVD14", "BILL_LIMITS", "2"));
+                Assert.Equal("NRVD14", Assert.Single(dt.Rows.Cast<DataRow>())["票据号码"]);
+            }
+            finally
+            {
+                Execute("delete from t_mdm_org_dlr where dlr_id = 'DRVD14'; delete from t_fi_bill_info_his where dlr_id = 'DRVD14'; delete from t_fi_accural where dlr_accrual_id = 'URVD14'");
+            }
+        }
+
+        [Fact]
         public void ReceiptThatIsTotalledIsNotRewritten()
         {
             Execute(@"insert into t_fi_bill_info (bill_info_id, bill_no, dlr_id, amount, bill_state, update_control_id) values ('BRVD16', 'NRVD16', 'DRVD16', 1000, '430007', 'C1');
