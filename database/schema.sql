@@ -1760,7 +1760,7 @@ CREATE TABLE t_fi_receipt (bill_info_id varchar, is_enable varchar, send_flag va
   total_no varchar, bank_serial_no varchar, gathering_date timestamp, modifier varchar, last_updated_date timestamp, creator varchar,
   total_date timestamp, certificate_no varchar, certificate_year varchar);
 CREATE TABLE t_fi_trusteeship (trusteeship_date timestamp, commission_date timestamp, bill_id varchar, is_enable varchar, trusteeship_id varchar,
-  update_control_id varchar, bill_hold_bank varchar, bill_hold_account varchar, modifier varchar, last_updated_date timestamp, creator varchar);
+  update_control_id varchar, modifier varchar, last_updated_date timestamp, creator varchar);
 CREATE TABLE t_ve_bu_credit_contract (contract_code varchar, credit_contract_id varchar, is_enable varchar);
 CREATE TABLE t_ve_bu_discount_order_tmp (discount_amount numeric, is_enable varchar, update_control_id varchar, discount_order_id varchar,
   car_brand_code varchar, dlr_id varchar, discount_order_code varchar, sdp_org_id varchar, creator varchar, created_date timestamp,
