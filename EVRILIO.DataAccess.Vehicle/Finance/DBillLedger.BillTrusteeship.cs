@@ -3,6 +3,7 @@ using System.Data;
 using System.Data.Common;
 using System.Collections.Generic;
 using System.Text;
+using System.Text.RegularExpressions;
 using EVRILIO.Tools;
 using EVRILIO.DataAccess.Common;
 namespace EVRILIO.DataAccess.Vehicle.Finance
@@ -147,10 +148,12 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                     sbSql.Append(" AND b.BILL_HOLD_BANK like '%'|| @BILL_HOLD_BANK || '%'");
                 }
 
-                if (dicData.ContainsKey("排序字段") && !string.IsNullOrEmpty(dicData["排序字段"]))
+                // A bound value would sort by a constant, so the sort column is put into the SQL
+                // text, and only a plain name of letters, digits and underscores is taken.
+                if (dicData.ContainsKey("排序字段") && !string.IsNullOrEmpty(dicData["排序字段"])
+                    && Regex.IsMatch(dicData["排序字段"], @"^[A-Za-z0-9_]+$"))
                 {
-                    sbSql.Append(" order by @排序字段");
-                    dics.Add("排序字段", dicData["排序字段"]);
+                    sbSql.Append(" order by " + dicData["排序字段"]);
                 }
 
                 dt = DBVairable.QueryDataByVairable(sbSql.ToString(), dics, dicData[StaticConstant.UNIQUE_FLAG].ToString(), null);

@@ -458,6 +458,21 @@ namespace EVRILIO.Tests
         }
 
         [Fact]
+        public void BillTrusteeshipListFollowsTheSortFieldAsked()
+        {
+            Execute("insert into t_fi_bill_info (bill_info_id, bill_no, dlr_id, amount) values ('BRVD15', 'NRVD15B', 'DRVD15', 1000), ('BRVD15A', 'NRVD15A', 'DRVD15', 2000)");
+            try
+            {
+                DataTable dt = new DBillLedger().QueryBillTrusteeship(null, Values("DLR_ID", "DRVD15", "排序字段", "BILL_NO"));
+                Assert.Equal(new object[] { "NRVD15A", "NRVD15B" }, dt.Rows.Cast<DataRow>().Select(r => r["BILL_NO"]).ToArray());
+            }
+            finally
+            {
+                Execute("delete from t_fi_bill_info where dlr_id = 'DRVD15'");
+            }
+        }
+
+        [Fact]
         public void ReceiptThatIsTotalledIsNotRewritten()
         {
             Execute(@"insert into t_fi_bill_info (bill_info_id, bill_no, dlr_id, amount, bill_state, update_control_id) values ('BRVD16', 'NRVD16', 'DRVD16', 1000, '430007', 'C1');
