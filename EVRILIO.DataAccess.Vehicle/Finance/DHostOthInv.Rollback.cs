@@ -202,6 +202,7 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                     dicValue["INV_OTH_ID"] = invOthId;
                     dicValue["INV_OTH_STATUS"] = invOthStatusThen;
                     canDelInv = UpdateOtherApplyInvoiceStatus(tran, dicValue);
+                    if (canDelInv <= 0) { throw new ConcurrencyException(); }
                     break;
                 // This updates every enabled invoice in the batch that is still at the current
                 // status, so several rows may change. No concurrency value is checked for the
@@ -294,10 +295,11 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                                AND IS_ENABLE = '1'
                                AND INV_OTH_ID = @INV_OTH_ID
                                AND UPDATE_CONTROL_ID = @UPDATE_CONTROL_ID";
-                    // The result count is not checked. If the concurrency value no longer matches,
-                    // zero rows change and the refund still goes ahead.
+                    // If the concurrency value no longer matches, zero rows change and no refund
+                    // is made.
                     int ret = SqlQueryParser.Update(sql, dicValue, tran, new string[] { "INV_OTH_ID", "UPDATE_CONTROL_ID",
                         "MODIFIER","INV_OTH_STATUS"});
+                    if (ret <= 0) { throw new ConcurrencyException(); }
                     //判断是否发票已扣款，若未扣款，则无需退款
                     if (dt != null && dt.Rows.Count > 0 && dt.Rows[0]["DEDUCT_DATE"].ToString().Trim() != "")
                     {
@@ -365,6 +367,7 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                     dicValue["OTH_INV_COLLECT_ID"] = othInvCollectId;
                     dicValue["ASTATUS"] = oroferOthStatus;
                     canDelCollect = UpdateOtherCollectInvoiceStatus(tran, dicValue);
+                    if (canDelCollect <= 0) { throw new ConcurrencyException(); }
                     break;
                 case 2:
                     dicValue.Clear();
@@ -407,9 +410,10 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                                          WHERE 1 = 1
                                            AND A.UPDATE_CONTROL_ID = @UPDATE_CONTROL_ID
                                            AND A.OTH_INV_COLLECT_ID = @OTH_INV_COLLECT_ID";
-                    // As in case 4, the affected-row count is stored but never compared with 1.
+                    // As in cases 1 and 4, zero rows means the batch changed since it was read.
                     canDelCollect = SqlQueryParser.Update(sql, dicValue, tran, new string[] { "ASTATUS", "MODIFIER",
                     "UPDATE_CONTROL_ID","OTH_INV_COLLECT_ID" });
+                    if (canDelCollect <= 0) { throw new ConcurrencyException(); }
                     break;
                 case 4: //清空发票号
                     dicValue.Clear();
@@ -428,10 +432,11 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
                                            AND A.OTH_INV_COLLECT_ID = @OTH_INV_COLLECT_ID";
                     canDelCollect = SqlQueryParser.Update(sql, dicValue, tran, new string[] { "ASTATUS", "MODIFIER",
                     "UPDATE_CONTROL_ID","OTH_INV_COLLECT_ID" });
+                    if (canDelCollect <= 0) { throw new ConcurrencyException(); }
                     break;
             }
-            // Success is reported whenever no exception was thrown, whether or not any rows
-            // changed.
+            // Success is reported whenever no exception was thrown. A stale concurrency value
+            // throws ConcurrencyException above.
             returnDate[MessageType.消息返回标记] = "1";
             returnDate[MessageType.用户提醒信息] = "回退成功！";
             return returnDate;

@@ -175,6 +175,19 @@ namespace EVRILIO.Tests
         }
 
         [Fact]
+        public void OtherInvoiceRollbackWithAStaleControlIdIsRefused()
+        {
+            RolledBack(tran =>
+            {
+                DBVairable.UpdateDataByVairableWithTrans(@"insert into t_ve_bu_oth_inv_collect (oth_inv_collect_id, astatus, is_enable, update_control_id) values ('FC42', '25', '1', 'C2');
+                    insert into t_ve_bu_oth_inv (inv_oth_id, oth_inv_collect_id, inv_oth_status, is_enable, update_control_id) values ('FI42', 'FC42', 25, '1', 'C2'), ('FI43', null, 5, '1', 'C2')", new Dictionary<string, string>(), "", tran);
+                DHostOthInv invoices = new DHostOthInv();
+                Assert.Throws<ConcurrencyException>(() => invoices.FinanceOtherInvoiceRollback(tran, Values("OTH_INV_COLLECT_ID", "FC42", "STATUS", "25", "UPDATE_CONTROL_ID", "C1", "USER_ID", "U001", "DLR_ACCOUNT_CODE", "1")));
+                Assert.Throws<ConcurrencyException>(() => invoices.FinanceOtherInvoiceRollback(tran, Values("INV_OTH_ID", "FI43", "STATUS", "5", "UPDATE_CONTROL_ID", "C1", "USER_ID", "U001", "DLR_ACCOUNT_CODE", "1")));
+            });
+        }
+
+        [Fact]
         public void InvoiceExpressIsAddedUnderItsCollectBillWhateverTheCulture()
         {
             Execute("insert into t_ve_bu_inv_collect_m (collect_invoice_m_id, collect_bill_no, apply_dlr_id, invoice_no, car_brand_code, is_enable) values ('FM05', 'HZF05', 'DF05', 'FP05', '1', '1')");
