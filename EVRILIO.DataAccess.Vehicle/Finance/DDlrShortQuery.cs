@@ -196,8 +196,7 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
         }
 
         /// <summary>
-        /// Current bills only, restricted by the dealer ORG_TYPE join. The account and bank
-        /// substring filters are not applied on this path.
+        /// Current bills only, restricted by the dealer ORG_TYPE join.
         /// </summary>
         private IDictionary<string, object> DataQueryHold(IDictionary<string, string> dicParam)
         {
@@ -243,8 +242,7 @@ A.BILL_HOLD_BANK,
                         ");
 
 
-            // Same filter set as the current branch of DataQueryAll, without the hold account and
-            // bank fragments.
+            // Same filter set as the current branch of DataQueryAll.
             sql.Sql("PV_COMP_CODE", "      AND A.PV_COMP_CODE = @PV_COMP_CODE/*公司代码*/");
             sql.Sql("BILL_STATE", "      AND A.IS_ELECTRO = @BILL_STATE/*票据形式*/");
             sql.Sql("DLR_ID", "      AND A.DLR_ID = @DLR_ID/*专营店*/");
@@ -262,6 +260,8 @@ A.BILL_HOLD_BANK,
             sql.Sql("E_CREATED_DATE", "      AND E.CREATED_DATE < TO_DATE(@E_CREATED_DATE,'YYYY-MM-DD')+1/*贴息结束时间*/");
             sql.Sql("S_AMOUNT", "      AND A.AMOUNT >= TO_NUMBER(@S_AMOUNT)/*票据开始金额*/");
             sql.Sql("E_AMOUNT", "      AND A.AMOUNT <= TO_NUMBER(@E_AMOUNT)/*票据结束金额*/");
+            sql.Sql("BILL_HOLD_ACCOUNT", " AND A.BILL_HOLD_ACCOUNT LIKE '%' || @BILL_HOLD_ACCOUNT ||'%'");
+            sql.Sql("BILL_HOLD_BANK", " AND A.BILL_HOLD_BANK LIKE '%' || @BILL_HOLD_BANK ||'%'");
 
 
 
@@ -309,8 +309,7 @@ A.BILL_HOLD_BANK,
                                LEFT JOIN T_CYVATRA_BU_DISCOUNT_ORDER I ON I.DISCOUNT_ORDER_ID=E.DISCOUNT_ORDER_ID
                                WHERE 1=1 AND A.IS_ENABLE='1' 
                         ");
-            // Same filters as the history branch of DataQueryAll, except the account and bank
-            // substring fragments.
+            // Same filters as the history branch of DataQueryAll.
             sql.Sql("PV_COMP_CODE", "      AND A.PV_COMP_CODE = @PV_COMP_CODE/*公司代码*/");
             sql.Sql("BILL_STATE", "      AND A.IS_ELECTRO = @BILL_STATE/*票据形式*/");
             sql.Sql("DLR_ID", "      AND A.DLR_ID = @DLR_ID/*专营店*/");
@@ -328,6 +327,8 @@ A.BILL_HOLD_BANK,
             sql.Sql("E_CREATED_DATE", "      AND E.CREATED_DATE < TO_DATE(@E_CREATED_DATE,'YYYY-MM-DD')+1/*贴息结束时间*/");
             sql.Sql("S_AMOUNT", "      AND A.AMOUNT >= TO_NUMBER(@S_AMOUNT)/*票据开始金额*/");
             sql.Sql("E_AMOUNT", "      AND A.AMOUNT <= TO_NUMBER(@E_AMOUNT)/*票据结束金额*/");
+            sql.Sql("BILL_HOLD_ACCOUNT", " AND A.BILL_HOLD_ACCOUNT LIKE '%' || @BILL_HOLD_ACCOUNT ||'%'");
+            sql.Sql("BILL_HOLD_BANK", " AND A.BILL_HOLD_BANK LIKE '%' || @BILL_HOLD_BANK ||'%'");
 
             return sql.QueryPage(dicParam);
         }
@@ -429,6 +430,8 @@ A.BILL_HOLD_BANK,
             sql.Sql("E_CREATED_DATE", "      AND E.CREATED_DATE < TO_DATE(@E_CREATED_DATE,'YYYY-MM-DD')+1/*贴息结束时间*/");
             sql.Sql("S_AMOUNT", "      AND A.AMOUNT >= TO_NUMBER(@S_AMOUNT)/*票据开始金额*/");
             sql.Sql("E_AMOUNT", "      AND A.AMOUNT <= TO_NUMBER(@E_AMOUNT)/*票据结束金额*/");
+            sql.Sql("BILL_HOLD_ACCOUNT", " AND A.BILL_HOLD_ACCOUNT LIKE '%' || @BILL_HOLD_ACCOUNT ||'%'");
+            sql.Sql("BILL_HOLD_BANK", " AND A.BILL_HOLD_BANK LIKE '%' || @BILL_HOLD_BANK ||'%'");
 
             // The history branch has no ORG_TYPE join, as in DataQueryAll.
             sql.Sql(@"UNION ALL 
@@ -484,6 +487,8 @@ A.BILL_HOLD_BANK,
             sql.Sql("E_CREATED_DATE", "      AND E.CREATED_DATE < TO_DATE(@E_CREATED_DATE,'YYYY-MM-DD')+1/*贴息结束时间*/");
             sql.Sql("S_AMOUNT", "      AND A.AMOUNT >= TO_NUMBER(@S_AMOUNT)/*票据开始金额*/");
             sql.Sql("E_AMOUNT", "      AND A.AMOUNT <= TO_NUMBER(@E_AMOUNT)/*票据结束金额*/");
+            sql.Sql("BILL_HOLD_ACCOUNT", " AND A.BILL_HOLD_ACCOUNT LIKE '%' || @BILL_HOLD_ACCOUNT ||'%'");
+            sql.Sql("BILL_HOLD_BANK", " AND A.BILL_HOLD_BANK LIKE '%' || @BILL_HOLD_BANK ||'%'");
 
             // Returns every matching row in one table, with no paging, so the size depends
             // entirely on the filters.
@@ -555,6 +560,8 @@ A.BILL_HOLD_BANK,
             sql.Sql("E_CREATED_DATE", "      AND E.CREATED_DATE < TO_DATE(@E_CREATED_DATE,'YYYY-MM-DD')+1/*贴息结束时间*/");
             sql.Sql("S_AMOUNT", "      AND A.AMOUNT >= TO_NUMBER(@S_AMOUNT)/*票据开始金额*/");
             sql.Sql("E_AMOUNT", "      AND A.AMOUNT <= TO_NUMBER(@E_AMOUNT)/*票据结束金额*/");
+            sql.Sql("BILL_HOLD_ACCOUNT", " AND A.BILL_HOLD_ACCOUNT LIKE '%' || @BILL_HOLD_ACCOUNT ||'%'");
+            sql.Sql("BILL_HOLD_BANK", " AND A.BILL_HOLD_BANK LIKE '%' || @BILL_HOLD_BANK ||'%'");
 
             reMap = sql.Query(dicParam);
 
@@ -622,6 +629,8 @@ A.BILL_HOLD_BANK,
             sql.Sql("E_CREATED_DATE", "      AND E.CREATED_DATE < TO_DATE(@E_CREATED_DATE,'YYYY-MM-DD')+1/*贴息结束时间*/");
             sql.Sql("S_AMOUNT", "      AND A.AMOUNT >= TO_NUMBER(@S_AMOUNT)/*票据开始金额*/");
             sql.Sql("E_AMOUNT", "      AND A.AMOUNT <= TO_NUMBER(@E_AMOUNT)/*票据结束金额*/");
+            sql.Sql("BILL_HOLD_ACCOUNT", " AND A.BILL_HOLD_ACCOUNT LIKE '%' || @BILL_HOLD_ACCOUNT ||'%'");
+            sql.Sql("BILL_HOLD_BANK", " AND A.BILL_HOLD_BANK LIKE '%' || @BILL_HOLD_BANK ||'%'");
             // Unpaged, like the other export methods.
             reMap = sql.Query(dicParam);
             return reMap;

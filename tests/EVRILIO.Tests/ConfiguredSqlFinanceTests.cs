@@ -458,6 +458,25 @@ namespace EVRILIO.Tests
         }
 
         [Fact]
+        public void ShortQueryHeldBillsAndTheExportFilterByHoldingBank()
+        {
+            Execute(@"insert into t_mdm_org_dlr (dlr_id, dlr_short_name, org_type) values ('DRVD18', '子店', '1');
+                insert into t_fi_bill_info (bill_info_id, bill_no, dlr_id, amount, bill_hold_bank, is_enable) values ('BRVD18', 'NRVD18', 'DRVD18', 1000, '甲银行', '1'), ('BRVD19', 'NRVD19', 'DRVD18', 2000, '乙银行', '1');
+                insert into t_fi_accural (dlr_accrual_id, bill_info_id, is_enable) values ('URVD18', 'BRVD18', '1'), ('URVD19', 'BRVD19', '1')");
+            try
+            {
+                DataTable held = (DataTable)new DDlrShortQuery().QueryData(Values("DLR_ID", "DRVD18", "BILL_LIMITS", "1", "BILL_HOLD_BANK", "甲"))[StaticConstant.DT_RESULT];
+                Assert.Equal("NRVD18", Assert.Single(held.Rows.Cast<DataRow>())["BILL_NO"]);
+                DataTable export = new DDlrShortQuery().QueryDataExport(Values("DLR_ID", "DRVD18", "BILL_HOLD_BANK", "甲"));
+                Assert.Equal("NRVD18", Assert.Single(export.Rows.Cast<DataRow>())["票据号码"]);
+            }
+            finally
+            {
+                Execute("delete from t_mdm_org_dlr where dlr_id = 'DRVD18'; delete from t_fi_bill_info where dlr_id = 'DRVD18'; delete from t_fi_accural where dlr_accrual_id in ('URVD18', 'URVD19')");
+            }
+        }
+
+        [Fact]
         public void BillTrusteeshipListFollowsTheSortFieldAsked()
         {
             Execute("insert into t_fi_bill_info (bill_info_id, bill_no, dlr_id, amount) values ('BRVD15', 'NRVD15B', 'DRVD15', 1000), ('BRVD15A', 'NRVD15A', 'DRVD15', 2000)");
