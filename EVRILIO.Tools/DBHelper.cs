@@ -31,9 +31,8 @@ namespace EVRILIO.Tools
                 if (left.Length != 3)
                     throw new Exception("存储过程配置错误！标准格式是: 存储过程名-参数定义-[FILL | EXECUTENONQUERY]");
                 string sNextStr = left[0].Trim();
-                if (left[1].Trim() != "")
                 {
-                    string[] sParameterArray = left[1].Split(',');
+                    string[] sParameterArray = (left[1].Trim() == "") ? new string[0] : left[1].Split(',');
                     if (sParameterArr.Length != sParameterArray.Length)
                     {
                         throw new Exception("传入参数的个数和配置中的存储过程中的参数个数不一致！");
@@ -141,9 +140,8 @@ namespace EVRILIO.Tools
                 if (left.Length != 3)
                     throw new Exception("存储过程配置错误！标准格式是: 存储过程名-参数定义-[FILL | EXECUTENONQUERY]");
                 string sNextStr = left[0].Trim();
-                if (left[1].Trim() != "")
                 {
-                    string[] sParameterArray = left[1].Split(',');
+                    string[] sParameterArray = (left[1].Trim() == "") ? new string[0] : left[1].Split(',');
                     if (sParameterArr.Length != sParameterArray.Length)
                     {
                         throw new Exception("传入参数的个数和配置中的存储过程中的参数个数不一致！");
@@ -287,9 +285,8 @@ namespace EVRILIO.Tools
                 if (left.Length != 3)
                     throw new Exception("存储过程配置错误！标准格式是: 存储过程名-参数定义-[FILL | EXECUTENONQUERY]");
                 string sNextStr = left[0].Trim();
-                if (left[1].Trim() != "")
                 {
-                    string[] sParameterArray = left[1].Split(',');
+                    string[] sParameterArray = (left[1].Trim() == "") ? new string[0] : left[1].Split(',');
                     if (sParameterArr.Length != sParameterArray.Length)
                     {
                         throw new Exception("传入参数的个数和配置中的存储过程中的参数个数不一致！");
@@ -466,9 +463,8 @@ namespace EVRILIO.Tools
                 if (left.Length != 3)
                     throw new Exception("存储过程配置错误！标准格式是: 存储过程名-参数定义-[FILL | EXECUTENONQUERY]");
                 string sNextStr = left[0].Trim();
-                if (left[1].Trim() != "")
                 {
-                    string[] sParameterArray = left[1].Split(',');
+                    string[] sParameterArray = (left[1].Trim() == "") ? new string[0] : left[1].Split(',');
                     if (sParameterArr.Length != sParameterArray.Length)
                     {
                         throw new Exception("传入参数的个数和配置中的存储过程中的参数个数不一致！");

@@ -67,6 +67,14 @@ namespace EVRILIO.Tests
         }
 
         [Fact]
+        public void DBHelperCallsAConfiguredProcedureWithoutParameters()
+        {
+            GetConfigSQL.GetSQL("CYVATRA/系统公共/工作日程/查询待办事宜", new Dictionary<string, string>());
+            GetConfigSQL.dicDMSConfig["CYVATRA/测试/无参数的存储过程"] = "SYS_GUID--EXECUTENONQUERY";
+            Assert.NotNull(DBHelper.CallStoredProcedure("CYVATRA/测试/无参数的存储过程", new string[0], ""));
+        }
+
+        [Fact]
         public void DBVairableReadOnlyPageWithoutConnKeyUsesTheDefaultGateway()
         {
             IDictionary<string, object> page = DBVairable.QueryPageDataByVairableFromRO("select v.lookup_value_code from t_cyvatra_lookup_value v where v.lookup_type_code = :TYPE",
