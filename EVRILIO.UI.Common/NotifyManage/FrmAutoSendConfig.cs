@@ -308,6 +308,11 @@ namespace EVRILIO.UI.Common.NotifyManage
 
         private void btnSend_Click(object sender, EventArgs e)
         {
+            if (editingRow == null)
+            {
+                CYVATRA_FrmMsgBox.Show("请先双击选择要发送的配置", "信息提示");
+                return;
+            }
             var parameters = DictionaryNew.CreateObjectDictionary(false);
             parameters["CONFIG_ID"] = editingRow["CONFIG_ID"];
             parameters["CREATOR"] = UserBusiInfo.USER_ID;

@@ -73,6 +73,16 @@ namespace EVRILIO.Tests
         }
 
         [Fact]
+        public void AutoSendConfigSendBeforeARowIsChosenAsksForOne()
+        {
+            using (FrmAutoSendConfig config = Open(new FrmAutoSendConfig()))
+            {
+                Click(config, "btnSend_Click");
+            }
+            Assert.Equal(new[] { "请先双击选择要发送的配置" }, messages);
+        }
+
+        [Fact]
         public void NotifyTemplateSavedIsFoundAndItsCodeNotTakenTwice()
         {
             string code = "T" + Guid.NewGuid().ToString("N").Substring(0, 8).ToUpper();
