@@ -1070,11 +1070,11 @@ B.TALKOVER_FORMULA_ID,
          WHERE 1=1  ");
             if (dicData.ContainsKey("DLR_ID") && !StringHelper.IsNullOrEmpty(dicData["DLR_ID"]))
             {
-                // The dealer id is inlined with single quotes doubled. This fragment also closes
-                // the NOT IN subquery's parenthesis.
-                parser.Sql(@"  and DLR_ID='" + dicData["DLR_ID"].ToString().Replace("'", "''") + "')");
+                // The dealer id is inlined with single quotes doubled. The NOT IN subquery's
+                // parenthesis is closed below, with or without a dealer.
+                parser.Sql(@"  and DLR_ID='" + dicData["DLR_ID"].ToString().Replace("'", "''") + "'");
             }
-            parser.Sql(@"
+            parser.Sql(@")
                 
  ORDER BY A.ORDER_NO  )EE
  
@@ -1108,8 +1108,7 @@ B.TALKOVER_FORMULA_ID,
                       WHERE   1=1  ");
             if (dicData.ContainsKey("DLR_ID") && !StringHelper.IsNullOrEmpty(dicData["DLR_ID"]))
             {
-                // This limits the joined fee rows to this dealer's own. Unlike the fragments above
-                // and below, it adds no closing parenthesis.
+                // This limits the joined fee rows to this dealer's own.
                 parser.Sql(@"  and DLR_ID='" + dicData["DLR_ID"].ToString().Replace("'", "''") + "'");
             }
             parser.Sql(@"
@@ -1127,11 +1126,11 @@ B.TALKOVER_FORMULA_ID,
          WHERE  1=1  ");
             if (dicData.ContainsKey("DLR_ID") && !StringHelper.IsNullOrEmpty(dicData["DLR_ID"]))
             {
-                // This closes the IN subquery. It mirrors the NOT IN branch, so an item falls into
-                // exactly one of the two halves.
-                parser.Sql(@"  and DLR_ID='" + dicData["DLR_ID"].ToString().Replace("'", "''") + "')");
+                // This mirrors the NOT IN branch, so an item falls into exactly one of the two
+                // halves. The IN subquery is closed below.
+                parser.Sql(@"  and DLR_ID='" + dicData["DLR_ID"].ToString().Replace("'", "''") + "'");
             }
-            parser.Sql(@"
+            parser.Sql(@")
          
  ORDER BY A.ORDER_NO  )DD
  

@@ -212,6 +212,15 @@ namespace EVRILIO.Tests
         }
 
         [Fact]
+        public void AppFeeItemsAreListedWithOrWithoutADealer()
+        {
+            DBVairable.UpdateDataByVairable(@"insert into t_cyvatra_lookup_value (lookup_type_code, lookup_value_code, lookup_value_name, order_no) values ('APP0009', 'FI1', '上牌费', 1), ('APP0009', 'FI2', '保险费', 2);
+                insert into t_app_bu_talkover_feeitem (talkover_formula_id, feeitem_code, feeitem_name, dlr_id) values ('TF1', 'FI1', '上牌费', 'HOST')", new Dictionary<string, string>(), "");
+            foreach (Dictionary<string, object> request in new[] { Request(), Request("DLR_ID", "HOST") })
+                Assert.Equal(new object[] { "FI1", "FI2" }, new DVE().QueryFeeItemManage(request).Rows.Cast<DataRow>().Select(r => r["LOOKUP_VALUE_CODE"]).ToArray());
+        }
+
+        [Fact]
         public void AppRoleUnlinkWithoutRoleIdLeavesTheOtherRolesMenusLinked()
         {
             DBVairable.UpdateDataByVairable("insert into t_app_db_role_menu_r (is_enable, role_id, menu_code) values ('1', 'RL1', 'APP01'), ('1', 'RL2', 'APP01')", new Dictionary<string, string>(), "");
