@@ -399,6 +399,8 @@ namespace EVRILIO.Tools
                                 dictRtn[cmd.Parameters[i].ParameterName] = cmd.Parameters[i].Value;
                             }
                         }
+                        if (tran == null)
+                            conn.Close();
                         return dictRtn;
                     }
                     else if (left[2].ToUpper().Trim() == "EXECUTENONQUERY")
@@ -415,14 +417,15 @@ namespace EVRILIO.Tools
                                 dictRtn[cmd.Parameters[i].ParameterName] = cmd.Parameters[i].Value;
                             }
                         }
-                        conn.Close();
+                        if (tran == null)
+                            conn.Close();
                         return dictRtn;
                     }
                 }             
             }
             catch (Exception)
             {
-                if (conn.State == ConnectionState.Open)
+                if (tran == null && conn.State == ConnectionState.Open)
                     conn.Close();
                 throw;
             }
