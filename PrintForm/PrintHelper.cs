@@ -194,10 +194,10 @@ namespace PrintForm
             try
             {
                 XmlDocument xmldoc = new XmlDocument();
-                // This needs a current web request context. Without one, or if the node is
+                // The file is read beside the program, as GetXmlConfig does. If the node is
                 // missing, the exception is logged and "" is returned. Nothing is cached in that
                 // case, so the next call tries the file again.
-                xmldoc.Load(HttpContext.Current.Server.MapPath(CONFIG_FILE_NAME));
+                xmldoc.Load(GetFullPath(CONFIG_FILE_NAME));
                 XmlNode node = xmldoc.SelectSingleNode("APP/" + configName);
                 string dbconfigStr = node.InnerText;
 

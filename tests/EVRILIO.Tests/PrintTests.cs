@@ -28,6 +28,21 @@ namespace EVRILIO.Tests
         }
 
         [Fact]
+        public void CachedXmlConfigIsReadFromAppConfigBesideTheProgram()
+        {
+            string file = PrintHelper.GetFullPath("AppConfig.xml");
+            File.WriteAllText(file, "<APP><PrintServer>http://127.0.0.1:1/print</PrintServer></APP>");
+            try
+            {
+                Assert.Equal("http://127.0.0.1:1/print", PrintHelper.GetXmlConfig4Cache("PrintServer"));
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
         public void ReportFilesAreFoundUnderRdlcAndImagesPassedAsFileUris()
         {
             Assert.Throws<FileNotFoundException>(() => PrintHelper.GetRDLCFullPath("none.rdlc"));
