@@ -1229,11 +1229,11 @@ WHERE 1=1 AND DLR_ID = @DLR_ID AND FEEITEM_CODE = @FEEITEM_CODE", dicData, tran,
         //费项管理更新
         public int UpdateFeeItem(DbTransaction tran, IDictionary<string, object> dicData)
         {
-            // The match is on Lookup_Value_Code alone, with no lookup type, so every lookup row
-            // sharing that code is renamed.
+            // The match is on Lookup_Value_Code within the fee items (APP0009), so the same code
+            // in another lookup type keeps its name.
             int iResult = SqlQueryParser.Update(@"  UPDATE   T_CYVATRA_LOOKUP_VALUE SET   Lookup_Value_Name = @Lookup_Value_Name
 
-WHERE 1=1 AND Lookup_Value_Code = @Lookup_Value_Code ", dicData, tran, "Lookup_Value_Name", "Lookup_Value_Code");
+WHERE 1=1 AND Lookup_Type_Code = 'APP0009' AND Lookup_Value_Code = @Lookup_Value_Code ", dicData, tran, "Lookup_Value_Name", "Lookup_Value_Code");
             return iResult;
         }
         //获取文件大小限制值

@@ -221,6 +221,24 @@ namespace EVRILIO.Tests
         }
 
         [Fact]
+        public void AppFeeItemRenamedLeavesTheSameCodeOfOtherValueLists()
+        {
+            DBVairable.UpdateDataByVairable("insert into t_cyvatra_lookup_value (lookup_type_code, lookup_value_code, lookup_value_name, order_no) values ('APP0009', '1', '上牌费', 9)", new Dictionary<string, string>(), "");
+            try
+            {
+                DbTransaction tran = Gateway.Default.BeginTransaction();
+                new DVE().UpdateFeeItem(tran, Request("Lookup_Value_Code", "1", "Lookup_Value_Name", "过户费"));
+                tran.Commit();
+                Assert.Equal(new object[] { "过户费", "男" }, ConfiguredSqlTests.Query("select lookup_value_name from t_cyvatra_lookup_value where lookup_value_code = '1' and lookup_type_code in ('APP0009', 'DB0022') order by lookup_type_code")
+                    .Rows.Cast<DataRow>().Select(r => r[0]).ToArray());
+            }
+            finally
+            {
+                DBVairable.UpdateDataByVairable("delete from t_cyvatra_lookup_value where lookup_type_code = 'APP0009' and lookup_value_code = '1'", new Dictionary<string, string>(), "");
+            }
+        }
+
+        [Fact]
         public void AppRoleUnlinkWithoutRoleIdLeavesTheOtherRolesMenusLinked()
         {
             DBVairable.UpdateDataByVairable("insert into t_app_db_role_menu_r (is_enable, role_id, menu_code) values ('1', 'RL1', 'APP01'), ('1', 'RL2', 'APP01')", new Dictionary<string, string>(), "");
