@@ -956,7 +956,7 @@ A.attribute2
             {
                 parser.Sql("order_no", "  and tt.order_no>@order_no ");
             }
-            iResult = parser.Update(dicData);
+            iResult = parser.Update(dicData, tran);
             return iResult;
 
         }

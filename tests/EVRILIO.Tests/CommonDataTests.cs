@@ -239,6 +239,17 @@ namespace EVRILIO.Tests
         }
 
         [Fact]
+        public void AppCarConfigOrderShiftIsUndoneWithItsTransaction()
+        {
+            DBVairable.UpdateDataByVairable("insert into t_cyvatra_lookup_value (lookup_type_code, lookup_value_code, lookup_value_name, order_no) values ('APP0002', '1', '颜色', 1), ('APP0002', '2', '座椅', 2)", new Dictionary<string, string>(), "");
+            DbTransaction tran = Gateway.Default.BeginTransaction();
+            new DVE().UpdateCarconfigOrderNoAfterDele(tran, Request("order_no", "1"));
+            tran.Rollback();
+            Assert.Equal(new object[] { 1m, 2m }, ConfiguredSqlTests.Query("select order_no from t_cyvatra_lookup_value where lookup_type_code = 'APP0002' order by lookup_value_code")
+                .Rows.Cast<DataRow>().Select(r => r[0]).ToArray());
+        }
+
+        [Fact]
         public void AppRoleUnlinkWithoutRoleIdLeavesTheOtherRolesMenusLinked()
         {
             DBVairable.UpdateDataByVairable("insert into t_app_db_role_menu_r (is_enable, role_id, menu_code) values ('1', 'RL1', 'APP01'), ('1', 'RL2', 'APP01')", new Dictionary<string, string>(), "");
