@@ -656,17 +656,19 @@ namespace EVRILIO.UI.Common.Dialog
                     double num2 = double.Parse(this.lyMoneyEdit1.Value.ToString());
                     if (!string.IsNullOrEmpty(table.Rows[e.Row - 1]["SHOULD_BALANCE"].ToString()))
                     {
-                        double num3 = double.Parse(table.Rows[e.Row - 1]["ACCOUNT_BALANCE"].ToString());
+                        // The balance shown already has the row's amount before this edit taken
+                        // off, so that amount is added back first.
+                        double num3 = double.Parse(table.Rows[e.Row - 1]["ACCOUNT_BALANCE"].ToString()) + this.m_collect_tran_before;
                         // The new value is read from the grid row, because the table fetched above
                         // may not hold the edit yet.
                         num = double.Parse(this.lyFlexGrid1.Rows[e.Row]["SHOULD_BALANCE"].ToString());
-                        // If the amount is over the balance, the cell is cleared and the method
-                        // returns early. The running total and the "before" value are then left as
-                        // they were.
+                        // If the amount is over the balance, the cell is cleared and handled
+                        // again as a cleared cell, so the row's earlier amount comes off the total.
                         if (num > num3)
                         {
                             CYVATRA_FrmMsgBox.Show("该子帐户余额不足，请重新输入", "信息提示", "");
                             this.lyFlexGrid1.Rows[e.Row]["SHOULD_BALANCE"] = "";
+                            this.lyFlexGrid1_AfterEdit(sender, e);
                             return;
                         }
                         // The balance column then shows what stays after this transfer. Example: a
@@ -681,6 +683,7 @@ namespace EVRILIO.UI.Common.Dialog
                         num = 0.0;
                         this.lyFlexGrid1.SetCellCheck(e.Row, 1, CheckEnum.Unchecked);
                         table.Rows[e.Row - 1]["IS_SELECTED"] = "false";
+                        table.Rows[e.Row - 1]["ACCOUNT_BALANCE"] = (double.Parse(table.Rows[e.Row - 1]["ACCOUNT_BALANCE"].ToString()) + this.m_collect_tran_before).ToString();
                     }
                     // Applies the change to the running total: old total, plus new amount, minus
                     // the cell's value before the edit (captured in BeforeEdit). Example: total
@@ -700,8 +703,8 @@ namespace EVRILIO.UI.Common.Dialog
 
         /// <summary>
         /// Runs before a cell edit. It records the row's current transfer amount so AfterEdit can
-        /// swap the old value for the new one in the total. An empty cell counts as 0. It also
-        /// shows the row's type and balance in the header controls.
+        /// swap the old value for the new one in the total and the balance. An empty cell counts as
+        /// 0. It also shows the row's type and balance in the header controls.
         /// </summary>
         private void lyFlexGrid1_BeforeEdit(object sender, RowColEventArgs e)
         {

@@ -8,6 +8,7 @@ using BankFrontEnd;
 using C1.Win.C1FlexGrid;
 using EVRILIO.UI.Common;
 using EVRILIO.UI.Common.DC;
+using EVRILIO.UI.Common.Dialog;
 using EVRILIO.UI.Common.TinyMsg;
 using Xunit;
 
@@ -273,6 +274,37 @@ namespace EVRILIO.Tests
             Assert.Equal(new[] { "同步成功！" }, messages);
             Assert.Equal(1, Count("select count(1) from t_cyvatra_wxpay_wastebook where pay_no = :U", "WN29A"));
             Assert.Equal(0, Count("select count(1) from t_cyvatra_wxpay_wastebook where pay_no = :U", "WN29B"));
+        }
+
+        [Fact]
+        public void PrepaymentTransferAmountChangedReplacesTheOldAmountInTheBalanceAndTheTotal()
+        {
+            Execute("insert into t_fi_bu_collect_account (account_id, account_code, account_name, account_balance, dlr_id) values ('AA55', 'ACA55', '预收款A55', 300, 'HOST')");
+            Execute("insert into t_fi_bu_collect_cust (cust_account_id, cust_id, cust_name, account_id, dlr_id) values ('CAA55', 'CUA55', '客户A55', 'AA55', 'HOST')");
+            Execute("insert into t_fi_bu_collect_balance (balance_id, account_id, business_type, account_balance, dlr_id) values ('BA55', 'AA55', '1', 300, 'HOST')");
+            IDictionary<string, string> input = new Dictionary<string, string> { { "Cust_ID", "CUA55" }, { "Gathering_Item_Code", "1" }, { "ShouldAmount", "1000" }, { "DLR_ID", "HOST" }, { "BillNo", "BILLA55" } };
+            using (CYVATRA_PreGatherMoneyTransfer dialog = Open(new CYVATRA_PreGatherMoneyTransfer(input)))
+            {
+                C1FlexGrid grid = Field<C1FlexGrid>(dialog, "lyFlexGrid1");
+                int row = grid.Rows.Fixed;
+                // 100, then 250 on the same row (within its 300), then 400, which is refused and cleared.
+                foreach (string amount in new[] { "100", "250" })
+                {
+                    Click(dialog, "lyFlexGrid1_BeforeEdit", new RowColEventArgs(row, 4));
+                    grid[row, "SHOULD_BALANCE"] = amount;
+                    Click(dialog, "lyFlexGrid1_AfterEdit", new RowColEventArgs(row, 4));
+                }
+                Assert.Empty(messages);
+                Assert.Equal("50", grid[row, "ACCOUNT_BALANCE"].ToString());
+                Click(dialog, "lyFlexGrid1_BeforeEdit", new RowColEventArgs(row, 4));
+                grid[row, "SHOULD_BALANCE"] = "400";
+                Click(dialog, "lyFlexGrid1_AfterEdit", new RowColEventArgs(row, 4));
+                Assert.Equal("300", grid[row, "ACCOUNT_BALANCE"].ToString());
+                Click(dialog, "lyButtonSave_Click");
+                Assert.Empty(dialog.Result.Rows);
+                Assert.Equal(0.0, dialog.Amount);
+            }
+            Assert.Equal(new[] { "该子帐户余额不足，请重新输入" }, messages);
         }
     }
 }
