@@ -588,6 +588,12 @@ namespace EVRILIO.UI.Common.Dialog
                 base.DialogResult = DialogResult.Cancel;
                 base.Close();
             }
+            else
+            {
+                // The button has already set the form's result to its own Cancel, which would
+                // close the modal dialog; it is undone so the dialog stays open.
+                base.DialogResult = DialogResult.None;
+            }
         }
 
         /// <summary>

@@ -306,5 +306,17 @@ namespace EVRILIO.Tests
             }
             Assert.Equal(new[] { "该子帐户余额不足，请重新输入" }, messages);
         }
+
+        [Fact]
+        public void PrepaymentTransferQuitDeclinedKeepsTheDialogOpen()
+        {
+            IDictionary<string, string> input = new Dictionary<string, string> { { "Cust_ID", "CUA73" }, { "Gathering_Item_Code", "1" }, { "ShouldAmount", "1" }, { "DLR_ID", "HOST" } };
+            using (CYVATRA_PreGatherMoneyTransfer dialog = Open(new CYVATRA_PreGatherMoneyTransfer(input)))
+            {
+                Field<Button>(dialog, "lyButtonQuit").PerformClick();
+                Assert.Equal(new[] { "确定放弃么，所做操作将不会保存" }, messages);
+                Assert.Equal(DialogResult.None, dialog.DialogResult);
+            }
+        }
     }
 }
