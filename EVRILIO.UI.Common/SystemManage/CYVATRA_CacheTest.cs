@@ -470,9 +470,10 @@ namespace EVRILIO.UI.Common.SystemManage {
                 }
             }
             // The first two columns are renamed whatever the query called them, so the binding
-            // always sees Value and Name. The result must have at least two columns.
-            dtLooupValue.Columns[0].ColumnName = "Value";
-            dtLooupValue.Columns[1].ColumnName = "Name";
+            // always sees CODE and NAME, the members the combined load sets on this combo. The
+            // result must have at least two columns.
+            dtLooupValue.Columns[0].ColumnName = "CODE";
+            dtLooupValue.Columns[1].ColumnName = "NAME";
             BindCombox(lyCombox27, dtLooupValue, true, "全部");
         }
         #endregion
