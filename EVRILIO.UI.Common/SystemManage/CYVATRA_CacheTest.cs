@@ -122,9 +122,9 @@ namespace EVRILIO.UI.Common.SystemManage {
                         //MDM值类型
                         datetimeEnd = System.DateTime.Now;
                         IMDMLookupValue mdmLookupService = VELTALIX.TEC.Framework.Component.Container.ContainerContext.Container.Resolve<IMDMLookupValue>();
-                        DataTable dtMDMValueType = new DataTable();
-                        // In cache mode this combo is bound to an empty new table, so its only
-                        // rows are those BindCombox adds.
+                        // The MDM types have no cache of their own: the cache source reads them
+                        // from the database too, as the combined load does.
+                        DataTable dtMDMValueType = mdmLookupService.QueryTypeListFromDB();
                         BindCombox(lyCombox28, dtMDMValueType, true, "全部");
                         WriteLog(datetimeEnd, System.DateTime.Now, "MDM值类型");
                         // Restarts the clock so the city step that follows is not charged for the

@@ -852,5 +852,16 @@ namespace EVRILIO.Tests
             }
             Assert.Empty(messages);
         }
+
+        [Fact]
+        public void CacheTestLoadedByOneCallEachFromTheCacheListsTheMdmValueTypes()
+        {
+            using (CYVATRA_CacheTest screen = Open(new CYVATRA_CacheTest()))
+            {
+                Field<RadioButton>(screen, "lyRadioButton4").Checked = true;
+                Assert.Empty(messages);
+                Assert.Contains("(MDM值列表)加载用时", Field<Control>(screen, "lyTextBox21").Text);
+            }
+        }
     }
 }
