@@ -133,7 +133,7 @@ namespace EVRILIO.UI.Common.SystemManage {
                     } 
                     else {
                         //省份
-                        DataTable dt = new DataTable();
+                        DataTable dt = areaInfo.GetProvinceInfo();
                         BindCombox(lyCombox21, dt, true, "全部");
                         WriteLog(datetimeEnd, System.DateTime.Now, "省份");
                         //品牌
@@ -357,8 +357,7 @@ namespace EVRILIO.UI.Common.SystemManage {
             param[StaticConstant.UNIQUE_FLAG] = form_GUID;
             DataTable dtCityInfo = new DataTable();
             IAreaInfo areaInfoService = VELTALIX.TEC.Framework.Component.Container.ContainerContext.Container.Resolve<IAreaInfo>();
-            // Only the cache source queries cities. The database branch fills param but binds the
-            // empty new table.
+            // The area service has no database variant, so both sources query it.
             if (flag == "1") {
                 if (lyCombox21.SelectedIndex > 0) {
                     param["PROVINCE_ID"] = lyCombox21.SelectedValue.ToString();
@@ -373,6 +372,7 @@ namespace EVRILIO.UI.Common.SystemManage {
                 } else {
                     param["PROVINCE_ID"] = string.Empty;
                 }
+                dtCityInfo = areaInfoService.GetCityInfo(param);
             }
             BindCombox(lyCombox22, dtCityInfo, true, "全部");
         }
@@ -387,8 +387,7 @@ namespace EVRILIO.UI.Common.SystemManage {
             param[StaticConstant.UNIQUE_FLAG] = form_GUID;
             DataTable dtSinAreaInfo = new DataTable();
             IAreaInfo areaInfoService = VELTALIX.TEC.Framework.Component.Container.ContainerContext.Container.Resolve<IAreaInfo>();
-            // Only the cache source queries districts. The database branch fills param but binds
-            // the empty new table.
+            // The area service has no database variant, so both sources query it.
             if (flag == "1") {
                 if (lyCombox22.SelectedIndex > 0) {
                     param["CITY_ID"] = lyCombox22.SelectedValue.ToString();
@@ -404,6 +403,7 @@ namespace EVRILIO.UI.Common.SystemManage {
                 } else {
                     param["CITY_ID"] = string.Empty;
                 }
+                dtSinAreaInfo = areaInfoService.GetSinAreaInfo(param);
             }
             BindCombox(lyCombox23, dtSinAreaInfo, true, "全部");
         }

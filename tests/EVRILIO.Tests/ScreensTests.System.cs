@@ -854,14 +854,17 @@ namespace EVRILIO.Tests
         }
 
         [Fact]
-        public void CacheTestLoadedByOneCallEachFromTheCacheListsTheMdmValueTypes()
+        public void CacheTestLoadedByOneCallEachRunsEveryStepFromTheCacheAndFromTheDatabase()
         {
             using (CYVATRA_CacheTest screen = Open(new CYVATRA_CacheTest()))
             {
-                Field<RadioButton>(screen, "lyRadioButton4").Checked = true;
-                Assert.Empty(messages);
-                Assert.Contains("(MDM值列表)加载用时", Field<Control>(screen, "lyTextBox21").Text);
+                foreach (string source in new[] { "lyRadioButton4", "lyRadioButton2" })
+                {
+                    Field<RadioButton>(screen, source).Checked = true;
+                    Assert.Contains("(MDM值列表)加载用时", Field<Control>(screen, "lyTextBox21").Text);
+                }
             }
+            Assert.Empty(messages);
         }
     }
 }
