@@ -713,7 +713,8 @@ namespace VELTALIX.Framework.Controls
 
         /// <summary>
         /// Adds checks only and never clears the existing ones; matching compares the text of each
-        /// item's ValueMember, in table or list mode, with each given value.
+        /// item's ValueMember, in table or list mode, with each given value, or takes a given row or
+        /// object that is the item itself, as CheckedItems returns them.
         /// </summary>
         public void SetCheckeItems(List<object> valueList)
         {
@@ -722,7 +723,7 @@ namespace VELTALIX.Framework.Controls
             {
                 for (int j = 0; j < valueList.Count; j++)
                 {
-                    if (Convert.ToString(getKey(i)) == valueList[j].ToString())
+                    if (Convert.ToString(getKey(i)) == valueList[j].ToString() || Equals(getItem(i), valueList[j]))
                         checkedListBox1.SetItemChecked(i, true);
                 }
             }

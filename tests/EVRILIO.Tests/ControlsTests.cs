@@ -59,6 +59,21 @@ namespace EVRILIO.Tests
         }
 
         [Fact]
+        public void CarPanelCheckedItemsAssignedBackChecksTheSameItems()
+        {
+            using (LYCarPanel panel = new LYCarPanel())
+            using (C1.Win.C1Input.C1DropDownControl owner = new C1.Win.C1Input.C1DropDownControl { DropDownForm = panel })
+            {
+                panel.BindingData(Cars(1, 3), "AMOUNT", "CODE");
+                panel.SetCheckeItems(new List<object> { "C2" });
+                List<object> rows = panel.CheckedItems;
+                panel.UnCheckAll();
+                panel.CheckedItems = rows;
+                Assert.Equal(new object[] { "C2" }, panel.CheckedValues);
+            }
+        }
+
+        [Fact]
         public void FlexGridBinderBuildsColumnsFromTagAndNumbersRows()
         {
             LYFlexGrid grid = new LYFlexGrid();
