@@ -79,7 +79,7 @@ namespace EVRILIO.UI.Common
                 try
                 {
                     FtpWeb ftp;
-                    ftp = new FtpWeb(server, file, username, password);
+                    ftp = new FtpWeb(server + ":" + port, file, username, password);
                     //下载文件
                     bool DownCheck = ftp.Download(directory, fileName, realName);
                     if (DownCheck == false)
@@ -245,7 +245,7 @@ namespace EVRILIO.UI.Common
                 if (byOrg) ftpPath = ftpPath.TrimEnd('/') + "/" + orgTypeName;
                 if (byDate) ftpPath = ftpPath.TrimEnd('/') + "/" + DateTime.Today.ToString("yyyy年MM月dd日");
                 #endregion
-                FtpWeb ftp = new FtpWeb(ftpIp, "", ftpUsername, ftpPassword);
+                FtpWeb ftp = new FtpWeb(ftpIp + ":" + ftpPort, "", ftpUsername, ftpPassword);
                 string transcoding = "";
                 IDictionary<string, object> judgeByFtpPath = UIHelper.DictionaryNew.CreateObjectDictionary(false);
                 judgeByFtpPath["FILE_SRC"] = string.Format("ftp://{0}:{1}/{2}", ftpIp, ftpPort, ftpPath);
@@ -274,7 +274,7 @@ namespace EVRILIO.UI.Common
                     transcoding = transcoding + dir + "/";
                     // A new client is built for the path built up so far, so the next MakeDir runs
                     // inside the folder just entered.
-                    ftp = new FtpWeb(ftpIp, transcoding, ftpUsername, ftpPassword);
+                    ftp = new FtpWeb(ftpIp + ":" + ftpPort, transcoding, ftpUsername, ftpPassword);
                 }
                 //上传文件
                 try

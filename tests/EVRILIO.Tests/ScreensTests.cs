@@ -416,6 +416,36 @@ namespace EVRILIO.Tests
             Assert.Single(batch.Report.DataSources);
         }
 
+        [Fact]
+        public void AttachmentIsUploadedAndDownloadedThroughThePortOfItsServer()
+        {
+            string local = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "p66.txt"), root = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "ftp" + Guid.NewGuid().ToString("N"));
+            System.IO.File.WriteAllText(local, "附件66");
+            System.IO.Directory.CreateDirectory(root + "/down");
+            Execute("insert into t_cyvatra_sys_file_addr (server_m_id, server_m_code, server_m_name, server_m_ipaddr, server_m_port, server_m_user, server_m_pawd, is_enable) values ('FP66', 'FP66', 'FTP', '127.0.0.1', '2166', 'ftp66', 'pw66', '1')");
+            Execute("insert into t_cyvatra_sys_file_upload_scene (scene_id, scene_code, scene_name, server_m_id, scene_catalog, is_enable) values ('SC66', 'SC66', '端口', 'FP66', 'att66', '1')");
+            System.Diagnostics.Process ftp = System.Diagnostics.Process.Start("/usr/bin/python3", "-m pyftpdlib -i 127.0.0.1 -p 2166 -w -u ftp66 -P pw66 -d " + root);
+            try
+            {
+                System.Threading.Thread.Sleep(1500);
+                using (Form host = Open(new Form()))
+                {
+                    Assert.NotEqual(string.Empty, AttachmentHelper.Upload("NISSAN", "BILL66", "SC66", local));
+                    // 下载 into the folder the folder dialog leaves.
+                    DataTable rows = DBVairable.QueryDataByVairable("select file_src, at_file_name, attribute2 file_real_name, 'ftp66' server_m_user, 'pw66' server_m_pawd, upload_id from t_cyvatra_sys_file_upload_info where link_code = 'BILL66'", new Dictionary<string, string>(), "");
+                    foreach (KeyValuePair<string, object> chosen in new Dictionary<string, object> { { "directory", root + "/down/" }, { "rows_waitingToDownload", rows.Rows }, { "downloadWaitingBox", new CYVATRA_FrmMsgBox() } })
+                        typeof(AttachmentHelper).GetField(chosen.Key, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, chosen.Value);
+                    typeof(AttachmentHelper).GetMethod("DownLoadFile", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
+                }
+            }
+            finally
+            {
+                ftp.Kill();
+            }
+            Assert.Equal(new[] { "下载完成" }, messages);
+            Assert.Equal("附件66", System.IO.File.ReadAllText(root + "/down/p66.txt"));
+        }
+
         private static void Execute(string sql)
         {
             DBVairable.UpdateDataByVairable(sql, new Dictionary<string, string>(), "");
