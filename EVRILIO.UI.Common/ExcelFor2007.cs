@@ -110,6 +110,7 @@ namespace EVRILIO.UI.Common
 			bool reslut = false;
 			try
 			{
+				dt = RemoveColumns(dt, dic);
 				DateTime currentTime = DateTime.Now;
 				System.IO.FileInfo fi = new System.IO.FileInfo(fullPath);
 				OfficeOpenXml.ExcelPackage excel = new OfficeOpenXml.ExcelPackage(fi);
@@ -175,6 +176,7 @@ namespace EVRILIO.UI.Common
 			bool reslut = false;
 			try
 			{
+				dt = RemoveColumns(dt, dic);
 				DateTime currentTime = DateTime.Now;
 				System.IO.FileInfo fi = new System.IO.FileInfo(fullPath);
 				OfficeOpenXml.ExcelPackage excel = new OfficeOpenXml.ExcelPackage(fi);

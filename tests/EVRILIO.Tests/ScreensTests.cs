@@ -446,6 +446,24 @@ namespace EVRILIO.Tests
             Assert.Equal("附件66", System.IO.File.ReadAllText(root + "/down/p66.txt"));
         }
 
+        [Fact]
+        public void Excel2007ExportWithMergesOrAGridRenamesAndKeepsOnlyTheColumnsOfItsDictionary()
+        {
+            DataTable dt = new DataTable();
+            dt.Columns.Add("CODE");
+            dt.Columns.Add("NOTE");
+            dt.Rows.Add("C74", "x");
+            string merged = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "merged74.xlsx"), fromGrid = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "grid74.xlsx");
+            System.IO.File.Delete(merged);
+            System.IO.File.Delete(fromGrid);
+            Dictionary<string, string> dic = new Dictionary<string, string> { { "CODE", "编码" } };
+            Assert.True(new ExcelFor2007().ExportExcelByPath(dt.Copy(), merged, "T", "D", dic, new List<mergedCells>()));
+            Assert.True(new ExcelFor2007().ExportExcelByPath(dt, fromGrid, "T", "D", dic, new VELTALIX.Framework.Controls.LYFlexGrid()));
+            foreach (string path in new[] { merged, fromGrid })
+                using (System.IO.FileStream fs = System.IO.File.OpenRead(path))
+                    Assert.Equal(new[] { "编码" }, NPOI.SS.UserModel.WorkbookFactory.Create(fs).GetSheetAt(0).GetRow(2).Cells.Select(c => c.StringCellValue));
+        }
+
         private static void Execute(string sql)
         {
             DBVairable.UpdateDataByVairable(sql, new Dictionary<string, string>(), "");
