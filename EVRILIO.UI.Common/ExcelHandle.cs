@@ -966,6 +966,7 @@ namespace EVRILIO.UI.Common
                         titleStyle.SetFont(font);
                         NPOI.SS.UserModel.ISheet sheet = workbook.CreateSheet();
                         List<mergedCells> mergedcells = new List<mergedCells>();
+                        mergedCells[,] regionOfCell = new mergedCells[headerRowCount, grid.Cols.Count];
                         for (int i = 0; i < headerRowCount; i++)
                         {
                             headerRow = sheet.CreateRow(i);
@@ -1045,14 +1046,14 @@ namespace EVRILIO.UI.Common
                                 // stays a standalone cell.
                                 if (flag)
                                 {
-                                    // The first cell of a given text to be scanned creates the
+                                    // A cell whose left or upper neighbour shows the same text
+                                    // joins that neighbour's region; any other cell creates a
                                     // region with its top-left corner. Scanning goes row by row,
-                                    // left to right, so that first cell is always the top-left of
-                                    // the block.
-                                    var count1 = mergedcells.Where(r => r.columnName == grid.Rows[i][j].ToString()).Count();
-                                    if (count1 != 0)
+                                    // left to right, so that cell is always the top-left of the
+                                    // block.
+                                    var tempRegion = j > 0 && regionOfCell[i, j - 1]?.columnName == grid.Rows[i][j].ToString() ? regionOfCell[i, j - 1] : i > 0 && regionOfCell[i - 1, j]?.columnName == grid.Rows[i][j].ToString() ? regionOfCell[i - 1, j] : null;
+                                    if (tempRegion != null)
                                     {
-                                        var tempRegion = mergedcells.Where(r => r.columnName == grid.Rows[i][j].ToString()).Single();
                                         int ii = 0, jj = 0;
                                         // The right edge is taken when the cell is in the last
                                         // grid column or its right neighbour differs. The bottom
@@ -1086,12 +1087,13 @@ namespace EVRILIO.UI.Common
                                     }
                                     else
                                     {
-                                        mergedCells tempRegion = new mergedCells();
+                                        tempRegion = new mergedCells();
                                         tempRegion.columnName = grid.Rows[i][j].ToString();
                                         tempRegion.beginColumn = j;
                                         tempRegion.beginRow = i;
                                         mergedcells.Add(tempRegion);
                                     }
+                                    regionOfCell[i, j] = tempRegion;
                                 }
                             }
                         }
@@ -1201,6 +1203,7 @@ namespace EVRILIO.UI.Common
                     titleStyle.SetFont(font);
                     NPOI.SS.UserModel.ISheet sheet = workbook.CreateSheet();
                     List<mergedCells> mergedcells = new List<mergedCells>();
+                    mergedCells[,] regionOfCell = new mergedCells[headerRowCount, grid.Cols.Count];
                     for (int i = 0; i < headerRowCount; i++)
                     {
                         headerRow = sheet.CreateRow(i);
@@ -1273,12 +1276,11 @@ namespace EVRILIO.UI.Common
 
                             if (flag)
                             {
-                                // Same merge rule as the dialog overload: one region per header
-                                // text, anchored at the first cell in scan order.
-                                var count1 = mergedcells.Where(r => r.columnName == grid.Rows[i][j].ToString()).Count();
-                                if (count1 != 0)
+                                // Same merge rule as the dialog overload: one region per block
+                                // of equal header text, anchored at its first cell in scan order.
+                                var tempRegion = j > 0 && regionOfCell[i, j - 1]?.columnName == grid.Rows[i][j].ToString() ? regionOfCell[i, j - 1] : i > 0 && regionOfCell[i - 1, j]?.columnName == grid.Rows[i][j].ToString() ? regionOfCell[i - 1, j] : null;
+                                if (tempRegion != null)
                                 {
-                                    var tempRegion = mergedcells.Where(r => r.columnName == grid.Rows[i][j].ToString()).Single();
                                     int ii = 0, jj = 0;
                                     if (j == grid.Cols.Count - 1 || (j < grid.Cols.Count - 1 && grid.Rows[i][j] != null && grid.Rows[i][j + 1] != null && grid.Rows[i][j].ToString() != grid.Rows[i][j + 1].ToString()))
                                     {
@@ -1304,12 +1306,13 @@ namespace EVRILIO.UI.Common
                                 }
                                 else
                                 {
-                                    mergedCells tempRegion = new mergedCells();
+                                    tempRegion = new mergedCells();
                                     tempRegion.columnName = grid.Rows[i][j].ToString();
                                     tempRegion.beginColumn = j;
                                     tempRegion.beginRow = i;
                                     mergedcells.Add(tempRegion);
                                 }
+                                regionOfCell[i, j] = tempRegion;
                             }
                         }
                     }
@@ -1415,6 +1418,7 @@ namespace EVRILIO.UI.Common
                         titleStyle.SetFont(font);
                         NPOI.SS.UserModel.ISheet sheet = workbook.CreateSheet();
                         List<mergedCells> mergedcells = new List<mergedCells>();
+                        mergedCells[,] regionOfCell = new mergedCells[headerRowCount, grid.Cols.Count];
 
                         //添加标题
                         NPOI.SS.UserModel.IRow row0 = sheet.CreateRow(0);
@@ -1537,10 +1541,9 @@ namespace EVRILIO.UI.Common
 
                                 if (flag)
                                 {
-                                    var count1 = mergedcells.Where(r => r.columnName == grid.Rows[i][j].ToString()).Count();
-                                    if (count1 != 0)
+                                    var tempRegion = j > 0 && regionOfCell[i, j - 1]?.columnName == grid.Rows[i][j].ToString() ? regionOfCell[i, j - 1] : i > 0 && regionOfCell[i - 1, j]?.columnName == grid.Rows[i][j].ToString() ? regionOfCell[i - 1, j] : null;
+                                    if (tempRegion != null)
                                     {
-                                        var tempRegion = mergedcells.Where(r => r.columnName == grid.Rows[i][j].ToString()).Single();
                                         int ii = 0, jj = 0;
                                         if (j == grid.Cols.Count - 1 || (j < grid.Cols.Count - 1 && grid.Rows[i][j] != null && grid.Rows[i][j + 1] != null && grid.Rows[i][j].ToString() != grid.Rows[i][j + 1].ToString()))
                                         {
@@ -1569,16 +1572,18 @@ namespace EVRILIO.UI.Common
                                     }
                                     else
                                     {
-                                        mergedCells tempRegion = new mergedCells();
+                                        tempRegion = new mergedCells();
                                         tempRegion.columnName = grid.Rows[i][j].ToString();
                                         tempRegion.beginColumn = j;
                                         tempRegion.beginRow = i + 2;
                                         mergedcells.Add(tempRegion);
                                     }
+                                    regionOfCell[i, j] = tempRegion;
                                 }
                             }
                         }
 
+                        regionOfCell = new mergedCells[dt.Rows.Count, grid.Cols.Count];
                         // Data starts below the two title rows plus the header block. With 2
                         // header rows, the first data row is sheet row 4.
                         int rowIndex = headerRowCount + 2;
@@ -1603,8 +1608,8 @@ namespace EVRILIO.UI.Common
                                 dataCell.CellStyle = titleStyle;
 
                                 // Empty values never take part in merging. Any non-empty value
-                                // equal to a neighbour in the table is merged, and it shares the
-                                // same text-keyed region list as the headers.
+                                // equal to a neighbour in the table is merged, and its region goes
+                                // into the same list as the headers.
                                 if (dt.Rows[i][j].ToString() != string.Empty)
                                 {
                                     bool flag = false;
@@ -1654,10 +1659,9 @@ namespace EVRILIO.UI.Common
 
                                     if (flag)
                                     {
-                                        var count1 = mergedcells.Where(r => r.columnName == dt.Rows[i][j].ToString()).Count();
-                                        if (count1 != 0)
+                                        var tempRegion = j > 0 && regionOfCell[i, j - 1]?.columnName == dt.Rows[i][j].ToString() ? regionOfCell[i, j - 1] : i > 0 && regionOfCell[i - 1, j]?.columnName == dt.Rows[i][j].ToString() ? regionOfCell[i - 1, j] : null;
+                                        if (tempRegion != null)
                                         {
-                                            var tempRegion = mergedcells.Where(r => r.columnName == dt.Rows[i][j].ToString()).Single();
                                             int ii = 0, jj = 0;
                                             if (j == grid.Cols.Count - 1 || (j < grid.Cols.Count - 1 && dt.Rows[i][j] != null && dt.Rows[i][j + 1] != null && dt.Rows[i][j].ToString() != dt.Rows[i][j + 1].ToString()))
                                             {
@@ -1686,12 +1690,13 @@ namespace EVRILIO.UI.Common
                                         }
                                         else
                                         {
-                                            mergedCells tempRegion = new mergedCells();
+                                            tempRegion = new mergedCells();
                                             tempRegion.columnName = dt.Rows[i][j].ToString();
                                             tempRegion.beginColumn = j;
                                             tempRegion.beginRow = rowIndex;
                                             mergedcells.Add(tempRegion);
                                         }
+                                        regionOfCell[i, j] = tempRegion;
                                     }
                                 }
                             }
@@ -1823,6 +1828,7 @@ namespace EVRILIO.UI.Common
                         titleStyle.SetFont(font);
                         NPOI.SS.UserModel.ISheet sheet = workbook.CreateSheet();
                         List<mergedCells> mergedcells = new List<mergedCells>();
+                        mergedCells[,] regionOfCell = new mergedCells[headerRowCount, grid.Cols.Count];
                         for (int i = 0; i < headerRowCount; i++)
                         {
                             var headerRow = sheet.CreateRow(i);
@@ -1895,10 +1901,9 @@ namespace EVRILIO.UI.Common
 
                                 if (flag)
                                 {
-                                    var count1 = mergedcells.Where(r => r.columnName == grid.Rows[i][j].ToString()).Count();
-                                    if (count1 != 0)
+                                    var tempRegion = j > 0 && regionOfCell[i, j - 1]?.columnName == grid.Rows[i][j].ToString() ? regionOfCell[i, j - 1] : i > 0 && regionOfCell[i - 1, j]?.columnName == grid.Rows[i][j].ToString() ? regionOfCell[i - 1, j] : null;
+                                    if (tempRegion != null)
                                     {
-                                        var tempRegion = mergedcells.Where(r => r.columnName == grid.Rows[i][j].ToString()).Single();
                                         int ii = 0, jj = 0;
                                         if (j == grid.Cols.Count - 1 || (j < grid.Cols.Count - 1 && grid.Rows[i][j] != null && grid.Rows[i][j + 1] != null && grid.Rows[i][j].ToString() != grid.Rows[i][j + 1].ToString()))
                                         {
@@ -1924,12 +1929,13 @@ namespace EVRILIO.UI.Common
                                     }
                                     else
                                     {
-                                        mergedCells tempRegion = new mergedCells();
+                                        tempRegion = new mergedCells();
                                         tempRegion.columnName = grid.Rows[i][j].ToString();
                                         tempRegion.beginColumn = j;
                                         tempRegion.beginRow = i;
                                         mergedcells.Add(tempRegion);
                                     }
+                                    regionOfCell[i, j] = tempRegion;
                                 }
                             }
                         }

@@ -464,6 +464,28 @@ namespace EVRILIO.Tests
                     Assert.Equal(new[] { "编码" }, NPOI.SS.UserModel.WorkbookFactory.Create(fs).GetSheetAt(0).GetRow(2).Cells.Select(c => c.StringCellValue));
         }
 
+        [Fact]
+        public void FlexGridExportMergesEachRunOfEqualValuesOnItsOwn()
+        {
+            var grid = new VELTALIX.Framework.Controls.LYFlexGrid();
+            grid.Cols.Count = 2;
+            grid.Rows.Count = 1;
+            grid[0, 0] = "编码";
+            grid[0, 1] = "序号";
+            DataTable dt = new DataTable();
+            dt.Columns.Add("CODE");
+            dt.Columns.Add("NO");
+            foreach (string code in new[] { "A", "A", "B", "A", "A" })
+                dt.Rows.Add(code, dt.Rows.Count);
+            saveAs = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "merge75.xlsx");
+            System.IO.File.Delete(saveAs);
+            using (Form host = Open(new Form()))
+                new ExcelHandle().ExportFlexGridExcelByDialog(grid, 1, dt, "merge75", false, "T", "D");
+            Assert.Equal(new[] { "导出成功" }, messages);
+            using (System.IO.FileStream fs = System.IO.File.OpenRead(saveAs))
+                Assert.Equal(new[] { "A1:B1", "A2:B2", "A4:A5", "A7:A8" }, new NPOI.XSSF.UserModel.XSSFWorkbook(fs).GetSheetAt(0).MergedRegions.Select(r => r.FormatAsString()));
+        }
+
         private static void Execute(string sql)
         {
             DBVairable.UpdateDataByVairable(sql, new Dictionary<string, string>(), "");
