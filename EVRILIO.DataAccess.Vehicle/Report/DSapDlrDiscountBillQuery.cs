@@ -322,7 +322,7 @@ SELECT DIS.DISCOUNT_ORDER_ID, /*主键*/
             // 开票单号
             sqlParser.Condition("INVOICE_NO", "AND BAL.INVOICE_NO like '%' || @INVOICE_NO || '%'", DbDataType.VarChar);
             // 所属机构
-            sqlParser.Condition("MAKE_ORG_ID", "AND ORG.ORG_ID = @MAKE_ORG_ID ", DbDataType.VarChar);
+            sqlParser.Condition("MAKE_ORG_ID", "AND DIS.DLR_ID = @MAKE_ORG_ID ", DbDataType.VarChar);
             // 状态
             sqlParser.Condition("DEAL_FLAG", @"AND (NVL(DIS.BU_CHECK_FLAG, 0) || NVL(DIS.BU_AUDIT_FLAG, 0) ||
               NVL(DIS.FI_CHECK_FLAG, 0) ||
