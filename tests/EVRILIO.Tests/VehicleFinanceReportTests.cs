@@ -6,6 +6,7 @@ using System.Linq;
 using EVRILIO.DataAccess.Vehicle.Finance;
 using EVRILIO.DataAccess.Vehicle.Report;
 using EVRILIO.DataAccess.Vehicle.Report.CAP;
+using EVRILIO.DataAccess.Vehicle.Report.Inventory;
 using EVRILIO.Tools;
 using VELTALIX.TEC.Data.Data2;
 using Xunit;
@@ -282,6 +283,27 @@ namespace EVRILIO.Tests
             {
                 Execute("DELETE FROM T_VE_CAP_KPIS_DATE_SUM WHERE DLR_ID = 'D8972'");
                 Execute("DELETE FROM T_MDM_ORG_DLR WHERE DLR_ID IN ('D8971', 'D8972')");
+            }
+        }
+
+        [Fact]
+        public void ZeroStockCarTypesOfTheCatalogueCarryNoColour()
+        {
+            Execute(@"insert into t_mdm_org_dlr (dlr_id, dlr_short_name, parent_dlr_id, car_brand_code) values ('D8974', '店', 'D8974', 'B8974');
+                insert into t_mdm_dlr_car_store (car_store_id, car_id, vin, dlr_id, move_state) values ('S8974', 'C8974', 'V8974', 'D8974', 'PM910');
+                insert into t_mdm_dlr_car (vin, car_id, dlr_id, car_config_id, car_color_id, car_incolor_id) values ('V8974', 'C8974', 'D8974', 'CC8974A', 'COL8974', 'IN8974');
+                insert into v_ve_base_cartypeconfig_mv (car_config_id, car_config_code, car_brand_code, is_enable, supply_status) values ('CC8974A', 'F8974A', 'B8974', '1', 'SP'), ('CC8974B', 'F8974B', 'B8974', '1', 'SP'), ('CC8974C', 'F8974C', 'B8974', '1', 'SP');
+                insert into t_mdm_car_color (car_color_id, car_color_code, car_color_name) values ('COL8974', 'C4', '白');
+                insert into t_mdm_car_incolor (car_incolor_id, car_incolor_code, car_incolor_name) values ('IN8974', 'I4', '米')");
+            try
+            {
+                DataTable dt = new DDLRStockCarConfig().QueryDLRStockCarConfig(Values("STOCKTYPE", "2", "DLR_IDS", "D8974", "CAR_BRAND_CODE", "B8974", "CONTAIN_ZERO_FLAG", "TRUE"));
+                Assert.Equal(new[] { "F8974B||", "F8974C||" }, Cells(dt, "CAR_CONFIG_CODE", "CAR_COLOR_NAMECODE", "CAR_INCOLOR_NAMECODE").Where(r => !r.StartsWith("F8974A")).OrderBy(r => r));
+            }
+            finally
+            {
+                Execute(@"delete from t_mdm_org_dlr where dlr_id = 'D8974'; delete from t_mdm_dlr_car_store where car_id = 'C8974'; delete from t_mdm_dlr_car where car_id = 'C8974';
+                    delete from v_ve_base_cartypeconfig_mv where car_config_id like 'CC8974%'; delete from t_mdm_car_color where car_color_id = 'COL8974'; delete from t_mdm_car_incolor where car_incolor_id = 'IN8974'");
             }
         }
     }

@@ -131,8 +131,8 @@ namespace EVRILIO.DataAccess.Vehicle.Report.Inventory
                         dr["BASE_SERIES_CNCODE"] = dtAllCarType.Rows[i]["BASE_SERIES_CNCODE"];
                         dr["SMALL_CAR_TYPE_CN"] = dtAllCarType.Rows[i]["SMALL_CAR_TYPE_CN"];
                         dr["CAR_CONFIG_CODE"] = dtAllCarType.Rows[i]["CAR_CONFIG_CODE"];
-                        dr["CAR_COLOR_NAMECODE"] = dataTable3.Rows[i]["CAR_COLOR_NAMECODE"];
-                        dr["CAR_INCOLOR_NAMECODE"] = dataTable3.Rows[i]["CAR_INCOLOR_NAMECODE"];
+                        dr["CAR_COLOR_NAMECODE"] = DBNull.Value;
+                        dr["CAR_INCOLOR_NAMECODE"] = DBNull.Value;
                         dr["CNT"] =  "0";
                         dr["SERIES_ORDER_NO"] = dtAllCarType.Rows[i]["SERIES_ORDER_NO"];
                         dr["BASE_SERIES_ORDER_NO"] = dtAllCarType.Rows[i]["BASE_SERIES_ORDER_NO"];
