@@ -147,10 +147,9 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
            DataTable dt = sql.Query(dicParam);
            int num=0;
            foreach (DataRow dr in dt.Rows){
-               // Matches when the dealer is the applicant or appears anywhere in the relation_dlr
-               // text; this is a substring test, so one dealer ID contained in another also
-               // matches.
-               if (dr[0].ToString().Equals(dicParam.SafeGet("DLR_ID")) || dr[1].ToString().IndexOf(dicParam.SafeGet("DLR_ID"))>=0)
+               // Matches when the dealer is the applicant or one of the comma separated dealer IDs
+               // in the relation_dlr text.
+               if (dr[0].ToString().Equals(dicParam.SafeGet("DLR_ID")) || dr[1].ToString().Split(',').Contains(dicParam.SafeGet("DLR_ID")))
                {
                    num++;
                }

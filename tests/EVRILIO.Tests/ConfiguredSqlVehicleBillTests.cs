@@ -363,5 +363,19 @@ namespace EVRILIO.Tests
                     delete from t_ve_bu_sale_return_order where sale_order_retrun_id = 'SRB46'", new Dictionary<string, string>(), "");
             }
         }
+
+        [Fact]
+        public void LatestAuthorizationsCountADealerOnlyWhereItsWholeIdIsRelated()
+        {
+            Execute("insert into t_ve_bu_bc_authorization (authorization_id, dlr_id, relation_dlr, is_enable, bc_apply_status, apply_date) values ('AUB75A', 'XB75', 'DB750,YB75', '1', '3', sysdate), ('AUB75B', 'XB75', 'YB75,DB75', '1', '3', sysdate)");
+            try
+            {
+                Assert.Equal(1, new DSaleAttention().QueryLatestAuthorizationCount(Values("DLR_ID", "DB75")));
+            }
+            finally
+            {
+                Execute("delete from t_ve_bu_bc_authorization where authorization_id in ('AUB75A', 'AUB75B')");
+            }
+        }
     }
 }
