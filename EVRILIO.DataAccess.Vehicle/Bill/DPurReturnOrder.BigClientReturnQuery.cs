@@ -439,18 +439,19 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
             }
             #endregion
 
-            // The invoice application detail is cancelled by setting IS_ENABLE to '0'. No control
-            // id is compared here, so zero rows can only mean that INV_APPLY_D_ID was not found.
-            // The status value is checked above but is not written by this statement.
+            // The invoice application detail is cancelled by setting IS_ENABLE to '0' and takes the
+            // given status. No control id is compared here, so zero rows can only mean that
+            // INV_APPLY_D_ID was not found.
             int iCnt = SqlQueryParser.Update(@"UPDATE T_VE_BU_INV_APPLY_D D
                 SET D.IS_ENABLE='0',
+                    D.INVOICE_APPLY_STATUS = @INVOICE_APPLY_STATUS,
                     D.MODIFIER             = @USER_ID,
                     D.LAST_UPDATED_DATE    = SYSDATE,
                     D.UPDATE_CONTROL_ID    = SYS_GUID()
                 WHERE D.INV_APPLY_D_ID = @INV_APPLY_D_ID
             "
                     , dicParam, tran
-                    , new string[] { "USER_ID", "INV_APPLY_D_ID" });
+                    , new string[] { "USER_ID", "INV_APPLY_D_ID", "INVOICE_APPLY_STATUS" });
             if (iCnt <= 0)
             {
                 throw new ConcurrencyException();

@@ -377,5 +377,21 @@ namespace EVRILIO.Tests
                 Execute("delete from t_ve_bu_bc_authorization where authorization_id in ('AUB75A', 'AUB75B')");
             }
         }
+
+        [Fact]
+        public void CancelledInvoiceApplicationLineTakesTheStatusGiven()
+        {
+            DbTransaction tran = Gateway.Default.BeginTransaction();
+            try
+            {
+                Gateway.Default.FromCustomSql("insert into t_ve_bu_inv_apply_d (inv_apply_d_id, invoice_apply_status, is_enable) values ('IDB76', '20', '1')").SetTransaction(tran).ExecuteNonQuery();
+                new DPurReturnOrder().UpdateINVApplyStatus(tran, Values("INV_APPLY_D_ID", "IDB76", "INVOICE_APPLY_STATUS", "88", "USER_ID", "U001"));
+                Assert.Equal(new object[] { "88", "0" }, Gateway.Default.FromCustomSql("select invoice_apply_status, is_enable from t_ve_bu_inv_apply_d where inv_apply_d_id = 'IDB76'").SetTransaction(tran).ToDataSet().Tables[0].Rows[0].ItemArray);
+            }
+            finally
+            {
+                tran.Rollback();
+            }
+        }
     }
 }
