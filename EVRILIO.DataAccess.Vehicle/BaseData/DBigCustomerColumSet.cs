@@ -169,9 +169,10 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
             IDictionary<string, string> dic = new Dictionary<string, string>();
             SqlQueryParser sqlQuery = new SqlQueryParser();
 
-            // NVL makes an empty table give 0, so Rows[0] always exists; both maxima span every
-            // brand, not the one being edited.
+            // NVL makes an empty table give 0, so Rows[0] always exists; with CAR_BRAND_CODE both
+            // maxima are taken within that brand.
             sqlQuery.Sql(@" select  nvl(MAX(COLUM_ORDER_NO),0) AS COLUM_ORDER_NO   from T_VE_DB_VIP_COLUM ");
+            sqlQuery.Sql("CAR_BRAND_CODE", " WHERE CAR_BRAND_CODE=@CAR_BRAND_CODE ");
             DataTable dt = sqlQuery.Query(dicParam);
             dic["COLUM_ORDER_NO"] = dt.Rows[0][0].ToString();
 
@@ -179,6 +180,7 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
             // With COLUM_VALUE at most 7, this returns "7", and the caller picks the next value
             // from it.
             sqlQuery.Sql(@"select  nvl(MAX(COLUM_VALUE),0) AS COLUM_VALUE   from T_VE_DB_VIP_COLUM ");
+            sqlQuery.Sql("CAR_BRAND_CODE", " WHERE CAR_BRAND_CODE=@CAR_BRAND_CODE ");
             dt = sqlQuery.Query(dicParam);
             dic["COLUM_VALUE"] = dt.Rows[0][0].ToString();
 
