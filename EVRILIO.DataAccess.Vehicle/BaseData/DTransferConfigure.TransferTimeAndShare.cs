@@ -255,7 +255,7 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
         {
             StringBuilder Sql = new StringBuilder();
             Sql.Append(@"delete from T_VE_DB_TRANSFERSETINFO 
-                where Distributetime_log_id='Distributetime_log_id'");
+                where Distributetime_log_id=@Distributetime_log_id");
             Dictionary<string, string> Dp = new Dictionary<string, string>();
             if (dicParam.ContainsKey("Distributetime_log_id") && !string.IsNullOrEmpty(dicParam["Distributetime_log_id"]))
             {
@@ -263,7 +263,7 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
                 Dp.Add("Distributetime_log_id", dicParam["Distributetime_log_id"]);
 
             }
-            int result = DBHelper.UpdateDataInfo(Sql.ToString(), Dp);
+            int result = SqlQueryParser.Update(Sql.ToString(), Dp, tran);
             if (result <= 0)
             {
                 throw new ConcurrencyException("保存失败");
