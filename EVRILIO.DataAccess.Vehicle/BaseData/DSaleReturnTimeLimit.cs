@@ -387,9 +387,9 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
                 SqlQueryParser db = new SqlQueryParser();
                 db.Sql(@"SELECT * FROM T_VE_DB_SALE_RETURN_TIME_LIMIT WHERE 1=1");
                 db.Sql("SALE_RETURN_TIME_LIMIT_ID", @"   AND SALE_RETURN_TIME_LIMIT_ID = @SALE_RETURN_TIME_LIMIT_ID", DbDataType.VarChar);
-                // This lookup runs without tran, so a row inserted earlier in the same open
-                // transaction may not be seen here.
-                DataTable countDt = db.Query(dicParam, null);
+                // The lookup runs in tran, so a row inserted earlier in the same open transaction
+                // is found and updated.
+                DataTable countDt = db.Query(dicParam, tran);
                 if (countDt.Rows.Count > 0)
                 {
                     // The times are converted with 'YYYY-MM-DD HH24:MI:SS', so here the begin and
@@ -408,9 +408,8 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
                 }
                 else
                 {
-                    // The insert has no ORG_TYPE filter and no dealer filter. A non-empty id that
-                    // is not found therefore adds one row for every dealer of the brand in the
-                    // view.
+                    // A non-empty id that is not found adds one row for the caller's DLR_ID, if
+                    // that dealer of the brand has ORG_TYPE '1' or '3' in the view.
                     String insertSql = @"INSERT INTO T_VE_DB_SALE_RETURN_TIME_LIMIT
                   (
                   SALE_RETURN_TIME_LIMIT_ID,    
@@ -443,8 +442,8 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
                     '1' AS IS_ENABLE/*是否可用*/,                   
                      sys_guid() AS UPDATE_CONTROL_ID/*并发控制字段*/,           
                      CAR_SALE_BRAND_CODE AS CAR_BRAND_CODE/*品牌编码*/            
-                   FROM V_CYVATRA_DLR_SALE_BRAND_INFO WHERE CAR_SALE_BRAND_CODE=@CAR_BRAND_CODE ";
-                    i = SqlQueryParser.Update(insertSql, dicParam, tran, "SALE_RETURN_BEGIN_DATE", "SALE_RETURN_END_DATE", "LIMIT_SALE_RETURN_BEGIN_DATE", "LIMIT_SALE_RETURN_END_DATE", "USER_ID", "CAR_BRAND_CODE");
+                   FROM V_CYVATRA_DLR_SALE_BRAND_INFO WHERE CAR_SALE_BRAND_CODE=@CAR_BRAND_CODE AND DLR_ID=@DLR_ID AND ORG_TYPE IN ('1','3') ";
+                    i = SqlQueryParser.Update(insertSql, dicParam, tran, "SALE_RETURN_BEGIN_DATE", "SALE_RETURN_END_DATE", "LIMIT_SALE_RETURN_BEGIN_DATE", "LIMIT_SALE_RETURN_END_DATE", "USER_ID", "CAR_BRAND_CODE", "DLR_ID");
 
                 }
             }
