@@ -116,6 +116,8 @@ namespace EVRILIO.DataAccess.Vehicle.Car
                                    O.MANAGER_TEL,
                                    O.CAR_BRAND_CODE,
                                    C.CAR_BRAND_CN,
+                                   O.BIG_AREA_ID,
+                                   O.PROVINCE_ID,
                                    O.IS_ENABLE
                               FROM T_MDM_ORG_DLR O
                               LEFT JOIN T_MDM_CAR_BRAND C
