@@ -243,7 +243,7 @@ namespace EVRILIO.UI.Common.FileUpLoad
 
                 string file_src = r["FILE_SRC"].ToString();
                 Match matches = Regex.Match(file_src, @"ftp://(.*?):(\d*?)/(.*)", RegexOptions.IgnoreCase);
-                string ftpServerIP = matches.Groups[1].Value;
+                string ftpServerIP = matches.Groups[1].Value + ":" + matches.Groups[2].Value;
                 string ftpRemotePath = matches.Groups[3].Value;
 
                 string file_real_name = r["FILE_REAL_NAME"].ToString();

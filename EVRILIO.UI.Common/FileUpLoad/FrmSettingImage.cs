@@ -200,7 +200,7 @@ namespace EVRILIO.UI.Common.FileUpLoad
             string orgType = dtConfig.Rows[0]["ORGTYPE"].ToString();
 
             // 初始化
-            var ftpweb = new FtpWeb(ipAddress, "", user, pwd);
+            var ftpweb = new FtpWeb(ipAddress + ":" + port, "", user, pwd);
             // Each segment of DIR is created in turn, and the client is rebuilt one level deeper
             // each time. For "a/b", this creates "a", then "a/b". str ends as "a/b/" and is stored
             // as FILE_SRC.
@@ -213,7 +213,7 @@ namespace EVRILIO.UI.Common.FileUpLoad
                 try { ftpweb.MakeDir(item); }
                 catch (Exception ex) { if (!ex.Message.Contains("already") && !ex.Message.Contains("File exists")) throw; }
                 str += item + "/";
-                ftpweb = new FtpWeb(ipAddress, str, user, pwd);
+                ftpweb = new FtpWeb(ipAddress + ":" + port, str, user, pwd);
             }
             //上传文件
             ftpweb.Upload(sourceFile + "/" + fileRealName, fileNameInDB);

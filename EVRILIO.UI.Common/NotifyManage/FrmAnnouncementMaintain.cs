@@ -263,7 +263,7 @@ namespace EVRILIO.UI.Common.NotifyManage
             string dir = dtsetting.Rows[0]["DIR"].ToString();
             string scencode = dtsetting.Rows[0]["SCENE_NAME"].ToString();
             string orgtype = dtsetting.Rows[0]["ORGTYPE"].ToString();
-            EVRILIO.Tools.FtpWeb fw = new EVRILIO.Tools.FtpWeb(ip, "", user, pwd);
+            EVRILIO.Tools.FtpWeb fw = new EVRILIO.Tools.FtpWeb(ip + ":" + port, "", user, pwd);
             string str = dir;
             string[] strArr = str.Split('/');
             string currentDir = string.Empty;
@@ -284,7 +284,7 @@ namespace EVRILIO.UI.Common.NotifyManage
                 // Rebuilds the client rooted at the path created so far, so the next MakeDir nests
                 // inside it. For DIR "a/b": make "a", move to "a/", make "b", move to "a/b/", then
                 // upload there.
-                fw = new EVRILIO.Tools.FtpWeb(ip, currentDir, user, pwd);
+                fw = new EVRILIO.Tools.FtpWeb(ip + ":" + port, currentDir, user, pwd);
             }
 
             fw.Upload(fileName);

@@ -469,7 +469,7 @@ namespace EVRILIO.Tests
         {
             string local = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "e29.txt");
             System.IO.File.WriteAllText(local, "附件29");
-            Execute("insert into t_cyvatra_sys_file_addr (server_m_id, server_m_code, server_m_name, server_m_ipaddr, server_m_port, server_m_user, server_m_pawd, is_enable) values ('FG29', 'FG29', 'FTP', '127.0.0.1', '21', 'ftp29', 'pw29', '1')");
+            Execute("insert into t_cyvatra_sys_file_addr (server_m_id, server_m_code, server_m_name, server_m_ipaddr, server_m_port, server_m_user, server_m_pawd, is_enable) values ('FG29', 'FG29', 'FTP', '127.0.0.1', '2121', 'ftp29', 'pw29', '1')");
             Execute("insert into t_cyvatra_sys_file_upload_scene (scene_id, scene_code, scene_name, server_m_id, scene_catalog, is_enable) values ('SC29', 'SC29', 'FTP场景', 'FG29', 'att29', '1')");
             WithFtpServer("ftp29", "pw29", root =>
             {
@@ -483,7 +483,7 @@ namespace EVRILIO.Tests
                     Field<Control>(screen, "txt_LINK_CODE").Text = "BILL29";
                     Click(screen, "btn_Query_Click");
                     LYFlexGrid grid = Field<LYFlexGrid>(screen, "lyFlexGrid1");
-                    Assert.Equal("ftp://127.0.0.1:21/att29", grid[grid.Rows.Fixed, "FILE_SRC"]);
+                    Assert.Equal("ftp://127.0.0.1:2121/att29", grid[grid.Rows.Fixed, "FILE_SRC"]);
                     grid.FetchData().Rows[0]["IS_SELECTED"] = true;
                     Click(screen, "comb_Delete_Click");
                     Assert.Equal(grid.Rows.Fixed, grid.Rows.Count);
@@ -501,7 +501,7 @@ namespace EVRILIO.Tests
             string first = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "f31.txt"), second = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "g31.txt");
             System.IO.File.WriteAllText(first, "附件31");
             System.IO.File.WriteAllText(second, "附件31B");
-            Execute("insert into t_cyvatra_sys_file_addr (server_m_id, server_m_code, server_m_name, server_m_ipaddr, server_m_port, server_m_user, server_m_pawd, is_enable) values ('FI31', 'FI31', 'FTP', '127.0.0.1', '21', 'ftp31', 'pw31', '1')");
+            Execute("insert into t_cyvatra_sys_file_addr (server_m_id, server_m_code, server_m_name, server_m_ipaddr, server_m_port, server_m_user, server_m_pawd, is_enable) values ('FI31', 'FI31', 'FTP', '127.0.0.1', '2121', 'ftp31', 'pw31', '1')");
             Execute("insert into t_cyvatra_sys_file_upload_scene (scene_id, scene_code, scene_name, server_m_id, scene_catalog, is_enable) values ('SC31', 'SC31', '两个附件', 'FI31', 'att31', '1')");
             WithFtpServer("ftp31", "pw31", root =>
             {
@@ -562,7 +562,7 @@ namespace EVRILIO.Tests
             string local = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "main30.png");
             using (System.Drawing.Bitmap picture = new System.Drawing.Bitmap(20, 10))
                 picture.Save(local, System.Drawing.Imaging.ImageFormat.Png);
-            Execute("insert into t_cyvatra_sys_file_addr (server_m_id, server_m_code, server_m_name, server_m_ipaddr, server_m_port, server_m_user, server_m_pawd, is_enable) values ('FH30', 'FH30', '主图服务器', '127.0.0.1', '21', 'ftp30', 'pw30', '1')");
+            Execute("insert into t_cyvatra_sys_file_addr (server_m_id, server_m_code, server_m_name, server_m_ipaddr, server_m_port, server_m_user, server_m_pawd, is_enable) values ('FH30', 'FH30', '主图服务器', '127.0.0.1', '2121', 'ftp30', 'pw30', '1')");
             Execute("insert into t_cyvatra_sys_file_upload_scene (scene_id, scene_code, scene_name, server_m_id, scene_catalog, is_enable) values ('SC30', 'PICTURE_ATTACHMENT', '主图', 'FH30', 'pic30', '1')");
             string root = WithFtpServer("ftp30", "pw30", _ =>
             {
@@ -581,12 +581,12 @@ namespace EVRILIO.Tests
             Assert.Contains("主图设置成功", messages);
         }
 
-        /// <summary>Runs <paramref name="job"/> while Debian's pyftpdlib serves a new folder (given to the job, and returned) on 127.0.0.1:21 to <paramref name="user"/>.</summary>
+        /// <summary>Runs <paramref name="job"/> while Debian's pyftpdlib serves a new folder (given to the job, and returned) on 127.0.0.1:2121, a port other than FTP's own, to <paramref name="user"/>.</summary>
         private static string WithFtpServer(string user, string password, Action<string> job)
         {
             string root = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "ftp" + Guid.NewGuid().ToString("N"));
             System.IO.Directory.CreateDirectory(root);
-            using (System.Diagnostics.Process ftp = System.Diagnostics.Process.Start("/usr/bin/python3", "-m pyftpdlib -i 127.0.0.1 -p 21 -w -u " + user + " -P " + password + " -d " + root))
+            using (System.Diagnostics.Process ftp = System.Diagnostics.Process.Start("/usr/bin/python3", "-m pyftpdlib -i 127.0.0.1 -p 2121 -w -u " + user + " -P " + password + " -d " + root))
             {
                 try
                 {
@@ -717,7 +717,7 @@ namespace EVRILIO.Tests
         {
             string local = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "u3c.txt");
             System.IO.File.WriteAllText(local, "附件U3");
-            Execute("insert into t_cyvatra_sys_file_addr (server_m_id, server_m_code, server_m_name, server_m_ipaddr, server_m_port, server_m_user, server_m_pawd, is_enable) values ('FU3C', 'FU3C', 'FTP', '127.0.0.1', '21', 'ftpu3', 'pwu3', '1')");
+            Execute("insert into t_cyvatra_sys_file_addr (server_m_id, server_m_code, server_m_name, server_m_ipaddr, server_m_port, server_m_user, server_m_pawd, is_enable) values ('FU3C', 'FU3C', 'FTP', '127.0.0.1', '2121', 'ftpu3', 'pwu3', '1')");
             Execute("insert into t_cyvatra_sys_file_upload_scene (scene_id, scene_code, scene_name, server_m_id, scene_catalog, is_enable) values ('SU3C', 'SU3C', '下载失败', 'FU3C', 'attu3', '1')");
             WithFtpServer("ftpu3", "pwu3", root =>
             {
@@ -795,7 +795,7 @@ namespace EVRILIO.Tests
             string login = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "resources", "login");
             System.IO.Directory.CreateDirectory(login);
             System.IO.File.WriteAllText(System.IO.Path.Combine(login, "mainU3.png"), "旧图");
-            Execute("insert into t_cyvatra_sys_file_addr (server_m_id, server_m_code, server_m_name, server_m_ipaddr, server_m_port, server_m_user, server_m_pawd, is_enable) values ('FH30', 'FH30', '主图服务器', '127.0.0.1', '21', 'ftp30', 'pw30', '1')");
+            Execute("insert into t_cyvatra_sys_file_addr (server_m_id, server_m_code, server_m_name, server_m_ipaddr, server_m_port, server_m_user, server_m_pawd, is_enable) values ('FH30', 'FH30', '主图服务器', '127.0.0.1', '2121', 'ftp30', 'pw30', '1')");
             Execute("insert into t_cyvatra_sys_file_upload_scene (scene_id, scene_code, scene_name, server_m_id, scene_catalog, is_enable) values ('SC30', 'PICTURE_ATTACHMENT', '主图', 'FH30', 'pic30', '1')");
             string root = WithFtpServer("ftp30", "pw30", _ =>
             {

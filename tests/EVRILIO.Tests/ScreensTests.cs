@@ -41,11 +41,20 @@ namespace EVRILIO.Tests
         public void AnnouncementSavedIsFoundByTheQuery()
         {
             string title = "公告" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            using (FrmAnnouncementMaintain maintain = Open(new FrmAnnouncementMaintain()))
+            // A picture in the text goes to the server of the notice pictures' scene first.
+            System.IO.File.WriteAllText("n38.png", "图38");
+            Execute("insert into t_cyvatra_sys_file_addr (server_m_id, server_m_code, server_m_name, server_m_ipaddr, server_m_port, server_m_user, server_m_pawd, is_enable) values ('FN38', 'PICTURES', '公告图片', '127.0.0.1', '2121', 'ftp38', 'pw38', '1')");
+            Execute("insert into t_cyvatra_sys_file_upload_scene (scene_id, scene_code, scene_name, server_m_id, scene_catalog, is_enable) values ('SN38', 'cyvatra_notice_pic', '公告图片', 'FN38', 'pic38', '1')");
+            string root = WithFtpServer("ftp38", "pw38", _ =>
             {
-                Field<Control>(maintain, "txtTitle").Text = title;
-                Click(maintain, "btnSave_Click");
-            }
+                using (FrmAnnouncementMaintain maintain = Open(new FrmAnnouncementMaintain()))
+                {
+                    Field<Control>(maintain, "txtTitle").Text = title;
+                    Field<WinHtmlEditor.HtmlEditor>(maintain, "htmlEditor1").BodyHtml = "<IMG src=\"file:///n38.png\">";
+                    Click(maintain, "btnSave_Click");
+                }
+            });
+            Assert.Equal("图38", System.IO.File.ReadAllText(System.IO.Path.Combine(root, "pic38", "n38.png")));
             Assert.Contains("发布成功", messages);
             Assert.Equal(1, CountNotices(title));
 
@@ -419,31 +428,25 @@ namespace EVRILIO.Tests
         [Fact]
         public void AttachmentIsUploadedAndDownloadedThroughThePortOfItsServer()
         {
-            string local = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "p66.txt"), root = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "ftp" + Guid.NewGuid().ToString("N"));
+            string local = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "p66.txt"), down = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "down" + Guid.NewGuid().ToString("N")) + "/";
             System.IO.File.WriteAllText(local, "附件66");
-            System.IO.Directory.CreateDirectory(root + "/down");
-            Execute("insert into t_cyvatra_sys_file_addr (server_m_id, server_m_code, server_m_name, server_m_ipaddr, server_m_port, server_m_user, server_m_pawd, is_enable) values ('FP66', 'FP66', 'FTP', '127.0.0.1', '2166', 'ftp66', 'pw66', '1')");
+            System.IO.Directory.CreateDirectory(down);
+            Execute("insert into t_cyvatra_sys_file_addr (server_m_id, server_m_code, server_m_name, server_m_ipaddr, server_m_port, server_m_user, server_m_pawd, is_enable) values ('FP66', 'FP66', 'FTP', '127.0.0.1', '2121', 'ftp66', 'pw66', '1')");
             Execute("insert into t_cyvatra_sys_file_upload_scene (scene_id, scene_code, scene_name, server_m_id, scene_catalog, is_enable) values ('SC66', 'SC66', '端口', 'FP66', 'att66', '1')");
-            System.Diagnostics.Process ftp = System.Diagnostics.Process.Start("/usr/bin/python3", "-m pyftpdlib -i 127.0.0.1 -p 2166 -w -u ftp66 -P pw66 -d " + root);
-            try
+            WithFtpServer("ftp66", "pw66", _ =>
             {
-                System.Threading.Thread.Sleep(1500);
                 using (Form host = Open(new Form()))
                 {
                     Assert.NotEqual(string.Empty, AttachmentHelper.Upload("NISSAN", "BILL66", "SC66", local));
                     // 下载 into the folder the folder dialog leaves.
                     DataTable rows = DBVairable.QueryDataByVairable("select file_src, at_file_name, attribute2 file_real_name, 'ftp66' server_m_user, 'pw66' server_m_pawd, upload_id from t_cyvatra_sys_file_upload_info where link_code = 'BILL66'", new Dictionary<string, string>(), "");
-                    foreach (KeyValuePair<string, object> chosen in new Dictionary<string, object> { { "directory", root + "/down/" }, { "rows_waitingToDownload", rows.Rows }, { "downloadWaitingBox", new CYVATRA_FrmMsgBox() } })
+                    foreach (KeyValuePair<string, object> chosen in new Dictionary<string, object> { { "directory", down }, { "rows_waitingToDownload", rows.Rows }, { "downloadWaitingBox", new CYVATRA_FrmMsgBox() } })
                         typeof(AttachmentHelper).GetField(chosen.Key, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, chosen.Value);
                     typeof(AttachmentHelper).GetMethod("DownLoadFile", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
                 }
-            }
-            finally
-            {
-                ftp.Kill();
-            }
+            });
             Assert.Equal(new[] { "下载完成" }, messages);
-            Assert.Equal("附件66", System.IO.File.ReadAllText(root + "/down/p66.txt"));
+            Assert.Equal("附件66", System.IO.File.ReadAllText(down + "p66.txt"));
         }
 
         [Fact]
