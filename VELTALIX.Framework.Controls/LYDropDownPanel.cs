@@ -564,7 +564,7 @@ namespace VELTALIX.Framework.Controls
             }
             set
             {
-                // Matches rows by their ValueMember column; see SetCheckeItems.
+                // Matches values by their ValueMember column, or the rows themselves; see SetCheckeItems.
                 SetCheckeItems(value);
             }
         }
@@ -806,13 +806,14 @@ namespace VELTALIX.Framework.Controls
         {
             // This only adds checks, so items already checked stay checked. Each item's key (its
             // ValueMember) is read from the table or the list source. Values are compared by
-            // ToString, so an int 5 matches "5".
+            // ToString, so an int 5 matches "5"; a row or object that is the item itself, as
+            // CheckedItems returns them, checks that item too.
             if (valueList == null || checkedListBox1 == null || checkedListBox1.Items.Count < 1) return;
             for (int i = 0; i < checkedListBox1.Items.Count; i++)
             {
                 for (int j = 0; j < valueList.Count; j++)
                 {
-                    if (Convert.ToString(getKey(i)) == valueList[j].ToString()) checkedListBox1.SetItemChecked(i, true);
+                    if (Convert.ToString(getKey(i)) == valueList[j].ToString() || Equals(getItem(i), valueList[j])) checkedListBox1.SetItemChecked(i, true);
                 }
             }
             CheckToText();

@@ -55,6 +55,11 @@ namespace EVRILIO.Tests
                 years.SetCheckedItems(new List<object> { "Y26" });
                 Assert.Equal("2026", years.Text);
                 Assert.Equal("Y26", years.Values);
+                // The rows read from CheckedItems, assigned back, check the same items.
+                List<object> rows = years.CheckedItems;
+                years.UnCheckAll();
+                years.CheckedItems = rows;
+                Assert.Equal("Y26", years.Values);
             }
         }
 
