@@ -171,9 +171,9 @@ AB.POLICY_BC_APPLY_STATUS,
                     parser.Sql(StringHelper.GetQueryConditionUseOr("'" + userDealer.Replace(",", "','") + "'", "A.DLR_ID", 600));
                 }
             }
-            // This matches the owning dealer, or any row whose RELATION_DLR text contains the ID
-            // as a substring. The substring test is not limited to whole items in the list.
-            parser.Sql("QUERY_DLR_ID", " AND (A.DLR_ID=@QUERY_DLR_ID OR instr(a.relation_dlr, @QUERY_DLR_ID)>0)");
+            // This matches the owning dealer, or any row whose comma separated RELATION_DLR list
+            // holds the ID as a whole item.
+            parser.Sql("QUERY_DLR_ID", " AND (A.DLR_ID=@QUERY_DLR_ID OR instr(',' || a.relation_dlr || ',', ',' || @QUERY_DLR_ID || ',')>0)");
 
             parser.Sql("IS_ATTEND_TENDER", " AND A.IS_ATTEND_TENDER=@IS_ATTEND_TENDER");
             // NVL maps rows that have no matching policy row to 'NA', so a caller can pass 'NA' to

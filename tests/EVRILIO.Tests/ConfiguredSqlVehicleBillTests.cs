@@ -156,6 +156,21 @@ namespace EVRILIO.Tests
         }
 
         [Fact]
+        public void BigCustomerAuthorizationsOfARelatedDealerAreThoseListingItsWholeId()
+        {
+            Execute("insert into t_ve_bu_bc_authorization (authorization_id, authorization_code, dlr_id, relation_dlr, is_enable, created_date) values ('AU76A', 'AC76A', 'HOST', 'D760,Y76', '1', SYSDATE), ('AU76B', 'AC76B', 'HOST', 'Y76,D76', '1', SYSDATE)");
+            try
+            {
+                DataTable page = (DataTable)new DAuthorization().QueryAuthorizationAPPLY(Values("QUERY", "1", "QUERY_DLR_ID", "D76"))[StaticConstant.DT_RESULT];
+                Assert.Equal("AC76B", Assert.Single(page.Rows.Cast<DataRow>())["AUTHORIZATION_CODE"]);
+            }
+            finally
+            {
+                Execute("delete from t_ve_bu_bc_authorization where authorization_id in ('AU76A', 'AU76B')");
+            }
+        }
+
+        [Fact]
         public void BigCustomerPolicyReportTakesAThousandDealers()
         {
             DBVairable.UpdateDataByVairable(@"insert into t_ve_bu_bc_dlr_policy (dlr_policy_id, authorization_code, dlr_id, bc_apply_status, is_enable) values ('DP808', 'AC808', 'D0999', '6', '1');
