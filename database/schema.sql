@@ -1096,7 +1096,7 @@ CREATE TABLE t_ve_db_auto_deduct_time (auto_deduct_time_id varchar, car_brand_co
   deduct_end_month varchar, deduct_start_day numeric, deduct_end_day numeric, is_enable varchar, update_control_id varchar DEFAULT sys_guid(), creator varchar,
   modifier varchar, last_updated_date timestamp DEFAULT localtimestamp(0));
 CREATE TABLE t_ve_db_autootherinfo (assess1 varchar, assess2 varchar, assess3 varchar, modifier varchar, last_updated_date timestamp,
-  update_control_id varchar, dlr_id varchar, creator varchar, created_date timestamp, is_enable varchar, car_brand_code varchar);
+  update_control_id varchar, dlr_id varchar, creator varchar, created_date timestamp, is_enable varchar, car_brand_code varchar, t_id varchar);
 CREATE TABLE t_ve_db_base_series_coef (base_series_coef_id varchar, coefficient varchar, update_control_id varchar, base_series_id varchar,
   is_enable varchar, creator varchar, created_date timestamp, modifier varchar, last_updated_date timestamp);
 CREATE TABLE t_ve_db_base_series_exponent (mis_date timestamp, all_exponent numeric, net_exponent numeric, day_num numeric, dlr_id varchar,

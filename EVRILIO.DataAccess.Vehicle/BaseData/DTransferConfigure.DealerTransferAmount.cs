@@ -298,18 +298,15 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
 
         public string AddUsedNum(DbTransaction tran, IDictionary<string, string> dicParam)
         {
-            // The required-value checks use the keys as they stand here, while the insert below
-            // binds M_ID, TV_YEAR, DLR_ID and the other plain names. Callers must therefore supply
-            // both sets of keys.
-            if (!dicParam.ContainsKey("dicParamDLR_IDdicParam") || string.IsNullOrEmpty(dicParam["dicParamDLR_IDdicParam"]))
+            if (!dicParam.ContainsKey("DLR_ID") || string.IsNullOrEmpty(dicParam["DLR_ID"]))
                 throw new DataAccessException("方法:DataAccess.Vehicle.BaseData.DTransferConfigure.AddUsedNum,专营店ID不能为空");
-            if (!dicParam.ContainsKey("dicParamTV_YEARdicParam") || string.IsNullOrEmpty(dicParam["dicParamTV_YEARdicParam"]))
+            if (!dicParam.ContainsKey("TV_YEAR") || string.IsNullOrEmpty(dicParam["TV_YEAR"]))
                 throw new DataAccessException("方法:DataAccess.Vehicle.BaseData.DTransferConfigure.AddUsedNum,年份不能为空");
-            if (!dicParam.ContainsKey("dicParamTV_MONTHdicParam") || string.IsNullOrEmpty(dicParam["dicParamTV_MONTHdicParam"]))
+            if (!dicParam.ContainsKey("TV_MONTH") || string.IsNullOrEmpty(dicParam["TV_MONTH"]))
                 throw new DataAccessException("方法:DataAccess.Vehicle.BaseData.DTransferConfigure.AddUsedNum,月份不能为空");
-            if (!dicParam.ContainsKey("dicParamUSER_IDdicParam") || string.IsNullOrEmpty(dicParam["dicParamUSER_IDdicParam"]))
+            if (!dicParam.ContainsKey("USER_ID") || string.IsNullOrEmpty(dicParam["USER_ID"]))
                 throw new DataAccessException("方法:DataAccess.Vehicle.BaseData.DTransferConfigure.AddUsedNum,用户ID不能为空");
-            if (!dicParam.ContainsKey("dicParamCAR_BRAND_CODEdicParam") || string.IsNullOrEmpty(dicParam["dicParamCAR_BRAND_CODEdicParam"]))
+            if (!dicParam.ContainsKey("CAR_BRAND_CODE") || string.IsNullOrEmpty(dicParam["CAR_BRAND_CODE"]))
                 throw new DataAccessException("方法:DataAccess.Vehicle.BaseData.DTransferConfigure.AddUsedNum,品牌不能为空");
 
             // The new M_ID is generated on the client and returned, so the caller can refer to the
@@ -367,17 +364,17 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
         /// </summary>
         public string UpdateDlrAuditSet(DbTransaction tran, IDictionary<string, string> dicParam)
         {
-            if (!dicParam.ContainsKey("dicParamDLR_IDdicParam") || string.IsNullOrEmpty(dicParam["dicParamDLR_IDdicParam"]))
+            if (!dicParam.ContainsKey("DLR_ID") || string.IsNullOrEmpty(dicParam["DLR_ID"]))
                 throw new DataAccessException("方法:DataAccess.Vehicle.BaseData.DTransferConfigure.UpdateDlrAuditSet,专营店ID不能为空");
-            if (!dicParam.ContainsKey("dicParamUPDATE_CONTROL_IDdicParam") || string.IsNullOrEmpty(dicParam["dicParamUPDATE_CONTROL_IDdicParam"]))
+            if (!dicParam.ContainsKey("UPDATE_CONTROL_ID") || string.IsNullOrEmpty(dicParam["UPDATE_CONTROL_ID"]))
                 throw new DataAccessException("方法:DataAccess.Vehicle.BaseData.DTransferConfigure.UpdateDlrAuditSet,并发控制ID不能为空");
-            if (!dicParam.ContainsKey("dicParamASSESS1dicParam") || string.IsNullOrEmpty(dicParam["dicParamASSESS1dicParam"]))
+            if (!dicParam.ContainsKey("ASSESS1") || string.IsNullOrEmpty(dicParam["ASSESS1"]))
                 throw new DataAccessException("方法:DataAccess.Vehicle.BaseData.DTransferConfigure.UpdateDlrAuditSet,跨市占率考核辖区不能为空");
-            if (!dicParam.ContainsKey("dicParamASSESS2dicParam") || string.IsNullOrEmpty(dicParam["dicParamASSESS2dicParam"]))
+            if (!dicParam.ContainsKey("ASSESS2") || string.IsNullOrEmpty(dicParam["ASSESS2"]))
                 throw new DataAccessException("方法:DataAccess.Vehicle.BaseData.DTransferConfigure.UpdateDlrAuditSet,同市占率考核辖区且同集团不能为空");
-            if (!dicParam.ContainsKey("dicParamASSESS3dicParam") || string.IsNullOrEmpty(dicParam["dicParamASSESS3dicParam"]))
+            if (!dicParam.ContainsKey("ASSESS3") || string.IsNullOrEmpty(dicParam["ASSESS3"]))
                 throw new DataAccessException("方法:DataAccess.Vehicle.BaseData.DTransferConfigure.UpdateDlrAuditSet,同市占率考核辖区且非集团不能为空");
-            if (!dicParam.ContainsKey("dicParamUSER_IDdicParam") || string.IsNullOrEmpty(dicParam["dicParamUSER_IDdicParam"]))
+            if (!dicParam.ContainsKey("USER_ID") || string.IsNullOrEmpty(dicParam["USER_ID"]))
                 throw new DataAccessException("方法:DataAccess.Vehicle.BaseData.DTransferConfigure.UpdateDlrAuditSet,用户ID不能为空");
             int result = SqlQueryParser.Update(@"UPDATE T_VE_DB_AUTOOTHERINFO A /*专营店调拨自动审核设置表*/
                  SET A.ASSESS1           = @ASSESS1, /*跨市占率考核辖区*/

@@ -22,27 +22,27 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
         /// <returns></returns>
         public string AddDlrAuditSet(DbTransaction tran, IDictionary<string, string> dicParam)
         {
-            if (!dicParam.ContainsKey("dicParamDLR_IDdicParam") || string.IsNullOrEmpty(dicParam["dicParamDLR_IDdicParam"]))
+            if (!dicParam.ContainsKey("DLR_ID") || string.IsNullOrEmpty(dicParam["DLR_ID"]))
             {
                 throw new DataAccessException("方法:DataAccess.Vehicle.BaseData.DTransferConfigure.AddDlrAuditSet,专营店ID不能为空");
             }
-            if (!dicParam.ContainsKey("dicParamASSESS1dicParam") || string.IsNullOrEmpty(dicParam["dicParamASSESS1dicParam"]))
+            if (!dicParam.ContainsKey("ASSESS1") || string.IsNullOrEmpty(dicParam["ASSESS1"]))
             {
                 throw new DataAccessException("方法:DataAccess.Vehicle.BaseData.DTransferConfigure.AddDlrAuditSet,跨市占率考核辖区不能为空");
             }
-            if (!dicParam.ContainsKey("dicParamASSESS2dicParam") || string.IsNullOrEmpty(dicParam["dicParamASSESS2dicParam"]))
+            if (!dicParam.ContainsKey("ASSESS2") || string.IsNullOrEmpty(dicParam["ASSESS2"]))
             {
                 throw new DataAccessException("方法:DataAccess.Vehicle.BaseData.DTransferConfigure.AddDlrAuditSet,同市占率考核辖区且同集团不能为空");
             }
-            if (!dicParam.ContainsKey("dicParamASSESS3dicParam") || string.IsNullOrEmpty(dicParam["dicParamASSESS3dicParam"]))
+            if (!dicParam.ContainsKey("ASSESS3") || string.IsNullOrEmpty(dicParam["ASSESS3"]))
             {
                 throw new DataAccessException("方法:DataAccess.Vehicle.BaseData.DTransferConfigure.AddDlrAuditSet,同市占率考核辖区且非集团不能为空");
             }
-            if (!dicParam.ContainsKey("dicParamUSER_IDdicParam") || string.IsNullOrEmpty(dicParam["dicParamUSER_IDdicParam"]))
+            if (!dicParam.ContainsKey("USER_ID") || string.IsNullOrEmpty(dicParam["USER_ID"]))
             {
                 throw new DataAccessException("方法:DataAccess.Vehicle.BaseData.DTransferConfigure.AddDlrAuditSet,用户ID不能为空");
             }
-            if (!dicParam.ContainsKey("dicParamCAR_BRAND_CODEdicParam") || string.IsNullOrEmpty(dicParam["dicParamCAR_BRAND_CODEdicParam"]))
+            if (!dicParam.ContainsKey("CAR_BRAND_CODE") || string.IsNullOrEmpty(dicParam["CAR_BRAND_CODE"]))
             {
                 throw new DataAccessException("方法:DataAccess.Vehicle.BaseData.DTransferConfigure.AddDlrAuditSet,品牌不能为空");
             }
