@@ -18,6 +18,8 @@ namespace EVRILIO.DataAccess.Vehicle.Car
         /// <returns>DataTable</returns>
         public DataTable QueryDlrCarConfigStore(IDictionary<string, string> dicParam)
         {
+            // The dealer list conditions below are added only when a list is given.
+            bool byDlrList = dicParam.ContainsKey("DLR_ID_LIST") && !string.IsNullOrEmpty(dicParam["DLR_ID_LIST"]);
             SqlQueryParser sql = new SqlQueryParser();
             sql.Sql(@"SELECT CAR_BRAND_CN,
                                CAR_HOUSE_NAME,
@@ -122,7 +124,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
                                              WHERE POD.VIN = B.VIN
                                                AND POD.PUR_STATUS = '700'  "
                     );
-                if (dicParam.ContainsKey("DLR_ID_LIST") && !string.IsNullOrEmpty(dicParam["DLR_ID_LIST"]))
+                if (byDlrList)
                 {
                     sql.Sql(StringHelper.GetQueryConditionUseOr(dicParam["DLR_ID_LIST"].ToString(), " POD.DLR_ID", 600));
                 }
@@ -143,7 +145,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
                                                   WHERE POD.VIN = B.VIN
                                                     AND POD.PUR_STATUS IN ('700', '800', '910', '990')  "
                     );
-                if (dicParam.ContainsKey("DLR_ID_LIST") && !string.IsNullOrEmpty(dicParam["DLR_ID_LIST"]))
+                if (byDlrList)
                 {
                     sql.Sql(StringHelper.GetQueryConditionUseOr(dicParam["DLR_ID_LIST"].ToString(), " POD.DLR_ID", 600));
                 }
@@ -165,7 +167,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
                                           AND NVL(SD.ABNORMAL_TYPE,'0')='0'
                                           AND NVL(SD.ABNORMAL_STATE,'0')='0'
                         ");
-                if (dicParam.ContainsKey("DLR_ID_LIST") && !string.IsNullOrEmpty(dicParam["DLR_ID_LIST"]))
+                if (byDlrList)
                 {
                     sql.Sql(StringHelper.GetQueryConditionUseOr(dicParam["DLR_ID_LIST"].ToString(), " SM.DLR_ID", 600));
                 }
@@ -178,7 +180,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
                                          FROM T_VE_BU_PUR_ORDER_D POD
                                         WHERE POD.VIN = B.VIN
                                           AND POD.PUR_STATUS = '700'");
-                if (dicParam.ContainsKey("DLR_ID_LIST") && !string.IsNullOrEmpty(dicParam["DLR_ID_LIST"]))
+                if (byDlrList)
                 {
                     sql.Sql(StringHelper.GetQueryConditionUseOr(dicParam["DLR_ID_LIST"].ToString(), " POD.DLR_ID", 600));
                 }
@@ -228,7 +230,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
                                           FROM T_MDM_DLR_CAR_STORE CS
                                          WHERE CS.VIN = A.VIN
                                            ");
-            if (dicParam.ContainsKey("DLR_ID_LIST") && !string.IsNullOrEmpty(dicParam["DLR_ID_LIST"]))
+            if (byDlrList)
             {
                 sql.Sql(StringHelper.GetQueryConditionUseOr(dicParam["DLR_ID_LIST"].ToString().Trim(), " CS.DLR_ID", 600));
             }
@@ -299,7 +301,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
                     );
 
                 sql.Sql(" 1=1 ");
-                if (dicParam.ContainsKey("DLR_ID_LIST") && !string.IsNullOrEmpty(dicParam["DLR_ID_LIST"]))
+                if (byDlrList)
                 {
                     sql.Sql(StringHelper.GetQueryConditionUseOr(dicParam["DLR_ID_LIST"].ToString().Trim(), " A.HOUSE_DLR_ID", 600));
                     sql.Sql(" ");
@@ -324,7 +326,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
                                                   WHERE POD.VIN = B.VIN
                                                     AND POD.PUR_STATUS IN ('700', '800', '910', '990')  "
                 );
-                if (dicParam.ContainsKey("DLR_ID_LIST") && !string.IsNullOrEmpty(dicParam["DLR_ID_LIST"]))
+                if (byDlrList)
                 {
                     sql.Sql(StringHelper.GetQueryConditionUseOr(dicParam["DLR_ID_LIST"].ToString(), " POD.DLR_ID", 600));
                 }
@@ -346,7 +348,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
                                           AND NVL(SD.ABNORMAL_TYPE,'0')='0'
                                           AND NVL(SD.ABNORMAL_STATE,'0')='0'
                         ");
-                if (dicParam.ContainsKey("DLR_ID_LIST") && !string.IsNullOrEmpty(dicParam["DLR_ID_LIST"]))
+                if (byDlrList)
                 {
                     sql.Sql(StringHelper.GetQueryConditionUseOr(dicParam["DLR_ID_LIST"].ToString(), " SM.DLR_ID", 600));
                 }
@@ -359,7 +361,7 @@ namespace EVRILIO.DataAccess.Vehicle.Car
                                          FROM T_VE_BU_PUR_ORDER_D POD
                                         WHERE POD.VIN = B.VIN
                                           AND POD.PUR_STATUS = '700'");
-                if (dicParam.ContainsKey("DLR_ID_LIST") && !string.IsNullOrEmpty(dicParam["DLR_ID_LIST"]))
+                if (byDlrList)
                 {
                     sql.Sql(StringHelper.GetQueryConditionUseOr(dicParam["DLR_ID_LIST"].ToString(), " POD.DLR_ID", 600));
                 }
