@@ -83,7 +83,7 @@ namespace EVRILIO.UI.Common.SystemManage {
 
                 // Raised while the combos are rebound so that their SelectedValueChanged handlers
                 // skip their own cascading reloads. Every step below then runs exactly once and
-                // its timing stays clean. It is cleared only after a load that does not throw.
+                // its timing stays clean. It is cleared after the load, also when a step throws.
                 loadFlag = true;
                 //清空
                 lyTextBox21.Text = "";
@@ -292,6 +292,7 @@ namespace EVRILIO.UI.Common.SystemManage {
             } catch (Exception ex) {
                 // Any failure in a step stops the remaining steps and is shown to the user. The
                 // steps that already finished keep their bindings and their log lines.
+                loadFlag = false;
                 MessageBox.Show(this, ex.Message, "温馨提示");
                 return;
             }

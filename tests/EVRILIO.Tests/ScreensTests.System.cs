@@ -866,5 +866,23 @@ namespace EVRILIO.Tests
             }
             Assert.Empty(messages);
         }
+
+        [Fact]
+        public void CacheTestCombosStillCascadeAfterALoadFailed()
+        {
+            // An MDM type naming a table that is not there makes the combined load from the database throw.
+            Execute("insert into t_cyvatra_mdm_lookup_type (lookup_type_code, lookup_type_name, lookup_value_table) values ('MT76', '缺表76', 'no_table_76')");
+            using (CYVATRA_CacheTest screen = Open(new CYVATRA_CacheTest()))
+            {
+                Field<RadioButton>(screen, "lyRadioButton4").Checked = true;
+                Field<LYCombox2>(screen, "lyCombox28").SelectedValue = "MT76";
+                Field<RadioButton>(screen, "lyRadioButton3").Checked = true;
+                Field<RadioButton>(screen, "lyRadioButton2").Checked = true;
+                Assert.Equal(new[] { "MessageBoxForm: 温馨提示" }, messages);
+                Field<LYCombox2>(screen, "lyCombox28").SelectedValue = "DB0022";
+                Assert.NotEmpty(((DataTable)Field<LYCombox2>(screen, "lyCombox29").DataSource).Select("Name = '男'"));
+            }
+            Execute("delete from t_cyvatra_mdm_lookup_type where lookup_type_code = 'MT76'");
+        }
     }
 }
