@@ -365,8 +365,8 @@ A.ORDER_NO,
                            B.APP_CAR_TYPE_ID
                       FROM T_CYVATRA_LOOKUP_VALUE A
                       LEFT JOIN T_APP_DB_CAR_TYPE_CONFIG B
-                        ON B.CONFIG_CODE = A.LOOKUP_VALUE_CODE AND ")
-                      .Sql("CAR_TYPE_ID", "APP_CAR_TYPE_ID = @CAR_TYPE_ID")
+                        ON B.CONFIG_CODE = A.LOOKUP_VALUE_CODE")
+                      .Sql("CAR_TYPE_ID", " AND APP_CAR_TYPE_ID = @CAR_TYPE_ID")
                       .Sql(" WHERE A.LOOKUP_TYPE_CODE = 'APP0002' and  a.is_enable='1'   ORDER BY A.ORDER_NO");
             DataTable dt = parser.Query(dicData);
             return dt;

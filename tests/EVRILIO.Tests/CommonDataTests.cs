@@ -250,6 +250,20 @@ namespace EVRILIO.Tests
         }
 
         [Fact]
+        public void AppCarConfigIsListedWithoutACarType()
+        {
+            DBVairable.UpdateDataByVairable("insert into t_cyvatra_lookup_value (lookup_type_code, lookup_value_code, lookup_value_name, order_no) values ('APP0002', '85', '天窗', 85)", new Dictionary<string, string>(), "");
+            try
+            {
+                Assert.Contains("天窗", new DVE().QueryCarTypeConfig(new Dictionary<string, string>()).Rows.Cast<DataRow>().Select(r => r["LOOKUP_VALUE_NAME"]));
+            }
+            finally
+            {
+                DBVairable.UpdateDataByVairable("delete from t_cyvatra_lookup_value where lookup_type_code = 'APP0002' and lookup_value_code = '85'", new Dictionary<string, string>(), "");
+            }
+        }
+
+        [Fact]
         public void AppRoleUnlinkWithoutRoleIdLeavesTheOtherRolesMenusLinked()
         {
             DBVairable.UpdateDataByVairable("insert into t_app_db_role_menu_r (is_enable, role_id, menu_code) values ('1', 'RL1', 'APP01'), ('1', 'RL2', 'APP01')", new Dictionary<string, string>(), "");
