@@ -735,9 +735,9 @@ A.attribute2
                 VALUES
                   (");
             parser.Sql("" + "'" + dicData["Lookup_Type_Code"].ToString().Replace("'", "''") + "'," + "");
-            // The same number is used both as the lookup code (quoted text) and as the order
-            // number (bare number below). A top-level item therefore gets code 13 and order 13.
-            parser.Sql("" + "'" + num + "'," + "");
+            // The lookup code is one above the highest code, not the order number, so it stays new
+            // after a delete has moved the order numbers down.
+            parser.Sql("" + "'" + dt.Rows[0]["LOOKUP_VALUE_CODE"] + "'," + "");
             parser.Sql("" + "'" + dicData["LOOKUP_VALUE_NAME"].ToString().Replace("'", "''") + "'," + "");
             parser.Sql("" + "'" + dicData["ATTRIBUTE1"].ToString().Replace("'", "''") + "'," + "");
             parser.Sql("" + num + "," + "");
@@ -759,8 +759,7 @@ A.attribute2
             IDictionary<string, object> dic2 = new Dictionary<string, object>();
             IDictionary<string, object> dic3 = new Dictionary<string, object>();
             dic["LOOKUP_TYPE_CODE"] = "APP0002";
-            // The next free order number is read before the shift below, so the new code is max+1
-            // of the values before the shift.
+            // The new code is one above the highest code; the shift below moves order numbers only.
             DataTable dt = CarTypeConfigMaxOrder(dic);
             int num = int.Parse(dt.Rows[0]["ORDER_NO"].ToString());
 
@@ -784,7 +783,7 @@ A.attribute2
                 VALUES
                   (");
             parser.Sql("" + "'" + dicData["Lookup_Type_Code"].ToString().Replace("'", "''") + "'," + "");
-            parser.Sql("" + "'" + num + "'," + "");
+            parser.Sql("" + "'" + dt.Rows[0]["LOOKUP_VALUE_CODE"] + "'," + "");
             parser.Sql("" + "'" + dicData["LOOKUP_VALUE_NAME"].ToString().Replace("'", "''") + "'," + "");
             parser.Sql("" + "'" + dicData["ATTRIBUTE1"].ToString().Replace("'", "''") + "'," + "");
             parser.Sql("" + "'" + dicData["ATTRIBUTE2"].ToString().Replace("'", "''") + "'," + "");
@@ -822,9 +821,10 @@ A.attribute2
         public DataTable CarTypeConfigMaxOrder(IDictionary<string, object> dic)
         {
             parser.Clear();
-            // Returns one row holding the highest ORDER_NO plus one, or NULL when nothing matches.
+            // Returns one row holding the highest ORDER_NO plus one and the highest (numeric)
+            // LOOKUP_VALUE_CODE plus one, or NULLs when nothing matches.
             // Without LOOKUP_TYPE_CODE it covers every lookup type.
-            parser.Sql(@"SELECT (MAX(TT.ORDER_NO)+1)  as ORDER_NO
+            parser.Sql(@"SELECT (MAX(TT.ORDER_NO)+1)  as ORDER_NO, MAX(TO_NUMBER(TT.LOOKUP_VALUE_CODE))+1 AS LOOKUP_VALUE_CODE
   FROM T_CYVATRA_LOOKUP_VALUE TT
  WHERE 1 = 1");
             if (dic.ContainsKey("LOOKUP_TYPE_CODE"))

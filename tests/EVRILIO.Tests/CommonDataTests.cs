@@ -247,6 +247,13 @@ namespace EVRILIO.Tests
             tran.Rollback();
             Assert.Equal(new object[] { 1m, 2m }, ConfiguredSqlTests.Query("select order_no from t_cyvatra_lookup_value where lookup_type_code = 'APP0002' order by lookup_value_code")
                 .Rows.Cast<DataRow>().Select(r => r[0]).ToArray());
+
+            // An item added after a delete has moved the order numbers down takes a code of its own.
+            DVE ve = new DVE();
+            ve.DelCarTypeConfigItem(null, Request("lookup_value_code", "1"));
+            ve.UpdateCarconfigOrderNoAfterDele(null, Request("order_no", "1"));
+            ve.SaveCarTypeConfigBaseData(null, Request("Lookup_Type_Code", "APP0002", "LOOKUP_VALUE_NAME", "轮毂", "ATTRIBUTE1", "1"));
+            Assert.Equal(1, ve.DelCarTypeConfigItem(null, Request("lookup_value_code", "2")));
         }
 
         [Fact]
