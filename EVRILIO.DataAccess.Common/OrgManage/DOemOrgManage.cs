@@ -666,7 +666,7 @@ namespace EVRILIO.DataAccess.Common.OrgManage
                         dicParam1["ORDER_NO"] = dic["ORDER_NO"];
                     else
                         dicParam1["ORDER_NO"] = 0;
-                    SaveArea(dicParam1);
+                    SaveArea(dicParam1, trans);
                 }
                 if (dic["ORG_BELONG_TYPE"].ToString() == "4")
                 {
@@ -684,7 +684,7 @@ namespace EVRILIO.DataAccess.Common.OrgManage
                     else
                         dicParam3["ORDER_NO"] = 0;
                     dicParam3["CAR_BRAND_CODE"] = GetCarBrandCode(dic["PARENT_ORG_TREE_ID"].ToString());
-                    SaveBigArea(dicParam3);
+                    SaveBigArea(dicParam3, trans);
                 }
                 if (dic["ORG_BELONG_TYPE"].ToString() == "5")
                 {
@@ -702,7 +702,7 @@ namespace EVRILIO.DataAccess.Common.OrgManage
                     else
                         dicParam4["ORDER_NO"] = 0;
                     dicParam4["CAR_BRAND_CODE"] = GetCarBrandCode(dic["PARENT_ORG_TREE_ID"].ToString());
-                    SaveSmallArea(dicParam4);
+                    SaveSmallArea(dicParam4, trans);
                 }
                 if (dic["ORG_BELONG_TYPE"].ToString() == "8")
                 {
@@ -717,9 +717,9 @@ namespace EVRILIO.DataAccess.Common.OrgManage
                     dicParam5["IS_ENABLE"] = dic["IS_ENABLE"];
                     dicParam5["PARENT_ORG_TREE_ID"] = dic["PARENT_ORG_TREE_ID"];
                     dicParam5["RELATION_PK_ID"] = dic["RELATION_PK_ID"];
-                    SaveDeptInfo(dicParam5);
+                    SaveDeptInfo(dicParam5, trans);
                 }
-                SaveRelation(treeid, dic);
+                SaveRelation(treeid, dic, trans);
                 if (dic["ORG_BELONG_TYPE"].ToString() != "1")
                 {
                     MpFrameworkInfo frameworkInfo = new MpFrameworkInfo();
@@ -852,12 +852,12 @@ namespace EVRILIO.DataAccess.Common.OrgManage
         /// </summary>
         /// <param name="dic"></param>
         /// <returns></returns>
-        public int SaveRelation(string treeid,IDictionary<string, object> dic)
+        public int SaveRelation(string treeid,IDictionary<string, object> dic, DbTransaction tran = null)
         {
             int i = 0;
             StringBuilder sbsql = new StringBuilder();
             string[] keyCodes = new string[] { };
-            DbTransaction trans = Gateway.Default.BeginTransaction();
+            DbTransaction trans = tran ?? Gateway.Default.BeginTransaction();
             try
             {                           
                 if (CheckParentTree(dic["PARENT_ORG_TREE_ID"].ToString(),dic[StaticConstant.UNIQUE_FLAG].ToString()))
@@ -875,14 +875,14 @@ namespace EVRILIO.DataAccess.Common.OrgManage
                     dic["ORG_TREE_ID"] = dt.Rows[0]["ORG_TREE_ID"].ToString();
                     dic["PARENT_ORG_TREE_ID"] = dt.Rows[0]["PARENT_ORG_TREE_ID"].ToString();
                     dic["RELATION_PK_ID"] = dt.Rows[0]["COMPANYID"].ToString();
-                    SaveRelation(treeid,dic);
+                    SaveRelation(treeid,dic,trans);
                 }
-                trans.Commit();
+                if (tran == null) trans.Commit();
 
             }
             catch (Exception ex)
             {
-                trans.Rollback();
+                if (tran == null) trans.Rollback();
                 throw new DataAccessException(ex.Message);
             }
             return i;
@@ -1072,12 +1072,12 @@ namespace EVRILIO.DataAccess.Common.OrgManage
         /// </summary>
         /// <param name="dic"></param>
         /// <returns></returns>
-        public int SaveArea(IDictionary<string, object> dic)
+        public int SaveArea(IDictionary<string, object> dic, DbTransaction tran = null)
         {
             int i = 0;
             StringBuilder sbsql = new StringBuilder();
             string[] keyCodes = new string[] { };
-            DbTransaction trans = Gateway.Default.BeginTransaction();
+            DbTransaction trans = tran ?? Gateway.Default.BeginTransaction();
             try
             {
                 IDictionary<string, string> dicParam = dic.DicFilterToNew("AREA_ID,AREA_CODE,AREA_NAME,CREATOR,MODIFIER,ORG_TREE_ID");
@@ -1103,12 +1103,12 @@ namespace EVRILIO.DataAccess.Common.OrgManage
                         dicParam["ORDER_NO"] = "1";
                 }
                 i = DBVairable.UpdateDataByVairableWithTrans(sbsql.ToString(), dicParam, dic[StaticConstant.UNIQUE_FLAG].ToString(), trans);
-                trans.Commit();
+                if (tran == null) trans.Commit();
 
             }
             catch (Exception ex)
             {
-                trans.Rollback();
+                if (tran == null) trans.Rollback();
                 throw new DataAccessException(ex.Message);
             }
             return i;
@@ -1151,12 +1151,12 @@ namespace EVRILIO.DataAccess.Common.OrgManage
         /// </summary>
         /// <param name="dic"></param>
         /// <returns></returns>
-        public int SaveBigArea(IDictionary<string, object> dic)
+        public int SaveBigArea(IDictionary<string, object> dic, DbTransaction tran = null)
         {
             int i = 0;
             StringBuilder sbsql = new StringBuilder();
             string[] keyCodes = new string[] { };
-            DbTransaction trans = Gateway.Default.BeginTransaction();
+            DbTransaction trans = tran ?? Gateway.Default.BeginTransaction();
             try
             {
                 IDictionary<string, string> dicParam = dic.DicFilterToNew("BIG_AREA_ID,AREA_ID,BIG_AREA_CODE,BIG_AREA_NAME,CREATOR,MODIFIER");
@@ -1182,12 +1182,12 @@ namespace EVRILIO.DataAccess.Common.OrgManage
                         dicParam["ORDER_NO"] = "1";
                 }
                 i = DBVairable.UpdateDataByVairableWithTrans(sbsql.ToString(), dicParam, dic[StaticConstant.UNIQUE_FLAG].ToString(), trans);
-                trans.Commit();
+                if (tran == null) trans.Commit();
 
             }
             catch (Exception ex)
             {
-                trans.Rollback();
+                if (tran == null) trans.Rollback();
                 throw new DataAccessException(ex.Message);
             }
             return i;
@@ -1229,12 +1229,12 @@ namespace EVRILIO.DataAccess.Common.OrgManage
         /// </summary>
         /// <param name="dic"></param>
         /// <returns></returns>
-        public int SaveSmallArea(IDictionary<string, object> dic)
+        public int SaveSmallArea(IDictionary<string, object> dic, DbTransaction tran = null)
         {
             int i = 0;
             StringBuilder sbsql = new StringBuilder();
             string[] keyCodes = new string[] { };
-            DbTransaction trans = Gateway.Default.BeginTransaction();
+            DbTransaction trans = tran ?? Gateway.Default.BeginTransaction();
             try
             {
                 IDictionary<string, string> dicParam = dic.DicFilterToNew("SMALL_AREA_ID,BIG_AREA_ID,SMALL_AREA_CODE,SMALL_AREA_NAME,CREATOR,MODIFIER");
@@ -1260,12 +1260,12 @@ namespace EVRILIO.DataAccess.Common.OrgManage
                         dicParam["ORDER_NO"] = "1";
                 }
                 i = DBVairable.UpdateDataByVairableWithTrans(sbsql.ToString(), dicParam, dic[StaticConstant.UNIQUE_FLAG].ToString(), trans);
-                trans.Commit();
+                if (tran == null) trans.Commit();
 
             }
             catch (Exception ex)
             {
-                trans.Rollback();
+                if (tran == null) trans.Rollback();
                 throw new DataAccessException(ex.Message);
             }
             return i;
@@ -1330,12 +1330,12 @@ namespace EVRILIO.DataAccess.Common.OrgManage
         /// </summary>
         /// <param name="dic"></param>
         /// <returns></returns>
-        public int SaveDeptInfo(IDictionary<string, object> dic)
+        public int SaveDeptInfo(IDictionary<string, object> dic, DbTransaction tran = null)
         {
             int i = 0;
             StringBuilder sbsql = new StringBuilder();
             string[] keyCodes = new string[] { };
-            DbTransaction trans = Gateway.Default.BeginTransaction();
+            DbTransaction trans = tran ?? Gateway.Default.BeginTransaction();
             try
             {
                 DataTable dtRelation = new DataTable();
@@ -1353,12 +1353,12 @@ namespace EVRILIO.DataAccess.Common.OrgManage
                 sbsql.Append(@"insert into T_MDM_ORG_DEPT(DEPT_ID,ORG_ID,DEPT_CODE,DEPT_NAME,PARENT_DEPT_ID,IS_DLR_DEPT,CREATOR,MODIFIER,IS_ENABLE)
                                 values(:DEPT_ID,:ORG_ID,:DEPT_CODE,:DEPT_NAME,:PARENT_DEPT_ID,'0',:CREATOR,:MODIFIER,:IS_ENABLE)");
                 i = DBVairable.UpdateDataByVairableWithTrans(sbsql.ToString(), dicParam, dic[StaticConstant.UNIQUE_FLAG].ToString(), trans);
-                trans.Commit();
+                if (tran == null) trans.Commit();
 
             }
             catch (Exception ex)
             {
-                trans.Rollback();
+                if (tran == null) trans.Rollback();
                 throw new DataAccessException(ex.Message);
             }
             return i;

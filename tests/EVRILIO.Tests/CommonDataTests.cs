@@ -74,6 +74,15 @@ namespace EVRILIO.Tests
         }
 
         [Fact]
+        public void OrgZoneIsNotKeptWhenItsTreeNodeFailsToSave()
+        {
+            Dictionary<string, object> zone = Request("PARENT_ORG_TREE_ID", "OEM", "ORG_NAME", "西区", "ORG_CODE", "Z86", "TREE_TYPE", "1", "ORG_BELONG_TYPE", "6",
+                "CREATOR", "U001", "MODIFIER", "U001", "IS_ENABLE", "1", "RELATION_PK_ID", "HOST");
+            Assert.Throws<DataAccessException>(() => new DOemOrgManage().SaveRelationReal(zone));
+            Assert.Equal(0, ConfiguredSqlTests.Query("select area_id from t_mdm_org_zone where area_code = 'Z86'").Rows.Count);
+        }
+
+        [Fact]
         public void FinanceAccountIsOpenedThenAddedToAndReadBack()
         {
             DBVairable.UpdateDataByVairable("insert into t_ve_db_purcash_brand (dlr_id, used_car_brand_code, car_brand_code, model_name) values ('HOST', 'NISSAN', 'NISSAN', 'PA')", new Dictionary<string, string>(), "");
