@@ -334,7 +334,8 @@ namespace EVRILIO.DataAccess.Vehicle.BaseData
                                        D.COMP_TYPE,
                                        BR.CAR_BRAND_CODE,
                                        BR.CAR_BRAND_CN,
-                                       A.USER_TYPE as USER_TYPENO
+                                       A.USER_TYPE as USER_TYPENO,
+                                       WMSYS.WM_CONCAT(DD.DLR_ID) AS DLR_ID /* 专营店ID*/
                                        
                                   FROM T_MDM_ORG_ACCOUNT A
                                  INNER JOIN T_MDM_ORG_EMPLOYEE B ON A.EMP_ID = B.EMP_ID
