@@ -2907,9 +2907,8 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
             {
                 switch (dicParam["TYPE"])
                 {
-                    // In this method the type maps to a column by number: 1 to VALUES1, 2 to
-                    // VALUES2 and 3 to VALUES3. This differs from the mapping used in
-                    // UpdateTransferCount.
+                    // The type gives back the column UpdateTransferCount counted: 1 to VALUES2,
+                    // 2 to VALUES3 and 3 to VALUES1, as in UpdateTransferOutNumReject.
                     case "1":
                         dicParam["DLR_ID"] = dicParam["TRANSFER_IN_DLR_ID"];
                         if (IsDlrOnline(dicParam))
@@ -2928,7 +2927,7 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
                                 // One statement decrements the rows of both dealers. The check
                                 // that follows needs only one affected row to pass.
                                 int iCountShare = SqlQueryParser.Update(@"UPDATE T_VE_DB_ALLOTMAXTAGETINFO A
-                             SET A.USETARGET_VALUES1= A.USETARGET_VALUES1- 1,A.LAST_UPDATED_DATE=SYSDATE,A.MODIFIER=@USER_ID
+                             SET A.USETARGET_VALUES2= A.USETARGET_VALUES2- 1,A.LAST_UPDATED_DATE=SYSDATE,A.MODIFIER=@USER_ID
                            WHERE 1 = 1
                              AND A.IS_ENABLE='1'
                              AND A.TV_YEAR = @TV_YEAR
@@ -2958,7 +2957,7 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
                             else
                             {
                                 int iCountAllot = SqlQueryParser.Update(@"UPDATE T_VE_DB_ALLOTMAXTAGETINFO A
-                         SET A.USETARGET_VALUES2=A.USETARGET_VALUES2 - 1,A.LAST_UPDATED_DATE=SYSDATE,A.MODIFIER=@USER_ID
+                         SET A.USETARGET_VALUES3=A.USETARGET_VALUES3 - 1,A.LAST_UPDATED_DATE=SYSDATE,A.MODIFIER=@USER_ID
                        WHERE 1 = 1
                          AND A.IS_ENABLE='1'
                          AND A.TV_YEAR = @TV_YEAR
@@ -2988,7 +2987,7 @@ namespace EVRILIO.DataAccess.Vehicle.Bill
                             else
                             {
                                 int iCountShare = SqlQueryParser.Update(@"UPDATE T_VE_DB_ALLOTMAXTAGETINFO A
-                         SET A.USETARGET_VALUES3=A.USETARGET_VALUES3 - 1,A.LAST_UPDATED_DATE=SYSDATE,A.MODIFIER=@USER_ID
+                         SET A.USETARGET_VALUES1=A.USETARGET_VALUES1 - 1,A.LAST_UPDATED_DATE=SYSDATE,A.MODIFIER=@USER_ID
                        WHERE 1 = 1
                         AND A.IS_ENABLE='1'
                          AND A.TV_YEAR = @TV_YEAR
