@@ -547,8 +547,8 @@ START_INV AS
            WHERE M.IS_ENABLE = '1'
              AND M.COLLECT_INVOICE_ID IS NULL");
 
-            //交易日期(结束)
-            sqlParser.Sql("CREATED_DATE_MAX", " AND M.CREATED_DATE < TO_DATE(@CREATED_DATE_MAX, 'YYYY-MM-DD')");
+            //交易日期(开始)
+            sqlParser.Sql("CREATED_DATE_MIN", " AND M.CREATED_DATE < TO_DATE(@CREATED_DATE_MIN, 'YYYY-MM-DD')");
 
 
             // UNION removes identical rows across the four sources. A dealer and account with the
@@ -563,8 +563,8 @@ START_INV AS
              
              AND MM.ASTATUS < '45' /*发票复核*/");
 
-            //交易日期(结束)
-            sqlParser.Sql("CREATED_DATE_MAX", " AND MM.COLLECT_INVOICE_DATE < TO_DATE(@CREATED_DATE_MAX, 'YYYY-MM-DD')");
+            //交易日期(开始)
+            sqlParser.Sql("CREATED_DATE_MIN", " AND MM.COLLECT_INVOICE_DATE < TO_DATE(@CREATED_DATE_MIN, 'YYYY-MM-DD')");
 
 
             sqlParser.Sql(@"GROUP BY MM.APPLY_DLR_ID, MM.DLR_ACCOUNT_CODE
@@ -576,8 +576,8 @@ START_INV AS
            WHERE OM.IS_ENABLE = '1'
              AND OM.OTH_INV_COLLECT_ID IS NULL");
 
-            //交易日期(结束)
-            sqlParser.Sql("CREATED_DATE_MAX", " AND OM.CREATED_DATE < TO_DATE(@CREATED_DATE_MAX, 'YYYY-MM-DD')");
+            //交易日期(开始)
+            sqlParser.Sql("CREATED_DATE_MIN", " AND OM.CREATED_DATE < TO_DATE(@CREATED_DATE_MIN, 'YYYY-MM-DD')");
 
 
             // This branch's sum has no alias; UNION takes column names from the first branch, so
@@ -591,8 +591,8 @@ START_INV AS
            WHERE CM.IS_ENABLE = '1'
              AND CM.ASTATUS < '45'");
 
-            //交易日期(结束)
-            sqlParser.Sql("CREATED_DATE_MAX", " AND CM.CREATED_DATE < TO_DATE(@CREATED_DATE_MAX, 'YYYY-MM-DD')");
+            //交易日期(开始)
+            sqlParser.Sql("CREATED_DATE_MIN", " AND CM.CREATED_DATE < TO_DATE(@CREATED_DATE_MIN, 'YYYY-MM-DD')");
 
             //--期末未开票
             sqlParser.Sql(@" GROUP BY CM.APPLY_DLR_ID, CM.CAR_BRAND_CODE) AA

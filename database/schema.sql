@@ -958,7 +958,7 @@ CREATE TABLE t_ve_db_answer_kpi (answer_date timestamp, assgin_num numeric, effe
   first_spro_w_num numeric, spro_all_num numeric, sj_houser_w_num numeric, first_sj_houser_w_num numeric, sj_house_num numeric,
   ch_order_w_num numeric, ch_order_num numeric, ch_date_num numeric, car_brand_code varchar);
 CREATE TABLE t_ve_db_dlr_oth_fund_his (oth_fund_his_id varchar, dlr_id varchar, cash_type varchar, car_brand_code varchar, model_name varchar,
-  archives_date timestamp, remain_amount numeric, sdp_org_id varchar, last_updated_date timestamp);
+  archives_date timestamp, remain_amount numeric, sdp_org_id varchar, last_updated_date timestamp, credit_quota numeric, rowid varchar);
 CREATE TABLE t_ve_db_fund_balance (year_month varchar, dlr_id varchar, cash_type varchar, car_brand_code varchar, model_name varchar);
 -- 006 BaseData
 CREATE TABLE t_cyvatra_log_info (id varchar, model_type varchar, pro_fun_name varchar, execute_step varchar, log_level varchar, log_message varchar,

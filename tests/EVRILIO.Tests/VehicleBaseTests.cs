@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using EVRILIO.DataAccess.Vehicle;
 using EVRILIO.DataAccess.Vehicle.BaseData;
 using EVRILIO.DataAccess.Vehicle.BigCustomer;
@@ -22,6 +23,25 @@ namespace EVRILIO.Tests
         public void BillAccrualDetailNeedsDetailType()
         {
             Assert.Throws<KeyNotFoundException>(() => new DFrmBillAccrual().QueryDlrAmountMoneyDetail2(new Dictionary<string, string>()));
+        }
+
+        [Fact]
+        public void BillAccrualOpeningUninvoicedIsWhatWasCreatedBeforeThePeriod()
+        {
+            ConfiguredSqlTests.Execute("INSERT INTO T_VE_DB_DLR_OTH_FUND (DLR_FUND_ID, DLR_ID, CASH_TYPE, CAR_BRAND_CODE, MODEL_NAME) VALUES ('F8979', 'HOST', '1', 'A8979', 'VE')");
+            ConfiguredSqlTests.Execute("INSERT INTO T_VE_BU_INV_APPLY_M (INV_APPLY_M_ID, CUST_ID, DLR_ACCOUNT_CODE, INV_APPLY_AMOUNT, CREATED_DATE) VALUES ('M8979A', 'HOST', 'A8979', 30, TO_DATE('2024-03-01', 'YYYY-MM-DD'))");
+            ConfiguredSqlTests.Execute("INSERT INTO T_VE_BU_INV_APPLY_M (INV_APPLY_M_ID, CUST_ID, DLR_ACCOUNT_CODE, INV_APPLY_AMOUNT, CREATED_DATE) VALUES ('M8979B', 'HOST', 'A8979', 100, TO_DATE('2024-03-10', 'YYYY-MM-DD'))");
+            try
+            {
+                DataTable dt = (DataTable)new DFrmBillAccrual().QueryDlrAmountMoney2(ConfiguredSqlTests.Values("DLR_ID", "HOST", "DLR_ACCOUNT_CODE", "A8979",
+                    "CREATED_DATE_MIN", "2024-03-05", "CREATED_DATE_MAX", "2024-03-20"))[StaticConstant.DT_RESULT];
+                Assert.Equal("30|100", dt.Rows[0]["INV_START_AMOUNT"] + "|" + dt.Rows[0]["INV_CURR_AMOUNT"]);
+            }
+            finally
+            {
+                ConfiguredSqlTests.Execute("DELETE FROM T_VE_BU_INV_APPLY_M WHERE INV_APPLY_M_ID IN ('M8979A', 'M8979B')");
+                ConfiguredSqlTests.Execute("DELETE FROM T_VE_DB_DLR_OTH_FUND WHERE DLR_FUND_ID = 'F8979'");
+            }
         }
 
         [Fact]
