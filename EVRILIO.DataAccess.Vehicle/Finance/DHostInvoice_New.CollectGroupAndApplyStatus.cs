@@ -147,7 +147,7 @@ namespace EVRILIO.DataAccess.Vehicle.Finance
             paramDic["TOTAL_MONEY_NOTAX"] = TOTAL_MONEY_NOTAX.ToString();
             paramDic["TAX_MONEY"] = TAX_MONEY.ToString();
 
-            paramDic["PV_COMP_CODE"] = "";
+            paramDic["PV_COMP_CODE"] = dicData["PV_COMP_CODE"];
             paramDic["FS_STATUS"] = "1";
             paramDic["DLR_ID"] = dlrId;
             paramDic["EMPTY_CN"] = EMPTY_CN;

@@ -184,6 +184,25 @@ namespace EVRILIO.Tests
             });
         }
 
+        [Fact]
+        public void CollectGroupSavesTheGivenCompanyCodeWithTheSums()
+        {
+            Execute("INSERT INTO T_VE_BU_INV_COLLECT_M (COLLECT_INVOICE_M_ID, FS_STATUS, PV_COMP_CODE, INV_AMOUNT, TOTAL_MONEY_ALL) VALUES ('C8971A', '0', '4000', 100, 113)");
+            Execute("INSERT INTO T_VE_BU_INV_COLLECT_M (COLLECT_INVOICE_M_ID, FS_STATUS, PV_COMP_CODE, INV_AMOUNT, TOTAL_MONEY_ALL) VALUES ('C8971B', '0', '4000', 50, 56)");
+            try
+            {
+                RolledBack(tran =>
+                {
+                    new DHostInvoice_New().ExeCollectInvoiceGroup(tran, Values("COLLECT_INVOICE_M_ID", "C8971A,C8971B", "PV_COMP_CODE", "4000", "USER_ID", "U001", "FS_ID", "D8971"));
+                    Assert.Equal(new[] { "4000|150|169" }, Rows(tran, "SELECT PV_COMP_CODE, INV_AMOUNT, TOTAL_MONEY_ALL FROM T_VE_BU_INV_COLLECT_M WHERE DLR_ID = 'D8971'"));
+                });
+            }
+            finally
+            {
+                Execute("DELETE FROM T_VE_BU_INV_COLLECT_M WHERE COLLECT_INVOICE_M_ID IN ('C8971A', 'C8971B')");
+            }
+        }
+
         private static string[] Cells(DataTable table, params string[] columns)
         {
             return table.Rows.Cast<DataRow>().Select(r => string.Join("|", columns.Select(c => r[c]))).ToArray();
