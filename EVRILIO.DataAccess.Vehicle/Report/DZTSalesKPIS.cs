@@ -184,7 +184,7 @@ left join
            from T_VE_CAP_KPIS_DATE_SUM t
           where t.kpis_date between to_date('" + dicparam["START_DATE"].ToString() + @"', 'yyyy-mm-dd') and
                 to_date('" + dicparam["END_DATE"].ToString() + @"', 'yyyy-mm-dd')
-            and t.kpis_id=8 and t.INFO_SOURCE IN (" + dicparam["CAR_BRAND_CODE"].ToString() + @",'10','11')
+            and t.kpis_id=8 and t.INFO_SOURCE IN ('2','10','11')
             and t.dlr_id In（'" + dicparam["DLR_ID"].ToString() + @"')and t.dlr_id in (SELECT dlr_id FROM T_MDM_ORG_DLR WHERE CAR_BRAND_CODE=" + dicparam["CAR_BRAND_CODE"].ToString() + @") --品牌
             ) group by dlr_id,kpis_date,kpis_id,INFO_SOURCE) b on a.kpis_date =b.kpis_date
           order by a.kpis_date)
@@ -200,7 +200,7 @@ left join
            from T_VE_CAP_KPIS_DATE_SUM t
           where t.kpis_date between to_date('" + dicparam["START_DATE"].ToString() + @"', 'yyyy-mm-dd') and
                 to_date('" + dicparam["END_DATE"].ToString() + @"', 'yyyy-mm-dd')
-            and t.kpis_id=8 and t.INFO_SOURCE IN (" + dicparam["CAR_BRAND_CODE"].ToString() + @",'10','11')
+            and t.kpis_id=8 and t.INFO_SOURCE IN ('2','10','11')
             and t.dlr_id In（'" + dicparam["DLR_ID"].ToString() + @"')
             and t.dlr_id in (SELECT dlr_id FROM T_MDM_ORG_DLR WHERE CAR_BRAND_CODE=" + dicparam["CAR_BRAND_CODE"].ToString() + @") --品牌
             ) group by dlr_id,kpis_date,kpis_id,INFO_SOURCE) b on a.kpis_date =b.kpis_date
