@@ -610,7 +610,7 @@ namespace EVRILIO.DataAccess.Common.OrgManage
                             dic["ORG_NAME"] = arryNameStr[j];
                             dic["ORG_CODE"] = arryCodeStr[j];
                             dic["PARENT_ORG_TREE_ID"] = parent_orgtreeid;
-                            i = SaveRelationReal(dic);
+                            i = SaveRelationReal(dic, trans);
                         }
                     }
                 }
@@ -629,13 +629,13 @@ namespace EVRILIO.DataAccess.Common.OrgManage
         /// </summary>
         /// <param name="dic"></param>
         /// <returns></returns>
-        public int SaveRelationReal(IDictionary<string, object> dic)
+        public int SaveRelationReal(IDictionary<string, object> dic, DbTransaction tran = null)
         {
             int i = 0;
             StringBuilder sbsql = new StringBuilder();
             string treeid = string.Empty;
             string[] keyCodes = new string[] { };
-            DbTransaction trans = Gateway.Default.BeginTransaction();
+            DbTransaction trans = tran ?? Gateway.Default.BeginTransaction();
             try
             {
                 string treeId = System.Guid.NewGuid().ToString();
@@ -727,12 +727,12 @@ namespace EVRILIO.DataAccess.Common.OrgManage
                     dic1["ORG_ID"] = treeid;
                     frameworkInfo.UpdateSysOrgInfo(dic1, trans);
                 }
-                trans.Commit();
+                if (tran == null) trans.Commit();
 
             }
             catch (Exception ex)
             {
-                trans.Rollback();
+                if (tran == null) trans.Rollback();
                 throw new DataAccessException(ex.Message);
             }
             return i;
@@ -829,7 +829,7 @@ namespace EVRILIO.DataAccess.Common.OrgManage
                              WHERE T.DEPT_ID = @LINK_ID ");
                         DBVairable.UpdateDataByVairableWithTrans(sbsql.ToString(), DBPara, dic[StaticConstant.UNIQUE_FLAG].ToString(), trans);
                         if (dic.ContainsKey("ORG_TYPE") && dic["ORG_TYPE"].ToString() == "3")
-                            SaveCOMPANYID(dic);
+                            SaveCOMPANYID(dic, trans);
                     }
                 if (dic["ORG_BELONG_TYPE"].ToString() != "1")
                 {
@@ -1395,12 +1395,12 @@ namespace EVRILIO.DataAccess.Common.OrgManage
         /// </summary>
         /// <param name="dic"></param>
         /// <returns></returns>
-        public int SaveCOMPANYID(IDictionary<string, object> dic)
+        public int SaveCOMPANYID(IDictionary<string, object> dic, DbTransaction tran = null)
         {
             int i = 0;
             StringBuilder sbsql = new StringBuilder();
             string[] keyCodes = new string[] { };
-            DbTransaction trans = Gateway.Default.BeginTransaction();
+            DbTransaction trans = tran ?? Gateway.Default.BeginTransaction();
             try
             {
                 StringBuilder sbsql1 = new StringBuilder();
@@ -1409,12 +1409,12 @@ namespace EVRILIO.DataAccess.Common.OrgManage
                 IDictionary<string, string> dicParam = dicParam1.DicFilterToNew("ORG_CODE");
                 sbsql1.Append(" UPDATE t_eap_sys_organization T SET T.COMPANYID=(SELECT R.COMPANYID FROM T_MDM_ORG_RELATION_REAL R WHERE R.ORG_CODE=:ORG_CODE) where T.ORG_CODE=:ORG_CODE");
                 i = DBVairable.UpdateDataByVairableWithTrans(sbsql1.ToString(), dicParam, dic[StaticConstant.UNIQUE_FLAG].ToString(), trans);
-                trans.Commit();
+                if (tran == null) trans.Commit();
 
             }
             catch (Exception ex)
             {
-                trans.Rollback();
+                if (tran == null) trans.Rollback();
                 throw new DataAccessException(ex.Message);
             }
             return i;
