@@ -761,7 +761,7 @@ A.attribute2
             dic["LOOKUP_TYPE_CODE"] = "APP0002";
             // The new code is one above the highest code; the shift below moves order numbers only.
             DataTable dt = CarTypeConfigMaxOrder(dic);
-            int num = int.Parse(dt.Rows[0]["ORDER_NO"].ToString());
+            int num = int.Parse(dt.Rows[0]["LOOKUP_VALUE_CODE"].ToString());
 
             //获取输入的值的Order_no
             dic2["lookup_value_code"] = dicData["ATTRIBUTE2"].ToString();
@@ -783,7 +783,7 @@ A.attribute2
                 VALUES
                   (");
             parser.Sql("" + "'" + dicData["Lookup_Type_Code"].ToString().Replace("'", "''") + "'," + "");
-            parser.Sql("" + "'" + dt.Rows[0]["LOOKUP_VALUE_CODE"] + "'," + "");
+            parser.Sql("" + "'" + num + "'," + "");
             parser.Sql("" + "'" + dicData["LOOKUP_VALUE_NAME"].ToString().Replace("'", "''") + "'," + "");
             parser.Sql("" + "'" + dicData["ATTRIBUTE1"].ToString().Replace("'", "''") + "'," + "");
             parser.Sql("" + "'" + dicData["ATTRIBUTE2"].ToString().Replace("'", "''") + "'," + "");
